@@ -1,0 +1,11 @@
+using System;
+
+namespace EmbeddedResources
+{
+    class AssemblyInfoAttribute : System.Attribute
+    {
+        public AssemblyInfoAttribute(string str)
+        {
+        }
+    }
+}

@@ -1,0 +1,162 @@
+using System;
+using System.Diagnostics.CodeAnalysis;
+using Microsoft.VisualBasic;
+using Microsoft.VisualBasic.CompilerServices;
+
+namespace DfiscalCom
+{
+    public partial class DfiscalComClass : DfiscalComClass._DfiscalComClass
+    {
+        public uint ConfigurarFormato(
+            byte bParam1, 
+            byte bParam2, 
+            byte bParam3, 
+            byte bParam4, 
+            byte bParam5, 
+            byte bParam6, 
+            byte bParam7,
+            byte bParam8,
+            byte bParam9, 
+            byte bParam10, 
+            byte bParam11, 
+            byte bParam12, 
+            byte bParam13,
+            byte bParam14,
+            byte bParam15, 
+            byte bParam16, 
+            byte bParam17,
+            byte bParam18, 
+            byte bParam19,
+            byte bParam20,
+            byte bParam21, 
+            byte bParam22, 
+            byte bParam23, 
+            byte bParam24, 
+            byte bParam25, 
+            byte bParam26, 
+            short bParam27 = -1, 
+            byte bParam28 = 0)
+        {
+            string str;
+            // This call runs before any range check. It runs even when validation later fails.
+            cd10ba8d002a322fd6c2593447bff074f();
+            str = Strings.ChrW(0x3EB3).ToString();
+            // The command header is queued before validation. If the range check fails, that
+            // header stays queued and no further calls follow.
+            uint num = c0862e8d7d343e587915e20d50ee5e438(ref str, 0x3BC);
+
+            // Parameters 1 and 2 accept 1..99. Parameters 3..7 accept 1..50, and 8 and 11..24
+            // accept 1..4. Parameters 9 and 10 accept 1..7, 25 accepts 1..28, 26 accepts 1..2, and
+            // 27 accepts -1..20160. Parameter 28 is not checked, so any byte passes. A single
+            // value out of range sends nothing further.
+            if ((bParam1 >= 1) && (bParam1 <= 99) && (bParam2 >= 1) && (bParam2 <= 99) && 
+                (bParam3 >= 1) && (bParam3 <= 50) && (bParam4 >= 1) && (bParam4 <= 50) && (bParam5 >= 1) && (bParam5 <= 50) &&
+                (bParam6 >= 1) && (bParam6 <= 50) && (bParam7 >= 1) && (bParam7 <= 50) && (bParam8 >= 1) && (bParam8 <= 4) && 
+                (bParam9 >= 1) && (bParam9 <= 7) && (bParam10 >= 1) && (bParam10 <= 7) && (bParam11 >= 1) && (bParam11 <= 4) && 
+                (bParam12 >= 1) && (bParam12 <= 4) && (bParam13 >= 1) && (bParam13 <= 4) && (bParam14 >= 1) && (bParam14 <= 4) && 
+                (bParam15 >= 1) && (bParam15 <= 4) && (bParam16 >= 1) && (bParam16 <= 4) && (bParam17 >= 1) && (bParam17 <= 4) && 
+                (bParam18 >= 1) && (bParam18 <= 4) && (bParam19 >= 1) && (bParam19 <= 4) && (bParam20 >= 1) && (bParam20 <= 4) && 
+                (bParam21 >= 1) && (bParam21 <= 4) && (bParam22 >= 1) && (bParam22 <= 4) && (bParam23 >= 1) && (bParam23 <= 4) && 
+                (bParam24 >= 1) && (bParam24 <= 4) && (bParam25 >= 1) && (bParam25 <= 28) && (bParam26 >= 1) && (bParam26 <= 2) && 
+                (bParam27 >= -1) && (bParam27 <= 20160))
+            {
+                // Each setting goes out as its decimal text, and the length passed is the number
+                // of characters in that text. For example, 7 is sent as "7" with length 1, and 42
+                // is sent as "42" with length 2. The order of these calls sets the order of the
+                // fields in the message.
+                str = Conversions.ToString(bParam1);
+                // The result of each append overwrites num. Only the result of the last call
+                // reaches the caller, so a failed append in the middle is not returned on its own.
+                num = c0862e8d7d343e587915e20d50ee5e438(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam1))));
+                str = Conversions.ToString(bParam2);
+                num = c0862e8d7d343e587915e20d50ee5e438(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam2))));
+                str = Conversions.ToString(bParam3);
+                num = c0862e8d7d343e587915e20d50ee5e438(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam3))));
+                str = Conversions.ToString(bParam4);
+                num = c0862e8d7d343e587915e20d50ee5e438(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam4))));
+                str = Conversions.ToString(bParam5);
+                num = c0862e8d7d343e587915e20d50ee5e438(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam5))));
+                str = Conversions.ToString(bParam6);
+                num = c0862e8d7d343e587915e20d50ee5e438(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam6))));
+                str = Conversions.ToString(bParam7);
+                num = c0862e8d7d343e587915e20d50ee5e438(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam7))));
+                str = Conversions.ToString(bParam8);
+                num = c0862e8d7d343e587915e20d50ee5e438(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam8))));
+                str = Conversions.ToString(bParam9);
+                num = c0862e8d7d343e587915e20d50ee5e438(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam9))));
+                str = Conversions.ToString(bParam10);
+                num = c0862e8d7d343e587915e20d50ee5e438(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam10))));
+                str = Conversions.ToString(bParam11);
+                num = c0862e8d7d343e587915e20d50ee5e438(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam11))));
+                str = Conversions.ToString(bParam12);
+                num = c0862e8d7d343e587915e20d50ee5e438(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam12))));
+                str = Conversions.ToString(bParam13);
+                num = c0862e8d7d343e587915e20d50ee5e438(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam13))));
+                str = Conversions.ToString(bParam14);
+                num = c0862e8d7d343e587915e20d50ee5e438(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam14))));
+                str = Conversions.ToString(bParam15);
+                num = c0862e8d7d343e587915e20d50ee5e438(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam15))));
+                str = Conversions.ToString(bParam16);
+                num = c0862e8d7d343e587915e20d50ee5e438(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam16))));
+                str = Conversions.ToString(bParam17);
+                num = c0862e8d7d343e587915e20d50ee5e438(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam17))));
+                str = Conversions.ToString(bParam18);
+                num = c0862e8d7d343e587915e20d50ee5e438(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam18))));
+                str = Conversions.ToString(bParam19);
+                num = c0862e8d7d343e587915e20d50ee5e438(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam19))));
+                str = Conversions.ToString(bParam20);
+                num = c0862e8d7d343e587915e20d50ee5e438(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam20))));
+                str = Conversions.ToString(bParam21);
+                num = c0862e8d7d343e587915e20d50ee5e438(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam21))));
+                str = Conversions.ToString(bParam22);
+                num = c0862e8d7d343e587915e20d50ee5e438(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam22))));
+                str = Conversions.ToString(bParam23);
+                num = c0862e8d7d343e587915e20d50ee5e438(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam23))));
+                str = Conversions.ToString(bParam24);
+                num = c0862e8d7d343e587915e20d50ee5e438(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam24))));
+                str = Conversions.ToString(bParam25);
+                num = c0862e8d7d343e587915e20d50ee5e438(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam25))));
+                str = Conversions.ToString(bParam26);
+                num = c0862e8d7d343e587915e20d50ee5e438(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam26))));
+
+                // The default of -1 means "not given", so the field is left out of the message.
+                // When -1 is omitted, parameter 28 can move into its slot if it is sent. Passing
+                // -1 explicitly is the same as not passing it.
+                if (bParam27 != -1)
+                {
+                    str = Conversions.ToString(bParam27);
+                    num = c0862e8d7d343e587915e20d50ee5e438(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam27))));
+                }
+
+                // The default of 0 means "not given", so nothing is appended for it. Since the
+                // range check allows 0, a caller cannot send a real zero here.
+                if (bParam28 != 0)
+                {
+                    str = Conversions.ToString(bParam28);
+                    num = c0862e8d7d343e587915e20d50ee5e438(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam28))));
+                }
+
+                // msgAux is assigned here and never read afterward.
+                uint msgAux = c23e7e11731973ab2a76095b908775a68();
+                // The loop polls while the status is 2 and has no timeout or retry limit. If the
+                // status stays at 2, the call never returns.
+                do
+                {
+                    num = c00f203604a8a12756770511d537661b8();
+                }
+                while (num == 2);
+
+                // The value returned after the exchange comes from this call. None of the earlier
+                // append results reach the caller.
+                num = cb823bb54484f2c1f0786f3b79ddb2c52();
+            }
+            else
+            {
+                // The code returns this for any out-of-range setting. It is the top bit of a uint,
+                // 2147483648, kept apart from whatever the final call returns.
+                num = 0x80000000;
+            }
+            return num;
+        }
+    }
+}

@@ -1,0 +1,530 @@
+using System;
+using System.Text;
+using Microsoft.VisualBasic;
+using Microsoft.VisualBasic.CompilerServices;
+using GarnoVio.Package.UTIL;
+
+namespace GartaRio
+{
+    public partial class FenvalixComClass : FenvalixComClass._FenvalixComClass
+    {
+        // Methods
+        public uint ObtenerInfoSD()
+        {
+            byte[] array = new byte[4208];
+            var num = 2000;
+            uint result;
+            try
+            {
+                // Every command below repeats the same sequence: reset the state, queue the
+                // message fields with their slot numbers, wait up to 500, then poll while the
+                // status is 2 and return the final status. Keep this order in any new command.
+                c4393156bd16fc03521875431f007bccd();
+                var sMsg = "ZI";
+                c0862e8d7d343e587915e20d50ee5e438(ref sMsg, 1u);
+                var num2 = c23e7e11731973ab2a76095b908775a68(500);
+                // A nonzero result from the wait is returned as is, before any polling.
+                if (num2 > 0u)
+                {
+                    result = num2;
+                    return result;
+                }
+                // Status 2 means keep polling. No retry limit exists, so a status that stays at 2
+                // blocks the caller.
+                do
+                {
+                    num2 = c00f203604a8a12756770511d537661b8();
+                }
+                while (num2 == 2u);
+                num2 = cb823bb54484f2c1f0786f3b79ddb2c52();
+                if (num2 == 0u)
+                {
+                    // The length is passed by ref and read back as the number of bytes received.
+                    // It starts at 2000, below the 4208-byte buffer. The checked casts throw on
+                    // overflow, and the catch turns that into 5004.
+                    var iMaxLength = checked((uint)num);
+                    c0bc9a03e6c8f3916b3308fe4ba7c87b8(array, ref iMaxLength, 5u);
+                    num = checked((int)iMaxLength);
+                    if (num > 0)
+                    {
+                        // The whole buffer is decoded, so trailing NULs are trimmed first and then
+                        // whitespace.
+                        var text = Encoding.ASCII.GetString(array).Trim('\0').Trim();
+                        // The reply is fixed-width: characters 0–11 are sSerial, 12–21 are sRif,
+                        // 22–25 are uiID, 26–33 are uiEspacio, and the rest is sTamaño. A reply
+                        // shorter than 34 characters makes Substring throw, which returns 5004
+                        // with the earlier fields already overwritten.
+                        c32e97413ddf3929fa1d34d1aff1693b2.sSerial = text.Substring(0, 12);
+                        c32e97413ddf3929fa1d34d1aff1693b2.sRif = text.Substring(12, 10);
+                        // If TryParse fails, the field is set to 0 and no error is raised.
+                        uint.TryParse(text.Substring(22, 4), out c32e97413ddf3929fa1d34d1aff1693b2.uiID);
+                        uint.TryParse(text.Substring(26, 8), out c32e97413ddf3929fa1d34d1aff1693b2.uiEspacio);
+                        c32e97413ddf3929fa1d34d1aff1693b2.sTamaño = text.Substring(34).Trim();
+                        // A success status with an empty reply also returns 0, but leaves the
+                        // stored info unchanged.
+                        return num2;
+                    }
+                    return num2;
+                }
+                else
+                {
+                    result = num2;
+                }
+            }
+            catch (Exception ex)
+            {
+                // Every exception, including a failed checked conversion or a bad substring,
+                // becomes the fixed code 5004.
+                ProjectData.SetProjectError(ex);
+                result = 5004u;
+                ProjectData.ClearProjectError();
+            }
+            return result;
+        }
+
+        uint _FenvalixComClass.ObtenerInfoSD()
+        {
+            return this.ObtenerInfoSD();
+        }
+
+        /// <summary>
+        /// Same single-command pattern as ObtenerInfoSD, with no reply read. The status from the
+        /// last call is the result.
+        /// </summary>
+        public uint Reset()
+        {
+            uint result;
+            try
+            {
+                c4393156bd16fc03521875431f007bccd();
+                var sMsg = "ZK";
+                c0862e8d7d343e587915e20d50ee5e438(ref sMsg, 1u);
+                var num = c23e7e11731973ab2a76095b908775a68(500);
+                if (num > 0u)
+                {
+                    result = num;
+                    return result;
+                }
+                do
+                {
+                    num = c00f203604a8a12756770511d537661b8();
+                }
+                while (num == 2u);
+                result = cb823bb54484f2c1f0786f3b79ddb2c52();
+            }
+            catch (Exception ex)
+            {
+                ProjectData.SetProjectError(ex);
+                result = 5004u;
+                ProjectData.ClearProjectError();
+            }
+            return result;
+        }
+
+        uint _FenvalixComClass.Reset()
+        {
+            return this.Reset();
+        }
+
+        /// <summary>
+        /// One-command pattern. The result is the final status, or 5004 on an exception.
+        /// </summary>
+        public uint AvanzarLinea()
+        {
+            uint result;
+            try
+            {
+                c4393156bd16fc03521875431f007bccd();
+                var sMsg = "F";
+                c0862e8d7d343e587915e20d50ee5e438(ref sMsg, 1u);
+                var num = c23e7e11731973ab2a76095b908775a68(500);
+                if (num > 0u)
+                {
+                    result = num;
+                    return result;
+                }
+                do
+                {
+                    num = c00f203604a8a12756770511d537661b8();
+                }
+                while (num == 2u);
+                result = cb823bb54484f2c1f0786f3b79ddb2c52();
+            }
+            catch (Exception ex)
+            {
+                ProjectData.SetProjectError(ex);
+                result = 5004u;
+                ProjectData.ClearProjectError();
+            }
+            return result;
+        }
+
+        uint _FenvalixComClass.AvanzarLinea()
+        {
+            return this.AvanzarLinea();
+        }
+
+        /// <summary>
+        /// The drawer number is sent as its decimal text in slot 2, after the command in slot 1.
+        /// </summary>
+        public uint AbrirCajonDinero(byte bCajon)
+        {
+            uint result;
+            try
+            {
+                c4393156bd16fc03521875431f007bccd();
+                var sMsg = "S";
+                c0862e8d7d343e587915e20d50ee5e438(ref sMsg, 1u);
+                var sMsg2 = bCajon.ToString();
+                c0862e8d7d343e587915e20d50ee5e438(ref sMsg2, 2u);
+                var num = c23e7e11731973ab2a76095b908775a68(500);
+                if (num > 0u)
+                {
+                    result = num;
+                    return result;
+                }
+                do
+                {
+                    num = c00f203604a8a12756770511d537661b8();
+                }
+                while (num == 2u);
+                result = cb823bb54484f2c1f0786f3b79ddb2c52();
+            }
+            catch (Exception ex)
+            {
+                ProjectData.SetProjectError(ex);
+                result = 5004u;
+                ProjectData.ClearProjectError();
+            }
+            return result;
+        }
+
+        uint _FenvalixComClass.AbrirCajonDinero(byte bCajon)
+        {
+            return this.AbrirCajonDinero(bCajon);
+        }
+
+        public uint AbrirCF(string sRazonSocial, string sRif, string sTipo, string sNCD, string SMaquina, string sFecha, string sHora, int iCw = 0x28)
+        {
+            byte[] array = new byte[0x100];
+            var str = "";
+            uint num = 256u;
+            uint num4;
+            try
+            {
+                c4393156bd16fc03521875431f007bccd();
+                var sMsg = "_";
+                c0862e8d7d343e587915e20d50ee5e438(ref sMsg, 1u);
+                sMsg = "@";
+                c0862e8d7d343e587915e20d50ee5e438(ref sMsg, 2u);
+                // Substring(0) returns the whole string. A null sTipo throws here and is reported
+                // as 5004.
+                sMsg = Conversions.ToString(sTipo.Substring(0));
+                c0862e8d7d343e587915e20d50ee5e438(ref sMsg, 4u);
+                var num2 = c23e7e11731973ab2a76095b908775a68(500);
+                if (num2 > 0u)
+                {
+                    num4 = num2;
+                }
+                else
+                {
+                    do
+                    {
+                        num2 = c00f203604a8a12756770511d537661b8();
+                    }
+                    while (num2 == 2u);
+                    num2 = cb823bb54484f2c1f0786f3b79ddb2c52();
+                    int num3;
+                    if (num2 == 0u)
+                    {
+                        // The reply is read only on success. A failure here does not stop
+                        // printing, because num2 is reassigned by the loop that follows.
+                        c0bc9a03e6c8f3916b3308fe4ba7c87b8(array, ref num, 8u);
+                        str = Encoding.ASCII.GetString(array).Trim('\0');
+                        num3 = str.IndexOf("/");
+                        // The invoice numbers are updated only when a "/" appears after the first
+                        // character. Otherwise the stored values stay as they were.
+                        if (num3 > 0)
+                        {
+                            c1f4c84c3c4118ee78edeb82b41cbd3b7.uiNumeroFactura = Convert.ToUInt32(str.Substring(0, num3));
+                            c1f4c84c3c4118ee78edeb82b41cbd3b7.uiUltNumeroCancelado = Convert.ToUInt32(str.Substring(checked(str.Length - num3), num3));
+                        }
+                    }
+                    // Number of name lines, using integer division. For a 50-character name and
+                    // iCw 40: (40 + 50) / 40 = 2, plus 2 gives 4 iterations.
+                    num3 = checked(40 + sRazonSocial.Length);
+                    num3 /= iCw;
+                    num3 = checked(num3 + 2);
+                    var num5 = num3;
+                    for (var i = 1; i <= num5; i++)
+                    {
+                        c4393156bd16fc03521875431f007bccd();
+                        sMsg = Conversions.ToString('\n');
+                        c0862e8d7d343e587915e20d50ee5e438(ref sMsg, 3u);
+                        if (i == 1)
+                        {
+                            // The first line reserves 7 columns and is sent with a leading
+                            // carriage return, so its length is the padded text plus 1.
+                            sMsg = Strings.Trim(Conversions.ToString('\r')) + cc4ba4151cbbf59df44ad548066590d35(sRazonSocial, checked(iCw - 7));
+                            c0862e8d7d343e587915e20d50ee5e438(ref sMsg, checked((uint)(cc4ba4151cbbf59df44ad548066590d35(sRazonSocial, checked(iCw - 7)).Length + 1)));
+                            if (sRazonSocial.Length > checked(iCw - 7))
+                            {
+                                sRazonSocial = sRazonSocial.Remove(0, checked(iCw - 6));
+                            }
+                        }
+                        else
+                        {
+                            sMsg = cc4ba4151cbbf59df44ad548066590d35(sRazonSocial, iCw);
+                            c0862e8d7d343e587915e20d50ee5e438(ref sMsg, checked((uint)cc4ba4151cbbf59df44ad548066590d35(sRazonSocial, iCw).Length));
+                            // Once the remaining name fits in one line it is not shortened, so the
+                            // extra iterations print the same text again.
+                            if (sRazonSocial.Length > iCw)
+                            {
+                                sRazonSocial = sRazonSocial.Remove(0, iCw);
+                            }
+                        }
+                        num2 = c23e7e11731973ab2a76095b908775a68(500);
+                        if (num2 > 0u)
+                        {
+                            // A failed wait ends the loop with num2 nonzero. The check below then
+                            // skips the remaining steps and returns that status.
+                            break;
+                        }
+                        do
+                        {
+                            num2 = c00f203604a8a12756770511d537661b8();
+                        }
+                        while (num2 == 2u);
+                        num2 = cb823bb54484f2c1f0786f3b79ddb2c52();
+                        if (num2 > 0u)
+                        {
+                            break;
+                        }
+                    }
+                    // sRif is sent prefixed with "&", and its declared length includes the prefix.
+                    if (num2 == 0u)
+                    {
+                        c4393156bd16fc03521875431f007bccd();
+                        sMsg = Conversions.ToString('\n');
+                        c0862e8d7d343e587915e20d50ee5e438(ref sMsg, 3u);
+                        sMsg = "&" + sRif;
+                        c0862e8d7d343e587915e20d50ee5e438(ref sMsg, checked((uint)(sRif.Length + 1)));
+                        num2 = c23e7e11731973ab2a76095b908775a68(500);
+                        if (num2 > 0u)
+                        {
+                            num4 = num2;
+                        }
+                        else
+                        {
+                            do
+                            {
+                                num2 = c00f203604a8a12756770511d537661b8();
+                            }
+                            while (num2 == 2u);
+                            num2 = cb823bb54484f2c1f0786f3b79ddb2c52();
+                            // Type 0 adds the "Y" command, then the sNCD, sFecha and SMaquina
+                            // lines and a blank line. Any other type prints only the blank line.
+                            if (Conversions.ToDouble(sTipo) == 0.0)
+                            {
+                                if (num2 == 0u)
+                                {
+                                    c4393156bd16fc03521875431f007bccd();
+                                    sMsg = Conversions.ToString('\n');
+                                    c0862e8d7d343e587915e20d50ee5e438(ref sMsg, 3u);
+                                    sMsg = Conversions.ToString('Y');
+                                    c0862e8d7d343e587915e20d50ee5e438(ref sMsg, 1u);
+                                    num2 = c23e7e11731973ab2a76095b908775a68(500);
+                                    if (num2 > 0u)
+                                    {
+                                        num4 = num2;
+                                    }
+                                    else
+                                    {
+                                        do
+                                        {
+                                            num2 = c00f203604a8a12756770511d537661b8();
+                                        }
+                                        while (num2 == 2u);
+                                        num2 = cb823bb54484f2c1f0786f3b79ddb2c52();
+                                        if (num2 == 0u)
+                                        {
+                                            c4393156bd16fc03521875431f007bccd();
+                                            sMsg = Conversions.ToString('\n');
+                                            c0862e8d7d343e587915e20d50ee5e438(ref sMsg, 3u);
+                                            // Each text field goes out with a one-character
+                                            // prefix, so the length passed is the field length
+                                            // plus 1. A null field throws and returns 5004.
+                                            sMsg = "I" + sNCD;
+                                            c0862e8d7d343e587915e20d50ee5e438(ref sMsg, checked((uint)(sNCD.Length + 1)));
+                                            num2 = c23e7e11731973ab2a76095b908775a68(500);
+                                            if (num2 > 0u)
+                                            {
+                                                num4 = num2;
+                                            }
+                                            else
+                                            {
+                                                do
+                                                {
+                                                    num2 = c00f203604a8a12756770511d537661b8();
+                                                }
+                                                while (num2 == 2u);
+                                                num2 = cb823bb54484f2c1f0786f3b79ddb2c52();
+                                                if (num2 == 0u)
+                                                {
+                                                    c4393156bd16fc03521875431f007bccd();
+                                                    sMsg = Conversions.ToString('\n');
+                                                    c0862e8d7d343e587915e20d50ee5e438(ref sMsg, 3u);
+                                                    sMsg = "i" + sFecha;
+                                                    c0862e8d7d343e587915e20d50ee5e438(ref sMsg, checked((uint)(sFecha.Length + 1)));
+                                                    num2 = c23e7e11731973ab2a76095b908775a68(500);
+                                                    if (num2 > 0u)
+                                                    {
+                                                        num4 = num2;
+                                                    }
+                                                    else
+                                                    {
+                                                        do
+                                                        {
+                                                            num2 = c00f203604a8a12756770511d537661b8();
+                                                        }
+                                                        while (num2 == 2u);
+                                                        num2 = cb823bb54484f2c1f0786f3b79ddb2c52();
+                                                        if (num2 == 0u)
+                                                        {
+                                                            c4393156bd16fc03521875431f007bccd();
+                                                            sMsg = Conversions.ToString('\n');
+                                                            c0862e8d7d343e587915e20d50ee5e438(ref sMsg, 3u);
+                                                            sMsg = "M" + SMaquina;
+                                                            c0862e8d7d343e587915e20d50ee5e438(ref sMsg, checked((uint)(SMaquina.Length + 1)));
+                                                            num2 = c23e7e11731973ab2a76095b908775a68(500);
+                                                            if (num2 > 0u)
+                                                            {
+                                                                num4 = num2;
+                                                            }
+                                                            else
+                                                            {
+                                                                do
+                                                                {
+                                                                    num2 = c00f203604a8a12756770511d537661b8();
+                                                                }
+                                                                while (num2 == 2u);
+                                                                num2 = cb823bb54484f2c1f0786f3b79ddb2c52();
+                                                                if (num2 == 0u)
+                                                                {
+                                                                    c4393156bd16fc03521875431f007bccd();
+                                                                    sMsg = Conversions.ToString('\n');
+                                                                    c0862e8d7d343e587915e20d50ee5e438(ref sMsg, 3u);
+                                                                    // A line of iCw spaces is sent with length iCw. It
+                                                                    // is the last step, and its status is the method's
+                                                                    // result.
+                                                                    sMsg = Strings.Space(iCw);
+                                                                    c0862e8d7d343e587915e20d50ee5e438(ref sMsg, checked((uint)iCw));
+                                                                    num2 = c23e7e11731973ab2a76095b908775a68(500);
+                                                                    if (num2 > 0u)
+                                                                    {
+                                                                        num4 = num2;
+                                                                    }
+                                                                    else
+                                                                    {
+                                                                        do
+                                                                        {
+                                                                            num2 = c00f203604a8a12756770511d537661b8();
+                                                                        }
+                                                                        while (num2 == 2u);
+                                                                        num4 = cb823bb54484f2c1f0786f3b79ddb2c52();
+                                                                    }
+                                                                }
+                                                                else
+                                                                {
+                                                                    num4 = num2;
+                                                                }
+                                                            }
+                                                        }
+                                                        else
+                                                        {
+                                                            num4 = num2;
+                                                        }
+                                                    }
+                                                }
+                                                else
+                                                {
+                                                    num4 = num2;
+                                                }
+                                            }
+                                        }
+                                        else
+                                        {
+                                            num4 = num2;
+                                        }
+                                    }
+                                }
+                                else
+                                {
+                                    num4 = num2;
+                                }
+                            }
+                            else
+                            {
+                                c4393156bd16fc03521875431f007bccd();
+                                sMsg = Conversions.ToString('\n');
+                                c0862e8d7d343e587915e20d50ee5e438(ref sMsg, 3u);
+                                sMsg = Strings.Space(iCw);
+                                c0862e8d7d343e587915e20d50ee5e438(ref sMsg, checked((uint)iCw));
+                                num2 = c23e7e11731973ab2a76095b908775a68(500);
+                                if (num2 > 0u)
+                                {
+                                    num4 = num2;
+                                }
+                                else
+                                {
+                                    do
+                                    {
+                                        num2 = c00f203604a8a12756770511d537661b8();
+                                    }
+                                    while (num2 == 2u);
+                                    num4 = cb823bb54484f2c1f0786f3b79ddb2c52();
+                                }
+                            }
+                        }
+                    }
+                    else
+                    {
+                        num4 = num2;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                // The message is logged to the "Zkteco" log before the error code is set. Only
+                // this method traces exceptions.
+                OnTrace(ex.Message, "Zkteco");
+                ProjectData.SetProjectError(ex);
+                num4 = 5004u;
+                ProjectData.ClearProjectError();
+            }
+            return num4;
+        }
+
+        /// <summary>
+        /// Appends a local timestamp, for example " 05/03/24 14:07:09", to the message. Any failure
+        /// while logging is swallowed, so tracing can never raise an exception back into a printer
+        /// command.
+        /// </summary>
+        public void OnTrace(string sMessage, string sFileName = "Pnp")
+        {
+            try
+            {
+                sMessage += DateTime.Now.ToString(" dd/MM/yy HH:mm:ss");
+                THelperLog.LogWrite(sFileName, sMessage, true, true, "", "0");
+            }
+            catch
+            {
+            }
+        }
+
+        uint _FenvalixComClass.AbrirCF(string sRazonSocial, string sRif, string sTipo, string sNCD, string SMaquina, string sFecha, string sHora, int iCw = 0x28)
+        {
+            return this.AbrirCF(sRazonSocial, sRif, sTipo, sNCD, SMaquina, sFecha, sHora, iCw);
+        }
+    }
+}

@@ -1,0 +1,215 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using GarnoVio.Package;
+using GarnoVio.Package.Const;
+using GarnoVio.Package.DAL;
+using GarnoVio.Package.DTO;
+using GarnoVio.Package.LINQ;
+using Resources = CalvoTia.GarnoVio.PelvavexPOS.Message.Message;
+using GarnoVio.PelvavexPOS.Model.CashBoxModel;
+using GarnoVio.PelvavexPOS.Query;
+using CalvoTia.GarnoVio.PelvavexPOS.Models.CashBox;
+ 
+
+namespace GarnoVio.PelvavexPOS.DAL
+{
+    public partial class CashBoxDAL : TBase_ExecScript_DAL
+    {
+        private static string SqlText(string value)
+        {
+            return value == null ? null : value.Replace("'", "''");
+        }
+
+        private sealed partial class caa5298140675b25ab631aee5107d7571
+        {
+            internal void AddDenominationGroup(IGrouping<int, CashBoxDenomEncrypt> group)
+            {
+                GetDenominationDetailC detail = new GetDenominationDetailC();
+                THelperLinq.TForEach(group, denom =>
+                {
+                    GetDenominationDetailC denomination = THelperJson.TDeserializeObjectOrDefault<GetDenominationDetailC>(THelper_Encrypt_Compress.TDecrypting(denom.cdkey));
+                    if (!THelperValidate.TIsNullOrEmpty(denom.cbdkey))
+                    {
+                        PostCashBoxDenom counted = THelperJson.TDeserializeObjectOrDefault<PostCashBoxDenom>(THelper_Encrypt_Compress.TDecrypting(denom.cbdkey));
+                        detail.auditedQuantity += counted.auditedQuantity;
+                        detail.auditedAmount += counted.auditedAmount;
+                    }
+                    detail.id = denom.idDenom;
+                    detail.name = denomination.name;
+                    detail.value = denomination.value;
+                });
+                c1a79c4e33ecf2acb92fd11cc400412b4.Add(detail);
+            }
+
+            internal void AppendDenominationReport(GetDenominationDetailC detail)
+            {
+                string query = CashBoxQuery.GetReportDenominationDet
+                    .Replace("{id}", detail.id.ToString())
+                    .Replace("{name}", SqlText(detail.name))
+                    .Replace("{value}", detail.value.ToString())
+                    .Replace("{auditedQuantity}", detail.auditedQuantity.ToString())
+                    .Replace("{auditedAmount}", detail.auditedAmount.ToString())
+                    .Replace("{store}", SqlText(c256666f7bdf2c6cb6f8fde494820ee79));
+
+                cf9cbdfea10cbc60dc6dec105d33983a2 += query;
+            }
+
+            internal void AppendPaymentSummary(CashBoxDetEncryptUser cashBoxUser)
+            {
+                cda03cf9158eab5a81dac6dffe1b54b36 scope = new cda03cf9158eab5a81dac6dffe1b54b36();
+                scope.c866210fe438d413722d1aa071d479f82 = this;
+                scope.c5cebd5540429a8a24872be98de0da7ea = cashBoxUser;
+
+                //se consulta último turno del usuario que hace la petición
+
+                var turn = new TurnDAL(c0c71ceb9098696610d30886b03574567);
+                scope.cba4a93119927bd2bdc9a76cd3e3793dc = turn.GetDataTurn(scope.c5cebd5540429a8a24872be98de0da7ea.user, Convert.ToDateTime(cb23d0f38bd390167eaf2201bb639d4b8), true);
+
+                if (scope.cba4a93119927bd2bdc9a76cd3e3793dc.Data.dateInit == DateTime.MinValue)
+                    scope.cba4a93119927bd2bdc9a76cd3e3793dc.Data.dateInit = DateTime.Now;
+
+                if (scope.cba4a93119927bd2bdc9a76cd3e3793dc.Data.dateEnd == DateTime.MinValue)
+                    scope.cba4a93119927bd2bdc9a76cd3e3793dc.Data.dateEnd = DateTime.Now;
+
+                if (THelperValidate.TIsNullOrEmpty(scope.c5cebd5540429a8a24872be98de0da7ea.key))
+                    return;
+
+                //Deserializar cashBox
+
+                var datoDesencrypt = THelperJson.TDeserializeObjectOrDefault<PostCashBox>(THelper_Encrypt_Compress.TDecrypting(scope.c5cebd5540429a8a24872be98de0da7ea.key));
+
+                string resolutionQueryQuantity = CashBoxQuery.GetReportPayInstUser_Dynamic
+                                        .Replace("{user}", SqlText(scope.c5cebd5540429a8a24872be98de0da7ea.user.ToUpper()))
+                                        .Replace("{code}", TPaymentType.CodeCash)
+                                        .Replace("{amount}", datoDesencrypt.cash.ToString())
+                                        .Replace("{auditedAmount}", datoDesencrypt.cashAudited.ToString())
+                                        .Replace("{saintAmount}", datoDesencrypt.cashSaint.ToString())
+                                        .Replace("{difference}", datoDesencrypt.cashDifference.ToString())
+                                        .Replace("{namePayment}", Resources.CB_Cash(cbc87d63ed1e598a133e3173b307ed6c9))
+                                        .Replace("{store}", SqlText(c256666f7bdf2c6cb6f8fde494820ee79))
+                                        .Replace("{turn}", SqlText(scope.cba4a93119927bd2bdc9a76cd3e3793dc.Data.idturn))
+                                        .Replace("{dateInit}", scope.cba4a93119927bd2bdc9a76cd3e3793dc.Data.dateInit.ToString("yyyyMMdd HH:mm:ss"))
+                                        .Replace("{dateEnd}", scope.cba4a93119927bd2bdc9a76cd3e3793dc.Data.dateEnd.ToString("yyyyMMdd HH:mm:ss"));
+
+                c10223674b1b6296e8ef2a01e70aafa83 += resolutionQueryQuantity;
+
+                string resolutionQueryBase = CashBoxQuery.GetReportPayInstUser_Dynamic
+                                        .Replace("{user}", SqlText(scope.c5cebd5540429a8a24872be98de0da7ea.user.ToUpper()))
+                                        .Replace("{code}", TPaymentType.CodeBase)
+                                        .Replace("{amount}", datoDesencrypt.baseCash.ToString())
+                                        .Replace("{auditedAmount}", datoDesencrypt.baseCash.ToString())
+                                        .Replace("{saintAmount}", datoDesencrypt.baseCash.ToString())
+                                        .Replace("{difference}", "0")
+                                        .Replace("{namePayment}", Resources.CB_CashBase(cbc87d63ed1e598a133e3173b307ed6c9))
+                                        .Replace("{store}", SqlText(c256666f7bdf2c6cb6f8fde494820ee79))
+                                        .Replace("{turn}", SqlText(scope.cba4a93119927bd2bdc9a76cd3e3793dc.Data.idturn))
+                                        .Replace("{dateInit}", scope.cba4a93119927bd2bdc9a76cd3e3793dc.Data.dateInit.ToString("yyyyMMdd HH:mm:ss"))
+                                        .Replace("{dateEnd}", scope.cba4a93119927bd2bdc9a76cd3e3793dc.Data.dateEnd.ToString("yyyyMMdd HH:mm:ss"));
+
+                c10223674b1b6296e8ef2a01e70aafa83 += resolutionQueryBase;
+
+                THelperLinq.TForEach(datoDesencrypt.PostCashBoxDetail, scope.AppendPaymentDetail);
+                THelperLinq.TForEach(datoDesencrypt.extracts, scope.AppendExtract);
+                THelperLinq.TForEach(datoDesencrypt.income, scope.cc18701f9f1804fc88c109c9efecea09f);
+            }
+
+            internal void AppendDenominations(CashBoxDetEncryptUser cashBoxUser)
+            {
+                c6532727bf02ad5138edde023d43a5c06 scope = new c6532727bf02ad5138edde023d43a5c06();
+                scope.cf2e9fb347cbd17cd91466d070dfb37d9 = this;
+                scope.ce6914f4376d4eda851bac70463eef170 = cashBoxUser;
+
+                //se consulta último turno del usuario que hace la petición
+
+                var turn = new TurnDAL(c0c71ceb9098696610d30886b03574567);
+                scope.cba4a93119927bd2bdc9a76cd3e3793dc = turn.GetDataTurn(scope.ce6914f4376d4eda851bac70463eef170.user, Convert.ToDateTime(cb23d0f38bd390167eaf2201bb639d4b8), true);
+
+                if (scope.cba4a93119927bd2bdc9a76cd3e3793dc.Data.dateInit == DateTime.MinValue)
+                    scope.cba4a93119927bd2bdc9a76cd3e3793dc.Data.dateInit = DateTime.Now;
+
+                if (scope.cba4a93119927bd2bdc9a76cd3e3793dc.Data.dateEnd == DateTime.MinValue)
+                    scope.cba4a93119927bd2bdc9a76cd3e3793dc.Data.dateEnd = DateTime.Now;
+
+                if (THelperValidate.TIsNullOrEmpty(scope.ce6914f4376d4eda851bac70463eef170.key))
+                    return;
+
+                //Deserializar cashBox
+
+                var datoDesencrypt = THelperJson.TDeserializeObjectOrDefault<PostCashBox>(THelper_Encrypt_Compress.TDecrypting(scope.ce6914f4376d4eda851bac70463eef170.key));
+
+                THelperLinq.TForEach(datoDesencrypt.PostCashBoxDenom, scope.ca6a15b07b3a4be134b377cd0679eccc3);
+            }
+        }
+
+        private sealed class PaymentInstrumentGroup
+        {
+            public TListGeneric_DTO<TInfoEstatus_DTO, GetSaintValues> saintValues;
+            public caa5298140675b25ab631aee5107d7571 owner;
+
+            internal void AddPaymentInstrument(IGrouping<string, CashBoxDetEncryptV2> group)
+            {
+                GetPaymentInstrumentC detail = new GetPaymentInstrumentC();
+                THelperLinq.TForEach(group, payment =>
+                {
+                    if (!THelperValidate.TIsNullOrEmpty(payment.cbdkey))
+                    {
+                        PostCashBoxDetail counted = THelperJson.TDeserializeObjectOrDefault<PostCashBoxDetail>(THelper_Encrypt_Compress.TDecrypting(payment.cbdkey));
+                        detail.auditedAmount += counted.auditedAmount;
+                        detail.saintAmount += counted.saintAmount;
+                        detail.difference += counted.difference;
+                    }
+                    detail.idPayment = payment.id;
+                    detail.name = payment.name;
+
+                    if (saintValues.Info.IsOK)
+                    {
+                        List<GetSaintValues> values = THelperLinq.TWhereIf(saintValues.Data, x => x.id == payment.id).ToList();
+                        if (!THelperValidate.TIsNullOrEmpty<GetSaintValues>(values))
+                            detail.saintAmount = values[0].amount;
+                    }
+                });
+                owner.c3fdc9025bfcade73952b5d44b101d4d8.Add(detail);
+            }
+        }
+
+        private sealed partial class cda03cf9158eab5a81dac6dffe1b54b36
+        {
+            public CashBoxDetEncryptUser c5cebd5540429a8a24872be98de0da7ea;
+            public TClassGeneric_DTO<TInfoEstatus_DTO, TurnModel> cba4a93119927bd2bdc9a76cd3e3793dc;
+            public caa5298140675b25ab631aee5107d7571 c866210fe438d413722d1aa071d479f82;
+
+            internal void AppendPaymentDetail(PostCashBoxDetail cashBex)
+            {
+                string cashBoxDetailInsert = CashBoxQuery.GetReportPayInstUser
+                    .Replace("{user}", SqlText(c5cebd5540429a8a24872be98de0da7ea.user.ToUpper()))
+                    .Replace("{code}", SqlText(cashBex.idPayment.ToUpper()))
+                    .Replace("{amount}", cashBex.amount.ToString())
+                    .Replace("{auditedAmount}", cashBex.auditedAmount.ToString())
+                    .Replace("{saintAmount}", cashBex.saintAmount.ToString())
+                    .Replace("{difference}", cashBex.difference.ToString())
+                    .Replace("{store}", SqlText(c866210fe438d413722d1aa071d479f82.c256666f7bdf2c6cb6f8fde494820ee79))
+                    .Replace("{turn}", SqlText(cba4a93119927bd2bdc9a76cd3e3793dc.Data.idturn))
+                    .Replace("{dateInit}", cba4a93119927bd2bdc9a76cd3e3793dc.Data.dateInit.ToString("yyyyMMdd HH:mm:ss"))
+                    .Replace("{dateEnd}", cba4a93119927bd2bdc9a76cd3e3793dc.Data.dateEnd.ToString("yyyyMMdd HH:mm:ss"));
+
+                c866210fe438d413722d1aa071d479f82.c10223674b1b6296e8ef2a01e70aafa83 += cashBoxDetailInsert;
+            }
+
+            internal void AppendExtract(ExtractsV2 extract)
+            {
+                string extractInsert = CashBoxQuery.Insert_RptSpExtractsUser
+                    .Replace("{idExtract}", extract.id.ToString())
+                    .Replace("{nameExtract}", SqlText(extract.name.ToString()))
+                    .Replace("{amountExtract}", extract.amount.ToString())
+                    .Replace("{storeExtract}", SqlText(c866210fe438d413722d1aa071d479f82.c256666f7bdf2c6cb6f8fde494820ee79))
+                    .Replace("{user}", SqlText(c5cebd5540429a8a24872be98de0da7ea.user))
+                    .Replace("{turn}", SqlText(cba4a93119927bd2bdc9a76cd3e3793dc.Data.idturn))
+                    .Replace("{dateInitExtract}", cba4a93119927bd2bdc9a76cd3e3793dc.Data.dateInit.ToString("yyyyMMdd HH:mm:ss"))
+                    .Replace("{dateEndExtract}", cba4a93119927bd2bdc9a76cd3e3793dc.Data.dateEnd.ToString("yyyyMMdd HH:mm:ss"));
+
+                c866210fe438d413722d1aa071d479f82.ce3293618feed650ae347873394a2b1d5 += extractInsert;
+            }
+        }
+    }
+}

@@ -1,0 +1,563 @@
+using System;
+using System.Collections.Generic;
+using GarnoVio.Package;
+using GarnoVio.PelvavexPOS.Util;
+
+namespace GarnoVio.PelvavexPOS.Model
+{
+    /// <summary>
+    /// CashBoxModel only groups the nested cash-box types. Its constructor does no setup and no
+    /// nested type depends on an instance of it.
+    /// </summary>
+    public class CashBoxModel
+    {
+        public CashBoxModel(){}
+
+		/// <summary>
+		/// Template carries a whole shift: base cash, declared, audited and saint cash, payment
+		/// instruments, denominations, expenses, income, symbols and movements. Nothing here keeps
+		/// cashDifference in step with the other cash fields; whoever fills the object must set it.
+		/// </summary>
+		public class Template
+		{
+			public Template(){}
+			
+			private decimal _cash; public decimal cash { get { return _cash; } set { _cash = value; } }
+			private decimal _baseCash; public decimal baseCash { get { return _baseCash; } set { _baseCash = value; } }
+			private int _id; public int id { get { return _id; } set { _id = value; } }
+			private string _user; public string user { get { return _user; } set { _user = value; } }
+			private string _userS; public string userS { get { return _userS; } set { _userS = value; } }
+			private string _bOffice; public string bOffice { get { return _bOffice; } set { _bOffice = value; } }
+			private int _status; public int status { get { return _status; } set { _status = value; } }
+			private decimal _amount; public decimal amount { get { return _amount; } set { _amount = value; } }
+			private decimal _cashAudited; public decimal cashAudited { get { return _cashAudited; } set { _cashAudited = value; } }
+			/// <summary>
+			/// DateTime fields default to DateTime.MinValue when not set. A missing review, start
+			/// or end date shows up as that value, not as null.
+			/// </summary>
+			private DateTime _reviewDate; public DateTime reviewDate { get { return _reviewDate; } set { _reviewDate = value; } }
+			private DateTime _iDate; public DateTime iDate { get { return _iDate; } set { _iDate = value; } }
+			private DateTime _fDate; public DateTime fDate { get { return _fDate; } set { _fDate = value; } }
+			private DateTime _cDate; public DateTime cDate { get { return _cDate; } set { _cDate = value; } }
+			private decimal _cashSaint; public decimal cashSaint { get { return _cashSaint; } set { _cashSaint = value; } }
+			private decimal _cashDifference; public decimal cashDifference { get { return _cashDifference; } set { _cashDifference = value; } }
+			/// <summary>
+			/// comments starts as an empty string, so reading it on a fresh instance never yields
+			/// null. Assigning null is still allowed.
+			/// </summary>
+			private string _comments = ""; public string comments { get { return _comments; } set { _comments = value; } }
+			/// <summary>
+			/// All list properties in this class start as null, not empty. Callers must create the
+			/// list before adding to it and check for null before enumerating.
+			/// </summary>
+			private List<GetDenominationDetail> _GetDenominationDetail; public List<GetDenominationDetail> GetDenominationDetail { get { return _GetDenominationDetail; } set { _GetDenominationDetail = value; } }
+			private List<GetPaymentInstrument> _GetPaymentInstrument; public List<GetPaymentInstrument> GetPaymentInstrument { get { return _GetPaymentInstrument; } set { _GetPaymentInstrument = value; } }
+			private List<ExtractsV2> _extracts; public List<ExtractsV2> extracts { get { return _extracts; } set { _extracts = value; } }
+			private List<ExtractsV2> _income; public List<ExtractsV2> income { get { return _income; } set { _income = value; } }
+			private List<GenericInfoModel.GetGenericInfo> _symbols; public List<GenericInfoModel.GetGenericInfo> symbols { get { return _symbols; } set { _symbols = value; } }
+			private List<Movement.GetMovement> _tblMovement; public List<Movement.GetMovement> tblMovement { get { return _tblMovement; } set { _tblMovement = value; } }
+		}
+
+        /// <summary>
+        /// One payment method within a shift. amount, originalAmount, saintAmount, auditedAmount
+        /// and difference are independent fields; no property computes one from another.
+        /// </summary>
+        public class GetPaymentInstrument
+        {
+			private string _id; public string id { get { return _id; } set { _id = value; } }
+			private string _name; public string name { get { return _name; } set { _name = value; } }
+			/// <summary>
+			/// The getter always derives match from currencyId through
+			/// THelperConvert.TToAlgoritNumber and never reads _match. A value assigned here,
+			/// including one set during JSON deserialization, is stored but never returned, so
+			/// change currencyId to change match.
+			/// </summary>
+			private string _match = ""; public string match { get { return THelperConvert.TToAlgoritNumber(currencyId.ToString()); } set { _match = value; } }
+			/// <summary>
+			/// factor starts at 1, so a multiply by factor leaves an omitted amount unchanged. The
+			/// other classes default factor to decimal zero, so a multiply there gives 0.
+			/// </summary>
+			private decimal _factor = 1; public decimal factor { get { return _factor; } set { _factor = value; } }
+			/// <summary>
+			/// New instances start with currencyId 5 unless a caller or deserializer overwrites it.
+			/// match then derives from 5 too, so a payload that omits currencyId is not treated as
+			/// currency 0.
+			/// </summary>
+			private int _currencyId = 5; public int currencyId { get { return _currencyId; } set { _currencyId = value; } }
+			private decimal _amount; public decimal amount { get { return _amount; } set { _amount = value; } }
+			private decimal _originalAmount; public decimal originalAmount { get { return _originalAmount; } set { _originalAmount = value; } }
+			private decimal _saintAmount; public decimal saintAmount { get { return _saintAmount; } set { _saintAmount = value; } }
+			private decimal _auditedAmount; public decimal auditedAmount { get { return _auditedAmount; } set { _auditedAmount = value; } }
+			private decimal _difference; public decimal difference { get { return _difference; } set { _difference = value; } }
+		}
+
+		public class SymbolList
+		{
+			private int _currencyId; public int currencyId { get { return _currencyId; } set { _currencyId = value; } }
+			private string _symbol; public string symbol { get { return _symbol; } set { _symbol = value; } }
+		}
+
+
+		public class GetDenominationDetail
+        {
+			private int _id; public int id { get { return _id; } set { _id = value; } }
+			private string _name; public string name { get { return _name; } set { _name = value; } }
+			private decimal _value; public decimal value { get { return _value; } set { _value = value; } }
+			/// <summary>
+			/// Unlike GetPaymentInstrument, factor has no initializer here and is 0 unless set. A
+			/// product with factor is zero when the value is missing.
+			/// </summary>
+			private decimal _factor; public decimal factor { get { return _factor; } set { _factor = value; } }
+			private int _currencyId; public int currencyId { get { return _currencyId; } set { _currencyId = value; } }
+			/// <summary>
+			/// As in GetPaymentInstrument, match is always recomputed from currencyId and the
+			/// setter's value is never read back. Reading match calls the helper each time.
+			/// </summary>
+			private string _match = ""; public string match { get { return THelperConvert.TToAlgoritNumber(currencyId.ToString()); } set { _match = value; } }
+			private decimal _quantityDeclared; public decimal quantityDeclared { get { return _quantityDeclared; } set { _quantityDeclared = value; } }
+			private decimal _auditedQuantity; public decimal auditedQuantity { get { return _auditedQuantity; } set { _auditedQuantity = value; } }
+			private decimal _amount; public decimal amount { get { return _amount; } set { _amount = value; } }
+			private decimal _auditedAmount; public decimal auditedAmount { get { return _auditedAmount; } set { _auditedAmount = value; } }
+		}
+
+		/// <summary>
+		/// Request shape for saving a shift. Payment lines go in PostCashBoxDetail and bill and
+		/// coin counts go in PostCashBoxDenom, unlike the Get* lists used in Template.
+		/// </summary>
+		public class PostCashBox
+		{
+			private int _id; public int id { get { return _id; } set { _id = value; } }
+			private string _user; public string user { get { return _user; } set { _user = value; } }
+			private string _userS; public string userS { get { return _userS; } set { _userS = value; } }
+			private string _bOffice; public string bOffice { get { return _bOffice; } set { _bOffice = value; } }
+			private decimal _baseCash; public decimal baseCash { get { return _baseCash; } set { _baseCash = value; } }
+			private int _status; public int status { get { return _status; } set { _status = value; } }
+			private decimal _amount; public decimal amount { get { return _amount; } set { _amount = value; } }
+			private decimal _auditedAmount; public decimal auditedAmount { get { return _auditedAmount; } set { _auditedAmount = value; } }
+			private decimal _cashAudited; public decimal cashAudited { get { return _cashAudited; } set { _cashAudited = value; } }
+			private decimal _cash; public decimal cash { get { return _cash; } set { _cash = value; } }
+			private decimal _cashSaint; public decimal cashSaint { get { return _cashSaint; } set { _cashSaint = value; } }
+			private decimal _cashDifference; public decimal cashDifference { get { return _cashDifference; } set { _cashDifference = value; } }
+			private DateTime _reviewDate; public DateTime reviewDate { get { return _reviewDate; } set { _reviewDate = value; } }
+			private DateTime _iDate; public DateTime iDate { get { return _iDate; } set { _iDate = value; } }
+			private DateTime _fDate; public DateTime fDate { get { return _fDate; } set { _fDate = value; } }
+			/// <summary>
+			/// comments defaults to an empty string as in Template. Only an explicit null
+			/// assignment leaves it null.
+			/// </summary>
+			private string _comments = ""; public string comments { get { return _comments; } set { _comments = value; } }
+			private List<ExtractsV2> _extracts; public List<ExtractsV2> extracts { get { return _extracts; } set { _extracts = value; } }
+			private List<ExtractsV2> _income; public List<ExtractsV2> income { get { return _income; } set { _income = value; } }
+			/// <summary>
+			/// PostCashBoxDetail and PostCashBoxDenom are null until assigned. A request body
+			/// without these arrays leaves them null, not empty.
+			/// </summary>
+			private List<PostCashBoxDetail> _PostCashBoxDetail; public List<PostCashBoxDetail> PostCashBoxDetail { get { return _PostCashBoxDetail; } set { _PostCashBoxDetail = value; } }
+			private List<PostCashBoxDenom> _PostCashBoxDenom; public List<PostCashBoxDenom> PostCashBoxDenom { get { return _PostCashBoxDenom; } set { _PostCashBoxDenom = value; } }
+			private List<Movement.GetMovement> _tblMovement; public List<Movement.GetMovement> tblMovement { get { return _tblMovement; } set { _tblMovement = value; } }
+		}
+
+		/// <summary>
+		/// idPayment is a string here but an int in CashierSaintMount. Converting between the two
+		/// needs a parse that can fail on non-numeric ids.
+		/// </summary>
+		public class PostCashBoxDetail
+		{
+			private string _idPayment; public string idPayment { get { return _idPayment; } set { _idPayment = value; } }
+			private decimal _amount; public decimal amount { get { return _amount; } set { _amount = value; } }
+			private decimal _auditedAmount; public decimal auditedAmount { get { return _auditedAmount; } set { _auditedAmount = value; } }
+			private decimal _saintAmount; public decimal saintAmount { get { return _saintAmount; } set { _saintAmount = value; } }
+			private decimal _difference; public decimal difference { get { return _difference; } set { _difference = value; } }
+			private decimal _factor; public decimal factor { get { return _factor; } set { _factor = value; } }
+			private int _currencyId; public int currencyId { get { return _currencyId; } set { _currencyId = value; } }
+			private int _order; public int order { get { return _order; } set { _order = value; } }
+		}
+
+		/// <summary>
+		/// totalAmount and auditedAmount are stored as given and are never computed from quantity
+		/// and value in this class.
+		/// </summary>
+		public class PostCashBoxDenom
+		{
+			private int _idDenom; public int idDenom { get { return _idDenom; } set { _idDenom = value; } }
+			private decimal _quantityDeclared; public decimal quantityDeclared { get { return _quantityDeclared; } set { _quantityDeclared = value; } }
+			private decimal _auditedQuantity; public decimal auditedQuantity { get { return _auditedQuantity; } set { _auditedQuantity = value; } }
+			private decimal _totalAmount; public decimal totalAmount { get { return _totalAmount; } set { _totalAmount = value; } }
+			private decimal _auditedAmount; public decimal auditedAmount { get { return _auditedAmount; } set { _auditedAmount = value; } }
+			private decimal _value; public decimal value { get { return _value; } set { _value = value; } }
+			private string _name; public string name { get { return _name; } set { _name = value; } }
+		}
+
+		/// <summary>
+		/// Dates in the encrypted records are strings, not DateTime, so their format is whatever
+		/// the writer used. Comparing or sorting them compares text.
+		/// </summary>
+		public class CashBoxEncrypt
+		{
+			private int _id; public int id { get { return _id; } set { _id = value; } }
+			private string _key; public string key { get { return _key; } set { _key = value; } }
+			private string _bOffice; public string bOffice { get { return _bOffice; } set { _bOffice = value; } }
+			private string _iDate; public string iDate { get { return _iDate; } set { _iDate = value; } }
+			private string _fDate; public string fDate { get { return _fDate; } set { _fDate = value; } }
+			private string _regDate; public string regDate { get { return _regDate; } set { _regDate = value; } }
+			private decimal _amount; public decimal amount { get { return _amount; } set { _amount = value; } }
+			private string _cDate; public string cDate { get { return _cDate; } set { _cDate = value; } }
+		}
+
+		/// <summary>
+		/// idCashBox is an int here but a string in CashBoxDetEncrypt and TemplateKey. Joining
+		/// these records needs a conversion.
+		/// </summary>
+		public class CashBoxDenomEncrypt
+		{
+			private int _id; public int id { get { return _id; } set { _id = value; } }
+			private int _idCashBox; public int idCashBox { get { return _idCashBox; } set { _idCashBox = value; } }
+			private int _idDenom; public int idDenom { get { return _idDenom; } set { _idDenom = value; } }
+			private string _cdkey; public string cdkey{ get { return _cdkey; } set { _cdkey = value; } }
+			private string _cbdkey; public string cbdkey { get { return _cbdkey; } set { _cbdkey = value; } }
+			private decimal _factor; public decimal factor { get { return _factor; } set { _factor = value; } }
+			private int _currencyId; public int currencyId { get { return _currencyId; } set { _currencyId = value; } }
+			private int _order; public int order { get { return _order; } set { _order = value; } }
+		}
+
+		public class CashBoxDetEncrypt
+		{
+			private int _id; public int id { get { return _id; } set { _id = value; } }
+			/// <summary>
+			/// This idCashBox is a string, unlike the int in CashBoxDenomEncrypt.
+			/// </summary>
+			private string _idCashBox; public string idCashBox { get { return _idCashBox; } set { _idCashBox = value; } }
+			private string _key; public string key { get { return _key; } set { _key = value; } }
+		}
+
+		public class CashBoxFactorEncrypt
+		{
+			private int _id; public int id { get { return _id; } set { _id = value; } }
+			private string _key; public string key { get { return _key; } set { _key = value; } }
+			private int _currencyId; public int currencyId { get { return _currencyId; } set { _currencyId = value; } }
+			private decimal _factor; public decimal factor { get { return _factor; } set { _factor = value; } }
+		}
+
+		/// <summary>
+		/// Every id field here is a string, including idDenom, which is an int in PostCashBoxDenom
+		/// and CashBoxDenomEncrypt.
+		/// </summary>
+		public class TemplateKey
+		{
+			private int _id; public int id { get { return _id; } set { _id = value; } }
+			private string _idCashBox; public string idCashBox { get { return _idCashBox; } set { _idCashBox = value; } }
+			private string _idDenom; public string idDenom { get { return _idDenom; } set { _idDenom = value; } }
+			private string _CBDKey; public string CBDKey { get { return _CBDKey; } set { _CBDKey = value; } }
+			private string _CDKey; public string CDKey { get { return _CDKey; } set { _CDKey = value; } }
+			private string _Country; public string Country { get { return _Country; } set { _Country = value; } }
+		}
+
+		public class CashBoxDetEncryptV2
+		{
+			private string _id; public string id { get { return _id; } set { _id = value; } }
+			private string _name; public string name { get { return _name; } set { _name = value; } }
+			private decimal _factor; public decimal factor { get { return _factor; } set { _factor = value; } }
+			private int _currencyId; public int currencyId { get { return _currencyId; } set { _currencyId = value; } }
+			private string _cbdkey; public string cbdkey { get { return _cbdkey; } set { _cbdkey = value; } }
+			private int _order; public int order { get { return _order; } set { _order = value; } }
+		}
+
+		public class CashBoxDetEncryptUser
+		{
+			private string _id; public string id { get { return _id; } set { _id = value; } }
+			private string _key; public string key { get { return _key; } set { _key = value; } }
+			private string _user; public string user { get { return _user; } set { _user = value; } }
+			private string _name; public string name { get { return _name; } set { _name = value; } }
+		}
+
+		public class CurrencyAmountDetail
+		{
+			private string _id; public string id { get { return _id; } set { _id = value; } }
+			private string _name; public string name { get { return _name; } set { _name = value; } }
+			private List<CurrencyAmountDetailList> _detail; public List<CurrencyAmountDetailList> detail { get { return _detail; } set { _detail = value; } }
+		}
+
+		/// <summary>
+		/// factor, amount and currencyAmount are strings, so their number formatting is kept as
+		/// produced. Arithmetic on them needs a parse that can fail or depend on culture.
+		/// </summary>
+		public class CurrencyAmountDetailList
+        {
+			private string _factor; public string factor { get { return _factor; } set { _factor = value; } }
+			private string _amount; public string amount { get { return _amount; } set { _amount = value; } }
+			private string _currencyAmount; public string currencyAmount { get { return _currencyAmount; } set { _currencyAmount = value; } }
+		}
+
+		/// <summary>
+		/// This is the flattened form of CurrencyAmountDetail with one of its list rows. Like that
+		/// row, the numbers are strings.
+		/// </summary>
+		public class CurrencyAmountDetailGroup
+        {
+			private string _id; public string id { get { return _id; } set { _id = value; } }
+			private string _name; public string name { get { return _name; } set { _name = value; } }
+			private string _factor; public string factor { get { return _factor; } set { _factor = value; } }
+			private string _amount; public string amount { get { return _amount; } set { _amount = value; } }
+			private string _currencyAmount; public string currencyAmount { get { return _currencyAmount; } set { _currencyAmount = value; } }
+		}
+
+		public class GetCashierEncrypt
+        {
+			private string _codusua; public string codusua { get { return _codusua; } set { _codusua = value; } }
+			private string _cashierName; public string cashierName { get { return _cashierName; } set { _cashierName = value; } }
+			private string _id; public string id { get { return _id; } set { _id = value; } }
+			private string _key; public string key { get { return _key; } set { _key = value; } }
+			private string _user; public string user { get { return _user; } set { _user = value; } }
+			private string _boffice; public string boffice { get { return _boffice; } set { _boffice = value; } }
+			private string _idate; public string idate { get { return _idate; } set { _idate = value; } }
+			private string _fdate; public string fdate { get { return _fdate; } set { _fdate = value; } }
+		}
+
+		/// <summary>
+		/// isValid is a plain flag. Nothing here ties it to difference being zero.
+		/// </summary>
+		public class Cashier
+        {
+			private int _idCashBox; public int idCashBox { get { return _idCashBox; } set { _idCashBox = value; } }
+			private string _userId; public string userId { get { return _userId; } set { _userId = value; } }
+			private string _cashierName; public string cashierName { get { return _cashierName; } set { _cashierName = value; } }
+			private decimal _auditedAmount; public decimal auditedAmount { get { return _auditedAmount; } set { _auditedAmount = value; } }
+			private decimal _saintAmount; public decimal saintAmount { get { return _saintAmount; } set { _saintAmount = value; } }
+			private decimal _difference; public decimal difference { get { return _difference; } set { _difference = value; } }
+			private bool _isValid; public bool isValid { get { return _isValid; } set { _isValid = value; } }
+		}
+
+		/// <summary>
+		/// HorarioEncrypt matches Horario plus key and upDate, with all dates as strings.
+		/// </summary>
+		public class HorarioEncrypt
+        {
+			private int _id; public int id { get { return _id; } set { _id = value; } }
+			private string _idCountry; public string idCountry { get { return _idCountry; } set { _idCountry = value; } }
+			private string _bOffice; public string bOffice { get { return _bOffice; } set { _bOffice = value; } }
+			private string _key; public string key { get { return _key; } set { _key = value; } }
+			private string _upDate; public string upDate { get { return _upDate; } set { _upDate = value; } }
+			private string _regDate; public string regDate { get { return _regDate; } set { _regDate = value; } }
+		}
+
+		public class Horario
+		{
+			private int _id; public int id { get { return _id; } set { _id = value; } }
+			private string _idCountry; public string idCountry { get { return _idCountry; } set { _idCountry = value; } }
+			private string _bOffice; public string bOffice { get { return _bOffice; } set { _bOffice = value; } }
+			private string _regDate; public string regDate { get { return _regDate; } set { _regDate = value; } }
+		}
+
+		/// <summary>
+		/// Consolidated daily view. Lists default to null, and zReport may hold several fiscal
+		/// reports for the same date.
+		/// </summary>
+		public class TemplateConsolidated
+		{
+			private int _id; public int id { get { return _id; } set { _id = value; } }
+			private DateTime _date; public DateTime date { get { return _date; } set { _date = value; } }
+			private string _user; public string user { get { return _user; } set { _user = value; } }
+			private decimal _baseCash; public decimal baseCash { get { return _baseCash; } set { _baseCash = value; } }
+			private decimal _amount; public decimal amount { get { return _amount; } set { _amount = value; } }
+			private decimal _auditedAmount; public decimal auditedAmount { get { return _auditedAmount; } set { _auditedAmount = value; } }
+			private decimal _cashAuditedAmount; public decimal cashAuditedAmount { get { return _cashAuditedAmount; } set { _cashAuditedAmount = value; } }
+			private decimal _cashSaintAmount; public decimal cashSaintAmount { get { return _cashSaintAmount; } set { _cashSaintAmount = value; } }
+			private decimal _cashDifferenceAmount; public decimal cashDifferenceAmount { get { return _cashDifferenceAmount; } set { _cashDifferenceAmount = value; } }
+			private List<GetDenominationDetailC> _denominationDetail; public List<GetDenominationDetailC> denominationDetail { get { return _denominationDetail; } set { _denominationDetail = value; } }
+			private List<GetPaymentInstrumentC> _paymentInstrument; public List<GetPaymentInstrumentC> paymentInstrument { get { return _paymentInstrument; } set { _paymentInstrument = value; } }
+			private List<Cashier> _cashier; public List<Cashier> cashier { get { return _cashier; } set { _cashier = value; } }
+			private List<ZReport> _zReport; public List<ZReport> zReport { get { return _zReport; } set { _zReport = value; } }
+			private List<ExtractsV2> _extracts; public List<ExtractsV2> extracts { get { return _extracts; } set { _extracts = value; } }
+			private List<ExtractsV2> _income; public List<ExtractsV2> income { get { return _income; } set { _income = value; } }
+			private List<GenericInfoModel.GetGenericInfo> _symbols; public List<GenericInfoModel.GetGenericInfo> symbols { get { return _symbols; } set { _symbols = value; } }
+		}
+
+		public class GetPaymentInstrumentC
+        {
+			private string _idPayment; public string idPayment { get { return _idPayment; } set { _idPayment = value; } }
+			private string _name; public string name { get { return _name; } set { _name = value; } }
+			private int _order; public int order { get { return _order; } set { _order = value; } }
+			/// <summary>
+			/// match here also derives only from currencyId. Setting it has no visible effect, so
+			/// two instances with equal currencyId always report equal match.
+			/// </summary>
+			private string _match = ""; public string match { get { return THelperConvert.TToAlgoritNumber(currencyId.ToString()); } set { _match = value; } }
+			private decimal _factor; public decimal factor { get { return _factor; } set { _factor = value; } }
+			private int _currencyId; public int currencyId { get { return _currencyId; } set { _currencyId = value; } }
+			private decimal _auditedAmount; public decimal auditedAmount { get { return _auditedAmount; } set { _auditedAmount = value; } }
+			private decimal _saintAmount; public decimal saintAmount { get { return _saintAmount; } set { _saintAmount = value; } }
+			private decimal _difference; public decimal difference { get { return _difference; } set { _difference = value; } }
+			private decimal _amount; public decimal amount { get { return _amount; } set { _amount = value; } }
+		}
+
+		/// <summary>
+		/// numZ and serial are strings, so leading zeros survive. Sorting by numZ is textual; "10"
+		/// sorts before "9".
+		/// </summary>
+		public class ZReport
+		{
+			private string _numZ; public string numZ { get { return _numZ; } set { _numZ = value; } }
+			private string _stage; public string stage { get { return _stage; } set { _stage = value; } }
+			private string _serial; public string serial { get { return _serial; } set { _serial = value; } }
+			private decimal _amount; public decimal amount { get { return _amount; } set { _amount = value; } }
+		}
+
+		public class GetDenominationDetailC
+        {
+			private int _id; public int id { get { return _id; } set { _id = value; } }
+			private string _name; public string name { get { return _name; } set { _name = value; } }
+			private decimal _factor; public decimal factor { get { return _factor; } set { _factor = value; } }
+			private int _currencyId; public int currencyId { get { return _currencyId; } set { _currencyId = value; } }
+			/// <summary>
+			/// match follows currencyId on every read, as in the other denomination and payment
+			/// classes. Anything that groups or joins on match gets the same grouping as on
+			/// currencyId run through the helper.
+			/// </summary>
+			private string _match = ""; public string match { get { return THelperConvert.TToAlgoritNumber(currencyId.ToString()); } set { _match = value; } }
+			private decimal _value; public decimal value { get { return _value; } set { _value = value; } }
+			private decimal _auditedQuantity; public decimal auditedQuantity { get { return _auditedQuantity; } set { _auditedQuantity = value; } }
+			private decimal _auditedAmount; public decimal auditedAmount { get { return _auditedAmount; } set { _auditedAmount = value; } }
+		}
+
+		/// <summary>
+		/// symbol comes with each value. currencyId is kept alongside it, so amount and
+		/// originalAmount can be told apart per currency.
+		/// </summary>
+		public class GetSaintValues
+        {
+			private string _id; public string id { get { return _id; } set { _id = value; } }
+			private string _name; public string name { get { return _name; } set { _name = value; } }
+			private string _symbol; public string symbol { get { return _symbol; } set { _symbol = value; } }
+			private decimal _amount; public decimal amount { get { return _amount; } set { _amount = value; } }
+			private decimal _originalAmount; public decimal originalAmount { get { return _originalAmount; } set { _originalAmount = value; } }
+			private int _currencyId; public int currencyId { get { return _currencyId; } set { _currencyId = value; } }
+		}
+
+		/// <summary>
+		/// Extracts holds supplier data, but the shift classes carry ExtractsV2, which keeps only
+		/// id, name, amount and currencyId.
+		/// </summary>
+		public class Extracts
+        {
+			private int _id; public int id { get { return _id; } set { _id = value; } }
+			private string _bOffice; public string bOffice { get { return _bOffice; } set { _bOffice = value; } }
+			private string _sellType; public string sellType { get { return _sellType; } set { _sellType = value; } }
+			private string _dNumber; public string dNumber { get { return _dNumber; } set { _dNumber = value; } }
+			private string _idProv; public string idProv { get { return _idProv; } set { _idProv = value; } }
+			private string _nameProv; public string nameProv { get { return _nameProv; } set { _nameProv = value; } }
+			private decimal _amount; public decimal amount { get { return _amount; } set { _amount = value; } }
+			private int _currencyId; public int currencyId { get { return _currencyId; } set { _currencyId = value; } }
+		}
+
+		public class ExtractsV2
+		{
+			private int _id; public int id { get { return _id; } set { _id = value; } }
+			/// <summary>
+			/// name defaults to an empty string, but id, amount and currencyId default to zero. An
+			/// expense or income entry built without values reads as amount 0 in currency 0.
+			/// </summary>
+			private string _name = ""; public string name { get { return _name; } set { _name = value; } }
+			private decimal _amount; public decimal amount { get { return _amount; } set { _amount = value; } }
+			private int _currencyId; public int currencyId { get { return _currencyId; } set { _currencyId = value; } }
+		}
+
+		public class AuditCashBox
+        {
+			private int _id; public int id { get { return _id; } set { _id = value; } }
+			private string _bOffice; public string bOffice { get { return _bOffice; } set { _bOffice = value; } }
+			/// <summary>
+			/// type, status and statusBefore are bare ints with no range checks here. Any int is
+			/// accepted.
+			/// </summary>
+			private int _type; public int type { get { return _type; } set { _type = value; } }
+			private string _reason; public string reason { get { return _reason; } set { _reason = value; } }
+			private int _status; public int status { get { return _status; } set { _status = value; } }
+			private int _statusBefore; public int statusBefore { get { return _statusBefore; } set { _statusBefore = value; } }
+		}
+
+		/// <summary>
+		/// PutCashBoxAudit carries statusBefore next to status, so the prior state travels with the
+		/// change request.
+		/// </summary>
+		public class PutCashBoxAudit
+		{
+			private string _user; public string user { get { return _user; } set { _user = value; } }
+			private string _bOffice; public string bOffice { get { return _bOffice; } set { _bOffice = value; } }
+			private int _status; public int status { get { return _status; } set { _status = value; } }
+			private DateTime _iDate; public DateTime iDate { get { return _iDate; } set { _iDate = value; } }
+			private DateTime _fDate; public DateTime fDate { get { return _fDate; } set { _fDate = value; } }
+			private int _type; public int type { get { return _type; } set { _type = value; } }
+			private string _reason; public string reason { get { return _reason; } set { _reason = value; } }
+			private int _statusBefore; public int statusBefore { get { return _statusBefore; } set { _statusBefore = value; } }
+		}
+
+		public class InfoUserCB
+        {
+			private string _id; public string id { get { return _id; } set { _id = value; } }
+			private string _name; public string name { get { return _name; } set { _name = value; } }
+			private int _status; public int status { get { return _status; } set { _status = value; } }
+			/// <summary>
+			/// isRegister is an int, not a bool. Any nonzero value is possible and nothing here
+			/// limits it to 0 or 1.
+			/// </summary>
+			private int _isRegister; public int isRegister { get { return _isRegister; } set { _isRegister = value; } }
+			private int _idCashBox; public int idCashBox { get { return _idCashBox; } set { _idCashBox = value; } }
+		}
+
+		public class InfoUserCBKey
+		{
+			private string _id; public string id { get { return _id; } set { _id = value; } }
+			private string _name; public string name { get { return _name; } set {_name = value; } }
+			private string _key; public string key { get { return _key; } set { _key = value; } }
+			private int _status; public int status { get { return _status; } set { _status = value; } }
+			private int _isRegister; public int isRegister { get { return _isRegister; } set { _isRegister = value; } }
+			private int _idCashBox; public int idCashBox { get { return _idCashBox; } set { _idCashBox = value; } }
+		}
+		public class SaintCash
+		{
+			private List<CashierSaintMount> _mounts; public List<CashierSaintMount> mounts { get { return _mounts; } set { _mounts = value; } }
+        }
+		public class CashierSaintMount
+		{
+			private int _idPayment; public int idPayment { get { return _idPayment; } set { _idPayment = value; } }
+			private string _namePayment; public string namePayment { get { return _namePayment; } set { _namePayment = value; } }
+			private decimal _declared; public decimal declared { get { return _declared; } set { _declared = value; } }
+			private decimal _audited; public decimal audited { get { return _audited; } set { _audited = value; } }
+			private decimal _saint; public decimal saint { get { return _saint; } set { _saint = value; } }			
+			private decimal _difference; public decimal difference { get { return _difference; } set { _difference = value; } }
+        }
+
+		/// <summary>
+		/// status is a string here, while the other classes use int. Compare it as text.
+		/// </summary>
+		public class CashBoxCons
+        {
+			private int _id; public int id { get { return _id; } set { _id = value; } }
+			private string _user; public string user { get { return _user; } set { _user = value; } }
+			private string _key; public string key { get { return _key; } set { _key = value; } }
+			private string _status; public string status { get { return _status; } set { _status = value; } }
+
+		}
+
+		/// <summary>
+		/// The currency and factor belong to the group and sit beside the per-denomination currency
+		/// and factor in denoms. This class does nothing to keep the two equal.
+		/// </summary>
+		public class DenomMult
+        {
+			private int _currencyId; public int currencyId { get { return _currencyId; } set { _currencyId = value; } }
+			private decimal _factor; public decimal factor { get { return _factor; } set { _factor = value; } }
+			private List<GetDenominationDetail> _denoms; public List<GetDenominationDetail> denoms { get { return _denoms; } set { _denoms = value; } }
+		}
+
+		/// <summary>
+		/// tranQty is an int count, while amountBs and amountDs are decimal totals.
+		/// </summary>
+		public class GetTranValues
+        {
+			private decimal _amountBs; public decimal amountBs { get { return _amountBs; } set { _amountBs = value; } }
+			private decimal _amountDs; public decimal amountDs { get { return _amountDs; } set { _amountDs = value; } }
+			private int _tranQty; public int tranQty { get { return _tranQty; } set { _tranQty = value; } }
+		}
+	}
+}

@@ -1,0 +1,401 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using GarnoVio.Package;
+using GarnoVio.Package.SQLite;
+using GarnoVio.Project.Model.TFreeForm_DTO;
+
+
+namespace GarnoVio.Project
+{
+    public static class TFreeForm_BLL
+    {
+
+        /// <summary>
+        /// Both paths sit in a DB folder under the application base directory, joined with
+        /// backslash separators.
+        /// </summary>
+        public static string _DBGarnoVioFreeForm = AppDomain.CurrentDomain.BaseDirectory + "\\DB\\DBGarnoVioFreeForm.db";
+        public static string _DBGarnoVioFreeFormHistory = AppDomain.CurrentDomain.BaseDirectory + "\\DB\\DBGarnoVioFreeFormHistory.db";
+
+        #region DB Control
+        /// <summary>
+        /// Creates the main database file, then the table only if creation reported error 0;
+        /// returns the library's error code and message, or -1 and the exception text.
+        /// </summary>
+        public static (int, string) TInitDBSQLiteFreeForm()
+        {
+            int nRecords = -1;
+            string sRecords = "";
+
+            // The local function writes the captured locals, so whatever it was last called with
+            // is what the method returns.
+            void TFreeFormErrorMsg(int nError, string sMessage)
+            {
+                nRecords = nError;
+                sRecords = sMessage;
+            }
+
+            TDBMSQLite objSQLite = new TDBMSQLite();
+            try
+            {
+                objSQLite.CreateBD(_DBGarnoVioFreeForm, true, ExtBDSqlite.bdsqlite);
+                TFreeFormErrorMsg(objSQLite.Error, objSQLite.Mensaje);
+                // A nonzero code from database creation skips table creation and is returned
+                // unchanged.
+                if (nRecords == 0)
+                {
+                    objSQLite.CreateTable<FreeForm_Model>(_DBGarnoVioFreeForm, true, ExtBDSqlite.bdsqlite);
+                    TFreeFormErrorMsg(objSQLite.Error, objSQLite.Mensaje);
+                }
+                return (nRecords, sRecords);
+            }
+            catch (Exception e)
+            {
+                TFreeFormErrorMsg(-1, e.Message);
+                return (nRecords, sRecords);
+            }
+            finally
+            {
+                objSQLite = null;
+            }
+        }
+
+        /// <summary>
+        /// Same steps as the main store but against the history file, using the same model and
+        /// table.
+        /// </summary>
+        public static (int, string) TInitDBSQLiteFreeFormHistory()
+        {
+            int nRecords = -1;
+            string sRecords = "";
+
+            void TFreeFormErrorMsg(int nError, string sMessage)
+            {
+                nRecords = nError;
+                sRecords = sMessage;
+            }
+
+            TDBMSQLite objSQLite = new TDBMSQLite();
+            try
+            {
+                objSQLite.CreateBD(_DBGarnoVioFreeFormHistory, true, ExtBDSqlite.bdsqlite);
+                TFreeFormErrorMsg(objSQLite.Error, objSQLite.Mensaje);
+                if (nRecords == 0)
+                {
+                    objSQLite.CreateTable<FreeForm_Model>(_DBGarnoVioFreeFormHistory, true, ExtBDSqlite.bdsqlite);
+                    TFreeFormErrorMsg(objSQLite.Error, objSQLite.Mensaje);
+                }
+                return (nRecords, sRecords);
+            }
+            catch (Exception e)
+            {
+                TFreeFormErrorMsg(-1, e.Message);
+                return (nRecords, sRecords);
+            }
+            finally
+            {
+                objSQLite = null;
+            }
+        }
+
+        /// <summary>
+        /// Inserts only after the database and table are confirmed; any init failure is returned
+        /// without touching the data.
+        /// </summary>
+        public static (int, string) TInsertFreeForm(this FreeForm_Model Obj)
+        {
+            int nRecords = -1;
+            string sRecords = "";
+
+            void TFreeFormErrorMsg(int nError, string sMessage)
+            {
+                nRecords = nError;
+                sRecords = sMessage;
+            }
+
+            (nRecords, sRecords) = TInitDBSQLiteFreeForm();
+            TFreeFormErrorMsg(nRecords, sRecords);
+
+            if (nRecords == 0)
+            {
+                TDBMSQLite objSQLite = new TDBMSQLite();
+                try
+                {
+                    // The insert's return value is replaced by the error code on the next line, so
+                    // callers receive 0 on success, not a row count.
+                    nRecords = objSQLite.Insert<FreeForm_Model>(_DBGarnoVioFreeForm, Obj, true, ExtBDSqlite.bdsqlite);
+                    TFreeFormErrorMsg(objSQLite.Error,objSQLite.Mensaje);
+                    return (nRecords, sRecords);
+                }
+                catch (Exception e)
+                {
+                    TFreeFormErrorMsg(-1, e.Message);
+                    return (nRecords, sRecords);
+                }
+                finally
+                {
+                    objSQLite = null;
+                }
+            }
+            return (nRecords, sRecords);
+        }
+
+        /// <summary>
+        /// History inserts go to the separate history file, not the main store.
+        /// </summary>
+        public static (int, string) TInsertFreeFormHistory(this FreeForm_Model Obj)
+        {
+            int nRecords = -1;
+            string sRecords = "";
+
+            void TFreeFormErrorMsg(int nError, string sMessage)
+            {
+                nRecords = nError;
+                sRecords = sMessage;
+            }
+
+            (nRecords, sRecords) = TInitDBSQLiteFreeFormHistory();
+            TFreeFormErrorMsg(nRecords, sRecords);
+
+            if (nRecords == 0)
+            {
+                TDBMSQLite objSQLite = new TDBMSQLite();
+                try
+                {
+                    nRecords = objSQLite.Insert<FreeForm_Model>(_DBGarnoVioFreeFormHistory, Obj, true, ExtBDSqlite.bdsqlite);
+                    TFreeFormErrorMsg(objSQLite.Error, objSQLite.Mensaje);
+                    return (nRecords, sRecords);
+                }
+                catch (Exception e)
+                {
+                    TFreeFormErrorMsg(-1, e.Message);
+                    return (nRecords, sRecords);
+                }
+                finally
+                {
+                    objSQLite = null;
+                }
+            }
+            return (nRecords, sRecords);
+        }
+
+        public static (int, string, FreeForm_Model) TGetFreeForm(this string sCode, int nIndex)
+        {
+            int nRecords = -1;
+            string sRecords = "";
+            // Returned as is on empty results or failure, so callers never get a null model.
+            FreeForm_Model NullValue = new FreeForm_Model();
+
+            void TFreeFormErrorMsg(int nError, string sMessage)
+            {
+                nRecords = nError;
+                sRecords = sMessage;
+            }
+
+            try
+            {
+                (nRecords, sRecords) = TInitDBSQLiteFreeForm();
+                TFreeFormErrorMsg(nRecords, sRecords);
+                if(nRecords == 0)
+                {
+                    TDBMSQLite objSQLite = new TDBMSQLite();
+                    string sSql = "SELECT * FROM FreeForm_ModelTable" +
+                    " WHERE " +
+                    " Code = " + "'" + (sCode ?? "").Replace("'", "''") + "'" + " ";
+
+                    List<FreeForm_Model> q = objSQLite.GetList<FreeForm_Model>(_DBGarnoVioFreeForm, sSql, true, ExtBDSqlite.bdsqlite);
+
+                    TFreeFormErrorMsg(objSQLite.Error, objSQLite.Mensaje);
+                    if (nRecords == 0)
+                    {
+                        if (!q.TIsNullOrEmpty())
+                        {
+                            // Only the first match is used if several rows share a code.
+                            NullValue = q[0];
+
+                            if (!THelperValidate.TIsNull(NullValue))
+                            {
+                                // The age check runs only when nIndex is positive; with zero or
+                                // less the record is returned untouched.
+                                if(nIndex > 0)
+                                {
+                                    // Validacion de los dias de la factura, si es mayor a 5
+                                    // eliminar la factura.
+                                    int nDays;
+                                    nDays = THelperDateTime.TDateDiff(NullValue.DateRecords, DateTime.Now, TDateInterval.Day);
+                                    // Five or more days counts as expired, so a record exactly
+                                    // five days old is removed from the main store.
+                                    if (nDays >= 5)
+                                    {
+                                        // The record was already read, so it is still returned to
+                                        // the caller after being deleted here.
+                                        NullValue.Key.TDeleteFreeForm();
+                                        TFreeFormErrorMsg(0, THelperMessage.FORM_SUCESS_DEFAULT);
+                                    }
+                                }
+
+                            }
+                            else
+                            {
+                                // A null first row is reported as status 0 with the empty-form
+                                // message rather than as an error.
+                                TFreeFormErrorMsg(0, THelperMessage.FORM_EMPTY);
+                            }
+                        }
+                        else
+                        {
+                            // No matching code is not an error: status 0, and the caller gets the
+                            // blank model created at the start.
+                            TFreeFormErrorMsg(0, THelperMessage.FORM_SUCESS_DEFAULT);
+                        }
+                    }
+                    objSQLite = null;
+                }
+                return (nRecords, sRecords, NullValue);
+            }
+            catch (Exception e) {
+                TFreeFormErrorMsg(-1, e.Message);
+                return (nRecords, sRecords, NullValue);
+            }
+        }
+
+        /// <summary>
+        /// Removes every row with the given code; no match is not an error, and the result reports
+        /// only the library's error state.
+        /// </summary>
+        public static (int, string) TDeleteFreeForm(this string sCode)
+        {
+            int nRecords = -1;
+            string sRecords = "";
+
+            void TFreeFormErrorMsg(int nError, string sMessage)
+            {
+                nRecords = nError;
+                sRecords = sMessage;
+            }
+
+            TDBMSQLite objSQLite = new TDBMSQLite();
+            try
+            {
+                int Result;
+                Result = objSQLite.ExecuteTran(_DBGarnoVioFreeForm,
+                 " Delete From FreeForm_ModelTable Where Code =" + "'" + (sCode ?? "").Replace("'", "''") + "'",
+                 true, ExtBDSqlite.bdsqlite);
+
+                TFreeFormErrorMsg(objSQLite.Error, objSQLite.Mensaje);
+                return (nRecords, sRecords);
+            }
+            catch (Exception e)
+            {
+                TFreeFormErrorMsg(-1, e.Message);
+                return (nRecords, sRecords);
+            }
+            finally
+            {
+                objSQLite = null;
+            }
+        }
+
+        public static (int, string, List<FreeForm_Model>) TGetAllFreeForm()
+        {
+            int nRecords = -1;
+            string sRecords = "";
+            // Starts empty so a failure before the read still returns a non-null list.
+            List<FreeForm_Model> NullValue = new List<FreeForm_Model>();
+
+            void TFreeFormErrorMsg(int nError, string sMessage)
+            {
+                nRecords = nError;
+                sRecords = sMessage;
+            }
+
+            try
+            {
+
+                (nRecords, sRecords) = TInitDBSQLiteFreeForm();
+                TFreeFormErrorMsg(nRecords, sRecords);
+                if (nRecords == 0)
+                {
+                    TDBMSQLite objSQLite = new TDBMSQLite();
+                    string sSql = "SELECT * FROM FreeForm_ModelTable ";
+
+                    NullValue = objSQLite.GetList<FreeForm_Model>(_DBGarnoVioFreeForm, sSql, true, ExtBDSqlite.bdsqlite);
+
+                    TFreeFormErrorMsg(objSQLite.Error, objSQLite.Mensaje);
+                    if (nRecords == 0)
+                    {
+                        if (!NullValue.TIsNullOrEmpty())
+                        {
+                            //// Update
+                            List<string> OCodes = new List<string>();
+                            foreach (FreeForm_Model Obj in NullValue)
+                            {
+                                // Each code is quoted with inner quotes doubled, so the joined
+                                // string is ready to drop into an IN (...) list, e.g. 'A1','B''2'.
+                                OCodes.Add("'" + (Obj.Code ?? "").Replace("'", "''") + "'");
+                            }
+                            // Only reached with at least one code, so the IN list is never empty.
+                            string sValues = string.Join(",", OCodes.ToArray());
+                            // The update's result is discarded, so the returned list holds the
+                            // rows as read, before IsPrinting was set, and the status reflects
+                            // only the read.
+                            sValues.TUpdateFreeFormPrinting(1);
+
+                        }
+                        else
+                        {
+                            TFreeFormErrorMsg(0, THelperMessage.FORM_SUCESS_DEFAULT);
+                        }
+                    }
+                    objSQLite = null;
+                }
+                return (nRecords, sRecords, NullValue);
+            }
+            catch (Exception e)
+            {
+                TFreeFormErrorMsg(-1, e.Message);
+                return (nRecords, sRecords, NullValue);
+            }
+        }
+
+        /// <summary>
+        /// Sets IsPrinting on all listed codes in one statement; nIsPrinting is written as a
+        /// number, e.g. 1.
+        /// </summary>
+        public static (int, string) TUpdateFreeFormPrinting(this string sValues, int nIsPrinting)
+        {
+            int nRecords = -1;
+            string sRecords = "";
+
+            void TFreeFormErrorMsg(int nError, string sMessage)
+            {
+                nRecords = nError;
+                sRecords = sMessage;
+            }
+
+            TDBMSQLite objSQLite = new TDBMSQLite();
+            try
+            {
+                int Result;
+                Result = objSQLite.ExecuteTran(_DBGarnoVioFreeForm,
+                 string.Format("Update FreeForm_ModelTable Set IsPrinting={0} Where Code In ({1})", nIsPrinting, sValues),
+                 true, ExtBDSqlite.bdsqlite);
+
+                TFreeFormErrorMsg(objSQLite.Error, objSQLite.Mensaje);
+                return (nRecords, sRecords);
+            }
+            catch (Exception e)
+            {
+                TFreeFormErrorMsg(-1, e.Message);
+                return (nRecords, sRecords);
+            }
+            finally
+            {
+                objSQLite = null;
+            }
+        }
+        #endregion DB Control
+
+    }
+}

@@ -1,0 +1,194 @@
+using System;
+using System.Globalization;
+using GarnoVio.Package.SQLite;
+using GarnoVio.Package.Tool;
+using GarnoVio.Project.Model.Zinli_Sqlite;
+
+namespace GarnoVio.Project
+{
+    public static class TSqliteZinli
+    {
+        public static string _DBGarnoVioCodeZinli = AppDomain.CurrentDomain.BaseDirectory
+            + "SistemaGarnoVioPost.slt";
+
+        #region SqliteConfig
+        public static (int nRes, string sRes) TInitDBSQLiteCodeZinli()
+        {
+            int nRes = Glob.FALSE;
+            string sRes = "";
+
+            TDBMSQLite Obj = new TDBMSQLite();
+            try
+            {
+                Obj.CreateBD(TSqliteZinli._DBGarnoVioCodeZinli, false, ExtBDSqlite.SQLite3);
+                TProccess(Obj.Error, Obj.Mensaje, ref nRes, ref sRes);
+
+                if (Obj.Error == Glob.FALSE)
+                {
+                    //Create Table
+                    bool bCorrecto = Obj.CreateTable
+                    <TZinli_Model>(TSqliteZinli._DBGarnoVioCodeZinli, 
+                    true, ExtBDSqlite.SQLite3);
+                    TProccess(Obj.Error, Obj.Mensaje, ref nRes, ref sRes);
+                }
+            }
+            catch (Exception err)
+            {
+                TProccess(Glob.TRY_CATCH_ERROR, err.Message, ref nRes, ref sRes);
+            }
+            finally
+            {
+                Obj = null;
+            }
+
+            return (nRes, sRes);
+        }
+        #endregion
+
+        #region Zinli_Models
+        public static (int nRes, string sRes, long nId) TInsertCodeZinli
+            (this TZinli_Model Obj)
+        {
+            int nRes = Glob.FALSE;
+            string sRes = "";
+            long nId = 0;
+
+            var datInit = TInitDBSQLiteCodeZinli();
+            TProccess(datInit.nRes, datInit.sRes, Glob.SUCCESS_EXE, 
+                ref nRes, ref sRes, ref nId);
+
+            if (nRes == Glob.TRUE)
+            {
+                TDBMSQLite SQLObj = new TDBMSQLite();
+                try
+                {
+                    int nResInt = SQLObj.Insert
+                        <TZinli_Model>(TSqliteZinli._DBGarnoVioCodeZinli, Obj,
+                        true, ExtBDSqlite.SQLite3);
+
+                    TProccess(SQLObj.Error, SQLObj.Mensaje, nResInt, ref nRes, ref sRes, ref nId);
+                }
+                catch (Exception err)
+                {
+                    TProccess(Glob.TRY_CATCH_ERROR, err.Message, Glob.SUCCESS_EXE, 
+                        ref nRes, ref sRes, ref nId);
+                }
+                finally
+                {
+                    SQLObj = null;
+                }
+            }
+
+            return (nRes, sRes, nId);
+        }
+
+        public static (int nRes, string sRes) TUpdateSyncCodeZinli
+            (long nId)
+        {
+            int nRes = Glob.FALSE;
+            string sRes = "";
+
+            TDBMSQLite SQLObj = new TDBMSQLite();
+            try
+            {
+                int nResInt = SQLObj.ExecuteTran(
+                TSqliteZinli._DBGarnoVioCodeZinli,
+                $"UPDATE l68_Zinli " +
+                $"SET sync = 1 " +
+                $", updated = '{DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")}' " +
+                $"WHERE id = {nId}",
+                true, ExtBDSqlite.SQLite3);
+
+                TProccess(SQLObj.Error, SQLObj.Mensaje, ref nRes, ref sRes);
+            }
+            catch (Exception err)
+            {
+                TProccess(Glob.TRY_CATCH_ERROR, err.Message, ref nRes, ref sRes);
+            }
+            finally
+            {
+                SQLObj = null;
+            }
+
+            return (nRes, sRes);
+        }
+
+        public static (int nRes, string sRes) TUpdateStatusCodeZinli
+            (long nId, string sKey, int isAuto)
+        {
+            int nRes = Glob.FALSE;
+            string sRes = "";
+
+            TDBMSQLite SQLObj = new TDBMSQLite();
+            try
+            {
+                int nResInt = SQLObj.ExecuteTran(
+                TSqliteZinli._DBGarnoVioCodeZinli,
+                $"UPDATE l67_Zinli " +
+                $"SET key = '{sKey?.Replace("'", "''")}', auto = {isAuto} " +
+                $"WHERE id = {nId}",
+                true, ExtBDSqlite.SQLite3);
+
+                TProccess(SQLObj.Error, SQLObj.Mensaje, ref nRes, ref sRes);
+            }
+            catch (Exception err)
+            {
+                TProccess(Glob.TRY_CATCH_ERROR, err.Message, ref nRes, ref sRes);
+            }
+            finally
+            {
+                SQLObj = null;
+            }
+
+            return (nRes, sRes);
+        }
+        
+        public static (int nRes, string sRes) TUpdateKeyAmountZelle
+            (long nId, string sKey, decimal dAmount)
+        {
+            int nRes = Glob.FALSE;
+            string sRes = "";
+
+            TDBMSQLite SQLObj = new TDBMSQLite();
+            try
+            {
+                int nResInt = SQLObj.ExecuteTran(
+                TSqliteZinli._DBGarnoVioCodeZinli,
+                $"UPDATE a86_Zelle " +
+                $"SET key = '{sKey?.Replace("'", "''")}', dAmount = {dAmount.ToString(CultureInfo.InvariantCulture)} " +
+                $"WHERE id = {nId}",
+                true, ExtBDSqlite.SQLite3);
+
+                TProccess(SQLObj.Error, SQLObj.Mensaje, ref nRes, ref sRes);
+            }
+            catch (Exception err)
+            {
+                TProccess(Glob.TRY_CATCH_ERROR, err.Message, ref nRes, ref sRes);
+            }
+            finally
+            {
+                SQLObj = null;
+            }
+
+            return (nRes, sRes);
+        }
+        #endregion
+
+        #region Tools
+        private static void TProccess(int cError, string cMensaje, ref int nRes, 
+            ref string sRes)
+        {
+            nRes = cError;
+            sRes = cMensaje;
+        }
+
+        private static void TProccess(int cError, string cMensaje, long nResInt,
+            ref int nRes, ref string sRes, ref long nId)
+        {
+            nRes = cError;
+            sRes = cMensaje;
+            nId = nResInt;
+        }
+        #endregion
+    }
+}

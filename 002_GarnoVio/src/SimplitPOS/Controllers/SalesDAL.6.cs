@@ -1,0 +1,400 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using GarnoVio.Package;
+using static GarnoVio.Package.Helper;
+using static GarnoVio.Package.THelperNetCore;
+using static GarnoVio.Package.THelperJson;
+using static GarnoVio.Package.THelperDateTime;
+using static GarnoVio.Package.THelperString;
+using static GarnoVio.Package.THelperBase;
+using static GarnoVio.Package.THelperValidate;
+using GarnoVio.Package.LINQ;
+using GarnoVio.Package.SQLite;
+using GarnoVio.Package.DTO;
+using GarnoVio.Project.BLL;
+using GarnoVio.Spooler.DTO;
+using GarnoVio.PerSimplitPos.Model;
+using GarnoVio.SimplitPOS.Model.SalesModel;
+using GarnoVio.SimplitPOS.DAL;
+
+namespace GarnoVio.SimplitPOS.Controllers
+{
+    public partial class SalesDAL : TBase_GarnoVioProject
+    {
+        /// <summary>
+        /// Builds the spooler invoice document from a POS sale. The result carries data only when
+        /// the spooler configuration read succeeds. Any exception is logged and turned into an
+        /// internal-server-error status instead of propagating.
+        /// </summary>
+        public TClassGeneric_DTO<TInfoEstatus_DTO, FactModel> SimplitToSpooler(Sales simplitSale, string sKey)
+        {
+            var tClassGeneric_DTO = new TClassGeneric_DTO<TInfoEstatus_DTO, FactModel>();
+            var sAFACT = new SAFACT();
+            var sAITEMFAC = new SAITEMFAC();
+            var sASEPRFAC = new SASEPRFAC();
+            var sAIPAVTA = new SAIPAVTA();
+            PrintJson printJson = new PrintJson();
+            var lstItemFac = new List<SAITEMFAC>();
+            var lstIpaVta = new List<SAIPAVTA>();
+            var lstSeriales = new List<SASEPRFAC>();
+            bool _bDebug = true;
+            string strCnxDB = TFuncSP.GetCnx(sKey);
+            try
+            {
+                tClassGeneric_DTO.Info.OK();
+                tClassGeneric_DTO.Info.Traza("Simplit => Salespooler", _bDebug);
+                tClassGeneric_DTO.Info.Traza("JSON Entrada: " + TSerializeObjectOrDefault(simplitSale), _bDebug);
+                TDBMSQLite tDBMSQLite = new TDBMSQLite();
+                List<TblConfigSpooler> list = tDBMSQLite.GetList<TblConfigSpooler>(TFuncSP._sBD, _bDebug, ExtBDSqlite.db);
+                if (tDBMSQLite.Error == 0)
+                {
+                    // A Sitef lot takes precedence over a VPOS lot when both are present. When
+                    // neither is present, SPTipoProv and SPLote keep their defaults.
+                    if (!TIsNullOrEmpty(simplitSale.lotSitef))
+                    {
+                        sAFACT.SPTipoProv = 1;
+                        sAFACT.SPLote = simplitSale.lotSitef;
+                    }
+                    else if (!TIsNullOrEmpty(simplitSale.lotVpos))
+                    {
+                        sAFACT.SPTipoProv = 2;
+                        sAFACT.SPLote = simplitSale.lotVpos;
+                    }
+                    // Only the first configuration row is used. If the list is empty, the indexer
+                    // throws and the catch reports a server error.
+                    TConf conf = THelperJson.TDeserializeObjectOrDefault<TConf>(list[0].JsonConfig);
+                    tClassGeneric_DTO.Info.Traza("TINY => IsRapido", _bDebug);
+                    sAFACT.NewKey = simplitSale.NewKey;
+                    sAFACT.NumeroD = simplitSale.numberD;
+                    sAFACT.TipoFac = simplitSale.salesType;
+                    sAFACT.CodUsua = simplitSale.userId;
+                    sAFACT.CodEsta = simplitSale.stageId;
+                    sAFACT.Descrip = simplitSale.clientName;
+                    sAFACT.ID3 = simplitSale.id3;
+                    sAFACT.CodVend = simplitSale.sellerId;
+                    sAFACT.DescVend = simplitSale.sellerName;
+                    sAFACT.Monto = simplitSale.amount;
+                    sAFACT.MtoTotal = simplitSale.totalAmount;
+                    // Cash-back is folded into the cash amount, so CancelE is cancelE plus
+                    // cashBack.
+                    sAFACT.CancelE = simplitSale.cancelE + simplitSale.cashBack;
+                    sAFACT.CancelT = simplitSale.cancelT;
+                    sAFACT.Contado = simplitSale.counted;
+                    sAFACT.Credito = simplitSale.credit;
+                    sAFACT.TExento = simplitSale.exempt;
+                    // Both discount fields are summed into one document discount.
+                    sAFACT.Descuentos = simplitSale.discount1 + simplitSale.discount2;
+                    sAFACT.CodSucu = simplitSale.bOffice;
+                    sAFACT.Direc1 = simplitSale.clientAddress1;
+                    sAFACT.Direc2 = simplitSale.clientAddress2;
+                    sAFACT.CodClie = simplitSale.clientId;
+                    sAFACT.DescripClie = simplitSale.clientName;
+                    // The IGTF amount is the taxable base of the sale-tax entry with itemRate 3,
+                    // or zero when there is none. Single() throws if two such entries exist, and
+                    // the catch below reports that as a server error.
+                    sAFACT.IGTFAmount = ((simplitSale.saleTax.Count((TaxSale _) => _.itemRate == 3) > 0) ? simplitSale.saleTax.Where((TaxSale _) => _.itemRate == 3).Single().taxable : 0m);
+                    // NEG sales are typed "N"; every other sale type is typed "C".
+                    if (sAFACT.TipoFac == "NEG")
+                    {
+                        sAFACT.Tipo = "N";
+                    }
+                    else
+                    {
+                        sAFACT.Tipo = "C";
+                    }
+                    // Returns carry the originating invoice number, partial number and date so the
+                    // spooler can link them.
+                    if (sAFACT.TipoFac == "DEV")
+                    {
+                        Devol devol = new Devol();
+                        devol.NumeroF = simplitSale.numF;
+                        devol.NumeroP = simplitSale.numP;
+                        devol.Fecha = simplitSale.dateE;
+                        sAFACT.DevDet = devol;
+                    }
+                    tClassGeneric_DTO.Info.Traza("TINY => Construyendo Documento", _bDebug);
+                    // The document date is the server's local time when the conversion runs, not a
+                    // date taken from the sale.
+                    sAFACT.FechaE = DateTime.Now;
+                    sAFACT.Telef = "";
+                    sAFACT.CancelC = _Zero;
+                    sAFACT.CancelI = _Zero;
+                    sAFACT.CancelA = _Zero;
+                    sAFACT.NroUnico = 0;
+                    sAFACT.NumeroR = "";
+                    sAFACT.DescripExt = "";
+                    sAFACT.TGravable = simplitSale.amount;
+                    sAFACT.RetenIVA = _Zero;
+                    sAFACT.Notas1 = "";
+                    sAFACT.Notas2 = "";
+                    sAFACT.Notas3 = "";
+                    tClassGeneric_DTO.Info.Traza("TINY => Creando ITEMFAC", _bDebug);
+                    // Each sale detail produces one item line and one tax line, kept at matching
+                    // positions in the two lists. FAC sales fill Total and add to MtoExento; other
+                    // types fill TotalIva, PrecioPla and NumeroP instead.
+                    THelperLinq.TForEach(simplitSale.saleDetail, delegate (SalesDetail _)
+                    {
+                        if (simplitSale.salesType == "FAC")
+                        {
+                            bool _2 = TIsNullOrEmpty(_.itemVoucher);
+                            string value = "0";
+                            string itemCodigo = _.itemCodigo;
+                            string qty = (_2 ? value : _.itemVoucher);
+                            // The item code is the product code, "XGL" and the voucher, or "0"
+                            // without a voucher. For example, "A12" with no voucher gives
+                            // "A12XGL0".
+                            sAITEMFAC.CodItem = string.Concat(itemCodigo, "XGL", qty);
+                            sAITEMFAC.DescItem = _.itemNombre;
+                            sAIPAVTA.CodMone = "BSF";
+                            int itemAlicuota = _.itemAlicuota;
+                            string monto;
+                            // Rate 1 lines are taxed in group "GRA" using itemTasaya as the
+                            // amount. All other rates are treated as exempt and use the taxable
+                            // base itemTotalBi.
+                            if (itemAlicuota == 1)
+                            {
+                                monto = _.itemTasaya;
+                                // Going through double and "N2" rounds the amount to two decimals
+                                // using the current culture. For example, "1234.567" becomes
+                                // "1,234.57", which decimal.Parse then reads as 1234.57.
+                                monto = double.Parse(monto).ToString("N2");
+                                sAIPAVTA.Monto = decimal.Parse(monto);
+                                sAIPAVTA.CodIva = _.itemTasa;
+                                sAIPAVTA.CodGrupo = "GRA";
+                                sAIPAVTA.MontoGR = decimal.Parse(monto);
+                                // The rate-group amount is Monto times TotaliZAdor, rounded to 2
+                                // places away from zero. For example, 10.25 × 1.5 = 15.375 becomes
+                                // 15.38.
+                                sAIPAVTA.MontoRG = Math.Round(decimal.Parse(monto) * THelperNetCore.TParseDecimal(sAFACT.TotaliZAdor), 2, MidpointRounding.AwayFromZero);
+                            }
+                            else
+                            {
+                                monto = _.itemTotalBi;
+                                monto = double.Parse(monto).ToString("N2");
+                                sAIPAVTA.Monto = decimal.Parse(monto);
+                                sAIPAVTA.CodIva = "EXENTO";
+                                sAIPAVTA.CodGrupo = "EXENTO";
+                                sAIPAVTA.MontoEX = decimal.Parse(monto);
+                            }
+                            // MtoExento accumulates every line's amount, taxed or exempt, and only
+                            // for FAC sales.
+                            sAFACT.MtoExento += decimal.Parse(monto);
+                            // The seller is overwritten on each line, so the last detail's seller
+                            // wins.
+                            sAFACT.VENDEDOR = _.itemVendedor;
+                            long? id = _.id;
+                            sAITEMFAC.NumeroD = ((!id.HasValue) ? "" : id.Value.ToString());
+                            sAIPAVTA.CodMoneOri = "BSF";
+                            sAITEMFAC.Total = decimal.Parse(_.itemTotalNeto);
+                            sAIPAVTA.MontoOri = decimal.Parse(monto);
+                            sAITEMFAC.PrecioOri = decimal.Parse(_.itemPrecioNeto);
+                            sAITEMFAC.Cantidad = _.itemCantidad;
+                            sAITEMFAC.DescuentoP = TParseDecimal(_.itemDesc1porciento);
+                            sAITEMFAC.CByBarras = _.itemCodigo;
+                            sAITEMFAC.Costo = TParseDecimal(_.itemCosto);
+                            sAITEMFAC.Precio = decimal.Parse(_.itemPrecioNeto);
+                            sAITEMFAC.PorcDesc = TParseDecimal(_.itemDesc1porciento);
+                            sAITEMFAC.MontoDesk = TParseDecimal(_.itemDescUnitario);
+                            sAITEMFAC.Largo = _.itemLargo;
+                            sAITEMFAC.Ancho = _.itemAncho;
+                            sAITEMFAC.Alto = _.itemAlto;
+                            sAITEMFAC.Renglon = TParseShort(_.itemRenglon);
+                            sAITEMFAC.ItemPeso = TParseInt(_.itemPeso);
+                            sAITEMFAC.Serial = _.itemSerial;
+                            sAITEMFAC.Pcompra = TParseDecimal(_.itemPrecioCompra);
+                            sAITEMFAC.Barras = _.itemBarraAlt;
+                            sAITEMFAC.BlockTara = _.itemBarraAlt;
+                            sAITEMFAC.Marca = _.itemMarca;
+                            sAITEMFAC.Red_Des = decimal.Parse(_.itemDescUnitario);
+                            sAITEMFAC.MontoIva = decimal.Parse(_.itemTasaya);
+                            sAIPAVTA.CodGrupO = "FRA";
+                            lstItemFac.Add(sAITEMFAC);
+                            lstIpaVta.Add(sAIPAVTA);
+                            // New instances are created after adding because the lists hold
+                            // references. Reusing the same objects would make every entry mirror
+                            // the last line.
+                            sAITEMFAC = new SAITEMFAC();
+                            sAIPAVTA = new SAIPAVTA();
+                        }
+                        else
+                        {
+                            sAITEMFAC.NumeroD = _.itemNumeroD;
+                            bool _2 = TIsNullOrEmpty(_.itemVoucher);
+                            string value = "0";
+                            string itemCodigo = _.itemCodigo;
+                            string qty = (_2 ? value : _.itemVoucher);
+                            sAITEMFAC.CodItem = string.Concat(itemCodigo, "XGL", qty);
+                            sAITEMFAC.DescItem = _.itemNombre;
+                            sAIPAVTA.CodMone = "BSF";
+                            int itemAlicuota = _.itemAlicuota;
+                            string monto;
+                            if (itemAlicuota == 1)
+                            {
+                                monto = _.itemTasaya;
+                                monto = double.Parse(monto).ToString("N2");
+                                sAIPAVTA.Monto = decimal.Parse(monto);
+                                sAIPAVTA.CodIva = _.itemTasa;
+                                sAIPAVTA.CodGrupo = "GRA";
+                                sAIPAVTA.MontoGR = decimal.Parse(monto);
+                                sAIPAVTA.MontoRG = Math.Round(decimal.Parse(monto) * THelperNetCore.TParseDecimal(sAFACT.TotaliZAdor), 2, MidpointRounding.AwayFromZero);
+                            }
+                            else
+                            {
+                                monto = _.itemTotalBi;
+                                monto = double.Parse(monto).ToString("N2");
+                                sAIPAVTA.Monto = decimal.Parse(monto);
+                                sAIPAVTA.CodIva = "EXENTO";
+                                sAIPAVTA.CodGrupo = "EXENTO";
+                                sAIPAVTA.MontoEX = decimal.Parse(monto);
+                            }
+                            sAFACT.VENDEDOR = _.itemVendedor;
+                            long? id = _.id;
+                            sAITEMFAC.NumeroD = ((!id.HasValue) ? "" : id.Value.ToString());
+                            sAIPAVTA.CodMoneOri = "BSF";
+                            sAITEMFAC.TotalIva = decimal.Parse(_.itemTotalNeto);
+                            sAIPAVTA.MontoOri = decimal.Parse(monto);
+                            sAITEMFAC.PrecioOri = decimal.Parse(_.itemPrecioNeto);
+                            sAITEMFAC.Cantidad = _.itemCantidad;
+                            sAITEMFAC.DescuentoP = TParseDecimal(_.itemDesc1porciento);
+                            sAITEMFAC.CByBarras = _.itemCodigo;
+                            sAITEMFAC.Costo = TParseDecimal(_.itemCosto);
+                            sAITEMFAC.Precio = decimal.Parse(_.itemPrecioNeto);
+                            sAITEMFAC.PrecioPla = TParseDouble(_.itemPrecioBase);
+                            sAITEMFAC.PorcDesc = TParseDecimal(_.itemDesc1porciento);
+                            sAITEMFAC.MontoDesk = TParseDecimal(_.itemDescUnitario);
+                            sAITEMFAC.Renglon = TParseShort(_.itemRenglon);
+                            sAITEMFAC.Serial = _.itemSerial;
+                            sAITEMFAC.NumeroP = _.itemNroParcial;
+                            sAITEMFAC.Barras = _.itemBarraAlt;
+                            sAITEMFAC.Marca = _.itemMarca;
+                            sAITEMFAC.MontoIvaPGA = decimal.Parse(_.itemTasaya);
+                            sAITEMFAC.Red_Des = decimal.Parse(_.itemDescUnitario);
+                            sAIPAVTA.CodGrupO = _.itemCodGrupO;
+                            lstItemFac.Add(sAITEMFAC);
+                            lstIpaVta.Add(sAIPAVTA);
+                            sAITEMFAC = new SAITEMFAC();
+                            sAIPAVTA = new SAIPAVTA();
+                        }
+                    });
+                    tClassGeneric_DTO.Info.Traza("TINY => Creando items Formas de Pago", _bDebug);
+                    // Payment lines go only to the text report. An external payment's credited
+                    // denomination wins over the amount, and an empty amount falls back to
+                    // mtoAbonar.
+                    THelperLinq.TForEach(simplitSale.detItPag, delegate (DetItPag _)
+                    {
+                        string text = "";
+                        if (TIsNullOrEmpty(_.pagoExt))
+                        {
+                            text = _.monto.ToString();
+                            if (TIsNullOrEmpty(_.monto))
+                            {
+                                text = _.mtoAbonar.ToString();
+                            }
+                        }
+                        else
+                        {
+                            text = _.pagoExt.denomAcredit;
+                        }
+                        // Fixed widths (12, 10 and 11 characters) keep the payment columns aligned
+                        // on the printed report.
+                        AddReportLine($" {_.formaPago.PadRight(12)}: {_.moneda.Trim().PadRight(10)}{text.PadLeft(11)}");
+                    });
+                    tClassGeneric_DTO.Info.Traza("TINY => Creando items Saleas", _bDebug);
+                    sAFACT.ITEMFAC = lstItemFac;
+                    sAFACT.SERIALES = lstSeriales;
+                    sAFACT.IPAVTA = lstIpaVta;
+                    // A positive CancelT marks the sale as voided, so every tax line amount is
+                    // negated. For example, a Monto of 150.00 is stored as -150.00.
+                    if (sAFACT.CancelT > _Zero)
+                    {
+                        ImpTraza("TINY => antes de Anulaciones\n" + (sAFACT?.IPAVTA == null ? null : TSerializeObjectOrDefault(sAFACT.IPAVTA)));
+                        THelperLinq.TForEach(THelperLinq.TToList(sAFACT.IPAVTA), delegate (SAIPAVTA _)
+                        {
+                            _.Monto = -_.Monto;
+                            _.MontoEX = -_.MontoEX;
+                            _.MontoGR = -_.MontoGR;
+                            _.MontoIVA = -_.MontoIVA;
+                            _.MontoRG = -_.MontoRG;
+                            _.MontoOri = -_.MontoOri;
+                        });
+                        // When the manufacturer is 1, Monto is flipped back to positive while the
+                        // other amounts stay negative.
+                        if (conf.Fabricante == 1)
+                        {
+                            THelperLinq.TForEach(THelperLinq.TToList(sAFACT.IPAVTA), delegate (SAIPAVTA _)
+                            {
+                                _.Monto = -_.Monto;
+                            });
+                        }
+                    }
+                    tClassGeneric_DTO.Info.Traza("Envuelo el DTO para el Spooler. Lo retorno", _bDebug);
+                    printJson.Fact = sAFACT;
+                    printJson.Config = conf;
+                    printJson.Conex_SAINT = "";
+                    // The document is attached to the result only on this path. If the
+                    // configuration read failed, the status stays OK with no invoice data.
+                    tClassGeneric_DTO.Data.safact = sAFACT;
+                }
+            }
+            catch (Exception ex)
+            {
+                tClassGeneric_DTO.Info.Traza("Excepcion Simplit => Saint. " + ex.Message, _bDebug);
+                tClassGeneric_DTO.Info.InternalServerError("(Simplit => Saint: ", TTypeError.SAINT, "");
+            }
+            return tClassGeneric_DTO;
+        }
+
+        /// <summary>
+        /// Builds the Colombian electronic invoice and sends it to the fiscal spooler. It returns
+        /// the spooler's status, or an error status if building or sending fails.
+        /// </summary>
+        public TInfoEstatus_DTO Facturacion_Electronica(string sKey, Sales sales, string numeroD)
+        {
+            TInfoEstatus_DTO tInfoEstatus_DTO = new TInfoEstatus_DTO();
+            try
+            {
+                GarnoVio.Spooler.DTO.FE.CO.PrintJson printJson = new GarnoVio.Spooler.DTO.FE.CO.PrintJson();
+                ConfigSpDAL configSpDAL = new ConfigSpDAL(sKey);
+                // Configuration 16 holds the Colombian electronic-invoice settings. Only its JSON
+                // is requested.
+                var data = configSpDAL.GetConfigSP(16, "", onlyJsonConfig: true).Result.Data;
+
+                GarnoVio.PerSimplitPos.Model.ConfigSpModel.Conf c = THelperJson.TDeserializeObjectOrDefault<GarnoVio.PerSimplitPos.Model.ConfigSpModel.Conf>(data, false);
+                printJson.Config = new GarnoVio.Spooler.DTO.FE.CO.TConf();
+                // The spooler authenticates with the Colombian electronic-invoice user and
+                // password from that configuration.
+                printJson.Config.Empresa = c.colombia.userFE;
+                printJson.Config.Pass = c.colombia.passFE;
+                var factura1 = SimplitToSpoolerFE(sales, sKey, numeroD);
+                if (factura1.Info.IsOK)
+                {
+                    printJson.Fact = factura1.Data;
+                }
+                else
+                {
+                    tInfoEstatus_DTO.InternalServerError($"SimplitToSpoolerFE => No me Encotro el Cliente por el numero de Rif {factura1.Mensaje}", TTypeError.SAINT, "");
+                }
+                // The transaction is sent only if the document was built. Otherwise the error
+                // status set above is returned.
+                if (tInfoEstatus_DTO.IsOK)
+                {
+                    string strCnxDB = TFuncSP.GetStrCnxDB(sKey);
+                    printJson.Conex_SAINT = strCnxDB;
+                    // The factory is disposed after the single PutTransaccion call, even if that
+                    // call throws.
+                    using (GarnoVio.Spooler.FE.CO.TheFactory theFactory = new GarnoVio.Spooler.FE.CO.TheFactory())
+                    {
+                        tInfoEstatus_DTO = theFactory.PutTransaccion(printJson, 1, _bDebug: false);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                tInfoEstatus_DTO.InternalServerError(ex.Message, TTypeError.SAINT_Fact_Spooler, "");
+            }
+            return tInfoEstatus_DTO;
+        }
+    }
+}

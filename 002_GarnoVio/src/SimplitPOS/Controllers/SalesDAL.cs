@@ -1,0 +1,72 @@
+using System;
+using System.Data.SqlClient;
+using System.Threading.Tasks;
+using GarnoVio.Package.DTO;
+using GarnoVio.Package.Tools;
+using GarnoVio.Project.BLL;
+using GarnoVio.SimplitPOS.Model;
+using GarnoVio.SimplitPOS.Model.SalesModel;
+namespace GarnoVio.SimplitPOS.Controllers
+{
+    public class SalesDAL : TBase_GarnoVioProject
+    {
+        string sFilePathErrorsLog;
+        string sFilePath1025 = @"BELNEZA/GarnoVioSimplitPOS/Admin";
+        public SalesDAL()
+        {
+            // Only the parameterless constructor sets the error log path, which carries the date
+            // of construction.
+            sFilePathErrorsLog = @"//GarnoVioSimplitPOS/1025_ErrorsLog_"+ DateTime.Now.ToString("yyyy_MM_dd");
+        }
+
+        public SalesDAL(string sKey) : base(sKey) { }
+
+        public SalesDAL(string sKey, string sLang) : base(sKey, sLang) { }
+
+        #region PostSales
+
+        public Task<TInfoEstatus_DTO> PostSales(string sKey, Sales oDto)
+        {
+            Task<TInfoEstatus_DTO> T1 = new Task<TInfoEstatus_DTO>(() =>
+
+            {
+                TInfoEstatus_DTO oResInfo = new TInfoEstatus_DTO();
+
+                try
+                {
+                    //2. Set SP Parameters Data
+                    TPrm_DTO oPleUpdateDataPrm = new TPrm_DTO();
+                    //DateFrom
+                    oPleUpdateDataPrm.NextParameter();
+                    // DateFrom is nullable; reading Value when it is null throws
+                    // InvalidOperationException, which the catch turns into the returned message.
+                    oPleUpdateDataPrm.SetParameter(StringTable.Get(2619350) + oDto.DateFrom.Value.ToString(StringTable.Get(17370)) + StringTable.Get(702), StringTable.Get(57352), StringTable.Get(9560));
+                    //3. Ejecuta procedimiento almacenado
+
+                    SpExecDS(5244,sKey, oPleUpdateDataPrm, out oResInfo);
+                    // On success oData holds a new empty Sales, not the oDto that was passed in.
+                    if (oResInfo.bLastOperationOk)
+                    {
+                        Sales oRes = new Sales();
+
+                        oResInfo.oData = oRes;
+
+
+                    }
+                }
+                catch (Exception e)
+                {
+                    oResInfo.sInfoMessage = e.Message;
+                }
+                return oResInfo;
+            }
+            );
+            // The task is built cold and started here, so callers receive an already running task;
+            // awaiting it yields the status result, and exceptions inside the body are caught and
+            // returned in sInfoMessage rather than faulting the task.
+            T1.Start();
+            return T1;
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,210 @@
+using System.Linq;
+using GarnoVio.Package.ADO.EntityFramework;
+using GarnoVio.Package.DAL;
+using GarnoVio.Package.LINQ;
+using GarnoVio.Package.Networking;
+using GarnoVio.Package.ADO.EntityFramework;
+using System;
+using System.Collections.Generic;
+using GarnoVio.SimplitPOS.Model.QueryResModel;
+using GarnoVio.SimplitPOS.Model.RequestModel;
+using GarnoVio.SimplitPOS.Model.CashBoxModel;
+using GarnoVio.SimplitPOS.Model;
+
+using GarnoVio.SimplitPOS.Query;
+
+namespace GarnoVio.SimplitPOS.DAL
+{
+    public partial class CashBoxDAL : TBase_ExecScript_DAL
+    {
+        private static string EscapeSqlText(string value)
+        {
+            // Doubles each single quote so the text stays inside its SQL string literal, for
+            // example O'Neil becomes O''Neil. A null value stays null.
+            return value?.Replace("'", "''");
+        }
+
+        /// <summary>
+        /// Both matchers compare only the currency id, so outflows and inflows use the same test.
+        /// </summary>
+        private sealed class PaymentInstrumentCurrencyFilter
+        {
+            public GetPaymentInstrument paymentInstrument;
+            internal bool MatchesOutflowCurrency(ExtractsV2 extract)
+            {
+                return extract.currencyId == paymentInstrument.currencyId;
+            }
+            internal bool MatchesInflowCurrency(ExtractsV2 extract)
+            {
+                return extract.currencyId == paymentInstrument.currencyId;
+            }
+        }
+
+        private sealed partial class cf650db1145dc816edfbe0dd06f4c8548
+        {
+            /// <summary>
+            /// Builds one total-income row for a currency. Official, net and gross totals each add
+            /// up the instruments of that currency, passed through a further filter of their own.
+            /// </summary>
+            internal void AppendTotalIncome(int currencyId)
+            {
+                IEnumerable<GetPaymentInstrument> instruments = c5ee13787d5cab0aba4f6d39e39715d36.GetPaymentInstrument
+                    .TWhereIf(instrument =>
+                            instrument.currencyId == currencyId)
+                    .TWhereIf(l.c6ef79dca09b30f7a170677c2fcaffab0.c5b8867ef6de7bfb4c690b7251659a4ae);
+                // The official total sums montoTasaOfi, the net total montoNeto and the gross
+                // total montoBruto.
+                decimal officialTotal = instruments
+                    .TSelect(instrument => instrument.montoTasaOfi).Sum();
+                decimal netTotal = c5ee13787d5cab0aba4f6d39e39715d36.GetPaymentInstrument
+                    .TWhereIf(instrument =>
+                            instrument.currencyId == currencyId)
+                    .TWhereIf(l.c6ef79dca09b30f7a170677c2fcaffab0.ce5d623953c3b85309584163b3200c288)
+                    .TSelect(instrument => instrument.montoNeto).Sum();
+                decimal grossTotal =
+                    c5ee13787d5cab0aba4f6d39e39715d36.GetPaymentInstrument
+                    .TWhereIf(instrument =>
+                        instrument.currencyId == currencyId)
+                    .TWhereIf(l.c6ef79dca09b30f7a170677c2fcaffab0.c4b2898b06490ee47dfa645f73b02bab3)
+                    .TSelect(instrument => instrument.montoBruto).Sum();
+                string totalIncomeQuery = GarnoVio.SimplitPOS.Query.CashBoxQuery.Insert_RPTV2_TotalIngreso;
+                totalIncomeQuery = totalIncomeQuery
+                    .Replace("$ID_MONEDA$", (string)(currencyId.ToString()))
+                    .Replace("$OFICIAL_TOTAL$", (string)(officialTotal.ToString().Replace(",", ".")));
+                // Same detail switch as the system count: without it the refund and service totals
+                // are written as an empty SQL literal.
+                if (c9a47138c95f5c26b259a58ac8e4a2f2e)
+                {
+                    totalIncomeQuery = totalIncomeQuery
+                        .Replace("$DEVOLUCION$", (string)(netTotal.ToString().Replace(",", ".")))
+                        .Replace("$SERVICIO$", (string)(grossTotal.ToString().Replace(",", ".")));
+                }
+                else
+                {
+                    totalIncomeQuery = totalIncomeQuery
+                        .Replace("$DEVOLUCION$", "''")
+                        .Replace("$SERVICIO$", "''");
+                }
+                // Each statement is appended with a newline, so the script grows in call order,
+                // one line per statement.
+                c06f05a63efbcc24653bbc516b5b91dbd = c06f05a63efbcc24653bbc516b5b91dbd + totalIncomeQuery + "\n";
+            }
+
+            internal void AppendIncomeMovement(ExtractsV2 extract)
+            {
+                string incomeQuery = GarnoVio.SimplitPOS.Query.CashBoxQuery.Insert_RPTV2_MovimientoCajaIngreso;
+                incomeQuery = incomeQuery
+                    .Replace("$ID_MONEDA$", (string)(extract.currencyId.ToString()))
+                    .Replace("$NOMBRE$", (string)(EscapeSqlText(extract.name)))
+                    .Replace("$MONTO$", (string)(extract.amount.ToString()));
+                // Income and expense movements go into the same script, in the order they are
+                // appended.
+                c2c84d00bc09df5810d4c08d7ea6da2ef = c2c84d00bc09df5810d4c08d7ea6da2ef + incomeQuery + "\n";
+            }
+            internal void AppendExpenseMovement(ExtractsV2 extract)
+            {
+                string expenseQuery = GarnoVio.SimplitPOS.Query.CashBoxQuery.Insert_RPTV2_MovimientoCajaEgreso;
+                expenseQuery = expenseQuery
+                    .Replace("$ID_MONEDA$", (string)(extract.currencyId.ToString()))
+                    .Replace("$NOMBRE$", (string)(EscapeSqlText(extract.name)))
+                    .Replace("$MONTO$", (string)(extract.amount.ToString()));
+                c2c84d00bc09df5810d4c08d7ea6da2ef = c2c84d00bc09df5810d4c08d7ea6da2ef + expenseQuery + "\n";
+            }
+            internal void AppendDenominationDetail(GetDenominationDetail denomination)
+            {
+                string denominationQuery = GarnoVio.SimplitPOS.Query.CashBoxQuery.Insert_RPTV2_DetalleDenom;
+                // The denomination name is escaped. The value, declared quantity and amount are
+                // written unquoted with the culture's default format.
+                denominationQuery = denominationQuery
+                    .Replace("$NOMBRE$", (string)(EscapeSqlText(denomination.name.ToString())))
+                    .Replace("$VALOR$", (string)(denomination.value.ToString()))
+                    .Replace("$DECLARADO$", (string)(denomination.quantityDeclared.ToString()))
+                    .Replace("$MONTO$", (string)(denomination.amount.ToString()));
+
+                cd0f4ba44e557b62c0db77ccee232b887 = cd0f4ba44e557b62c0db77ccee232b887 + denominationQuery + "\n";
+            }
+        }
+
+        private sealed partial class c5da217d99d82277f4fa43adace3c11df
+        {
+            public bool c9a47138c95f5c26b259a58ac8e4a2f2e;
+            public List<ExtractsV2> cfe497355b84fa6bcf465808bc7947671;
+            public List<ExtractsV2> cbbe014e37cf83963687d069bc71662bb;
+            public string cc6444d50e8f1fef3c39fcecec8494319;
+            public string c1623f19775ab13f1a9dda19ce5ddced4;
+            public Template c5ee13787d5cab0aba4f6d39e39715d36;
+            public string c06f05a63efbcc24653bbc516b5b91dbd;
+            public string c2c84d00bc09df5810d4c08d7ea6da2ef;
+            public string cd0f4ba44e557b62c0db77ccee232b887;
+            /// <summary>
+            /// Adds one fund row per instrument: its amount beside the outflow and inflow totals
+            /// for its currency.
+            /// </summary>
+            internal void AppendFundSummary(GetPaymentInstrument instrument)
+            {
+                string fundQuery = GarnoVio.SimplitPOS.Query.CashBoxQuery.Insert_RPTV2_FondoEgresoIngresoAC;
+                // Outflows and inflows are both narrowed to the instrument's currency, so each
+                // fund row covers only one currency.
+                IEnumerable<ExtractsV2> outflows = ((IEnumerable<ExtractsV2>)cfe497355b84fa6bcf465808bc7947671)
+                    .TWhereIf(extract =>
+                            extract.currencyId == instrument.currencyId);
+                // Sum over an empty sequence gives 0, so a currency with no movements still writes
+                // 0 rather than failing.
+                decimal outflowTotal = outflows.Sum(extract => extract.amount);
+                decimal inflowTotal = cbbe014e37cf83963687d069bc71662bb
+                    .TWhereIf(extract =>
+                            extract.currencyId == instrument.currencyId)
+                    .Sum(extract => extract.amount);
+                // Replace swaps every occurrence of a placeholder, so a marker that appears twice
+                // in the template is filled in both places.
+                fundQuery = fundQuery
+                    .Replace("$NOMBRE$", (string)(EscapeSqlText(instrument.name)))
+                    .Replace("$MONTO$", (string)(instrument.amount.ToString()))
+                    .Replace("$EGRESO$", (string)(outflowTotal.ToString()))
+                    .Replace("$INGRESO$", (string)(inflowTotal.ToString()));
+
+
+                cc6444d50e8f1fef3c39fcecec8494319 = cc6444d50e8f1fef3c39fcecec8494319 + fundQuery + "\n";
+            }
+            internal void AppendSystemCount(GetPaymentInstrument instrument)
+            {
+                // Cash is left out of the system-count rows; only non-cash instruments produce one
+                // here.
+                if (instrument.id != "CASH")
+                {
+                    string countQuery = GarnoVio.SimplitPOS.Query.CashBoxQuery.Insert_RPTV2_ConteoSistemaAC;
+                    countQuery = countQuery
+                        .Replace("$NOMBRE$", (string)(EscapeSqlText(instrument.name)));
+                    // With detail enabled the cashier count and difference are written; otherwise
+                    // they become an empty SQL string literal, so those columns always hold ''
+                    // rather than a number.
+                    if (c9a47138c95f5c26b259a58ac8e4a2f2e)
+                    {
+                        countQuery = countQuery
+                            .Replace("$MONTO$", instrument.amount.ToString().Replace(",", "."))
+                            .Replace("$CAJERO$", instrument.auditedAmount.ToString().Replace(",", "."))
+                            .Replace("$SISTEMA$", instrument.saintAmount.ToString().Replace(",", "."))
+                            .Replace("$DIFERENCIA$", instrument.difference.ToString().Replace(",", "."));
+
+                    }
+                    else
+                    {
+                        countQuery = countQuery
+                            .Replace("$MONTO$", instrument.amount.ToString().Replace(",", "."))
+                            .Replace("$SISTEMA$", instrument.saintAmount.ToString().Replace(",", "."))
+                            .Replace("$CAJERO$", "''")
+                            .Replace("$DIFERENCIA$", "''");
+                    }
+                    c1623f19775ab13f1a9dda19ce5ddced4 = c1623f19775ab13f1a9dda19ce5ddced4 + countQuery + "\n";
+
+
+                }
+
+            }
+        }
+
+
+
+
+    }
+}

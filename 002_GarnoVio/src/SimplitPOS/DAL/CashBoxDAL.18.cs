@@ -1,0 +1,149 @@
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.Linq;
+using GarnoVio.SimplitPOS.Query;
+using GarnoVio.SimplitPOS.Model;
+using GarnoVio.Package.GarnoVioDB;
+using GarnoVio.Package.Reports;
+using GarnoVio.Package.DAL;
+using GarnoVio.Package.Application;
+using GarnoVio.Package.LINQ;
+
+namespace GarnoVio.SimplitPOS.DAL
+{
+
+
+    public class CashBoxDAL : TBase_ExecScript_DAL
+    {
+		/// <summary>
+		/// Escapes a value for use inside a single-quoted SQL literal by doubling each quote; null
+		/// becomes an empty string, so a missing name is written as '' rather than breaking the
+		/// script.
+		/// </summary>
+		private static string SqlText(string value) {
+			return (value ?? "").Replace("'", "''");
+		}
+
+		public void Insert_IngresoAC(int currencyId, CashBoxModel.Template idcashboxModel) {
+			string query = "";
+
+			// Sums every payment instrument of the currency; the next three split the same set by
+			// reference A, B and C.
+			var ifNull = idcashboxModel.GetPaymentInstrument.TWhereIf(a => a.currencyId == currencyId).Sum(a => a.total);
+			var ifNullA = idcashboxModel.GetPaymentInstrument.TWhereIf(a => a.currencyId == currencyId && a.reference == "A").Sum(a => a.total);
+			var ifNullB = idcashboxModel.GetPaymentInstrument.TWhereIf(a => a.currencyId == currencyId && a.reference == "B").Sum(a => a.total);
+			var ifNullC = idcashboxModel.GetPaymentInstrument.TWhereIf(a => a.currencyId == currencyId && a.reference == "C").Sum(a => a.total);
+
+			query =  CashBoxQuery.Insert_RPTV2_TotalIngresoAC;
+			query = query.Replace("#currencyId#", currencyId.ToString());
+			// Commas are stripped from the number text so a culture that formats with a group or
+			// decimal comma cannot split the value inside the SQL statement.
+			query = query.Replace("#TotalIngreso#", ifNull.ToString().Replace(",", ""));
+
+			// Without FondoNA the three expense placeholders are still replaced with 0, so the
+			// template never reaches the script with a # marker left in it.
+			if (idcashboxModel.FondoNA) {
+				 query = query.Replace("#MovCompraVenta#", ifNullC.ToString().Replace(",", ""));
+				 query = query.Replace("#TotalEgreso#", ifNullA.ToString().Replace(",", ""));
+				 query = query.Replace("#TotalEgresoMan#", ifNullB.ToString().Replace(",", ""));
+			} else {
+				query = query.Replace("#MovCompraVenta#", "0");
+				query = query.Replace("#TotalEgreso#", "0");
+				query = query.Replace("#TotalEgresoMan#", "0");
+			}
+			// Each statement ends with a semicolon and is appended to the shared batch, which runs
+			// later as one script, so the call order sets the statement order.
+			SqlAEjecutar += query  +";";
+		}
+
+		public void Insert_IngresoMovimientoCajaAC(List<CashBoxModel.ExtractsV2> listCurrencyCashMovement)
+		{
+			string query = "";
+			foreach (var item in listCurrencyCashMovement) {
+				query = CashBoxQuery.Insert_RPTV2_MovimientoCajaIngresoAC;
+				query = query.Replace("#currencyId#", item.currencyId.ToString());
+				query = query.Replace("#NameBillete#", SqlText(item.name));
+				// Amounts here keep their default formatting, unlike the totals above, which have
+				// commas removed.
+				query = query.Replace("#countIngreso#", item.amount.ToString());
+				SqlAEjecutar += query + ";";
+			}
+		}
+
+		public void Insert_EgresoMovimientoCajaAC(List<CashBoxModel.ExtractsV2> listCurrencyCashMovement) {
+			string query = "";
+			foreach (var item in listCurrencyCashMovement) {
+				query = CashBoxQuery.Insert_RPTV2_MovimientoCajaEgresoAC;
+				query = query.Replace("#currencyId#", item.currencyId.ToString());
+				query = query.Replace("#NameBillete#", SqlText(item.name));
+				query = query.Replace("#countIngreso#", item.amount.ToString());
+				SqlAEjecutar += query + ";";
+			}
+		}
+
+		public void Insert_DetalleDenomAC(List<CashBoxModel.GetDenominationDetail> listDenominationDetail) {
+			string query = "";
+			foreach (var item in listDenominationDetail) {
+				query = CashBoxQuery.Insert_RPTV2_DetalleDenomAC;
+				query = query.Replace("#NameDenom#", SqlText(item.name.ToString()));
+				query = query.Replace("#value#", item.value.ToString());
+				query = query.Replace("#auditedQuantity#", item.auditedQuantity.ToString());
+				query = query.Replace("#countIngreso#", item.auditedAmount.ToString());
+				SqlAEjecutar += query + ";";
+			}
+		}
+
+		/// <summary>
+		/// Generates nothing; a call adds no statement to the batch.
+		/// </summary>
+		public void Insert_FondoINegCDCD(int currencyId, CashBoxModel.TemplateConsolidated idcashboxModel) {
+		}
+
+		public void Insert_FondoEgresoIngresoCD(int currencyId, CashBoxModel.TemplateConsolidated idcashboxModel, List<CashBoxModel.ExtractsV2> listIngreso, List<CashBoxModel.ExtractsV2> listEgreso) {
+			string query = "";
+            var ifNullA = idcashboxModel.GetPaymentInstrument.TWhereIf(a => a.currencyId == currencyId && a.reference == "A");
+
+			foreach (var grupoA in ifNullA)
+            {
+				query =  CashBoxQuery.Insert_RPTV2_FondoEgresoIngresoCD;
+
+                // The income and expense cash totals depend only on the currency, so each
+                // reference-A instrument row gets the same amountB and amountC.
+                var totIngEfec = listIngreso.TWhereIf(b => b.currencyId == grupoA.currencyId).Sum(a => a.amount);
+                var totEgreEfec = listEgreso.TWhereIf(b => b.currencyId == grupoA.currencyId).Sum(a => a.amount);
+
+				query = query.Replace("#NameBillete#", SqlText(grupoA.name));
+				query = query.Replace("#amountA#", grupoA.amount.ToString());
+
+				query = query.Replace("#amountB#", totIngEfec.ToString());
+                query = query.Replace("#amountC#", totEgreEfec.ToString());
+
+				SqlAEjecutar += query + ";";
+            }
+		}
+
+		public void Insert_ConteoSistemaCD(int currencyId, CashBoxModel.TemplateConsolidated idcashboxModel, bool CajaCerrada) {
+
+			string query = "";
+
+            // Excludes one payment id from the system count; the identical check inside the loop
+            // repeats this filter, so no item reaching it is skipped.
+            var GetPaymentInstrument = idcashboxModel.GetPaymentInstrument.TWhereIf(a => a.currencyId == currencyId && a.idPayment != "CA4895-64C64");
+            foreach (var item in GetPaymentInstrument){
+                query = CashBoxQuery.Insert_RPTV2_ConteoSistemaCD;
+
+                if (item.idPayment != "CA4895-64C64")
+                {
+
+					query = query.Replace("#NameBillete#", SqlText(item.name));
+					query = query.Replace("#TotalIngreso#", item.amount.ToString().Replace(",", ""));
+					query = query.Replace("#TotalEgreso#", item.auditedAmount.ToString().Replace(",", ""));
+					query = query.Replace("#countIngreso#", item.saintAmount.ToString().Replace(",", ""));
+					query = query.Replace("#TotalEgresoMan#", item.difference.ToString().Replace(",", ""));
+					SqlAEjecutar += query + ";";
+                }
+            }
+		}
+    }
+
+}

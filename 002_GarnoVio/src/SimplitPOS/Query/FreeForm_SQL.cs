@@ -1,0 +1,9 @@
+namespace GarnoVio.SimplitPOS.Query
+{
+    public class FreeForm_SQL
+    {
+        public FreeForm_SQL()
+        {
+        }
+    }
+}

@@ -1,0 +1,40 @@
+using System;
+using System.Net;
+
+namespace GarnoVio.SimplitPOS
+{
+    public class TFuncFTP
+    {
+        public static void SetConexFTP(string sFileName)
+        {
+            string downloadDirectory = System.IO.Path.GetDirectoryName(AppDomain.CurrentDomain.BaseDirectory + "/Tienda/" + sFileName + "/Catalogo/");
+
+            if (!System.IO.Directory.Exists(downloadDirectory))
+            {
+                System.IO.DirectoryInfo di = System.IO.Directory.CreateDirectory(downloadDirectory);
+            }
+
+           
+            var localPath = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory + "/Tienda/" + sFileName + "/Catalogo/");
+          
+            var url = @"ftp://203.0.113.10/flyer";
+            var sUser = "<FTP_USER>";
+            var sPassword = "<FTP_PASSWORD>";
+
+            var request = (FtpWebRequest)WebRequest.Create(url + "/" + sFileName + "/index.html");
+
+            request.Credentials = new NetworkCredential(sUser, sPassword);
+
+            request.Method = WebRequestMethods.Ftp.DownloadFile;
+
+            var reader = new System.IO.StreamReader(request.GetResponse().GetResponseStream());
+            string sContent = reader.ReadToEnd();
+
+            string sLocalFile = System.IO.Path.Combine(localPath, System.IO.Path.GetFileName(sFileName) + "/index.html");
+            var writer = new System.IO.StreamWriter(sLocalFile, false, System.Text.Encoding.UTF8);
+            writer.Write(sContent);
+            writer.Close();
+            reader.Close();
+        }
+    }
+}
