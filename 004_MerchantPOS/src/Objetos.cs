@@ -1,4 +1,4 @@
-using MerchantPOS.POS.REST;
+using static MerchantPOS.POS.REST;
 
 namespace MerchantPOS
 {

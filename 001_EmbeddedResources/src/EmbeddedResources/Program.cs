@@ -12,7 +12,7 @@ namespace EmbeddedResources
             // Must run before any form is created; any nonzero packed value at offset 8 selects
             // GDI+ text rendering.
             System.Windows.Forms.Application.SetCompatibleTextRenderingDefault(PackedDataReader.ReadInt32(8) != 0);
-            System.Windows.Forms.Application.Run(new ConfiguradorPelvavexPos.View.Certificate());
+            System.Windows.Forms.Application.Run(new ConfiguradorSimplitPos.View.Certificate());
         }
     }
 }

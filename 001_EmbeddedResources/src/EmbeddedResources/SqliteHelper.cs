@@ -7,6 +7,12 @@ namespace EmbeddedResources
     {
         static int configType;
 
+        // Manually is the first configuration type; Existe and Descargado are the
+        // CertificateBLL.ExistsCert results KISuccess and KIwww.
+        public const int Manually = 0;
+        public const int Existe = 1;
+        public const int Descargado = 2;
+
 		public static int ConfigType
 		{
 			get

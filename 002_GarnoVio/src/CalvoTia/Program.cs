@@ -6,8 +6,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using GarnoVio.Package.SQLite;
-using GarnoVio.PerSimplitPos.Model;
-using CalvoTia.Controllers.Printer;
 using Microsoft.AspNetCore.Server.Kestrel.Https;
 using System.Security.Cryptography.X509Certificates;
 using System.ServiceProcess;
@@ -34,7 +32,7 @@ namespace CalvoTia
 
                 var generalConfig = new GeneralConfig();
                 string password = generalConfig.GetPassword();
-                string pathCertPfx = path + @"\GarnoVioServerDog.pfx";
+                string pathCertPfx = Path.Combine(path, "GarnoVioServerDog.pfx");
                 int port = generalConfig.GetPort();
                 // Fails here, before any host is built, if the .pfx file is missing or the stored
                 // password does not open it, so the service never starts listening.
@@ -52,7 +50,7 @@ namespace CalvoTia
                              listenOptions.UseHttps(sslCertificate);
                          });
 
-                         options.Listen(IPAddress.Parse("192.168.237.1"), port, listenOptions =>
+                         options.Listen(IPAddress.Parse(Environment.GetEnvironmentVariable("GARNOVIO_SECOND_ADDRESS") ?? "192.168.237.1"), port, listenOptions =>
                          {
                              listenOptions.UseHttps(sslCertificate);
                          });

@@ -34,7 +34,7 @@ namespace CalvoTia
                     options.AddPolicy("AllowAll",
                         builder => builder.AllowAnyOrigin().AllowAnyHeader().AllowAnyMethod());
                 });
-                var mvcBuilder = services.AddMvc();
+                var mvcBuilder = services.AddMvc(options => options.EnableEndpointRouting = false).AddNewtonsoftJson();
             }
             catch (Exception ex)
             {

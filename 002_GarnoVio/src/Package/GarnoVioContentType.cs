@@ -8,5 +8,7 @@ namespace GarnoVio.Package
     public enum GarnoVioContentType { [TStringValue("application/json")] application_json
                                , [TStringValue("application/x-www-form-urlencoded")] application_x_www_form_urlencoded
                                , [TStringValue("text/xml;charset=utf-8")] application_xml
+                               // Other spellings of application/json used by callers.
+                               , ApplicationJson = application_json, Json = application_json, JSON = application_json, CONTENTTYPE_JSON = application_json
                                 }
 }

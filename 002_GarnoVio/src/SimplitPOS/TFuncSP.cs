@@ -5,49 +5,38 @@ using System.Threading;
 using TfhkaNet.IF;
 using GarnoVio.Package;
 using GarnoVio.Package.SQLite;
-using GarnoVio.Package.WebApi;
 using GarnoVio.SimplitPOS.Model;
-using GarnoVio.SimplitPOS.TEBasic;
-using GarnoVio.SimplitPOS.Serializer;
 using GarnoVio.Package.DTO;
 using System.Drawing;
 using System.IO;
 using QRCoder;
-using throwEx;
 using System.Net.NetworkInformation;
-using GarnoVio.Project.Entity;
-using LicenseTotal;
-using GarnoVio.Project.Licence.Model;
 using System.Linq;
 using GarnoVio.Project;
-using GarnoVio.SimplitPOS.WEB_SSE;
-using static GarnoVio.SimplitPOS.WEB_SSE.TSinCanal;
-using ca;
 using Microsoft.VisualBasic;
-using GarnoVio.Controllers;
 using System.Xml.Serialization;
 using GarnoVio.Project.Controllers;
 using System.Diagnostics;
 
 namespace GarnoVio.SimplitPOS {
 	public static class TFuncSP {
-		public static string BDSQLITE_LOGS = AppDomain.CurrentDomain.BaseDirectory + @"BD\Logs.s3db";
+		public static string BDSQLITE_LOGS = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "BD", "Logs.s3db");
 		public static string X_Mashape_Key = "YOUR_RAPIDAPI_KEY";
 		public static string X_Mashape_Host = "trueway-matrix.p.rapidapi.com";
-		public static string _sBD_namesqlite = AppDomain.CurrentDomain.BaseDirectory + @"BD\GarnoVio.SimplitPOS.Service.s3db";
-		public static string _sBD = AppDomain.CurrentDomain.BaseDirectory + @"BD\SimplitPOS.s3db";
-		public static string _sBDRest = AppDomain.CurrentDomain.BaseDirectory + @"BD\RestSimplitPOS.s3db";
-		public static string _sBAssemb = AppDomain.CurrentDomain.BaseDirectory + @"BD\Assemblies.s3db";
+		public static string _sBD_namesqlite = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "BD", "GarnoVio.SimplitPOS.Service.s3db");
+		public static string _sBD = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "BD", "SimplitPOS.s3db");
+		public static string _sBDRest = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "BD", "RestSimplitPOS.s3db");
+		public static string _sBAssemb = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "BD", "Assemblies.s3db");
 		public static string _sDateSaConfQuery = "select servidor,usuario,pass,bd from B_BDla";
 		static TDatosConex_DTO conexBD = new TDatosConex_DTO();
 		static TDatosConex_DTO conexBDRest = new TDatosConex_DTO();
-		public static string BDSQLITE = AppDomain.CurrentDomain.BaseDirectory + @"BD\SimplitPOS.s3db";
-		public static string _sBDCommands = AppDomain.CurrentDomain.BaseDirectory + @"BD\COMMANDS.s3db";
-		public static string _sBDSpooler = AppDomain.CurrentDomain.BaseDirectory + @"BD\PRINTER.s3db";
-		public static string _sBDBackup = AppDomain.CurrentDomain.BaseDirectory + @"BD\BACKUP.s3db";
-		public static string _sGarnoVioLog = AppDomain.CurrentDomain.BaseDirectory + @"LOG\";
+		public static string BDSQLITE = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "BD", "SimplitPOS.s3db");
+		public static string _sBDCommands = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "BD", "COMMANDS.s3db");
+		public static string _sBDSpooler = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "BD", "PRINTER.s3db");
+		public static string _sBDBackup = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "BD", "BACKUP.s3db");
+		public static string _sGarnoVioLog = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LOG") + Path.DirectorySeparatorChar;
 		public static string JsonConfigSitef { get { return "" + @"SimpliRest/Web_SSE/ConfigSitef.json"; } }
-		public static string defaultPermisson { get { return @"BD\permission.lic"; } }
+		public static string defaultPermisson { get { return Path.Combine("BD", "permission.lic"); } }
 		public static string spwebfilespath() {
 			return Path.GetDirectoryName(Process.GetCurrentProcess().MainModule.FileName) + @"/";
 		}
@@ -217,7 +206,7 @@ namespace GarnoVio.SimplitPOS {
 			// Directory creation errors are swallowed, so a failure only shows up when the
 			// database file is opened.
 			CheckAndCreateIfNotExistPatth(@"\BD\", true);
-			string sFile = AppDomain.CurrentDomain.BaseDirectory + @"BD\";
+			string sFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "BD") + Path.DirectorySeparatorChar;
 			try {
 				return sFile + dbsqlite + ".db3";
 			} catch (Exception) {

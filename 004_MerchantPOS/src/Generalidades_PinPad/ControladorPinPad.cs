@@ -109,7 +109,7 @@ namespace MerchantPOS.Generalidades_PinPad
         /// caller's ISO message, trace and added code in place. Returns "**" when the code has no
         /// reply parser.
         /// </summary>
-        internal string respuestaOperacion(string __traza, ref MensajeISO __ingresoVPOS, ref OpenIsoLanverix.Iso8583 __trazaISO, ref string __codigoAdicional, TagEMV __tagemv, Track __banda)
+        internal string respuestaOperacion(string __traza, ref MensajeISO __ingresoVPOS, ref OpenIsoBanesco.Iso8583 __trazaISO, ref string __codigoAdicional, TagEMV __tagemv, Track __banda)
         {
             // Overwritten before any parser runs. The Ingenico parsers therefore receive the code
             // name as their constructor input, and the parser may replace it afterwards.

@@ -40,7 +40,7 @@ namespace MerchantPOS.Generalidades_PinPad
         /// </summary>
         private static SerialPort puerto;
         private static MensajeISO isoMerchant;
-        private static OpenIsoLanverix.Iso8583 isoMultiComercio;
+        private static OpenIsoBanesco.Iso8583 isoMultiComercio;
         private ConexionUSB comPinPad;
 
         private string idOperacion,
@@ -56,7 +56,7 @@ namespace MerchantPOS.Generalidades_PinPad
         {
             puerto = new SerialPort();
             isoMerchant = new MensajeISO();
-            isoMultiComercio = new OpenIsoLanverix.Iso8583();
+            isoMultiComercio = new OpenIsoBanesco.Iso8583();
 
             idOperacion = string.Empty;
             idPuerto = string.Empty;

@@ -8,7 +8,7 @@ using MerchantPOS.Modo_Captura;
 using MerchantPOS.Generalidades_PinPad;
 using MerchantPOS.Trazas;
 using System.Threading;
-using OpenIsoLanverix;
+using OpenIsoBanesco;
 using System.IO.Ports;
 
 namespace MerchantPOS.Generalidades_PinPad

@@ -1,4 +1,4 @@
-using OpenIsoLanverix;
+using OpenIsoBanesco;
 using MerchantPOS.Modo_Captura;
 using MerchantPOS.Trazas;
 using System.Collections.Generic;
@@ -109,7 +109,7 @@ namespace MerchantPOS.Generalidades_PinPad
         /// 
         /// <returns>Resultado de la transacción</returns>
         internal string leerTrazaPinPad(byte[] traza, ref MensajeISO __trazaEntrada_VPOS,
-                                        ref OpenIsoLanverix.Iso8583 __trazaSalida_VPOS, ref string __solicitudAdicional)
+                                        ref OpenIsoBanesco.Iso8583 __trazaSalida_VPOS, ref string __solicitudAdicional)
         {
             // The last byte is the checksum; it is compared with the LRC computed over the
             // remaining frame.

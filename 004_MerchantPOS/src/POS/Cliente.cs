@@ -1,6 +1,6 @@
 using System;
 using Newtonsoft.Json;
-using Objetos;
+using static MerchantPOS.Objetos;
 
 namespace MerchantPOS.POS
 {
@@ -556,7 +556,7 @@ namespace MerchantPOS.POS
 
                 if (codigoRespuesta != "00")
                 {
-                    Utilidades.logMerchant(codigoRespuesta, isoMsg, MerchantPOS.POS.Principal.SerialTerminal, Enum.GetName(TipoCuenta.GetType(), TipoCuenta), "1");
+                    Utilidades.logMerchant(codigoRespuesta, isoMsg, MerchantPOS.Principal.SerialTerminal, Enum.GetName(TipoCuenta.GetType(), TipoCuenta), "1");
                 }
 
                 // The account check runs before the device code is looked at, so a mismatch
@@ -912,7 +912,7 @@ namespace MerchantPOS.POS
             {
                 // Restart is tried on the shared device instance first. If that throws, a new
                 // instance is used instead.
-                respuesta.Exito = MerchantPOS.POS.Principal.detalles.ReiniciarPinPad(true);
+                respuesta.Exito = MerchantPOS.Principal.detalles.ReiniciarPinPad(true);
             }
             catch
             {

@@ -1,4 +1,4 @@
-using MerchantPOS.POS.Objetos;
+using static MerchantPOS.Objetos;
 using System.ServiceModel;
 
 namespace MerchantPOS.POS

@@ -85,7 +85,7 @@ namespace BraneNix
                                 HasError = PayloadReader.ReadInt(696) != 0;
                             }
                             else if (liberar)
-                                ReleaseUsers(LicenseRequest.TipoDeLicencia, LicenseRequest.IdApp, PayloadReader.ReadInt(700) != 0);
+                                ValidateLicense(LicenseRequest.TipoDeLicencia, LicenseRequest.IdApp, PayloadReader.ReadInt(700) != 0);
                             else
                                 SetError(PayloadReader.ReadInt(704), StringResources.ReadString(11259), PayloadReader.ReadInt(708) != 0, "");
                         }

@@ -40,8 +40,8 @@ namespace BraneNix
                 // On a server read, every field comes from a cell of the returned DataSet. If the
                 // connection is not ready, all fields keep their previous values, and ReadOk keeps
                 // the value set above.
-                DataSet DataSetLicense = ExecScript.SelectRows(ScriptName, DatabaseName, DatabaseUser, DatabasePassword, BuildLicenseNotice(FechaControl), PayloadReader.ReadInt(1508) != 0, PayloadReader.ReadInt(1512) != 0);
-                if (ExecScript.ConnectionReady)
+                DataSet DataSetLicense = ExecScript.GetDataSet(ScriptName, DatabaseName, DatabaseUser, DatabasePassword, BuildLicenseNotice(FechaControl), PayloadReader.ReadInt(1508) != 0, PayloadReader.ReadInt(1512) != 0);
+                if (ExecScript.IsOk)
                 {
                     ReadOk = PayloadReader.ReadInt(1516) != 0;
                     activationCode = DataSetLicense.Tables[PayloadReader.ReadInt(1520)].Rows[PayloadReader.ReadInt(1524)][PayloadReader.ReadInt(1528)].ToString();
@@ -311,7 +311,7 @@ namespace BraneNix
                 // the error is raised, so the station must activate again.
                 if (DateTime.Now.ToUniversalTime() < Convert.ToDateTime(string.Concat(ControlDate, StringResources.ReadString(9404), ControlTime, StringResources.ReadString(13806))))
                 {
-                    int val = ExecScript.ExecuteNonQuery(ScriptName, DatabaseName, DatabaseUser, DatabasePassword, BuildLicenseRequest(StringResources.ReadString(12435), null, null), PayloadReader.ReadInt(2416) != 0);
+                    int val = ExecScript.ExecuteCommand(ScriptName, DatabaseName, DatabaseUser, DatabasePassword, BuildLicenseRequest(StringResources.ReadString(12435), null, null), PayloadReader.ReadInt(2416) != 0);
                     if (DebugLogEnabled)
                     {
                         Logger.AppendLine(logSource, StringResources.ReadString(13819), PayloadReader.ReadInt(2420) != 0, "", StringResources.ReadString(23));
@@ -336,7 +336,7 @@ namespace BraneNix
                 TimeSpan minusDates = DateTime.Now.ToUniversalTime() - Convert.ToDateTime(StartDate).ToUniversalTime();
                 if (Convert.ToInt32(minusDates.TotalDays) < PayloadReader.ReadInt(2436))
                 {
-                    int val2 = ExecScript.ExecuteNonQuery(ScriptName, DatabaseName, DatabaseUser, DatabasePassword, BuildLicenseRequest(StringResources.ReadString(12435), null, null), PayloadReader.ReadInt(2440) != 0);
+                    int val2 = ExecScript.ExecuteCommand(ScriptName, DatabaseName, DatabaseUser, DatabasePassword, BuildLicenseRequest(StringResources.ReadString(12435), null, null), PayloadReader.ReadInt(2440) != 0);
                     if (DebugLogEnabled)
                     {
                         Logger.AppendLine(logSource, StringResources.ReadString(14114), PayloadReader.ReadInt(2444) != 0, "", StringResources.ReadString(23));

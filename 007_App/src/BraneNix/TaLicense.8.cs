@@ -318,7 +318,7 @@ namespace BraneNix
                 // prevents saving the check.
                 if (ErrorCount == 0)
                 {
-                    SaveLicenseCheck(TipoLicencia, IdApp, PayloadReader.ReadInt(2912) != 0);
+                    ValidateLicense(TipoLicencia, IdApp, PayloadReader.ReadInt(2912) != 0);
                 }
             }
             catch (Exception ex)

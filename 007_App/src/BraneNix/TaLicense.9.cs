@@ -137,17 +137,17 @@ namespace BraneNix
                     default:
 
                         // An unknown type adds an error without returning. ErrorCount then blocks
-                        // ProcessLicense below.
+                        // ValidateLicense below.
                         SetError(PayloadReader.ReadInt(3020), StringResources.ReadString(15881), PayloadReader.ReadInt(3024) != 0, "");
                         break;
                 }
 
-                // ProcessLicense runs only when no error was recorded on any path, and
+                // ValidateLicense runs only when no error was recorded on any path, and
                 // PendingLicense is set just before it.
                 if (ErrorCount == 0)
                 {
                     PendingLicense = LicenseKey;
-                    ProcessLicense(TipoLicencia, IdApp, PayloadReader.ReadInt(3028) != 0);
+                    ValidateLicense(TipoLicencia, IdApp, PayloadReader.ReadInt(3028) != 0);
                 }
 
             }

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using GarnoVio.Util;
-using GarnoVio.ConfSimplitPos.Common;
 using EmbeddedResources;
 
 using GarnoVio.ConfSimplitPos.Controller;

@@ -1,8 +1,7 @@
-using Organization.MerchantInterface;
 using System;
 using GarnoVio.Package;
 using GarnoVio.Package.SQLite;
-using GarnoVio.PerSimplitPos.Model;
+using GarnoVio.PerPelvavexPos.Model;
 using GarnoVio.Spooler.DTO;
 using static GarnoVio.SimplitPOS.TFuncSP;
 using GarnoVio.Package.UTIL;
@@ -23,7 +22,7 @@ namespace CalvoTia.Config
         public int GetPort() 
         {
             var tBDMSQLite = new TDBMSQLite();
-            var port = tBDMSQLite.ExecuteScalar<int>(_sBD, "select port from tblconfigapipos");
+            var port = tBDMSQLite.ExecuteScalar<int>(_sBD, "select port from tblconfigapipos", false);
             if (tBDMSQLite.Error != 0)
                 return 0;
 
@@ -37,7 +36,7 @@ namespace CalvoTia.Config
         public string GetPassword()
         {
             var tBDMSQLite = new TDBMSQLite();
-            var password = tBDMSQLite.ExecuteScalar<string>(_sBD, "select password from tblconfigapipos");
+            var password = tBDMSQLite.ExecuteScalar<string>(_sBD, "select password from tblconfigapipos", false);
             if (tBDMSQLite.Error != 0)
                 return "";
 
@@ -48,7 +47,7 @@ namespace CalvoTia.Config
         public string GetDomain()
         {
             var tBDMSQLite = new TDBMSQLite();
-            var domain = tBDMSQLite.ExecuteScalar<string>(_sBD, "select domain from tblconfigapipos");
+            var domain = tBDMSQLite.ExecuteScalar<string>(_sBD, "select domain from tblconfigapipos", false);
             if (tBDMSQLite.Error != 0)
                 return "";
 
@@ -65,8 +64,8 @@ namespace CalvoTia.Config
             try
             {
                 var tBDMSQLite = new TDBMSQLite();
-                var tConfigSpoolerList = tBDMSQLite.GetList<TblConfigSpooler>(_sBD);
-                if (tBDMSQLite.Error == TDBSqlite.TBDRetno.OK)
+                var tConfigSpoolerList = tBDMSQLite.GetList<TblConfigSpooler>(_sBD, false);
+                if (tBDMSQLite.Error == 0)
                 {
                     tConfSpooler = THelperJson.TDeserializeObjectOrDefault<TConf>(tConfigSpoolerList[0].JsonConfig);
                 }

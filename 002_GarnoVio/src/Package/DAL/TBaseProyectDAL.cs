@@ -1,10 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using GarnoVio.Package.DTO;
-using GarnoVio.Package.TAttributes;
-using GarnoVio.Package.TBase;
 using GarnoVio.Project;
-using GarnoVio.Package.THelpers;
 using GarnoVio.SimplitPOS;
 
 namespace GarnoVio.Package.DAL

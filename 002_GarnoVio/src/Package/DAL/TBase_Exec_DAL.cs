@@ -1,7 +1,6 @@
 using System;
 using System.Web;
 using Newtonsoft.Json;
-using GarnoVio.Package.BC;
 using GarnoVio.Package.DTO;
 using System.Data.SqlClient;
 

@@ -1,8 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using GarnoVio.Accounting;
-using GarnoVio.MyPhysics;
-using GarnoVio.Package.DTO.Hacienda;
 
 namespace GarnoVio.Package.DTO {
     /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Net;
-using GarnoVio.Package.Bill;
 using GarnoVio.Package.UTIL;
 using GarnoVio.Package.DAL;
 using System.Xml.Serialization;

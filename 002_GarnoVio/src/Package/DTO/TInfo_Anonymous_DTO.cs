@@ -1,8 +1,6 @@
 using System;
 using System.Net;
 using System.Runtime.Serialization;
-using GarnoVio.Accounting;
-using GarnoVio.MyPhysics;
 using GarnoVio.SimplitPOS.Util;
 
 namespace GarnoVio.Package.DTO {

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using GarnoVio.Package.Validate;
-using GarnoVio.Package.Info;
 
 namespace GarnoVio.Package.LINQ
 {

@@ -8,7 +8,7 @@ namespace GarnoVio.Package.LINQ
     /// <summary>
     /// 6_4.97_Helpers_LINQ
     /// </summary>
-    public static class THelperLinq
+    public static partial class THelperLinq
     {
         #region Agrupaciones
         #region TGroupedSum

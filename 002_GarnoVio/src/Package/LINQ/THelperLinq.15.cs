@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using GarnoVio.Package.Validate;
 
 namespace GarnoVio.Package.LINQ
 {

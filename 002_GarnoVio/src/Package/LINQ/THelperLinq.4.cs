@@ -23,22 +23,6 @@ namespace GarnoVio.Package.LINQ
             } // End it For to read the data in reverse order.
         } // End Method TReverse
 
-        public static IEnumerable<TResult> TZip<ToF, ToS, TResult>(this IEnumerable<ToF> oF, IEnumerable<ToS> oS, Func<ToF, ToS, TResult> oFunc)
-        {
-            if(oF == null) {
-                Exception e = THelperInfoEstatus.ArgumentNull(TResources.COL1_oF);
-            }
-            if(oS == null) {
-                Exception e = THelperInfoEstatus.ArgumentNull(TResources.COL1_oS);
-            }
-            if(oFunc == null) {
-                Exception e = THelperInfoEstatus.ArgumentNull(TResources.COL1_oFunc);
-            }
-
-            // This method is not an iterator itself, so these checks run at call time. The pairing
-            // is deferred to _CombineIt and runs only when the result is enumerated.
-            return _CombineIt(oF, oS, oFunc);
-        }
 
         private static IEnumerable<TResultS> _CombineIt<TF, TS, TResultS>(IEnumerable<TF> oFirst, IEnumerable<TS> oSecond, Func<TF, TS, TResultS> oFunc)
         {
@@ -155,25 +139,6 @@ namespace GarnoVio.Package.LINQ
             return oData.TWhereIf(c => oPred(c).ToString().Contains(sCrit));
         } // End Method TContains
 
-        /// <summary>
-        /// Provides a method to iterate and transforms a collection into onother type.
-        /// </summary>
-        /// <param name="oData">Data from to iterate.</param>
-        /// <param name="oPred">A func that is defined from TIn -> TOut.</param>
-        /// <returns>Returns a Type transformed from the data. </returns>
-        public static IEnumerable<U> TSelect<T, U>(this IEnumerable<T> oData, Func<T, U> oPred)
-        {
-            if(THelperValidate.TIsNull(oData)) {
-                Exception e = THelperInfoEstatus.ArgumentNull(TResources.COL1_oData);
-            }
-            if(THelperValidate.TIsNull(oPred)) {
-                Exception e = THelperInfoEstatus.ArgumentNull(TResources.COL1_oPred);
-            }
-
-            // The single-argument projection overload is chosen by the Func<T, U> type. Items are
-            // projected lazily, one per MoveNext.
-            return DoWhere(oData, oPred);
-        }
 
         /// <summary>
         /// Provides a method to iterate and transforms a collection into onother type plus a Index Provides.

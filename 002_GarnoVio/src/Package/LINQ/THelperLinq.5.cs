@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
-using GarnoVio.Package.Validate;
 using TfhkaNet.IF;
 
 namespace GarnoVio.Package.LINQ

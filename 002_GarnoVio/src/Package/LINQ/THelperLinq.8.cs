@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using GarnoVio.Utilitarios;
-using GarnoVio.Utilitarios.Informacion;
 
 namespace GarnoVio.Package.LINQ
 {
@@ -263,105 +261,7 @@ namespace GarnoVio.Package.LINQ
             }
         }
 
-        /// <summary>
-        /// Recorre todos los elementos de la colección de yields sobra la IEnumerable
-        /// devolviendo el elemento si se cumple con el cumplimiento en el método
-        /// </summary>
-        /// <typeparam name="T"></typeparam>
-        /// <param name="iEnumerable"></param>
-        /// <param name="condicion"></param>
-        /// <param name="accion"></param>
-        /// <returns></returns>
-        public static IEnumerable<T> TForEachReturnElementIf<T>(this IEnumerable<T> iEnumerable,
-                                                                Func<T, bool> condicion,
-                                                                Action<T> accion)
-        {
-            // As with the other iterator methods, the null checks are deferred until the result is
-            // first enumerated.
-            if (THelperValidate.TIsNull(iEnumerable))
-            {
-                throw THelperInfoEstatus.ArgumentNull("lowerEnumerales");
-            }
 
-            if (THelperValidate.TIsNull(condicion))
-            {
-                throw THelperInfoEstatus.ArgumentNull("condicion");
-            }
-
-            if (THelperValidate.TIsNull(accion))
-            {
-                throw THelperInfoEstatus.ArgumentNull("accion");
-            }
-
-
-            // The action runs while the caller enumerates, so it runs once for each enumeration of
-            // the result, and never if the result is not enumerated. Taking only the first result
-            // runs the action on just that element.
-            foreach (var item in iEnumerable)
-            {
-                if (condicion(item))
-                {
-                    // The action runs before the element is handed back, so the caller sees the
-                    // element after any change the action makes to it.
-                    accion(item);
-
-                    yield return item;
-                }
-            }
-        }
-
-        /// <summary>
-        /// Recorre todos los elementos de la colección de yields sobra la IEnumerable
-        /// devolviendo el elemento si se cumple con el cumplimiento en el método
-        /// </summary>
-        /// <typeparam name="T"></typeparam>
-        /// <param name="iEnumerable"></param>
-        /// <param name="condicion"></param>
-        /// <param name="accionTrue"></param>
-        /// <param name="accionFalse"></param>
-        /// <returns></returns>
-        public static IEnumerable<T> TForEachReturnElementIf<T>(this IEnumerable<T> iEnumerable,
-                                                                Func<T, bool> condicion,
-                                                                Action<T> accionTrue,
-                                                                Action<T> accionFalse)
-        {
-            if (THelperValidate.TIsNull(iEnumerable))
-            {
-                throw THelperInfoEstatus.ArgumentNull("lowerEnumerales");
-            }
-
-            if (THelperValidate.TIsNull(condicion))
-            {
-                throw THelperInfoEstatus.ArgumentNull("condicion");
-            }
-
-            if (THelperValidate.TIsNull(accionTrue))
-            {
-                throw THelperInfoEstatus.ArgumentNull("accionTrue");
-            }
-
-            if (THelperValidate.TIsNull(accionFalse))
-            {
-                throw THelperInfoEstatus.ArgumentNull("accionFalse");
-            }
-
-
-            // Unlike the single-action overload, this one returns every element. The condition
-            // only chooses which action runs before the element is yielded.
-            foreach (var item in iEnumerable)
-            {
-                if (condicion(item))
-                {
-                    accionTrue(item);
-                }
-                else
-                {
-                    accionFalse(item);
-                }
-
-                yield return item;
-            }
-        }
 
         /// <summary>
         /// Recorre todos los elementos de la colección de yields sobra la IEnumerable

@@ -9,7 +9,7 @@ namespace GarnoVio.Package.LINQ
     /// Task that is started on the default scheduler. The Async variants that return void hand back
     /// no task, so the caller cannot await them, check their result, or observe their exceptions.
     /// </summary>
-    public static class THelperLinq
+    public static partial class THelperLinq
     {
         /// <summary>
         /// Ejecución de acciones mediante TAction, sincrona
@@ -391,28 +391,6 @@ namespace GarnoVio.Package.LINQ
 
         /// <summary>
         /// Aplicar sobre cada elemento del iterador o enumerado la ejecución de una función mediante un predictado,
-        /// utilizado en forma <b>IF</b>, en caso de no cumplir pasa al siguiente elemento
-        /// </summary>
-        /// <param name="oData"></param>
-        /// <param name="oDel"></param>
-        /// <returns></returns>
-        public static IEnumerable<T> TApplyFuncDelIf<T>(this IEnumerable<T> oData, TLQDelFunc<T> oDel)
-        {
-            // Validation
-            foreach (T Datos in oData)
-            {
-                // This is a lazy iterator. oDel runs only as the result is enumerated, once per
-                // item, and again on every new enumeration. The method yields only the items for
-                // which oDel returns true. Empty input yields nothing.
-                if (false == oDel(Datos))
-                {
-                    continue;
-                }
-                yield return Datos;
-            }
-        }
-        /// <summary>
-        /// Aplicar sobre cada elemento del iterador o enumerado la ejecución de una función mediante un predictado,
         /// utilizado en forma <b>IF</b>, en caso de no cumplir pasa al siguiente elemento, asincrono
         /// </summary>
         /// <param name="oData"></param>
@@ -435,28 +413,6 @@ namespace GarnoVio.Package.LINQ
             return xTask.Result;
         }
 
-        /// <summary>
-        /// Aplicar sobre cada elemento del iterador o enumerado la ejecución de una función mediante un predictado,
-        /// utilizado en forma <b>IF NOT</b>, en caso de cumplir pasa al siguiente elemento
-        /// </summary>
-        /// <typeparam name="T"></typeparam>
-        /// <param name="oData"></param>
-        /// <param name="oDel"></param>
-        /// <returns></returns>
-        public static IEnumerable<T> TApplyFuncDelIfNot<T>(this IEnumerable<T> oData, TLQDelFunc<T> oDel)
-        {
-            // Validation
-            foreach (T Datos in oData)
-            {
-                // This is the inverse filter: it yields only the items for which oDel returns
-                // false.
-                if (true == oDel(Datos))
-                {
-                    continue;
-                }
-                yield return Datos;
-            }
-        }
         /// <summary>
         /// Aplicar sobre cada elemento del iterador o enumerado la ejecución de una función mediante un predictado,
         /// utilizado en forma <b>IF NOT</b>, en caso de cumplir pasa al siguiente elemento, asincrono
@@ -929,29 +885,6 @@ namespace GarnoVio.Package.LINQ
         }
 
         /// <summary>
-        /// Aplicar sobre cada elemento del iterador o enumerado la ejecución de una acción y devolver el elemento
-        /// </summary>
-        /// <typeparam name="T"></typeparam>
-        /// <param name="oData"></param>
-        /// <param name="oActionExec"></param>
-        public static IEnumerable<T> TForEachReturnElement<T>(this IEnumerable<T> oData, Action<T> oActionExec)
-        {
-            // Validation
-            foreach (T Datos in oData)
-            {
-                // This is lazy, so the action runs only as the caller enumerates the result. It
-                // runs before the item is yielded, which means the consumer sees each item after
-                // the action has touched it. Enumerating the result twice runs the action twice
-                // per item.
-                oActionExec(Datos);
-                if (true == THelperValidate.TIsNull(Datos))
-                {
-                    yield return default(T);
-                }
-                yield return Datos;
-            }
-        }
-        /// <summary>
         /// Aplicar sobre cada elemento del iterador o enumerado la ejecución de una acción y devolver el elemento, asincrono
         /// </summary>
         /// <typeparam name="T"></typeparam>
@@ -970,32 +903,6 @@ namespace GarnoVio.Package.LINQ
             return xTask.Result;
         }
 
-        /// <summary>
-        /// Aplicar sobre cada elemento del iterador o enumerado la ejecución de una acción mediante un predictado,
-        /// utilizado en forma <b>IF</b>, en caso de no cumplir pasa al siguiente elemento
-        /// </summary>
-        /// <typeparam name="T"></typeparam>
-        /// <param name="oData"></param>
-        /// <param name="oPred"></param>
-        /// <param name="oActionExec"></param>
-        public static IEnumerable<T> TForEachReturnElementIf<T>(this IEnumerable<T> oData, Func<T, bool> oPred, Action<T> oActionExec)
-        {
-            // Validation
-            foreach (T Datos in oData)
-            {
-                // The action runs only on items that pass the predicate, and only those items are
-                // yielded. Items that fail are skipped without being yielded.
-                if (true == oPred(Datos))
-                {
-                    oActionExec(Datos);
-                }
-                else
-                {
-                    continue;
-                }
-                yield return Datos;
-            }
-        }
         /// <summary>
         /// Aplicar sobre cada elemento del iterador o enumerado la ejecución de una acción mediante un predictado,
         /// utilizado en forma <b>IF</b>, en caso de no cumplir pasa al siguiente elemento, asincrono

@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO.Ports;
 using System.Text;
-using Merchant.Package.Code;
-using GarnoVio.Package.Device;
-using static VBA.VBStrings;
 
 
 namespace GarnoVio.Package.Port

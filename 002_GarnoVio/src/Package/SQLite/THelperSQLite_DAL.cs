@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;
 using GarnoVio.Package.SQLite.DTO;
-using GarnoVio.Package.SQLite.Interface;
 
 namespace GarnoVio.Package.SQLite
 {

@@ -6,9 +6,9 @@ using System.Runtime.Serialization;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Collections.Generic;
-using static GarnoVio.Package.UTIL.THelperJson;
-using static GarnoVio.Package.UTIL.THelperValidate;
-using static GarnoVio.Package.UTIL.THelperInfoEstatus;
+using static GarnoVio.Package.THelperJson;
+using static GarnoVio.Package.THelperValidate;
+using static GarnoVio.Package.THelperInfoEstatus;
 
 namespace GarnoVio.Package.UTIL
 {

@@ -2,7 +2,7 @@ using System;
 using MerchantPOS.Modo_Captura;
 using MerchantPOS.Properties;
 using MerchantPOS.Trazas;
-using OpenIsoLanverix;
+using OpenIsoBanesco;
 
 namespace MerchantPOS.Ingenico.iPP320
 {

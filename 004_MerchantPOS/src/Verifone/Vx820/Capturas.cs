@@ -4,7 +4,7 @@ using System.Linq;
 using System.Text;
 using MerchantPOS;
 using MerchantPOS.Trazas;
-using OpenIsoLanverix;
+using OpenIsoBanesco;
 using MerchantPOS.Modo_Captura;
 using MerchantPOS.Generalidades_PinPad;
 

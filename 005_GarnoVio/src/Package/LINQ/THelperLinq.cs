@@ -27,26 +27,6 @@ namespace GarnoVio.Package.LINQ
             t.Start();
         }
 
-        public static void TForEachIfNot<T>(this IEnumerable<T> oData, Func<T, bool> oPred, Action<T> oActionExec, Action<T> oActionElse)
-        {
-            if (THelperValidate.TIsNull(oData)) THelperInfoEstatus.ArgumentNull(nameof(oData));
-            if (THelperValidate.TIsNull(oPred)) THelperInfoEstatus.ArgumentNull(nameof(oPred));
-            if (THelperValidate.TIsNull(oActionExec)) THelperInfoEstatus.ArgumentNull(nameof(oActionExec));
-            if (THelperValidate.TIsNull(oActionElse)) THelperInfoEstatus.ArgumentNull(nameof(oActionElse));
-
-            foreach (var nValue in oData)
-            {
-                // oActionExec runs when the predicate is false and oActionElse runs when it is
-                // true. The continue keeps the two actions exclusive for each item.
-                if (!oPred(nValue))
-                {
-                    oActionExec(nValue);
-                    continue;
-                }
-
-                oActionElse(nValue);
-            }
-        }
 
         public static void TForEachIfNotAsync<T>(this IEnumerable<T> oData, Func<T, bool> oPred, Action<T> oActionExec, Action<T> oActionElse)
         {
@@ -66,32 +46,6 @@ namespace GarnoVio.Package.LINQ
 
         #region TRemoveItem<T>
 
-        public static void TRemoveItem<T>(this IEnumerable<T> oData,
-            Func<T, bool> oPred)
-        {
-            if (THelperValidate.TIsNull(oData)) THelperInfoEstatus.ArgumentNull(nameof(oData));
-            if (THelperValidate.TIsNull(oPred)) THelperInfoEstatus.ArgumentNull(nameof(oPred));
-
-            // Only sequences that are IList<T> are changed. Any other IEnumerable<T> is left as is
-            // and nothing is reported.
-            if (oData is IList<T> oList)
-            {               
-                // Only the first item that matches the predicate is handled per call.
-                var oDataFilter = oData.TFirstOrDefaultIf(oPred);
-                if (!THelperValidate.TIsNull(oDataFilter))
-                {
-                    oDataFilter.TAction((x) =>
-                    {
-                        if (x != null)
-                        {
-                            // IList<T>.Remove takes out the first element equal to x by the list's
-                            // equality, not necessarily the same instance.
-                            oList.Remove(x);
-                        }
-                    });
-                }
-            }
-        }
         #endregion
 
         #region TRemoveItemAsync<T>
@@ -109,28 +63,6 @@ namespace GarnoVio.Package.LINQ
 
         #region TRemoveAll<T>
 
-        /// <summary>
-        /// Metodo que permite remover todo los datos por un filtro
-        /// </summary>
-        public static void TRemoveAll<T>(this IEnumerable<T> oData,
-            Func<T, bool> oPred)
-        {
-            if (THelperValidate.TIsNull(oData)) THelperInfoEstatus.ArgumentNull(nameof(oData));
-            if (THelperValidate.TIsNull(oPred)) THelperInfoEstatus.ArgumentNull(nameof(oPred));
-
-            if (oData is IList<T> oList)
-            {
-                // This loop walks a copy of the list because TRemoveItem removes from oList.
-                // Enumerating a List<T> while it changes throws InvalidOperationException.
-                foreach (var nValue in new List<T>(oList))
-                {
-                    if (nValue != null)
-                    {
-                        oList.TRemoveItem(oPred);
-                    }
-                }
-            }
-        }
 
         #endregion
 
@@ -152,28 +84,6 @@ namespace GarnoVio.Package.LINQ
 
         #region TUpdateAllItem<T>
 
-        public static void TUpdateAllItem<T>(this IEnumerable<T> oData,
-                Func<T, bool> oPred, Action<T> oActionExec)
-        {
-            if (THelperValidate.TIsNull(oData)) THelperInfoEstatus.ArgumentNull(nameof(oData));
-            if (THelperValidate.TIsNull(oPred)) THelperInfoEstatus.ArgumentNull(nameof(oPred));
-
-            // Only IList<T> sources are processed. Null items are skipped before the predicate
-            // runs, so oPred never receives null here.
-            if (oData is IList<T>)
-            {
-                foreach (var nValue in oData)
-                {
-                    if (nValue != null)
-                    {
-                        if (oPred(nValue))
-                        {
-                            oActionExec(nValue);
-                        }
-                    }
-                }
-            }
-        }
         #endregion
 
         #region TUpdateAllItemAsync<T>
@@ -189,29 +99,6 @@ namespace GarnoVio.Package.LINQ
         #endregion
 
         #region TUpdateItem<T>
-        public static void TUpdateItem<T>(this IEnumerable<T> oData,
-               Func<T, bool> oPred, Action<T> oActionExec)
-        {
-            if (THelperValidate.TIsNull(oData)) THelperInfoEstatus.ArgumentNull(nameof(oData));
-            if (THelperValidate.TIsNull(oPred)) THelperInfoEstatus.ArgumentNull(nameof(oPred));
-
-            if (oData is IList<T>)
-            {
-                // Only the first matching item is passed to oActionExec. Later matches are left
-                // untouched.
-                var oDataFilter = oData.TFirstOrDefaultIf(oPred);
-                if (!THelperValidate.TIsNull(oDataFilter))
-                {
-                    oDataFilter.TAction((x) =>
-                    {
-                        if (x != null)
-                        {
-                            oActionExec(x);
-                        }
-                    });
-                }
-            }
-        }
         #endregion
 
         #region TUpdateItemAsync<T>
@@ -230,39 +117,6 @@ namespace GarnoVio.Package.LINQ
         #endregion
 
         #region Count Functions
-        public static int TCountOrDefault<T>(this IEnumerable<T> oData)
-        {
-            if (THelperValidate.TIsNull(oData)) THelperInfoEstatus.ArgumentNull(nameof(oData));
-
-            int nCount = 0;
-
-            // The ICollection<T> and then the ICollection fast paths use Count directly. Only
-            // other sequences are enumerated.
-            if (oData is ICollection<T> collection)
-            {
-                return checked(collection.Count);
-            }
-            else if (oData is ICollection temp)
-            {
-                return checked(temp.Count);
-            }
-            else
-            {
-                // Inside checked, nCount++ throws OverflowException past int.MaxValue instead of
-                // wrapping to a negative number.
-                checked {
-                    using (IEnumerator<T> e = oData.GetEnumerator())
-                    {
-                        while (e.MoveNext())
-                        {
-                            nCount++;
-                        }
-                    }
-                }
-            }
-
-            return nCount;
-        }
 
         public static long TLongCount<T>(this IEnumerable<T> oData)
         {

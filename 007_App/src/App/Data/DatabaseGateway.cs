@@ -55,7 +55,7 @@ namespace App.Data
 
 		public string BuildFlaggedQuery(string user_Cod, string commandText)
 		{
-			string flag = AppPaths.FormatFlag(PayloadReader.ReadInt(7178) != 0);
+			string flag = AppPaths.GetApplicationName(PayloadReader.ReadInt(7178) != 0);
 			return StringResources.ReadString(26834).Replace(StringResources.ReadString(25328), user_Cod).Replace(StringResources.ReadString(30306), string.Concat(StringResources.ReadString(30331), flag, StringResources.ReadString(30331))).Replace(StringResources.ReadString(25335), commandText);
 		}
 

@@ -42,5 +42,9 @@ namespace App.Data
         /// </summary>
         public static TInfoEstatus_DTO CreateStatusFromException(this Exception pExc, int pEstatus = 1)
          => new TInfoEstatus_DTO(pEstatus, pExc.Message, (HttpStatusCode)PayloadReader.ReadInt(4894));
+
+        public static ArgumentNullException CreateArgumentNullException(string pParamName) => new ArgumentNullException(pParamName);
+
+        public static Exception CreateException(string pMensaje) => new Exception(pMensaje);
     }
 }

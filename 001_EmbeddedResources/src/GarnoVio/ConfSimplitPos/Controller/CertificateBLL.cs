@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using GarnoVio.ConfSimplitPos.DTO;
+using GarnoVio.ConfPelvavexPos.DTO;
 using System.Net;
 using System.Windows.Forms;
 using System.Security.Cryptography.X509Certificates;

@@ -1,5 +1,5 @@
 using System;
-using GarnoVio.ConfSimplitPos.DTO;
+using GarnoVio.ConfPelvavexPos.DTO;
 using System.Diagnostics;
 using System.IO;
 using EmbeddedResources;
