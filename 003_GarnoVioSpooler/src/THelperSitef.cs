@@ -7,7 +7,7 @@ namespace GarnoVio.Spooler
     /// Holds only native entry points. CliSiTef32I.dll is loaded on the first call, and a missing
     /// DLL or entry point raises an exception at that call, not at startup.
     /// </summary>
-    public static class THelperSitef
+    public static partial class THelperSitef
     {
         #region Dll import
 

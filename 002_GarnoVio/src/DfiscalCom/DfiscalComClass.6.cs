@@ -5,7 +5,7 @@ using Microsoft.VisualBasic.CompilerServices;
 
 namespace DfiscalCom
 {
-	public partial class DfiscalComClass : _DfiscalComClass
+	public partial class DfiscalComClass : DfiscalComClass._DfiscalComClass
 	{
 		/// <summary>
 		/// Registers a payment on the open receipt, then stores the amount still due, the change

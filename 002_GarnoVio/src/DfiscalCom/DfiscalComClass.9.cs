@@ -1,17 +1,16 @@
 using Dfiscal;
-using A = Dfiscal.DfisCalComParam.Constante;
 using System.Security.Cryptography.X509Certificates;
-using Dfiscal.Sector;
 using TfhkaNet;
 using DfiscalCom;
-using DfisCalComLib;
 
 
 
 
 namespace DfiscalCom
 {
-    public partial class DfiscalComClass : _DfiscalComClass
+    using A = Dfiscal.DfisCalComParam.Constante;
+
+    public partial class DfiscalComClass : DfiscalComClass._DfiscalComClass
     {
         #region Metodos
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
-using System.Linq;
 using System.Runtime.CompilerServices;
 using GarnoVio.Package.DTO;
 
@@ -109,7 +108,7 @@ namespace GarnoVio.Package
 
         public static bool TIn<T>(T oValor, params T[] aValores)
         {
-            return aValores != null && aValores.Contains(oValor);
+            return THelperValidate.TIn(oValor, aValores);
         }
 
         public static string TLeft(string sValor, int nLargo)

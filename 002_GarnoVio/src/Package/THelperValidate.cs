@@ -9,7 +9,8 @@ namespace GarnoVio.Package
 {
     /// <summary>
     /// Checks on values, texts, lists and data sets; each answers true or false and changes
-    /// nothing, but TIsNullEx, which throws.
+    /// nothing, but TIsNullEx, which throws. TIsNull and TIsNullOrEmpty are plain static methods,
+    /// so that `using static` brings them in; THelperValidateExtensions gives them as extensions.
     /// </summary>
     public static class THelperValidate
     {
@@ -18,7 +19,7 @@ namespace GarnoVio.Package
         /// <summary>
         /// True for null and for DBNull.Value, the null of a database field.
         /// </summary>
-        public static bool TIsNull(this object oValue)
+        public static bool TIsNull(object oValue)
         {
             return oValue == null || oValue is DBNull;
         }
@@ -26,7 +27,7 @@ namespace GarnoVio.Package
         /// <summary>
         /// Throws ArgumentNullException, with sMensaje as its parameter name, when oValue is null.
         /// </summary>
-        public static void TIsNullEx(this object oValue, string sMensaje = null)
+        public static void TIsNullEx(object oValue, string sMensaje = null)
         {
             if (TIsNull(oValue))
             {
@@ -35,7 +36,7 @@ namespace GarnoVio.Package
             }
         }
 
-        public static bool TIsNullOrEmpty(this string sValue)
+        public static bool TIsNullOrEmpty(string sValue)
         {
             return string.IsNullOrEmpty(sValue);
         }
@@ -43,7 +44,7 @@ namespace GarnoVio.Package
         /// <summary>
         /// True for a null sequence or one without items.
         /// </summary>
-        public static bool TIsNullOrEmpty<T>(this IEnumerable<T> oList)
+        public static bool TIsNullOrEmpty<T>(IEnumerable<T> oList)
         {
             return oList == null || !oList.Any();
         }
@@ -78,7 +79,7 @@ namespace GarnoVio.Package
         /// True when the text is one address of the form name@domain.tld. sMensaje is the caller's
         /// description of the failure; the answer alone tells it.
         /// </summary>
-        public static bool TIsMail(this string sMail, string sMensaje = "")
+        public static bool TIsMail(string sMail, string sMensaje = "")
         {
             return !TIsEmpty(sMail) && oRegexMail.IsMatch(sMail.Trim());
         }
@@ -86,7 +87,7 @@ namespace GarnoVio.Package
         /// <summary>
         /// True when oValue equals one of aValues.
         /// </summary>
-        public static bool TIn<T>(this T oValue, params T[] aValues)
+        public static bool TIn<T>(T oValue, params T[] aValues)
         {
             return aValues != null && aValues.Contains(oValue);
         }
@@ -96,7 +97,7 @@ namespace GarnoVio.Package
         /// letters is the separator between year, month and day: "-" accepts "2021-05-07" and
         /// "07-05-2021", with or without " HH:mm:ss".
         /// </summary>
-        public static bool TIsDateTime(this string sValue, string sFormat)
+        public static bool TIsDateTime(string sValue, string sFormat)
         {
             if (TIsEmpty(sValue) || TIsNullOrEmpty(sFormat)) return false;
             string[] aFormats = sFormat.Any(char.IsLetter)
@@ -122,7 +123,7 @@ namespace GarnoVio.Package
         /// True for true, a number other than zero, or the texts that TToBool reads as true ("1",
         /// "true", "verdadero", in any case); false for null, DBNull and anything else.
         /// </summary>
-        public static bool TIsTrue(this object oValue)
+        public static bool TIsTrue(object oValue)
         {
             if (TIsNull(oValue)) return false;
             if (oValue is bool bValue) return bValue;
@@ -142,9 +143,30 @@ namespace GarnoVio.Package
         /// <summary>
         /// True when the text is a number in oCulture's format (current culture when null).
         /// </summary>
-        public static bool TIsNumeric(this string sValue, CultureInfo oCulture = null)
+        public static bool TIsNumeric(string sValue, CultureInfo oCulture = null)
         {
             return !TIsEmpty(sValue) && decimal.TryParse(sValue.Trim(), NumberStyles.Number, oCulture ?? CultureInfo.CurrentCulture, out _);
+        }
+    }
+
+    /// <summary>
+    /// TIsNull and TIsNullOrEmpty of THelperValidate written on the value, e.g. oList.TIsNullOrEmpty().
+    /// </summary>
+    public static class THelperValidateExtensions
+    {
+        public static bool TIsNull(this object oValue)
+        {
+            return THelperValidate.TIsNull(oValue);
+        }
+
+        public static bool TIsNullOrEmpty(this string sValue)
+        {
+            return THelperValidate.TIsNullOrEmpty(sValue);
+        }
+
+        public static bool TIsNullOrEmpty<T>(this IEnumerable<T> oList)
+        {
+            return THelperValidate.TIsNullOrEmpty(oList);
         }
     }
 }

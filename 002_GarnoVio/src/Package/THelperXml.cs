@@ -173,11 +173,11 @@ namespace GarnoVio.Package
                     {
                         // The object is first turned into JSON text, then into XML, so the XML
                         // follows the JSON serializer's naming and shape.
-                        return JsonConvert.DeserializeXmlNode(oObj.TSerializeObjectOrDefault(Newtonsoft.Json.Formatting.Indented));
+                        return JsonConvert.DeserializeXmlNode(oObj.TSerializeObjectOrDefault());
                     }
                     else
                     {
-                        return JsonConvert.DeserializeXmlNode(oObj.TSerializeObjectOrDefault(Newtonsoft.Json.Formatting.Indented), sRoot);
+                        return JsonConvert.DeserializeXmlNode(oObj.TSerializeObjectOrDefault(), sRoot);
                     }
                 }
             }

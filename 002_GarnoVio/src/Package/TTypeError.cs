@@ -47,6 +47,6 @@ namespace GarnoVio.Package
         , P = 129, TF = 130, [TStringValue("Procedimiento almacenado")] _pSp = 131, _pVcs = 132
         , [TStringValue("No definido")] _pNonDefined = 133, [TStringValue("Necesita archivo U4FC")] NECESITA_ARCHIVO_U4FC = 134, [TStringValue("Necesita certificado")] NECESITA_CERTIFICADO = 135, [TStringValue("Necesita cliente")] NECESITA_CLIENTE = 136
         , [TStringValue("Necesita codigo")] NECESITA_CODIGO = 137, [TStringValue("Necesita contrato")] NECESITA_CONTRATO = 138, [TStringValue("Necesita contribuyente")] NECESITA_CONTRIBUYENTE = 139, [TStringValue("Necesita empresa")] NECESITA_EMPRESA = 140
-        , [TStringValue("Necesita equipo")] NECESITA_EQUIPO = 141, [TStringValue("Necesita marca")] NECESITA_MARCA = 142, [TStringValue("Anio incorrecto")] TYPE_YEAR_INCORRECT = 143
+        , [TStringValue("Necesita equipo")] NECESITA_EQUIPO = 141, [TStringValue("Necesita marca")] NECESITA_MARCA = 142, [TStringValue("Anio incorrecto")] TYPE_YEAR_INCORRECT = 143, [TStringValue("Mensaje personalizado")] MENSAJE_PERSONALIZADO = 144
     }
 }

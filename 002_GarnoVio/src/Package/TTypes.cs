@@ -3,9 +3,11 @@ namespace GarnoVio.Package
     public enum TypeAmbiente { Dev = 0, Uat = 1, Prod = 2 }
 
     /// <summary>
-    /// N_A means no authorization header is sent.
+    /// N_A means no authorization header is sent. The other names that callers use share a value:
+    /// an access token goes as Bearer, user and password as Basic, User as the raw header.
     /// </summary>
-    public enum TypeAuthorizationWS { N_A = 0, Basic = 1, Bearer = 2, Authorization = 3 }
+    public enum TypeAuthorizationWS { N_A = 0, Basic = 1, Bearer = 2, Authorization = 3
+        , USERNAMEPASSWORD = Basic, AccessToken = Bearer, BEARER = Bearer, User = Authorization }
 
     public enum TypeInstacia { Local = 0, Remota = 1 }
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using GarnoVio.Package;
 using GarnoVio.Package.SQLite;
-using GarnoVio.Project.Model.TFreeForm_DTO;
+using static GarnoVio.Project.Model.TFreeForm_DTO;
 
 
 namespace GarnoVio.Project

@@ -6,7 +6,6 @@ using GarnoVio.Package;
 using GarnoVio.Project.Model;
 using GarnoVio.Package.SQLite;
 using GarnoVio.Package.SQLite.DTO;
-using static GarnoVio.Project.SQLite.THelperServerSQLite;
 
 namespace GarnoVio.Project
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.ServiceModel;
-using GarnoVio.Application.Services;
 using GarnoVio.Project.Model;
 
 using System.IO.Ports;

@@ -219,7 +219,7 @@ namespace GarnoVio.Project
         /// metodo que devuelve un registro de la la venta suguarda en la base de datos
         /// </summary>
         /// <param name="sKey">keu de venta</param>
-        public static (int Error, string Mensaje, TSale_Model oSale) TGetSale(this string sKey)
+        public static (int Error, string Mensaje, TSale_Model Obj) TGetSale(this string sKey)
         {
 
             int nError = 0;

@@ -248,7 +248,7 @@ namespace GarnoVio.Project
                     // The sale is turned into the queue model by a JSON round trip, so only
                     // properties whose JSON names match are carried over. The others keep their
                     // default values.
-                    _IFSaleQueue = THelperJson.TDeserializeObjectOrDefault<TSalesQueueIF_Model>(THelperJson.TSerializeObjectOrDefault(res.item, SQLMessages.Sales));
+                    _IFSaleQueue = THelperJson.TDeserializeObjectOrDefault<TSalesQueueIF_Model>(THelperJson.TSerializeObjectOrDefault(res.Obj, SQLMessages.Sales));
                     
                     int iCountDB = objDB.Insert<TSalesQueueIF_Model>(_DBGarnoVioSaleQueueIF, _IFSaleQueue, true, ExtBDSqlite.Sqlite);
                     THelperApp.TShowAndAddError(objDB.Error, objDB.Mensaje, ref bError, ref sMensaje);

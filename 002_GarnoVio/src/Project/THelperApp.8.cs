@@ -61,8 +61,8 @@ namespace GarnoVio.Project
                     {
                         // If the object cannot be serialized, JsonSale is stored as null rather
                         // than as an encrypted empty value.
-                        string sJson = TSerializeObjectOrDefault(obj);
-                        t.Obj.JsonSale = sJson == null ? null : TEncrypt(sJson);
+                        string sJson = THelperJson.TSerializeObjectOrDefault(obj);
+                        t.Obj.JsonSale = sJson == null ? null : THelper_Encrypt_Compress.TEncrypt(sJson);
                         t.Obj.UniqueSpId = sUniqueSpId;
                         t.Obj.NumberDApp = sNumerDApp;
                         t.Obj.TypeFac = sTypeFac;
@@ -179,8 +179,8 @@ namespace GarnoVio.Project
                     {
                         // The connection string and the SQL text are stored encrypted. The error
                         // and message fields are stored as given.
-                        t.Obj.ConexSql = TEncrypt(sConexSql);
-                        t.Obj.Sql = TEncrypt(sSql);
+                        t.Obj.ConexSql = THelper_Encrypt_Compress.TEncrypt(sConexSql);
+                        t.Obj.Sql = THelper_Encrypt_Compress.TEncrypt(sSql);
                         t.Obj.StatusSQL = bIsStatusSQL;
                         t.Obj.Status = 3;
                         t.Obj.ErrorSQL = sErrorSQL;
@@ -227,8 +227,8 @@ namespace GarnoVio.Project
                 // Status to 4, even when a later stage was already recorded.
                 if (t.Error == THelperError.Ok.TGetIntError())
                 {
-                    string sJson = TSerializeObjectOrDefault(obj);
-                    t.Obj.JsonHomog = sJson == null ? null : TEncrypt(sJson);
+                    string sJson = THelperJson.TSerializeObjectOrDefault(obj);
+                    t.Obj.JsonHomog = sJson == null ? null : THelper_Encrypt_Compress.TEncrypt(sJson);
                     t.Obj.Status = 4;
                     t.Obj.DescripStatus = "Guardado del json que se envila a los múltiples sistemas ";
                     (int Error, string Mensaje) r = TUpdateSaleTrace(t.Obj);
@@ -455,7 +455,7 @@ namespace GarnoVio.Project
                             // format.
                             Obj.Trace = "Registro en primer lugar " + DateTime.Now.ToString("HH:mm:ss");
                             Obj.Count = 1;
-                            Obj.Json = TEncrypt(TSerializeObjectOrDefault(obj: obj));
+                            Obj.Json = THelper_Encrypt_Compress.TEncrypt(THelperJson.TSerializeObjectOrDefault(obj));
                             t = TInsertUniqueSpId(Obj);
                         }
                         else
@@ -565,7 +565,7 @@ namespace GarnoVio.Project
                 Obj.Voucher = sVoucher;
                 // The merchant JSON is stored as serialized, without the encryption used for the
                 // sale trace fields.
-                Obj.JsonMerchant = TSerializeObjectOrDefault(obj);
+                Obj.JsonMerchant = THelperJson.TSerializeObjectOrDefault(obj);
 
                 (int Error, string Mensaje) t = Obj.TInsertMerchantTrace();
                 TSetError(t.Error, t.Mensaje);

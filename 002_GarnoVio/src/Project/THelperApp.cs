@@ -14,7 +14,7 @@ namespace GarnoVio.Project
     {
         #region RPT Invoke
 
-        public static string _DBMasterSP = AppDomain.CurrentDomain.BaseDirectory + "Configuracion\\ConfiguracionMaestro.sp3";
+        public static string _DBMasterSP = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuracion", "ConfiguracionMaestro.sp3");
         public static string GarnoVio_TGR_Formula = "ndpos.ContFis";
 
         [DllImport("prnReports.dll", CharSet = CharSet.Auto)]
@@ -22,11 +22,11 @@ namespace GarnoVio.Project
         private static readonly object ImprimirRPTLock = new object();
         private static readonly object ImprimirPdfLock = new object();
 
-        public static string _DBStation = AppDomain.CurrentDomain.BaseDirectory + "Configuracion\\DBEstacion.db";
-        public static string _DBGarnoVioSale = AppDomain.CurrentDomain.BaseDirectory + "Configuracion\\DBGarnoVioSale.db";
-        public static string _DBGarnoVioHistorySale = AppDomain.CurrentDomain.BaseDirectory + "Configuracion\\DBGarnoVioHistory.db";
-        public static string _DBGarnoVioSaleQueueIF = AppDomain.CurrentDomain.BaseDirectory + "Configuracion\\DBGarnoVioSaleQueueIF.db";
-        public static string _DBGarnoVioSaleTrace = AppDomain.CurrentDomain.BaseDirectory + "Configuracion\\DBGarnoVioSaleTrace.db";
+        public static string _DBStation = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuracion", "DBEstacion.db");
+        public static string _DBGarnoVioSale = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuracion", "DBGarnoVioSale.db");
+        public static string _DBGarnoVioHistorySale = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuracion", "DBGarnoVioHistory.db");
+        public static string _DBGarnoVioSaleQueueIF = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuracion", "DBGarnoVioSaleQueueIF.db");
+        public static string _DBGarnoVioSaleTrace = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuracion", "DBGarnoVioSaleTrace.db");
 
         public static string TCreateTablesVPOSAdmin
         {

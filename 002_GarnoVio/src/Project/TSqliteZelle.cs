@@ -1,4 +1,4 @@
-using GarnoVio.Project.Model.Zelle_Sqlite;
+using static GarnoVio.Project.Model.Zelle_Sqlite;
 using System;
 using System.Globalization;
 using GarnoVio.Package.SQLite;

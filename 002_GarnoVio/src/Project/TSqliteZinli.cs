@@ -1,8 +1,7 @@
 using System;
 using System.Globalization;
 using GarnoVio.Package.SQLite;
-using GarnoVio.Package.Tool;
-using GarnoVio.Project.Model.Zinli_Sqlite;
+using static GarnoVio.Project.Model.Zinli_Sqlite;
 
 namespace GarnoVio.Project
 {

@@ -1,5 +1,4 @@
 using GarnoVio.Package.DTO;
-using GarnoVio.Package.Utility.DTO;
 
 using GarnoVio.SimplitPOS.BLL;
 

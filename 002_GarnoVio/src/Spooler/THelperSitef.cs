@@ -6,7 +6,7 @@ namespace GarnoVio.Spooler
     /// P/Invoke declarations for the card-payment terminal client, used as configure, start,
     /// repeated continue, then finish.
     /// </summary>
-    public static class THelperSitef
+    public static partial class THelperSitef
     {
         [DllImport("CliSiTef32I.dll", CharSet = CharSet.Auto, SetLastError = true)]
         [return: MarshalAs(UnmanagedType.I4)]

@@ -1,11 +1,11 @@
 using System;
-using ZennoVia;
 using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;
+using static Microsoft.VisualBasic.Strings;
 
-namespace ZennoVia
+namespace DfiscalCom
 {
-	public partial class ZennoViaClass : ZennoViaClass._ZennoViaClass
+	public partial class DfiscalComClass : DfiscalComClass._DfiscalComClass
 	{
 		public uint ObtenerCaracteristicasPc()
 		{

@@ -414,7 +414,7 @@ namespace GarnoVio.Package.Api
             }
             catch (Exception exc)
             {
-                InternalServerError(exc, "DownloadFile");
+                InternalServerError("DownloadFile", exc);
             }
         }
         /// <summary>
@@ -444,7 +444,7 @@ namespace GarnoVio.Package.Api
             }
             catch (Exception exc)
             {
-                InternalServerError(exc, "GetInfoFileDateTime");
+                InternalServerError("GetInfoFileDateTime", exc);
             }
             return DateTime;
         }

@@ -6,7 +6,7 @@ using System.Text;
 
 namespace GarnoVio.Package.Api
 {
-    public class TInvokeWS_45 : TInvokeWSBase
+    public partial class TInvokeWS_45 : TInvokeWSBase
     {
         string bearer = string.Empty;
         public TInvokeWS_45() : base() { }

@@ -359,7 +359,7 @@ namespace GarnoVio.Package.DAL
                                 // that ends below; the second release is left to run as it stands.
                                 if (sqlBulkCopy != null)
                                 {
-                                    sqlBulkCopy.Dispose();
+                                    ((IDisposable)sqlBulkCopy).Dispose();
                                     sqlBulkCopy.Close();
                                 }
                             }

@@ -66,12 +66,12 @@ namespace GarnoVio.Package.DTO {
         public virtual string GetDataJson { get { return THelperJson.TSerializeObjectOrDefault(Data); } }
 
         public virtual T GetAnonymous<T>(string sJson, T objAnonymus) {
-            return THelperJson.TDeserializeObjectAnonymousOrDefault<T>(sJson, objAnonymus: objAnonymus);
+            return THelperJson.TDeserializeObjectAnonymousOrDefault<T>(sJson, objAnonymous: objAnonymus);
         }
         public virtual T GetAnonymous<T>(T objAnonymus, bool bIsUnicoReg = false) {
             // Reshapes the current Data into the given anonymous template type; bIsUnicoReg is
             // passed through unchanged.
-            return THelperJson.TDeserializeObjectAnonymousOrDefault<T>(obj: Data, objAnonymus: objAnonymus, bIsUnicoReg: bIsUnicoReg);
+            return THelperJson.TDeserializeObjectAnonymousOrDefault<T>(oObj: Data, objAnonymous: objAnonymus, bIsUnicoReg: bIsUnicoReg);
         }
 
         public virtual TInfo_Notif_EN_DTO Get_Notif_EN(string sJson) {
@@ -226,16 +226,16 @@ namespace GarnoVio.Package.DTO {
         /// unchanged and escapes to the caller.
         /// </summary>
         public virtual void Set<T>(Func<T> objAnonymus) { Data = objAnonymus(); }
-        public virtual void SetAnonymous<T>(string sJson, T objAnonymus) { Data = THelperJson.TDeserializeObjectAnonymousOrDefault<T>(sJson: sJson, objAnonymus: objAnonymus); }
+        public virtual void SetAnonymous<T>(string sJson, T objAnonymus) { Data = THelperJson.TDeserializeObjectAnonymousOrDefault<T>(sJson: sJson, objAnonymous: objAnonymus); }
         /// <summary>
         /// Uses the current Data as the template for the JSON being parsed.
         /// </summary>
-        public virtual void SetAnonymous(string sJson) { Data = THelperJson.TDeserializeObjectAnonymousOrDefault<object>(sJson: sJson, obj: Data); }
+        public virtual void SetAnonymous(string sJson) { Data = THelperJson.TDeserializeObjectAnonymousOrDefault<object>(sJson: sJson, objAnonymous: Data); }
         /// <summary>
         /// The same object is both source and template, so this reshapes objAnonymus into its own
         /// type.
         /// </summary>
-        public virtual void SetAnonymous<T>(T objAnonymus, bool bIsUnicoReg = false) { Data = THelperJson.TDeserializeObjectAnonymousOrDefault<T>(obj: objAnonymus, objAnonymus: objAnonymus, bIsUnicoReg: bIsUnicoReg); }
+        public virtual void SetAnonymous<T>(T objAnonymus, bool bIsUnicoReg = false) { Data = THelperJson.TDeserializeObjectAnonymousOrDefault<T>(oObj: objAnonymus, objAnonymous: objAnonymus, bIsUnicoReg: bIsUnicoReg); }
         #endregion
 
         #region IDisposable

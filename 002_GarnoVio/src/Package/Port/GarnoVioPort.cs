@@ -8,6 +8,8 @@ namespace GarnoVio.Package.Port
 {
     public class GarnoVioPort : TTrace
     {
+        // Debug tracing of port errors (GarnoVioSerialPort); off unless set.
+        public static bool LOG_DEBUG = false;
         public const char STX = (char)0x02;
         public const char ETX = (char)0x03;
         public const char EOT = (char)0x04;

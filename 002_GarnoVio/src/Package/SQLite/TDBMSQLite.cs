@@ -256,7 +256,9 @@ namespace GarnoVio.Package.SQLite
             // path, with no extension added.
             if (bIsDirectoryDefault)
             {
-                sBd = sBd.ToUpper();
+                // A full path keeps its case: off Windows, folder and file names are case-sensitive.
+                if (!System.IO.Path.IsPathRooted(sBd))
+                    sBd = sBd.ToUpper();
 
                 sBd += oExt.SqliteStringValueAttributeToString();
 
@@ -473,7 +475,7 @@ namespace GarnoVio.Package.SQLite
                     // With CreateFlags.None, sqlite-net creates the table if it is missing and
                     // adds any new mapped columns to an existing one. Existing columns are not
                     // removed or altered.
-                    int iResultado = oConex.CreateTable<T>(CreateFlags.None);
+                    int iResultado = (int)oConex.CreateTable<T>(CreateFlags.None);
                     CloseConex(oConex);
                 }
             }
@@ -541,7 +543,7 @@ namespace GarnoVio.Package.SQLite
                     // no other call from this class can see the table missing between the two
                     // steps. All existing rows are lost.
                     int iResultado = oConex.DropTable<T>();
-                    iResultado = oConex.CreateTable<T>(CreateFlags.None);
+                    iResultado = (int)oConex.CreateTable<T>(CreateFlags.None);
                     CloseConex(oConex);
                 }
             }

@@ -41,13 +41,13 @@ namespace GarnoVio.Package.UTIL
 
         public virtual string Compress_Object(object obj)
         {
-            string sCadena = TSerializeObjectOrDefault(obj, eValidate.IsJsonValido);
+            string sCadena = THelperJson.TSerializeObjectOrDefault(obj);
             return this.Compress(sCadena);
         }
 
         public virtual string Encrypt_Object(object obj)
         {
-            string sCadena = TSerializeObjectOrDefault(obj, eValidate.IsJsonValido);
+            string sCadena = THelperJson.TSerializeObjectOrDefault(obj);
             return this.Encrypt(sCadena);
         }
 
@@ -59,7 +59,7 @@ namespace GarnoVio.Package.UTIL
 
         public virtual string Encrypt_Compress_Object(object obj)
         {
-            string sCadena = TSerializeObjectOrDefault(obj, eValidate.IsJsonValido);
+            string sCadena = THelperJson.TSerializeObjectOrDefault(obj);
             sCadena = Compress(sCadena);
             sCadena = Encrypt(sCadena);
             return sCadena;
@@ -73,7 +73,7 @@ namespace GarnoVio.Package.UTIL
 
         public virtual string Compress_Encrypt_Object(object obj)
         {
-            string sCadena = TSerializeObjectOrDefault(obj, eValidate.IsJsonValido);
+            string sCadena = THelperJson.TSerializeObjectOrDefault(obj);
             sCadena = Encrypt(sCadena);
             sCadena = Compress(sCadena);
             return sCadena;
@@ -98,7 +98,7 @@ namespace GarnoVio.Package.UTIL
 
         public virtual string Encrypt_Compress_Object(object obj, bool bIsEcrypting = true, bool bIsCompressData = true)
         {
-            string sCadena = TSerializeObjectOrDefault(obj, eValidate.IsJsonValido);
+            string sCadena = THelperJson.TSerializeObjectOrDefault(obj);
             if (bIsCompressData)
                 sCadena = Compress(sCadena);
             if (bIsEcrypting)
@@ -121,7 +121,7 @@ namespace GarnoVio.Package.UTIL
                 sCadena = Decrypting(sCadena);
             if (bIsDecompressData)
                 sCadena = DeCompress(sCadena);
-            return TDeserializeObjectOrDefault<T>(sCadena);
+            return THelperJson.TDeserializeObjectOrDefault<T>(sCadena);
         }
 
         public virtual List<T> ReturnListObjectOrDefault<T>(string sCadena, bool bIsDecrypting = true, bool bIsDecompressData = true) where T : class
@@ -130,7 +130,7 @@ namespace GarnoVio.Package.UTIL
                 sCadena = Decrypting(sCadena);
             if (bIsDecompressData)
                 sCadena = DeCompress(sCadena);
-            return TDeserializeListObjectOrDefault<T>(sCadena);
+            return THelperJson.TDeserializeListObjectOrDefault<T>(sCadena);
         }
 
         #endregion METODOS CON PARAMETROS
@@ -389,12 +389,12 @@ namespace GarnoVio.Package.UTIL
             if (sCadena.TIsNullOrEmpty())
                 ArgumentNull();
 
-            char[] cDato = new char[] { '/' };
+            string[] cDato = new string[] { "///" };
 
             sCadena = sCadena.Replace("&&", "+");
             sCadena = sCadena.Replace("$$", "=");
 
-            string[] array = sCadena.Split(cDato);
+            string[] array = sCadena.Split(cDato, StringSplitOptions.None);
 
             sCadena = MD5Desencriptacion(array[0], array[2]);
             return sCadena;

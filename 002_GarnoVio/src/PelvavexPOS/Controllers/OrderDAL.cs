@@ -1,17 +1,15 @@
-using CalvoTia.GarnoVio.PelvavexPOS.Query;
 using System;
 using System.Text;
 using System.Threading.Tasks;
 using GarnoVio.Package;
 using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
-using GarnoVio.Package.Helpers;
 using GarnoVio.Package.LINQ;
 using GarnoVio.PelvavexPOS.Model;
-using GarnoVio.PelvavexPOS.Query;
-using static CalvoTia.GarnoVio.PelvavexPOS.Message.Message;
+using GarnoVio.SimplitPOS.Query;
+using static CalvoTia.GarnoVio.SimplitPOS.Message.Message;
 
-namespace GarnoVio.PelvavexPOS.Controllers
+namespace GarnoVio.SimplitPOS.Controllers
 {
     public class OrderDAL : TBaseProyectDAL
     {

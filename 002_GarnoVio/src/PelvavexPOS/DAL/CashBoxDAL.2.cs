@@ -2,24 +2,19 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using GarnoVio.Package;
-using GarnoVio.Package.Const;
 using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
 using GarnoVio.Package.LINQ;
 using Resources = CalvoTia.GarnoVio.PelvavexPOS.Message.Message;
-using GarnoVio.PelvavexPOS.Model.CashBoxModel;
-using GarnoVio.PelvavexPOS.Query;
-using CalvoTia.GarnoVio.PelvavexPOS.Models.CashBox;
+using static GarnoVio.PelvavexPOS.Model.CashBoxModel;
+using GarnoVio.SimplitPOS.Query;
+using CalvoTia.GarnoVio.SimplitPOS.Models.CashBox;
  
 
-namespace GarnoVio.PelvavexPOS.DAL
+namespace GarnoVio.SimplitPOS.DAL
 {
     public partial class CashBoxDAL : TBase_ExecScript_DAL
     {
-        private static string SqlText(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
 
         private sealed partial class caa5298140675b25ab631aee5107d7571
         {

@@ -8,28 +8,19 @@ using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
 using GarnoVio.Package.LINQ;
 using GarnoVio.Package.UTIL;
-using GarnoVio.Package.MICO;
 using System.Threading;
 using System.Globalization;
-using GarnoVio.PelvavexPOS.Model.CashBoxModel;
-using GarnoVio.PelvavexPOS.Query;
-using GarnoVio.PelvavexPOS.Message;
-using static GarnoVio.PelvavexPOS.Util.GenericInfoModel;
-using GarnoVio.Package.DTO.EntradaSalida;
-using GarnoVio.PelvavexPOS.Model.MovementCBoxModel;
+using static GarnoVio.PelvavexPOS.Model.CashBoxModel;
 using GarnoVio.PelvavexPOS.Util;
-using GarnoVio.PelvavexPOS.Model.CountryModel;
-using static GarnoVio.PelvavexPOS.Model.CountryModel.CountryModel;
-using GarnoVio.PelvavexPOS.Models.Agency;
 using System.Data.Common;
-using GarnoVio.PelvavexPOS.Models.Results;
-using CalvoTia.GarnoVio.PelvavexPOS.Models.CashBox;
-using GarnoVio.PelvavexPOS.Model.ConfigModel;
-using GarnoVio.PelvavexPOS.Models.Users;
-using CalvoTia.GarnoVio.PelvavexPOS.Query;
-using GarnoVio.PelvavexPOS.Model.PosModel;
+using GarnoVio.SimplitPOS.Query;
+using CalvoTia.GarnoVio.SimplitPOS.Message;
+using static GarnoVio.SimplitPOS.Util.GenericInfoModel;
+using static GarnoVio.SimplitPOS.Model.CountryModel;
+using CalvoTia.GarnoVio.SimplitPOS.Models.CashBox;
+using static GarnoVio.SimplitPOS.Model.ConfigModel;
 
-namespace GarnoVio.PelvavexPOS.DAL
+namespace GarnoVio.SimplitPOS.DAL
 {
     public partial class CashBoxDAL : TBase_ExecScript_DAL
     {

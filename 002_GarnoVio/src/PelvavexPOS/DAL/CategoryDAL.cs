@@ -2,11 +2,9 @@ using System.Threading.Tasks;
 using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
 using GarnoVio.PelvavexPOS.Model;
-using GarnoVio.PelvavexPOS.Query;
-using static GarnoVio.PelvavexPOS.TFuncSP;
-using ConstantTables;
+using GarnoVio.SimplitPOS.Query;
 
-namespace GarnoVio.PelvavexPOS.DAL
+namespace GarnoVio.SimplitPOS.DAL
 {
     public class CategoryDAL : TBase_ExecScript_DAL
     {

@@ -1,23 +1,14 @@
 using System;
-using GarnoVio.Package.Helpers;
-using GarnoVio.Package.ValidateHelpers;
 using System.ComponentModel.DataAnnotations;
 using GarnoVio.Package.LINQ;
-using GarnoVio.Package.BusinessHelpers;
 using GarnoVio.Package.DAL;
-using GarnoVio.PelvavexPOS.Helpers;
 using GarnoVio.PelvavexPOS.Model;
-using GarnoVio.PelvavexPOS.Query;
-using GarnoVio.Package.ExtensionMethods;
+using GarnoVio.SimplitPOS.Query;
 
-namespace GarnoVio.PelvavexPOS.DAL
+namespace GarnoVio.SimplitPOS.DAL
 {
     public partial class CommandDAL : TBaseProyectDAL
     {
-        private static string EscapeSqlText(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
 
         private sealed partial class CommandDetailScope
         {

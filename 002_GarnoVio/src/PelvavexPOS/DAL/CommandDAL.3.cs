@@ -6,11 +6,11 @@ using GarnoVio.Package;
 using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
 using GarnoVio.PelvavexPOS.Model;
-using GarnoVio.PelvavexPOS.Query;
+using GarnoVio.SimplitPOS.Query;
 
-namespace GarnoVio.PelvavexPOS.DAL
+namespace GarnoVio.SimplitPOS.DAL
 {
-    public class CommandDAL : TBaseProyectDAL
+    public partial class CommandDAL : TBaseProyectDAL
     {
         /// <summary>
         /// Builds one SQL batch from the filters, runs it and returns tickets with their history

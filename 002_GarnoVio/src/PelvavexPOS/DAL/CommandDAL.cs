@@ -9,11 +9,11 @@ using GarnoVio.Package.LINQ;
 using GarnoVio.Package.SQLite;
 using GarnoVio.Project.BLL;
 using GarnoVio.PelvavexPOS.Model;
-using GarnoVio.PelvavexPOS.Query;
 using GarnoVio.PelvavexPOS.Util;
-using static GarnoVio.PelvavexPOS.Util.GenericInfoModel;
+using GarnoVio.SimplitPOS.Query;
+using static GarnoVio.SimplitPOS.Util.GenericInfoModel;
 
-namespace GarnoVio.PelvavexPOS.DAL
+namespace GarnoVio.SimplitPOS.DAL
 {
     public partial class CommandDAL : TBaseProyectDAL
     {

@@ -7,17 +7,14 @@ using Microsoft.AspNetCore.Mvc;
 using System.Data.Sql;
 using System.Data.SqlClient;
 
-using GarnoVio.PelvavexPOS.DTO;
 using GarnoVio.Package;
 using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
-using GarnoVio.Package.BAL;
-using GarnoVio.PelvavexPOS.Query;
 using System.Data;
 using GarnoVio.PelvavexPOS.Model;
-using GarnoVio.PelvavexPOS.Helpers;
+using GarnoVio.SimplitPOS.Query;
 
-namespace GarnoVio.PelvavexPOS.DAL
+namespace GarnoVio.SimplitPOS.DAL
 {
     public class LoginDAL : TBase_ExecScript_DAL
     {

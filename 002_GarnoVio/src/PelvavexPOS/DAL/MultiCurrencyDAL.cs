@@ -8,20 +8,18 @@ using GarnoVio.Package.Api;
 using GarnoVio.Package.DAL;
 using GarnoVio.Package.LINQ;
 using GarnoVio.Package.UTIL;
-using GarnoVio.Package.Async;
 using System.Data.SqlClient;
 
 using GarnoVio.PelvavexPOS;
-using GarnoVio.PelvavexPOS.Query;
 using GarnoVio.PelvavexPOS.Model;
 using System.Threading;
 using System.Data;
 using Newtonsoft.Json;
-using GarnoVio.PelvavexPOS.Model.ConfigModel;
-using GarnoVio.PelvavexPOS.RetailTax;
-using CalvoTia.GarnoVio.PelvavexPOS.Message;
+using GarnoVio.SimplitPOS.Query;
+using static GarnoVio.SimplitPOS.Model.ConfigModel;
+using CalvoTia.GarnoVio.SimplitPOS.Message;
 
-namespace GarnoVio.PelvavexPOS.DAL
+namespace GarnoVio.SimplitPOS.DAL
 {
     public class MultiCurrencyDAL : TBaseProyectDAL
     {

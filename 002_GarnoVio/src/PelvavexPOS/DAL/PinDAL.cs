@@ -8,7 +8,7 @@ using GarnoVio.Package.LINQ;
 using GarnoVio.Package.UTIL;
 using GarnoVio.Package.DAL;
 
-namespace GarnoVio.PelvavexPOS.DAL
+namespace GarnoVio.SimplitPOS.DAL
 {
     public class PinDAL : TBase_ExecScript_DAL
     {

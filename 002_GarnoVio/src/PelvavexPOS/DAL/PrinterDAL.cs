@@ -8,14 +8,14 @@ using GarnoVio.Package;
 using GarnoVio.Package.DTO;
 using GarnoVio.PelvavexPOS.Model;
 using GarnoVio.PelvavexPOS.Util;
-using GarnoVio.PelvavexPOS.Query;
 using GarnoVio.Package.LINQ;
 using GarnoVio.Package.UTIL;
 using GarnoVio.Package.DAL;
 using GetGenericInfo = GarnoVio.PelvavexPOS.Util.GenericInfoModel.GetGenericInfo;
 using GetPrinProd = GarnoVio.PelvavexPOS.Model.PrinterModel.GetPrinProd;
+using GarnoVio.SimplitPOS.Query;
 
-namespace GarnoVio.PelvavexPOS.DAL
+namespace GarnoVio.SimplitPOS.DAL
 {
     public class PrinterDAL : TBase_ExecScript_DAL
     {

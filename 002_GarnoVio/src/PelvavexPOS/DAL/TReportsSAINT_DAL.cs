@@ -3,9 +3,9 @@ using System.Data;
 using GarnoVio.Package;
 using GarnoVio.Package.DTO;
 using GarnoVio.Package.DAL;
-using GarnoVio.PelvavexPOS.Query;
+using GarnoVio.SimplitPOS.Query;
 
-namespace GarnoVio.PelvavexPOS.DAL
+namespace GarnoVio.SimplitPOS.DAL
 {
     /// <summary>
     /// Inherits the status DTO so the result of each call is read from this object's IsOK and

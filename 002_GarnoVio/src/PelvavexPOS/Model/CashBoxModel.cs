@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using GarnoVio.Package;
 using GarnoVio.PelvavexPOS.Util;
+using GarnoVio.SimplitPOS.Model;
+using GarnoVio.SimplitPOS.Util;
 
 namespace GarnoVio.PelvavexPOS.Model
 {

@@ -1,10 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GarnoVio.Controllers;
 using GarnoVio.Package;
 using GarnoVio.Package.SQLite;
-using GarnoVio.Project.Model.TItemDelete_Sqlite;
+using static GarnoVio.Project.Model.TItemDelete_Sqlite;
 
 namespace GarnoVio.PelvavexPOS.Util
 {

@@ -3,6 +3,7 @@ using GarnoVio.Package.SQLite;
 using System;
 using System.Diagnostics;
 using GarnoVio.PerSimplitPos.Model;
+using GarnoVio.PerPelvavexPos.Model;
 
 namespace GarnoVio.PerSimplitPos.Util
 {

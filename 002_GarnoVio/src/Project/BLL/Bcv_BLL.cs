@@ -2,11 +2,9 @@ using GarnoVio.Package;
 using GarnoVio.Package.DTO;
 using System.Net.Http;
 using GarnoVio.Package.Api;
-using GarnoVio.Package.Data;
 using System.Data.SqlClient;
 using System;
 using System.Threading.Tasks;
-using GarnoVio.Package.BLL;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 

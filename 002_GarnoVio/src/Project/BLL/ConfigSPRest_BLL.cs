@@ -6,7 +6,7 @@ using GarnoVio.Package;
 using GarnoVio.Package.DTO;
 using GarnoVio.Package.LINQ;
 using GarnoVio.Project.Model;
-using GarnoVio.Project.Model.ConfigSPRest;
+using static GarnoVio.Project.Model.ConfigSPRest;
 
 namespace GarnoVio.Project.BLL
 {

@@ -2,7 +2,7 @@ using System;
 using GarnoVio.Package;
 using GarnoVio.Package.DTO;
 using GarnoVio.Package.UTIL;
-using GarnoVio.Project.Model.ConfigScales_DTO;
+using static GarnoVio.Project.Model.ConfigScales_DTO;
 using System.Threading.Tasks;
 using System.IO;
 

@@ -2,15 +2,11 @@ using System;
 using System.Threading.Tasks;
 using GarnoVio.Package;
 using GarnoVio.Package.DTO;
-using GarnoVio.Package.Tools;
 using GarnoVio.Project.Model;
 using GarnoVio.SimplitPOS.DAL;
 using GarnoVio.SimplitPOS.Model;
-using GarnoVio.Package.Types;
 using System.Data.SqlClient;
-using GarnoVio.Package.ORM;
-using GarnoVio.Package.Messages;
-using GarnoVio.Project.DAL;
+using GarnoVio.Package.DAL;
 namespace GarnoVio.Project.BLL
 {
     public class FingerPrintAuth_BLL : TBase_GarnoVioProject

@@ -5,9 +5,8 @@ using System.Linq;
 using System.Threading.Tasks;
 using GarnoVio.Package.DTO;
 using GarnoVio.Package;
-using GarnoVio.Project.Constant;
 using GarnoVio.Project.Model;
-using GarnoVio.Project.Model.Formula_DTO;
+using static GarnoVio.Project.Model.Formula_DTO;
 using GarnoVio.SimplitPOS.Query;
 
 namespace GarnoVio.Project.BLL

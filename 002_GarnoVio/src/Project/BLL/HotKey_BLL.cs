@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using GarnoVio.Project.Model.HotKey;
+using static GarnoVio.Project.Model.HotKey;
 using GarnoVio.Package;
 using GarnoVio.Package.DTO;
 using CalvoTia.GarnoVio.SimplitPOS.Message;

@@ -8,15 +8,14 @@ using GarnoVio.Package;
 using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
 using GarnoVio.Package.SQLite;
-using GarnoVio.Project.DAL.SqlServer;
 using GarnoVio.Project.Model;
-using GarnoVio.Project.Model.EstationIpName;
+using static GarnoVio.Project.Model.EstationIpName;
 using GarnoVio.SimplitPOS;
 using GarnoVio.SimplitPOS.DAL;
 using CalvoTia.GarnoVio.SimplitPOS.Message;
 using GarnoVio.SimplitPOS.Model;
-using GarnoVio.SimplitPOS.Model.ConfigModel;
-using GarnoVio.SimplitPOS.Model.ConfigStationModel;
+using static GarnoVio.SimplitPOS.Model.ConfigModel;
+using static GarnoVio.SimplitPOS.Model.ConfigStationModel;
 using static GarnoVio.Package.ExtCompare;
 
 namespace GarnoVio.Project.BLL

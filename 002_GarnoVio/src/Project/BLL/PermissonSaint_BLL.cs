@@ -1,6 +1,6 @@
 using GarnoVio.Package.DTO;
 using CalvoTia.GarnoVio.SimplitPOS.Message;
-using GarnoVio.SimplitPOS.Model.UserPermissionModel;
+using static GarnoVio.SimplitPOS.Model.UserPermissionModel;
 using static GarnoVio.Package.THelper;
 
 namespace GarnoVio.Project.BLL

@@ -8,7 +8,7 @@ using GarnoVio.Project.Sql;
 using GarnoVio.Project.Model;
 using System.Threading.Tasks;
 using System.Security.Cryptography;
-using GarnoVio.Project.Model.Promotions_DTO;
+using static GarnoVio.Project.Model.Promotions_DTO;
 
 namespace GarnoVio.Project.BLL
 {

@@ -5,7 +5,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using GarnoVio.Package;
 using GarnoVio.Package.DTO;
-using GarnoVio.Project.DAL;
+using GarnoVio.Package.DAL;
 using GarnoVio.Project.Model;
 using GarnoVio.Project.Sql;
 using GarnoVio.Package.Api;

@@ -5,11 +5,10 @@ using System.Linq.Expressions;
 using GarnoVio.Package;
 using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
-using GarnoVio.Package.Model;
 using GarnoVio.Project;
 using GarnoVio.Project.BLL;
 using GarnoVio.Project.Model;
-using GarnoVio.SimplitPOS.Model.SalesModel;
+using static GarnoVio.SimplitPOS.Model.SalesModel;
 using GarnoVio.Spooler;
 
 namespace GarnoVio.Project.BLL {

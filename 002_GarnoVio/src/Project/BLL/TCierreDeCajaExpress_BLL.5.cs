@@ -3,13 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using GarnoVio.Package;
 using GarnoVio.Package.DTO;
-using GarnoVio.Package.Security;
 using GarnoVio.Project.Model;
 using GarnoVio.Project.Sql;
-using GarnoVio.SimplitPOS.Model.Configuration;
-using GarnoVio.SimplitPOS.Model.ErrorModel;
-using GarnoVio.SimplitPOS.Model.LogModel;
-using GarnoVio.SimplitPOS.Model.SalesModel;
+using static GarnoVio.SimplitPOS.Model.SalesModel;
 using GarnoVio.Spooler;
 
 namespace GarnoVio.Project.BLL

@@ -12,8 +12,7 @@ using GarnoVio.Package.UTIL;
 using GarnoVio.SimplitPOS;
 using GarnoVio.SimplitPOS.Controllers;
 using GarnoVio.SimplitPOS.Model;
-using GarnoVio.SimplitPOS.Model.SalesModel;
-using GarnoVio.GarnoVioWeb.BL;
+using static GarnoVio.SimplitPOS.Model.SalesModel;
 using GarnoVio.Project.BLL;
 using GarnoVio.Project.Model;
 

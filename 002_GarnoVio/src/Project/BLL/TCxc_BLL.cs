@@ -6,7 +6,6 @@ using CalvoTia.GarnoVio.SimplitPOS.Message;
 using GarnoVio.Package;
 using GarnoVio.Package.DTO;
 using GarnoVio.Project.Model;
-using GarnoVio.SimplitPOS.API;
 using GarnoVio.SimplitPOS.Query;
 
 namespace GarnoVio.Project.BLL

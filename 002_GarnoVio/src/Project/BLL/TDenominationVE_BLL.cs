@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 using GarnoVio.Package;
 using GarnoVio.Package.DTO;
 using GarnoVio.Project.Model;
-using GarnoVio.Project.DAL;
+using GarnoVio.Package.DAL;
 
 namespace GarnoVio.Project.BLL
 {

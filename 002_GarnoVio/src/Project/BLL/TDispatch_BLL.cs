@@ -2,9 +2,8 @@ using System;
 using System.Threading.Tasks;
 
 using GarnoVio.Package;
-using GarnoVio.Package.BLL;
 using GarnoVio.Package.DTO;
-using GarnoVio.SimplitPOS.Model.TDispatch;
+using static GarnoVio.SimplitPOS.Model.TDispatch;
 
 namespace GarnoVio.Project.BLL
 {

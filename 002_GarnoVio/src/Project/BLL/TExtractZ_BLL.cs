@@ -1,14 +1,13 @@
+using TfhkaNet.IF.VE;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.Extensions.Configuration;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using TfhkaNet.IF.VE;
 using GarnoVio.Package;
 using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
-using GarnoVio.Package.Models;
 using GarnoVio.Project.Model;
 using GarnoVio.Spooler;
 

@@ -4,8 +4,8 @@ using System.Threading.Tasks;
 using GarnoVio.Package.DTO;
 using GarnoVio.SimplitPOS.Model;
 using GarnoVio.Package;
-using GarnoVio.SimplitPOS.Model.SalesModel;
-using GarnoVio.SimplitPOS.Model.TFactSync_DTO;
+using static GarnoVio.SimplitPOS.Model.SalesModel;
+using static GarnoVio.SimplitPOS.Model.TFactSync_DTO;
 using GarnoVio.Project.Model;
 
 namespace GarnoVio.Project.BLL

@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using GarnoVio.Language;
 using GarnoVio.Package;
 using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;

@@ -1,16 +1,11 @@
-using API.Data;
-using GarnoVio.Project.Constant;
-using GarnoVio.Project.Model.AppModel;
-using GarnoVio.Package.ErrorCode;
-using GarnoVio.Project.Model.TItemDelete_DTO;
+using static GarnoVio.Project.Model.TItemDelete_DTO;
 using GarnoVio.Project.Sql;
 using System;
 using System.Net.Http.Headers;
 using System.Threading.Tasks;
 using GarnoVio.Package;
 using GarnoVio.Package.DTO;
-using GarnoVio.Package.Model.AppModel;
-using GarnoVio.Project.Model.TItemDelete_Sqlite;
+using static GarnoVio.Project.Model.TItemDelete_Sqlite;
 using GarnoVio.SimplitPOS.Util;
 
 namespace GarnoVio.Project.BLL

@@ -1,3 +1,4 @@
+using static GarnoVio.PelvavexPOS.Model.DocumentLoadModel;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,8 +10,7 @@ using GarnoVio.Project.Model;
 using GarnoVio.Package.SQLite;
 using GarnoVio.Package.DTO;
 using GarnoVio.Project.BLL;
-using GarnoVio.SimplitPOS.Model.DocumentLoadModel;
-using GarnoVio.SimplitPOS.Model.SalesModel;
+using static GarnoVio.SimplitPOS.Model.SalesModel;
 
 
 namespace GarnoVio.Project.BLL

@@ -1,14 +1,11 @@
-using CoreApp.GarnoVio.SimplitPOS.DAL;
+using static GarnoVio.PelvavexPOS.Model.CashBoxModel;
 using CalvoTia.GarnoVio.SimplitPOS.Message;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GarnoVio.Package.BLL;
-using GarnoVio.Package.CORE;
 using GarnoVio.Package.DTO;
 using GarnoVio.SimplitPOS.DAL;
-using GarnoVio.SimplitPOS.Model.CashBoxModel;
-using GarnoVio.SimplitPOS.Model.Movement;
+using static GarnoVio.SimplitPOS.Model.Movement;
 using static RalbeVan.GarnoVio.Library.Extension.Utilities;
 
 

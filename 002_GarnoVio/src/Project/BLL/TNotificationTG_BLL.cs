@@ -6,13 +6,13 @@ using System.Threading.Tasks;
 using CalvoTia.GarnoVio.SimplitPOS.Util;
 using GarnoVio.Package;
 using GarnoVio.SimplitPOS.Util;
-using GarnoVio.SimplitPOS.Util.GenericInfoModel;
+using static GarnoVio.SimplitPOS.Util.GenericInfoModel;
 using GarnoVio.Package.Api;
 using System.Net;
 using GarnoVio.Package.DTO;
 using System.Diagnostics;
 using GarnoVio.Project.Model;
-using GarnoVio.Project.Model.TAuditPolitics_Model;
+using static GarnoVio.Project.Model.TAuditPolitics_Model;
 
 namespace GarnoVio.Project.BLL
 {

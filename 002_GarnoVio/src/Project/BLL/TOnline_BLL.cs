@@ -9,7 +9,7 @@ using GarnoVio.Package;
 using GarnoVio.Package.DTO;
 using GarnoVio.Package.LINQ;
 using GarnoVio.SimplitPOS.DAL;
-using GarnoVio.SimplitPOS.Model.ConfigModel;
+using static GarnoVio.SimplitPOS.Model.ConfigModel;
 using GarnoVio.SimplitPOS.Query;
 using GarnoVio.SimplitPOS;
 using GarnoVio.SimplitPOS.Model;

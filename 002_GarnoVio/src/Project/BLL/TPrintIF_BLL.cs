@@ -4,10 +4,6 @@ using GarnoVio.Package;
 using GarnoVio.Package.DTO;
 using Newtonsoft.Json;
 using System.Threading.Tasks;
-using GarnoVio.Package.Message;
-using GarnoVio.Package.Abstract;
-using GarnoVio.Package.Attributes;
-using GarnoVio.Package.Enumerator;
 using GarnoVio.Project.Model;
 
 namespace GarnoVio.Project.BLL

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Threading.Tasks;
 using GarnoVio.Package.DTO;
-using GarnoVio.Package.Util;
 using GarnoVio.Project.Model;
 using GarnoVio.Project.Sql;
 

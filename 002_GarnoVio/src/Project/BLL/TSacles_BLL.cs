@@ -3,7 +3,6 @@ using System.IO.Ports;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using GarnoVio.ApiModel;
 using GarnoVio.Package;
 using GarnoVio.Package.DTO;
 using GarnoVio.Package.Port;

@@ -13,7 +13,6 @@ namespace GarnoVio.Project.BLL
     using GarnoVio.Package;
     using GarnoVio.Package.DTO;
     using GarnoVio.Package.UTIL;
-    using GarnoVio.Project.Lang;
     using GarnoVio.Project.Model;
     using GarnoVio.SimplitPOS.DAL;
     using GarnoVio.SimplitPOS.Model;

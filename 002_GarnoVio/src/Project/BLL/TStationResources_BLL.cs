@@ -4,25 +4,20 @@ using System.Data;
 using System.Data.SqlClient;
 using System.IO;
 using GarnoVio.Project.Model;
-using GarnoVio.Project.Model.TReporte_DTO;
-using GarnoVio.Project.DAL;
-using GarnoVio.Project.Model.Scheduler_DTO;
+using GarnoVio.Package.DAL;
 using GarnoVio.Package;
 using GarnoVio.Package.DTO;
-using GarnoVio.Package.INTERFACES;
 using GarnoVio.Package.UTIL;
-using GarnoVio.Project.Model.MaxiPuntos_DTO;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Drawing.Imaging;
 using Microsoft.AspNetCore.Mvc;
 using System.Management;
 using GarnoVio.Project.Sql;
-using GarnoVio.Project.Model.TStationResources_DTO;
+using static GarnoVio.Project.Model.TStationResources_DTO;
 using System.Diagnostics;
 using Object = System.Object;
 using GarnoVio.SimplitPOS.Util;
-using __CS.libs;
 using System.Net.Http;
 
 

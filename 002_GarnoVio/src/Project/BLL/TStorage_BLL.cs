@@ -2,13 +2,10 @@ using System;
 using GarnoVio.Project.Sql;
 using System.Threading.Tasks;
 using GarnoVio.Package.DTO;
-using GarnoVio.Package.Enum;
 using GarnoVio.Project.Model;
-using GarnoVio.Project.Config;
-using GarnoVio.Project.Helper;
-using GarnoVio.Package.Methods;
+using CalvoTia.Config;
 using CalvoTia.GarnoVio.SimplitPOS.Message;
-using GarnoVio.Project.Model.TStorage_Model;
+using static GarnoVio.Project.Model.TStorage_Model;
 
 namespace GarnoVio.Project.BLL
 {

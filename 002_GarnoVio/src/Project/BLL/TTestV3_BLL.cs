@@ -1,9 +1,8 @@
+using TfhkaNet;
 using System;
 using System.Text;
 using System.Threading.Tasks;
 using GarnoVio.Package.DTO;
-using TfhkaNet;
-using GarnoVio.MerchantServices;
 using Newtonsoft.Json;
 using GarnoVio;
 

@@ -8,11 +8,8 @@ using GarnoVio.Package;
 using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
 using GarnoVio.Package.UTIL;
-using GarnoVio.Project.DAL;
-using GarnoVio.Project.DTO;
 using GarnoVio.Project.Model;
 using GarnoVio.Spooler;
-using GarnoVio.Package.BLL;
 
 namespace GarnoVio.Project.BLL
 {

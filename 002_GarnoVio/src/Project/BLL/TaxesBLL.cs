@@ -1,9 +1,8 @@
 using System;
-using GarnoVio.Project.Config;
+using CalvoTia.Config;
 using GarnoVio.Project.Sql;
 using System.Threading.Tasks;
 using GarnoVio.Package.DTO;
-using GarnoVio.Package.Enum;
 
 namespace GarnoVio.Project.BLL
 {

@@ -7,9 +7,9 @@ using System.Text;
 using System.Threading.Tasks;
 using System.Security.Cryptography;
 using GarnoVio.Project.Sql;
-using GarnoVio.Project.Model.Zelle_Sqlite;
-using GarnoVio.Project.Model.Zelle_DTO;
-using GarnoVio.SimplitPOS.Model.ConfigModel;
+using static GarnoVio.Project.Model.Zelle_Sqlite;
+using static GarnoVio.Project.Model.Zelle_DTO;
+using static GarnoVio.SimplitPOS.Model.ConfigModel;
 using GarnoVio.SimplitPOS.Model;
 
 namespace GarnoVio.Project.BLL

@@ -6,25 +6,25 @@ using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Security.Cryptography;
 using System.Threading.Tasks;
-using GarnoVio.Project.Model.Zinli_DTO;
+using static GarnoVio.Project.Model.Zinli_DTO;
 using ExtKey = GarnoVio.Package.Token.EncryptDecrypt;
 using DTO = GarnoVio.Package.DTO;
 using MTypes = GarnoVio.Package.TMapperTypes;
 using GarnoVio.Package.DTO;
 using GarnoVio.Package.UTIL;
-using GarnoVio.Project.Model.Zinli_Sqlite;
+using static GarnoVio.Project.Model.Zinli_Sqlite;
 using System.IO;
 using GarnoVio.Project.Sql;
 using GarnoVio.Package;
 using GarnoVio.SimplitPOS;
-using GarnoVio.SimplitPOS.Model.ConfigModel;
+using static GarnoVio.SimplitPOS.Model.ConfigModel;
 using GarnoVio.SimplitPOS.DAL;
 using GarnoVio.SimplitPOS.Model;
 using GarnoVio.Package.SQLite;
 
 namespace GarnoVio.Project.BLL
 {
-    public class Zinli_BLL : GarnoVioProject.TBase_GarnoVioProject
+    public class Zinli_BLL : TBase_GarnoVioProject
     {
         #region Constructors
 

@@ -1,6 +1,5 @@
 using System.ComponentModel.DataAnnotations;
 using System.Diagnostics;
-using GarnoVio.Project.Controlador;
 
 namespace GarnoVio.Project.Model
 {

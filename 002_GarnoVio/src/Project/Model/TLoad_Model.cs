@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel.DataAnnotations;
 using System.Diagnostics;
-using GarnoVio.Project.Controlador;
 
 namespace GarnoVio.Project.Model
 {

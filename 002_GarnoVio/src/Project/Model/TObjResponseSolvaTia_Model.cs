@@ -1,5 +1,5 @@
 using System;
-using MerchantPOS.POS.REST;
+using static MerchantPOS.POS.REST;
 using System.ComponentModel.DataAnnotations;
 
 namespace GarnoVio.Project.Model

@@ -1,6 +1,6 @@
 using System;
 using System.ComponentModel.DataAnnotations;
-using MerchantPOS.POS.REST;
+using static MerchantPOS.POS.REST;
 
 namespace GarnoVio.Project.Model
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Diagnostics;
-using GarnoVio.Project.Controlador;
 
 namespace GarnoVio.Project.Model
 {

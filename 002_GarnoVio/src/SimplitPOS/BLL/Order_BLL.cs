@@ -6,13 +6,12 @@ using System.Threading.Tasks;
 using GarnoVio.Package;
 using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
-using GarnoVio.Package.Utility.DTO;
 
 using GarnoVio.Package.LINQ;
 
 using GarnoVio.SimplitPOS.DAL;
 using GarnoVio.SimplitPOS.Query;
-using GarnoVio.SimplitPOS.Model.OrderModel;
+using static GarnoVio.PelvavexPOS.Model.OrderModel;
 
 namespace GarnoVio.SimplitPOS.BLL
 {

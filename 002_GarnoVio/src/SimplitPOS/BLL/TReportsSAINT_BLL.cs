@@ -9,10 +9,9 @@ using GarnoVio.Package;
 using GarnoVio.SimplitPOS.DAL;
 using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
-using GarnoVio.Package.Utility.DTO;
 using GarnoVio.Package.LINQ;
 
-using GarnoVio.SimplitPOS.Model.OrderModel;
+using static GarnoVio.PelvavexPOS.Model.OrderModel;
 
 namespace GarnoVio.SimplitPOS.BLL
 {

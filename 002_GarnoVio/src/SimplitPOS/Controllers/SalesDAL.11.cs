@@ -2,20 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using GarnoVio.Package.DTO;
-using GarnoVio.Package.Email;
-using GarnoVio.Package.Encrypt;
 using GarnoVio.Package.LINQ;
-using GarnoVio.Package.TextHTML;
-using GarnoVio.Package.TotalXML;
-using GarnoVio.Package.Web;
 using GarnoVio.PerSimplitPos.Model;
 using GarnoVio.Project.BLL;
-using GarnoVio.Project.DAL;
-using GarnoVio.Spooler.BLL;
 using GarnoVio.Spooler.DTO;
-using GarnoVio.SimplitPOS.Models;
 using GarnoVio.SimplitPOS.Query;
-using GarnoVio.SimplitPOS.Model.SalesModel;
+using static GarnoVio.SimplitPOS.Model.SalesModel;
 using System.Data.SqlClient;
 using GarnoVio.Package.SQLite;
 using GarnoVio.Package;
@@ -242,10 +234,6 @@ namespace GarnoVio.SimplitPOS.Controllers
             return infoEstatus;
         }
 
-        private static string TEscapeSql(string value)
-        {
-            return value?.Replace("'", "''");
-        }
         #endregion
     }
 }

@@ -1,20 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GarnoVio.PerSimplitPos.Adapter;
 using GarnoVio.SimplitPOS.Model;
 using System.Data;
-using GarnoVio.Spooler.EFature;
 using GarnoVio.Package.LINQ;
 using GarnoVio.PerSimplitPos.Model;
-using EFacturaNet.EFactura;
 using static GarnoVio.SimplitPOS.Model.SalesModel;
-using GarnoVio.Package.PerGeneral.Model;
 using GarnoVio.SimplitPOS.Controllers;
 using System.IO;
-using GarnoVio.Spooler.Model;
 using GarnoVio.Spooler.DTO;
-using static CustomerM;
 using GarnoVio.Project.BLL;
 
 namespace GarnoVio.SimplitPOS.Controllers

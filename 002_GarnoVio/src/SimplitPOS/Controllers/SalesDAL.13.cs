@@ -16,8 +16,8 @@ using GarnoVio.Project.BLL;
 using GarnoVio.Project.Model;
 using GarnoVio.SimplitPOS.DAL;
 using GarnoVio.SimplitPOS.Model;
-using GarnoVio.SimplitPOS.Model.ConfigStationModel;
-using GarnoVio.SimplitPOS.Model.SalesModel;
+using static GarnoVio.SimplitPOS.Model.ConfigStationModel;
+using static GarnoVio.SimplitPOS.Model.SalesModel;
 using GarnoVio.SimplitPOS.Query;
 using GarnoVio.Spooler;
 

@@ -3,33 +3,23 @@ using System;
 using System.Net;
 using System.Net.Mail;
 using System.Timers;
-using GarnoVio.SimplitPOS.Model.SalesModel;
-using static PeripheralSimplitPos.GarnoVio.SimplitPOS.Message.Message;
+using static GarnoVio.SimplitPOS.Model.SalesModel;
 using GarnoVio.Package;
 using GarnoVio.SimplitPOS.DAL;
 using GarnoVio.SimplitPOS.Model;
 using GarnoVio.Project.BLL;
 using GarnoVio.Spooler.DTO;
 using GarnoVio.Spooler;
-using static GarnoVio.Project.TGlobalApp;
-using static GarnoVio.Project.TGlobalEnum;
-using static GarnoVio.Spooler.TPublicEnum;
-using GarnoVio.SimplitPOS.Model.ConfigStationModel;
+using static GarnoVio.SimplitPOS.Model.ConfigStationModel;
 using GarnoVio.Package.DTO;
-using GarnoVio.Package.SimplitPOS.Controllers;
 using GarnoVio.SimplitPOS.Controllers;
-using GarnoVio.SimplitPOS.Model.StorageModel;
-using GarnoVio.Spooler.SaintModel;
-using static GarnoVio.Project.THelperTrace.TTrace;
-using static GarnoVio.Package.THelperTrace.TTrace;
-using static GarnoVio.Project.THelperTask.TTask;
-using static GarnoVio.Project.BLL.TGlobal_BLL;
+using static GarnoVio.SimplitPOS.Model.StorageModel;
 using static Microsoft.Win32.Registry;
-using static GarnoVio.Project.TFuncSP;
 using static GarnoVio.Project.THelperApp;
 using GarnoVio.Project;
 using static GarnoVio.Package.LINQ.THelperLinq;
-using FiscalPrinterBase;
+using static CalvoTia.GarnoVio.SimplitPOS.Message.Message;
+using static GarnoVio.SimplitPOS.TFuncSP;
 
 namespace GarnoVio.SimplitPOS.Controllers
 {
@@ -40,7 +30,7 @@ namespace GarnoVio.SimplitPOS.Controllers
         /// the back office and prints according to the printer type. A printing problem after a
         /// successful post is returned as a warning with status 500, not as a failed sale.
         /// </summary>
-        private TInfoEstatus_DTO PostSales(string sqlTP, Sales sales)
+        private TInfoEstatus_DTO PostSalesSync(string sqlTP, Sales sales)
         {
             TInfoEstatus_DTO info = new TInfoEstatus_DTO();
             TInfoEstatus_DTO infoFiscalVarious = new TInfoEstatus_DTO();

@@ -1,25 +1,13 @@
 using Newtonsoft.Json;
 using GarnoVio.Package;
 using GarnoVio.PerSimplitPos.Model;
-using GarnoVio.PerSimplitPos.Base.Core;
-using GarnoVio.PerSimplitPos.Caller;
 using GarnoVio.Package.DTO;
 using GarnoVio.Package.LINQ;
 using GarnoVio.Package.SQLite;
 using GarnoVio.Project.BLL;
-using GarnoVio.Project.BLL.TBase;
-using GarnoVio.Project.DAL;
-using GarnoVio.Project.DAL.TBase;
-using GarnoVio.Project.Model.TOrg_Model;
-using GarnoVio.Services.Core;
-using GarnoVio.Services.DTO;
-using GarnoVio.Services.DTO.App;
-using GarnoVio.SimplitPOS.Controllers.Base;
-using GarnoVio.SimplitPOS.Database;
 using GarnoVio.SimplitPOS.DAL;
-using GarnoVio.SimplitPOS.DTO;
 using GarnoVio.SimplitPOS.Model;
-using GarnoVio.SimplitPOS.Model.SalesModel;
+using static GarnoVio.SimplitPOS.Model.SalesModel;
 using GarnoVio.SimplitPOS.Query;
 using GarnoVio.Spooler;
 using GarnoVio.Spooler.DTO;
@@ -34,8 +22,7 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using GarnoVio.Project;
-using GarnoVio.SimplitPOS.Model.PrinterRetryModel;
-using TfhkaNet;
+using static GarnoVio.SimplitPOS.Model.PrinterRetryModel;
 namespace GarnoVio.SimplitPOS.Controllers {
     public partial class SalesDAL : TBase_GarnoVioProject {
         void AdvacementReturn(string sKey, Sales oDto, string language = "ES") {

@@ -6,36 +6,29 @@ using System.Data;
 using System.Linq;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Mvc;
-using GarnoVio.Package.Print;
 
 using GarnoVio.Package;
-using GarnoVio.Package.Properties;
 using GarnoVio.Package.SQLite;
 using GarnoVio.Package.LINQ;
 using GarnoVio.Project.BLL;
-using GarnoVio.Project.BLL.DAL;
 
 using GarnoVio.Package.DTO;
-using GarnoVio.Package.SaintServer;
-using PeripheralSimplitPos.GarnoVio.SimplitPOS.Message;
 
 using GarnoVio.PerSimplitPos.Model;
 using GarnoVio.SimplitPOS.Model;
-using GarnoVio.SimplitPOS.Model.SalesModel;
+using static GarnoVio.SimplitPOS.Model.SalesModel;
 
 //Para sobrescribir en guardar Json
-using GarnoVio.Package.Internal;
 using Newtonsoft.Json;
 
 //Para guardar en la carpeta spooler
-using GarnoVio.Package.PrinterService;
 using GarnoVio.Spooler.DTO;
 
 
 //Usar interfaces
-using GarnoVio.Package.Logic;
-using GarnoVio.SimplitPOS.Model.Prints;
 using GarnoVio.Spooler;
+using CalvoTia.GarnoVio.SimplitPOS.Message;
+using MySqlConnector;
 
 namespace GarnoVio.SimplitPOS.Controllers
 {

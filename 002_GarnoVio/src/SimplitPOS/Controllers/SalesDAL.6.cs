@@ -3,12 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using GarnoVio.Package;
-using static GarnoVio.Package.Helper;
-using static GarnoVio.Package.THelperNetCore;
 using static GarnoVio.Package.THelperJson;
-using static GarnoVio.Package.THelperDateTime;
-using static GarnoVio.Package.THelperString;
-using static GarnoVio.Package.THelperBase;
 using static GarnoVio.Package.THelperValidate;
 using GarnoVio.Package.LINQ;
 using GarnoVio.Package.SQLite;
@@ -16,7 +11,7 @@ using GarnoVio.Package.DTO;
 using GarnoVio.Project.BLL;
 using GarnoVio.Spooler.DTO;
 using GarnoVio.PerSimplitPos.Model;
-using GarnoVio.SimplitPOS.Model.SalesModel;
+using static GarnoVio.SimplitPOS.Model.SalesModel;
 using GarnoVio.SimplitPOS.DAL;
 
 namespace GarnoVio.SimplitPOS.Controllers

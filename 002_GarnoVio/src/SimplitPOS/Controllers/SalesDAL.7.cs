@@ -4,19 +4,16 @@ using GarnoVio.Spooler.DTO;
 using GarnoVio.Spooler.DTO.FE.CO;
 using GarnoVio.Package;
 using GarnoVio.Package.DTO;
-using GarnoVio.Package.FE;
-using GarnoVio.Package.HaciendaErrors;
 using GarnoVio.Package.LINQ;
 using GarnoVio.Package.SQLite;
 using GarnoVio.Project.BLL;
 using GarnoVio.SimplitPOS.Controllers;
-using GarnoVio.SimplitPOS.Model.SalesModel;
+using static GarnoVio.SimplitPOS.Model.SalesModel;
 using GarnoVio.SimplitPOS.Query;
-using static GarnoVio.Package.FE.TFactGenIntegr_FE19;
 
 namespace GarnoVio.SimplitPOS.Controllers
 {
-    public class SalesDAL : TBase_GarnoVioProject
+    public partial class SalesDAL : TBase_GarnoVioProject
     {
         #region Simplit To Spooler FE
         public TClassGeneric_DTO<TInfoEstatus_DTO, SAFACT> SimplitToSpoolerFE(Sales simplitSale, string sKey, string numeroD)

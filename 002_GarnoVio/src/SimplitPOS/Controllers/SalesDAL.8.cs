@@ -8,11 +8,9 @@ using GarnoVio.Package;
 using GarnoVio.Package.DTO;
 using GarnoVio.Package.LINQ;
 using GarnoVio.Package.SQLite;
-using GarnoVio.PerPackage;
 using GarnoVio.PerSimplitPos.Model;
-using GarnoVio.SimplitPOS.DTO;
 using GarnoVio.SimplitPOS.Model;
-using GarnoVio.SimplitPOS.Model.SalesModel;
+using static GarnoVio.SimplitPOS.Model.SalesModel;
 using GarnoVio.SimplitPOS.Query;
 using GarnoVio.Spooler;
 

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using GarnoVio.SimplitPOS.Model.SalesModel;
+using static GarnoVio.SimplitPOS.Model.SalesModel;
 using GarnoVio.Package;
 using GarnoVio.Package.SQLite;
 using GarnoVio.Spooler;

@@ -2,13 +2,12 @@ using System;
 using System.Data.SqlClient;
 using System.Threading.Tasks;
 using GarnoVio.Package.DTO;
-using GarnoVio.Package.Tools;
 using GarnoVio.Project.BLL;
 using GarnoVio.SimplitPOS.Model;
-using GarnoVio.SimplitPOS.Model.SalesModel;
+using static GarnoVio.SimplitPOS.Model.SalesModel;
 namespace GarnoVio.SimplitPOS.Controllers
 {
-    public class SalesDAL : TBase_GarnoVioProject
+    public partial class SalesDAL : TBase_GarnoVioProject
     {
         string sFilePathErrorsLog;
         string sFilePath1025 = @"BELNEZA/GarnoVioSimplitPOS/Admin";

@@ -9,11 +9,10 @@ using GarnoVio.Package.DTO;
 using GarnoVio.Package.LINQ;
 using GarnoVio.Project;
 using GarnoVio.Project.Model;
-using GarnoVio.SimplitPOS.Enums;
-using GarnoVio.SimplitPOS.Message;
 using GarnoVio.SimplitPOS.Model;
-using GarnoVio.SimplitPOS.Model.SalesModel;
+using static GarnoVio.SimplitPOS.Model.SalesModel;
 using GarnoVio.SimplitPOS.Query;
+using CalvoTia.GarnoVio.SimplitPOS.Message;
 
 namespace GarnoVio.SimplitPOS.Controllers
 {

@@ -15,10 +15,9 @@ namespace GarnoVio.SimplitPOS.Controllers
     using GarnoVio.Package.DAL;
     using GarnoVio.Package.DTO;
     using GarnoVio.Spooler.DTO;
-    using GarnoVio.SimplitPOS.Common;
-    using GarnoVio.SimplitPOS.Model.SalesModel;
-    using Newtonsoft.Json;
+    using static GarnoVio.SimplitPOS.Model.SalesModel;
     using static GarnoVio.SimplitPOS.Query.SalesQuery;
+    using Newtonsoft.Json;
 
     public partial class SalesSAINTDAL : TBaseProyectDAL
     {

@@ -8,22 +8,16 @@ using Newtonsoft.Json;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Mvc;
 using GarnoVio.SimplitPOS.Query;
-using PeripheralSimplitPos.GarnoVio.SimplitPOS.Message;
-using GarnoVio.SimplitPOS.Message;
 using GarnoVio.Package.DAL;
-using GarnoVio.Package.BLL;
 using GarnoVio.Package.DTO;
-using GarnoVio.Package.Enum;
 using GarnoVio.Package;
-using GarnoVio.Check;
-using GarnoVio.Modelo;
 using GarnoVio.Project.BLL;
 using GarnoVio.Project.Model;
 using GarnoVio.Spooler.DTO;
-using GarnoVio.Spooler.BLL;
 using GarnoVio.SimplitPOS.Model;
-using GarnoVio.SimplitPOS.Model.SalesModel;
+using static GarnoVio.SimplitPOS.Model.SalesModel;
 using GarnoVio.Package.LINQ;
+using CalvoTia.GarnoVio.SimplitPOS.Message;
 
 namespace GarnoVio.SimplitPOS.Controllers 
 {

@@ -1,18 +1,14 @@
 using GarnoVio.Package;
 using GarnoVio.Package.DAL;
-using GarnoVio.Package.Model;
 using GarnoVio.SimplitPOS.DAL;
-using GarnoVio.SimplitPOS.External;
-using GarnoVio.SimplitPOS.Model.SalesModel;
+using static GarnoVio.SimplitPOS.Model.SalesModel;
 using GarnoVio.SimplitPOS.Query;
-using GarnoVio.SimplitPOS.Utils;
 using System;
 using System.Data;
 using System.Data.Common;
 using System.Linq;
 using System.Text;
 using Microsoft.AspNetCore.Http;
-using GarnoVio.Package.Utils;
 using GarnoVio.SimplitPOS.Model;
 
 namespace GarnoVio.SimplitPOS.Controllers

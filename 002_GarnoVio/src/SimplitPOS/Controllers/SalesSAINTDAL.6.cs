@@ -1,18 +1,12 @@
 using System;
 using System.Linq;
-using GarnoVio.ConectionWS.Library;
-using merchant;
 using Microsoft.AspNetCore.Mvc;
 using GarnoVio.SimplitPOS;
 using Newtonsoft.Json;
 using GarnoVio.Package;
 using GarnoVio.Package.DAL;
-using GarnoVio.Package.Controllers;
 using GarnoVio.SimplitPOS.Model;
-using GarnoVio.Seniat;
-using GarnoVio.SimplitPOS.Core;
 using GarnoVio.SimplitPOS.Query;
-using GarnoVio.Package.Models;
 
 namespace GarnoVio.SimplitPOS.Controllers
 {

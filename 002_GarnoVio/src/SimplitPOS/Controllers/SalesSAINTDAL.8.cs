@@ -1,38 +1,23 @@
-using TFHKA.Model;
-using GarnoVio.Project.Helpers;
-using GarnoVio.Project.BL;
 using System;
 using GarnoVio.SimplitPOS.Model;
 using Microsoft.AspNetCore.Mvc;
 using System.Data.SqlClient;
-using TFormsBaseProy;
 
 using GarnoVio.Project.Model;
-using CalsaLin.Posprv.Core.Application.ViewModels.TenderViewModel;
 
-using GarnoVio.SimplitPOS.Model.SalesModel;
+using static GarnoVio.SimplitPOS.Model.SalesModel;
 using System.Dynamic;
-using GarnoVio.Package.Model.ProyectModel;
 using System.Collections.Generic;
 using System.Linq;
-using GarnoVio.SimplitPOS.Model.DocumentModel;
-using GarnoVio.SimplitPOS.Model.Commands;
 using Microsoft.Extensions.Configuration;
 using GarnoVio.Package;
-using GarnoVio.SimplitPOS.Model.DocumentModel.DataBase;
-using GarnoVio.SimplitPOS.Model.FiscalPrinter;
-using GarnoVio.SimplitPOS.Model.OtherModel;
-using GarnoVio.Project.Model.TCxc_Model;
-using GarnoVio.Project.Model.SaleModel;
+using static GarnoVio.Project.Model.TCxc_Model;
 using QRCoder;
-using GarnoVio.SimplitPOS.Model.FiscalPrinter.Creditos;
-using GarnoVio.SimplitPOS.Model.BalanzaCalc;
 using System.Text;
 using System.Management;
 using GarnoVio.SimplitPOS.Query;
 using GarnoVio.SimplitPOS.Model.SalesModel.SalesCalc;
 using System.ComponentModel.DataAnnotations;
-using ProyectRestaurant.ApiServices.SalesWindow;
 
 using GarnoVio.SimplitPOS.Model.SalesModel.SalesView;
 

@@ -1,8 +1,6 @@
 using System;
 using System.ComponentModel.DataAnnotations;
 using GarnoVio.Package.DAL;
-using TotalLogApp;
-using GarnoVio.Package.Models.Entities;
 
 namespace GarnoVio.SimplitPOS.Controllers
 {

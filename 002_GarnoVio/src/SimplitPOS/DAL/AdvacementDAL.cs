@@ -10,7 +10,7 @@ using GarnoVio.Package.DTO;
 using GarnoVio.Package.LINQ;
 using GarnoVio.PerSimplitPos.Model;
 using GarnoVio.SimplitPOS.Query;
-using PeripheralSimplitPos.GarnoVio.SimplitPOS.Message;
+using CalvoTia.GarnoVio.SimplitPOS.Message;
 
 namespace GarnoVio.SimplitPOS.DAL
 {

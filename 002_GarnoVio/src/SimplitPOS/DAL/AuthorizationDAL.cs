@@ -5,7 +5,7 @@ using GarnoVio.Package;
 using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
 using GarnoVio.SimplitPOS.Query;
-using GarnoVio.SimplitPOS.Model.AuthorizationModel;
+using static GarnoVio.SimplitPOS.Model.AuthorizationModel;
 
 namespace GarnoVio.SimplitPOS.DAL
 {

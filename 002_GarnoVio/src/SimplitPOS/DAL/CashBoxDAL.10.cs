@@ -4,25 +4,14 @@ using System.Linq;
 using CalvoTia.GarnoVio.SimplitPOS.Models.CashBox;
 using GarnoVio.SimplitPOS.Model;
 using GarnoVio.Package;
-using GarnoVio.Package.Criptografia;
 using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
-using GarnoVio.Package.HTML;
-using GarnoVio.Package.IApplication;
-using GarnoVio.Package.IMail;
 using GarnoVio.Package.LINQ;
-using GarnoVio.Package.Recursos;
-using GarnoVio.Project.DAL;
-using GarnoVio.SimplitPOS.DTO;
-using GarnoVio.SimplitPOS.DTO.CashBox;
-using GarnoVio.SimplitPOS.Message;
-using GarnoVio.SimplitPOS.Model.CashBoxModel;
-using GarnoVio.SimplitPOS.Model.ConfigModel;
+using static GarnoVio.SimplitPOS.Model.ConfigModel;
 using GarnoVio.SimplitPOS.Query;
-using GarnoVio.SimplitPOS.Query.Txs;
-using GarnoVio.SimplitPOS.Model.Txs;
-using GarnoVio.SimplitPOS.Models.CashBox;
 using GarnoVio.Project.BLL;
+using CalvoTia.GarnoVio.SimplitPOS.Message;
+using static GarnoVio.PelvavexPOS.Model.CashBoxModel;
 
 namespace GarnoVio.SimplitPOS.DAL
 {

@@ -10,7 +10,6 @@ using System.Threading;
 using GarnoVio.Package;
 using CalvoTia.GarnoVio.SimplitPOS.Models.CashBox;
 using GarnoVio.SimplitPOS.Query;
-using GarnoVio.Project.DAL;
 using GarnoVio.Project.BLL;
 using static CalvoTia.GarnoVio.SimplitPOS.Message.Message;
 using static GarnoVio.Package.THelperJson;
@@ -40,7 +39,7 @@ namespace GarnoVio.SimplitPOS.DAL
                 string Cnx = TFuncSP.GetCnx(sKey);
                 string Sql_ = "", sql_InsButtons = "", sBut = "", sSqlArqueo = "", _sqlIns = "", sqlIns_Cashier = "", sqlIns_Invoice = "", _sqlREv = "", deat = "", istarth = "", isendh = "";
 
-                CashBoxModel.GetTokenUser dataUser = TemplateConsolidated(sKey, IDate, bOffice, isExpress, TAppMessages.Info.NotFoundInfo(lang)).Data;
+                GarnoVio.PelvavexPOS.Model.CashBoxModel.GetTokenUser dataUser = TemplateConsolidated(sKey, IDate, bOffice, isExpress, TAppMessages.Info.NotFoundInfo(lang)).Data;
 
                 CountryModel.GetCompanyDetail oOffice = GetCompanyDetail(sKey);
 
@@ -60,7 +59,7 @@ namespace GarnoVio.SimplitPOS.DAL
                 #region CarrierCD
                 //Construcción del script
                 bool success = IsOK;
-                List<CashBoxModel.GetPaymentInstrumentC> paymentInstrument = dataUser.paymentInstrument;
+                List<GarnoVio.PelvavexPOS.Model.CashBoxModel.GetPaymentInstrumentC> paymentInstrument = dataUser.paymentInstrument;
                 paymentInstrument = paymentInstrument.TWhereIf(x => x.Instrument.ToUpper() != "EFECTIVO").ToList();
 
                 paymentInstrument = paymentInstrument.OrderBy(x => x.Division).ToList();
@@ -208,12 +207,12 @@ namespace GarnoVio.SimplitPOS.DAL
         /// <param name="_User">USUARIO A CONSULTAR</param>
         /// <param name="numberTurn">TURNO</param>
         /// <returns></returns>
-        private TClassGeneric_DTO<TInfoEstatus_DTO, CashBoxModel.GetTranValues> GetTransationByUser(string sKey, string sDate, string _UserSaint, string _User = "", string numberTurn = "0")
+        private TClassGeneric_DTO<TInfoEstatus_DTO, GarnoVio.PelvavexPOS.Model.CashBoxModel.GetTranValues> GetTransationByUser(string sKey, string sDate, string _UserSaint, string _User = "", string numberTurn = "0")
         {
             string start = "", end = "";
             Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
             OK();
-            TClassGeneric_DTO<TInfoEstatus_DTO, CashBoxModel.GetTranValues> response = new TClassGeneric_DTO<TInfoEstatus_DTO, CashBoxModel.GetTranValues>();
+            TClassGeneric_DTO<TInfoEstatus_DTO, GarnoVio.PelvavexPOS.Model.CashBoxModel.GetTranValues> response = new TClassGeneric_DTO<TInfoEstatus_DTO, GarnoVio.PelvavexPOS.Model.CashBoxModel.GetTranValues>();
             string Sql = "";
             try
             {
@@ -250,7 +249,7 @@ namespace GarnoVio.SimplitPOS.DAL
                     Sql = Sql.Replace("<Sp.Country>", EscapeSql(_UserSaint));
                     Sql = Sql.Replace("<Sp.CountryCD>", EscapeSql(_User));
 
-                    var res = Get_Object_SqlServer<CashBoxModel.GetTranValues>(Cnx, Sql, true, Lenguaje().RtnString() == TAppMessages.LabelsSettings.Defaults);
+                    var res = Get_Object_SqlServer<GarnoVio.PelvavexPOS.Model.CashBoxModel.GetTranValues>(Cnx, Sql, true, Lenguaje().RtnString() == TAppMessages.LabelsSettings.Defaults);
 
                     if (!IsOK) response.Info.InfoEstatus(Error, Mensaje, StatusCode, TTypeError.DataBase);
                     else response.Data = res;

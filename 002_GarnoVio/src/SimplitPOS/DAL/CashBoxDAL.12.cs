@@ -13,10 +13,10 @@ namespace GarnoVio.SimplitPOS.DAL
     public partial class CashBoxDAL : TBase_ExecScript_DAL
     {
         #region CRUD V3
-        public TListGeneric_DTO<TInfoEstatus_DTO, CashBoxModel.GetCashierEncrypt> DeleteCashierV3(
-            CashBoxModel.CashBoxEncrypt post)
+        public TListGeneric_DTO<TInfoEstatus_DTO, GarnoVio.PelvavexPOS.Model.CashBoxModel.GetCashierEncrypt> DeleteCashierV3(
+            GarnoVio.PelvavexPOS.Model.CashBoxModel.CashBoxEncrypt post)
         {
-            var result = ExecCRUD_Script<CashBoxModel.GetCashierEncrypt>(Package.DAL.EnumTypeTran.Delete,
+            var result = ExecCRUD_Script<GarnoVio.PelvavexPOS.Model.CashBoxModel.GetCashierEncrypt>(Package.DAL.EnumTypeTran.Delete,
                 QueryB2B2C.GeneralUpdate, post.ToJsonEncrypDefault());
             return result;
         }
@@ -25,7 +25,7 @@ namespace GarnoVio.SimplitPOS.DAL
         /// denomination. It returns the first failing status, and rows already written are left as
         /// they are by this method.
         /// </summary>
-        public TInfoEstatus_DTO PostCashBoxV3(CashBoxModel.PostCashBox post)
+        public TInfoEstatus_DTO PostCashBoxV3(GarnoVio.PelvavexPOS.Model.CashBoxModel.PostCashBox post)
         {
             var result = ExecCRUD_Script<INFO>(Package.DAL.EnumTypeTran.Add, CashBoxQuery.TranPostCashBox,
                 new { id = post.id, user = post.user,cashAudited = post.cashAudited, idBranch = post.idBranch });
@@ -75,10 +75,10 @@ namespace GarnoVio.SimplitPOS.DAL
         }
 
         
-        public TListGeneric_DTO<TInfoEstatus_DTO, CashBoxModel.GetSaintValues> GetSaintValuesV2(string refSaint,
+        public TListGeneric_DTO<TInfoEstatus_DTO, GarnoVio.PelvavexPOS.Model.CashBoxModel.GetSaintValues> GetSaintValuesV2(string refSaint,
             string code, string barcode, string coin, string bankOffice, string user, string cashBoxId)
         {
-            var result = ExecCRUD_Script<CashBoxModel.GetSaintValues>(EnumTypeTran.Get, CashBoxQuery.GetSaintValues,
+            var result = ExecCRUD_Script<GarnoVio.PelvavexPOS.Model.CashBoxModel.GetSaintValues>(EnumTypeTran.Get, CashBoxQuery.GetSaintValues,
                 new
                 {
                     refSaint = refSaint, code = code, barcode = barcode, coin = coin, bankOffice = bankOffice,
@@ -87,17 +87,17 @@ namespace GarnoVio.SimplitPOS.DAL
             return result;
         }
 
-        public TListGeneric_DTO<TInfoEstatus_DTO, CashBoxModel.GetCashierEncrypt> GetCashierV3(
-            CashBoxModel.CashBoxEncrypt cashBoxEncrypt)
+        public TListGeneric_DTO<TInfoEstatus_DTO, GarnoVio.PelvavexPOS.Model.CashBoxModel.GetCashierEncrypt> GetCashierV3(
+            GarnoVio.PelvavexPOS.Model.CashBoxModel.CashBoxEncrypt cashBoxEncrypt)
         {
-            List<CashBoxModel.Cashier> cashierList = new List<CashBoxModel.Cashier>();
+            List<GarnoVio.PelvavexPOS.Model.CashBoxModel.Cashier> cashierList = new List<GarnoVio.PelvavexPOS.Model.CashBoxModel.Cashier>();
             // An empty key adds no cashier, so nothing is computed for this request.
             if (!cashBoxEncrypt.key.TIsNullOrEmpty())
             {
-                CashBoxModel.PostCashBox post =
-                    THelperJson.TDeserializeObjectOrDefault<CashBoxModel.PostCashBox>(
+                GarnoVio.PelvavexPOS.Model.CashBoxModel.PostCashBox post =
+                    THelperJson.TDeserializeObjectOrDefault<GarnoVio.PelvavexPOS.Model.CashBoxModel.PostCashBox>(
                         THelper_Encrypt_Compress.TDecrypting(cashBoxEncrypt.key));
-                CashBoxModel.Cashier cashier = new CashBoxModel.Cashier();
+                GarnoVio.PelvavexPOS.Model.CashBoxModel.Cashier cashier = new GarnoVio.PelvavexPOS.Model.CashBoxModel.Cashier();
 
                 // An id of 0 in the decrypted payload is treated as absent, and the id sent
                 // alongside it is used instead. Convert.ToInt32 throws on non-numeric text and

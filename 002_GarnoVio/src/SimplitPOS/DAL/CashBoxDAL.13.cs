@@ -6,12 +6,9 @@ using System.Data.SqlClient;
 using GarnoVio.Package.DTO;
 using GarnoVio.Package.DAL;
 using GarnoVio.Package;
-using GarnoVio.Package.CustomException;
 using GarnoVio.Package.LINQ;
 using GarnoVio.SimplitPOS.Query;
-using GarnoVio.SimplitPOS.Model.CashBoxModel;
-using GarnoVio.SimplitPOS.BL;
-using static GarnoVio.SimplitPOS.Model.GeneralModel.GeneralModel;
+using static GarnoVio.PelvavexPOS.Model.CashBoxModel;
 
 namespace GarnoVio.SimplitPOS.DAL
 {

@@ -1,22 +1,18 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GarnoVio.SimplitPOS.Model.CashBoxModel;
 using GarnoVio.Package;
 using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
 using GarnoVio.Package.LINQ;
 using CalvoTia.GarnoVio.SimplitPOS.Models.CashBox;
 using GarnoVio.SimplitPOS.Query;
+using static GarnoVio.PelvavexPOS.Model.CashBoxModel;
 
 namespace GarnoVio.SimplitPOS.DAL
 {
     public partial class CashBoxDAL : TBase_ExecScript_DAL
     {
-        static string SqlText(string value)
-        {
-            return value?.Replace("'", "''");
-        }
 
         void InsertDenominations(ReportUserState state, string country, CashBoxDetEncryptUser t)
         {

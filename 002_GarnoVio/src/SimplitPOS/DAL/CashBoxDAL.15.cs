@@ -8,16 +8,15 @@ using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
 using GarnoVio.Package.LINQ;
 
-using GarnoVio.SimplitPOS.DTO;
 using GarnoVio.SimplitPOS.Model;
 using GarnoVio.SimplitPOS.Util;
-using GarnoVio.SimplitPOS.Util.GenericInfoModel;
+using static GarnoVio.SimplitPOS.Util.GenericInfoModel;
 using GarnoVio.SimplitPOS.Query;
 
 using Newtonsoft.Json;
 using CalvoTia.GarnoVio.SimplitPOS.Models.CashBox;
-using GarnoVio.SimplitPOS.Model.CashBoxModel;
-using GarnoVio.SimplitPOS.Model.CashBoxModelMigrate;
+using static GarnoVio.SimplitPOS.Model.CashBoxModelMigrate;
+using static GarnoVio.PelvavexPOS.Model.CashBoxModel;
 
 namespace GarnoVio.SimplitPOS.DAL
 {

@@ -6,11 +6,11 @@ using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
 using GarnoVio.Package.LINQ;
 using GarnoVio.SimplitPOS.Query;
-using GarnoVio.SimplitPOS.Model.CashBoxModel;
-using GarnoVio.SimplitPOS.Model.Movement;
-using GarnoVio.SimplitPOS.Util.GenericInfoModel;
+using static GarnoVio.SimplitPOS.Model.Movement;
+using static GarnoVio.SimplitPOS.Util.GenericInfoModel;
 using CalvoTia.GarnoVio.SimplitPOS.Models.CashBox;
 using MessageSimplitPOS = CalvoTia.GarnoVio.SimplitPOS.Message.Message;
+using static GarnoVio.PelvavexPOS.Model.CashBoxModel;
 
 namespace GarnoVio.SimplitPOS.DAL
 {
@@ -156,9 +156,5 @@ namespace GarnoVio.SimplitPOS.DAL
 
         #endregion
 
-        private static string EscapeSql(string value)
-        {
-            return value?.Replace("'", "''");
-        }
     }
 }

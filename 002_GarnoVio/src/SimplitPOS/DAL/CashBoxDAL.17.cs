@@ -1,28 +1,17 @@
 using System.Linq;
-using GarnoVio.Package.ADO.EntityFramework;
 using GarnoVio.Package.DAL;
 using GarnoVio.Package.LINQ;
-using GarnoVio.Package.Networking;
-using GarnoVio.Package.ADO.EntityFramework;
 using System;
 using System.Collections.Generic;
-using GarnoVio.SimplitPOS.Model.QueryResModel;
-using GarnoVio.SimplitPOS.Model.RequestModel;
-using GarnoVio.SimplitPOS.Model.CashBoxModel;
 using GarnoVio.SimplitPOS.Model;
 
 using GarnoVio.SimplitPOS.Query;
+using static GarnoVio.PelvavexPOS.Model.CashBoxModel;
 
 namespace GarnoVio.SimplitPOS.DAL
 {
     public partial class CashBoxDAL : TBase_ExecScript_DAL
     {
-        private static string EscapeSqlText(string value)
-        {
-            // Doubles each single quote so the text stays inside its SQL string literal, for
-            // example O'Neil becomes O''Neil. A null value stays null.
-            return value?.Replace("'", "''");
-        }
 
         /// <summary>
         /// Both matchers compare only the currency id, so outflows and inflows use the same test.

@@ -3,17 +3,14 @@ using System.Data.SqlClient;
 using System.Linq;
 using GarnoVio.SimplitPOS.Query;
 using GarnoVio.SimplitPOS.Model;
-using GarnoVio.Package.GarnoVioDB;
-using GarnoVio.Package.Reports;
 using GarnoVio.Package.DAL;
-using GarnoVio.Package.Application;
 using GarnoVio.Package.LINQ;
 
 namespace GarnoVio.SimplitPOS.DAL
 {
 
 
-    public class CashBoxDAL : TBase_ExecScript_DAL
+    public partial class CashBoxDAL : TBase_ExecScript_DAL
     {
 		/// <summary>
 		/// Escapes a value for use inside a single-quoted SQL literal by doubling each quote; null
@@ -24,7 +21,7 @@ namespace GarnoVio.SimplitPOS.DAL
 			return (value ?? "").Replace("'", "''");
 		}
 
-		public void Insert_IngresoAC(int currencyId, CashBoxModel.Template idcashboxModel) {
+		public void Insert_IngresoAC(int currencyId, GarnoVio.PelvavexPOS.Model.CashBoxModel.Template idcashboxModel) {
 			string query = "";
 
 			// Sums every payment instrument of the currency; the next three split the same set by
@@ -56,7 +53,7 @@ namespace GarnoVio.SimplitPOS.DAL
 			SqlAEjecutar += query  +";";
 		}
 
-		public void Insert_IngresoMovimientoCajaAC(List<CashBoxModel.ExtractsV2> listCurrencyCashMovement)
+		public void Insert_IngresoMovimientoCajaAC(List<GarnoVio.PelvavexPOS.Model.CashBoxModel.ExtractsV2> listCurrencyCashMovement)
 		{
 			string query = "";
 			foreach (var item in listCurrencyCashMovement) {
@@ -70,7 +67,7 @@ namespace GarnoVio.SimplitPOS.DAL
 			}
 		}
 
-		public void Insert_EgresoMovimientoCajaAC(List<CashBoxModel.ExtractsV2> listCurrencyCashMovement) {
+		public void Insert_EgresoMovimientoCajaAC(List<GarnoVio.PelvavexPOS.Model.CashBoxModel.ExtractsV2> listCurrencyCashMovement) {
 			string query = "";
 			foreach (var item in listCurrencyCashMovement) {
 				query = CashBoxQuery.Insert_RPTV2_MovimientoCajaEgresoAC;
@@ -81,7 +78,7 @@ namespace GarnoVio.SimplitPOS.DAL
 			}
 		}
 
-		public void Insert_DetalleDenomAC(List<CashBoxModel.GetDenominationDetail> listDenominationDetail) {
+		public void Insert_DetalleDenomAC(List<GarnoVio.PelvavexPOS.Model.CashBoxModel.GetDenominationDetail> listDenominationDetail) {
 			string query = "";
 			foreach (var item in listDenominationDetail) {
 				query = CashBoxQuery.Insert_RPTV2_DetalleDenomAC;
@@ -96,10 +93,10 @@ namespace GarnoVio.SimplitPOS.DAL
 		/// <summary>
 		/// Generates nothing; a call adds no statement to the batch.
 		/// </summary>
-		public void Insert_FondoINegCDCD(int currencyId, CashBoxModel.TemplateConsolidated idcashboxModel) {
+		public void Insert_FondoINegCDCD(int currencyId, GarnoVio.PelvavexPOS.Model.CashBoxModel.TemplateConsolidated idcashboxModel) {
 		}
 
-		public void Insert_FondoEgresoIngresoCD(int currencyId, CashBoxModel.TemplateConsolidated idcashboxModel, List<CashBoxModel.ExtractsV2> listIngreso, List<CashBoxModel.ExtractsV2> listEgreso) {
+		public void Insert_FondoEgresoIngresoCD(int currencyId, GarnoVio.PelvavexPOS.Model.CashBoxModel.TemplateConsolidated idcashboxModel, List<GarnoVio.PelvavexPOS.Model.CashBoxModel.ExtractsV2> listIngreso, List<GarnoVio.PelvavexPOS.Model.CashBoxModel.ExtractsV2> listEgreso) {
 			string query = "";
             var ifNullA = idcashboxModel.GetPaymentInstrument.TWhereIf(a => a.currencyId == currencyId && a.reference == "A");
 
@@ -122,7 +119,7 @@ namespace GarnoVio.SimplitPOS.DAL
             }
 		}
 
-		public void Insert_ConteoSistemaCD(int currencyId, CashBoxModel.TemplateConsolidated idcashboxModel, bool CajaCerrada) {
+		public void Insert_ConteoSistemaCD(int currencyId, GarnoVio.PelvavexPOS.Model.CashBoxModel.TemplateConsolidated idcashboxModel, bool CajaCerrada) {
 
 			string query = "";
 

@@ -2,7 +2,6 @@ using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
 using GarnoVio.Package.LINQ;
 using GarnoVio.SimplitPOS.Model;
-using GarnoVio.SimplitPOS.Model.CashBoxModel;
 using CalvoTia.GarnoVio.SimplitPOS.Models.CashBox;
 using System.Collections.Generic;
 using System.Data.Common;
@@ -11,7 +10,8 @@ using System;
 
 using GarnoVio.SimplitPOS.Query;
 using GarnoVio.Package;
-using GarnoVio.SimplitPOS.Util.GenericInfoModel;
+using static GarnoVio.SimplitPOS.Util.GenericInfoModel;
+using static GarnoVio.PelvavexPOS.Model.CashBoxModel;
 
 namespace GarnoVio.SimplitPOS.DAL
 {

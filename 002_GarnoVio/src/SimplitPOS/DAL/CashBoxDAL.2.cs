@@ -6,12 +6,11 @@ using GarnoVio.Package;
 using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
 using GarnoVio.SimplitPOS.Model;
-using GarnoVio.SimplitPOS.Model.CashBoxModel;
 using GarnoVio.SimplitPOS.Query;
 using GarnoVio.Package.LINQ;
-using GarnoVio.SimplitPOS.Util.GenericInfoModel;
-using GarnoVio.Package.Cryptography;
+using static GarnoVio.SimplitPOS.Util.GenericInfoModel;
 using System.Data;
+using static GarnoVio.PelvavexPOS.Model.CashBoxModel;
 
 namespace GarnoVio.SimplitPOS.DAL
 {
@@ -161,9 +160,5 @@ namespace GarnoVio.SimplitPOS.DAL
             return DTO;
         }
 
-        private static string EscapeSqlValue(string value)
-        {
-            return value?.Replace("'", "''");
-        }
     }
 }

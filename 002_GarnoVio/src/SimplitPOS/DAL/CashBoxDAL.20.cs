@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using GarnoVio.Package.DAL;
 using GarnoVio.Package;
 using GarnoVio.SimplitPOS.Util;
-using GarnoVio.SimplitPOS.Service;
-using GarnoVio.Package.Enums;
 using static GarnoVio.SimplitPOS.Util.GenericInfoModel;
 using GarnoVio.SimplitPOS.Model;
 using System.Net.NetworkInformation;
@@ -40,7 +38,7 @@ namespace GarnoVio.SimplitPOS.DAL
             int _ret = 0;
             __getBalance.ForEach(_item =>
             {
-                CashBoxModel.TemplateConsolidated _template = THelperJson.TDeserializeObjectOrDefault<CashBoxModel.TemplateConsolidated>(THelper_Encrypt_Compress.TDecrypting(_item.key));
+                GarnoVio.PelvavexPOS.Model.CashBoxModel.TemplateConsolidated _template = THelperJson.TDeserializeObjectOrDefault<GarnoVio.PelvavexPOS.Model.CashBoxModel.TemplateConsolidated>(THelper_Encrypt_Compress.TDecrypting(_item.key));
                 // Only the calendar day is compared, so any time of day on the record or in
                 // pos_date is ignored; an unparseable pos_date makes Convert.ToDateTime throw a
                 // FormatException.

@@ -6,15 +6,14 @@ using System.Collections.Generic;
 using GarnoVio.Package;
 using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
-using GarnoVio.Package.MCacheAll;
 using GarnoVio.SimplitPOS.Model;
 using GarnoVio.SimplitPOS.Query;
-using GarnoVio.SimplitPOS.Model.CashBoxModel;
 using GarnoVio.SimplitPOS.Util;
 using System.Linq;
 using GarnoVio.Package.LINQ;
 using GarnoVio.Project.BLL;
 using CalvoTia.GarnoVio.SimplitPOS.Message;
+using static GarnoVio.PelvavexPOS.Model.CashBoxModel;
 namespace GarnoVio.SimplitPOS.DAL
 {
     public partial class CashBoxDAL:TBase_ExecScript_DAL

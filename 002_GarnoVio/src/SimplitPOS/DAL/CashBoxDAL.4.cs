@@ -8,15 +8,10 @@ using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
 using GarnoVio.Package.LINQ;
 using GarnoVio.Project.BLL;
-using GarnoVio.Project.DAL;
-using GarnoVio.Project.Query;
 using GarnoVio.SimplitPOS.BLL;
-using GarnoVio.SimplitPOS.FEL;
 using GarnoVio.SimplitPOS.Model;
 using GarnoVio.SimplitPOS.Query;
-using GarnoVio.SimplitPOS.Services;
-using GarnoVio.SimplitPOS.Services.cf;
-using static GarnoVio.SimplitPOS.Model.CashBoxModel;
+using static GarnoVio.PelvavexPOS.Model.CashBoxModel;
 
 namespace GarnoVio.SimplitPOS.DAL
 {

@@ -4,11 +4,11 @@ using System.Threading;
 using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
 using GarnoVio.Package;
-using GarnoVio.SimplitPOS.Model.CashBoxModel;
 using GarnoVio.SimplitPOS.Query;
 using CalvoTia.GarnoVio.SimplitPOS.Message;
 using CalvoTia.GarnoVio.SimplitPOS.Models.CashBox;
-using GarnoVio.SimplitPOS.Model.ConfigModel;
+using static GarnoVio.SimplitPOS.Model.ConfigModel;
+using static GarnoVio.PelvavexPOS.Model.CashBoxModel;
 
 namespace GarnoVio.SimplitPOS.DAL
 {
@@ -16,14 +16,14 @@ namespace GarnoVio.SimplitPOS.DAL
     {
 
 
-        private GarnoVio.Package.DTO.TListGeneric_DTO<GarnoVio.Package.DTO.TInfoEstatus_DTO, GarnoVio.SimplitPOS.Model.CashBoxModel.GetSaintValues> GetST(string cnxPathCountry, string fecha, string codsucu, string coduser = "", string offset = "0")
+        private GarnoVio.Package.DTO.TListGeneric_DTO<GarnoVio.Package.DTO.TInfoEstatus_DTO, GarnoVio.PelvavexPOS.Model.CashBoxModel.GetSaintValues> GetST(string cnxPathCountry, string fecha, string codsucu, string coduser = "", string offset = "0")
 
         {
             string fechaI = "", fechaF = "";
             Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("es-VE");
             OK();
-            var response = new Package.DTO.TListGeneric_DTO<Package.DTO.TInfoEstatus_DTO, Model.CashBoxModel.GetSaintValues>();
-            var _Cxps = new List<Model.CashBoxModel.GetSaintValues>();
+            var response = new Package.DTO.TListGeneric_DTO<Package.DTO.TInfoEstatus_DTO, GarnoVio.PelvavexPOS.Model.CashBoxModel.GetSaintValues>();
+            var _Cxps = new List<GarnoVio.PelvavexPOS.Model.CashBoxModel.GetSaintValues>();
             string sqlQueryTurn = "";
             try
             {
@@ -71,7 +71,7 @@ namespace GarnoVio.SimplitPOS.DAL
                 sqlQueryTurn = sqlQueryTurn.Replace("@codsucu", codsucu?.Replace("'", "''"));
                 sqlQueryTurn = sqlQueryTurn.Replace("@coduser", coduser?.Replace("'", "''"));
                 sqlQueryTurn = sqlQueryTurn.Replace("@cond1", 1.ToString());
-                _Cxps = Get_List_SqlServer<Model.CashBoxModel.GetSaintValues>(sKey, sqlQueryTurn, false, false);
+                _Cxps = Get_List_SqlServer<GarnoVio.PelvavexPOS.Model.CashBoxModel.GetSaintValues>(sKey, sqlQueryTurn, false, false);
                 if (!IsOK)
                 {
                     response.Info.InfoEstatus(Error, Mensaje, StatusCode, TTypeError.NO_CONTROLADO, "");
@@ -85,14 +85,14 @@ namespace GarnoVio.SimplitPOS.DAL
             }
             return response;
         }
-        private GarnoVio.Package.DTO.TListGeneric_DTO<GarnoVio.Package.DTO.TInfoEstatus_DTO, GarnoVio.SimplitPOS.Model.CashBoxModel.GetSaintValues> GetST_UMAIN(string cnxPathCountry, string fecha, string codsucu, string coduser = "", string offset = "0")
+        private GarnoVio.Package.DTO.TListGeneric_DTO<GarnoVio.Package.DTO.TInfoEstatus_DTO, GarnoVio.PelvavexPOS.Model.CashBoxModel.GetSaintValues> GetST_UMAIN(string cnxPathCountry, string fecha, string codsucu, string coduser = "", string offset = "0")
 
         {
             string fechaI = "", fechaF = "";
             Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("es-VE");
             OK();
-            var response = new Package.DTO.TListGeneric_DTO<Package.DTO.TInfoEstatus_DTO, Model.CashBoxModel.GetSaintValues>();
-            var _Cxps = new List<Model.CashBoxModel.GetSaintValues>();
+            var response = new Package.DTO.TListGeneric_DTO<Package.DTO.TInfoEstatus_DTO, GarnoVio.PelvavexPOS.Model.CashBoxModel.GetSaintValues>();
+            var _Cxps = new List<GarnoVio.PelvavexPOS.Model.CashBoxModel.GetSaintValues>();
             string sqlQueryTurn = "";
             try
             {
@@ -142,7 +142,7 @@ namespace GarnoVio.SimplitPOS.DAL
                 sqlQueryTurn = sqlQueryTurn.Replace("@coduser", coduser?.Replace("'", "''"));
                 sqlQueryTurn = sqlQueryTurn.Replace("@cond1", 1.ToString());
 
-                _Cxps = Get_List_SqlServer<Model.CashBoxModel.GetSaintValues>(sKey, sqlQueryTurn, false, false);
+                _Cxps = Get_List_SqlServer<GarnoVio.PelvavexPOS.Model.CashBoxModel.GetSaintValues>(sKey, sqlQueryTurn, false, false);
                 if (!IsOK)
                 {
                     response.Info.InfoEstatus(Error, Mensaje, StatusCode, TTypeError.NO_CONTROLADO, "");
@@ -159,11 +159,11 @@ namespace GarnoVio.SimplitPOS.DAL
         /// <summary>
         /// Método que obtiene lo extractos de caja basado en un periodo de tiempo(lapso de tiempo)
         /// </summary>
-        public GarnoVio.Package.DTO.TListGeneric_DTO<GarnoVio.Package.DTO.TInfoEstatus_DTO, GarnoVio.SimplitPOS.Model.CashBoxModel.Extracts> GetExtracts(string sKey, string fechaI, string fechaF, string codsucu = "", string coduser = "")
+        public GarnoVio.Package.DTO.TListGeneric_DTO<GarnoVio.Package.DTO.TInfoEstatus_DTO, GarnoVio.PelvavexPOS.Model.CashBoxModel.Extracts> GetExtracts(string sKey, string fechaI, string fechaF, string codsucu = "", string coduser = "")
         {
             Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("es-VE");
             OK();
-            var response = new Package.DTO.TListGeneric_DTO<Package.DTO.TInfoEstatus_DTO, Model.CashBoxModel.Extracts>();
+            var response = new Package.DTO.TListGeneric_DTO<Package.DTO.TInfoEstatus_DTO, GarnoVio.PelvavexPOS.Model.CashBoxModel.Extracts>();
 
             var sqlQuery = "";
             try
@@ -179,7 +179,7 @@ namespace GarnoVio.SimplitPOS.DAL
                 sqlQuery = sqlQuery.Replace("@lastD", fechaF?.Replace("'", "''"));
                 sqlQuery = sqlQuery.Replace("@codsucu", codsucu?.Replace("'", "''"));
                 sqlQuery = sqlQuery.Replace("@coduser", coduser?.Replace("'", "''")); //agregando el usuario
-                var extracts = Get_List_SqlServer<Model.CashBoxModel.Extracts>(sKEYCNN, sqlQuery, false, false);
+                var extracts = Get_List_SqlServer<GarnoVio.PelvavexPOS.Model.CashBoxModel.Extracts>(sKEYCNN, sqlQuery, false, false);
                 if (!IsOK)
                 {
                     response.Info.InfoEstatus(Error, Mensaje, StatusCode, TTypeError.NO_CONTROLADO, "");
@@ -197,12 +197,12 @@ namespace GarnoVio.SimplitPOS.DAL
         /// <summary>
         /// Método que obtiene del usuario una pertenencia o datos sumarios que hacen referencia a si son comisiona el vendedor o no
         /// </summary>
-        public GarnoVio.Package.DTO.TListGeneric_DTO<GarnoVio.Package.DTO.TInfoEstatus_DTO, GarnoVio.SimplitPOS.Model.CashBoxModel.InfoUserCB> GetUser(string sKey, string fecha, string codsucu = "")
+        public GarnoVio.Package.DTO.TListGeneric_DTO<GarnoVio.Package.DTO.TInfoEstatus_DTO, GarnoVio.PelvavexPOS.Model.CashBoxModel.InfoUserCB> GetUser(string sKey, string fecha, string codsucu = "")
         {
             Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("es-VE");
             OK();
-            var response = new Package.DTO.TListGeneric_DTO<Package.DTO.TInfoEstatus_DTO, Model.CashBoxModel.InfoUserCB>();
-            var data = new List<Model.CashBoxModel.InfoUserCB>();
+            var response = new Package.DTO.TListGeneric_DTO<Package.DTO.TInfoEstatus_DTO, GarnoVio.PelvavexPOS.Model.CashBoxModel.InfoUserCB>();
+            var data = new List<GarnoVio.PelvavexPOS.Model.CashBoxModel.InfoUserCB>();
             string sqlQuery = "";
             try
             {
@@ -223,7 +223,7 @@ namespace GarnoVio.SimplitPOS.DAL
                 var RECORD = Get_List_SqlServer<InfoUserCBKey>(sKeyMain, sqlQuery, false, false);
 
                 RECORD.ForEach(item => item.COND = Encrypt(item.COND));
-                data = THelperJson.TDeserializeListObjectOrDefault<Model.CashBoxModel.InfoUserCB>(THelperJson.TSerializeObjectOrDefault(RECORD));
+                data = THelperJson.TDeserializeListObjectOrDefault<GarnoVio.PelvavexPOS.Model.CashBoxModel.InfoUserCB>(THelperJson.TSerializeObjectOrDefault(RECORD));
                 if (!IsOK)
                 {
                     response.Info.InfoEstatus(Error, Mensaje, StatusCode, TTypeError.NO_CONTROLADO, "");
@@ -238,13 +238,13 @@ namespace GarnoVio.SimplitPOS.DAL
             return response;
         }
 
-        public GarnoVio.Package.DTO.TListGeneric_DTO<GarnoVio.Package.DTO.TInfoEstatus_DTO, GarnoVio.SimplitPOS.Model.CashBoxModel.InfoUserCB> GetSaintMounts(string sKey, string fecha, string codsucu = "", string iduser = "")
+        public GarnoVio.Package.DTO.TListGeneric_DTO<GarnoVio.Package.DTO.TInfoEstatus_DTO, GarnoVio.PelvavexPOS.Model.CashBoxModel.InfoUserCB> GetSaintMounts(string sKey, string fecha, string codsucu = "", string iduser = "")
         {
             string fechaI = "", fechaF = "";
             Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("es-VE");
             OK();
-            var response = new Package.DTO.TListGeneric_DTO<Package.DTO.TInfoEstatus_DTO, Model.CashBoxModel.InfoUserCB>();
-            var data = new List<Model.CashBoxModel.InfoUserCB>();
+            var response = new Package.DTO.TListGeneric_DTO<Package.DTO.TInfoEstatus_DTO, GarnoVio.PelvavexPOS.Model.CashBoxModel.InfoUserCB>();
+            var data = new List<GarnoVio.PelvavexPOS.Model.CashBoxModel.InfoUserCB>();
             string sqlQuery = "";
             try
             {
@@ -276,7 +276,7 @@ namespace GarnoVio.SimplitPOS.DAL
                 sqlQuery = sqlQuery.Replace("@firtsD", fechaI);
                 sqlQuery = sqlQuery.Replace("@lastD", fechaF);
                 sqlQuery = sqlQuery.Replace("@codsucu", codsucu?.Replace("'", "''"));
-                data = Get_List_SqlServer<Model.CashBoxModel.InfoUserCB>(sKeyMain, sqlQuery, false, false);
+                data = Get_List_SqlServer<GarnoVio.PelvavexPOS.Model.CashBoxModel.InfoUserCB>(sKeyMain, sqlQuery, false, false);
                 if (!IsOK)
                 {
                     response.Info.InfoEstatus(Error, Mensaje, StatusCode, TTypeError.NO_CONTROLADO, "");
@@ -291,7 +291,7 @@ namespace GarnoVio.SimplitPOS.DAL
             return response;
         }
 
-        private GarnoVio.Package.DTO.TInfoEstatus_DTO Saveloaddata(Package.DTO.TDatosConex_DTO DataConec, Model.CashBoxModel.AuditCashBox _Aud, string UserCode = "ES")
+        private GarnoVio.Package.DTO.TInfoEstatus_DTO Saveloaddata(Package.DTO.TDatosConex_DTO DataConec, GarnoVio.PelvavexPOS.Model.CashBoxModel.AuditCashBox _Aud, string UserCode = "ES")
         {
             var response = new GarnoVio.Package.DTO.TInfoEstatus_DTO();
             string sqlQuery = "";

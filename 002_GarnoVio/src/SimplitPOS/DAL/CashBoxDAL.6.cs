@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Security.Cryptography;
 
 
-using GarnoVio.Package.Log;
 using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
 using GarnoVio.Package;
@@ -11,20 +10,18 @@ using GarnoVio.Package.LINQ;
 using GarnoVio.SimplitPOS.Model;
 
 using CalvoTia.GarnoVio.SimplitPOS.Message;
-using CalvoTia.GarnoVio.SimplitPOS.Model;
 using GarnoVio.SimplitPOS.Query;
 using GarnoVio.SimplitPOS.DAL;
 using GarnoVio.SimplitPOS.Util;
 using static GarnoVio.SimplitPOS.Util.GenericInfoModel;
 using CalvoTia.GarnoVio.SimplitPOS.Util.SendMail;
-using GarnoVio.Package.THelper;
+using static GarnoVio.Package.THelper;
 using Newtonsoft.Json;
 using CalvoTia.GarnoVio.SimplitPOS.Util;
-using GarnoVio.SimplitPOS.Model.CashBoxModel;
 using Microsoft.AspNetCore.Mvc;
-using GarnoVio.SimplitPOS.Model.ExportExcelModel;
 using System.Globalization;
 using System.Threading;
+using static GarnoVio.PelvavexPOS.Model.CashBoxModel;
 
 namespace GarnoVio.SimplitPOS.DAL
 {

@@ -1,18 +1,17 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GarnoVio.SimplitPOS.Model.ConfigModel;
-using GarnoVio.SimplitPOS.Model.CountryModel;
+using static GarnoVio.SimplitPOS.Model.ConfigModel;
+using static GarnoVio.SimplitPOS.Model.CountryModel;
 using GarnoVio.SimplitPOS.Query;
-using GarnoVio.SimplitPOS.Model.CashBoxModel;
 using GarnoVio.Project.BLL;
 using GarnoVio.Package;
 using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
 using GarnoVio.Package.LINQ;
-using GarnoVio.Project.DAO.Configuration;
 using CalvoTia.GarnoVio.SimplitPOS.Models.CashBox;
 using CalvoTia.GarnoVio.SimplitPOS.Message;
+using static GarnoVio.PelvavexPOS.Model.CashBoxModel;
 
 namespace GarnoVio.SimplitPOS.DAL
 {
@@ -305,9 +304,5 @@ namespace GarnoVio.SimplitPOS.DAL
             return monto;
         }
 
-        private static string EscapeSqlValue(string value)
-        {
-            return value?.Replace("'", "''");
-        }
     }
 }

@@ -1,23 +1,20 @@
 using System;
 using System.Linq;
 using System.Collections.Generic;
-using GarnoVio.SimplitPOS.Model.CashBoxModel;
 using CalvoTia.GarnoVio.SimplitPOS.Message;
 using GarnoVio.SimplitPOS.Query;
 using GarnoVio.Package.LINQ;
 using GarnoVio.Package;
 using GarnoVio.Package.DTO;
-using GarnoVio.SimplitPOS.Resource.Base;
-using GarnoVio.SimplitPOS.Model.CashBalanceModel;
 using GarnoVio.SimplitPOS.Util;
-using static GarnoVio.SimplitPOS.Util.AppConfig;
-using static GarnoVio.SimplitPOS.Util.Generic;
 using static GarnoVio.Package.THelperValidate;
 using static GarnoVio.SimplitPOS.Util.GenericInfoModel;
 using static GarnoVio.Package.THelper_Encrypt_Compress;
 using static GarnoVio.Package.THelperJson;
-using GarnoVio.SimplitPOS.Model.CashboxReverse;
-using GarnoVio.SimplitPOS.Model.Movement;
+using static GarnoVio.SimplitPOS.Model.CashboxReverse;
+using static GarnoVio.SimplitPOS.Model.Movement;
+using static GarnoVio.PelvavexPOS.Model.CashBoxModel;
+using static GarnoVio.SimplitPOS.Model.Generic;
 
 namespace GarnoVio.SimplitPOS.DAL
 {

@@ -5,12 +5,12 @@ using GarnoVio.Package;
 using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
 using GarnoVio.Package.LINQ;
-using GarnoVio.Package.THelper;
+using static GarnoVio.Package.THelper;
 using GarnoVio.Project.BLL;
 using GarnoVio.SimplitPOS.Model;
-using GarnoVio.SimplitPOS.Model.CashBoxModel;
-using GarnoVio.SimplitPOS.Model.ConfigModel;
+using static GarnoVio.SimplitPOS.Model.ConfigModel;
 using GarnoVio.SimplitPOS.Query;
+using static GarnoVio.PelvavexPOS.Model.CashBoxModel;
 
 
 namespace GarnoVio.SimplitPOS.DAL

@@ -3,14 +3,13 @@ using System.Threading.Tasks;
 using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
 using GarnoVio.Package;
-using GarnoVio.SimplitPOS.Model.ClientModel;
+using static GarnoVio.SimplitPOS.Model.ClientModel;
 using GarnoVio.SimplitPOS.Query;
 using CalvoTia.GarnoVio.SimplitPOS.Message;
-using GarnoVio.SimplitPOS.Util.GenericInfoModel;
+using static GarnoVio.SimplitPOS.Util.GenericInfoModel;
 using System.Linq;
-using GarnoVio.SimplitPOS.Model.ConfigModel;
+using static GarnoVio.SimplitPOS.Model.ConfigModel;
 using GarnoVio.Package.Api;
-using GarnoVio.Models;
 
 namespace GarnoVio.SimplitPOS.DAL
 {

@@ -6,16 +6,14 @@ using GarnoVio.Package;
 using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
 using GarnoVio.Package.LINQ;
-using PeripheralSimplitPos.GarnoVio.SimplitPOS.Message;
 using GarnoVio.Package.UTIL;
 using GarnoVio.SimplitPOS.Model;
 using GarnoVio.SimplitPOS.Query;
-using GarnoVio.SimplitPOS.Util.GenericInfoModel;
+using static GarnoVio.SimplitPOS.Util.GenericInfoModel;
 using System.Threading.Tasks;
 using GarnoVio.Project.BLL;
 using GarnoVio.Project.Model;
-using GarnoVio.Package.Credentials;
-using GarnoVio.Package.DTO.Base;
+using CalvoTia.GarnoVio.SimplitPOS.Message;
 
 namespace GarnoVio.SimplitPOS.DAL
 {

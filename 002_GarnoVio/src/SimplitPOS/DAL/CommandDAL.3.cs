@@ -3,18 +3,13 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using GarnoVio.Package;
-using GarnoVio.Package.ADO;
-using GarnoVio.Package.Collection;
-using GarnoVio.Package.CustClass;
 using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
 using GarnoVio.Package.LINQ;
-using GarnoVio.Package.SQL;
 using GarnoVio.Project.BLL;
 using GarnoVio.SimplitPOS.Model;
-using GarnoVio.SimplitPOS.Model.SalesModel;
+using static GarnoVio.SimplitPOS.Model.SalesModel;
 using GarnoVio.SimplitPOS.Query;
-using GarnoVio.SimplitPOS.Reports;
 using GarnoVio.SimplitPOS.Util;
 
 namespace GarnoVio.SimplitPOS.DAL

@@ -5,22 +5,15 @@ using System.Linq;
 using GarnoVio.Package;
 using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
-using GarnoVio.Package.DTO.Interface;
-using GarnoVio.Package.Enumeration;
 using GarnoVio.Package.LINQ;
 using GarnoVio.Project.BLL;
-using GarnoVio.Project.DAL;
-using GarnoVio.Project.DTO;
 using GarnoVio.Project.Model;
-using GarnoVio.Project.Model.Restaurant_DTO;
-using GarnoVio.Project.Model.Sap_DTO;
-using GarnoVio.Project.Model.SP_DTO;
-using GarnoVio.Project.Model.SQL_DTO;
+using static GarnoVio.Project.Model.Restaurant_DTO;
 using GarnoVio.SimplitPOS.Model;
 using GarnoVio.SimplitPOS.Query;
 using Microsoft.AspNetCore.Mvc;
 using System.ServiceModel;
-using GarnoVio.SimplitPOS.Model.SalesModel;
+using static GarnoVio.SimplitPOS.Model.SalesModel;
 #region CODE
 
 namespace GarnoVio.SimplitPOS.DAL
@@ -189,10 +182,6 @@ namespace GarnoVio.SimplitPOS.DAL
             return result;
         }
 
-        private static string EscapeSqlText(string value)
-        {
-            return value?.Replace("'", "''");
-        }
 
     }
 }

@@ -2,16 +2,11 @@ using System;
 using System.Collections.Generic;
 using GarnoVio.Package;
 using GarnoVio.Package.DAL;
-using GarnoVio.Package.Helpers.Helper;
 using GarnoVio.Package.LINQ;
-using GarnoVio.Package.Model.Exceptions.DAL;
-using GarnoVio.Package.Model.Exceptions.DAL.Sql;
-using GarnoVio.Package.THelper;
+using static GarnoVio.Package.THelper;
 using GarnoVio.SimplitPOS.BLL;
 using GarnoVio.SimplitPOS.Model;
-using GarnoVio.SimplitPOS.Model.ErrorTracker;
 using GarnoVio.SimplitPOS.Query;
-using GarnoVio.SimplitPOS.THelpers.WrapCommunication;
 
 namespace GarnoVio.SimplitPOS.DAL
 {

@@ -5,8 +5,6 @@ using Newtonsoft.Json;
 using GarnoVio.Package;
 using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
-using GarnoVio.Package.Query;
-using GarnoVio.Package.FrameWork;
 using GarnoVio.SimplitPOS.DAL;
 using GarnoVio.SimplitPOS.Model;
 using GarnoVio.SimplitPOS.Util;

@@ -8,15 +8,12 @@ using System.Management;
 using GarnoVio.Package;
 using GarnoVio.Project.BLL;
 using GarnoVio.Package.DTO;
-using FenvoTor.Enums;
 using GarnoVio.Package.LINQ;
 using GarnoVio.Package.SQLite;
-using PeripheralSimplitPos.GarnoVio.SimplitPOS.Message;
 using GarnoVio.SimplitPOS.Query;
 using GarnoVio.SimplitPOS.Util;
 using GarnoVio.SimplitPOS.Model;
-using GarnoVio.PackageDiv.Y2022.DTO;
-using GarnoVio.PackageDiv.Y2022.BLL;
+using CalvoTia.GarnoVio.SimplitPOS.Message;
 
 namespace GarnoVio.SimplitPOS.DAL
 {

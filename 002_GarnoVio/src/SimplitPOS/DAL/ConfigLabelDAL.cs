@@ -9,11 +9,9 @@ namespace GarnoVio.SimplitPOS.DAL
     using GarnoVio.Package;
     using GarnoVio.Package.DAL;
     using GarnoVio.Package.DTO;
-    using GarnoVio.Package.Repository;
-    using GarnoVio.SimplitPOS.DALComponente;
     using GarnoVio.SimplitPOS.Util;
     using GarnoVio.SimplitPOS.Query;
-    using GarnoVio.SimplitPOS.Model.ConfigLabelModel;
+    using static GarnoVio.SimplitPOS.Model.ConfigLabelModel;
     #endregion
 
     public class ConfigLabelDAL: TBase_ExecScript_DAL

@@ -6,11 +6,11 @@ using System.Threading.Tasks;
 using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
 using GarnoVio.Package.UTIL;
-using GarnoVio.SimplitPOS.Message;
-using GarnoVio.SimplitPOS.Model.ConfigModel;
-using GarnoVio.SimplitPOS.Model.CountryModel;
+using static GarnoVio.SimplitPOS.Model.ConfigModel;
+using static GarnoVio.SimplitPOS.Model.CountryModel;
 using GarnoVio.SimplitPOS.Query;
-using GarnoVio.SimplitPOS.Util.GenericInfoModel;
+using static GarnoVio.SimplitPOS.Util.GenericInfoModel;
+using CalvoTia.GarnoVio.SimplitPOS.Message;
 
 namespace GarnoVio.SimplitPOS.DAL
 {

@@ -5,20 +5,14 @@ using System.Linq;
 using System.Web;
 using GarnoVio.Package;
 using GarnoVio.Package.DAL;
-using GarnoVio.Package.Data;
-using GarnoVio.Package.DB;
 using GarnoVio.Package.DTO;
 using GarnoVio.Package.LINQ;
-using GarnoVio.Package.ManageException;
-using GarnoVio.Package.Model;
 using GarnoVio.Package.SQLite;
-using GarnoVio.Package.Utilities;
 using GarnoVio.SimplitPOS.Model;
-using GarnoVio.SimplitPOS.Model.ConfigStationModel;
-using GarnoVio.SimplitPOS.Model.Dto;
+using static GarnoVio.SimplitPOS.Model.ConfigStationModel;
 using GarnoVio.SimplitPOS.Query;
 using GarnoVio.SimplitPOS.Util;
-using GarnoVio.SimplitPOS.Util.GenericInfoModel;
+using static GarnoVio.SimplitPOS.Util.GenericInfoModel;
 using static GarnoVio.SimplitPOS.TFuncSP;
 
 namespace GarnoVio.SimplitPOS.DAL

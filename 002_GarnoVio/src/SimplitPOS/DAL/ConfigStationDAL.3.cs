@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GarnoVio.SimplitPOS.Model.ConfigStationModel;
+using static GarnoVio.SimplitPOS.Model.ConfigStationModel;
 using GarnoVio.Package;
 using GarnoVio.Package.LINQ;
 using GarnoVio.SimplitPOS.Query;

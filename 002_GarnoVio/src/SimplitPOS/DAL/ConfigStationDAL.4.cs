@@ -9,7 +9,6 @@ using static GarnoVio.SimplitPOS.Util.GenericInfoModel;
 using static GarnoVio.SimplitPOS.Query.ConfigStationQuery;
 using GarnoVio.Package;
 using GarnoVio.Package.LINQ;
-using static GarnoVio.SimplitPOS.Util.Funciones;
 using CalvoTia.GarnoVio.SimplitPOS.Message;
 using BraneNix;
 using BraneNix.DTO;

@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using TFHKA_Printer;
 using GarnoVio.Package;
 using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
-using GarnoVio.Package.DTO.Request;
 using GarnoVio.Package.LINQ;
-using GarnoVio.Print.Printer;
 using GarnoVio.SimplitPOS.Model;
 using GarnoVio.SimplitPOS.Query;
 using GarnoVio.SimplitPOS.Util;

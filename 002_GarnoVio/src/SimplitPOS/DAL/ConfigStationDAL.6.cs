@@ -6,8 +6,6 @@ using System.Net;
 using GarnoVio.Package;
 using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
-using GarnoVio.Package.DTO.Abstract;
-using GarnoVio.Package.Util;
 using GarnoVio.SimplitPOS.DAL;
 using GarnoVio.SimplitPOS.Model;
 using GarnoVio.SimplitPOS.Query;

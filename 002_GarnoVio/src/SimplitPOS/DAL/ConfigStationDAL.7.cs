@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using TfhkaNet.IF.VE;
 using Microsoft.Win32;
 
 using System.Data.SqlClient;

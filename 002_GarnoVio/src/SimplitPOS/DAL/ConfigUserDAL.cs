@@ -4,13 +4,11 @@ using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
 using GarnoVio.Package;
 using System;
-using GarnoVio.SimplitPOS.Message;
 using CalvoTia.GarnoVio.SimplitPOS.Message;
 using GarnoVio.SimplitPOS.Model;
 using GarnoVio.SimplitPOS.Query;
 using Newtonsoft.Json;
-using GarnoVio.Package.Exceptions;
-using GarnoVio.SimplitPOS.Util.GenericInfoModel;
+using static GarnoVio.SimplitPOS.Util.GenericInfoModel;
 using System.Collections.Generic;
 using GarnoVio.SimplitPOS.Util;
 

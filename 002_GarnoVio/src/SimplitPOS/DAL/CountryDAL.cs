@@ -9,7 +9,6 @@ using GarnoVio.Package.DTO;
 using GarnoVio.Package.LINQ;
 using GarnoVio.Package.UTIL;
 using GarnoVio.SimplitPOS.Model;
-using GarnoVio.SimplitPOS.Message;
 using GarnoVio.SimplitPOS.Query;
 using GarnoVio.SimplitPOS.Util;
 using CalvoTia.GarnoVio.SimplitPOS.Message;

@@ -7,11 +7,10 @@ using GarnoVio.Package;
 using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
 using GarnoVio.SimplitPOS.DAL;
-using GarnoVio.SimplitPOS.Model.DocumentLoadModel;
 using GarnoVio.SimplitPOS.Query;
-using GarnoVio.SimplitPOS.Model.DocumentDetail;
-using GarnoVio.Package.Extensions;
+using static GarnoVio.SimplitPOS.Model.DocumentDetail;
 using GarnoVio.Package.LINQ;
+using static GarnoVio.PelvavexPOS.Model.DocumentLoadModel;
 #endregion
 namespace GarnoVio.SimplitPOS.DAL
 {

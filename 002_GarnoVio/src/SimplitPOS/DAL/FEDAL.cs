@@ -4,7 +4,6 @@ using System.Data;
 using GarnoVio.Package;
 using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
-using GarnoVio.Package.PC;
 using GarnoVio.Package.UTIL;
 using GarnoVio.SimplitPOS.Model;
 using GarnoVio.SimplitPOS.Query;

@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
 using GarnoVio.Package.LINQ;
-using GarnoVio.Package.PC;
 using GarnoVio.SimplitPOS.Model;
 using GarnoVio.SimplitPOS.Query;
 using static GarnoVio.SimplitPOS.Model.FavModel;

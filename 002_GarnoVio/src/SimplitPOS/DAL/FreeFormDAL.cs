@@ -5,12 +5,10 @@ using System.Threading.Tasks;
 using System.Drawing.Printing;
 using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
-using GarnoVio.Package.Helper;
 using GarnoVio.Package.LINQ;
-using GarnoVio.Package.Network.DHCP;
 using GarnoVio.Project.BLL;
 using GarnoVio.SimplitPOS.Query;
-using GarnoVio.SimplitPOS.Util.GenericInfoModel;
+using static GarnoVio.SimplitPOS.Util.GenericInfoModel;
 using GarnoVio.Spooler.DTO;
 
 namespace GarnoVio.SimplitPOS.DAL

@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 
 using System.IO;
 using System.ServiceModel;
-using GarnoVio.Package.Common.Interface;
 
 using GarnoVio.Package;
 using GarnoVio.Package.DAL;
@@ -15,25 +14,15 @@ using GarnoVio.Package.SQLite;
 using Newtonsoft.Json;
 using GarnoVio.Package.UTIL;
 using GarnoVio.SimplitPOS;
-using GarnoVio.SimplitPOS.DisplayCustomer;
 using GarnoVio.SimplitPOS.Query;
 using GarnoVio.SimplitPOS.Query.Assembly;
 using GarnoVio.SimplitPOS.Model;
-using GarnoVio.SimplitPOS.Message;
-using GarnoVio.SimplitPOS.Config;
-using GarnoVio.SimplitPOS.Query.Common;
-using GarnoVio.SimplitPOS.Query.SPV128;
-using GarnoVio.SimplitPOS.Query.SPV130;
 using GarnoVio.Project;
-using GarnoVio.Project.Constants;
-using GarnoVio.POS;
-using GarnoVio.Package.Validations;
 using GarnoVio.Package.DTO;
 
-using GarnoVio.SimplitPOS.MainWindows.Report;
-using GarnoVio.SimplitPOS.Integrations;
 using BR = GarnoVio.SimplitPOS.Integrations.IntegrationErrorDAO.TBRESPONSE;
 using MessageSP = CalvoTia.GarnoVio.SimplitPOS.Message.Message;
+using CalvoTia.GarnoVio.SimplitPOS.Message;
 
 namespace GarnoVio.SimplitPOS.DAL
 {

@@ -8,9 +8,8 @@ using GarnoVio.Package;
 using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
 using GarnoVio.SimplitPOS.Model;
-using TFhkaNet.Query;
 using GarnoVio.SimplitPOS.Query;
-using GarnoVio.SimplitPOS.Model.ClientModel;
+using static GarnoVio.SimplitPOS.Model.ClientModel;
 using System.Linq;
 using CalvoTia.Config;
 

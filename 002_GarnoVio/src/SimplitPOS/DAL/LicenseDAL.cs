@@ -2,7 +2,7 @@ using System;
 using System.Threading.Tasks;
 using GarnoVio.Package.DTO;
 using GarnoVio.SimplitPOS.Model;
-using GarnoVio.SimplitPOS.Model.LicenseModel;
+using static GarnoVio.SimplitPOS.Model.LicenseModel;
 using GarnoVio.SimplitPOS.Util;
 using BraneNix;
 using System.Net;

@@ -12,10 +12,10 @@ using GarnoVio.Package.SQLite;
 using GarnoVio.Package.UTIL;
 using CalvoTia.GarnoVio.SimplitPOS.Message;
 using GarnoVio.SimplitPOS.Model;
-using GarnoVio.SimplitPOS.Model.LicenseModel;
+using static GarnoVio.SimplitPOS.Model.LicenseModel;
 using GarnoVio.SimplitPOS.Query;
 using GarnoVio.SimplitPOS.Util;
-using GarnoVio.SimplitPOS.Util.GenericInfoModel;
+using static GarnoVio.SimplitPOS.Util.GenericInfoModel;
 using BraneNix;
 
 namespace GarnoVio.SimplitPOS.DAL

@@ -1,7 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using GarnoVio.Drivers;
-using GarnoVio.Drivers.Query;
 using GarnoVio.Package;
 using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;

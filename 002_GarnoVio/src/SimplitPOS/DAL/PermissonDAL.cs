@@ -7,14 +7,12 @@ using GarnoVio.SimplitPOS.Query;
 using GarnoVio.Package;
 using GarnoVio.Package.DAL;
 using GarnoVio.SimplitPOS.Util;
-using GarnoVio.SimplitPOS.Security;
 using System.Threading.Tasks;
 using GarnoVio.Package.DTO;
 using System.Management;
 using Microsoft.AspNetCore.Http;
 using GarnoVio.Package.LINQ;
 using CalvoTia.GarnoVio.SimplitPOS.Message;
-using BraneNix.Security;
 using GarnoVio.Package.SQLite;
 
 namespace GarnoVio.SimplitPOS.DAL

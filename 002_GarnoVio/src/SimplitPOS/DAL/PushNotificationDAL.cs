@@ -2,11 +2,10 @@ using GarnoVio.Package;
 using GarnoVio.Package.DAL;
 using System.Threading.Tasks;
 using GarnoVio.Package.DTO;
-using GarnoVio.Package.Extension;
 using System;
-using PeripheralSimplitPos.GarnoVio.SimplitPOS.Message;
-using GarnoVio.SimplitPOS.Util.PushNotificationModel;
+using static GarnoVio.SimplitPOS.Util.PushNotificationModel;
 using GarnoVio.SimplitPOS.Util;
+using CalvoTia.GarnoVio.SimplitPOS.Message;
 
 namespace GarnoVio.SimplitPOS.DAL
 {

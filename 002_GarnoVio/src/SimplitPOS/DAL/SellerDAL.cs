@@ -1,9 +1,9 @@
 using System;
 using System.Threading.Tasks;
-using GarnoVio.SimplitPOS.Util.GenericInfoModel;
+using static GarnoVio.SimplitPOS.Util.GenericInfoModel;
 using GarnoVio.Package.DTO;
 using GarnoVio.SimplitPOS.Query;
-using GarnoVio.SimplitPOS.Model.SellersModel;
+using static GarnoVio.SimplitPOS.Model.SellersModel;
 
 namespace GarnoVio.SimplitPOS.DAL
 {

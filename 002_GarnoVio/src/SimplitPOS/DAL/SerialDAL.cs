@@ -3,30 +3,24 @@ using System.Data.SqlClient;
 using System.Net;
 using System.Threading.Tasks;
 using GarnoVio.Package;
-using GarnoVio.Package.Base;
-using GarnoVio.SimplitPOS.Model.InvoicingModel;
 using GarnoVio.Package.DAL;
 using GarnoVio.SimplitPOS.Query;
 using GarnoVio.Package.DTO;
-using GarnoVio.SimplitPOS.Query.CategoryQuery;
-using GarnoVio.SimplitPOS.Model.CategoryModel;
-using GarnoVio.SimplitPOS.Model.ItemModel;
-using GarnoVio.SimplitPOS.Model.InventoryModel;
-using GarnoVio.Package.Custom;
-using GarnoVio.Package.Custom.Paginator;
+using static GarnoVio.SimplitPOS.Query.CategoryQuery;
+using static GarnoVio.SimplitPOS.Model.CategoryModel;
+using static GarnoVio.SimplitPOS.Model.ItemModel;
 
 
 using Newtonsoft.Json;
-using GarnoVio.SimplitPOS.Model.PaymentForm;
 
-using GarnoVio.SimplitPOS.Model.ClientModel;
+using static GarnoVio.SimplitPOS.Model.ClientModel;
 using System.Web;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using BraneNix;
 using QRCoder;
 using System.Drawing.Imaging;
-using GarnoVio.SimplitPOS.Model.SerialModel;
+using static GarnoVio.SimplitPOS.Model.SerialModel;
 
 namespace GarnoVio.SimplitPOS.DAL
 {

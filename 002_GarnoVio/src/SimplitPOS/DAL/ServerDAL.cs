@@ -5,9 +5,9 @@ using System.Threading.Tasks;
 using GarnoVio.Package;
 using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
-using GarnoVio.SimplitPOS.Model.ServerModel;
+using static GarnoVio.SimplitPOS.Model.ServerModel;
 using GarnoVio.SimplitPOS.Query;
-using GarnoVio.SimplitPOS.Util.GenericInfoModel;
+using static GarnoVio.SimplitPOS.Util.GenericInfoModel;
 
 namespace GarnoVio.SimplitPOS.DAL
 {

@@ -6,11 +6,10 @@ using GarnoVio.SimplitPOS.Util;
 using GarnoVio.SimplitPOS.Query;
 using GarnoVio.Package.LINQ;
 using GarnoVio.Package;
-using GarnoVio.SimplitPOS.Model.DocumentDetail;
+using static GarnoVio.SimplitPOS.Model.DocumentDetail;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using GarnoVio.SimplitPOS.Model.ConfigModel;
-using GarnoVio.SimplitPOS.DTO.ConfigSP;
+using static GarnoVio.SimplitPOS.Model.ConfigModel;
 
 namespace GarnoVio.SimplitPOS.DAL {
 	public class SheetDAL : TBaseProyectDAL {

@@ -2,7 +2,6 @@ using GarnoVio.SimplitPOS.Query;
 using System;
 using System.Net;
 using System.Threading.Tasks;
-using TFHKA.UTILITY.PACK;
 using GarnoVio.Package;
 using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;

@@ -6,9 +6,9 @@ using GarnoVio.Package;
 using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
 using GarnoVio.SimplitPOS.Model;
-using GarnoVio.SimplitPOS.Model.StorageModel;
+using static GarnoVio.SimplitPOS.Model.StorageModel;
 using GarnoVio.SimplitPOS.Query;
-using GarnoVio.SimplitPOS.Util.GenericInfoModel;
+using static GarnoVio.SimplitPOS.Util.GenericInfoModel;
 
 namespace GarnoVio.SimplitPOS.DAL
 {

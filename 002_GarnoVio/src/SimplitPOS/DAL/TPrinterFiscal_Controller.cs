@@ -5,7 +5,6 @@ using GarnoVio.PerSimplitPos.Model;
 using API.BasicAuth.Attributes;
 using BraneNix;
 using GarnoVio.Project.BLL;
-using GarnoVio.SimplitPOS.DAL.DTO_s;
 using GarnoVio.Package;
 using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;

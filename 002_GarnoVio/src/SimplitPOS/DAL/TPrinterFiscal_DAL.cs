@@ -1,11 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using GarnoVio.Package.DTO;
-using GarnoVio.SimplitPOS.DAL.DTO_s;
 using GarnoVio.Package;
-using GarnoVio.SimplitPOS.DAL.Model;
-using GarnoVio.Package.DAL.Configuration;
-using GarnoVio.SimplitPOS.DAL.Querys;
 using System.Data;
 
 namespace GarnoVio.SimplitPOS.DAL

@@ -2,7 +2,6 @@ using System.Data.SqlClient;
 
 using GarnoVio.SimplitPOS.Query;
 using GarnoVio.PerSimplitPos.Model;
-using GarnoVio.PerSimplitPos.Models;
 using GarnoVio.Spooler;
 using GarnoVio.Package.DTO;
 using GarnoVio.Package.UTIL;
@@ -10,10 +9,8 @@ using GarnoVio.Package.DAL;
 using GarnoVio.SimplitPOS.DAL;
 using GarnoVio.Package.SQLite;
 using System.Net;
-using GarnoVio.SimplitPOS.A_Sisnet.Models;
 using System.Collections.Generic;
 using GarnoVio.Spooler.DTO;
-using GarnoVio.PerSimplitPos.Sesion;
 using System.Threading.Tasks;
 using GarnoVio.Package;
 using System;

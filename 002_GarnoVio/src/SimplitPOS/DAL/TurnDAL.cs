@@ -4,12 +4,11 @@ using System.Reflection;
 using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
 using GarnoVio.Package.LINQ;
-using GarnoVio.SimplitPOS.Model.CashBoxModel;
 using GarnoVio.SimplitPOS.Query;
-using GarnoVio.SimplitPOS.Util.GenericInfoModel;
+using static GarnoVio.SimplitPOS.Util.GenericInfoModel;
 using CalvoTia.GarnoVio.SimplitPOS.Models.CashBox;
-using GarnoVio.Package.TBitacora;
 using GarnoVio.Package;
+using static GarnoVio.PelvavexPOS.Model.CashBoxModel;
 
 namespace GarnoVio.SimplitPOS.DAL
 {

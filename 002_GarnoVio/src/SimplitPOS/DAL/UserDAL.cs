@@ -11,9 +11,8 @@ using GarnoVio.Package.UTIL;
 using GarnoVio.Project.Model;
 using CalvoTia.GarnoVio.SimplitPOS.Message;
 using GarnoVio.SimplitPOS.Model;
-using GarnoVio.SimplitPOS.Model.UserRest;
 using GarnoVio.SimplitPOS.Query;
-using GarnoVio.SimplitPOS.Util.GenericInfoModel;
+using static GarnoVio.SimplitPOS.Util.GenericInfoModel;
 
 namespace GarnoVio.SimplitPOS.DAL
 {

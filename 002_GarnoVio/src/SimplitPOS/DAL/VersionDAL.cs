@@ -8,18 +8,10 @@ using System.Net;
 using GarnoVio.Package;
 using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
-using GarnoVio.Package.END_USER_LICENSE_AGREEMENT;
-using GarnoVio.Package.END_USER_LICENSE_AGREEMENT.DTO;
-using GarnoVio.Package.END_USER_LICENSE_AGREEMENT.DTO.Query;
-using GarnoVio.Package.Merchant.DTO;
 using GarnoVio.Package.SQLite;
 using GarnoVio.SimplitPOS.Model;
 using GarnoVio.SimplitPOS.Query;
 using GarnoVio.Package.UTIL;
-using static GarnoVio.Package.THelperDictionaries;
-using TFHKA33dll;
-using static GarnoVio.Package.UTIL.THelper_Reflection;
-using GarnoVio.Package.Print;
 
 namespace GarnoVio.SimplitPOS.DAL
 {

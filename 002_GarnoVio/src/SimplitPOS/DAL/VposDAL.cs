@@ -2,13 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using GarnoVio.Package;
-using GarnoVio.Package.Extension;
 using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
-using PeripheralSimplitPos.GarnoVio.SimplitPOS.Message;
-using GarnoVio.Package.Query;
 using GarnoVio.Spooler;
 using GarnoVio.SimplitPOS.Query;
+using CalvoTia.GarnoVio.SimplitPOS.Message;
 
 namespace GarnoVio.SimplitPOS.DAL
 {

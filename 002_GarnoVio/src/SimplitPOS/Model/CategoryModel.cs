@@ -1,7 +1,5 @@
-using CalvoTia.Business;
 using CalvoTia.Config;
 using GarnoVio.Package;
-using GarnoVio.SimplitPOS.Service;
 
 namespace GarnoVio.SimplitPOS.Model
 {

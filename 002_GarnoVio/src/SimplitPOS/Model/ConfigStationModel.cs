@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using GarnoVio.Package;
 using GarnoVio.SimplitPOS.Util;
-using static CalvoTia.ClsLocalStorage;
-using static CalvoTia.GenericModel;
 using static GarnoVio.SimplitPOS.Model.ConfigStationModel;
 
 namespace GarnoVio.SimplitPOS.Model

@@ -1,12 +1,7 @@
 using Microsoft.AspNetCore.Mvc;
 using System;
 using System.Collections.Generic;
-using GarnoVio.Project.CXP.Model.TCxp_Model;
-using GarnoVio.Project.Model.TCxc_Model;
-using GarnoVio.Project.Model.TCxp_Model;
-using GarnoVio.Promo.Model;
-using GarnoVio.SetupApp.Model;
-using static GarnoVio.Spooler.DTO.Documentos;
+using static GarnoVio.Project.Model.TCxc_Model;
 
 namespace GarnoVio.SimplitPOS.Model
 {

@@ -2,7 +2,6 @@ using SQLite;
 using System;
 using System.Data.SqlClient;
 using GarnoVio.Package;
-using GarnoVio.Package.DB.Controllers;
 
 namespace GarnoVio.SimplitPOS.Model
 {

@@ -2,7 +2,6 @@ using SQLite;
 using System;
 using System.ComponentModel.DataAnnotations;
 using GarnoVio.Project.Model;
-using GarnoVio.SimplitPOS.UserRest;
 
 namespace GarnoVio.SimplitPOS.Model
 {

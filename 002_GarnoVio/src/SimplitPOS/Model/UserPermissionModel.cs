@@ -4,8 +4,7 @@ using Newtonsoft.Json;
 using static GarnoVio.SimplitPOS.Util.GenericInfoModel;
 using GarnoVio.Project.Model;
 using GarnoVio.SimplitPOS.Util;
-using GarnoVio.Restaurant.Data;
-using GarnoVio.Project.Model.Restaurant_DTO;
+using static GarnoVio.Project.Model.Restaurant_DTO;
 
 namespace GarnoVio.SimplitPOS.Model
 {

@@ -1,4 +1,3 @@
-using StringProtection;
 
 namespace GarnoVio.SimplitPOS.Query
 {

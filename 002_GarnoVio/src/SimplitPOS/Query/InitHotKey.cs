@@ -1,12 +1,7 @@
 using System.Data.SqlClient;
 using GarnoVio.Package;
-using GarnoVio.Package.Data;
-using GarnoVio.Utilities.Extension;
 using Newtonsoft.Json;
-using GarnoVio.Package.Profit.InterfazGarnoVio;
 using System.Linq.Expressions;
-using static GarnoVio.Model.Constantes;
-using GarnoVio.Model.Constantes;
 
 namespace GarnoVio.SimplitPOS.Query
 {

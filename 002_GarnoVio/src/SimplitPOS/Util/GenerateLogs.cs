@@ -1,6 +1,6 @@
 using GarnoVio.Package.SQLite;
 using GarnoVio.SimplitPOS.Model;
-using GarnoVio.Package.GlobalInvoker;
+using GarnoVio.PelvavexPOS.Model;
 using System;
 using GarnoVio.Package;
 

@@ -3,10 +3,7 @@ using System.Collections.Generic;
 
 using GarnoVio.Package;
 using GarnoVio.Package.SQLite;
-using GarnoVio.Project.Model.TStationResources_Sqlite;
-using GarnoVio.Project.Controller.TStationResources_Sqlite;
-using GarnoVio.Security.DataProtection;
-using GarnoVio.Project.Model.StationInfo;
+using static GarnoVio.Project.Model.TStationResources_Sqlite;
 using GarnoVio.Project.Model;
 
 namespace GarnoVio.SimplitPOS.Util

@@ -126,7 +126,7 @@ namespace API.BasicAuth.Attributes
                 var modelBasic = new API.BasicAuth.Model.BasicAuthModel();
                 OnTraza("Dtos");
 
-                objLic.VerificarLicencia(sKey, "47582", "JHR", "20210507", "", "", true, "", "", Boffice, "");
+                objLic.VerificarLicencia(20, "47582", "JHR", "20210507", "", sKey, true, "", "", Boffice, "");
 
                 if (objLic.Error >= 0)
                 {
@@ -211,7 +211,7 @@ namespace API.BasicAuth.Attributes
             {
                 var id = THelperConvert.TToAlgoritNumber(TFuncSP.GetDecryptingLicencia(sKey) + Boffice);
                 var lst = IDB.GetList<API.BasicAuth.Model.TBasicAuthModel>(TFuncSP.BDSQLITE, true);
-                lstLic = THelperLinq.TToList<API.BasicAuth.Model.TBasicAuthModel>(THelperLinq.TWhereIf(lst, w => w.id == id));
+                lstLic = (List<API.BasicAuth.Model.TBasicAuthModel>)THelperLinq.TToList<API.BasicAuth.Model.TBasicAuthModel>(THelperLinq.TWhereIf(lst, w => w.id == id));
             }
             catch
             {
@@ -267,7 +267,7 @@ namespace API.BasicAuth.Attributes
                 var objLic = new TaLicense(pConex, ApiConex.ApiKey(), "", true);
                 OnTraza("Dtos");
 
-                objLic.VerificarLicencia(sKey, "47582", "JHR", "20210507", "", "", true, "", "", Boffice, "");
+                objLic.VerificarLicencia(20, "47582", "JHR", "20210507", "", sKey, true, "", "", Boffice, "");
 
                 if (objLic.Error >= 0)
                 {

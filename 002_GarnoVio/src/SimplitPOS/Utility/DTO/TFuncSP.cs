@@ -2,7 +2,7 @@ using QRCoder;
 
 using GarnoVio.Package;
 
-using GarnoVio.SimplitPOS.Model.OrderModel;
+using static GarnoVio.PelvavexPOS.Model.OrderModel;
 
 namespace GarnoVio.SimplitPOS.Utility.DTO
 {

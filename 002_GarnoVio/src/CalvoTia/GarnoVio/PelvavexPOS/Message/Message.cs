@@ -1,6 +1,7 @@
+using System;
 using System.Linq;
 
-namespace CalvoTia.GarnoVio.PelvavexPOS.Message
+namespace CalvoTia.GarnoVio.SimplitPOS.Message
 {
     /// <summary>
     /// Static lookup of fixed client-facing texts. Every accessor builds a fresh array of
@@ -1258,6 +1259,91 @@ namespace CalvoTia.GarnoVio.PelvavexPOS.Message
             mensajes[2] = "O usuário está inativo, solicite ativação ao gerente.";
             string menss = mensajes[IdLanguages(lang)];
             return menss;
+        }
+
+        // Texts and codes that the DALs and BLLs ask of this class and that it did not hold.
+
+        private static string Texts(string lang, string en, string es, string pt)
+        {
+            string[] mensajes = new string[LanguagesCanti];
+            mensajes[0] = es;
+            mensajes[1] = en;
+            mensajes[2] = pt;
+            return mensajes[IdLanguages(lang)];
+        }
+
+        /// <summary>Longest PIN a user may have (UserDAL checks passwords and PINs against it).</summary>
+        public static int DefinedPinLength = 6;
+        /// <summary>Error number given to an exception that no other branch handles.</summary>
+        public static int OtherErrors = 1;
+        public static string CnxSqlServer = "Could not connect to the SQL Server database";
+        public static string Database_without_connection = "Database without connection";
+        public static string ERROR_CONNECTION_REFUSED = "Connection to the database refused";
+        public static string ERR_MSG_OBJECT_NULL = "The object is null";
+        public static string ExceptionNotControled = "Exception not controlled";
+        public static string QUERY_ERROR = "Error executing the query";
+        public static string CodFormat = "COMMAND";
+        public static string FuncStart = "----- START -----";
+        public static string FuncEnd = "----- END -----";
+        public static string NotFound = "Not found";
+
+        /// <summary>Title and text of the closing-day document CashBoxDAL prints, and its error number.</summary>
+        public static class Process
+        {
+            public static string Title = "CLOSING DAY";
+            public static string Content = "";
+            public static int Id = 1;
+        }
+
+        public static string OK(string lang = "ES")
+        {
+            return Texts(lang, "OK", "OK", "OK");
+        }
+
+        public static string CB_ConsolAlreadyGenerated(string lang = "ES")
+        {
+            return Texts(lang, "The consolidated cash box has already been generated", "El consolidado de caja ya fue generado", "O consolidado de caixa já foi gerado");
+        }
+
+        public static string EmptyArgument(string sArgument, string lang = "ES")
+        {
+            return sArgument + Texts(lang, "is empty", "esta vacio", "está vazio");
+        }
+
+        public static string EmptyContent(string lang = "ES")
+        {
+            return Texts(lang, "No content", "Sin contenido", "Sem conteúdo");
+        }
+
+        public static string ExistFact(string lang = "ES")
+        {
+            return Texts(lang, "The document already exists", "El documento ya existe", "O documento já existe");
+        }
+
+        public static string GenericException(string lang = "ES")
+        {
+            return Texts(lang, "An unexpected error occurred", "Ocurrio un error inesperado", "Ocorreu um erro inesperado");
+        }
+
+        public static string GetError(string lang, Exception ex)
+        {
+            return Texts(lang, "Error: ", "Error: ", "Erro: ") + ex?.Message;
+        }
+
+        public static string OpenTurn(string lang = "ES")
+        {
+            return Texts(lang, "The turn is already open", "El turno ya esta abierto", "O turno já está aberto");
+        }
+
+        public static string Serv_ErrorConnectionDB(string lang = "ES")
+        {
+            return Texts(lang, "Error connecting to the database", "Error al conectar con la base de datos", "Erro ao conectar ao banco de dados");
+        }
+
+        /// <summary>Fiscal-printer text number n (SalesDAL prefixes its advance error with it).</summary>
+        public static string TFText(int n, string lang = "ES")
+        {
+            return Texts(lang, "Fiscal printer (" + n + "): ", "Impresora fiscal (" + n + "): ", "Impressora fiscal (" + n + "): ");
         }
     }
 }

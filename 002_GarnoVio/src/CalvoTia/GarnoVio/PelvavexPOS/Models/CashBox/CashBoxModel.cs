@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace CalvoTia.GarnoVio.PelvavexPOS.Models.CashBox
+namespace CalvoTia.GarnoVio.SimplitPOS.Models.CashBox
 {
     /// <summary>
     /// Cashier shift with its detail periods. Unset DateTime members stay at DateTime.MinValue, so

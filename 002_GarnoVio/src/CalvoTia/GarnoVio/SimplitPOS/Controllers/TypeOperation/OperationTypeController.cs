@@ -4,7 +4,7 @@ using GarnoVio.Package;
 using GarnoVio.Package.DTO;
 using GarnoVio.SimplitPOS.DAL;
 using GarnoVio.SimplitPOS.Util;
-using GarnoVio.SimplitPOS.Util.GenericInfoModel;
+using static GarnoVio.SimplitPOS.Util.GenericInfoModel;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Cors;
 using API.BasicAuth.Attributes;

@@ -1,0 +1,24 @@
+// Hidden values: the six DfiscalComClass commands in ZennoVia/ZennoViaClass.cs read their own
+// strings and numbers from these tables by number. The tables are not in the first commit; their
+// values are hidden and not decoded, so every read returns "" or 0.
+namespace DfiscalCom
+{
+    internal static class Recursos
+    {
+        internal static class Cadenas
+        {
+            public static string Obtener(int nId)
+            {
+                return "";
+            }
+        }
+
+        internal static class Numeros
+        {
+            public static int Obtener(int nId)
+            {
+                return 0;
+            }
+        }
+    }
+}
