@@ -9,7 +9,7 @@ namespace GarnoVio.Package.DTO {
     /// built by the EN/ES helpers. A new instance starts as 200 with IsOK true and Data null.
     /// </summary>
     [DataContract]
-    public class TInfo_Anonymous_DTO {
+    public partial class TInfo_Anonymous_DTO {
         private HttpStatusCode nStatusCode;
         private bool bIsOK;
         private object objData;

@@ -12,6 +12,9 @@ namespace GarnoVio.Package.SQLite
 {
     public sealed class TDBMSQLite : TIDBMSQLite, IDisposable
     {
+        /// <summary>Values of Error: 0 when the last operation went through.</summary>
+        public static class CodError { public const int NO_ERROR = 0; }
+
         /// <summary>
         /// Every Async method below follows this same pattern. It builds a cold Task around the
         /// synchronous method and starts it on the default scheduler, so the work runs on a

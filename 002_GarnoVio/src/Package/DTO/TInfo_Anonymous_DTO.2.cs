@@ -1,0 +1,28 @@
+using System.Net;
+
+namespace GarnoVio.Package.DTO {
+    /// <summary>
+    /// The forms of the notice helpers that the BLL classes call (SITEF, BCV, Z report, stations).
+    /// </summary>
+    public partial class TInfo_Anonymous_DTO {
+        /// <summary>Name of the operation in course, for error texts.</summary>
+        public virtual string MethodName { get; set; }
+        /// <summary>Text of the last error, for traces.</summary>
+        public virtual string StrError { get; set; }
+
+        public virtual void Ok_EN<T>(T objAnonymus) { OK<T>(objAnonymus); } // 200
+        public virtual void BadRequest_EN(string sMessage = "") { StatusCode = HttpStatusCode.BadRequest; Set_Notif_EN(sMessage); } // 400
+        public virtual void InternalServerError_EN() { InternalServerError_EN(""); } // 500
+
+        /// <summary>A 500 whose notice carries the error code and text (and the data, when given).</summary>
+        public virtual void SendError(int nError, string sMessage, object obj = null) {
+            StrError = sMessage;
+            StatusCode = HttpStatusCode.InternalServerError;
+            Data = new { Error = nError, Message = sMessage, Data = obj };
+        }
+
+        public virtual void SendResponse(int nStatusCode, string sMessage, object obj) {
+            Response(nStatusCode, new { Message = sMessage, Data = obj });
+        }
+    }
+}
