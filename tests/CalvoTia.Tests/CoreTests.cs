@@ -1,0 +1,99 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using GarnoVio.Package;
+using GarnoVio.Package.LINQ;
+using GarnoVio.Package.SQLite;
+using GarnoVio.Package.UTIL;
+using SQLite;
+using Xunit;
+
+namespace CalvoTia.Tests
+{
+    public class CoreTests
+    {
+        [Table("TblProbe")]
+        public class TblProbe
+        {
+            [PrimaryKey, AutoIncrement] public int Id { get; set; }
+            public string Name { get; set; }
+            public decimal Amount { get; set; }
+        }
+
+        [Fact]
+        public void TDBMSQLite_CreatesInsertsAndQueriesAFile()
+        {
+            var file = Path.Combine(Path.GetTempPath(), "garnovio-" + Guid.NewGuid().ToString("N") + ".s3db");
+            try
+            {
+                var db = new TDBMSQLite();
+                db.CreateTable<TblProbe>(file, false);
+                Assert.Equal(0, db.Error);
+                Assert.Equal(1, db.Insert(file, new TblProbe { Name = "caja", Amount = 10.5m }, false));
+                Assert.Equal(1, db.Insert(file, new TblProbe { Name = "banco", Amount = 4m }, false));
+
+                var rows = db.GetList<TblProbe>(file, false);
+                Assert.Equal(0, db.Error);
+                Assert.Equal(new[] { "caja", "banco" }, rows.Select(r => r.Name));
+                Assert.Equal(2, db.ExecuteScalar<int>(file, "select count(*) from TblProbe", false));
+
+                db.ExecuteScalar<int>(file, "select nothing from nowhere", false);
+                Assert.NotEqual(0, db.Error);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void TEncrypt_Compress_RoundTripsWhatItEncrypts()
+        {
+            var text = "{\"server\":\"127.0.0.1\",\"db\":\"POS\"}";
+            var crypt = new TEncrypt_Compress();
+
+            var encrypted = crypt.Encrypt(text);
+            Assert.NotEqual(text, encrypted);
+            Assert.Equal(text, crypt.Decrypting(encrypted));
+            Assert.Equal(text, crypt.DeCompress(crypt.Compress(text)));
+        }
+
+        [Fact]
+        public void THelperValidate_Rules()
+        {
+            Assert.True(THelperValidate.TIsNull(DBNull.Value));
+            Assert.True(THelperValidate.TIsNullOrEmpty(new List<int>()));
+            Assert.True(THelperValidate.TIsMail("caja@tienda.com"));
+            Assert.False(THelperValidate.TIsMail("caja@tienda"));
+
+            var set = new DataSet();
+            set.Tables.Add(new DataTable());
+            Assert.True(set.TIsNullOrEmptyDataSet());
+            Assert.False(set.TIsNullOrEmptyDataSet(false));
+        }
+
+        private class Sale { public string Seller; public long Amount; public bool Paid; }
+
+        [Fact]
+        public void THelperLinq_FiltersAndGroupsAsTheDalsUseIt()
+        {
+            var sales = new[]
+            {
+                new Sale { Seller = "A", Amount = 10, Paid = true },
+                new Sale { Seller = "B", Amount = 5, Paid = false },
+                new Sale { Seller = "A", Amount = 7, Paid = false },
+            };
+
+            Assert.Null(THelperLinq.TToList(sales.TWhereIf(s => s.Amount > 100)));
+            Assert.Equal(2, THelperLinq.TToList(sales.TWhereIf(s => s.Seller == "A")).Count);
+
+            var groups = sales.GroupBySumAndCount(s => s.Seller, s => s.Amount, s => s.Paid).ToList();
+            Assert.Equal(new[] { "A", "B" }, groups.Select(g => g.Key));
+            Assert.Equal(17, groups[0].Sum);
+            Assert.Equal(1, groups[0].Count);
+            Assert.Equal(0, groups[1].Count);
+        }
+    }
+}
