@@ -45,6 +45,7 @@ namespace GarnoVio.Package.DAL
 		/// The connection attempt count defaults to one.
 		/// </summary>
 		void   Open(short nNumIntentosDeConex = 1);
+		void   Open(int timeout);
 		void   BeginTransaction();
 		void   CommitTransaction();
 		/// <summary>
@@ -55,6 +56,7 @@ namespace GarnoVio.Package.DAL
 		void   AddParameters(int nIndex, string sParamName, object objValue, ParameterDirection oDirection, int nSize); 
 		void   AddParameters(int nIndex, string sParamName, object objValue, ParameterDirection oDirection, int nSize, DbType oDbType, byte byPresion);
         void   AddParameters(int nIndex, string sParamName, object objValue, ParameterDirection oDirection, DbType oDbType);
+        void   AddParameters(int nIndex, string sParamName, object objValue, ParameterDirection oDirection, SqlDbType oSqlDbType);
 		void   AddParameters(int nIndex, string sParamName, object objValue, ParameterDirection oDirection, int nSize, DbType oDbType, byte byPresion, byte byScale);
 		/// <summary>
 		/// An open reader must be closed before the connection is used for another command.

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Data.Common;
+using System.Data.SqlClient;
 
 namespace GarnoVio.Package.DAL
 {
@@ -307,9 +309,17 @@ namespace GarnoVio.Package.DAL
             return default(T);
         }
 
+        /// <summary>Opens with the given connect timeout (seconds) in the connection string.</summary>
+        public void Open(int timeout)
+        {
+            var oBuilder = new DbConnectionStringBuilder { ConnectionString = this.ConnectionString };
+            oBuilder["Connect Timeout"] = timeout;
+            this.ConnectionString = oBuilder.ConnectionString;
+            Open();
+        }
+
         /// <summary>
-        /// The counter starts at 1 and stops once it equals nNumIntentosDeConex, so the connection
-        /// is opened at most n-1 times. For example, n=3 gives two attempts.
+        /// Tries to open the connection up to nNumIntentosDeConex times.
         /// </summary>
         public void Open(short nNumIntentosDeConex =1)
         {
@@ -325,7 +335,7 @@ namespace GarnoVio.Package.DAL
                 {
                     if (this._conn.State == ConnectionState.Closed)
                     {
-                        if (iNumOfTheTries == nNumIntentosDeConex)
+                        if (iNumOfTheTries > nNumIntentosDeConex)
                         {
                             if (this._conn.State == ConnectionState.Closed)
                             {
@@ -457,6 +467,11 @@ namespace GarnoVio.Package.DAL
                 this._Error = -1;
                 this._exc = exc.Message;
             }
+        }
+
+        public void AddParameters(int nIndex, string sParamName, object objValue, ParameterDirection oDirection, SqlDbType oSqlDbType)
+        {
+            AddParameters(nIndex, sParamName, objValue, oDirection, new SqlParameter { SqlDbType = oSqlDbType }.DbType);
         }
 
         public void AddParameters(int nIndex, string sParamName, object objValue, ParameterDirection oDirection, DbType oDbType)

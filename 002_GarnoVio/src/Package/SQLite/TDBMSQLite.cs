@@ -679,6 +679,12 @@ namespace GarnoVio.Package.SQLite
         /// <typeparam name="T">tipo de objeto</typeparam>
         /// <param name="sBd">Nombre de la BD</param>
         /// <param name="sSql">Consulta SQL</param>
+        /// <summary>The rows of T's table that meet sWhere ("Where ... Order By ...").</summary>
+        public List<T> GetList<T>(string sBd, bool bIsDirectoryDefault, string sWhere, ExtBDSqlite oExt = ExtBDSqlite.sqlite) where T : class, new()
+        {
+            return GetList<T>(sBd, sWhere, bIsDirectoryDefault, oExt);
+        }
+
         public List<T> GetList<T>(string sBd, string sSql, bool bIsDirectoryDefault = true, ExtBDSqlite oExt = ExtBDSqlite.sqlite) where T : class, new()
         {
             List<T> oLista = new List<T>();
@@ -699,6 +705,10 @@ namespace GarnoVio.Package.SQLite
                     }
 
                     var oConex = NewConex(sBd, bIsDirectoryDefault, oExt);
+                    // Callers also pass only the condition ("Where ... Order By ..."): it is read
+                    // from T's table.
+                    if (sSql.TrimStart().StartsWith("where", StringComparison.OrdinalIgnoreCase))
+                        sSql = "SELECT * FROM \"" + oConex.GetMapping<T>().TableName + "\" " + sSql;
                     // The result columns are matched to T's mapped properties by name. Columns
                     // with no matching property are ignored.
                     oLista = oConex.Query<T>(sSql).ToList();
