@@ -76,6 +76,14 @@ namespace GarnoVio.Package
         }
 
         /// <summary>
+        /// Rows of the first table; 0 for a null data set or one without tables.
+        /// </summary>
+        public static int TNumFilas(this DataSet oDataSet)
+        {
+            return oDataSet == null || oDataSet.Tables.Count == 0 ? 0 : oDataSet.Tables[0].Rows.Count;
+        }
+
+        /// <summary>
         /// True when the text is one address of the form name@domain.tld. sMensaje is the caller's
         /// description of the failure; the answer alone tells it.
         /// </summary>
