@@ -2,6 +2,7 @@ namespace DfiscalCom {
     using System;
     using Microsoft.VisualBasic;
     using Microsoft.VisualBasic.CompilerServices;
+    using Constants = A.cd693e574c368c436d0d4810cfdb997df;
     
     public partial class DfiscalComClass : DfiscalComClass._DfiscalComClass {
         

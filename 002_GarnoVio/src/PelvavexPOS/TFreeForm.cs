@@ -8,6 +8,7 @@ using GarnoVio.Package;
 using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
 using GarnoVio.Package.UTIL;
+using GarnoVio.SimplitPOS;
 
 namespace GarnoVio.PelvavexPOS
 {

@@ -1,6 +1,8 @@
 using System.Diagnostics;
 using GarnoVio.Package;
 using GarnoVio.Package.DTO;
+using CalvoTia.GarnoVio.SimplitPOS.Message;
+using Status = System.Net.HttpStatusCode;
 
 namespace GarnoVio.PerSimplitPos
 {

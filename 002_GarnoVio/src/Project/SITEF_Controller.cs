@@ -4,7 +4,6 @@ using Microsoft.AspNetCore.Mvc;
 using System;
 using System.Threading.Tasks;
 using GarnoVio.Package.DTO;
-using GarnoVio.Package.DTO.TExceptions;
 using GarnoVio.Project.BLL;
 using GarnoVio.Project.Model;
 

@@ -6,17 +6,98 @@ using GarnoVio.Package.SQLite;
 using static GarnoVio.Project.Model.TFreeForm_DTO;
 
 
-namespace GarnoVio.Project
+namespace GarnoVio.Project.BLL
 {
-    public static class TFreeForm_BLL
+    public class TFreeForm_BLL
     {
 
         /// <summary>
-        /// Both paths sit in a DB folder under the application base directory, joined with
-        /// backslash separators.
+        /// Both paths sit in a DB folder under the application base directory.
         /// </summary>
-        public static string _DBGarnoVioFreeForm = AppDomain.CurrentDomain.BaseDirectory + "\\DB\\DBGarnoVioFreeForm.db";
-        public static string _DBGarnoVioFreeFormHistory = AppDomain.CurrentDomain.BaseDirectory + "\\DB\\DBGarnoVioFreeFormHistory.db";
+        public static string _DBGarnoVioFreeForm = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DB", "DBGarnoVioFreeForm.db");
+        public static string _DBGarnoVioFreeFormHistory = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DB", "DBGarnoVioFreeFormHistory.db");
+
+        private readonly string _sKey;
+
+        /// <summary>A printer of free-form documents for the branch of the key.</summary>
+        public TFreeForm_BLL(string sKey)
+        {
+            _sKey = sKey;
+        }
+
+        /// <summary>
+        /// Prints a free-form document through the report printer (THelperApp.InvokeRPT) on the
+        /// ERP connection of the key: format, printer, copies, report type, field names, operators,
+        /// the name the job is traced under, field values and device. Returns 0 and the printer's
+        /// answer when it printed, else its error code and message; Data is the traced name.
+        /// </summary>
+        public (int Status, string Message, string Data) PrintFreeForm(string sFormatName, string sPrinter, string sCopy = "1", string sTypeRep = "0",
+            string sFldNames = "", string sOperadores = "", string sTraceName = "", string sFldValues = "", string sDevice = "")
+        {
+            string sConnection = _sKey;
+            try { sConnection = THelperApp.StringCnxProvider(_sKey); } catch { }
+            (int nResult, string sMessage, int nRep) = THelperApp.InvokeRPT(sConnection, sTypeRep, sFormatName, sPrinter, sCopy, sFldNames, sFldValues, sOperadores, sDevice);
+            if (nResult == 0 && nRep != 0)
+            {
+                return (nRep, $"{sTraceName}: el reporte {sFormatName} no se imprimió ({nRep}).", sTraceName);
+            }
+            return (nResult, nResult == 0 ? THelperMessage.FORM_SUCESS_DEFAULT : sMessage, sTraceName);
+        }
+
+        /// <summary>
+        /// Queues a free-form document for printing (format, command, printer, copies, report type,
+        /// field names, operators, field values, trace name) on the ERP connection of the key.
+        /// </summary>
+        public (int nResult, string sMensajeDev) SaveFreeFormSpooler(string sFormatName, string sCommandId, string sPrinter, string sCopy, string sTypeRep,
+            string sFldNames, string sOperadores, string sFldValues, string sTraceName)
+        {
+            string sConnection = _sKey;
+            try { sConnection = THelperApp.StringCnxProvider(_sKey); } catch { }
+            return TInsertFreeForm(new FreeForm_Model
+            {
+                Code = $"{sTraceName}|{Guid.NewGuid():N}",
+                Key = _sKey,
+                Conection = sConnection,
+                FormatName = sFormatName,
+                CommandCheck = sCommandId,
+                Printers = sPrinter,
+                Copy = sCopy,
+                TypeRep = sTypeRep,
+                FldNames = sFldNames,
+                Operators = sOperadores,
+                FldValues = sFldValues,
+                Device = "",
+                Printing = 0
+            });
+        }
+
+        /// <summary>
+        /// Prints the queued free-form documents (TGetAllFreeForm takes them and marks them as
+        /// printing) and returns those that printed, which leave the queue for the history store.
+        /// Status is the queue's result code.
+        /// </summary>
+        public (int Status, string Mensaje, List<TResponseFreeForm> Data) PrintGenericV2()
+        {
+            List<TResponseFreeForm> lstPrinted = new List<TResponseFreeForm>();
+            (int nStatus, string sMensaje, List<FreeForm_Model> lstJobs) = TGetAllFreeForm();
+            if (nStatus != 0)
+            {
+                return (nStatus, sMensaje, lstPrinted);
+            }
+            foreach (FreeForm_Model oJob in lstJobs)
+            {
+                (int nResult, string sMessage, int nRep) = THelperApp.InvokeRPT(oJob.Conection, oJob.TypeRep, oJob.FormatName, oJob.Printers, oJob.Copy, oJob.FldNames, oJob.FldValues, oJob.Operators, oJob.Device);
+                if (nResult != 0 || nRep != 0)
+                {
+                    sMensaje = string.IsNullOrEmpty(sMessage) ? $"{oJob.Code}: {nRep}" : sMessage;
+                    continue;
+                }
+                TInsertFreeFormHistory(oJob);
+                TDeleteFreeForm(oJob.Code);
+                lstPrinted.Add(new TResponseFreeForm { CommandId = oJob.CommandCheck, TranPrintId = oJob.Code, Path = oJob.Printers });
+            }
+            return (nStatus, sMensaje, lstPrinted);
+        }
 
         #region DB Control
         /// <summary>
@@ -39,6 +120,7 @@ namespace GarnoVio.Project
             TDBMSQLite objSQLite = new TDBMSQLite();
             try
             {
+                System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(_DBGarnoVioFreeForm));
                 objSQLite.CreateBD(_DBGarnoVioFreeForm, true, ExtBDSqlite.bdsqlite);
                 TFreeFormErrorMsg(objSQLite.Error, objSQLite.Mensaje);
                 // A nonzero code from database creation skips table creation and is returned
@@ -79,6 +161,7 @@ namespace GarnoVio.Project
             TDBMSQLite objSQLite = new TDBMSQLite();
             try
             {
+                System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(_DBGarnoVioFreeFormHistory));
                 objSQLite.CreateBD(_DBGarnoVioFreeFormHistory, true, ExtBDSqlite.bdsqlite);
                 TFreeFormErrorMsg(objSQLite.Error, objSQLite.Mensaje);
                 if (nRecords == 0)
@@ -103,7 +186,7 @@ namespace GarnoVio.Project
         /// Inserts only after the database and table are confirmed; any init failure is returned
         /// without touching the data.
         /// </summary>
-        public static (int, string) TInsertFreeForm(this FreeForm_Model Obj)
+        public static (int, string) TInsertFreeForm(FreeForm_Model Obj)
         {
             int nRecords = -1;
             string sRecords = "";
@@ -144,7 +227,7 @@ namespace GarnoVio.Project
         /// <summary>
         /// History inserts go to the separate history file, not the main store.
         /// </summary>
-        public static (int, string) TInsertFreeFormHistory(this FreeForm_Model Obj)
+        public static (int, string) TInsertFreeFormHistory(FreeForm_Model Obj)
         {
             int nRecords = -1;
             string sRecords = "";
@@ -180,7 +263,7 @@ namespace GarnoVio.Project
             return (nRecords, sRecords);
         }
 
-        public static (int, string, FreeForm_Model) TGetFreeForm(this string sCode, int nIndex)
+        public static (int, string, FreeForm_Model) TGetFreeForm(string sCode, int nIndex)
         {
             int nRecords = -1;
             string sRecords = "";
@@ -200,7 +283,7 @@ namespace GarnoVio.Project
                 if(nRecords == 0)
                 {
                     TDBMSQLite objSQLite = new TDBMSQLite();
-                    string sSql = "SELECT * FROM FreeForm_ModelTable" +
+                    string sSql = "SELECT * FROM FreeForm_Model" +
                     " WHERE " +
                     " Code = " + "'" + (sCode ?? "").Replace("'", "''") + "'" + " ";
 
@@ -230,7 +313,7 @@ namespace GarnoVio.Project
                                     {
                                         // The record was already read, so it is still returned to
                                         // the caller after being deleted here.
-                                        NullValue.Key.TDeleteFreeForm();
+                                        TDeleteFreeForm(NullValue.Key);
                                         TFreeFormErrorMsg(0, THelperMessage.FORM_SUCESS_DEFAULT);
                                     }
                                 }
@@ -264,7 +347,7 @@ namespace GarnoVio.Project
         /// Removes every row with the given code; no match is not an error, and the result reports
         /// only the library's error state.
         /// </summary>
-        public static (int, string) TDeleteFreeForm(this string sCode)
+        public static (int, string) TDeleteFreeForm(string sCode)
         {
             int nRecords = -1;
             string sRecords = "";
@@ -280,7 +363,7 @@ namespace GarnoVio.Project
             {
                 int Result;
                 Result = objSQLite.ExecuteTran(_DBGarnoVioFreeForm,
-                 " Delete From FreeForm_ModelTable Where Code =" + "'" + (sCode ?? "").Replace("'", "''") + "'",
+                 " Delete From FreeForm_Model Where Code =" + "'" + (sCode ?? "").Replace("'", "''") + "'",
                  true, ExtBDSqlite.bdsqlite);
 
                 TFreeFormErrorMsg(objSQLite.Error, objSQLite.Mensaje);
@@ -318,7 +401,7 @@ namespace GarnoVio.Project
                 if (nRecords == 0)
                 {
                     TDBMSQLite objSQLite = new TDBMSQLite();
-                    string sSql = "SELECT * FROM FreeForm_ModelTable ";
+                    string sSql = "SELECT * FROM FreeForm_Model ";
 
                     NullValue = objSQLite.GetList<FreeForm_Model>(_DBGarnoVioFreeForm, sSql, true, ExtBDSqlite.bdsqlite);
 
@@ -338,9 +421,9 @@ namespace GarnoVio.Project
                             // Only reached with at least one code, so the IN list is never empty.
                             string sValues = string.Join(",", OCodes.ToArray());
                             // The update's result is discarded, so the returned list holds the
-                            // rows as read, before IsPrinting was set, and the status reflects
+                            // rows as read, before Printing was set, and the status reflects
                             // only the read.
-                            sValues.TUpdateFreeFormPrinting(1);
+                            TUpdateFreeFormPrinting(sValues, 1);
 
                         }
                         else
@@ -360,10 +443,10 @@ namespace GarnoVio.Project
         }
 
         /// <summary>
-        /// Sets IsPrinting on all listed codes in one statement; nIsPrinting is written as a
+        /// Sets Printing on all listed codes in one statement; nIsPrinting is written as a
         /// number, e.g. 1.
         /// </summary>
-        public static (int, string) TUpdateFreeFormPrinting(this string sValues, int nIsPrinting)
+        public static (int, string) TUpdateFreeFormPrinting(string sValues, int nIsPrinting)
         {
             int nRecords = -1;
             string sRecords = "";
@@ -379,7 +462,7 @@ namespace GarnoVio.Project
             {
                 int Result;
                 Result = objSQLite.ExecuteTran(_DBGarnoVioFreeForm,
-                 string.Format("Update FreeForm_ModelTable Set IsPrinting={0} Where Code In ({1})", nIsPrinting, sValues),
+                 string.Format("Update FreeForm_Model Set Printing={0} Where Code In ({1})", nIsPrinting, sValues),
                  true, ExtBDSqlite.bdsqlite);
 
                 TFreeFormErrorMsg(objSQLite.Error, objSQLite.Mensaje);

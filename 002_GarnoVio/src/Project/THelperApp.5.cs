@@ -104,7 +104,7 @@ namespace GarnoVio.Project
             {
                 //Sale
                 //1-CreacionArchivo
-                bool bCreateDisk = _DBGarnoVio.CreateBD(THelperApp._DBGarnoVioSale, bTask: true, TExtAsync: ExtBDSqlite.NO_SQLITE_OPEN_NOMUTEX);
+                bool bCreateDisk = _DBGarnoVio.CreateBD(THelperApp._DBGarnoVioSale, bIsDirectoryDefault: true, oExt: ExtBDSqlite.NO_SQLITE_OPEN_NOMUTEX);
                 //Validaiones
                 TValideError(_DBGarnoVio.Error, _DBGarnoVio.Mensaje, ref nError, ref sMensaje);
                 // TValideError merges the step result into nError and sMensaje, while this branch
@@ -112,23 +112,23 @@ namespace GarnoVio.Project
                 if (_DBGarnoVio.Error == 0)
                 {
                     //2-Crear las tablas
-                    bool bCreateTableSale = _DBGarnoVio.CreateTable<TSale_Model>(THelperApp._DBGarnoVioSale, bTask: true,
-                    TExtAsync: ExtBDSqlite.NO_SQLITE_OPEN_NOMUTEX);
+                    bool bCreateTableSale = _DBGarnoVio.CreateTable<TSale_Model>(THelperApp._DBGarnoVioSale, bIsDirectoryDefault: true,
+                    oExt: ExtBDSqlite.NO_SQLITE_OPEN_NOMUTEX);
                     //Validaiones
                     TValideError(_DBGarnoVio.Error, _DBGarnoVio.Mensaje, ref nError, ref sMensaje);
                     if (_DBGarnoVio.Error == 0)
                     {
                         //3-Crear las tablas
-                        bool bCreateTableMerchant = _DBGarnoVio.CreateTable<TMerchant_Model>(THelperApp._DBGarnoVioSale, bTask: true,
-                        TExtAsync: ExtBDSqlite.NO_SQLITE_OPEN_NOMUTEX);
+                        bool bCreateTableMerchant = _DBGarnoVio.CreateTable<TMerchant_Model>(THelperApp._DBGarnoVioSale, bIsDirectoryDefault: true,
+                        oExt: ExtBDSqlite.NO_SQLITE_OPEN_NOMUTEX);
                         //Validaiones
                         TValideError(_DBGarnoVio.Error, _DBGarnoVio.Mensaje, ref nError, ref sMensaje);
                         if (_DBGarnoVio.Error == 0)
                         {
                             //4-Crear las tablas
                             bool bCreateTableQueueIF = _DBGarnoVio.CreateTable<TQueueIF_NumF_Model>(THelperApp._DBGarnoVioSale,
-                            bTask: true,
-                            TExtAsync: ExtBDSqlite.NO_SQLITE_OPEN_NOMUTEX);
+                            bIsDirectoryDefault: true,
+                            oExt: ExtBDSqlite.NO_SQLITE_OPEN_NOMUTEX);
                             //Validaiones
                             TValideError(_DBGarnoVio.Error, _DBGarnoVio.Mensaje, ref nError, ref sMensaje);
                             if (_DBGarnoVio.Error == 0)
@@ -138,22 +138,22 @@ namespace GarnoVio.Project
                                 //Sale
                                 //1-CreacionArchivo
                                 bool bCreateDiskSaleHistory = _DBGarnoVio.CreateBD(THelperApp._DBGarnoVioHistorySale,
-                                    bTask: true,
-                                    TExtAsync: ExtBDSqlite.NO_SQLITE_OPEN_NOMUTEX);
+                                    bIsDirectoryDefault: true,
+                                    oExt: ExtBDSqlite.NO_SQLITE_OPEN_NOMUTEX);
                                 //Validaiones
                                 TValideError(_DBGarnoVio.Error, _DBGarnoVio.Mensaje, ref nError, ref sMensaje);
                                 if (_DBGarnoVio.Error == 0)
                                 {
                                     //2-Crear las tablas
-                                    bool bCreateTableSaleHistory = _DBGarnoVio.CreateTable<TSale_Model>(THelperApp._DBGarnoVioHistorySale, bTask: true,
-                                    TExtAsync: ExtBDSqlite.NO_SQLITE_OPEN_NOMUTEX);
+                                    bool bCreateTableSaleHistory = _DBGarnoVio.CreateTable<TSale_Model>(THelperApp._DBGarnoVioHistorySale, bIsDirectoryDefault: true,
+                                    oExt: ExtBDSqlite.NO_SQLITE_OPEN_NOMUTEX);
                                     //Validaiones
                                     TValideError(_DBGarnoVio.Error, _DBGarnoVio.Mensaje, ref nError, ref sMensaje);
                                     if (_DBGarnoVio.Error == 0)
                                     {
                                         //3-Crear las tablas
-                                        bool bCreateTableMerchantHistory = _DBGarnoVio.CreateTable<TMerchant_Model>(THelperApp._DBGarnoVioHistorySale, bTask: true,
-                                        TExtAsync: ExtBDSqlite.NO_SQLITE_OPEN_NOMUTEX);
+                                        bool bCreateTableMerchantHistory = _DBGarnoVio.CreateTable<TMerchant_Model>(THelperApp._DBGarnoVioHistorySale, bIsDirectoryDefault: true,
+                                        oExt: ExtBDSqlite.NO_SQLITE_OPEN_NOMUTEX);
                                         //Validaiones
                                         TValideError(_DBGarnoVio.Error, _DBGarnoVio.Mensaje, ref nError, ref sMensaje);
                                     }
@@ -169,22 +169,22 @@ namespace GarnoVio.Project
                                     //Sale
                                     //1-CreacionArchivo
                                     bool bCreateDiskSaleQueueIF = _DBGarnoVio.CreateBD(THelperApp._DBGarnoVioSaleQueueIF,
-                                         bTask: true,
-                                         TExtAsync: ExtBDSqlite.NO_SQLITE_OPEN_NOMUTEX);
+                                         bIsDirectoryDefault: true,
+                                         oExt: ExtBDSqlite.NO_SQLITE_OPEN_NOMUTEX);
                                     //Validaiones
                                     TValideError(_DBGarnoVio.Error, _DBGarnoVio.Mensaje, ref nError, ref sMensaje);
                                     if (_DBGarnoVio.Error == 0)
                                     {
                                         //2-Crear las tablas
-                                        bool bCreateTableSaleHistory = _DBGarnoVio.CreateTable<TSalesQueueIF_Model>(THelperApp._DBGarnoVioSaleQueueIF, bTask: true,
-                                        TExtAsync: ExtBDSqlite.NO_SQLITE_OPEN_NOMUTEX);
+                                        bool bCreateTableSaleHistory = _DBGarnoVio.CreateTable<TSalesQueueIF_Model>(THelperApp._DBGarnoVioSaleQueueIF, bIsDirectoryDefault: true,
+                                        oExt: ExtBDSqlite.NO_SQLITE_OPEN_NOMUTEX);
                                         //Validaiones
                                         TValideError(_DBGarnoVio.Error, _DBGarnoVio.Mensaje, ref nError, ref sMensaje);
                                         if (_DBGarnoVio.Error == 0)
                                         {
                                             //3-Crear las tablas
-                                            bool bCreateTableMerchantHistory = _DBGarnoVio.CreateTable<TMerchant_Model>(THelperApp._DBGarnoVioSaleQueueIF, bTask: true,
-                                            TExtAsync: ExtBDSqlite.NO_SQLITE_OPEN_NOMUTEX);
+                                            bool bCreateTableMerchantHistory = _DBGarnoVio.CreateTable<TMerchant_Model>(THelperApp._DBGarnoVioSaleQueueIF, bIsDirectoryDefault: true,
+                                            oExt: ExtBDSqlite.NO_SQLITE_OPEN_NOMUTEX);
                                             //Validaiones
                                             TValideError(_DBGarnoVio.Error, _DBGarnoVio.Mensaje, ref nError, ref sMensaje);
                                         }
@@ -242,7 +242,7 @@ namespace GarnoVio.Project
                     string sQuery = "Where Key='" + sKey?.Replace("'", "''") + "'  and DateDelete is null  limit 1 ;";
                     List<TSale_Model> oLstSale_Model = _DBGarnoVio.GetList<TSale_Model>(THelperApp._DBGarnoVioSale,
                         sQuery,
-                        TExtAsync: ExtBDSqlite.SQLITE_OPEN_SHAREDCACHE | ExtBDSqlite.SQLITE_OPEN_NOMUTEX);
+                        oExt: ExtBDSqlite.SQLITE_OPEN_SHAREDCACHE | ExtBDSqlite.SQLITE_OPEN_NOMUTEX);
 
                     //validar
                     TValideError(_DBGarnoVio.Error, _DBGarnoVio.Mensaje, ref nError, ref sMensaje);
@@ -304,7 +304,7 @@ namespace GarnoVio.Project
                     string sQuery = "Where NumF='" + sNumF?.Replace("'", "''") + "'  and DateDelete is null  limit 1 ;";
                     List<TQueueIF_NumF_Model> oLstQueueIF_NumF_Model = _DBGarnoVio.GetList<TQueueIF_NumF_Model>(THelperApp._DBGarnoVioSale,
                         sQuery,
-                        TExtAsync: ExtBDSqlite.SQLITE_OPEN_SHAREDCACHE | ExtBDSqlite.SQLITE_OPEN_NOMUTEX);
+                        oExt: ExtBDSqlite.SQLITE_OPEN_SHAREDCACHE | ExtBDSqlite.SQLITE_OPEN_NOMUTEX);
 
                     //validar
                     TValideError(_DBGarnoVio.Error, _DBGarnoVio.Mensaje, ref nError, ref sMensaje);
@@ -371,7 +371,7 @@ namespace GarnoVio.Project
                     string sQuery = "Where Key='" + sKey?.Replace("'", "''") + "'  and DateDelete is null  limit 1 ;";
                     List<TSale_Model> oLstSale_Model = _DBGarnoVio.GetList<TSale_Model>(THelperApp._DBGarnoVioHistorySale,
                         sQuery,
-                        TExtAsync: ExtBDSqlite.SQLITE_OPEN_SHAREDCACHE | ExtBDSqlite.SQLITE_OPEN_NOMUTEX);
+                        oExt: ExtBDSqlite.SQLITE_OPEN_SHAREDCACHE | ExtBDSqlite.SQLITE_OPEN_NOMUTEX);
 
                     //validar
                     TValideError(_DBGarnoVio.Error, _DBGarnoVio.Mensaje, ref nError, ref sMensaje);
@@ -427,7 +427,7 @@ namespace GarnoVio.Project
                     string sQuery = " ORDER BY Id DESC";
                     oLstSale_Model = _DBGarnoVio.GetList<TSale_Model>(THelperApp._DBGarnoVioSale,
                         sQuery,
-                        TExtAsync: ExtBDSqlite.SQLITE_OPEN_SHAREDCACHE | ExtBDSqlite.SQLITE_OPEN_NOMUTEX);
+                        oExt: ExtBDSqlite.SQLITE_OPEN_SHAREDCACHE | ExtBDSqlite.SQLITE_OPEN_NOMUTEX);
 
                     //validar
                     TValideError(_DBGarnoVio.Error, _DBGarnoVio.Mensaje, ref nError, ref sMensaje);
@@ -468,7 +468,7 @@ namespace GarnoVio.Project
                     string sQuery = " WHERE ESTATUS_INTERFAZ_CERRADA = 'NO' ORDER BY Id DESC ";
                     oLstSale_Model = _DBGarnoVio.GetList<TSale_Model>(THelperApp._DBGarnoVioHistorySale,
                         sQuery,
-                        TExtAsync: ExtBDSqlite.SQLITE_OPEN_SHAREDCACHE | ExtBDSqlite.SQLITE_OPEN_NOMUTEX);
+                        oExt: ExtBDSqlite.SQLITE_OPEN_SHAREDCACHE | ExtBDSqlite.SQLITE_OPEN_NOMUTEX);
 
                     //validar
                     TValideError(_DBGarnoVio.Error, _DBGarnoVio.Mensaje, ref nError, ref sMensaje);
@@ -508,7 +508,7 @@ namespace GarnoVio.Project
                     string sQuery = " WHERE ESTATUS_INTERFAZ_CERRADA = 'SI' ORDER BY Id DESC ";
                     oLstSale_Model = _DBGarnoVio.GetList<TSale_Model>(THelperApp._DBGarnoVioHistorySale,
                         sQuery,
-                        TExtAsync: ExtBDSqlite.SQLITE_OPEN_SHAREDCACHE | ExtBDSqlite.SQLITE_OPEN_NOMUTEX);
+                        oExt: ExtBDSqlite.SQLITE_OPEN_SHAREDCACHE | ExtBDSqlite.SQLITE_OPEN_NOMUTEX);
 
                     //validar
                     TValideError(_DBGarnoVio.Error, _DBGarnoVio.Mensaje, ref nError, ref sMensaje);
@@ -547,7 +547,7 @@ namespace GarnoVio.Project
                     string sQuery = " ORDER BY Id DESC limit 1;";
                     List<TSalesQueueIF_Model> oLstTSalesQueueIF_Model = _DBGarnoVio.GetList<TSalesQueueIF_Model>(THelperApp._DBGarnoVioSaleQueueIF,
                         sQuery,
-                        TExtAsync: ExtBDSqlite.SQLITE_OPEN_SHAREDCACHE | ExtBDSqlite.SQLITE_OPEN_NOMUTEX);
+                        oExt: ExtBDSqlite.SQLITE_OPEN_SHAREDCACHE | ExtBDSqlite.SQLITE_OPEN_NOMUTEX);
 
                     //validar
                     TValideError(_DBGarnoVio.Error, _DBGarnoVio.Mensaje, ref nError, ref sMensaje);

@@ -27,6 +27,7 @@ namespace GarnoVio.Project
 
             try
             {
+                System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(_DBGarnoVioCodeZelle));
                 Db.CreateBD(_DBGarnoVioCodeZelle, false, ExtBDSqlite.Sqlite);
                 SetInitResult(Db.Error, Db.Mensaje, ref _result);
 
@@ -67,10 +68,10 @@ namespace GarnoVio.Project
 
                 try
                 {
-                    // The id returned here is what the update methods take as nId to find the row.
+                    // Insert fills Obj.Id; that id is what the update methods take as nId to find the row.
                     int nId = Db.Insert(_DBGarnoVioCodeZelle, Obj, false, ExtBDSqlite.Sqlite);
 
-                    SetInsertResult(Db.Error, Db.Mensaje, nId, ref _result);
+                    SetInsertResult(Db.Error, Db.Mensaje, Db.Error == 0 ? Obj.Id : 0, ref _result);
                 }
                 catch (Exception ex)
                 {
@@ -86,6 +87,35 @@ namespace GarnoVio.Project
         }
 
 
+        /// <summary>
+        /// The active code (status 0) stored for a sale: error 0 with the row, -1 when the sale
+        /// has none, or the store's error.
+        /// </summary>
+        public static (int nError, string sMessage, TZelle_Model oCode) TGetCodeZelle(string sUniqueSpId)
+        {
+            var _res = TInitDBSQLiteCodeZelle();
+            if (_res.nError != 0)
+            {
+                return (_res.nError, _res.sMessage, null);
+            }
+
+            var Db = new Package.SQLite.TDBMSQLite();
+            try
+            {
+                var lstCodes = Db.GetList<TZelle_Model>(_DBGarnoVioCodeZelle,
+                    $"SELECT * FROM TZelle_Model WHERE Status = 0 AND UniqueSpId = '{sUniqueSpId?.Replace("'", "''")}' ORDER BY Id DESC LIMIT 1;", false, ExtBDSqlite.Sqlite);
+                if (Db.Error != 0)
+                {
+                    return (Db.Error, Db.Mensaje, null);
+                }
+                return lstCodes == null || lstCodes.Count == 0 ? (-1, "Code not found", null) : (0, "", lstCodes[0]);
+            }
+            catch (Exception ex)
+            {
+                return (-1, ex.Message, null);
+            }
+        }
+
         public static (int nError, string sMessage) TUpdateSyncCodeZelle(long nId)
         {
             (int nError, string sMessage) _result = (0, "");
@@ -98,7 +128,7 @@ namespace GarnoVio.Project
                 // The sync time is local time truncated to the minute, written as text in
                 // yyyy-MM-dd HH:mm form. This method does not create the database first, so it
                 // expects an earlier insert to have done so.
-                sCommand = $"UPDATE MVSZelleWelvotia SET msgSync='SYNC', isSync=0, dateTimeSync='{DateTime.Now:yyyy-MM-dd HH:mm}' WHERE id={nId};";
+                sCommand = $"UPDATE TZelle_Model SET IsSync=1, DateSync='{DateTime.Now:yyyy-MM-dd HH:mm:ss}' WHERE Id={nId};";
                 int nResult = Db.ExecuteTran(_DBGarnoVioCodeZelle, sCommand, false, ExtBDSqlite.Sqlite);
 
                 SetSyncResult(Db.Error, Db.Mensaje, ref _result);
@@ -126,7 +156,7 @@ namespace GarnoVio.Project
             {
                 // Quotes in the key are doubled to keep it inside the literal; a null key is
                 // stored as an empty string. The row is marked 'PROCESADO' whatever isAuto holds.
-                var sCommand = $"UPDATE MVSZelleWelvotia SET refZelle='{sKey?.Replace("'", "''")}', isAuto={isAuto}, fldCheck='PROCESADO' WHERE id = {nId};";
+                var sCommand = $"UPDATE TZelle_Model SET Key='{sKey?.Replace("'", "''")}', IsAuto={isAuto}, Status={Stc.LIQUIDATED} WHERE Id = {nId};";
                 int nResult = Db.ExecuteTran(_DBGarnoVioCodeZelle, sCommand, false, ExtBDSqlite.Sqlite);
 
                 SetStatusResult(Db.Error, Db.Mensaje, ref _result);
@@ -155,7 +185,7 @@ namespace GarnoVio.Project
                 // always a dot; a comma-decimal culture would otherwise split the value into two
                 // SQL tokens. Quotes in the key are doubled so the text stays inside its SQL
                 // literal; a null key writes an empty string, not NULL.
-                var sCommand = $"UPDATE MVSZelleWelvotia SET refZelleChange='{sKey?.Replace("'", "''")}', qtyAmountChange={dAmount.ToString(CultureInfo.InvariantCulture)} WHERE id = {nId};";
+                var sCommand = $"UPDATE TZelle_Model SET Key='{sKey?.Replace("'", "''")}', Amount={dAmount.ToString(CultureInfo.InvariantCulture)} WHERE Id = {nId};";
                 int nResult = Db.ExecuteTran(_DBGarnoVioCodeZelle, sCommand, false, ExtBDSqlite.Sqlite);
 
                 SetKeyAmountResult(Db.Error, Db.Mensaje, ref _result);

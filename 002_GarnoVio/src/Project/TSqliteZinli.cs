@@ -56,7 +56,7 @@ namespace GarnoVio.Project
             TProccess(datInit.nRes, datInit.sRes, Glob.SUCCESS_EXE, 
                 ref nRes, ref sRes, ref nId);
 
-            if (nRes == Glob.TRUE)
+            if (nRes == Glob.FALSE)
             {
                 TDBMSQLite SQLObj = new TDBMSQLite();
                 try
@@ -65,7 +65,7 @@ namespace GarnoVio.Project
                         <TZinli_Model>(TSqliteZinli._DBGarnoVioCodeZinli, Obj,
                         true, ExtBDSqlite.SQLite3);
 
-                    TProccess(SQLObj.Error, SQLObj.Mensaje, nResInt, ref nRes, ref sRes, ref nId);
+                    TProccess(SQLObj.Error, SQLObj.Mensaje, SQLObj.Error == Glob.FALSE ? Obj.Id : 0, ref nRes, ref sRes, ref nId);
                 }
                 catch (Exception err)
                 {
@@ -81,6 +81,36 @@ namespace GarnoVio.Project
             return (nRes, sRes, nId);
         }
 
+        /// <summary>
+        /// The code stored for a sale: 1 with the row, 0 when the sale has none, or the store's
+        /// error.
+        /// </summary>
+        public static (int nRes, string sRes, TZinli_Model oCode) TGetCodeZinli(string sUniqueSpId)
+        {
+            var datInit = TInitDBSQLiteCodeZinli();
+            if (datInit.nRes != Glob.FALSE)
+            {
+                return (datInit.nRes, datInit.sRes, null);
+            }
+
+            TDBMSQLite SQLObj = new TDBMSQLite();
+            try
+            {
+                var lstCodes = SQLObj.GetList<TZinli_Model>(TSqliteZinli._DBGarnoVioCodeZinli,
+                    $"SELECT * FROM TZinli_Model WHERE UniqueSpId = '{sUniqueSpId?.Replace("'", "''")}' ORDER BY Id DESC LIMIT 1;",
+                    true, ExtBDSqlite.SQLite3);
+                if (SQLObj.Error != Glob.FALSE)
+                {
+                    return (SQLObj.Error, SQLObj.Mensaje, null);
+                }
+                return lstCodes == null || lstCodes.Count == 0 ? (Glob.FALSE, "", null) : (Glob.TRUE, "", lstCodes[0]);
+            }
+            catch (Exception err)
+            {
+                return (Glob.TRY_CATCH_ERROR, err.Message, null);
+            }
+        }
+
         public static (int nRes, string sRes) TUpdateSyncCodeZinli
             (long nId)
         {
@@ -92,10 +122,10 @@ namespace GarnoVio.Project
             {
                 int nResInt = SQLObj.ExecuteTran(
                 TSqliteZinli._DBGarnoVioCodeZinli,
-                $"UPDATE l68_Zinli " +
-                $"SET sync = 1 " +
-                $", updated = '{DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")}' " +
-                $"WHERE id = {nId}",
+                $"UPDATE TZinli_Model " +
+                $"SET IsSync = 1 " +
+                $", DateSync = '{DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")}' " +
+                $"WHERE Id = {nId}",
                 true, ExtBDSqlite.SQLite3);
 
                 TProccess(SQLObj.Error, SQLObj.Mensaje, ref nRes, ref sRes);
@@ -123,9 +153,9 @@ namespace GarnoVio.Project
             {
                 int nResInt = SQLObj.ExecuteTran(
                 TSqliteZinli._DBGarnoVioCodeZinli,
-                $"UPDATE l67_Zinli " +
-                $"SET key = '{sKey?.Replace("'", "''")}', auto = {isAuto} " +
-                $"WHERE id = {nId}",
+                $"UPDATE TZinli_Model " +
+                $"SET Key = '{sKey?.Replace("'", "''")}', IsAuto = {isAuto} " +
+                $"WHERE Id = {nId}",
                 true, ExtBDSqlite.SQLite3);
 
                 TProccess(SQLObj.Error, SQLObj.Mensaje, ref nRes, ref sRes);

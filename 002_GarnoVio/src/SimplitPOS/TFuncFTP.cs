@@ -17,7 +17,7 @@ namespace GarnoVio.SimplitPOS
            
             var localPath = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory + "/Tienda/" + sFileName + "/Catalogo/");
           
-            var url = @"ftp://203.0.113.10/flyer";
+            var url = Environment.GetEnvironmentVariable("GARNOVIO_FLYER_FTP_URL") ?? @"ftp://203.0.113.10/flyer";
             var sUser = "<FTP_USER>";
             var sPassword = "<FTP_PASSWORD>";
 

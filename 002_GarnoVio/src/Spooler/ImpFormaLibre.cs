@@ -4,7 +4,6 @@ using System.Text;
 using System.Threading.Tasks;
 using GarnoVio.Package;
 using GarnoVio.Package.DTO;
-using GarnoVio.Spooler.DAL;
 using System.Data.Common;
 
 

@@ -6,8 +6,6 @@ using System.IO.Ports;
 using GarnoVio.Spooler.DTO;
 using GarnoVio.Package;
 using GarnoVio.Package.DTO;
-using GarnoVio.DAL;
-using GarnoVio.BLL;
 using GarnoVio.DTO;
 using QRCoder;
 using System.Drawing.Imaging;

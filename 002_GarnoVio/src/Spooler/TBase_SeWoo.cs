@@ -30,7 +30,7 @@ namespace GarnoVio.Spooler
             {
                 if (!IsOK)
                 {
-                    Error = "Ha Errado el Proceso ActMetodosDePago";
+                    Mensaje = "Ha Errado el Proceso ActMetodosDePago";
                 }
             }
         }

@@ -10,7 +10,7 @@ using static GarnoVio.Spooler.VE.THelperTF;
 
 namespace GarnoVio.Spooler
 {
-    public abstract class TBase_TheFactory : TBase_IF
+    public abstract partial class TBase_TheFactory : TBase_IF
     {
         public TBase_TheFactory(string sPais) : base(sPais) { }
         public TBase_TheFactory(string sPais, TConf oConfig, SAFACT oFact) : base(sPais, oConfig, oFact) { }

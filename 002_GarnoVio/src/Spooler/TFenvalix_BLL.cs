@@ -15,7 +15,7 @@ namespace GarnoVio.Spooler
     /// closes it. The outcome is kept in iRetorno and sErrorstring, so one instance holds a single
     /// result at a time and calls on it should not overlap.
     /// </summary>
-    public class TFenvalix_BLL
+    public partial class TFenvalix_BLL
     {
         /// <summary>
         /// objeto puente V-Max .Net

@@ -16,7 +16,7 @@ namespace GarnoVio.Spooler
     public static class THelperSpooler
     {
         public readonly static decimal doBSs = 0.16M;
-        public static string _sBD = AppDomain.CurrentDomain.BaseDirectory + "Reports/";
+        public static string _sBD = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "BD", "PRINTER.s3db");
 
         public static string stDateD(this DateTime Fecha) { return Fecha.ToString("dd/MM/yyyy"); }
         public static string stDateH(this DateTime Fecha) { return Fecha.ToString("dd/MM/yyyy hh:mm:ss"); }

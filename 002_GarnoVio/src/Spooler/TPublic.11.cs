@@ -8,7 +8,6 @@ using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
 using GarnoVio.SimplitPOS.Model;
 using GarnoVio.SimplitPOS.Query;
-using GarnoVio.SimplitPOS.Security;
 using GarnoVio.SimplitPOS.Util;
 using static GarnoVio.Spooler.TayDef;
 using GarnoVio.Spooler.DTO;

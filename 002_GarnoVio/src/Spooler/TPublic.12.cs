@@ -8,23 +8,19 @@ namespace GarnoVio.Spooler
     using GarnoVio.Package;
     using GarnoVio.Package.DAL;
     using GarnoVio.Package.DTO;
-    using GarnoVio.Package.Fiscal;
-    using GarnoVio.Package.Impresora;
     using GarnoVio.Package.SQLite;
     using GarnoVio.SimplitPOS;
     using GarnoVio.SimplitPOS.Query;
     using GarnoVio.Spooler.DTO;
-    using GarnoVio.Spooler.DTO.StatusPrintModel;
+    using static GarnoVio.Spooler.DTO.StatusPrintModel;
     using static GarnoVio.PerSimplitPos.Model;
     using static GarnoVio.Package.DTO.TInfo;
-    using GarnoVio.Spooler.DTO.Operations;
     using GarnoVio.Spooler.DO;
     using GarnoVio.Spooler.VE;
     using GarnoVio.Spooler.PA;
     using System.Net;
     using CalvoTia.Config;
     using System.IO.Ports;
-    using static GarnoVio.Spooler.DTO.IntegrationModel.TSend;
     using static GarnoVio.SimplitPOS.Util.GenericInfoModel;
     using System.Linq.Expressions;
 
@@ -36,76 +32,9 @@ namespace GarnoVio.Spooler
         /// </summary>
         private static readonly object lockImpresion = new object();
 
-        /// <summary>
-        /// Imprime un Reporte Z
-        /// </summary>
-        public TInfoEstatus_DTO PrintReporteZ(int mTipo = 0)
-        {
-            TInfoEstatus_DTO valRet = new TInfoEstatus_DTO();
-
-            try
-            {
-                valRet.OK();
-
-                Config = CalvoTia.Config.GeneralConfig.GetConf();
-                CargarPais();
-
-                switch (Config.Fabricante)
-                {
-                    case (int)TTipoFactory.fabsucre:
-                        switch (Config.Pais)
-                        {
-                            case "VE":
-                                using (var srp = new VE.TheFactory(Pais, Config))
-                                {
-                                    srp.PrintReporteZ(mTipo);
-                                    AsignarEstatus(srp.Error, srp.Mensaje, srp.StatusCode, srp.Leer_Traza());
-                                }
-                                break;
-
-                            case "DO":
-                                using (var srp = new DO.TheFactory(Pais, Config))
-                                {
-                                    srp.PrintReporteZ(mTipo);
-                                    AsignarEstatus(srp.Error, srp.Mensaje, srp.StatusCode, srp.Leer_Traza());
-                                }
-                                break;
-
-                            case "PA":
-                                using (var srp = new PA.TheFactory(Pais, Config))
-                                {
-                                    srp.PrintReporteZ(mTipo);
-                                    AsignarEstatus(srp.Error, srp.Mensaje, srp.StatusCode, srp.Leer_Traza());
-                                }
-                                break;
-                        }
-                        break;
-
-                    case (int)TTipoFactory.fabc4000: //C4000
-                        valRet.StatusCode = (HttpStatusCode)412;
-                        valRet.Error = 412;
-                        valRet.Mensaje = "Tipo de fabricante no definido [C4000]";
-                        break;
-                }
-            }
-            catch (Exception ex)
-            {
-                valRet.InternalServerError(ex, 500);
-            }
-            return valRet;
-        }
 
         #region U4I Printers
 
-        /// <summary>
-        /// Imprime una Reimpresion de un documento fiscal
-        /// </summary>
-        public TInfoEstatus_DTO TRePrintDoc(int mTipo, string NroDoc)
-        {
-            var valRet = new TInfoEstatus_DTO();
-
-            return valRet;
-        }
 
         #endregion U4I Printers
 

@@ -9,9 +9,8 @@ using GarnoVio.Package.DTO;
 using GarnoVio.Package.DAL;
 
 using GarnoVio.Project;
-using GarnoVio.Project.DAL;
-using GarnoVio.Project.DTO;
 using GarnoVio.Project.Model;
+using GarnoVio.Spooler.DTO;
 
 
 namespace GarnoVio.Spooler

@@ -2,8 +2,6 @@ using System;
 using System.Data;
 using CalvoTia.GarnoVio.SimplitPOS.Message;
 using System.Threading;
-using GarnoVio.MonitorUSRV;
-using GarnoVio.PerSimplitPos.Query;
 using GarnoVio.Package;
 using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;

@@ -2,11 +2,13 @@ using System;
 using GarnoVio.Package;
 using GarnoVio.Package.DAL;
 using GarnoVio.PerSimplitPos.Model;
+using GarnoVio.PerPelvavexPos.Model;
 using System.Data;
 using GarnoVio.Spooler;
 using System.Threading;
 using GarnoVio.Project;
 using GarnoVio.Spooler.DTO;
+using GarnoVio.SimplitPOS;
 
 namespace GarnoVio.Spooler
 {
@@ -25,7 +27,7 @@ namespace GarnoVio.Spooler
             }
             SimplitPOS.Model.ConfigStationModel.StationDetailV2 ds2 = new SimplitPOS.Model.ConfigStationModel.StationDetailV2();
             SimplitPOS.DAL.ConfigStationDAL sdal2 = new SimplitPOS.DAL.ConfigStationDAL();
-            ds2 = sdal2.GetStationDetailV3(sKey, obj.stageId, this.DefaultUserID, this.DefaultCaja != 0).Data;
+            ds2 = sdal2.GetStationDetailV3(sKey, obj.stageId, "", true).Data;
 
             cmd = SimplitPOS.Query.AdvacementQuery.GetRptAdvanceForDoc;
             cmd = cmd.Replace(@"[--#Seller--]", obj.seller?.Replace("'", "''"));
@@ -33,7 +35,7 @@ namespace GarnoVio.Spooler
             cmd = cmd.Replace(@"[--#Id--]", obj.saleId?.Replace("'", "''"));
             cmd = cmd.Replace(@"[--#DocumentType--]", obj.salesType?.Replace("'", "''"));
             cmd = cmd.Replace(@"[--#POS--]", SimplitPOS.TFuncSP.GetBoffice(sKey));
-            DataSet ds = this.Get_DataSet_SqlServer(cnx, cmd, this.DefaultUserID != 0, this.DefaultCaja != 0);
+            DataSet ds = this.Get_DataSet_SqlServer(cnx, cmd, false, true);
             decimal dTmp = Convert.ToDecimal(ds.Tables[0].Rows[0][0]);
             string sSubtotal = dTmp.ToString(SimplitPOS.Constants.NUMBER_FORMAT_MONEY);
             dTmp = Convert.ToDecimal(ds.Tables[1].Rows[0][0]);
@@ -71,7 +73,7 @@ namespace GarnoVio.Spooler
                             msg += TPrintCharTitle('_') + "\n";
 
                             msg += "Cant    Articulo            $Total\n";
-                            foreach (GarnoVio.PerSimplitPos.Model.PostAdvacItemDet row in obj.detail)
+                            foreach (GarnoVio.PerPelvavexPos.Model.PostAdvacItemDet row in obj.detail)
                             {
                                 string[] arrData = new string[]
                                 {

@@ -1,5 +1,4 @@
 using Microsoft.AspNetCore.Mvc;
-using GarnoVio.Spooler.DAL;
 using GarnoVio.Spooler.DTO;
 using GarnoVio.Package;
 using System.Security.Cryptography.X509Certificates;

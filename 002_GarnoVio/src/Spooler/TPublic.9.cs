@@ -2,18 +2,15 @@ using System;
 using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
 using GarnoVio.Package.SQLite;
-using GarnoVio.Printer;
 using GarnoVio.Spooler.DTO;
 using GarnoVio.Spooler.VE;
 using GarnoVio.Spooler;
-using TTH = GarnoVio.Printer.THelperPrinter;
 using static GarnoVio.Spooler.THelperSpooler;
 using GarnoVio.Package;
 using GarnoVio.SimplitPOS.Util;
 using static GarnoVio.SimplitPOS.Util.GenericInfoModel;
 using System.Threading;
 using System.Threading.Tasks;
-using CalvoTia.Libreria.DTO;
 using System.Globalization;
 using CalvoTia.Config;
 

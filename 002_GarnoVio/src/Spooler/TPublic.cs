@@ -8,25 +8,15 @@ using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
 using GarnoVio.Package.SQLite;
 using GarnoVio.PerSimplitPos.Model;
-using GarnoVio.PerSimplitPos.MSAccess;
-using GarnoVio.PerSimplitPos.MSAccess.SQL;
-using GarnoVio.PerSimplitPos.SQLite.SQL;
-using GarnoVio.PerSimplitPos.SqlServer.SQL;
+using GarnoVio.PerPelvavexPos.Model;
 using GarnoVio.Project;
 using GarnoVio.SimplitPOS;
-using GarnoVio.SimplitPOS.Printer;
 using GarnoVio.SimplitPOS.Query;
 using GarnoVio.Spooler.DO;
 using GarnoVio.Spooler.DTO;
-using GarnoVio.Spooler.EC.PI;
-using GarnoVio.Spooler.Pa;
 using GarnoVio.Spooler.PA;
-using GarnoVio.Spooler.PTY;
-using GarnoVio.Spooler.PY;
 using GarnoVio.Spooler.SeWoo.PA;
-using GarnoVio.Spooler.SeWoo.VE;
 using GarnoVio.Spooler.VE;
-using GarnoVio.Spooler.VEN;
 
 namespace GarnoVio.Spooler
 {

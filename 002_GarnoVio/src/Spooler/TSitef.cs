@@ -7,6 +7,7 @@ using GarnoVio.Package.LINQ;
 using GarnoVio.Package.SQLite;
 using GarnoVio.Package.UTIL;
 using GarnoVio.PerSimplitPos.Model;
+using GarnoVio.PerPelvavexPos.Model;
 using GarnoVio.SimplitPOS;
 using GarnoVio.Spooler.DTO;
 
@@ -15,6 +16,8 @@ namespace GarnoVio.Spooler
 	public class TSitef: TInfoEstatus_DTO
 	{
 		string _sFileName;
+		/// <summary>The stored card transactions of one lot ({Lote} is replaced with the quoted lot).</summary>
+		public static string Get_Sitef_Data = "SELECT * FROM TSitefDataV2 WHERE LotSitef = '{Lote}'";
 
 		public string CodEsta { get; set; }
 		public string CuponFisCal { get; set; }

@@ -8,7 +8,6 @@ using GarnoVio.Package.SQLite;
 using GarnoVio.Package.DAL;
 using GarnoVio.SimplitPOS;
 using GarnoVio.SimplitPOS.Model;
-using Spooler.Controllers;
 using GarnoVio.SimplitPOS.DAL;
 using System.Threading.Tasks;
 using GarnoVio.Project.BLL;

@@ -11,6 +11,7 @@ namespace GarnoVio.Spooler
 	using global::GarnoVio.Project;
 	using static global::GarnoVio.Package.THelperValidate;
 
+using GarnoVio.SimplitPOS.Model;
 	public abstract class TVPOS_Base : TInvokeWS_45
 	{
 		public TInfo_Anonymous_DTO _oResp = new TInfo_Anonymous_DTO();

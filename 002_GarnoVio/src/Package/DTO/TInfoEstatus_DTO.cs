@@ -9,7 +9,7 @@ using System.Runtime.Serialization;
 namespace GarnoVio.Package.DTO
 {
     [DataContract]
-    public class TInfoEstatus_DTO : TEncrypt_Compress, IDisposable
+    public partial class TInfoEstatus_DTO : TEncrypt_Compress, IDisposable
     {
         #region Vars
         public delegate void OnMensaje(string sMensaje);

@@ -13,6 +13,9 @@ namespace GarnoVio.Package.DTO {
         public virtual void Ok_EN<T>(T objAnonymus) { OK<T>(objAnonymus); } // 200
         public virtual void BadRequest_EN(string sMessage = "") { StatusCode = HttpStatusCode.BadRequest; Set_Notif_EN(sMessage); } // 400
         public virtual void InternalServerError_EN() { InternalServerError_EN(""); } // 500
+        /// <summary>A 500 whose notice carries where it happened and the message.</summary>
+        public virtual void InternalServerError_EN(string sOrigen, string sMessage) { StrError = sOrigen; InternalServerError_EN(sMessage); } // 500
+        public virtual void OK_EN() { OK(); } // 200
 
         /// <summary>A 500 whose notice carries the error code and text (and the data, when given).</summary>
         public virtual void SendError(int nError, string sMessage, object obj = null) {

@@ -1,20 +1,23 @@
 using System;
 using Microsoft.AspNetCore.Mvc;
-using GarnoVio.PelvavexPOS.DAL;
+using DAL = GarnoVio.SimplitPOS.DAL;
 using GarnoVio.Package;
 using Microsoft.Extensions.Configuration;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Cors;
 using API.BasicAuth.Attributes;
-using DTO = GarnoVio.Package.DTO;
 
 namespace GarnoVio.PelvavexPOS.Controllers
 {
+    using DTO = GarnoVio.Package.DTO;
+    using Model = GarnoVio.SimplitPOS.Model;
+    using Util = GarnoVio.SimplitPOS.Util;
+
     [Produces("application/json")]
     [Route("api/Image")]
     [BasicAuthorize("")]
     [EnableCors("AllowAllHeaders")]
-    public class ImageController : Util.BaseGeneric_Controller
+    public class ImageController : GarnoVio.SimplitPOS.Util.BaseGeneric_Controller
     {
         /// <summary>
         /// The class needs no state. Each action opens its own data layer and reads the key through

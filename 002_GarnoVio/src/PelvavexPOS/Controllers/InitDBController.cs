@@ -6,8 +6,9 @@ using Microsoft.AspNetCore.Mvc;
 using Newtonsoft.Json;
 using GarnoVio.Package;
 using GarnoVio.Package.DTO;
-using GarnoVio.PelvavexPOS.DAL;
+using GarnoVio.SimplitPOS.DAL;
 using GarnoVio.PelvavexPOS.Util;
+using GarnoVio.SimplitPOS.Util;
 // ReSharper disable InconsistentNaming
 
 namespace GarnoVio.PelvavexPOS.Controllers

@@ -5,9 +5,10 @@ using Microsoft.AspNetCore.Cors;
 using Microsoft.AspNetCore.Mvc;
 using GarnoVio.Package;
 using GarnoVio.Package.DTO;
-using GarnoVio.PelvavexPOS.DAL;
-using GarnoVio.PelvavexPOS.Model.ItemModel;
+using GarnoVio.SimplitPOS.DAL;
+using static GarnoVio.SimplitPOS.Model.ItemModel;
 using GarnoVio.PelvavexPOS.Util;
+using GarnoVio.SimplitPOS.Util;
 
 namespace GarnoVio.PelvavexPOS.Controllers
 {

@@ -8,11 +8,17 @@ using GarnoVio.Package.LINQ;
 using GarnoVio.PelvavexPOS.Model;
 using GarnoVio.SimplitPOS.Query;
 using static CalvoTia.GarnoVio.SimplitPOS.Message.Message;
+using GarnoVio.SimplitPOS.DAL;
 
 namespace GarnoVio.SimplitPOS.Controllers
 {
     public class OrderDAL : TBaseProyectDAL
     {
+        // Folder of the drugstore interface files (under the service folder) and the trace labels of
+        // each call.
+        private static readonly string PathIntefazFarmacia = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "InterfazFarmacia") + System.IO.Path.DirectorySeparatorChar;
+        private const string SAL_Start = "Inicio", SAL_Error = "Error: ", SAL_End = "Fin";
+
         private string strFileNameDrugStore;
 
         public OrderDAL() : base()
@@ -34,12 +40,12 @@ namespace GarnoVio.SimplitPOS.Controllers
             return value?.Replace("'", "''");
         }
 
-        public Task<TListGeneric_DTO<TInfoEstatus_DTO, Model.OrderModel.GetProdTemplate>> GetProdTemplate(String sKey, String user, String boffice, String lang)
+        public Task<TListGeneric_DTO<TInfoEstatus_DTO, GarnoVio.PelvavexPOS.Model.OrderModel.GetProdTemplate>> GetProdTemplate(String sKey, String user, String boffice, String lang)
         {
-            var oTask = new Task<TListGeneric_DTO<TInfoEstatus_DTO, Model.OrderModel.GetProdTemplate>>(() =>
+            var oTask = new Task<TListGeneric_DTO<TInfoEstatus_DTO, GarnoVio.PelvavexPOS.Model.OrderModel.GetProdTemplate>>(() =>
             {
                 OK();
-                var oResp = new TListGeneric_DTO<TInfoEstatus_DTO, Model.OrderModel.GetProdTemplate>();
+                var oResp = new TListGeneric_DTO<TInfoEstatus_DTO, GarnoVio.PelvavexPOS.Model.OrderModel.GetProdTemplate>();
                 try
                 {
                     var sCnx = TFuncSP.GetCnx(sKey);
@@ -202,7 +208,7 @@ namespace GarnoVio.SimplitPOS.Controllers
 
                     sQuery = Query.OrderQuery.GetProdTemplate;
 
-                    oResp.Data = Get_List_SqlServer<Model.OrderModel.GetProdTemplate>(sCnx, sQuery);
+                    oResp.Data = Get_List_SqlServer<GarnoVio.PelvavexPOS.Model.OrderModel.GetProdTemplate>(sCnx, sQuery);
 
                     if (!IsOK) { oResp.Info.InfoEstatus(Error, SAL_ErrorInternal(lang), System.Net.HttpStatusCode.InternalServerError, TTypeError.WARNING); goto EndFunction; }
                 }
@@ -217,15 +223,15 @@ namespace GarnoVio.SimplitPOS.Controllers
             return oTask;
         }
 
-        public Task<TClassGeneric_DTO<TInfoEstatus_DTO, Model.OrderModel.PostOrder>> PostOrder(String sKey, Model.OrderModel.PostOrder oDto, String lang = "ES")
+        public Task<TClassGeneric_DTO<TInfoEstatus_DTO, GarnoVio.PelvavexPOS.Model.OrderModel.PostOrder>> PostOrder(String sKey, GarnoVio.PelvavexPOS.Model.OrderModel.PostOrder oDto, String lang = "ES")
         {
-            var oTask = new Task<TClassGeneric_DTO<TInfoEstatus_DTO, Model.OrderModel.PostOrder>>(() =>
+            var oTask = new Task<TClassGeneric_DTO<TInfoEstatus_DTO, GarnoVio.PelvavexPOS.Model.OrderModel.PostOrder>>(() =>
             {
                 //Fix Exception DateTime Venezuela
                 System.Threading.Thread.CurrentThread.CurrentCulture
                                             = new System.Globalization.CultureInfo("es-ES"); //Hold the information of our explicit culture
                 OK();
-                var oResp = new TClassGeneric_DTO<TInfoEstatus_DTO, Model.OrderModel.PostOrder>();
+                var oResp = new TClassGeneric_DTO<TInfoEstatus_DTO, GarnoVio.PelvavexPOS.Model.OrderModel.PostOrder>();
                 OnTraza(SAL_Start);
                 try
                 {
@@ -285,7 +291,7 @@ namespace GarnoVio.SimplitPOS.Controllers
                     query = Query.OrderQuery.TransPostOrderHeader + query + strXml;
 
 
-                    var iResult = Tran_Exec_SqlServer(sCnx, query, staticIsFunction: true);
+                    var iResult = Tran_Exec_SqlServer(sCnx, query);
 
 
 

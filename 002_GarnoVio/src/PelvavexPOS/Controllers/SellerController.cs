@@ -4,8 +4,9 @@ using Microsoft.AspNetCore.Cors;
 using Microsoft.AspNetCore.Mvc;
 using GarnoVio.Package;
 using GarnoVio.Package.DTO;
-using GarnoVio.PelvavexPOS.DAL;
+using GarnoVio.SimplitPOS.DAL;
 using GarnoVio.PelvavexPOS.Util;
+using GarnoVio.SimplitPOS.Util;
 
 namespace GarnoVio.PelvavexPOS.Controllers
 {
@@ -32,11 +33,11 @@ namespace GarnoVio.PelvavexPOS.Controllers
         {
             // The empty DTO is created before the try so the catch block always has an object to
             // attach the error status to, even when the DAL call throws.
-            var v_Return = new TListGeneric_DTO<TInfoEstatus_DTO, GarnoVio.PelvavexPOS.Util.GenericInfoModel.GetGenericInfo>();
+            var v_Return = new TListGeneric_DTO<TInfoEstatus_DTO, GarnoVio.SimplitPOS.Util.GenericInfoModel.GetGenericInfo>();
             try
             {
                 // The DAL is disposed when the call finishes, including when it throws.
-                using (var v_cls_DAL = new GarnoVio.PelvavexPOS.DAL.SellerDAL())
+                using (var v_cls_DAL = new SellerDAL())
                 {
                     // The seller list is filtered by the optional name and capped at index
                     // entries, 50 when the caller omits it.
@@ -62,10 +63,10 @@ namespace GarnoVio.PelvavexPOS.Controllers
         [HttpGet]
         public async Task<IActionResult> GetSellersDetail(string id = "", string boffice = "00000")
         {
-            var v_Return = new TClassGeneric_DTO<TInfoEstatus_DTO, GarnoVio.PelvavexPOS.Model.SellersModel.GetSellersDetail>();
+            var v_Return = new TClassGeneric_DTO<TInfoEstatus_DTO, GarnoVio.SimplitPOS.Model.SellersModel.GetSellersDetail>();
             try
             {
-                using (var v_cls_DAL = new GarnoVio.PelvavexPOS.DAL.SellerDAL())
+                using (var v_cls_DAL = new SellerDAL())
                 {
                     // When id is omitted it reaches the DAL as an empty string; boffice falls back
                     // to "00000".

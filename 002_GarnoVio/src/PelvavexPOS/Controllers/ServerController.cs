@@ -6,9 +6,10 @@ using System;
 using System.Threading.Tasks;
 using GarnoVio.Package;
 using GarnoVio.Package.DTO;
-using GarnoVio.PelvavexPOS.DAL;
-using GarnoVio.PelvavexPOS.Model.ServerModel;
+using GarnoVio.SimplitPOS.DAL;
+using static GarnoVio.SimplitPOS.Model.ServerModel;
 using GarnoVio.PelvavexPOS.Util;
+using GarnoVio.SimplitPOS.Util;
 
 namespace GarnoVio.PelvavexPOS.Controllers
 {

@@ -3,12 +3,12 @@ using System.Threading.Tasks;
 using Microsoft.AspNetCore.Cors;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
-using GarnoVio.PelvavexPOS.Model.User;
-using Util.Converter;
+using static GarnoVio.SimplitPOS.Model.User;
 using API.BasicAuth.Attributes;
 using GarnoVio.PelvavexPOS.Util;
-using Util.Token;
-using GarnoVio.PelvavexPOS.Model.UserRest;
+using GarnoVio.SimplitPOS.Util;
+using static GarnoVio.SimplitPOS.Model.UserRest;
+using DAL = GarnoVio.SimplitPOS.DAL;
 using GarnoVio.Package.DTO;
 
 namespace GarnoVio.PelvavexPOS.Controllers

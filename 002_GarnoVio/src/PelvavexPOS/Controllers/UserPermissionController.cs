@@ -3,16 +3,16 @@ using System.Threading.Tasks;
 using Microsoft.AspNetCore.Mvc;
 using GarnoVio.PelvavexPOS.Model;
 using GarnoVio.PelvavexPOS.Util;
-using GarnoVio.PelvavexPOS.Util.GenericInfoModel;
+using GarnoVio.SimplitPOS.Util;
+using static GarnoVio.SimplitPOS.Util.GenericInfoModel;
 using GarnoVio.Package;
 using GarnoVio.Package.DTO;
-using GarnoVio.PelvavexPOS.DAL;
+using GarnoVio.SimplitPOS.DAL;
 using API.BasicAuth.Attributes;
 using Microsoft.AspNetCore.Cors;
 using Newtonsoft.Json;
 using Newtonsoft;
-using static GarnoVio.PelvavexPOS.Util.PermisologyEnum;
-using static GarnoVio.PelvavexPOS.Model.UserPermissionModel;
+using static GarnoVio.SimplitPOS.Model.UserPermissionModel;
 
 namespace GarnoVio.PelvavexPOS.Controllers
 {

@@ -5,7 +5,7 @@ using GarnoVio.Package;
 using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
 using GarnoVio.Package.LINQ;
-using Resources = CalvoTia.GarnoVio.PelvavexPOS.Message.Message;
+using Resources = CalvoTia.GarnoVio.SimplitPOS.Message.Message;
 using static GarnoVio.PelvavexPOS.Model.CashBoxModel;
 using GarnoVio.SimplitPOS.Query;
 using CalvoTia.GarnoVio.SimplitPOS.Models.CashBox;

@@ -24,6 +24,24 @@ namespace GarnoVio.SimplitPOS.DAL
 {
     public partial class CashBoxDAL : TBase_ExecScript_DAL
     {
+        // Hidden value: the name of the trace file ImpTraza writes is hidden in the first commit and not
+        // decoded here; the member holds its type's default.
+        private static readonly string c5585c362f56d009bc3337195bedf0463 = "";
+
+        // Section of the configuration read for the cash box, the count at which a close exists,
+        // and the formats of turn hours and trace stamps.
+        private static class Enums
+        {
+            internal const string CashBox = "CashBox";
+            internal const int Exist = 0;
+        }
+
+        private static class Formats
+        {
+            internal const string HourMinuteAndSeconds = "HH:mm:ss";
+            internal const string DateTimeSpSave = "yyyy-MM-dd HH:mm:ss";
+        }
+
          
         /// <summary>
         /// Reads the manual withdrawals of one register for a branch office. "00000" is used when

@@ -3,6 +3,7 @@ using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
 using GarnoVio.PelvavexPOS.Model;
 using GarnoVio.SimplitPOS.Query;
+using GarnoVio.SimplitPOS.Model;
 
 namespace GarnoVio.SimplitPOS.DAL
 {
@@ -23,7 +24,7 @@ namespace GarnoVio.SimplitPOS.DAL
                                 res = new TListGeneric_DTO<TInfoEstatus_DTO, CategoryModel.Category>();
                         try
                         {
-                            string cnx = GetCnx(sKey);
+                            string cnx = TFuncSP.GetCnx(sKey);
                             name = name.Replace(StringTable.Get(16030), StringTable.Get(3519810));
                             boffice = boffice?.Replace("'", "''");
                             string query = CategoryQuery.GetCategory;
@@ -72,7 +73,7 @@ namespace GarnoVio.SimplitPOS.DAL
                                 res = new TClassGeneric_DTO<TInfoEstatus_DTO, CategoryModel.CategoryDetail>();
                         try
                         {
-                            string cnx = GetCnx(sKey);
+                            string cnx = TFuncSP.GetCnx(sKey);
                             id = id?.Replace("'", "''");
                             boffice = boffice?.Replace("'", "''");
                             

@@ -4,6 +4,7 @@ using GarnoVio.Package.LINQ;
 using GarnoVio.Package.DAL;
 using GarnoVio.PelvavexPOS.Model;
 using GarnoVio.SimplitPOS.Query;
+using GarnoVio.SimplitPOS.Model;
 
 namespace GarnoVio.SimplitPOS.DAL
 {

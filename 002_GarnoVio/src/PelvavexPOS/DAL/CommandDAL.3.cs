@@ -7,6 +7,8 @@ using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
 using GarnoVio.PelvavexPOS.Model;
 using GarnoVio.SimplitPOS.Query;
+using GarnoVio.SimplitPOS.Model;
+using System.Data;
 
 namespace GarnoVio.SimplitPOS.DAL
 {
@@ -242,5 +244,15 @@ namespace GarnoVio.SimplitPOS.DAL
             }
             return _oResp;
         }
+
+        // Execution helpers of the digital command screens over the base class: ConnectionStatus
+        // tells whether the last batch ran.
+        private const string cErrorNotCreateCon = "No se pudo conectar con la base de datos";
+
+        private DataSet execSelectStoreProcedure(string sCnx, string sSql, bool bIsValidarPrimeraTabla, bool bIsUsarPlantilla) => Get_DataSet_SqlServer(sCnx, sSql, bIsValidarPrimeraTabla, bIsUsarPlantilla);
+
+        private object execInsUpdDltStoreProcedure(string sCnx, string sSql, bool bIsUsarPlantilla) => Get_Scalar_SqlServer(sCnx, sSql, bIsUsarPlantilla);
+
+        private bool ConnectionStatus() => IsOK;
     }
 }

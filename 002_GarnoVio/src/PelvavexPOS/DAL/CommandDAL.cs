@@ -12,6 +12,8 @@ using GarnoVio.PelvavexPOS.Model;
 using GarnoVio.PelvavexPOS.Util;
 using GarnoVio.SimplitPOS.Query;
 using static GarnoVio.SimplitPOS.Util.GenericInfoModel;
+using GarnoVio.Project;
+using GarnoVio.SimplitPOS.Model;
 
 namespace GarnoVio.SimplitPOS.DAL
 {
@@ -39,7 +41,7 @@ namespace GarnoVio.SimplitPOS.DAL
                     if (oDBMSQLite.Error == 0)
                     {
                         // Proceso se corre cada x commands insertado
-                        var oPool = GetPoolOfCommand();
+                        var oPool = GetListQueueCommand();
 
                         // Control de insercion de trazas despues de 1000 reg
                         int nCount = oPool.Count;
@@ -99,7 +101,7 @@ namespace GarnoVio.SimplitPOS.DAL
                             if (bInc)
                             {
                                 // Lanzamos el proceso
-                                var oInfoStatus = PrintPool();
+                                var oInfoStatus = TinyPostCommandQueue();
 
                                 if (!oInfoStatus.IsOK)
                                 {
@@ -128,7 +130,7 @@ namespace GarnoVio.SimplitPOS.DAL
             _oResp = new TInfo_Anonymous_DTO();
             try
             {
-                var oInfoStatus = PrintPool();
+                var oInfoStatus = TinyPostCommandQueue();
 
                 if (!oInfoStatus.IsOK)
                 {
@@ -190,7 +192,7 @@ namespace GarnoVio.SimplitPOS.DAL
                     if (oDBMSQLite.Error == 0)
                     {
                         // Proceso se corre cada x commands insertado
-                        var oPool = GetPoolOfCommand();
+                        var oPool = GetListQueueCommand();
 
                         // Control de insercion de trazas despues de 1000 reg
                         int nCount = oPool.Count;
@@ -276,7 +278,7 @@ namespace GarnoVio.SimplitPOS.DAL
         {
             var info = new TInfoEstatus_DTO();
 
-            var oPool = GetPoolOfCommand();
+            var oPool = GetListQueueCommand();
 
             if (!THelperValidate.TIsNullOrEmpty(oPool))
             {
@@ -314,14 +316,14 @@ namespace GarnoVio.SimplitPOS.DAL
                         if (oPrinter.PrintFreeForm(item.Format, item.PrinterName, Resources.Validacion.NOMBREIMP, Resources.Validacion.DEVINIP, Resources.Validacion.EMPRESAMAYOR, Resources.Validacion.EMPRESARIF, Resources.Validacion.FRANQUICIADO, $"{item.NumeroD}").Item1 == 0)
                         {
                             //borra el registro el registro
-                            RemoveQueueCommandById(item);
+                            DeleteQueueCommand(item);
                         }
                         else
                         {
                             if (oPrinter.PrintFreeForm(item.Format, item.PrinterName, Resources.Validacion.NOMBREIMP, Resources.Validacion.DEVINIP, Resources.Validacion.EMPRESAMAYOR, Resources.Validacion.EMPRESARIF, Resources.Validacion.FRANQUICIADO, $"{item.NumeroD}").Item1 == 0)
                             {
                                 //borra el registro el registro
-                                RemoveQueueCommandById(item);
+                                DeleteQueueCommand(item);
                             }
                             else
                             {
@@ -335,7 +337,7 @@ namespace GarnoVio.SimplitPOS.DAL
                     }
 
                     // Si luego de hacer cola de print comments y commands, vuelvo a consultar si hay elchado pending nuevo, para poder manejar los TimeOut por rutinas.
-                    oPool = GetPoolOfCommand();
+                    oPool = GetListQueueCommand();
 
                     if (!info.IsOK) break;
                 }
@@ -413,6 +415,35 @@ namespace GarnoVio.SimplitPOS.DAL
             }
 
             return (nStatus, sMsg);
+        }
+
+        /// <summary>
+        /// Texts of the command queue: messages, trace prefixes, the command statuses compared with
+        /// command.status, the placeholders of CommandQuery.ConfirmPrint and the header values handed
+        /// to the free-form printer (empty, as the queue printing in CommandDAL.cs hands them).
+        /// </summary>
+        private static class Resources
+        {
+            internal static class Validacion
+            {
+                internal const string DATOS_INCOMPLETOS = "Datos incompletos";
+                internal const string ERROR_INTERNO = "Error interno";
+                internal const string VER_PROCESO = "Proceso de cola, comanda:";
+                internal const string INFO_SQLITE_PRINT = "Imprimiendo de la cola: ";
+                internal const string QUEUE_EMPTY_LIST = "No se pudo imprimir la cola de comandas";
+                internal const string QUEUE_ERROR_CONFIRM_PRINT = "Error al confirmar la impresion: ";
+                internal const string QUEUE_PRINT_COMMAND = "Error al imprimir la comanda: ";
+                internal const string SUFFIX_SEP = " - ";
+                internal const string SENDTOKITCHEN = "Enviada";
+                internal const string PENDING = "Pendiente";
+                internal const string FIELD_TRANPRINT = "@TranPrint";
+                internal const string FIELD_IDCOMMAND = "@IdCommand";
+                internal const string NOMBREIMP = "";
+                internal const string DEVINIP = "";
+                internal const string EMPRESAMAYOR = "";
+                internal const string EMPRESARIF = "";
+                internal const string FRANQUICIADO = "";
+            }
         }
     }
 }

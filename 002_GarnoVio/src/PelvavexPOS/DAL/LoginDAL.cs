@@ -13,6 +13,7 @@ using GarnoVio.Package.DTO;
 using System.Data;
 using GarnoVio.PelvavexPOS.Model;
 using GarnoVio.SimplitPOS.Query;
+using GarnoVio.Project;
 
 namespace GarnoVio.SimplitPOS.DAL
 {

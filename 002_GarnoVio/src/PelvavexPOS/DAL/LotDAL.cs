@@ -11,11 +11,18 @@ using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
 using GarnoVio.PelvavexPOS.Model;
 using GarnoVio.SimplitPOS.Query;
+using GarnoVio.SimplitPOS.Model;
 
 namespace GarnoVio.SimplitPOS.DAL
 {
     public class LotDAL : TBase_ExecScript_DAL
     {
+        // Error number of a failed lot read (the default of InternalServerError).
+        private static class ErrorDef
+        {
+            internal const int ITEM_LANDED_COST = 1;
+        }
+
 
 
         //=======================================================================================

@@ -18,11 +18,23 @@ using Newtonsoft.Json;
 using GarnoVio.SimplitPOS.Query;
 using static GarnoVio.SimplitPOS.Model.ConfigModel;
 using CalvoTia.GarnoVio.SimplitPOS.Message;
+using GarnoVio.SimplitPOS.Model;
 
 namespace GarnoVio.SimplitPOS.DAL
 {
     public class MultiCurrencyDAL : TBaseProyectDAL
     {
+        // Error number of a failed denomination save and the error kind of a failed exchange procedure.
+        private static class CodError
+        {
+            internal const int C30030 = 30030;
+        }
+
+        private static class TypeErrorSP
+        {
+            internal const TTypeError ERROR_IN_BDD = TTypeError.Err_Bd;
+        }
+
         public MultiCurrencyDAL() : base()
         {
 

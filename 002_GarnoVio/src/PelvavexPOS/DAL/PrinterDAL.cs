@@ -11,8 +11,8 @@ using GarnoVio.PelvavexPOS.Util;
 using GarnoVio.Package.LINQ;
 using GarnoVio.Package.UTIL;
 using GarnoVio.Package.DAL;
-using GetGenericInfo = GarnoVio.PelvavexPOS.Util.GenericInfoModel.GetGenericInfo;
-using GetPrinProd = GarnoVio.PelvavexPOS.Model.PrinterModel.GetPrinProd;
+using GetGenericInfo = GarnoVio.SimplitPOS.Util.GenericInfoModel.GetGenericInfo;
+using GetPrinProd = GarnoVio.SimplitPOS.Model.PrinterModel.GetPrinProd;
 using GarnoVio.SimplitPOS.Query;
 
 namespace GarnoVio.SimplitPOS.DAL

@@ -13,6 +13,17 @@ namespace GarnoVio.SimplitPOS.DAL
     /// </summary>
     public class TReportsSAINT_DAL : TInfoEstatus_DTO
     {
+        // Parameter names of the procedure that saves a report format.
+        private static class ParamCons
+        {
+            internal const string FolderId = "@FolderId";
+            internal const string ItemName = "@ItemName";
+            internal const string ItemSize = "@ItemSize";
+            internal const string ItemType = "@ItemType";
+            internal const string DateModified = "@DateModified";
+            internal const string Template = "@Template";
+        }
+
         public TReportsSAINT_DAL() { }
 
         /// <summary>

@@ -129,6 +129,8 @@ namespace GarnoVio.PelvavexPOS.Model
 		public class PostCashBox
 		{
 			private int _id; public int id { get { return _id; } set { _id = value; } }
+			/// <summary>The module the request comes from; the controller compares it with the cash-count (Arqueo) flag.</summary>
+			public int IdModuleC { get; set; }
 			private string _user; public string user { get { return _user; } set { _user = value; } }
 			private string _userS; public string userS { get { return _userS; } set { _userS = value; } }
 			private string _bOffice; public string bOffice { get { return _bOffice; } set { _bOffice = value; } }

@@ -8,5 +8,7 @@ namespace GarnoVio.PelvavexPOS.Model
         /// Defaults to the extension .txt when no format extension is given.
         /// </summary>
         public string Ext { get; set; } = ".txt";
+        /// <summary>Handed to the format validation as its UpdateAll flag.</summary>
+        public bool Crypt { get; set; }
     }
 }

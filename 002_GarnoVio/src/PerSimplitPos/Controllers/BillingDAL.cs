@@ -10,6 +10,7 @@ using System.Threading.Tasks;
 using GarnoVio.Spooler.DTO;
 using GarnoVio.PerSimplitPos.Controllers;
 using GarnoVio.PerSimplitPos.Model;
+using GarnoVio.PerPelvavexPos.Model;
 using System.Diagnostics;
 
 namespace GarnoVio.PerSimplitPos.Controllers
@@ -143,6 +144,9 @@ namespace GarnoVio.PerSimplitPos.Controllers
             }
             return oInfo;
         }
+
+        private string TSerializeObjectOrDefault(object oObj) { return THelperJson.TSerializeObjectOrDefault(oObj); }
+        private T TDeserializeObjectOrDefault<T>(string sJson) where T : class { return THelperJson.TDeserializeObjectOrDefault<T>(sJson); }
 
         /// <summary>
         /// Copies the DTO by serializing it and deserializing into the table type, so properties

@@ -56,7 +56,7 @@ namespace GarnoVio.PerSimplitPos.Controllers
         public async Task<IActionResult> GetConfigDB()
         {
             string strApiKey = GetAuthKey();
-            TClassGeneric_DTO<TInfoEstatus_DTO, Model.TblConfigSpooler> oResponseModel = new TClassGeneric_DTO<TInfoEstatus_DTO, Model.TblConfigSpooler>();
+            TClassGeneric_DTO<TInfoEstatus_DTO, PerPelvavexPos.Model.TblConfigSpooler> oResponseModel = new TClassGeneric_DTO<TInfoEstatus_DTO, PerPelvavexPos.Model.TblConfigSpooler>();
             try
             {
                 using (ConfigDAL oDAL = new ConfigDAL())

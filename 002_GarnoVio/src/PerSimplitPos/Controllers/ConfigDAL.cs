@@ -8,8 +8,8 @@ using GarnoVio.Package.DAL;
 using GarnoVio.PerSimplitPos.Model;
 using System.Net;
 using System.IO.Ports;
-using GarnoVio.PerSimplitPos.Query;
-using GarnoVio.Package.Firebirdsql;
+using GarnoVio.PerPelvavexPos.Query;
+using GarnoVio.PerPelvavexPos.Model;
 using GarnoVio.Package.LINQ;
 using System.Data.SqlClient;
 using GarnoVio.Package.SQLite;
@@ -377,7 +377,7 @@ namespace GarnoVio.PerSimplitPos.Controllers
             TblConfigSpooler oUC = new TblConfigSpooler();
 
             #region Guarda todo en sqlite bd local            
-            oUC.JsonConfig = THelperJson.TSerializeObjectOrDefault<TConf>(oDTO);
+            oUC.JsonConfig = THelperJson.TSerializeObjectOrDefault(oDTO);
             #endregion
 
             return oUC;
@@ -388,7 +388,7 @@ namespace GarnoVio.PerSimplitPos.Controllers
             TblConfigPayMet oUC = new TblConfigPayMet();
 
             #region Guarda todo en sqlite bd local
-            oUC.JsonConfigPM = THelperJson.TSerializeObjectOrDefault<iPag>(oDTO.iPag);
+            oUC.JsonConfigPM = THelperJson.TSerializeObjectOrDefault(oDTO.iPag);
             #endregion
 
             return oUC;

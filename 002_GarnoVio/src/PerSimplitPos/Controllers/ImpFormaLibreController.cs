@@ -1,4 +1,3 @@
-using GarnoVioCounter = GarnoVio.SimplitPOS.Util.Util_GarnoVioCounter;
 using Microsoft.AspNetCore.Cors;
 using Microsoft.AspNetCore.Mvc;
 using System;
@@ -6,9 +5,6 @@ using System.Threading.Tasks;
 
 using GarnoVio.Package;
 using GarnoVio.Package.DTO;
-using GarnoVio.Package.JPA.Util;
-using GarnoVio.Package.Util;
-using GarnoVio.Package.Util.Dicionario;
 using TfhkaNet.IF.VE;
 using GarnoVio.SimplitPOS.Util;
 using GarnoVio.Spooler;

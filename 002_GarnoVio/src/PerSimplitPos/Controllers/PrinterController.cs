@@ -158,7 +158,7 @@ namespace GarnoVio.PerSimplitPos.Controllers
 
         [Route("FormatTrans")]
         [HttpPost]
-        public async Task<IActionResult> FormatTrans([FromBody]GarnoVio.PerSimplitPos.Model.TFormatTrans obj)
+        public async Task<IActionResult> FormatTrans([FromBody]GarnoVio.PerPelvavexPos.Model.TFormatTrans obj)
         {
             // This endpoint reports through the inherited _oResp field and TReturnHttpAnonymous,
             // not a local status DTO. Assigning a new instance here keeps earlier state out of
@@ -224,7 +224,7 @@ namespace GarnoVio.PerSimplitPos.Controllers
             try
             {
                 using (var _internal = new GarnoVio.Spooler.TPublic())
-                    info = _internal.AdvancePay(obj, GetAuthKey(), true, lang);
+                    info = _internal.AdvancePay(obj, GetAuthKey(), 1, lang);
             }
             catch (Exception ex)
             {

@@ -9,6 +9,8 @@ using GarnoVio.Package.DTO;
 using GarnoVio.Package;
 using GarnoVio.Spooler.FE.CO;
 using GarnoVio.SimplitPOS.Util;
+using PrintJson = GarnoVio.Spooler.DTO.PrintJson;
+using TConf = GarnoVio.Spooler.DTO.TConf;
 
 namespace GarnoVio.PerSimplitPos.Controllers
 {

@@ -1,5 +1,5 @@
 using GarnoVio.SimplitPOS.Util;
-using GarnoVio.SimplitPOS.Util.GenericInfoModel;
+using static GarnoVio.SimplitPOS.Util.GenericInfoModel;
 
 namespace GarnoVio.PerSimplitPos.Model
 {

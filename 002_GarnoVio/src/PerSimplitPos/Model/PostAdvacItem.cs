@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using GarnoVio.PerPelvavexPos.Model;
 
 namespace GarnoVio.PerSimplitPos.Model
 {

@@ -3,11 +3,10 @@ using System.Threading.Tasks;
 using API.BasicAuth.Attributes;
 using Microsoft.AspNetCore.Cors;
 using Microsoft.AspNetCore.Mvc;
-using GarnoVio.Package.BLL;
 using GarnoVio.Package.DTO;
 using GarnoVio.Project.BLL;
 
-namespace GarnoVio.Project.API
+namespace GarnoVio.Project
 {
 
 	[EnableCors("AllowAllHeaders")]

@@ -14,6 +14,12 @@ namespace GarnoVio.Project.BLL
 	/// </summary>
 	public class ConfigCorrelative_BLL : TBase_GarnoVioProject
 	{
+        /// <summary>Debug traces follow the "_TRAZA_QUERYS" setting; queries run on the BLL's
+        /// own connection; messages come in the BLL's language.</summary>
+        private bool DEBUG { get { return TBase_DBHelper.DEBUG == 1; } }
+        private const bool USE_SEPARATE_STRING_CONN = false;
+        private TLanguageMessages oLanguage { get { return new TLanguageMessages(Lang); } }
+
         #region Global Vars
         /// <summary>
         /// This name is used only in error messages, to say which master table the failing step

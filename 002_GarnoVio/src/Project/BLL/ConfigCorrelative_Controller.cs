@@ -1,10 +1,8 @@
-using API.Controllers.Base;
 using Microsoft.AspNetCore.Cors;
 using Microsoft.AspNetCore.Mvc;
 using System;
 using System.Threading.Tasks;
 using GarnoVio.Package.DTO;
-using GarnoVio.Project.DAL;
 using GarnoVio.Project.Model;
 
 namespace GarnoVio.Project.BLL

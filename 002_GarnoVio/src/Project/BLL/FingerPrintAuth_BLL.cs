@@ -5,6 +5,7 @@ using GarnoVio.Package.DTO;
 using GarnoVio.Project.Model;
 using GarnoVio.SimplitPOS.DAL;
 using GarnoVio.SimplitPOS.Model;
+using CalvoTia.GarnoVio.SimplitPOS.Message;
 using System.Data.SqlClient;
 using GarnoVio.Package.DAL;
 namespace GarnoVio.Project.BLL
@@ -52,7 +53,7 @@ namespace GarnoVio.Project.BLL
                             using (var dalLocal = new ConfigSpDAL(Key))
                             {
                                 (var nRC, var sMsg, var oData) = dalLocal.GetConfigSPV2();
-                                if (nRC == Message.OK)
+                                if (nRC == TConstant.COD_OK)
                                 {
                                     // Data carries the comparison result, so a wrong PIN is still
                                     // a successful response with false. Only a failed lookup or an

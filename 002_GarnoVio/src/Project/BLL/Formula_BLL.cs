@@ -18,6 +18,10 @@ namespace GarnoVio.Project.BLL
         public Formula_BLL(string sKey, string sLang) : base(sKey, sLang) { }
         ~Formula_BLL() { }
 
+        /// <summary>Name written in the traces of this BLL, and the prefix of an exception trace.</summary>
+        private string _sMethod { get { return GetType().Name; } }
+        private const string _sExcepcion = "Exception: ";
+
         #region Public Methods
         public Task<TInfo_Anonymous_DTO> GetFormulaDetail(string sCodItem, byte nType)
         {

@@ -6,7 +6,7 @@ using Microsoft.AspNetCore.Cors;
 using Microsoft.AspNetCore.Mvc;
 using GarnoVio.Package.DTO;
 using GarnoVio.Project.BLL;
-using GarnoVio.Project.Model.HotKey;
+using static GarnoVio.Project.Model.HotKey;
 
 namespace GarnoVio.Project.BLL
 {

@@ -16,7 +16,6 @@ using CalvoTia.GarnoVio.SimplitPOS.Message;
 using GarnoVio.SimplitPOS.Model;
 using static GarnoVio.SimplitPOS.Model.ConfigModel;
 using static GarnoVio.SimplitPOS.Model.ConfigStationModel;
-using static GarnoVio.Package.ExtCompare;
 
 namespace GarnoVio.Project.BLL
 {

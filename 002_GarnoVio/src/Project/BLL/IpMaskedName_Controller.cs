@@ -6,8 +6,7 @@ using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Cors;
 
 using GarnoVio.Package.DTO;
-using GarnoVio.Package.ENU;
-using GarnoVio.Project.Model.EstationIpName;
+using static GarnoVio.Project.Model.EstationIpName;
 
 namespace GarnoVio.Project.BLL {
     /// <summary>

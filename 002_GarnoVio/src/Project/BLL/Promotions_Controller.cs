@@ -3,7 +3,7 @@ using Microsoft.AspNetCore.Mvc;
 using System;
 using System.Threading.Tasks;
 using GarnoVio.Package.DTO;
-using GarnoVio.Project.Model.Promotions_DTO;
+using static GarnoVio.Project.Model.Promotions_DTO;
 
 namespace GarnoVio.Project.BLL
 {

@@ -17,6 +17,11 @@ namespace GarnoVio.Project.BLL
 {
     public class SITEF_BLL : TBase_GarnoVioProject
     {
+        private const string MSJ_AUTENT = "Error de autenticación con el servicio SiTef.";
+        private const string MSJ_ERROR = "Error en la base de datos local de bancos SiTef.";
+        private const string MSJ_DATA_ERROR = "Error en los datos del pago SiTef.";
+        private const string MSJ_GET_DB = "Error consultando los bancos en la base de datos.";
+
         public SITEF_BLL(string key) : base(key)
         { }
 

@@ -10,8 +10,8 @@ using System.Net;
 namespace GarnoVio.Project.BLL
 {
     /// <summary>
-    /// Base for controllers that take the caller's key from HttpContext.Items["Key"], which has to
-    /// be filled before the action runs.
+    /// Base for controllers that take the caller's key from HttpContext.Items["clientId"], which the
+    /// BasicAuthorize filter fills before the action runs.
     /// </summary>
     public abstract class TBaseGeneric_Controller : Controller
     {
@@ -41,7 +41,7 @@ namespace GarnoVio.Project.BLL
 
             try
             {
-                sKeys = this.HttpContext.Items["Key"].ToString();
+                sKeys = this.HttpContext.Items["clientId"].ToString();
 
                 if (THelperValidate.TIsNullOrEmpty(sKeys))
                     throw new Exception("Credenciales incorrectas");
@@ -62,7 +62,7 @@ namespace GarnoVio.Project.BLL
             try
             {
 
-                Key = this.HttpContext.Items["Key"].ToString();
+                Key = this.HttpContext.Items["clientId"].ToString();
 
                 if (THelperValidate.TIsNullOrEmpty(Key))
                     throw new Exception("Credenciales incorrectas");
@@ -125,6 +125,29 @@ namespace GarnoVio.Project.BLL
         protected virtual IActionResult TReturnHttpAnonymous(HttpStatusCode oStatusCode, Object oData)
         {
             return StatusCode((int)oStatusCode, oData);
+        }
+
+        /// <summary>Language of the request: query "lang", "ES" when absent (as the actions' lang = "ES").</summary>
+        protected string GetLang()
+        {
+            string sLang = Request?.Query["lang"];
+            return string.IsNullOrEmpty(sLang) ? "ES" : sLang;
+        }
+
+        /// <summary>Trace of the running action: OnTraza starts it under the action's name, OnMsgBox adds an error to it and to the error log.</summary>
+        public TTraza_DTO Traza { get; set; }
+
+        protected void OnTraza([System.Runtime.CompilerServices.CallerMemberName] string sMetodo = "")
+        {
+            Traza = new TTraza_DTO(sMetodo);
+        }
+
+        protected void OnMsgBox(string sMensaje)
+        {
+            if (Traza == null)
+                Traza = new TTraza_DTO();
+            Traza.OnTraza(sMensaje);
+            GarnoVio.Package.UTIL.THelperLog.LogWrite("Error - ", sMensaje, true, true);
         }
     }
 

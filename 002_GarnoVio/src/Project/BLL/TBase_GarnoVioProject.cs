@@ -21,7 +21,7 @@ namespace GarnoVio.Project.BLL
     {
         private string _sKey;
 
-        private string _sBD;
+        protected string _sBD;
 
         private string _sLicense;
 
@@ -32,6 +32,31 @@ namespace GarnoVio.Project.BLL
         public TInfo_Anonymous_DTO _oResp = new TInfo_Anonymous_DTO();
 
         internal string _sLang = "es-VE";
+
+        /// <summary>Answer of a BLL whose work ended in an exception.</summary>
+        protected string ExceptionErrorMessage_EN { get { return "An unexpected error occurred."; } }
+
+        /// <summary>
+        /// File flag of the sale API (setting GARNOVIO_FLAGFILEAPI, on unless "0"/"false"): sale
+        /// deletions also remove the sale's merchant records and traces carry the date.
+        /// </summary>
+        protected bool getFlagFileApi()
+        {
+            string sValue = THelperApp.GetAppsetting("FlagFileApi").Trim();
+            return !(sValue == "0" || sValue.Equals("false", StringComparison.OrdinalIgnoreCase));
+        }
+
+        /// <summary>Non-fiscal documents print on their own (setting GARNOVIO_AUTOMATICPRINTNOFISCAL, off unless 1/true).</summary>
+        protected bool getAutomaticPrintNoFiscal()
+        {
+            return THelperApp.CheckParameter("AutomaticPrintNoFiscal");
+        }
+
+        /// <summary>Language of the answers, as given to the constructor.</summary>
+        protected string Lang { get { return _sLang; } }
+
+        /// <summary>Name of the running application, sent back in the logs of failed requests.</summary>
+        protected string IApp { get { return AppDomain.CurrentDomain.FriendlyName; } }
 
         public TBase_GarnoVioProject()
         {
@@ -258,6 +283,17 @@ namespace GarnoVio.Project.BLL
             TGeneric_Model oJson, bool bIsServerCertificateCustomValidation = false)
         {
             return InvokeApi(sMet, THelperJson.TSerializeObjectOrDefault(oJson), "POST", bIsServerCertificateCustomValidation);
+        }
+
+        /// <summary>
+        /// Sends a stored document to its API (verb, url, request) through InvokeApi and answers
+        /// with the HTTP code, the message (the document id when the call gave none) and the
+        /// response text.
+        /// </summary>
+        public (HttpStatusCode CodeHttp, string Mensaje, string Respuesta) OpeHttpClientSync(string sType, string sUrl, string sAuthorization, string sRequest, string sId)
+        {
+            var oResult = InvokeApi(sUrl, sRequest, sType);
+            return (oResult.nHttpCode, string.IsNullOrEmpty(oResult.oMensaje) ? sId : oResult.oMensaje, oResult.sRespuesta);
         }
 
         public virtual void Set_Notif_Error_Message(string sMessage)

@@ -17,15 +17,15 @@ namespace GarnoVio.Project.BLL
         #endregion
 
         /// <summary>
-        /// Runs the express cash-register closing in the background; the result is whatever Salir
-        /// returns.
+        /// Runs the express cash-register closing of all sellers from the local sales history in
+        /// the background.
         /// </summary>
         public Task<TInfo_Anonymous_DTO> Post(String sDate)
         {
             Task<TInfo_Anonymous_DTO> Task_Resultado = new Task<TInfo_Anonymous_DTO>(() =>
             {
 
-                return this.Salir();
+                return this.TMain_CierreDeCaja_AllVendor(sDate);
             });
             // The task is built cold and started here, so callers get a running task and must not
             // call Start on it again, which would throw InvalidOperationException.
@@ -35,15 +35,15 @@ namespace GarnoVio.Project.BLL
 
         
         /// <summary>
-        /// Online variant of the closing; it also resolves to the result of Salir on a background
-        /// task.
+        /// Online variant of the closing: it builds the closing from the ERP database on a
+        /// background task.
         /// </summary>
         public Task<TInfo_Anonymous_DTO> PostOnline(String sDate)
         {
             Task<TInfo_Anonymous_DTO> Task_Resultado = new Task<TInfo_Anonymous_DTO>(() =>
             {
 
-                return this.Salir();
+                return this.TGenerarCierreDeCaja(sDate);
             });
             Task_Resultado.Start();
             return Task_Resultado;

@@ -15,6 +15,7 @@ using GarnoVio.SimplitPOS.Model;
 using static GarnoVio.SimplitPOS.Model.SalesModel;
 using GarnoVio.Project.BLL;
 using GarnoVio.Project.Model;
+using GarnoVio.PelvavexPOS.Model;
 
 namespace GarnoVio.Project.BLL
 {

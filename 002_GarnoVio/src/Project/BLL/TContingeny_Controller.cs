@@ -1,7 +1,6 @@
 using System.Threading.Tasks;
 using GarnoVio.Project.Model;
 using GarnoVio.Project.DataAccess;
-using GarnoVio.Module.BasicDAL;
 using API.BasicAuth.Attributes;
 using Microsoft.AspNetCore.Cors;
 using Microsoft.AspNetCore.Mvc;

@@ -7,11 +7,17 @@ using GarnoVio.Package;
 using GarnoVio.Package.DTO;
 using GarnoVio.Project.Model;
 using GarnoVio.SimplitPOS.Query;
+using static GarnoVio.Project.Model.TCxc_Model;
 
 namespace GarnoVio.Project.BLL
 {
     public class TCxc_BLL : TBase_GarnoVioProject
     {
+        /// <summary>Options of this BLL's queries: the read object is validated and the SQL runs
+        /// without the template.</summary>
+        private bool OnTraza() { return true; }
+        private bool OnTrazaResult() { return false; }
+
         /// <summary>
         /// Constructor
         /// </summary>

@@ -13,6 +13,10 @@ namespace GarnoVio.Project.BLL
 {
 	public class TDenominationVE_BLL : TBase_GarnoVioProject
 	{
+		/// <summary>The queries of this BLL skip the first-table check and run inside the SQL template.</summary>
+		private const bool BD_SCHEMA_OFF = false;
+		private const bool BD_LOG_ON = true;
+
 		public TDenominationVE_BLL() : base()
 		{
 				}

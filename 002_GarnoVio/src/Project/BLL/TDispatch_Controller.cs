@@ -4,7 +4,7 @@ using Microsoft.AspNetCore.Cors;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using GarnoVio.Package.DTO;
-using GarnoVio.SimplitPOS.Model.TDispatch;
+using static GarnoVio.SimplitPOS.Model.TDispatch;
 
 namespace GarnoVio.Project.BLL {
     /// <summary>

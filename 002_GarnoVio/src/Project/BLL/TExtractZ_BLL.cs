@@ -23,6 +23,56 @@ namespace GarnoVio.Project.BLL
         public TExtractZ_BLL(string sKey) : base(sKey) { }
         public TExtractZ_BLL(string sKey, string sLang) : base(sKey, sLang) { }
 
+        /// <summary>Validation state of the request, set by the controller; valid when not set.</summary>
+        public Microsoft.AspNetCore.Mvc.ModelBinding.ModelStateDictionary ModelState { get; set; } = new Microsoft.AspNetCore.Mvc.ModelBinding.ModelStateDictionary();
+
+        /// <summary>
+        /// Turns the Z reports of one printer (read from it, or given as stored rows) into SAZRP
+        /// rows and loads them into SQL Server. Offline loads also keep the source data in the
+        /// local store, marked as synced.
+        /// </summary>
+        private (int, string) TheFactoryVE(string sCnx, string sModel, string sNAH, List<ReportData> oData, List<TReportZ_Model> oDataTAZ, bool bOffLine, string sStationId, int nTimeout)
+        {
+            var oSet = SetData(sModel, sNAH, oData, oDataTAZ);
+            if (oSet.Item1 != TResult.Ok)
+            {
+                return (oSet.Item1, oSet.Item2);
+            }
+
+            var oInsert = TInsertTable_SAZRP(sCnx, oSet.Item3);
+            if (oInsert.Item1 != TResult.Ok)
+            {
+                return oInsert;
+            }
+
+            if (!bOffLine)
+            {
+                return oInsert;
+            }
+
+            return THelperApp.TInsertExtractZ(new TExtractZ_OffLine_Model
+            {
+                DateRecords = DateTime.Now,
+                StationId = sStationId,
+                Model = sModel,
+                NAH = sNAH,
+                LastZ = oSet.Item3.Count == 0 ? 0 : oSet.Item3.Max(x => x.NroZ),
+                Json = THelper_Encrypt_Compress.TCompress_Encrypt(oSet.Item4),
+                IsSync = true
+            });
+        }
+
+        /// <summary>Answer of the REST call: the code, the reference text, the protocol flag and the data.</summary>
+        private TInfo_Anonymous_DTO Json_DTO(int nResult, string sReference, string sProtocol, object oData)
+        {
+            if (nResult == TResult.Ok)
+            {
+                _oResp.OK();
+            }
+            _oResp.Data = new { result = nResult, reference = sReference, protocol = sProtocol, data = oData };
+            return _oResp;
+        }
+
         /// <summary>
         /// Converts printer Z reports into SAZRP rows and returns them with the JSON of the source
         /// reports. When oData has items, any oDataTAZ passed in is discarded and rebuilt from
@@ -198,8 +248,8 @@ namespace GarnoVio.Project.BLL
                             // DataTable columns follow TExtractZ_Model properties, so renaming a
                             // property changes the bulk copy column mapping.
                             oData_DAL.SqlBulkCopy(THelperConvert.TConvertListToDataTableOrDefault<TExtractZ_Model>(oData), @sCnx, THelperApp.TClassName);
-                            // Error codes 1 and 2 from the bulk copy both count as success; any
-                            // other code stops the duplicate cleanup and insert.
+                            // The bulk copy's success (Returns_1) and warning (Returns_2) codes both
+                            // count as done; any other code stops the duplicate cleanup and insert.
                             if (THelperValidate.TIn(oData_DAL.Error, (int)TypeReturns.Returns_1, (int)TypeReturns.Returns_2) == false)
                             {
                                 TSetError((int)TypeWarning.Runtime_Exception, oData_DAL.MensajeDev);
@@ -267,8 +317,8 @@ namespace GarnoVio.Project.BLL
                         //Insert Data SAZRP
                         using (var oData_DAL = new TBulkCopy_DAL())
                         {
-                            // Uses the same TClassName destination and accepted codes (1 or 2) as
-                            // the non-historical load.
+                            // Uses the same TClassName destination and accepted codes (Returns_1 or
+                            // Returns_2) as the non-historical load.
                             oData_DAL.SqlBulkCopy(THelperConvert.TConvertListToDataTableOrDefault<TExtractZ_Model>(oData), @sCnx, THelperApp.TClassName);
                             if (THelperValidate.TIn(oData_DAL.Error, (int)TypeReturns.Returns_1, (int)TypeReturns.Returns_2) == false)
                             {

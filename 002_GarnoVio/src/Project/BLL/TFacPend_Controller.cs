@@ -4,10 +4,7 @@ using Microsoft.AspNetCore.Cors;
 using API.BasicAuth.Attributes;
 using Microsoft.AspNetCore.Mvc;
 using SQLite;
-using GarnoVio.Package.Class;
-using GarnoVio.Package.Column;
 using GarnoVio.Package.DTO;
-using GarnoVio.Package.Entity;
 using GarnoVio.Spooler.DTO;
 
 namespace GarnoVio.Project.BLL

@@ -6,9 +6,6 @@ using Newtonsoft.Json;
 using System;
 using System.Threading.Tasks;
 using GarnoVio.Package.DTO;
-using GarnoVio.Package.Messages;
-using GarnoVio.Package.Tools;
-using GarnoVio.Project.DAL;
 using GarnoVio.Project.Model;
 
 namespace GarnoVio.Project.BLL

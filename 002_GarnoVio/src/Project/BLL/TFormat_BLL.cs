@@ -4,7 +4,7 @@ using GarnoVio.Package;
 using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
 using GarnoVio.Project.Model;
-using CalvoTia.GarnoVio.PelvavexPOS.Message;
+using CalvoTia.GarnoVio.SimplitPOS.Message;
 
 namespace GarnoVio.Project.BLL
 {

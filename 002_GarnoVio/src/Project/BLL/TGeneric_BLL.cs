@@ -16,7 +16,6 @@ using Newtonsoft.Json;
 using GarnoVio.Package;
 using GarnoVio.Package.Api;
 using GarnoVio.Package.DTO;
-using GarnoVio.Package.Dto_s.TFiscalPrinter_DB.TGet;
 using GarnoVio.Project.Model;
 
 namespace GarnoVio.Project.BLL

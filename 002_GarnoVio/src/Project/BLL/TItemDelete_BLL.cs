@@ -7,6 +7,7 @@ using GarnoVio.Package;
 using GarnoVio.Package.DTO;
 using static GarnoVio.Project.Model.TItemDelete_Sqlite;
 using GarnoVio.SimplitPOS.Util;
+using GarnoVio.PelvavexPOS.Util;
 
 namespace GarnoVio.Project.BLL
 {
@@ -102,7 +103,7 @@ namespace GarnoVio.Project.BLL
                                     Key = obj.uniqueSpId,
                                 });
 
-                                if (resInsert.status != 0)
+                                if (resInsert.cod != 0)
                                 {
                                     _oResp.InternalServerError_EN(resInsert.message);
                                 }

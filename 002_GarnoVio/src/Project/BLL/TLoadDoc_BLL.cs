@@ -338,7 +338,7 @@ namespace GarnoVio.Project.BLL
                                         typePvp = detail.typePvp,
                                         detSeri = detail.detSeri,
                                         idServer = detail.idServer,
-                                        itemTax = detail.itemTax.Select<TaxItf, SimplitPOS.Model.DocumentDetail.TaxItf>((Func<TaxItf, SimplitPOS.Model.DocumentDetail.TaxItf>)(tax => new SimplitPOS.Model.DocumentDetail.TaxItf()
+                                        itemTax = detail.itemTax.Select<SimplitPOS.Model.SalesModel.TaxItf, SimplitPOS.Model.DocumentDetail.TaxItf>((Func<SimplitPOS.Model.SalesModel.TaxItf, SimplitPOS.Model.DocumentDetail.TaxItf>)(tax => new SimplitPOS.Model.DocumentDetail.TaxItf()
                                         {
                                             itemId = detail.itemId,
                                             taxsId = tax.taxsId,

@@ -6,7 +6,8 @@ using System.Linq;
 using GarnoVio.Package.DTO;
 using GarnoVio.SimplitPOS.DAL;
 using static GarnoVio.SimplitPOS.Model.Movement;
-using static RalbeVan.GarnoVio.Library.Extension.Utilities;
+using static GarnoVio.Project.BLL.Layer7End;
+using static GarnoVio.Project.BLL.Layer8End;
 
 
 namespace GarnoVio.Project.BLL

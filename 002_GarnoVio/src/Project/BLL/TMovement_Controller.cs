@@ -1,8 +1,7 @@
 using System.Threading.Tasks;
 using GarnoVio.Package.DTO;
 using Microsoft.AspNetCore.Mvc;
-using GarnoVio.Project.BLL.Project_Serialize;
-using GarnoVio.SimplitPOS.Model.Movement;
+using static GarnoVio.SimplitPOS.Model.Movement;
 using API.BasicAuth.Attributes;
 using System.Collections.Generic;
 using Microsoft.AspNetCore.Cors;

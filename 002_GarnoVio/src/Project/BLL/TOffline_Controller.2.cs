@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 
-using GarnoVio.Package.ATributes;
 using GarnoVio.Package.DTO;
 using GarnoVio.Project.Model;
 

@@ -9,10 +9,6 @@ using API.BasicAuth.Attributes;
 
 namespace GarnoVio.Project.BLL
 {
-    [Route("api/Offline")]
-    [EnableCors("AllowAllHeaders")]
-    [Produces("application/json")]
-    [BasicAuthorize]
     public partial class TOffline_Controller : TBaseGeneric_Controller
     {
 

@@ -15,11 +15,7 @@ namespace GarnoVio.Project.BLL
     /// Basic authorisation applies to every action in this controller, so no action here is
     /// reachable without it.
     /// </summary>
-    [API.BasicAuth.Attributes.BasicAuthorize("")]
-    [Route("api/Offline")]
-    [EnableCors("AllowAllHeaders")]
-    [Produces("application/json")]
-    public class TOffline_Controller : TBaseGeneric_Controller
+    public partial class TOffline_Controller : TBaseGeneric_Controller
     {
         [HttpPost("login", Name = "OfflineLogin")]
         [Consumes("application/x-www-form-urlencoded")]

@@ -9,14 +9,9 @@ using GarnoVio.Package.DTO;
 using GarnoVio.Project.Model;
 using GarnoVio.SimplitPOS.BLL;
 using GarnoVio.SimplitPOS.DAL;
-using GarnoVio.SimplitPOS.DTO;
 
 namespace GarnoVio.Project.BLL
 {
-    [Produces("application/json")]
-    [Route("api/Offline")]
-    [EnableCors("AllowAllHeaders")]
-    [API.BasicAuth.Attributes.BasicAuthorize("")]
     public partial class TOffline_Controller : TBaseGeneric_Controller
     {
 
@@ -52,10 +47,10 @@ namespace GarnoVio.Project.BLL
 
 
         /// <summary>
-        /// This action shares the route and verb of Update_MasterSPOffline; which one handles a
-        /// request depends on how MVC resolves the two.
+        /// Not routed: POST Sync/MasterSP/Offline is served by Update_MasterSPOffline, the pair of
+        /// Sync/MasterSP/Offline/DeleteState.
         /// </summary>
-        [HttpPost("Sync/MasterSP/Offline")]
+        [NonAction]
         public async Task<IActionResult> SyncMasterSP(TinMasterSP_Forsync_DTO pMaster_dto)
         {
             try
@@ -256,9 +251,6 @@ namespace GarnoVio.Project.BLL
 
 
 
-        /// <summary>
-        /// Registered on the same route and verb as SyncMasterSP above.
-        /// </summary>
         [HttpPost("Sync/MasterSP/Offline")]
         public async Task<IActionResult> Update_MasterSPOffline(TMasterSP_Json_Model pTMasterSP_Json_Model)
         {

@@ -18,10 +18,6 @@ using System.Drawing.Imaging;
 namespace GarnoVio.Project.BLL
 {
     // API
-    [BasicAuthorize("")]
-    [Route("api/Offline")]
-    [EnableCors("AllowAllHeaders")]
-    [Produces("application/json")]
     public partial class TOffline_Controller : TBaseGeneric_Controller
     {
 

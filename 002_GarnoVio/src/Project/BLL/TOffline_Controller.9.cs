@@ -9,11 +9,7 @@ using GarnoVio.Project.Model;
 
 namespace GarnoVio.Project.BLL
 {
-    [API.BasicAuth.Attributes.BasicAuthorize("")]
-    [Route("api/Offline")]
-    [EnableCors("AllowAllHeaders")]
-    [Produces("application/json")]
-    public class TOffline_Controller : TBaseGeneric_Controller
+    public partial class TOffline_Controller : TBaseGeneric_Controller
     {
         /// <summary>
         /// 001+++

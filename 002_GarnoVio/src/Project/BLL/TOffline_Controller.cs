@@ -1,14 +1,10 @@
 using API.BasicAuth.Attributes;
-using GarnoVio.Runtime;
 using Microsoft.AspNetCore.Cors;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using System;
 using System.Reflection;
 using System.Threading.Tasks;
-using GarnoVio.Model.SystemModel;
-using GarnoVio.userclass;
-using GarnoVio.Project.BLL_Offline;
 using GarnoVio.SimplitPOS.Model;
 using GarnoVio.Project.Model;
 using Microsoft.AspNetCore.Mvc.ModelBinding;
@@ -27,7 +23,7 @@ namespace GarnoVio.Project.BLL
     [BasicAuthorize("")]
     [Microsoft.AspNetCore.Mvc.Produces("application/json")]
 	[EnableCors("AllowAllHeaders")]
-	public class TOffline_Controller : TBaseGeneric_Controller
+	public partial class TOffline_Controller : TBaseGeneric_Controller
 	{
 		/// <summary>
 		/// The ids used below rise in steps of 4 from 23800 to 23884; a new action needs an id the
@@ -132,6 +128,7 @@ namespace GarnoVio.Project.BLL
 
         [HttpPost]
         [Route("Login")]
+        [NonAction] // POST api/Offline/login is served by Login in TOffline_Controller.5.cs
 		public async Task<IActionResult> PostLogin([FromBody] LoginModel.GetLogin oBody, string bOffice = "00000", string lang ="ES")
 		{
             return await Dispatcher.Instance.InvokeAsync(23848, this.GetType().Name, MethodBase.GetCurrentMethod().Name, new object[] { oBody, bOffice, lang });

@@ -1,5 +1,5 @@
 using API.BasicAuth.Attributes;
-using API.BasicAuth.Models;
+using API.BasicAuth.Model;
 using Microsoft.AspNetCore.Cors;
 using Microsoft.AspNetCore.Mvc;
 using System;

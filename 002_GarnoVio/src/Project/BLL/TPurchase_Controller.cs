@@ -1,5 +1,5 @@
 using System;
-using GarnoVio.Project.Model.TPurchase_DTO;
+using static GarnoVio.Project.Model.TPurchase_DTO;
 using GarnoVio.Package;
 using GarnoVio.Package.DTO;
 using Microsoft.AspNetCore.Mvc;

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using TDAL   = GarnoVio.Package.DAL;
 using TModel = GarnoVio.Project.Model;
 
-using TEnum   = GarnoVio.Package.TEnum;
 using THelper = GarnoVio.Package.THelperJson;
 
 

@@ -1,7 +1,6 @@
 namespace GarnoVio.Project.BLL
 {
     using GarnoVio.Package.DTO;
-    using GarnoVio.Package.Model;
     using Microsoft.AspNetCore.Cors;
     using Microsoft.AspNetCore.Mvc;
     using System;

@@ -477,10 +477,10 @@ namespace GarnoVio.Project.BLL
 
                                                                     var generic_resp = generic_bll.InvokeInternalApi(this.Key, $"{ipInvoicer}{TBind.SolvaTiaInvocer}", g_model, TToken.API_KEY_DEFAULT_TOTAL_POS);
 
-                                                                    if (generic_resp.IsOK)
+                                                                    if (generic_resp.isOK)
                                                                     {
                                                                         var value = new { error = 0, message = "" };
-                                                                        value = THelperJson.TDeserializeObjectAnonymousOrDefault(generic_resp.json, value);
+                                                                        value = THelperJson.TDeserializeObjectAnonymousOrDefault(generic_resp.sResultJson, value);
                                                                     }
 
                                                                     configInigtanada = null;
@@ -668,10 +668,10 @@ namespace GarnoVio.Project.BLL
 
                                                             var generic_resp = generic_bll.InvokeInternalApi(this.Key, $"{ipInvoicer}{TBind.SolvaTiaInvocer}", g_model, TToken.API_KEY_DEFAULT_TOTAL_POS);
 
-                                                            if (generic_resp.IsOK)
+                                                            if (generic_resp.isOK)
                                                             {
                                                                 var value = new { error = 0, message = "" };
-                                                                value = THelperJson.TDeserializeObjectAnonymousOrDefault(generic_resp.json, value);
+                                                                value = THelperJson.TDeserializeObjectAnonymousOrDefault(generic_resp.sResultJson, value);
 
                                                                 if (value.error != TApiException.OK)
                                                                 {

@@ -1,11 +1,7 @@
 using Microsoft.AspNetCore.Mvc;
 using System;
 using System.Threading.Tasks;
-using GarnoVio.Package.BLL;
 using GarnoVio.Package.DTO;
-using GarnoVio.Package.Mis_UIResources;
-using GarnoVio.Project.BLL.Marketing;
-using GarnoVio.Project.BLL.Procesos.InstaLite;
 using GarnoVio.Project.Model;
 
 namespace GarnoVio.Project.BLL

@@ -25,7 +25,12 @@ namespace GarnoVio.Project.BLL
 {
     public class TStationResources_BLL: TBase_GarnoVioProject
     {
-
+        /// <summary>Trace options of this BLL's log files: date and time in the message and in
+        /// the file name, written to the default log folder.</summary>
+        private bool TieneTraza { get { return true; } }
+        private bool ImprimeConsola { get { return true; } }
+        private bool ImprimeArchivo { get { return true; } }
+        private string TipoBD { get { return ""; } }
 
 
         public TStationResources_BLL()

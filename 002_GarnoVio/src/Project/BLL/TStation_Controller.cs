@@ -3,11 +3,8 @@ using System.Threading.Tasks;
 using Microsoft.AspNetCore.Cors;
 using Microsoft.AspNetCore.Mvc;
 using API.BasicAuth.Attributes;
-using API.BasicAuth.Models;
-using GarnoVio.API.Attributes;
-using GarnoVio.Package.Model;
+using API.BasicAuth.Model;
 using GarnoVio.Package.DTO;
-using GarnoVio.Package.Classes;
 using GarnoVio.Project.Model;
 
 namespace GarnoVio.Project.BLL

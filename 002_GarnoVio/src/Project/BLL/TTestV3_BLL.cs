@@ -21,7 +21,7 @@ namespace GarnoVio.Project.BLL
                 _oResp = new TInfo_Anonymous_DTO();
                 try
                 {
-                    TFreeForm_BLL.ImprimirRPT(
+                    THelperApp.ImprimirRPT(
                         Encoding.UTF8.GetBytes ("DEMO HOTEL, SAMPLE BAY"),  //NOMBRE_NEGOCIO
                         Encoding.UTF8.GetBytes ("CALLE EJEMPLO 1 ESQ. PRINCIPAL, CENTRO,"),  //DIRRECION_NEGOCIO
                         Encoding.UTF8.GetBytes ("000-000-0000"),  //TELEFONO

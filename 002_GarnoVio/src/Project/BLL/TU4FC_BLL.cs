@@ -34,6 +34,9 @@ namespace GarnoVio.Project.BLL
 
         private string sFechaFiscalOffSet = Constantes.U4FC_sFechaF_minus4;
 
+        /// <summary>Key the fiscal spooler asks for in each extraction command (setting "U4FC_FirewallKey").</summary>
+        private string FirewallKey { get { return THelperApp.GetAppsetting("U4FC_FirewallKey"); } }
+
         #endregion
 
         #region Contructors
@@ -154,7 +157,7 @@ namespace GarnoVio.Project.BLL
                                                  + SqlText(item.Ref) + "', '"
                                                  + SqlText(item.Tipo) + "', '"
                                                  + SqlText(item.NumFact) + "', '"
-                                                 + item.FechaHora.ToString(Mensaje.U4FC_FECHA_STR) + "', '"
+                                                 + item.FechaHora.ToString(MensajeU4FC.U4FC_FECHA_STR) + "', '"
                                                  + item.CantArt.ToString() + "', '"
                                                  + item.SubTotal.ToString() + "', '"
                                                  + item.Total.ToString() + "') ";
@@ -474,18 +477,18 @@ namespace GarnoVio.Project.BLL
                         {
                             if (oU4FC.dev == null || oU4FC.dev.Length == Constantes.iZero)
                             {
-                                _oResp.NotFound_EN(Mensaje.NORECORDS);
+                                _oResp.NotFound_EN(MensajeU4FC.NORECORDS);
                             }
                         }
                     }
                     else
                     {
-                        _oResp.InternalServerError_EN(Mensaje.FILE_NO_FOUND);
+                        _oResp.InternalServerError_EN(MensajeU4FC.FILE_NO_FOUND);
                     }
                 }
                 else
                 {
-                    _oResp.InternalServerError_EN(Mensaje.IMAGE_NO_FOUND);
+                    _oResp.InternalServerError_EN(MensajeU4FC.IMAGE_NO_FOUND);
                 }
 
                 try
@@ -523,8 +526,8 @@ namespace GarnoVio.Project.BLL
                 }
                 catch (Exception e)
                 {
-                    LogException(Mensaje.SYSTEM_ERROR + e.Message);
-                    _oResp.InternalServerError_EN(Mensaje.ERROR_INTERNO_U4FC);
+                    LogException(MensajeU4FC.SYSTEM_ERROR + e.Message);
+                    _oResp.InternalServerError_EN(MensajeU4FC.ERROR_INTERNO_U4FC);
                 }
                 return _oResp;
             });
@@ -550,18 +553,18 @@ namespace GarnoVio.Project.BLL
                         {
                             if (oU4FC.dev == null || oU4FC.dev.Length == Constantes.iZero)
                             {
-                                _oResp.NotFound_EN(Mensaje.NORECORDS);
+                                _oResp.NotFound_EN(MensajeU4FC.NORECORDS);
                             }
                         }
                     }
                     else
                     {
-                        _oResp.InternalServerError_EN(Mensaje.FILE_NO_FOUND);
+                        _oResp.InternalServerError_EN(MensajeU4FC.FILE_NO_FOUND);
                     }
                 }
                 else
                 {
-                    _oResp.InternalServerError_EN(Mensaje.IMAGE_NO_FOUND);
+                    _oResp.InternalServerError_EN(MensajeU4FC.IMAGE_NO_FOUND);
                 }
 
                 try
@@ -593,8 +596,8 @@ namespace GarnoVio.Project.BLL
                 }
                 catch (Exception e)
                 {
-                    LogException(Mensaje.SYSTEM_ERROR + e.Message);
-                    _oResp.InternalServerError_EN(Mensaje.ERROR_INTERNO_U4FC);
+                    LogException(MensajeU4FC.SYSTEM_ERROR + e.Message);
+                    _oResp.InternalServerError_EN(MensajeU4FC.ERROR_INTERNO_U4FC);
                 }
                 return _oResp;
             });

@@ -7,6 +7,8 @@ using System.Text;
 using System.Threading.Tasks;
 using System.Security.Cryptography;
 using GarnoVio.Project.Sql;
+using GarnoVio.Package;
+using GarnoVio.PelvavexPOS.Model;
 using static GarnoVio.Project.Model.Zelle_Sqlite;
 using static GarnoVio.Project.Model.Zelle_DTO;
 using static GarnoVio.SimplitPOS.Model.ConfigModel;
@@ -31,9 +33,9 @@ namespace GarnoVio.Project.BLL
                 if (bIsOffline)
                 {
                     var _lstConfig = oDBMSQLite.GetList<TblConfigSP>(GarnoVio.SimplitPOS.TFuncSP.PathOfflineDB(Key, "CalvoTia", false), false, GarnoVio.Package.THelper_BDSQLite.ExtDB);
-                    if (!TIsNullOrEmpty(_lstConfig))
+                    if (!THelperValidate.TIsNullOrEmpty(_lstConfig))
                     {
-                        oConfig = TDeserializeObjectOrDefault<Conf>(TDecrypting(_lstConfig.First().ConfigSP));
+                        oConfig = THelperJson.TDeserializeObjectOrDefault<Conf>(THelper_Encrypt_Compress.TDecrypting(_lstConfig.First().ConfigSP));
                     }
                     else
                     {
@@ -89,12 +91,13 @@ namespace GarnoVio.Project.BLL
                 if (File.Exists(sPath))
                 {
                     string sContent = GarnoVio.Package.UTIL.THelperFile.FileRead(sPath);
-                    if (!TIsNullOrEmpty(sContent))
+                    if (!THelperValidate.TIsNullOrEmpty(sContent))
                     {
-                        var oListApi = TDeserializeObjectOrDefault<ListBank>(sContent);
-                        if (!TIsNullOrEmpty(oListApi.data))
+                        var oListApi = THelperJson.TDeserializeObjectOrDefault<ListBank>(sContent);
+                        if (!THelperValidate.TIsNullOrEmpty(oListApi.data))
                         {
-                            lstBanks = TDeserializeListObjectOrDefault<ZelleBank>(TDecrypting(oListApi.data));
+                            lstBanks = THelperJson.TDeserializeListObjectOrDefault<ZelleBank>(THelper_Encrypt_Compress.TDecrypting(oListApi.data));
+                            nCodeOk = DefaultInt.Zero;
                         }
                     }
                 }
@@ -167,8 +170,8 @@ namespace GarnoVio.Project.BLL
                 _oResp = new GarnoVio.Package.DTO.TInfo_Anonymous_DTO();
                 try
                 {
-                    if (TIsNull(obj)) { _oResp.InternalServerError_EN("Object is null"); }
-                    else if (TIsNullOrEmpty(obj.uniqueSpId)) { _oResp.InternalServerError_EN("unique id sp is null or empty"); }
+                    if (THelperValidate.TIsNull(obj)) { _oResp.InternalServerError_EN("Object is null"); }
+                    else if (THelperValidate.TIsNullOrEmpty(obj.uniqueSpId)) { _oResp.InternalServerError_EN("unique id sp is null or empty"); }
                     if (_oResp.IsOK)
                     {
                         try
@@ -177,7 +180,7 @@ namespace GarnoVio.Project.BLL
                             string data;
                             if (obj.isSync)
                             {
-                                data = TEncrypting(TSerializeObjectOrDefault(obj));
+                                data = THelper_Encrypt_Compress.TEncrypt(THelperJson.TSerializeObjectOrDefault(obj));
                                 var sSql = Res_Sql.TInsertPayCodeZelleSync.Replace("@VALUE_CATALOGUE_ID", obj.bankId.ToString()).Replace("@VALUE_KEY", obj.uniqueSpId.ToString().Replace("'", "''")).Replace("@VALUE_AMOUNT", obj.amount.ToString()).Replace("@VALUE_JSON", data).Replace("@VALUE_IS_AUTO", obj.isAuto.ToString()).Replace("@VALUE_STATUS", obj.status.ToString());
                                 var inserted = Get_Scalar_SqlServer(BD, sSql, true);
                                 if (!IsOK)
@@ -195,7 +198,7 @@ namespace GarnoVio.Project.BLL
                                         if (respSqlite.Item1 == DefaultInt.Zero)
                                         {
                                             var TblId = Convert.ToInt64(respSqlite.Item3.Id);
-                                            TZellePost_Model datatable = TDeserializeObjectOrDefault<TZellePost_Model>(TDecrypting(Convert.ToString(respSqlite.Item3.Key)));
+                                            TZellePost_Model datatable = THelperJson.TDeserializeObjectOrDefault<TZellePost_Model>(THelper_Encrypt_Compress.TDecrypting(Convert.ToString(respSqlite.Item3.Key)));
                                             _oResp.Data = new
                                             {
                                                 code = datatable.code,
@@ -204,7 +207,7 @@ namespace GarnoVio.Project.BLL
                                             };
                                             isInsert = false;
                                             datatable.amount = obj.amount;
-                                            data = TEncrypting(TSerializeObjectOrDefault(datatable));
+                                            data = THelper_Encrypt_Compress.TEncrypt(THelperJson.TSerializeObjectOrDefault(datatable));
                                             var resp = TSqliteZelle.TUpdateKeyAmountZelle(TblId, data, datatable.amount);
                                         }
                                     }
@@ -221,7 +224,7 @@ namespace GarnoVio.Project.BLL
                                             if (dtCodes.Tables[DefaultInt.Zero].Rows.Count > DefaultInt.Zero)
                                             {
                                                 var tblId = Convert.ToInt64(dtCodes.Tables[DefaultInt.Zero].Rows[DefaultInt.Zero]["Tbl_Id"]);
-                                                TZellePost_Model datatable = TDeserializeObjectOrDefault<TZellePost_Model>(TDecrypting(Convert.ToString(dtCodes.Tables[DefaultInt.Zero].Rows[DefaultInt.Zero]["json"])));
+                                                TZellePost_Model datatable = THelperJson.TDeserializeObjectOrDefault<TZellePost_Model>(THelper_Encrypt_Compress.TDecrypting(Convert.ToString(dtCodes.Tables[DefaultInt.Zero].Rows[DefaultInt.Zero]["json"])));
                                                 _oResp.Data = new
                                                 {
                                                     code = datatable.code,
@@ -230,7 +233,7 @@ namespace GarnoVio.Project.BLL
                                                 };
                                                 isInsert = false;
                                                 datatable.amount = obj.amount;
-                                                data = TEncrypting(TSerializeObjectOrDefault(datatable));
+                                                data = THelper_Encrypt_Compress.TEncrypt(THelperJson.TSerializeObjectOrDefault(datatable));
                                                 var nCode = Tran_Exec_SqlServer(BD, Res_Sql.TUpdateKeyAmountCodeZelle.Replace("@VALUE_JSON", data).Replace("@VALUE_TBL_ID", tblId.ToString()).Replace("@VALUE_AMOUNT", obj.amount.ToString()), true);
                                             }
                                         }
@@ -245,7 +248,7 @@ namespace GarnoVio.Project.BLL
                                         var currentBank = banksResp.Item3.Where(x => x.bankId == obj.bankId).FirstOrDefault();
                                         obj.code = GenerateToken(DefaultInt.Eight);
                                         obj.status = DefaultInt.Zero;
-                                        data = TEncrypting(TSerializeObjectOrDefault(obj));
+                                        data = THelper_Encrypt_Compress.TEncrypt(THelperJson.TSerializeObjectOrDefault(obj));
                                         if (obj.isOffline)
                                         {
                                             var respInsert = TSqliteZelle.TInsertCodeZelle(new TZelle_Model(data, obj.bankId, obj.status, obj.uniqueSpId, obj.amount));

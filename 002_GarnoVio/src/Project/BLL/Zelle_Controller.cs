@@ -4,8 +4,7 @@ using Microsoft.AspNetCore.Mvc;
 using System;
 using System.Threading.Tasks;
 using GarnoVio.Package.DTO;
-using GarnoVio.Package.Utility;
-using GarnoVio.Project.Model.Zelle_DTO;
+using static GarnoVio.Project.Model.Zelle_DTO;
 
 namespace GarnoVio.Project.BLL
 {

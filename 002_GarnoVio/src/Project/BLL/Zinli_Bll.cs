@@ -7,9 +7,7 @@ using System.Net.Http.Headers;
 using System.Security.Cryptography;
 using System.Threading.Tasks;
 using static GarnoVio.Project.Model.Zinli_DTO;
-using ExtKey = GarnoVio.Package.Token.EncryptDecrypt;
 using DTO = GarnoVio.Package.DTO;
-using MTypes = GarnoVio.Package.TMapperTypes;
 using GarnoVio.Package.DTO;
 using GarnoVio.Package.UTIL;
 using static GarnoVio.Project.Model.Zinli_Sqlite;
@@ -21,6 +19,7 @@ using static GarnoVio.SimplitPOS.Model.ConfigModel;
 using GarnoVio.SimplitPOS.DAL;
 using GarnoVio.SimplitPOS.Model;
 using GarnoVio.Package.SQLite;
+using GarnoVio.PelvavexPOS.Model;
 
 namespace GarnoVio.Project.BLL
 {
@@ -118,7 +117,7 @@ namespace GarnoVio.Project.BLL
         /// </summary>
         public (int, string, List<ZinliBank>) GetBanks()
         {
-            var sPath = AppDomain.CurrentDomain.BaseDirectory + "\\Return\\Banks.json";
+            var sPath = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Return", "Banks.json");
 
             int nResult;
             string sOut;
@@ -174,11 +173,11 @@ namespace GarnoVio.Project.BLL
         /// <summary>
         /// Guarda la info para sincronizacion
         /// </summary>
-        public Task<DTO.TInfo_Anonymous_DTO> ZinliPost(TZinliPost_Model obj)
+        public Task<GarnoVio.Package.DTO.TInfo_Anonymous_DTO> ZinliPost(TZinliPost_Model obj)
         {
-            Task<DTO.TInfo_Anonymous_DTO> oTask = new Task<DTO.TInfo_Anonymous_DTO>(() =>
+            Task<GarnoVio.Package.DTO.TInfo_Anonymous_DTO> oTask = new Task<GarnoVio.Package.DTO.TInfo_Anonymous_DTO>(() =>
             {
-                _oResp = new DTO.TInfo_Anonymous_DTO();
+                _oResp = new GarnoVio.Package.DTO.TInfo_Anonymous_DTO();
                 try
                 {
                     if (THelperValidate.TIsNull(obj))
@@ -329,9 +328,9 @@ namespace GarnoVio.Project.BLL
             return oTask;
         }
 
-        public Task<DTO.TInfo_Anonymous_DTO> VerificateZinli(TZinliPost_Model obj)
+        public Task<GarnoVio.Package.DTO.TInfo_Anonymous_DTO> VerificateZinli(TZinliPost_Model obj)
         {
-            Task<DTO.TInfo_Anonymous_DTO> oTask = new Task<DTO.TInfo_Anonymous_DTO>(() =>
+            Task<GarnoVio.Package.DTO.TInfo_Anonymous_DTO> oTask = new Task<GarnoVio.Package.DTO.TInfo_Anonymous_DTO>(() =>
             {
                 return null;
             });

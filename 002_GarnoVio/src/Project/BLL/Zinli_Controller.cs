@@ -3,7 +3,7 @@ using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Cors;
 using System.ComponentModel.DataAnnotations;
 using API.BasicAuth.Attributes;
-using GarnoVio.Project.Model.Zinli_DTO;
+using static GarnoVio.Project.Model.Zinli_DTO;
 using GarnoVio.Package.DTO;
 using GarnoVio.Project.BLL;
 using GarnoVio.Project.Model;

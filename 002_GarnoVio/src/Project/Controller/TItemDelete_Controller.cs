@@ -5,9 +5,9 @@ using API.BasicAuth.Attributes;
 using Microsoft.AspNetCore.Cors;
 using Microsoft.AspNetCore.Mvc;
 using GarnoVio.Project.BLL;
-using GarnoVio.Project.Model.TItemDelete_DTO;
+using static GarnoVio.Project.Model.TItemDelete_DTO;
 
-namespace GarnoVio.Project.Controller
+namespace GarnoVio.Project.Controllers
 {
     [EnableCors("AllowAllHeaders")]
     [Route("api/ItemDelete")]

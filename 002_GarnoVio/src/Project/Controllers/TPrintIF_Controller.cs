@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using GarnoVio.Package.Model;
 using Microsoft.AspNetCore.Mvc;
 using GarnoVio.Project.BLL;
 using Microsoft.AspNetCore.Cors;

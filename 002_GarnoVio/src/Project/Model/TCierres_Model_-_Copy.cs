@@ -50,13 +50,13 @@ namespace GarnoVio.Project.Model
         /// <summary>
         /// Modelo de la impresora fiscal
         /// </summary>
-        [Column("Model"), Indexed("Idx_TExtractZ_OffLine_Model_Model_NAH", Order = 1)]
+        [Column("Model"), Indexed(Name = "Idx_TExtractZ_OffLine_Model_Model_NAH", Order = 1)]
         public string Model { get; set; }
 
         /// <summary>
         /// Número de Afiliación Fiscal
         /// </summary>
-        [Column("NAH"), Indexed("Idx_TExtractZ_OffLine_Model_Model_NAH", Order = 2)]
+        [Column("NAH"), Indexed(Name = "Idx_TExtractZ_OffLine_Model_Model_NAH", Order = 2)]
         public string NAH { get; set; }
 
         /// <summary>

@@ -9,6 +9,11 @@ namespace GarnoVio.Project.Model
         public TFingerprintCap_Model() => isOffline = false;
         #endregion
 
+        /// <summary>Error number of the fingerprint answers.</summary>
+        public const int COD_DIGITAL = 600;
+        /// <summary>Size of a template buffer (the largest template the reader writes).</summary>
+        public const int SIZE_BUFFERS = 1024;
+
         public string codClie { get; set; }
         internal byte[] template { get; set; }
         internal int templateSize { get; set; }

@@ -24,6 +24,11 @@ namespace GarnoVio.Project.Model
             }
         }
 
+        /// <summary>Serial and licence GUID of the station that publishes the master data.</summary>
+        public string Sno { get; set; }
+
+        public string Guid { get; set; }
+
         ~TMasterSP_Json_Model()
         {
         }

@@ -124,6 +124,12 @@ namespace GarnoVio.Project.Model
         [Column("Trace")]
         public string Trace { get; set; }
 
+        [Column("MessageSync")]
+        public string MessageSync { get; set; }
+
+        [Column("DateDelete")]
+        public DateTime? DateDelete { get; set; }
+
         [Column("DateUpd")]
         [Indexed(Name = "Idx_TSales_Model_DateUpd", Unique = false, Order = 1)]
         public DateTime DateUpd { get; set; } = System.DateTime.Now;

@@ -108,7 +108,7 @@ namespace GarnoVio.SimplitPOS.BLL
                                             if (IsOK)
                                             {
                                                 TReportsSAINT_DAL oDAL = new TReportsSAINT_DAL();
-                                                oDAL.Save_FormatSAINT(BD, queryTranInsertFormatSAINT(), idTipoReport, sFormatName, 1, "", "", dtLastWriteTime, ByteArrayFromFilePath(sFullPath));
+                                                oDAL.Save_FormatSAINT(BD, queryTranInsertFormatSAINT(), idTipoReport, sFormatName, 1, 0, dtLastWriteTime, ByteArrayFromFilePath(sFullPath));
                                                 oDAL.Dispose();
                                                 oDAL = null;
                                             }

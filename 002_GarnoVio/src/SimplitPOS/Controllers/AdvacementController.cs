@@ -2,23 +2,15 @@ using API.BasicAuth.Attributes;
 using Microsoft.AspNetCore.Cors;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
-using PeripheralSimplitPos.GarnoVio.SimplitPOS.Message;
+using CalvoTia.GarnoVio.SimplitPOS.Message;
 using System;
 using System.Threading.Tasks;
 using GarnoVio.PerSimplitPos.Model;
-using GarnoVio.Simplit.Util.Security;
-using GarnoVio.Simplispos.Util.WebRequest;
 using GarnoVio.Package.DTO;
-using GarnoVio.Package.LogicBD;
 using GarnoVio.SimplitPOS.DAL;
-using GarnoVio.SimplitPOS.Enum;
 using GarnoVio.SimplitPOS.Model;
-using GarnoVio.SimplitPOS.Request;
-using GarnoVio.SimplitPOS.Response;
 using GarnoVio.SimplitPOS.Util;
-using GarnoVio.Simplitpos.Util.Licence;
 using Microsoft.AspNetCore.Mvc.Controllers;
-using GarnoVio.PerSimplitPos.DAL;
 
 namespace GarnoVio.SimplitPOS.Controllers
 {
@@ -64,7 +56,7 @@ namespace GarnoVio.SimplitPOS.Controllers
                 // An exception after the data layer has returned still lands here, and the error
                 // is written onto whatever TInfo holds at that point, not onto a fresh result.
                 TInfo.InternalServerError_EN((int)IGarnoVioCodeError.Plataform.ServerIdentifyCode
-                  , PeripheralSimplitPos.GarnoVio.SimplitPOS.Message.Message.ErrorMessage(lang));
+                  , Message.ErrorMessage(lang));
             }
 
 
@@ -95,7 +87,7 @@ namespace GarnoVio.SimplitPOS.Controllers
             catch (Exception)
             {
                 TInfo.InternalServerError_EN((int)IGarnoVioCodeError.Plataform.ServerIdentifyCode
-                  , PeripheralSimplitPos.GarnoVio.SimplitPOS.Message.Message.ErrorInCreate(lang));
+                  , Message.ErrorInCreate(lang));
             }
             return TReturnHttpAnonymous(TInfo);
         }
@@ -123,7 +115,7 @@ namespace GarnoVio.SimplitPOS.Controllers
                 // The annulment failure reuses the creation error text, so a failed annulment
                 // reports a create-style message in the requested language.
                 TInfo.InternalServerError_EN((int)IGarnoVioCodeError.Plataform.ServerIdentifyCode
-                  , PeripheralSimplitPos.GarnoVio.SimplitPOS.Message.Message.ErrorInCreate(lang));
+                  , Message.ErrorInCreate(lang));
             }
             return TReturnHttpAnonymous(TInfo);
         }

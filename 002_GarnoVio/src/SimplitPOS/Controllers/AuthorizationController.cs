@@ -7,9 +7,9 @@ using Microsoft.AspNetCore.Mvc;
 using GarnoVio.Package;
 using GarnoVio.Package.DTO;
 using GarnoVio.SimplitPOS.DAL;
-using GarnoVio.SimplitPOS.Model.AuthorizationModel;
+using static GarnoVio.SimplitPOS.Model.AuthorizationModel;
 using GarnoVio.SimplitPOS.Util;
-using A = API.BasicAuth.Attributes;
+using API.BasicAuth.Attributes;
 
 #endregion
 
@@ -19,7 +19,7 @@ using A = API.BasicAuth.Attributes;
 namespace GarnoVio.SimplitPOS.Controllers
 {
     /// Librería principal de tipo API
-    [Route("api/Authorization"), Produces("application/json"), EnableCors("AllowAllHeaders"), A.BasicAuthorize("")]
+    [Route("api/Authorization"), Produces("application/json"), EnableCors("AllowAllHeaders"), BasicAuthorize("")]
     public class AuthorizationController : BaseGeneric_Controller
     {
         /// <summary>

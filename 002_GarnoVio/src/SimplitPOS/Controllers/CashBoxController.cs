@@ -5,17 +5,13 @@ using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Newtonsoft.Json;
 using QRCoder;
-using GarnoVio.Base.DataAccess;
 using GarnoVio.Package;
 using GarnoVio.Package.DTO;
-using GarnoVio.Package.DTO.ReportDTO;
 using GarnoVio.SimplitPOS.DAL;
-using GarnoVio.SimplitPOS.Model.CashBoxModel;
-using GarnoVio.SimplitPOS.Model.CashboxReverse;
+using static GarnoVio.PelvavexPOS.Model.CashBoxModel;
+using static GarnoVio.SimplitPOS.Model.CashboxReverse;
 using GarnoVio.SimplitPOS.Util;
 using CalvoTia.GarnoVio.SimplitPOS.Models.CashBox;
-using GarnoVio.Package.Helpers;
-using static GarnoVio.SimplitPOS.Model.Reports.ReportsBase;
 
 namespace GarnoVio.SimplitPOS.Controllers
 {

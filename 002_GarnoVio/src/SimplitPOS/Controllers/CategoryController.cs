@@ -5,11 +5,10 @@ using Microsoft.AspNetCore.Cors;
 using API.BasicAuth.Attributes;
 using GarnoVio.Package;
 using GarnoVio.Package.DTO;
-using GarnoVio.Package.Connection;
 using GarnoVio.SimplitPOS.DAL;
 using GarnoVio.SimplitPOS.Model;
 using GarnoVio.SimplitPOS.Util;
-using GarnoVio.SimplitPOS.Model.CategoryModel;
+using static GarnoVio.SimplitPOS.Model.CategoryModel;
 
 namespace GarnoVio.SimplitPOS.Controllers
 {

@@ -2,18 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Mvc;
-using PeripheralSimplitPos.GarnoVio.SimplitPOS.Message;
-using PeripheralSimplitPos.GarnoVio.SimplitPOS.Model;
-using PeripheralSimplitPos.GarnoVio.SimplitPOS.DAL;
+using CalvoTia.GarnoVio.SimplitPOS.Message;
 using GarnoVio.Project.BLL;
 using Microsoft.AspNetCore.Cors;
 using GarnoVio.SimplitPOS.Model;
-using GarnoVio.System.Security;
-using GarnoVio.Simplit.SQLite;
+using GarnoVio.SimplitPOS.DAL;
 using API.BasicAuth.Attributes;
-using Log.File;
 using SQLite;
-using API.Middleware;
 using GarnoVio.Package.DTO;
 
 namespace GarnoVio.SimplitPOS.Controllers

@@ -3,8 +3,9 @@ using System;
 using GarnoVio.Package.DTO;
 
 using GarnoVio.SimplitPOS.DAL;
-using GarnoVio.SimplitPOS.Model.ConfigModel;
+using static GarnoVio.SimplitPOS.Model.ConfigModel;
 using GarnoVio.SimplitPOS.Util;
+using Constantes = GarnoVio.Project.Constantes;
 
 using API.BasicAuth.Attributes;
 
@@ -95,7 +96,7 @@ namespace GarnoVio.SimplitPOS.Controllers
 
                 using (ConfigSpDAL leConfigSpDAL = new ConfigSpDAL(lcToken))
                 {
-                    lrespuesta = await leConfigSpDAL.GetConfigSP(lang, Constantes.IsNationalConfig);
+                    lrespuesta = await leConfigSpDAL.GetConfigSP(0, lang, Constantes.IsNationalConfig);
                 }
 
             }
@@ -134,7 +135,7 @@ namespace GarnoVio.SimplitPOS.Controllers
                     // Calls the same data-access method with the same arguments as GetConfigSp, so
                     // this route returns exactly what "api/config" returns; changing one
                     // endpoint's result means changing this call too.
-                    lrespuesta = await leConfigSpDAL.GetConfigSP(lang, Constantes.IsNationalConfig);
+                    lrespuesta = await leConfigSpDAL.GetConfigSP(0, lang, Constantes.IsNationalConfig);
                 }
 
             }

@@ -6,7 +6,7 @@ using GarnoVio.SimplitPOS.Util;
 using API.BasicAuth.Attributes;
 using GarnoVio.Package.DTO;
 using GarnoVio.Project.BLL;
-using GarnoVio.Project.Model.ConfigSPRest;
+using static GarnoVio.Project.Model.ConfigSPRest;
 using Microsoft.AspNetCore.Cors;
 
 namespace GarnoVio.SimplitPOS.Controllers

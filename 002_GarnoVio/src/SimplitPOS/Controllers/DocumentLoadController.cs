@@ -9,6 +9,7 @@ using GarnoVio.Package;
 using GarnoVio.Package.DTO;
 using GarnoVio.SimplitPOS.DAL;
 using GarnoVio.SimplitPOS.Model;
+using GarnoVio.PelvavexPOS.Model;
 using GarnoVio.SimplitPOS.Util;
 
 namespace GarnoVio.SimplitPOS.Controllers

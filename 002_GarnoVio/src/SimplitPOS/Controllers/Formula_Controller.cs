@@ -8,7 +8,7 @@ using API.BasicAuth;
 
 using GarnoVio.SimplitPOS.Util;
 
-using GarnoVio.Project.Model.Formula_DTO;
+using static GarnoVio.Project.Model.Formula_DTO;
 using GarnoVio.Project.BLL;
 
 using System.Collections.Generic;

@@ -7,9 +7,10 @@ using GarnoVio.Package;
 using GarnoVio.Package.DTO;
 using GarnoVio.SimplitPOS.DAL;
 using GarnoVio.SimplitPOS.Model;
-using GarnoVio.SimplitPOS.Model.SalesModel;
+using static GarnoVio.SimplitPOS.Model.SalesModel;
 using GarnoVio.SimplitPOS.Util;
-using GarnoVio.SimplitPOS.Util.GenericInfoModel;
+using static GarnoVio.SimplitPOS.Util.GenericInfoModel;
+using TConstants = GarnoVio.Project.TConstants;
 
 namespace GarnoVio.SimplitPOS.Controllers
 {

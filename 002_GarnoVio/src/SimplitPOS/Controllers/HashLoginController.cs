@@ -10,8 +10,6 @@ using System.Threading.Tasks;
 
 using GarnoVio.Package.DTO;
 
-using GarnoVio.Laundry.DAL;
-using GarnoVio.Laundry.Model;
 
 namespace GarnoVio.SimplitPOS.Controllers
 {

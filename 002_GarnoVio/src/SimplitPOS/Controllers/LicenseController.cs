@@ -6,8 +6,7 @@ using GarnoVio.Package.DTO;
 using GarnoVio.SimplitPOS.DAL;
 using System.Data.SqlClient;
 using GarnoVio.SimplitPOS.Util;
-using GarnoVio.Package.Classes;
-using GarnoVio.SimplitPOS.Model.LicenseModel;
+using static GarnoVio.SimplitPOS.Model.LicenseModel;
 using Microsoft.AspNetCore.Cors;
 using API.BasicAuth.Attributes;
 

@@ -6,7 +6,7 @@ using GarnoVio.SimplitPOS.DAL;
 using GarnoVio.Package;
 using GarnoVio.Package.DTO;
 using API.BasicAuth.Attributes;
-using GarnoVio.SimplitPOS.Model.LicenseModel;
+using static GarnoVio.SimplitPOS.Model.LicenseModel;
 using System.Threading.Tasks;
 using CalvoTia.GarnoVio.SimplitPOS.Message;
 namespace GarnoVio.SimplitPOS.Controllers

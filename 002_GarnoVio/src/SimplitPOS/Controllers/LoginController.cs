@@ -5,52 +5,35 @@ using Microsoft.AspNetCore.Cors;
 using Microsoft.AspNetCore.Mvc;
 using GarnoVio.SimplitPOS.DAL;
 using GarnoVio.SimplitPOS.Util;
-using GarnoVio.SimplitPOS.Util.GenericInfoModel;
+using static GarnoVio.SimplitPOS.Util.GenericInfoModel;
 using GarnoVio.Package;
 using BraneNix;
 using GarnoVio.SimplitPOS.Model;
-using GarnoVio.SimplitPOS.Model.LoginModel;
-using GarnoVio.Package.Clases;
+using static GarnoVio.SimplitPOS.Model.LoginModel;
 using API.BasicAuth.Attributes;
 using Microsoft.AspNetCore.Http;
 using System.Data.SqlClient;
 using Microsoft.AspNetCore.Mvc.ViewFeatures;
 using GarnoVio.Package.DTO;
 using System.Linq.Expressions;
-using GarnoVio.Package.QueryBuilder;
 using GarnoVio.Package.SQLite;
-using GarnoVio.SimplitPOS.DB;
-using GarnoVio.SimplitPOS.Scripts;
-using GarnoVio.SimplitPOS.Parameters.Enums;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
-using WinFormsPOS_API.Models;
-using GarnoVio.Restaurant.DTO;
-using GarnoVio.SimplitPOS.Model.UserPermissionModel;
-using GarnoVio.AplicationPOS.Areas.Scripts;
+using static GarnoVio.SimplitPOS.Model.UserPermissionModel;
 using System.Diagnostics.Eventing.Reader;
-using GarnoVio.AplicationPOS.Areas.Parameters.Enums;
-using AplicationPOS.Areas.Scripts;
-using GarnoVio.AplicationPOS.DI;
-using GarnoVio.AplicationPOS.HeperINV;
 using GarnoVio.Project.BLL;
-using GarnoVio.SimplitPOS.Model.ImageStreamModel;
-using GarnoVio.AplicationPOS.Areas.Scripts.Values;
 using System.ComponentModel.DataAnnotations;
 using System.Net.NetworkInformation;
 using System.Management;
 using System.Diagnostics.Eventing.Reader;
 using System.Resources;
 using GarnoVio.SimplitPOS.Model;
-using GarnoVio.SimplitPOS.Model.LoginModel;
+using static GarnoVio.SimplitPOS.Model.LoginModel;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using System;
 using System.Collections.Generic;
-using GarnoVio.AplicationPOS.Areas.Parameters.Enums;
 using GarnoVio.Package.DTO;
-using GarnoVio.Package.QueryBuilder;
-using GarnoVio.SimplitPOS.Scripts;
 using Newtonsoft.Json;
 using System.Net.Mail;
 using GarnoVio.Project.BLL;
@@ -255,7 +238,7 @@ namespace GarnoVio.SimplitPOS.Controllers
 
                         using (Restaurant_BLL oRest = new Restaurant_BLL(GetAuthKey()))
                         {
-                            _oReturn.Data.configSpRest = oRest.GetLoginSettingsGeneral();
+                            _oReturn.Data.configSpRest = oRest.GetLoginSettingsGeneral(null);
                         }
                         
                     }

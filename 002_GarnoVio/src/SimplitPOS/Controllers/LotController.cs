@@ -7,10 +7,8 @@ using Microsoft.AspNetCore.Cors;
 using Microsoft.AspNetCore.Mvc;
 using API.BasicAuth.Attributes;
 using GarnoVio.SimplitPOS.Model;
-using GarnoVio.SimplitPOS.DTO;
 using GarnoVio.Package;
-using GarnoVio.SimplitPOS.Exceptions;
-using GarnoVio.SimplitPOS.Model.LotModel;
+using static GarnoVio.SimplitPOS.Model.LotModel;
 
 namespace GarnoVio.SimplitPOS.Controllers
 {

@@ -7,6 +7,7 @@ using GarnoVio.Package;
 using GarnoVio.Package.DTO;
 using GarnoVio.SimplitPOS.BLL;
 using GarnoVio.SimplitPOS.Model;
+using GarnoVio.PelvavexPOS.Model;
 using GarnoVio.SimplitPOS.Util;
 
 namespace GarnoVio.SimplitPOS.Controllers

@@ -7,8 +7,8 @@ using GarnoVio.Package;
 using GarnoVio.Package.DTO;
 using GarnoVio.SimplitPOS.DAL;
 using GarnoVio.SimplitPOS.Model;
+using GarnoVio.PelvavexPOS.Model;
 using GarnoVio.SimplitPOS.Util;
-using static API.BasicAuth.Attributes.BasicAuthorize;
 
 namespace GarnoVio.SimplitPOS.Controllers
 {

@@ -9,7 +9,7 @@ using Newtonsoft.Json;
 using GarnoVio.Package;
 using GarnoVio.Package.DTO;
 using GarnoVio.SimplitPOS.DAL;
-using GarnoVio.SimplitPOS.Model.LoginModel;
+using static GarnoVio.SimplitPOS.Model.LoginModel;
 using GarnoVio.SimplitPOS.Util;
 
 namespace GarnoVio.SimplitPOS.Controllers

@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 using GarnoVio.Package;
 using GarnoVio.Package.DTO;
 using GarnoVio.SimplitPOS.DAL;
-using GarnoVio.SimplitPOS.Model.PrinterModel;
+using static GarnoVio.SimplitPOS.Model.PrinterModel;
 using GarnoVio.SimplitPOS.Util;
 
 namespace GarnoVio.SimplitPOS.Controllers

@@ -8,18 +8,14 @@ using Newtonsoft.Json.Bson;
 using GarnoVio.SimplitPOS.Util;
 using GarnoVio.Package.DTO;
 using GarnoVio.Package;
-using GarnoVio.Package.DAO;
 using GarnoVio.Project.Model;
 using GarnoVio.Project.BLL;
-using GarnoVio.SimplitPOS.Validate;
 
 
 
-using GarnoVio.Project.Model.Collects_Dtos;
-using GarnoVio.Package.DAO.Attributes;
 using API.BasicAuth.Attributes;
 using Microsoft.AspNetCore.Cors;
-using GarnoVio.Project.Model.Restaurant_DTO;
+using static GarnoVio.Project.Model.Restaurant_DTO;
 
 namespace GarnoVio.SimplitPOS.Controllers
 {
@@ -39,6 +35,9 @@ namespace GarnoVio.SimplitPOS.Controllers
         /// Nothing is injected; each action makes its own Restaurant_BLL.
         /// </summary>
         public Restaurant_Controller() { }
+
+        /// <summary>The owner of the request: the caller's auth key.</summary>
+        private string GetUserOwner() { return GetAuthKey(); }
 
         #region Environments
 

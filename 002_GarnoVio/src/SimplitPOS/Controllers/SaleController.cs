@@ -5,7 +5,7 @@ using System;
 using System.Threading.Tasks;
 using GarnoVio.Package;
 using GarnoVio.Package.DTO;
-using GarnoVio.SimplitPOS.Model.SalesModel;
+using static GarnoVio.SimplitPOS.Model.SalesModel;
 using GarnoVio.SimplitPOS.Util;
 
 namespace GarnoVio.SimplitPOS.Controllers

@@ -15,6 +15,8 @@ using static GarnoVio.SimplitPOS.Model.SalesModel;
 using GarnoVio.SimplitPOS.Query;
 using GarnoVio.Spooler;
 using GarnoVio.Spooler.DTO;
+using CalvoTia.GarnoVio.SimplitPOS.Message;
+using GarnoVio.PerPelvavexPos.Model;
 
 namespace GarnoVio.SimplitPOS.Controllers
 {

@@ -11,11 +11,15 @@ using static GarnoVio.SimplitPOS.Model.SalesModel;
 using System.Data.SqlClient;
 using GarnoVio.Package.SQLite;
 using GarnoVio.Package;
+using GarnoVio.PerPelvavexPos.Model;
 
 namespace GarnoVio.SimplitPOS.Controllers
 {
     public partial class SalesDAL : TBase_GarnoVioProject
     {
+        // Reads a query through the base class.
+        private System.Data.DataSet TExecuteDataSet(string sCnx, string sSql, bool bIsValidarPrimeraTabla, bool bIsUsarPlantilla) => Get_DataSet_SqlServer(sCnx, sSql, bIsValidarPrimeraTabla, bIsUsarPlantilla);
+
         #region Internal Method
         /// <summary>
         /// Arma la consulta de actualización de la transacción SITEF con los datos de la venta

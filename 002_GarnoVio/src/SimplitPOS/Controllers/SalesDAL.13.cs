@@ -20,6 +20,7 @@ using static GarnoVio.SimplitPOS.Model.ConfigStationModel;
 using static GarnoVio.SimplitPOS.Model.SalesModel;
 using GarnoVio.SimplitPOS.Query;
 using GarnoVio.Spooler;
+using GarnoVio.PerPelvavexPos.Model;
 
 namespace GarnoVio.SimplitPOS.Controllers
 {

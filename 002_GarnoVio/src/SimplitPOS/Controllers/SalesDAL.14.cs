@@ -12,6 +12,7 @@ using static GarnoVio.SimplitPOS.Model.SalesModel;
 using GarnoVio.SimplitPOS.Query;
 using GarnoVio.Project.BLL;
 using GarnoVio.Project;
+using static GarnoVio.Project.Utilities;
 
 namespace GarnoVio.SimplitPOS.Controllers
 {

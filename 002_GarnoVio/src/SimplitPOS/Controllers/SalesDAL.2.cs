@@ -20,6 +20,7 @@ using GarnoVio.Project;
 using static GarnoVio.Package.LINQ.THelperLinq;
 using static CalvoTia.GarnoVio.SimplitPOS.Message.Message;
 using static GarnoVio.SimplitPOS.TFuncSP;
+using static GarnoVio.Spooler.TPublicEnum;
 
 namespace GarnoVio.SimplitPOS.Controllers
 {
@@ -30,7 +31,7 @@ namespace GarnoVio.SimplitPOS.Controllers
         /// the back office and prints according to the printer type. A printing problem after a
         /// successful post is returned as a warning with status 500, not as a failed sale.
         /// </summary>
-        private TInfoEstatus_DTO PostSalesSync(string sqlTP, Sales sales)
+        public TInfoEstatus_DTO DirectPrint(string sqlTP, Sales sales)
         {
             TInfoEstatus_DTO info = new TInfoEstatus_DTO();
             TInfoEstatus_DTO infoFiscalVarious = new TInfoEstatus_DTO();
@@ -358,7 +359,7 @@ namespace GarnoVio.SimplitPOS.Controllers
                                         var infoInst = AddButtonAdvance(sqlTP, sales, rsl.Data.numeroD, tb_action: "sspGetSalesBottomsAndAdvance");
                                         if (!infoInst.IsOK)
                                         {
-                                            info.Mensaje = GarnoVio.SimplitPOS.Message.Message.TFText(4) + PeripheralSimplitPos.GarnoVio.SimplitPOS.Message.Message.ErrorInsertAdv("sspGetSalesBottomsAndAdvance") + GarnoVio.SimplitPOS.Message.Message.TFText(4);
+                                            info.Mensaje = CalvoTia.GarnoVio.SimplitPOS.Message.Message.TFText(4) + CalvoTia.GarnoVio.SimplitPOS.Message.Message.ErrorInsertAdv("sspGetSalesBottomsAndAdvance") + CalvoTia.GarnoVio.SimplitPOS.Message.Message.TFText(4);
                                         }
                                     }
                                     if (!THelperValidate.TIsNullOrEmpty(sales.detItPagO))

@@ -15,6 +15,8 @@ using GarnoVio.SimplitPOS.DAL;
 using GarnoVio.SimplitPOS.Model;
 using GarnoVio.PerSimplitPos.Model;
 using GarnoVio.Spooler.DTO;
+using GarnoVio.Project.Model;
+using GarnoVio.PerPelvavexPos.Model;
 
 namespace GarnoVio.SimplitPOS.Controllers
 {
@@ -30,7 +32,7 @@ namespace GarnoVio.SimplitPOS.Controllers
             result.OK();
             try
             {
-                string cnxSP = GetCnx(connectionString);
+                string cnxSP = TFuncSP.GetCnx(connectionString);
                 (int status, string msg, List<TMerchant_Model> Merchants) resultD = THelperApp.TGetMerchantHistoricBySale(data.uniqueSpId);
                 // A non-zero status from the historic lookup skips the loop, so the result stays
                 // OK.
@@ -143,7 +145,7 @@ namespace GarnoVio.SimplitPOS.Controllers
         {
             string sql = SalesQuery.TranIpaVtaBegin;
             StringBuilder sb = new StringBuilder();
-            string cnxSP = GetCnx(connectionString);
+            string cnxSP = TFuncSP.GetCnx(connectionString);
             var response = new TInfo_Anonymous_DTO();
 
             try
@@ -227,7 +229,7 @@ namespace GarnoVio.SimplitPOS.Controllers
         {
             string sql = SalesQuery.TranIpaVtaBegin;
             StringBuilder sb = new StringBuilder();
-            string cnxSP = GetCnx(connectionString);
+            string cnxSP = TFuncSP.GetCnx(connectionString);
             var response = new TInfo_Anonymous_DTO();
 
             try

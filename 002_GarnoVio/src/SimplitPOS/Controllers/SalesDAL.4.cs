@@ -23,6 +23,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using GarnoVio.Project;
 using static GarnoVio.SimplitPOS.Model.PrinterRetryModel;
+using GarnoVio.PerPelvavexPos.Model;
 namespace GarnoVio.SimplitPOS.Controllers {
     public partial class SalesDAL : TBase_GarnoVioProject {
         void AdvacementReturn(string sKey, Sales oDto, string language = "ES") {

@@ -29,6 +29,7 @@ using GarnoVio.Spooler.DTO;
 using GarnoVio.Spooler;
 using CalvoTia.GarnoVio.SimplitPOS.Message;
 using MySqlConnector;
+using GarnoVio.PerPelvavexPos.Model;
 
 namespace GarnoVio.SimplitPOS.Controllers
 {
@@ -475,7 +476,7 @@ namespace GarnoVio.SimplitPOS.Controllers
                 // An existing invoice is reported as a conflict, not as an error, so callers can
                 // tell a duplicate from a failure.
                 if (bExist)
-                    rInfo.InternalServerConflic(PeripheralSimplitPos.GarnoVio.SimplitPOS.Message.Message.ExistFact(Lang));
+                    rInfo.InternalServerConflic(CalvoTia.GarnoVio.SimplitPOS.Message.Message.ExistFact(Lang));
                 else
                     rInfo.OK(Message.OK(Lang));
 
@@ -485,6 +486,41 @@ namespace GarnoVio.SimplitPOS.Controllers
             oTask.Start();
 
             return oTask;
+        }
+
+        /// <summary>Electronic invoicing flag of the licence; 0 reads the journal by its full path (TFuncSP._sBD).</summary>
+        private static class Licencia
+        {
+            internal const int _iFel = 0;
+        }
+
+        /// <summary>Qualifies an object of the ERP database with its schema name.</summary>
+        private static class Extenciones
+        {
+            internal static string TBDName(string sSchema) => "[" + sSchema + "]";
+        }
+
+        /// <summary>
+        /// Runs a stored procedure of the ERP database (SQL Server) with the given parameters, copied by
+        /// name and value, and returns its result sets.
+        /// </summary>
+        private sealed class _TLibSqlServer
+        {
+            internal static readonly _TLibSqlServer Instance = new _TLibSqlServer();
+
+            internal DataSet TRead_Proc(string sCnx, string sProcedure, IEnumerable<System.Data.Common.DbParameter> lParameters)
+            {
+                var ds = new DataSet();
+                using (var cn = new System.Data.SqlClient.SqlConnection(sCnx))
+                using (var cmd = new System.Data.SqlClient.SqlCommand(sProcedure, cn) { CommandType = CommandType.StoredProcedure })
+                {
+                    foreach (var p in lParameters)
+                        cmd.Parameters.AddWithValue("@" + p.ParameterName.TrimStart('@'), p.Value ?? DBNull.Value);
+                    using (var da = new System.Data.SqlClient.SqlDataAdapter(cmd))
+                        da.Fill(ds);
+                }
+                return ds;
+            }
         }
     }
 }

@@ -13,6 +13,7 @@ using GarnoVio.Spooler.DTO;
 using GarnoVio.PerSimplitPos.Model;
 using static GarnoVio.SimplitPOS.Model.SalesModel;
 using GarnoVio.SimplitPOS.DAL;
+using GarnoVio.PerPelvavexPos.Model;
 
 namespace GarnoVio.SimplitPOS.Controllers
 {
@@ -352,9 +353,8 @@ namespace GarnoVio.SimplitPOS.Controllers
             {
                 GarnoVio.Spooler.DTO.FE.CO.PrintJson printJson = new GarnoVio.Spooler.DTO.FE.CO.PrintJson();
                 ConfigSpDAL configSpDAL = new ConfigSpDAL(sKey);
-                // Configuration 16 holds the Colombian electronic-invoice settings. Only its JSON
-                // is requested.
-                var data = configSpDAL.GetConfigSP(16, "", onlyJsonConfig: true).Result.Data;
+                // Configuration 16 holds the Colombian electronic-invoice settings.
+                var data = configSpDAL.GetConfigSP(16, "", true).Result.Data;
 
                 GarnoVio.PerSimplitPos.Model.ConfigSpModel.Conf c = THelperJson.TDeserializeObjectOrDefault<GarnoVio.PerSimplitPos.Model.ConfigSpModel.Conf>(data, false);
                 printJson.Config = new GarnoVio.Spooler.DTO.FE.CO.TConf();
@@ -391,5 +391,25 @@ namespace GarnoVio.SimplitPOS.Controllers
             }
             return tInfoEstatus_DTO;
         }
+
+        private const int _Zero = 0;
+
+        // Text report of the payment lines of the sale being converted.
+        private readonly System.Text.StringBuilder sReportLines = new System.Text.StringBuilder();
+
+        private void AddReportLine(string sLine) => sReportLines.AppendLine(sLine);
+
+        // Item fields arrive as text with a dot as decimal separator; an empty or invalid value reads as 0.
+        private static decimal TParseDecimal(object value) =>
+            decimal.TryParse(Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out var d) ? d : 0m;
+
+        private static double TParseDouble(object value) =>
+            double.TryParse(Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out var d) ? d : 0d;
+
+        private static int TParseInt(object value) =>
+            int.TryParse(Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture), out var n) ? n : 0;
+
+        private static short TParseShort(object value) =>
+            short.TryParse(Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture), out var n) ? n : (short)0;
     }
 }

@@ -10,6 +10,7 @@ using GarnoVio.Project.BLL;
 using GarnoVio.SimplitPOS.Controllers;
 using static GarnoVio.SimplitPOS.Model.SalesModel;
 using GarnoVio.SimplitPOS.Query;
+using SAFACT = GarnoVio.Spooler.DTO.FE.CO.SAFACT;
 
 namespace GarnoVio.SimplitPOS.Controllers
 {

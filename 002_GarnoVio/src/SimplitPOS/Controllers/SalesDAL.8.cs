@@ -13,6 +13,8 @@ using GarnoVio.SimplitPOS.Model;
 using static GarnoVio.SimplitPOS.Model.SalesModel;
 using GarnoVio.SimplitPOS.Query;
 using GarnoVio.Spooler;
+using GarnoVio.PerPelvavexPos.Model;
+using GarnoVio.SimplitPOS.DAL;
 
 namespace GarnoVio.SimplitPOS.Controllers
 {
@@ -32,9 +34,9 @@ namespace GarnoVio.SimplitPOS.Controllers
             TInfo_Anonymous_DTO res = new TInfo_Anonymous_DTO();
             try
             {
-                string lcCnx = this.TFuncSP.GetCnx(sKey);
+                string lcCnx = TFuncSP.GetCnx(sKey);
                 this.Tran_Exec_SqlServer(lcCnx, SalesQuery.Delete_RPTCOLOMBIADISPATCH, false);
-                string Boffice = this.TFuncSP.GetBoffice(sKey);
+                string Boffice = TFuncSP.GetBoffice(sKey);
                 string Insert = SalesQuery.Insert_RPTCOLOMBIADISPATCH;
                 Insert = Insert.Replace("--idregistro--", EscapeSqlLiteral(id));
                 Insert = Insert.Replace("--tipocom--", EscapeSqlLiteral(tipo));
@@ -43,9 +45,9 @@ namespace GarnoVio.SimplitPOS.Controllers
                 if (this.IsOK)
                 {
 
-                    this.TFuncSP.CheckAndCreateIfNotExistPatth(this.TFuncSP.spwebfilespath() + "Doctos/Despachos", false);
+                    TFuncSP.CheckAndCreateIfNotExistPatth(TFuncSP.spwebfilespath() + "Doctos/Despachos", false);
 
-                    string lcjasperId =this.TFuncSP.spwebfilespath()+@"~Filtros/"+ Boffice + @"/RPT-COLOMBIA_DISPATCHES"+ Boffice + ".jasper";
+                    string lcjasperId =TFuncSP.spwebfilespath()+@"~Filtros/"+ Boffice + @"/RPT-COLOMBIA_DISPATCHES"+ Boffice + ".jasper";
                     
                     string strParameter = $"tipodocsp={TFuncSP.GetNomeDocById_Es(tipo)}&usuarioId={id}&paramsccion={DateTime.Now.ToString("yyyy-MM-dd")}";
 
@@ -229,7 +231,7 @@ namespace GarnoVio.SimplitPOS.Controllers
 					oPago.pagoDes = p.fpName;
 					oPago.pagoMonto = p.monto;
                     
-					oPago.tipoDoc = this.TFuncSP.GetTipoDocByFpid(p.paymentTypeId,  numeroD);
+					oPago.tipoDoc = TFuncSP.GetTipoDocByFpid(p.paymentTypeId,  numeroD);
 					oPago.paymentTypeId = p.paymentTypeId;
 
 					ListadoPagos.Add(oPago);
@@ -302,7 +304,7 @@ namespace GarnoVio.SimplitPOS.Controllers
                     oSimpleTrans.FechaReg = DateTime.Now;
                     oSimpleTrans.UniqueSpId = oDto.uniqueSpId;
                     var dropResult = oDbSqlite.DropTableAndCreateTable<TblNoFiscal>(TFuncSP._sBD, false, ExtBDSqlite.Default);
-                    oDbSqlite.Insert<TblNoFiscal>(this.TFuncSP._sBD, oSimpleTrans, false, ExtBDSqlite.Default);
+                    oDbSqlite.Insert<TblNoFiscal>(TFuncSP._sBD, oSimpleTrans, false, ExtBDSqlite.Default);
                 }
 
             }
@@ -327,7 +329,7 @@ namespace GarnoVio.SimplitPOS.Controllers
             try
             {
                 TIDBMSQLite oDbSqlite = new TDBMSQLite();
-                var found = oDbSqlite.GetList<TblNoFiscal>(this.TFuncSP._sBD, false, ExtBDSqlite.Default).Where(p => p.UniqueSpId == uniqueSpId).ToList();
+                var found = oDbSqlite.GetList<TblNoFiscal>(TFuncSP._sBD, false, ExtBDSqlite.Default).Where(p => p.UniqueSpId == uniqueSpId).ToList();
 
                 if (found.Count > 0)
                 {

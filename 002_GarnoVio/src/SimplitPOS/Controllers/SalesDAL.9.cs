@@ -10,6 +10,8 @@ using GarnoVio.Project.BLL;
 using GarnoVio.Project.Model;
 using GarnoVio.Package.DTO;
 using GarnoVio.PerSimplitPos.Model;
+using GarnoVio.PerPelvavexPos.Model;
+using GarnoVio.SimplitPOS.Model;
 
 namespace GarnoVio.SimplitPOS.Controllers
 {

@@ -335,7 +335,7 @@ namespace GarnoVio.SimplitPOS.Controllers
                         {
                             Traza($"Error= Estado falso es invalido en datos: verificar", true);
                             Traza($"Error= Estado falso es invalido en datos: verificar {Error}--{Mensaje}--##--{MensajeDev}", true);
-                            res.Info.InfoEstatus(Error, $"{PeripheralSimplitPos.GarnoVio.SimplitPOS.Message.Message.SAL_ErrorInternal()}:  {MensajeDev}", HttpStatusCode.InternalServerError, TTypeError.tPos, "");
+                            res.Info.InfoEstatus(Error, $"{CalvoTia.GarnoVio.SimplitPOS.Message.Message.SAL_ErrorInternal()}:  {MensajeDev}", HttpStatusCode.InternalServerError, TTypeError.tPos, "");
                         }
                         else
                         {
@@ -402,7 +402,7 @@ namespace GarnoVio.SimplitPOS.Controllers
                 {
                     Traza("No se obtuvo un resultado del Select en la validación." + oDto.uniqueSpId, true);
                     /* si el objeto resultado es null quiere decir que el Id único de la factura ya fue insertada anteriormente */
-                    res.Info.InternalServerError(1, PeripheralSimplitPos.GarnoVio.SimplitPOS.Message.Message.ERR_MSG_OBJECT_NULL, TTypeError.tPos, "");
+                    res.Info.InternalServerError(1, CalvoTia.GarnoVio.SimplitPOS.Message.Message.ERR_MSG_OBJECT_NULL, TTypeError.tPos, "");
                 }
 
             }

@@ -563,5 +563,51 @@ namespace GarnoVio.SimplitPOS.Controllers
 
             return (Estatus: (int)Estatus.Active, Mensaje: Mensaje.SuccessOperatio, SQLScript: QuerySQL.ToString());
         }
+
+        // Whether the ERP item table holds the total PVP and the tax amount columns (read per sale).
+        private int withTotalPVPField, withMtoTaxoField;
+
+        /// <summary>Result codes of the SAINT script builders.</summary>
+        private enum Estatus
+        {
+            CatchCode = -1,
+            InActive = 0,
+            Active = 1
+        }
+
+        /// <summary>
+        /// Options of the SAINT sale script: prices in the sale currency (ItemPrice 1) and the
+        /// read options of the column checks (0 keeps the base defaults).
+        /// </summary>
+        private static class Setting
+        {
+            internal const int ItemPrice = 0;
+            internal const int WithPVP = 0;
+            internal const int WithRetTax = 0;
+            internal const int IsCodTarj = 0;
+        }
+
+        /// <summary>Drops the trailing zeros of a rate, so its text shows only its significant decimals.</summary>
+        private static class TFunc
+        {
+            internal static decimal Truncate(decimal value) => value / 1.0000000000000000000000000000m;
+
+            internal static decimal Truncate(double value) => Truncate((decimal)value);
+        }
+
+        /// <summary>Document types of a sale (salesType) as the SAINT tables write them.</summary>
+        private static class TaWebServiceError
+        {
+            internal static class InvoiceType
+            {
+                internal const string D = "D";
+                internal const string F = "F";
+                internal const string H = "H";
+                internal const string I = "I";
+                internal const string L = "L";
+                internal const string N = "N";
+                internal const string R = "R";
+            }
+        }
     }
 }

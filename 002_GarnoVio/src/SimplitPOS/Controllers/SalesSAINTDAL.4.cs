@@ -57,28 +57,28 @@ namespace GarnoVio.SimplitPOS.Controllers
             switch(tipoFac)
             {
                 case FunctionsHhelper.documentFact:
-                    info = PeripheralSimplitPos.GarnoVio.SimplitPOS.Message.Message.SAL_SuccesFact(lang);
+                    info = CalvoTia.GarnoVio.SimplitPOS.Message.Message.SAL_SuccesFact(lang);
                     break;
                 case FunctionsHhelper.documentDevolutionSell:
-                    info = PeripheralSimplitPos.GarnoVio.SimplitPOS.Message.Message.SAL_SuccesDevol(lang);
+                    info = CalvoTia.GarnoVio.SimplitPOS.Message.Message.SAL_SuccesDevol(lang);
                     break;
                 case FunctionsHhelper.deliveryNotes:
-                    info = PeripheralSimplitPos.GarnoVio.SimplitPOS.Message.Message.SAL_SuccesDeliveryNote(lang);
+                    info = CalvoTia.GarnoVio.SimplitPOS.Message.Message.SAL_SuccesDeliveryNote(lang);
                     break;
                 case FunctionsHhelper.DeliveryNote:
-                    info = PeripheralSimplitPos.GarnoVio.SimplitPOS.Message.Message.SAL_SuccesDeliveryNoteAnul(lang);
+                    info = CalvoTia.GarnoVio.SimplitPOS.Message.Message.SAL_SuccesDeliveryNoteAnul(lang);
                     break;
                 case FunctionsHhelper.ClientOrder:
-                    info = PeripheralSimplitPos.GarnoVio.SimplitPOS.Message.Message.SAL_SuccesOrder(lang);
+                    info = CalvoTia.GarnoVio.SimplitPOS.Message.Message.SAL_SuccesOrder(lang);
                     break;
                 case FunctionsHhelper.quote:
-                    info = PeripheralSimplitPos.GarnoVio.SimplitPOS.Message.Message.SAL_SuccesBudget(lang);
+                    info = CalvoTia.GarnoVio.SimplitPOS.Message.Message.SAL_SuccesBudget(lang);
                     break;
                 case FunctionsHhelper.ClientOrderAnnul:
-                    info = PeripheralSimplitPos.GarnoVio.SimplitPOS.Message.Message.SAL_SuccesWaitDoc(lang);
+                    info = CalvoTia.GarnoVio.SimplitPOS.Message.Message.SAL_SuccesWaitDoc(lang);
                     break;
                 default:
-                    info = PeripheralSimplitPos.GarnoVio.SimplitPOS.Message.Message.SAL_SuccesDoc(lang);
+                    info = CalvoTia.GarnoVio.SimplitPOS.Message.Message.SAL_SuccesDoc(lang);
                     break;
             }
 

@@ -25,6 +25,16 @@ namespace GarnoVio.SimplitPOS.Controllers
 {
     public partial class SalesSAINTDAL : GarnoVio.Package.DAL.TBaseProyectDAL
     {
+        // Prefix of the tax lines: value added tax or the special tax (IEPS).
+        private static class TVentas
+        {
+            internal const string Prefijo_IVA = "IVA";
+            internal const string Prefijo_IEPS = "IEPS";
+        }
+
+        // Runs a statement through the base class and returns its affected rows.
+        private int ExecuteCommand(string sCnx, string sSql, bool bIsUsarPlantilla) => Tran_Exec_SqlServer(sCnx, sSql, bIsUsarPlantilla);
+
         
 
         

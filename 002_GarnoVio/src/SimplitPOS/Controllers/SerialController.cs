@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 using GarnoVio.Package;
 using GarnoVio.Package.DTO;
 using GarnoVio.SimplitPOS.DAL;
-using GarnoVio.SimplitPOS.Model.SerialModel;
+using static GarnoVio.SimplitPOS.Model.SerialModel;
 using GarnoVio.SimplitPOS.Util;
 
 namespace GarnoVio.SimplitPOS.Controllers

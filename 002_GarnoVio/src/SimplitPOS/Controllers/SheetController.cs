@@ -1,9 +1,7 @@
 using API.BasicAuth.Attributes;
-using CalvoTia.ClassAdapter;
 using Microsoft.AspNetCore.Cors;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
-using SimplitPosClasses;
 using System;
 using System.Net.Http;
 using System.Net.Http.Headers;

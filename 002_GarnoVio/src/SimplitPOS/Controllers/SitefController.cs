@@ -1,4 +1,3 @@
-using APP.License.Model;
 using API.BasicAuth.Attributes;
 using Microsoft.AspNetCore.Cors;
 using Microsoft.AspNetCore.Http;
@@ -8,17 +7,11 @@ using System.Threading.Tasks;
 using GarnoVio.SimplitPOS.DAL;
 using GarnoVio.SimplitPOS.Model;
 using GarnoVio.SimplitPOS.Util;
-using GarnoVio.Util.Structs;
 using GarnoVio.Package;
-using BCL_Simplit_POS;
-using GarnoVio.Package.Utils;
 using GarnoVio.PerSimplitPos.Model;
+using GarnoVio.PerPelvavexPos.Model;
 using GarnoVio.Package.DTO;
-using APP.LicenseApp.DAL;
-using GarnoVio.Util;
-using GarnoVio.Api.SimplitPOS.Util;
-using PeripheralSimplitPos.GarnoVio.SimplitPOS.Util.Constant;
-using PeripheralSimplitPos.GarnoVio.SimplitPOS.Message;
+using CalvoTia.GarnoVio.SimplitPOS.Message;
 
 namespace GarnoVio.SimplitPOS.Controllers
 {

@@ -6,9 +6,9 @@ using System.Threading.Tasks;
 using GarnoVio.Package;
 using GarnoVio.Package.DTO;
 using GarnoVio.SimplitPOS.DAL;
-using GarnoVio.SimplitPOS.Model.StorageModel;
+using static GarnoVio.SimplitPOS.Model.StorageModel;
 using GarnoVio.SimplitPOS.Util;
-using GarnoVio.SimplitPOS.Util.GenericInfoModel;
+using static GarnoVio.SimplitPOS.Util.GenericInfoModel;
 
 namespace GarnoVio.SimplitPOS.Controllers
 {

@@ -11,6 +11,7 @@ using GarnoVio.Package.DTO;
 using GarnoVio.SimplitPOS.BLL;
 using GarnoVio.SimplitPOS.DAL;
 using GarnoVio.SimplitPOS.Util;
+using GarnoVio.PelvavexPOS.Model;
 
 namespace GarnoVio.SimplitPOS.Controllers
 {

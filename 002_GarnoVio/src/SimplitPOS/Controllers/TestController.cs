@@ -10,15 +10,12 @@ using Microsoft.AspNetCore.Cors;
 using GarnoVio.Package;
 using GarnoVio.Package.DTO;
 using GarnoVio.SimplitPOS.Util;
-using GarnoVio.SimplitPOS.Util.GenericInfoModel;
+using static GarnoVio.SimplitPOS.Util.GenericInfoModel;
 using GarnoVio.SimplitPOS.Model;
-using GarnoVio.SimplitPOS.Model.ClientModel;
-using GarnoVio.SimplitPOS.Model.Destination.Local;
-using GarnoVio_Web_Service;
-using GarnoVioWeb.Services.Classes;
+using static GarnoVio.SimplitPOS.Model.ClientModel;
 using TfhkaNet;
 using GarnoVio.SimplitPOS.DAL;
-using GarnoVio.SimplitPOS.Model.ImageModel;
+using static GarnoVio.SimplitPOS.Model.ImageModel;
 
 namespace GarnoVio.SimplitPOS.Controllers
 {
@@ -164,7 +161,7 @@ namespace GarnoVio.SimplitPOS.Controllers
             var h = new Model.ClientModel.OfferAvailables();
             var TestDAL = new GarnoVio.SimplitPOS.DAL.TestDAL();
             h.codOffer = "10000013";            
-            return Ok(TestDAL.functionName(h));
+            return Ok(TestDAL.functionName(h, data));
         }
     }
 }

@@ -1,12 +1,9 @@
-using ENT.Util;
 using Microsoft.AspNetCore.Http;
 using System;
 using System.Net;
 using Microsoft.AspNetCore.Mvc;
 using GarnoVio.SimplitPOS.DAL;
 using GarnoVio.SimplitPOS.Util;
-using ENT.Attributes;
-using ENT.Att;
 using GarnoVio.Package.DTO;
 using API.BasicAuth.Attributes;
 using Microsoft.AspNetCore.Cors;

@@ -6,6 +6,7 @@ using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
 using GarnoVio.SimplitPOS.Query;
 using static GarnoVio.SimplitPOS.Model.AuthorizationModel;
+using Authorization = GarnoVio.SimplitPOS.Model.AuthorizationModel.Authorization;
 
 namespace GarnoVio.SimplitPOS.DAL
 {

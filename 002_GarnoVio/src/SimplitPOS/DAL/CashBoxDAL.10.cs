@@ -12,6 +12,7 @@ using GarnoVio.SimplitPOS.Query;
 using GarnoVio.Project.BLL;
 using CalvoTia.GarnoVio.SimplitPOS.Message;
 using static GarnoVio.PelvavexPOS.Model.CashBoxModel;
+using GarnoVio.Project;
 
 namespace GarnoVio.SimplitPOS.DAL
 {

@@ -15,6 +15,9 @@ using static CalvoTia.GarnoVio.SimplitPOS.Message.Message;
 using static GarnoVio.Package.THelperJson;
 using GarnoVio.SimplitPOS.Model;
 using GarnoVio.Package.LINQ;
+using CalvoTia.GarnoVio.SimplitPOS.Message;
+using GarnoVio.Project;
+using static GarnoVio.Package.THelper;
 
 namespace GarnoVio.SimplitPOS.DAL
 {

@@ -9,6 +9,7 @@ using GarnoVio.Package;
 using GarnoVio.Package.LINQ;
 using GarnoVio.SimplitPOS.Query;
 using static GarnoVio.PelvavexPOS.Model.CashBoxModel;
+using static GarnoVio.SimplitPOS.Model.ConfigModel;
 
 namespace GarnoVio.SimplitPOS.DAL
 {
@@ -205,6 +206,30 @@ namespace GarnoVio.SimplitPOS.DAL
                     }
                 }
             });
+        }
+
+        /// <summary>Sum of the amounts of the movements in one currency; none gives 0.</summary>
+        private decimal GetAmountByCurrency(List<ExtractsV2> movements, int currencyId)
+        {
+            return (movements ?? new List<ExtractsV2>()).Where(x => x.currencyId == currencyId).Sum(x => x.amount);
+        }
+
+        /// <summary>
+        /// Runs a script on the given connection. An empty script runs nothing; a missing connection
+        /// or a failed run is answered false with its message.
+        /// </summary>
+        private bool ExecSql(string sql, string cnx, out string message)
+        {
+            message = "";
+            if (string.IsNullOrEmpty(sql)) return true;
+            if (string.IsNullOrEmpty(cnx))
+            {
+                message = "Sin conexion";
+                return false;
+            }
+            Tran_Exec_SqlServer(cnx, sql);
+            message = Mensaje;
+            return IsOK;
         }
     }
 }

@@ -12,6 +12,9 @@ namespace GarnoVio.SimplitPOS.DAL
 
     public partial class CashBoxDAL : TBase_ExecScript_DAL
     {
+		// Batch of report statements the Insert_* methods append to, run later as one script.
+		private string SqlAEjecutar = "";
+
 		/// <summary>
 		/// Escapes a value for use inside a single-quoted SQL literal by doubling each quote; null
 		/// becomes an empty string, so a missing name is written as '' rather than breaking the

@@ -80,7 +80,7 @@ namespace GarnoVio.SimplitPOS.DAL
                 getDataTurn.Data.idturn = cashierModel.idCashBox.ToString();
             }
 
-            var totalizerSales = this.GetTranValues(connection, directory, fullPath, cashierModel.userId, cashierModel.idCashBox.ToString()).Data;
+            var totalizerSales = GetTransationByUser(connection, directory, fullPath, cashierModel.userId, cashierModel.idCashBox.ToString()).Data;
 
             var query = CashBoxQuery.Insert_RPTV2_DetalleCajeroCD;
             query = query.Replace("{{LoopCashier}}", EscapeSqlText(cashierModel.cashierName));
@@ -146,7 +146,7 @@ namespace GarnoVio.SimplitPOS.DAL
                 var totalEntradas = take4ManualExtracts.Select(x => x.amount).Sum();
                 var totalSalidas = take4Income.Select(x => x.amount).Sum();
 
-                var totalizerSales = GetTranValues(connection, directory, fullPath, paymentInformation.userId, paymentInformation.idCashBox.ToString());
+                var totalizerSales = GetTransationByUser(connection, directory, fullPath, paymentInformation.userId, paymentInformation.idCashBox.ToString());
 
                 // A zero balance removes this cashier's row for this currency instead of inserting
                 // one, so the queued statements leave no zero-value row in the report table.
@@ -214,5 +214,8 @@ namespace GarnoVio.SimplitPOS.DAL
         }
 
         #endregion
+
+        /// <summary>Statements of the consolidated report waiting to be run together.</summary>
+        private readonly List<string> QueueCashBoxConsolidated = new List<string>();
     }
 }

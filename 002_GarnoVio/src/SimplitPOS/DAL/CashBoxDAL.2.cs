@@ -11,6 +11,7 @@ using GarnoVio.Package.LINQ;
 using static GarnoVio.SimplitPOS.Util.GenericInfoModel;
 using System.Data;
 using static GarnoVio.PelvavexPOS.Model.CashBoxModel;
+using App.Data;
 
 namespace GarnoVio.SimplitPOS.DAL
 {

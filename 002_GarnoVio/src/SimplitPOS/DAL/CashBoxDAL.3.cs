@@ -14,6 +14,7 @@ using GarnoVio.Package.LINQ;
 using GarnoVio.Project.BLL;
 using CalvoTia.GarnoVio.SimplitPOS.Message;
 using static GarnoVio.PelvavexPOS.Model.CashBoxModel;
+using GarnoVio.Project;
 namespace GarnoVio.SimplitPOS.DAL
 {
     public partial class CashBoxDAL:TBase_ExecScript_DAL

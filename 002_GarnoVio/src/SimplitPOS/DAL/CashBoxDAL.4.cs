@@ -12,6 +12,7 @@ using GarnoVio.SimplitPOS.BLL;
 using GarnoVio.SimplitPOS.Model;
 using GarnoVio.SimplitPOS.Query;
 using static GarnoVio.PelvavexPOS.Model.CashBoxModel;
+using GarnoVio.Project;
 
 namespace GarnoVio.SimplitPOS.DAL
 {

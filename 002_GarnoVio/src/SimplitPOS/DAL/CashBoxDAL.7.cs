@@ -10,13 +10,17 @@ using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
 using GarnoVio.Package.LINQ;
 using CalvoTia.GarnoVio.SimplitPOS.Models.CashBox;
-using CalvoTia.GarnoVio.SimplitPOS.Message;
+using Message = CalvoTia.GarnoVio.SimplitPOS.Message;
 using static GarnoVio.PelvavexPOS.Model.CashBoxModel;
+using GarnoVio.Project;
 
 namespace GarnoVio.SimplitPOS.DAL
 {
     public partial class CashBoxDAL : TBase_ExecScript_DAL
     {
+        // Error number of a report that could not be saved.
+        private const int COD_GENERIC_ERROR = 1;
+
         public List<CurrencyAmountDetail> GetCurrencyDetailsAmount(string sKey,string bOffice,string idcb, string coduser, string fecha)
         {
             List<CurrencyAmountDetail> lst = new List<CurrencyAmountDetail>();

@@ -15,6 +15,7 @@ using static GarnoVio.SimplitPOS.Model.CashboxReverse;
 using static GarnoVio.SimplitPOS.Model.Movement;
 using static GarnoVio.PelvavexPOS.Model.CashBoxModel;
 using static GarnoVio.SimplitPOS.Model.Generic;
+using GarnoVio.Package.DAL;
 
 namespace GarnoVio.SimplitPOS.DAL
 {

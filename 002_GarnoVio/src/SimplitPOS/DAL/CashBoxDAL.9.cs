@@ -11,6 +11,7 @@ using GarnoVio.SimplitPOS.Model;
 using static GarnoVio.SimplitPOS.Model.ConfigModel;
 using GarnoVio.SimplitPOS.Query;
 using static GarnoVio.PelvavexPOS.Model.CashBoxModel;
+using GarnoVio.Project;
 
 
 namespace GarnoVio.SimplitPOS.DAL

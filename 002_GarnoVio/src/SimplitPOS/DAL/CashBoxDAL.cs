@@ -15,6 +15,7 @@ using Newtonsoft.Json;
 using static GarnoVio.SimplitPOS.Model.ConfigModel;
 using CalvoTia.GarnoVio.SimplitPOS.Models.CashBox;
 using static GarnoVio.PelvavexPOS.Model.CashBoxModel;
+using GarnoVio.Package;
 
 namespace GarnoVio.SimplitPOS.DAL
 {

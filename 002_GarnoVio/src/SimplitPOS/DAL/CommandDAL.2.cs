@@ -14,11 +14,16 @@ using System.Threading.Tasks;
 using GarnoVio.Project.BLL;
 using GarnoVio.Project.Model;
 using CalvoTia.GarnoVio.SimplitPOS.Message;
+using GarnoVio.Project;
 
 namespace GarnoVio.SimplitPOS.DAL
 {
     public partial class CommandDAL : TBaseProyectDAL
     {
+        // Hidden value: the name of the trace file ImpTraza writes is hidden in the first commit and not
+        // decoded here; the member holds its type's default.
+        private static readonly string c5585c362f56d009bc3337195bedf0463 = "";
+
         #region Constructor Destructor
         ~CommandDAL()
         {

@@ -32,7 +32,7 @@ namespace GarnoVio.SimplitPOS.DAL
                 GenericInfoModel.GetGenericKeyI json = GetGenericKey<GenericInfoModel.GetGenericKeyI>(BD, sql, neededKey: GetEstatusKey() != "", decrypting: GetEstatusKey() != "");
                 if (!SucccessExecute())
                 {
-                    respuesta.InternalServerError_EN("Error in query.", PeripheralSimplitPos.GarnoVio.SimplitPOS.Message.Message.ErrorInCreate(descriptionError));
+                    respuesta.InternalServerError_EN("Error in query.", CalvoTia.GarnoVio.SimplitPOS.Message.Message.ErrorInCreate(descriptionError));
                     return respuesta;
                 }
                 if (json == null) json = new GenericInfoModel.GetGenericKeyI() { key = "[]" };
@@ -224,5 +224,19 @@ namespace GarnoVio.SimplitPOS.DAL
         {
             return (value ?? "").Replace("'", "''");
         }
+
+        // Read helpers of the command head and detail over the base class. The rows come back as
+        // stored; the key flags are passed by the callers but the base reads need no key.
+        private string GetEstatusKey() => "";
+
+        private bool SucccessExecute() => IsOK;
+
+        private T GetGenericKey<T>(string sCnx, string sSql, bool neededKey, bool decrypting) where T : class => Get_Object_SqlServer<T>(sCnx, sSql);
+
+        private DataSet TDataSQLOperation(string sCnx, string sSql, bool neededKey, bool decrypting) => Get_DataSet_SqlServer(sCnx, sSql);
+
+        // Cell text of the printed command, with its inline style and class.
+        private static string span(string sText, string sStyle, string sClass) =>
+            "<span" + (string.IsNullOrEmpty(sClass) ? "" : " class=\"" + sClass + "\"") + " style=\"" + sStyle + "\">" + sText + "</span>";
     }
 }

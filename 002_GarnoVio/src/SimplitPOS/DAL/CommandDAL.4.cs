@@ -183,6 +183,14 @@ namespace GarnoVio.SimplitPOS.DAL
         }
 
 
+
+        // Execution helpers of TEnvioCommandPrinter over the base class: OnIsSql tells whether the
+        // last statement ran without error.
+        private DataSet ExecuteDataSet(string sCnx, string sSql, bool bIsValidarPrimeraTabla, bool bIsUsarPlantilla) => Get_DataSet_SqlServer(sCnx, sSql, bIsValidarPrimeraTabla, bIsUsarPlantilla);
+
+        private int ExecuteNonQuery_V2(string sCnx, string sSql, bool bIsUsarPlantilla) => Tran_Exec_SqlServer(sCnx, sSql, bIsUsarPlantilla);
+
+        private bool OnIsSql() => IsOK;
     }
 }
 #endregion CODE

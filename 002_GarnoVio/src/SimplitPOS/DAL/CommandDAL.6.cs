@@ -10,6 +10,7 @@ using GarnoVio.SimplitPOS.Model;
 using GarnoVio.SimplitPOS.Util;
 using GarnoVio.SimplitPOS.Query;
 using GarnoVio.Project.BLL;
+using GarnoVio.Project;
 
 
 namespace GarnoVio.SimplitPOS.DAL

@@ -14,12 +14,15 @@ using GarnoVio.SimplitPOS.Query;
 using GarnoVio.SimplitPOS.Util;
 using GarnoVio.SimplitPOS.Model;
 using CalvoTia.GarnoVio.SimplitPOS.Message;
+using GarnoVio.Project;
 
 namespace GarnoVio.SimplitPOS.DAL
 {
     public partial class CommandDAL : GarnoVio.Package.DAL.TBaseProyectDAL
     {
         private string sErrorFrom;
+        // Language of the messages of PostQueueCommand when a ticket is queued from here.
+        private string _accVersion = "ES";
 
         public CommandDAL() : base()
         {
@@ -101,7 +104,7 @@ namespace GarnoVio.SimplitPOS.DAL
                 string sSql = CommandQuery.ExistInCat;
                 sSql = sSql.Replace("#CommandID#", Command.ToString());
                 sSql = sSql.Replace("#MenuID#", codInst.ToString());
-                var ds = Get_DataSet_SqlServer(BD, sSql, follow_catch:true,printQuery:true);
+                var ds = Get_DataSet_SqlServer(BD, sSql);
 
                 if (IsOK)
                 {
@@ -140,7 +143,7 @@ namespace GarnoVio.SimplitPOS.DAL
                 // escaping.
                 sSql = sSql.Replace("#ItemId#", itemId?.Replace("'", "''"));
                 sSql = sSql.Replace("#TraComType#", type.ToString());
-                var ds = Get_DataSet_SqlServer(BD, sSql, follow_catch: true, printQuery: true);
+                var ds = Get_DataSet_SqlServer(BD, sSql);
 
                 if (IsOK)
                 {
@@ -455,7 +458,7 @@ namespace GarnoVio.SimplitPOS.DAL
 
                 if (GarnoVio.Package.THelperValidate.TIsNullOrEmpty<Model.TblCommandQueue>(lstQueue))
                 {
-                    _oResp.NotFound_EN(PeripheralSimplitPos.GarnoVio.SimplitPOS.Message.Message.NotFoundInfo(lang));
+                    _oResp.NotFound_EN(CalvoTia.GarnoVio.SimplitPOS.Message.Message.NotFoundInfo(lang));
                 }
                 else
                 {

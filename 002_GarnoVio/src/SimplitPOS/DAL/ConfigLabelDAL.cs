@@ -16,6 +16,9 @@ namespace GarnoVio.SimplitPOS.DAL
 
     public class ConfigLabelDAL: TBase_ExecScript_DAL
     {
+        // Read options of the label queries: objects are validated (1), no query template (0).
+        private const int TParameterPilaSecurity = 1, TMemoryCache = 0;
+
         #region Public Metods
         public Task<TInfoEstatus_DTO> PostConfigLabel(string sKey, PostConfigLabel oDto)
         {

@@ -831,7 +831,35 @@ namespace GarnoVio.SimplitPOS.DAL
             // The hh format is 12-hour with an AM/PM marker, so the marker is needed to tell
             // morning from evening.
             sMensaje = sMensaje + " - " + DateTime.Now.ToString("dd-MM-yyyy hh:mm:ss tt");
-            THelperLog.LogWrite(Mensaje: sMensaje, Name_Log: Name_Log, ExpulseConsola: true);
+            THelperLog.LogWrite(Name_Log, sMensaje);
+        }
+
+        /// <summary>
+        /// Forms that name a section and a key of the configuration. The configuration is one stored
+        /// JSON document, so they read it whole, as GetConfigSP(int, string, bool) does.
+        /// </summary>
+        public Task<TInfo_Anonymous_DTO> GetConfigSP(string sSection, string sKey, bool isDefault = true)
+        {
+            return GetConfigSP(0, "ES", isDefault);
+        }
+
+        public Task<TInfo_Anonymous_DTO> GetConfigSP(string sSection, string sKey, ref Conf oConfig)
+        {
+            var task = GetConfigSP(0, "ES", true);
+            if (task.Result.Data is Conf oRead) oConfig = oRead;
+            return task;
+        }
+
+        /// <summary>
+        /// The configuration as an object for the BLLs (Zelle, Zinli, fingerprint): code 0 and the
+        /// configuration when it was read, otherwise 1 and the error notice.
+        /// </summary>
+        public (int, string, Conf) GetConfigSPV2(string lang = "ES")
+        {
+            var oResp = GetConfigSP(0, lang, true).Result;
+            if (oResp.IsOK && oResp.Data is Conf oConf)
+                return (0, "", oConf);
+            return (1, oResp.GetDataJson, new Conf());
         }
 
         ~ConfigSpDAL()

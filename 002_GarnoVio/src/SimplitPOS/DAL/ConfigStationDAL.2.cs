@@ -19,6 +19,9 @@ namespace GarnoVio.SimplitPOS.DAL
 {
 	public partial class ConfigStationDAL : TBase_ExecScript_DAL
     {
+        // Label of the calling method in the trace.
+        private static string GetMLabel([System.Runtime.CompilerServices.CallerMemberName] string sMethod = "") => nameof(ConfigStationDAL) + "." + sMethod;
+
 
         #region V2 Funcs
 
@@ -30,7 +33,7 @@ namespace GarnoVio.SimplitPOS.DAL
 	        ConfigStationModel.ConfigPrintDetailV2 confDetV2 = new ConfigStationModel.ConfigPrintDetailV2();
 
 	        // From here on, sKey holds the value returned by GetCnx, not the caller's key.
-	        sKey = GetCnx(sKey);
+	        sKey = TFuncSP.GetCnx(sKey);
 
 	        try
 	        {

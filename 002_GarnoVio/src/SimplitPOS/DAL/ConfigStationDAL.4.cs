@@ -21,6 +21,7 @@ using static GarnoVio.Package.THelperJson;
 using static GarnoVio.SimplitPOS.Util.ApiConex;
 using static GarnoVio.Package.THelper_Encrypt_Compress;
 using System.Collections.Concurrent;
+using System.Data;
 
 namespace GarnoVio.SimplitPOS.DAL
 {
@@ -122,5 +123,16 @@ namespace GarnoVio.SimplitPOS.DAL
 
             return obj;
         }
+
+        // Licence checks of TGetStation run one at a time.
+        private static readonly object syncLicense = new object();
+
+        private void TSetQueryModule() => OK();
+
+        private bool TIsSuccessfulQuery() => IsOK;
+
+        private string TGetMensaje() => Mensaje;
+
+        private DataSet TExecuteDataSetParam(string sCnx, string sSql, bool bIsValidarPrimeraTabla, bool bIsUsarPlantilla) => Get_DataSet_SqlServer(sCnx, sSql, bIsValidarPrimeraTabla, bIsUsarPlantilla);
     }
 }

@@ -275,5 +275,25 @@ namespace GarnoVio.SimplitPOS.DAL
         }
 
         #endregion ConfigStation
+
+        // Status and execution helpers of the *Core methods: they read the state that the base
+        // class keeps for the last statement and run SQL through it.
+        private void ResetStatus() => OK();
+
+        private bool IsSuccess() => IsOK;
+
+        private int GetErrorCode() => Error;
+
+        private string GetMessage() => Mensaje;
+
+        private System.Net.HttpStatusCode GetStatusCode() => StatusCode;
+
+        private int ExecNonQuery(string sCnx, string sSql, bool bIsUsarPlantilla) => Tran_Exec_SqlServer(sCnx, sSql, bIsUsarPlantilla);
+
+        private DataSet ExecDataSet(string sCnx, string sSql, bool bIsValidarPrimeraTabla, bool bIsUsarPlantilla) => Get_DataSet_SqlServer(sCnx, sSql, bIsValidarPrimeraTabla, bIsUsarPlantilla);
+
+        private List<T> ExecToList<T>(string sCnx, string sSql, bool bIsValidarObject, bool bIsUsarPlantilla) where T : class => Get_List_SqlServer<T>(sCnx, sSql, bIsValidarObject, bIsUsarPlantilla);
+
+        private List<T> ExecScriptToList<T>(string sCnx, string sSql, bool bIsValidarObject, bool bIsUsarPlantilla) where T : class => Get_List_SqlServer<T>(sCnx, sSql, bIsValidarObject, bIsUsarPlantilla);
     }
 }

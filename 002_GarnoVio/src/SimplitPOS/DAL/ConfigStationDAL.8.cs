@@ -17,6 +17,9 @@ namespace GarnoVio.SimplitPOS.DAL
 
     public partial class ConfigStationDAL : TBase_ExecScript_DAL
     {
+        // Runs an update script through the base class and returns its affected rows.
+        private int ChangeAndQuery_SqlServer(string sCnx, string sSql, bool bIsUsarPlantilla) => Tran_Exec_SqlServer(sCnx, sSql, bIsUsarPlantilla);
+
         #region Lista de items que se van a Ocultar
 
         /// <summary>

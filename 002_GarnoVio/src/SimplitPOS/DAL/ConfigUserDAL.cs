@@ -4,7 +4,7 @@ using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
 using GarnoVio.Package;
 using System;
-using CalvoTia.GarnoVio.SimplitPOS.Message;
+using Message = CalvoTia.GarnoVio.SimplitPOS.Message;
 using GarnoVio.SimplitPOS.Model;
 using GarnoVio.SimplitPOS.Query;
 using Newtonsoft.Json;

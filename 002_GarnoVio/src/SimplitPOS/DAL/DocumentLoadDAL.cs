@@ -11,6 +11,7 @@ using GarnoVio.SimplitPOS.Query;
 using static GarnoVio.SimplitPOS.Model.DocumentDetail;
 using GarnoVio.Package.LINQ;
 using static GarnoVio.PelvavexPOS.Model.DocumentLoadModel;
+using TaxItf = GarnoVio.SimplitPOS.Model.DocumentDetail.TaxItf;
 #endregion
 namespace GarnoVio.SimplitPOS.DAL
 {

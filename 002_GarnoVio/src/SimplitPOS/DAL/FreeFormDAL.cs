@@ -10,6 +10,7 @@ using GarnoVio.Project.BLL;
 using GarnoVio.SimplitPOS.Query;
 using static GarnoVio.SimplitPOS.Util.GenericInfoModel;
 using GarnoVio.Spooler.DTO;
+using GarnoVio.Project;
 
 namespace GarnoVio.SimplitPOS.DAL
 {

@@ -612,7 +612,7 @@ namespace GarnoVio.SimplitPOS.DAL
                     string sFileName = sFile2.Split('.')[0];
                     sFile2 = sFile2.Split('.')[1];
 
-                    var dsT = Get_DataSet_SqlServer(sCnx, ImageQuery.ExistItemImage.Replace("{Id}", sFile2), bConsole: GarnoVioInformationLocal.bActiveDebugAPP);
+                    var dsT = Get_DataSet_SqlServer(sCnx, ImageQuery.ExistItemImage.Replace("{Id}", sFile2));
                     if(dsT.Tables[0].Rows.Count <= 0)
                     {
                         sResultFull = sFile2 + " - Item no encontrado en catalogo";
@@ -703,7 +703,7 @@ namespace GarnoVio.SimplitPOS.DAL
                     string sFileName = sFile2.Split('.')[0];
                     sFile2 = sFile2.Split('.')[1];
 
-                    var dsT = Get_DataSet_SqlServer(sCnx, ImageQuery.ExistItemImageServ.Replace("{Id}", sFile2), bConsole: GarnoVioInformationLocal.bActiveDebugAPP);
+                    var dsT = Get_DataSet_SqlServer(sCnx, ImageQuery.ExistItemImageServ.Replace("{Id}", sFile2));
                     if (dsT.Tables[0].Rows.Count <= 0)
                     {
                         sResultFull = sFile2 + " - Item no encontrado en catalogo";
@@ -791,7 +791,7 @@ namespace GarnoVio.SimplitPOS.DAL
                     string sFile2 = file.Replace(sFile + sPath, "");
                     string sFileName = sFile2.Split('.')[0];
                     sFile2 = sFile2.Split('.')[1];
-                    var dsT = Get_DataSet_SqlServer(sCnx, ImageQuery.ExistItemImagePayment.Replace("{Id}", sFile2), bConsole: GarnoVioInformationLocal.bActiveDebugAPP);
+                    var dsT = Get_DataSet_SqlServer(sCnx, ImageQuery.ExistItemImagePayment.Replace("{Id}", sFile2));
                     if (dsT.Tables[0].Rows.Count <= 0)
                     {
                         sResultFull = sFile2 + " - Item no encontrado en catalogo";
@@ -881,7 +881,7 @@ namespace GarnoVio.SimplitPOS.DAL
                     string sFileName = sFile2.Split('.')[0];
                     sFile2 = sFile2.Split('.')[1];
 
-                    var dsT = Get_DataSet_SqlServer(sCnx, ImageQuery.ExistItemImageCat.Replace("{Id}", sFile2), bConsole: GarnoVioInformationLocal.bActiveDebugAPP);
+                    var dsT = Get_DataSet_SqlServer(sCnx, ImageQuery.ExistItemImageCat.Replace("{Id}", sFile2));
                     if (dsT.Tables[0].Rows.Count <= 0)
                     {
                         sResultFull = sFile2 + " - Item no encontrado en catalogo";

@@ -16,6 +16,25 @@ namespace GarnoVio.SimplitPOS.DAL
     /// </summary>
     public class LicenseDAL : TBaseProyectDAL
     {
+        // Licence type checked for the ERP connection (the type the login checks, 20), the application
+        // key sent with it, and TaLicense's offline/forced switch, off as in the login.
+        private static class IntializeConectionsDAL
+        {
+            internal const int SQLServer = 20;
+        }
+
+        private static string ApiKey => ApiConex.ApiKey();
+
+        private const bool EnableNLOG = false;
+
+        // Fields of the '#'-separated key: the database name is field 1 (TFuncSP.GetDecryptingDB),
+        // and GetConexDB reads the connection from it.
+        private enum eParamKeyConect
+        {
+            CONN = 1,
+            DB = 1
+        }
+
 
         #region PUBLIC METHODS
         public LicenseDAL() : base()

@@ -24,6 +24,8 @@ namespace GarnoVio.SimplitPOS.DAL
     {
         #region Properties
         string sTrace;
+        // Trace labels written at the start, on an error and at the end of each call.
+        const string ClassFirst = nameof(LicenseV2DAL) + ": Inicio", ClassError = nameof(LicenseV2DAL), ClassLast = nameof(LicenseV2DAL) + ": Fin";
         #endregion
 
         #region Public Constructor

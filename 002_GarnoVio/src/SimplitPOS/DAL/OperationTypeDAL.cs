@@ -7,6 +7,7 @@ using GarnoVio.SimplitPOS.Model;
 
 using GarnoVio.SimplitPOS.Query;
 using GarnoVio.SimplitPOS.Util;
+using GarnoVio.PelvavexPOS.Model;
 
 namespace GarnoVio.SimplitPOS.DAL
 {

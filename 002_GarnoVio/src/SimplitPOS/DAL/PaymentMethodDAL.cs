@@ -6,6 +6,7 @@ using GarnoVio.Package.DTO;
 using GarnoVio.SimplitPOS.Model;
 using GarnoVio.SimplitPOS.Query;
 using GarnoVio.SimplitPOS.Util;
+using GarnoVio.PelvavexPOS.Model;
 
 namespace GarnoVio.SimplitPOS.DAL
 {

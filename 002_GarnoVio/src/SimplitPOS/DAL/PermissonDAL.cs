@@ -12,13 +12,28 @@ using GarnoVio.Package.DTO;
 using System.Management;
 using Microsoft.AspNetCore.Http;
 using GarnoVio.Package.LINQ;
-using CalvoTia.GarnoVio.SimplitPOS.Message;
+using Message = CalvoTia.GarnoVio.SimplitPOS.Message;
 using GarnoVio.Package.SQLite;
 
 namespace GarnoVio.SimplitPOS.DAL
 {
     public class PermissonDAL : TBaseProyectDAL
     {
+        // Template of the default permissions written for every level: one entry per section with no
+        // options; GetPermisology tops the loaded documents, policies and printers up on reading.
+        private static class PermissonDefaults
+        {
+            internal const string loadDoc_json = "{\"Doc\":[{\"key\":[]}],\"LoadDoc\":[{\"key\":[]}],\"cashBox\":[{\"key\":[]}],\"homePolitics\":[{\"key\":[]}],\"printerPolitic\":[{\"key\":[]}]}";
+        }
+
+        // Message number of a saved permission and error number of a failed default seeding.
+        private const int MSG_001 = 200;
+
+        private static class TypeMessageId
+        {
+            internal const int Db_ErrorInQuery = 1;
+        }
+
         #region Constructores
 
         public PermissonDAL(): base() { }

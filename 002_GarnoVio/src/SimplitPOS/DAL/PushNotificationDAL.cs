@@ -11,6 +11,9 @@ namespace GarnoVio.SimplitPOS.DAL
 {
     public class PushNotificationDAL : TBase_ExecScript_DAL
     {
+        // Error number of an exception caught while sending (the default of InternalServerError).
+        private const int ErrCatch = 1;
+
         public PushNotificationDAL() : base()
         {
         }

@@ -4,6 +4,7 @@ using static GarnoVio.SimplitPOS.Util.GenericInfoModel;
 using GarnoVio.Package.DTO;
 using GarnoVio.SimplitPOS.Query;
 using static GarnoVio.SimplitPOS.Model.SellersModel;
+using Funcionalidades = GarnoVio.SimplitPOS;
 
 namespace GarnoVio.SimplitPOS.DAL
 {

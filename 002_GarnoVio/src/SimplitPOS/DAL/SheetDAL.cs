@@ -15,6 +15,17 @@ namespace GarnoVio.SimplitPOS.DAL {
 	public class SheetDAL : TBaseProyectDAL {
 
 		public SheetDAL() : base() { }
+		// Configuration record read for sheets (GetConfigSP reads the whole configuration) and the
+		// tables of a sheet document: header first, then detail.
+		private static class TipoConfig {
+			internal const int SheetServer = 0;
+		}
+
+		private static class TInfoDetailTextDAL {
+			internal const int QUERY_HEADER_TYPE = 0;
+			internal const int QUERY_DETAIL_TYPE = 1;
+		}
+
 		public SheetDAL(string sKey) : base(sKey) { }
 
 		public Task<TInfo_Anonymous_DTO> GetDocBySheet(string bOffice, string sheetId, string stationId, string lang = "ES") {

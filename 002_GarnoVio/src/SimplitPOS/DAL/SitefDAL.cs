@@ -10,6 +10,8 @@ using GarnoVio.Package.SQLite;
 using GarnoVio.PerSimplitPos.Model;
 using GarnoVio.SimplitPOS.Query;
 using GarnoVio.Spooler;
+using Message = CalvoTia.GarnoVio.SimplitPOS.Message;
+using GarnoVio.PerPelvavexPos.Model;
 
 namespace GarnoVio.SimplitPOS.DAL
 {
@@ -622,7 +624,7 @@ namespace GarnoVio.SimplitPOS.DAL
 
                     if (!oInfo.IsOK)
                     {
-                        oInfo.NotFound(Message.Message.ErrorInternalServer, PeripheralSimplitPos.GarnoVio.SimplitPOS.Message.Message.NotFoundInfo(lang), TTypeError.P, "");
+                        oInfo.NotFound(Message.Message.ErrorInternalServer, CalvoTia.GarnoVio.SimplitPOS.Message.Message.NotFoundInfo(lang), TTypeError.P, "");
                     }
                 }
                 catch (Exception ex)
@@ -678,7 +680,7 @@ namespace GarnoVio.SimplitPOS.DAL
                 }
                 catch (Exception)
                 {
-                    oRsp.InternalServerError_EN(PeripheralSimplitPos.GarnoVio.SimplitPOS.Message.Message.ErrorMessage(lang));
+                    oRsp.InternalServerError_EN(CalvoTia.GarnoVio.SimplitPOS.Message.Message.ErrorMessage(lang));
                 }
                 finally
                 {

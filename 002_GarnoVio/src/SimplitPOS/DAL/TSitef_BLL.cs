@@ -14,11 +14,30 @@ using GarnoVio.Spooler.DTO;
 using System.Threading.Tasks;
 using GarnoVio.Package;
 using System;
+using GarnoVio.PerPelvavexPos.Model;
 
 namespace GarnoVio.SimplitPOS.DAL
 {
     public class TSitef_BLL : TBaseProyectDAL
     {
+        // Off: the SQLite files are given by their full path (TFuncSP._sBD) and no query template is used.
+        private const bool LOG_IN_ACTIVATED = false;
+
+        // Error numbers of the Sitef answers and the date format of its trace.
+        private static class AppWebCode
+        {
+            internal const int CX_ERROR_NOT_DATA_SENT = 1;
+            internal const int CX_ERROR_BD_PROCESS = 2;
+            internal const int CX_ERROR_SQLITE_GENERIC = 3;
+            internal const int CX_ERROR_EXTERNAL_SITEF_COMUNICATION = 4;
+            internal const int CX_ERROR_RUNTIME = 5;
+        }
+
+        private static class FormatDate
+        {
+            internal const string CONSTD_dym_hms = "dd/MM/yyyy HH:mm:ss";
+        }
+
         private string _sMtd;
         private SitefModelConf _oConfigSitef = new SitefModelConf();
         private string _sLang = "es-VE";
@@ -33,13 +52,13 @@ namespace GarnoVio.SimplitPOS.DAL
             _Constructor();
         }
 
-        public TSitef_BLL(string sKey, GarnoVio.PerSimplitPos.Model.SitefModelConf oConfig) : base(sKey)
+        public TSitef_BLL(string sKey, GarnoVio.PerPelvavexPos.Model.SitefModelConf oConfig) : base(sKey)
         {
             _Constructor();
             _oConfigSitef = oConfig;
         }
 
-        public TSitef_BLL(string sKey, GarnoVio.PerSimplitPos.Model.SitefModelConf oConfig, string sLang) : base(sKey)
+        public TSitef_BLL(string sKey, GarnoVio.PerPelvavexPos.Model.SitefModelConf oConfig, string sLang) : base(sKey)
         {
             _Constructor();
             _oConfigSitef = oConfig;
@@ -263,7 +282,7 @@ namespace GarnoVio.SimplitPOS.DAL
             return tskCall;
         }
 
-        public Task<TInfo_Anonymous_DTO> PostTransactSitef(GarnoVio.PerSimplitPos.Model.SitefModelTransact oDto)
+        public Task<TInfo_Anonymous_DTO> PostTransactSitef(GarnoVio.PerPelvavexPos.Model.SitefModelTransact oDto)
         {
             Task<TInfo_Anonymous_DTO> tskCall = new Task<TInfo_Anonymous_DTO>(() =>
             {

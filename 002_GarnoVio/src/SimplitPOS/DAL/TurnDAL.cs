@@ -18,6 +18,20 @@ namespace GarnoVio.SimplitPOS.DAL
     /// </summary>
     public class TurnDAL : TBaseProyectDAL
     {
+        // Layer named in the trace lines of each method, written as "class layer method".
+        private const string _classType = "DAL";
+
+        private void OnTraza(string sClass, string sLayer, string sMethod) => OnTraza(sClass + " " + sLayer + " " + sMethod);
+
+        // Date and time of the service's machine, in a form Convert.ToDateTime reads in any culture.
+        private static class DataAccessLayer
+        {
+            internal static class Connection
+            {
+                internal static string GetDateTimeServer() => DateTime.Now.ToString("s");
+            }
+        }
+
         public TurnDAL() { }
         public TurnDAL(string sKey)
             : base(sKey) { }
@@ -199,7 +213,7 @@ namespace GarnoVio.SimplitPOS.DAL
                 PostCashBoxRequest.iDate = dateCB;
                 // The cash box is posted before the shift row is written. If the cash box fails,
                 // the shift insert below never runs.
-                var oCashBoxModel = oDALCashBox2.PostCashBox(Key, PostCashBoxRequest, Convert.ToInt32(QCodes.turn_v_00001) == 1, user: QCodes.turn_c_01926);
+                var oCashBoxModel = oDALCashBox2.PostCashBox(Key, PostCashBoxRequest, Convert.ToInt32(QCodes.turn_v_00001) == 1, lang: QCodes.turn_c_01926);
 
                 if (oDALCashBox2.IsOK)
                 {

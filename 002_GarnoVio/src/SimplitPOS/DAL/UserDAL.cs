@@ -13,6 +13,7 @@ using CalvoTia.GarnoVio.SimplitPOS.Message;
 using GarnoVio.SimplitPOS.Model;
 using GarnoVio.SimplitPOS.Query;
 using static GarnoVio.SimplitPOS.Util.GenericInfoModel;
+using GarnoVio.Project;
 
 namespace GarnoVio.SimplitPOS.DAL
 {
@@ -21,6 +22,9 @@ namespace GarnoVio.SimplitPOS.DAL
         private DataSet _oDataSet;
 
         private string sFileNameLog;
+        // Trace labels of a request and its answer, and the read options of the queries (the base class defaults).
+        private const string SolicitudExt = "Solicitud", RespuestaExt = "Respuesta";
+        private const bool _ToReTry = true, _no_Exec = false;
 
         public UserDAL()
             : base()

@@ -12,6 +12,7 @@ using GarnoVio.Package.SQLite;
 using GarnoVio.SimplitPOS.Model;
 using GarnoVio.SimplitPOS.Query;
 using GarnoVio.Package.UTIL;
+using GarnoVio.PelvavexPOS.Model;
 
 namespace GarnoVio.SimplitPOS.DAL
 {

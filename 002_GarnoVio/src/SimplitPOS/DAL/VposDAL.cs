@@ -7,11 +7,23 @@ using GarnoVio.Package.DTO;
 using GarnoVio.Spooler;
 using GarnoVio.SimplitPOS.Query;
 using CalvoTia.GarnoVio.SimplitPOS.Message;
+using GarnoVio.SimplitPOS.Model;
 
 namespace GarnoVio.SimplitPOS.DAL
 {
     public class VposDAL : TBase_ExecScript_DAL
     {
+        // Invoice statuses listed to the VPOS terminal, written by name.
+        private static class EstatusFactura
+        {
+            internal const string SOLICITADA = "SOLICITADA";
+            internal const string EMITIDA = "EMITIDA";
+            internal const string CANCELADA = "CANCELADA";
+            internal const string EXCEPCION = "EXCEPCION";
+            internal const string IMPRESION = "IMPRESION";
+            internal const string ANULADA = "ANULADA";
+        }
+
         public VposDAL() : base()
         {
                 
@@ -68,7 +80,7 @@ namespace GarnoVio.SimplitPOS.DAL
                 {
                     // Any exception becomes a server error with a message in the requested
                     // language. Neither the query text nor the exception reaches the caller.
-                    oInfo.InternalServerError_EN(PeripheralSimplitPos.GarnoVio.SimplitPOS.Message.Message.ErrorMessage(lang));
+                    oInfo.InternalServerError_EN(CalvoTia.GarnoVio.SimplitPOS.Message.Message.ErrorMessage(lang));
                 }
                 finally
                 {

@@ -31,6 +31,8 @@ namespace GarnoVio.SimplitPOS.Model
             public string user { get; set; } = "P2Antonio";
             public string cashBoxId { get; set; }
             public string comment { get; set; } = "Reverso de";
+            // Module the reverse comes from (CashBoxController compares it with TFlags.FlagsConciliate.Arqueo).
+            public int IdModuleC { get; set; }
         }
 
 

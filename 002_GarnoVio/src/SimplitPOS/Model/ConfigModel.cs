@@ -13,8 +13,16 @@ namespace GarnoVio.SimplitPOS.Model
     /// </summary>
     public class ConfigModel
     {
+        /// <summary>Fingerprint setting: the PIN that authorizes without a fingerprint.</summary>
+        public class ConfigFingerPrint
+        {
+            public string fingerPin { get; set; }
+        }
+
         public class Conf
         {
+            /// <summary>Text of a configuration whose value is one string (e.g. (REPORTECIERREV2), spliced into the closing report SQL by CashBoxDAL).</summary>
+            public string conf { get; set; }
             public System.DateTime initialHour { get; set; }
             public System.DateTime finalHour { get; set; }
             public bool controlTurn { get; set; }
@@ -79,6 +87,15 @@ namespace GarnoVio.SimplitPOS.Model
             public bool useCashBackVpos { get; set; }
             public SolvaTiaConfigSP solvaTia { get; set; }
             public bool isIGTF { get; set; }
+            // Fingerprint, Zelle and Zinli settings, the payment id and the manual movements and closing texts of the cash register.
+            public ConfigFingerPrint configFingerPrint { get; set; }
+            public GarnoVio.Project.Model.Zelle_DTO.ConfigZelle configZelle { get; set; }
+            public GarnoVio.Project.Model.Zinli_DTO.ConfigZinli configZinli { get; set; }
+            public string pagId { get; set; }
+            public List<GarnoVio.PelvavexPOS.Model.CashBoxModel.ExtractsV2> extracts { get; set; }
+            public List<GarnoVio.PelvavexPOS.Model.CashBoxModel.ExtractsV2> income { get; set; }
+            public string find_A { get; set; }
+            public string aClosing { get; set; }
         }
 
         public class SolvaTiaConfigSP

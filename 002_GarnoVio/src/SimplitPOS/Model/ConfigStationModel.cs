@@ -179,6 +179,9 @@ namespace GarnoVio.SimplitPOS.Model
             private List<int> _commandList { get; set; }
             public List<int> commandList { set { _commandList = value; } get { return _commandList; } }
 
+            // Whether the station is active in the licence list, and its print option (3 and 4 print advances on the consignment printer).
+            public bool isActive { get; set; }
+            public int printOption { get; set; }
         }
 
         /// <summary>
@@ -256,6 +259,8 @@ namespace GarnoVio.SimplitPOS.Model
 
             private bool _useDispatch = false;
             public bool useDispatch { set { _useDispatch = value; } get { return _useDispatch; } }
+            // Printers of the station (cleared before the station is stored).
+            public List<string> printers { get; set; }
         }
 
         public class ConfigCategory
@@ -332,6 +337,29 @@ namespace GarnoVio.SimplitPOS.Model
             /// configStation above has no initializer and stays null.
             /// </summary>
             public List<int> commandList { set; get; } = new List<int>();
+            // Members the station jobs (ConfigStationDAL) send with a station.
+            public string machine { get; set; }
+            public string ip { get; set; }
+            public string port { get; set; }
+            public string idDispatch { get; set; }
+            public bool capitalNoMatch { get; set; }
+            public bool scaleLyMatch { get; set; }
+            public bool isDefault { get; set; }
+            public bool isWeb { get; set; }
+            public string idPrintWeb { get; set; }
+            public string idAppointment { get; set; }
+            public string dispatchMinVoucher { get; set; }
+            public string dispatchCitasVoucher { get; set; }
+            public PreSales preSales { get; set; }
+            public bool contingencies { get; set; }
+            public bool isApiV3 { get; set; }
+            public bool mixedPayment { get; set; }
+            public bool printZero { get; set; }
+            public bool selectLocation { get; set; }
+            public bool sellOnPos { get; set; }
+            public List<Storage> storages { get; set; }
+            public int status { get; set; }
+            public string dispatchMinValidate { get; set; }
         }
 
 
@@ -407,6 +435,30 @@ namespace GarnoVio.SimplitPOS.Model
             public string ipMerchant { set { _ipMerchant = value; } get { return _ipMerchant; } }
             public bool formulaControl { set; get; } = TInternalConfig.Config_station_formulaControl != 0;
             public List<int> commandList { set; get; } = new List<int>();
+            // Members the station jobs (ConfigStationDAL) send with a station.
+            public string machine { get; set; }
+            public string ip { get; set; }
+            public string port { get; set; }
+            public string idDispatch { get; set; }
+            public bool capitalNoMatch { get; set; }
+            public bool scaleLyMatch { get; set; }
+            public bool isDefault { get; set; }
+            public bool isWeb { get; set; }
+            public string idPrintWeb { get; set; }
+            public string idAppointment { get; set; }
+            public string dispatchMinVoucher { get; set; }
+            public string dispatchCitasVoucher { get; set; }
+            public PreSales preSales { get; set; }
+            public bool contingencies { get; set; }
+            public bool isApiV3 { get; set; }
+            public bool mixedPayment { get; set; }
+            public bool printZero { get; set; }
+            public bool selectLocation { get; set; }
+            public bool sellOnPos { get; set; }
+            public StationDetail station { get; set; }
+            public string minimumValidateDispatch { get; set; }
+            public bool showNumber { get; set; }
+            public int typeSalesMovil { get; set; }
         }
 
         /// <summary>
@@ -428,6 +480,23 @@ namespace GarnoVio.SimplitPOS.Model
             private string _idStation, _PeriphericPath;
             public string idStation { set { _idStation = value; } get { return _idStation; } }
             public string PeriphericPath { set { _PeriphericPath = value; } get { return _PeriphericPath; } }
+            // Device (printer, scale, drawer, display) of a station.
+            public string id { get; set; }
+            public int typeDevice { get; set; }
+            public string name { get; set; }
+            public string model { get; set; }
+            public string port { get; set; }
+            public int baudRate { get; set; }
+            public string functions { get; set; }
+            public int dataBits { get; set; }
+            public int stopBits { get; set; }
+            public int parity { get; set; }
+            public bool show { get; set; }
+            public int printType { get; set; }
+            public int preQuotePaperCount { get; set; }
+            public int paperCount { get; set; }
+            public int copyPaperCount { get; set; }
+            public bool fido { get; set; }
         }
 
 
@@ -584,6 +653,9 @@ namespace GarnoVio.SimplitPOS.Model
             public List<ItemHide> items { set { _items = value; } get { return _items; } }
             public int type { set { _type = value; } get { return _type; } }
 
+            // Station and items (as text) to hide.
+            public string stationId { get; set; }
+            public string hiddenItems { get; set; }
         }
 
         public class ItemHide
@@ -602,10 +674,41 @@ namespace GarnoVio.SimplitPOS.Model
             public string id { set { _id = value; } get { return _id; } }
         }
 
+        /// <summary>Header, footer and format lines of the station's ticket.</summary>
+        public class TicketTitles
+        {
+            public string header1 { get; set; }
+            public string header2 { get; set; }
+            public string header3 { get; set; }
+            public string footer1 { get; set; }
+            public string footer2 { get; set; }
+            public string footer3 { get; set; }
+            public string footer4 { get; set; }
+            public string footer5 { get; set; }
+            public string footer6 { get; set; }
+            public string footer7 { get; set; }
+            public string footer8 { get; set; }
+            public string footer9 { get; set; }
+            public string footer10 { get; set; }
+            public int dateFormatId { get; set; }
+            public int timeFormatId { get; set; }
+            public int order { get; set; }
+            public string qrAnverse { get; set; }
+            public string qrVerse { get; set; }
+        }
+
+        /// <summary>Pre-sale setting of a station.</summary>
+        public class PreSales
+        {
+            public bool isPreSales { get; set; }
+        }
+
         public class PutTitles
         {
             private int _tilesPerPage;
             public int tilesPerPage { set { _tilesPerPage = value; } get { return _tilesPerPage; } }
+            // Titles of the station's ticket.
+            public TicketTitles ticket { get; set; }
         }
 
         /// <summary>

@@ -453,6 +453,12 @@ namespace GarnoVio.SimplitPOS.Model
                     this.advancePaymentListField = value;
                 }
             }
+            // Client data copied from the sale.
+            public string clientName { get; set; }
+            public string id3 { get; set; }
+            public string phone { get; set; }
+            public string address1 { get; set; }
+            public string address2 { get; set; }
         }
 
       

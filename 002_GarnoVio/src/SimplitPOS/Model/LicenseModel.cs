@@ -20,6 +20,8 @@ namespace GarnoVio.SimplitPOS.Model
         public class PostLicenseCode
         {            
             public string codAliCom { get; set; }
+            // Licence key being activated.
+            public string keyLic { get; set; }
         }
 
         /// <summary>

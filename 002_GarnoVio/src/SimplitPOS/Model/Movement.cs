@@ -55,6 +55,9 @@ namespace GarnoVio.SimplitPOS.Model
             /// This is extra display text with no counterpart in PostMovement.
             /// </summary>
             public string currencyName { get; set; } = "";
+            // Kind of movement and payment method (CashBoxDAL status update).
+            public int transactionType { get; set; }
+            public int methodId { get; set; }
         }
     }
 }

@@ -18,5 +18,8 @@ namespace GarnoVio.SimplitPOS.Model
         /// Listado de ID
         /// </summary>
         public List<int> listId { get; set; }
+        // Line of the command and of its history being updated.
+        public int idCommandDet { get; set; }
+        public int idCommandDethist { get; set; }
     }
 }

@@ -147,12 +147,81 @@ namespace GarnoVio.SimplitPOS.Model
             /// </summary>
             public bool isCheckDocs;
             public List<CxcDoc> cxcDocs { get; set; }
+            // Members the sales jobs (close of day, ERP adapters, spooler) read and write on a sale.
+            public bool _ValidateIsSync { get; set; }
+            public bool _statusemitdocument { get; set; }
+            public bool _withvoucherreprint { get; set; }
+            public decimal taxableamount { get; set; }
+            public decimal exemptamount { get; set; }
+            public decimal taxamount { get; set; }
+            public decimal totalamount { get; set; }
+            public decimal impTaxBase { get; set; }
+            public decimal impExe { get; set; }
+            public decimal imptotal { get; set; }
+            public decimal grandtotal { get; set; }
+            public string rif { get; set; }
+            public string deviceSerial { get; set; }
+            public string numSap { get; set; }
+            public string docCan { get; set; }
+            public List<SalesDetail> salesDetail { get; set; }
+            public List<SalesDetail> salesItem { get; set; }
+            public List<SalesDetail> detail { get; set; }
+            public List<DetItPag> salesPayment { get; set; }
+            public List<DetItPag> lstPayment { get; set; }
+            public List<DetItPag> payments { get; set; }
+            public int iSpot { get; set; }
+            public int idS { get; set; }
+            public int ibloq { get; set; }
+            public string cliId { get; set; }
+            public bool yasumed { get; set; }
+            public DateTime saleDate { get; set; }
+            public decimal totalSales { get; set; }
+            public decimal iPtjePV { get; set; }
+            public decimal pIvta { get; set; }
+            public decimal iPVta { get; set; }
+            public decimal iIVTA { get; set; }
+            public decimal iDESCTGEN { get; set; }
+            public decimal iDESCPProm { get; set; }
+            public int itemCouNum { get; set; }
+            public string descrip1 { get; set; }
+            public string descrip2 { get; set; }
+            public string descrip3 { get; set; }
+            public bool converted { get; set; }
+            public string newNumber { get; set; }
+            public string nControl { get; set; }
+            public string numberC { get; set; }
+            public string newInvoiceNo { get; set; }
+            public bool occasional { get; set; }
+            public string cName { get; set; }
+            public string cPhone { get; set; }
+            public string cEmail { get; set; }
+            public string cAddress { get; set; }
+            public string cContact { get; set; }
+            public string nHReference { get; set; }
+            public DetItPag saDoc { get; set; }
+            public string branchId { get; set; }
+            public string sucDesp { get; set; }
+            public string invoiceCode { get; set; }
+            public string qrCode { get; set; }
+            public int playFormatPrinter { get; set; }
+            public string stationId { get; set; }
+            public DateTime? DateFrom { get; set; }
+            public string customerId { get; set; }
+            public DateTime dueDate { get; set; }
+            public DateTime cobrDate { get; set; }
+            public decimal exchRate { get; set; }
+            public long idProject { get; set; }
+            public string salesId { get; set; }
+            public string salesNumber { get; set; }
+            public List<string> salesDeletedRows { get; set; }
         }
 
         public class DetAdvacenment
         {
             public int id { get; set; }
             public decimal amount { get; set; }
+            // Receipt of the client account that the advance comes from.
+            public string idRec { get; set; }
         }
 
         /// <summary>
@@ -251,6 +320,89 @@ namespace GarnoVio.SimplitPOS.Model
             public int line { get; set; }
             public int lineC { get; set; }
             public int codInst { get; set; }
+            // Members the ERP adapters and the billing scripts read on a sale line.
+            public int cantItems { get; set; }
+            public int cantReg { get; set; }
+            public string nPreDoc { get; set; }
+            public string codTrans { get; set; }
+            public string serial { get; set; }
+            public string taxTCode { get; set; }
+            public string taxType { get; set; }
+            public string nroLinRet { get; set; }
+            public string cantidadRet { get; set; }
+            public string taxIva { get; set; }
+            public string lineNum { get; set; }
+            public string totalOriginal { get; set; }
+            public int quantity { get; set; }
+            public string itemCode { get; set; }
+            public string itemDescrip { get; set; }
+            public decimal neto { get; set; }
+            public string exento { get; set; }
+            public string itemBarra { get; set; }
+            public string bc3 { get; set; }
+            public string itemVoucher { get; set; }
+            public string itemCodigo { get; set; }
+            public string itemNombre { get; set; }
+            public int itemAlicuota { get; set; }
+            public string itemTasaya { get; set; }
+            public string itemTasa { get; set; }
+            public string itemTotalBi { get; set; }
+            public string itemVendedor { get; set; }
+            public long? id { get; set; }
+            public string itemTotalNeto { get; set; }
+            public string itemPrecioNeto { get; set; }
+            public decimal itemCantidad { get; set; }
+            public string itemDesc1porciento { get; set; }
+            public string itemCosto { get; set; }
+            public string itemDescUnitario { get; set; }
+            public string itemLargo { get; set; }
+            public string itemAncho { get; set; }
+            public string itemAlto { get; set; }
+            public string itemRenglon { get; set; }
+            public string itemPeso { get; set; }
+            public string itemSerial { get; set; }
+            public string itemPrecioCompra { get; set; }
+            public string itemBarraAlt { get; set; }
+            public string itemMarca { get; set; }
+            public string itemNumeroD { get; set; }
+            public string itemPrecioBase { get; set; }
+            public string itemNroParcial { get; set; }
+            public string itemCodGrupO { get; set; }
+            public string barCode { get; set; }
+            public string department { get; set; }
+            public string shortName { get; set; }
+            public string subtotal { get; set; }
+            public string taxCode { get; set; }
+            public string itemBarcode { get; set; }
+            public string clientID { get; set; }
+            public string decQuantity { get; set; }
+            public string itemDescription { get; set; }
+            public string UndVenta { get; set; }
+            public decimal itemPrice { get; set; }
+            public string itemAmount { get; set; }
+            public string taxable { get; set; }
+            public string discount1 { get; set; }
+            public string whsId { get; set; }
+            public string detItemDescription { get; set; }
+            public decimal detItemPrice { get; set; }
+            public decimal detItemDiscount1 { get; set; }
+            public decimal detTotalPVP { get; set; }
+            public decimal detAmountTax { get; set; }
+            public int detIsSeriable { get; set; }
+            public int detIsWeight { get; set; }
+            public string salesDetId { get; set; }
+            public long idTransact { get; set; }
+            public string description { get; set; }
+            public string estado { get; set; }
+            // Members of a sale line the restaurant commands read.
+            public int orderTemp { get; set; }
+            public string groupId { get; set; }
+            public int subGroupId { get; set; }
+            public string codIva { get; set; }
+            public string alcItem { get; set; }
+            public decimal[] montoIcbPer { get; set; }
+            public string typeDisc { get; set; }
+            public decimal descuento { get; set; }
         }
 
         /// <summary>
@@ -267,6 +419,11 @@ namespace GarnoVio.SimplitPOS.Model
             /// </summary>
             public int isExist { get; set; } = sProfile.keyToInt("MVPOSO0028");
             public decimal qty { get; set; }
+            // Discount kind, code and amount written with the sale.
+            public string type { get; set; }
+            public string code { get; set; }
+            public string simple { get; set; }
+            public decimal amount { get; set; }
         }
 
         /// <summary>
@@ -282,6 +439,13 @@ namespace GarnoVio.SimplitPOS.Model
             /// A short rather than a bool, so any nonzero value has to be handled by callers.
             /// </summary>
             public short isRet { get; set; }
+            // Currency (1: foreign, IGTF), rate class and card data of a sale tax.
+            public int typeCurrency { get; set; }
+            public int itemRate { get; set; }
+            public string codTarj { get; set; }
+            public decimal baseTarj { get; set; }
+            public decimal amoTarj { get; set; }
+            public decimal aliTarj { get; set; }
         }
 
         /// <summary>
@@ -294,12 +458,21 @@ namespace GarnoVio.SimplitPOS.Model
             public decimal taxable { get; set; }
             public decimal taxAmount { get; set; }
             public int taxType { get; set; }
+            // Whether the amount is a percentage, and the tax code the ITF query returns in its unnamed column.
+            public int isPercent { get; set; }
+            public string Column1 { get; set; }
         }
 
         /// <summary>
         /// One payment line. The amount and originalAmount pair, together with factor, carry a
         /// payment made in another currency.
         /// </summary>
+        /// <summary>Payment made outside the POS that a payment line refers to (its credited denomination).</summary>
+        public class DetItPagExt
+        {
+            public string denomAcredit { get; set; }
+        }
+
         public class DetItPag
         {
             public int payType { get; set; }
@@ -330,6 +503,46 @@ namespace GarnoVio.SimplitPOS.Model
             /// Declared as decimal although its name reads like a flag.
             /// </summary>
             public decimal isPercent { get; set; }
+            // Members the reports, ERP adapters and spooler read on a payment of a sale.
+            public string nommetpag { get; set; }
+            public string codigo { get; set; }
+            public decimal tasa { get; set; }
+            public string fcTipPag { get; set; }
+            public string fnTipPag { get; set; }
+            public decimal divisa { get; set; }
+            public string rif { get; set; }
+            public decimal valDoc { get; set; }
+            public string tb_action { get; set; }
+            public bool updateDb { get; set; }
+            public string PaymentTypeId { get; set; }
+            public string codeFormPayment { get; set; }
+            public string descripFormPayment { get; set; }
+            public string detPayment { get; set; }
+            public string refPayment { get; set; }
+            public string bankId { get; set; }
+            public int vueltoType { get; set; }
+            public DetItPagExt pagoExt { get; set; }
+            public long? monto { get; set; }
+            public decimal mtoAbonar { get; set; }
+            public string formaPago { get; set; }
+            public string moneda { get; set; }
+            public string payNumber { get; set; }
+            public decimal payAmount { get; set; }
+            public string payReference { get; set; }
+            public string fpName { get; set; }
+            public string paymentTypeId { get; set; }
+            public string idFormaPag { get; set; }
+            public string payTypeId { get; set; }
+            public string cashRegCode { get; set; }
+            public string currency { get; set; }
+            public decimal amountExt { get; set; }
+            public string retPg { get; set; }
+            public decimal mtoTotalPagModPos { get; set; }
+            public decimal exchRateFormPay { get; set; }
+            public string cashReg { get; set; }
+            // Amounts of the payment in dollars and in bolivars (close of day totals).
+            public decimal amountDlr { get; set; }
+            public decimal amountBs { get; set; }
         }
 
         /// <summary>
@@ -435,5 +648,6 @@ namespace GarnoVio.SimplitPOS.Model
             public string formatName { get; set; }
             public int copy { get; set; }
         }
+
     }
 }

@@ -220,5 +220,32 @@ namespace GarnoVio.SimplitPOS.Query
         public static string Get_ExtractsManualById => "Exec Sp_TaSpCashBoxManualExtractById {0},{1}";
 
         #endregion
+
+        #region members the cash-box DALs use that had no text
+        /// <summary>Sales of one cashier and cash box by payment instrument, in the payment's and the original currency (parameters).</summary>
+        public static string GetSaintValues => @"SELECT t.CodTarj AS id, t.Descrip AS name, ISNULL(m.Simbolo, '') AS symbol, SUM(p.Monto) AS amount,
+                                                        SUM(ISNULL(p.MontoMEx, p.Monto)) AS originalAmount, ISNULL(p.CodMone, 0) AS currencyId
+                                                 FROM SAIPAVTA p
+                                                 INNER JOIN SAFACT f ON f.CodSucu = p.CodSucu AND f.TipoFac = p.TipoFac AND f.NumeroD = p.NumeroD
+                                                 INNER JOIN SATARJ t ON t.CodTarj = p.CodTarj
+                                                 LEFT JOIN SAMONE m ON m.CodMone = p.CodMone
+                                                 WHERE f.CodSucu = @bankOffice AND f.CodUsua = @userId AND f.CodEsta = @cashBoxId
+                                                   AND (t.CodTarj = @code OR t.Refere = @refSaint OR t.CodBarra = @barcode) AND (@coin = '' OR m.Simbolo = @coin)
+                                                 GROUP BY t.CodTarj, t.Descrip, m.Simbolo, p.CodMone";
+        /// <summary>Closings whose time falls in a range; the caller appends the two quoted bounds joined by "and".</summary>
+        public static string Get_GetExistClose => @"SELECT CONVERT(VARCHAR(20), id) AS id, [key] FROM TaSpCashBoxCons WHERE CONVERT(VARCHAR(8), dateCB, 108) BETWEEN ";
+        public static string VerifityFactorTaspCashboxDet => @"SELECT CONVERT(VARCHAR(20), id) AS id, [key] FROM TaSpCashBoxDet";
+        public static string TranUpdateStatusCashBoxOpenTurn => @"UPDATE TaSpCashBox SET status = 1 WHERE id = {id} AND [user] = '{user}';";
+        public static string TranPaymentMethodCashBoxDetail => @"INSERT INTO TaSpCashBoxDet (idCashBox, [user], bOffice, idPayModeDet) VALUES ({id}, '{user}', '{bOffice}', {idPayModeDet});";
+        public static string TranUpdateCashBoxDenom => @"UPDATE TaSpCashBoxDenom SET status = 1 WHERE id = {id} AND [user] = '{user}';";
+        public static string UpdateStatusMovement => @"UPDATE TaSpCashBoxMovement SET status = 1 WHERE id = @id AND typeMov = @typeMov AND typePayment = @typePayment;";
+        public static string Insert_RPTV2_Botones => @"INSERT INTO RPT_V2_Botones (Division, Instrument, CountTran, Amount, IsWay, Modif) VALUES (<cd.divicion>, '<cd.instrumento>', <cd.cantidad>, <cd.monto>, <cd.isWay>, '<save.Modif>');";
+        public static string Insert_RPTV2_Botones_C => @"INSERT INTO RPT_V2_Botones_C (Division) VALUES (<cd.divicion>);";
+        public static string Insert_RPTV2_CierreDiario_Arqueo => @"INSERT INTO RPT_V2_CierreDiario_Arqueo (Division, Instrument, CountTran, Amount, Intake, Extract, Reason, Country, Modif) VALUES (<cd.divicion>, '<cd.instrumento>', <cd.cantidad>, <cd.monto>, <cd.percepcion>, <cd.extraccion>, '<cd.motivo>', '<cd.pais>', '<save.Modif>');";
+        public static string Insert_RPTV2_DetalleDenominacionesCierreDiario => @"INSERT INTO RPT_V2_DetalleDenominacionesCierreDiario (ClosingDate, CashBox, Division, Instrument, BillDenominationCode, BillDenominationName, Currency, Quantity, BillCurrencyValue, BillValueDollar, BankSaleRate, Amount, BillCanceled, IncludeArqueo, Modif) VALUES ('<cd.fechacierre>', '<cd.cajaNumero>', <cd.division>, '<cd.instrumento>', '<cd.billDenominacionCode>', '<cd.billDenominacionName>', '<cd.moneda>', <cd.cantidad>, <cd.montodivisa>, <cd.montodolar>, <cd.tipodecambio>, <cd.monto>, <cd.anulada>, <cd.incluirArqueo/>, '<save.Modif>');";
+        public static string Insert_RPTV2_TotalesReporteSalidaCajaPago4CD => @"DELETE FROM RPT_V2_TotalesReporteSalidaCajaPago4CD WHERE CashierId = '{{LoopCashierId}}' AND CurrencyId = {{LoopMonedaId}};
+                                                                              INSERT INTO RPT_V2_TotalesReporteSalidaCajaPago4CD (CashierId, CurrencyId, Amount) VALUES ('{{LoopCashierId}}', {{LoopMonedaId}}, {{LoopValor}});";
+        public static string Delete_RPTV2_TotalesReporteSalidaCajaPago4CD => @"DELETE FROM RPT_V2_TotalesReporteSalidaCajaPago4CD WHERE CashierId = '{{LoopCashierId}}' AND CurrencyId = {{LoopMonedaId}};";
+        #endregion
     }
 }

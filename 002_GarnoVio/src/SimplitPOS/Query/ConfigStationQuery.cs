@@ -283,6 +283,24 @@ FROM            TaSpStation  where StationQty > 0 and StationVersion > 0";
 
         //Favs
         public static string GetFavs { get; } = @"Select stkp.* from TPV_STKP_FAV as Stkp where Stkp.IDFAV = @IDFAV";
+
+        /// <summary>Stations with their configuration as encrypted JSON; {0} is a station key or the text NULL (all), {1} the branch.</summary>
+        public static string TGetStationEncrypt { get; } = @"SELECT CONVERT(VARCHAR(20), s.StationKey) AS id, s.StatName AS name, ISNULL(s.StastusLast, 0) AS status, s.Conf AS [key]
+                                                             FROM TaSpStation s WHERE ('{0}' = 'NULL' OR CONVERT(VARCHAR(20), s.StationKey) = '{0}')
+                                                               AND EXISTS (SELECT 1 FROM TaSpConfigStation c WHERE c.IdStation = s.StationKey AND ISNULL(c.Bof, '{1}') = '{1}')";
+        /// <summary>Stations of the branch {0} with no configuration assigned.</summary>
+        public static string TGetStationEncryptNo { get; } = @"SELECT CONVERT(VARCHAR(20), s.StationKey) AS id, s.StatName AS name FROM TaSpStation s
+                                                               WHERE (ISNULL(s.AssigBy, '') = '' OR s.StatusAssingB = '0') AND NOT EXISTS (SELECT 1 FROM TaSpConfigStation c WHERE c.IdStation = s.StationKey AND c.Bof <> '{0}')";
+        /// <summary>A station ({0}) and its configuration rows in the branch {1}: two result sets.</summary>
+        public static string TGetStations { get; } = @"SELECT * FROM TaSpStation WHERE CONVERT(VARCHAR(20), StationKey) = '{0}';
+                                                       SELECT * FROM TaSpConfigStation WHERE CONVERT(VARCHAR(20), IdStation) = '{0}' AND ISNULL(Bof, '{1}') = '{1}';";
+        /// <summary>Station types (JSON list read by ConfigStationDAL).</summary>
+        public static string TGetStationType { get; } = @"[{""id"":1,""name"":""CAJA""},{""id"":2,""name"":""PEDIDOS""},{""id"":3,""name"":""RESTAURANTE""}]";
+        /// <summary>Configuration categories of the system.</summary>
+        public static string TGetCatConfSys { get; } = @"SELECT DISTINCT CONVERT(VARCHAR(10), TypeGrup) AS id, Category AS name FROM TaSpItemStation ORDER BY name";
+        /// <summary>Items of each configuration category, with the value the station has for it.</summary>
+        public static string TGetItemsByCat { get; } = @"SELECT i.Category AS category, i.Name AS name, c.Distinction AS value FROM TaSpItemStation i
+                                                         LEFT JOIN TaSpConfigStation c ON c.Name = i.Category AND c.Predicate = i.Name ORDER BY i.Category, i.Name";
     }
 
     /// <summary>

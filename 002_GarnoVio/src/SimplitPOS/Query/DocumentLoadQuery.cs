@@ -177,5 +177,15 @@ namespace GarnoVio.SimplitPOS.Query
                                                         inner join SA_ITEM h on f.company_id= h.company_id and f.item_id=h.item_id
                                                         where a.company_id={3} and a.doc_number={4}";
 
+        // Trace texts of the advance details of a document (DocumentLoadDAL).
+        public static string TrazaDetAdvacenments => "Inicio detalle de anticipos del documento";
+        public static string TrazaErrDetAdvacenments => "Error en el detalle de anticipos: ";
+        public static string TrazaEndDetAdvacenments => "Fin detalle de anticipos del documento";
+        /// <summary>Lines of a waiting document for the sheet {sheetServer} of {boffice} when the full POS document tables are not there (SheetDAL).</summary>
+        public static string GetDocumentDetailLight => @"SELECT sales.CodItem AS item_id, sales.Descrip1 AS description, sales.Precio AS price, sales.Cantidad AS item_quantity, sales.MtoTax AS tax_amount,
+                                                            sales.TotalItem AS amount, {SalesTipoPvp}, f.CodClie AS client_id, f.CodUsua AS owner
+                                                        FROM SAFACT f INNER JOIN SAITEMFAC sales ON sales.CodSucu = f.CodSucu AND sales.TipoFac = f.TipoFac AND sales.NumeroD = f.NumeroD
+                                                        INNER JOIN TaSpSheet sh ON sh.numeroD = f.NumeroD
+                                                        WHERE sh.sheet = '{sheetServer}' AND f.CodSucu = '{boffice}' ORDER BY sales.NroLinea";
     }
 }

@@ -470,5 +470,14 @@ GETDATE(),
 );";
             }
         }
+
+        /// <summary>Modifiers of the formulas listed before it ($office$ already put in by the caller).</summary>
+        public static string GetListModifier => @"SELECT d.ID_FORMULA, d.COD_ITEM, d.PRECIO1, d.PRECIO2, d.PRECIO3, d.PRECIO, d.COSTO, d.TIPO, d.CANTIDAD
+                                                  FROM TA_FORMULAS_DETALLE d INNER JOIN TA_FORMULAS_CAB c ON c.ID = d.ID_FORMULA WHERE d.ES_MODIFICADOR = 1 ORDER BY d.ID_FORMULA;";
+        /// <summary>Personalizations (custom descriptions) of the formulas.</summary>
+        public static string GetCustom => @"SELECT p.ID_FORMULA, p.ID_DETALLE, p.ID_PERSONALIZACION, p.ES_MODIFICADOR FROM TA_FORMULAS_PERSONALIZACION p ORDER BY p.ID_FORMULA;";
+        /// <summary>Personalization {0} of the formula or detail line just written (@@IDENTITY).</summary>
+        public static string PostFormulaCustom => @"INSERT INTO TA_FORMULAS_PERSONALIZACION (ID_FORMULA, ID_DETALLE, ID_PERSONALIZACION, ES_MODIFICADOR) VALUES (@@IDENTITY, NULL, {0}, 0);";
+        public static string PostModifierCustom => @"INSERT INTO TA_FORMULAS_PERSONALIZACION (ID_FORMULA, ID_DETALLE, ID_PERSONALIZACION, ES_MODIFICADOR) VALUES (@@IDENTITY, NULL, {0}, 1);";
     }
 }

@@ -132,5 +132,19 @@ namespace GarnoVio.SimplitPOS.Query
                                                         INSERT INTO #Modulos SELECT DISTINCT(Menu), SubMenu
                                                         FROM [dbo].[TaSpPermission] where Level in (select Lvl from TaSpUser where Name = @sUser)
                                                         select SubMenu from #Modulos where Menu = 1";
+
+        // Trace texts of UserPermissionDAL and the key of the "seller assigned on customer" politic.
+        public static string Controller { get; } = "UserPermissionDAL";
+        public static string FinControlle { get; } = "UserPermissionDAL: fin";
+        public static string InicioCon { get; } = "Inicio consulta de permisos del usuario";
+        public static string ConsultaNivel { get; } = "Consulta del nivel del usuario";
+        public static string FinConsultaNivel { get; } = "Fin consulta del nivel del usuario";
+        public static string InicioConsultaPermisos { get; } = "Inicio consulta de permisos";
+        public static string FinConsultaPermisos { get; } = "Fin consulta de permisos";
+        public static string InicioForPermiso { get; } = "Inicio recorrido de permisos";
+        public static string FinForPermiso { get; } = "Fin recorrido de permisos";
+        public static string InicioPolitica { get; } = "Inicio politicas";
+        public static string FinPolitica { get; } = "Fin politicas";
+        public static string idCustomer { get; } = "idCustomer";
     }
 }

@@ -29,6 +29,13 @@ namespace GarnoVio.SimplitPOS.Util
             public decimal amount { get; set; }
 
             public string serial { get; set; }
+
+            /// <summary>Serial and registration numbers of the fiscal printer; left out of the JSON when not set.</summary>
+            [Newtonsoft.Json.JsonProperty(NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
+            public string serialNumber { get; set; }
+
+            [Newtonsoft.Json.JsonProperty(NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
+            public string registrationNumber { get; set; }
         }
 
         /// <summary>
@@ -39,6 +46,10 @@ namespace GarnoVio.SimplitPOS.Util
             public string id { get; set; }
 
             public string name { get; set; }
+
+            /// <summary>Name under which the station jobs read id.</summary>
+            [Newtonsoft.Json.JsonIgnore]
+            public string Id { get => id; set => id = value; }
         }
 
         public class GetGenericInfoI
@@ -53,6 +64,14 @@ namespace GarnoVio.SimplitPOS.Util
             public string id { get; set; }
 
             public string key { get; set; }
+
+            /// <summary>Name under which the report and command DALs read key.</summary>
+            [Newtonsoft.Json.JsonIgnore]
+            public string Key { get => key; set => key = value; }
+
+            /// <summary>Value of a key/value row (report Z totals); left out of the JSON when empty.</summary>
+            [Newtonsoft.Json.JsonProperty(NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
+            public object Value { get; set; }
         }
 
         /// <summary>
@@ -111,6 +130,30 @@ namespace GarnoVio.SimplitPOS.Util
             public int id { get; set; }
 
             public string key { get; set; }
+        }
+
+        /// <summary>Status of a command sent to the kitchen.</summary>
+        public enum GetComTraStatus
+        {
+            AceptadoPorOperador,
+            EnPreparacion,
+            Despachado,
+            Cancelado
+        }
+
+        /// <summary>Kind of command transaction.</summary>
+        public enum TraComType
+        {
+            Insert,
+            Update,
+            Delete
+        }
+
+        /// <summary>Result code of a command transaction (I: incomplete).</summary>
+        public enum TraResultCode
+        {
+            I,
+            C
         }
     }
 }

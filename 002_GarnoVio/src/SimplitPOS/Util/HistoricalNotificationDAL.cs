@@ -46,7 +46,7 @@ namespace GarnoVio.SimplitPOS.Util
                     };
 
                     oInvokeWS.ContentType = GarnoVioContentType.JSON;
-                    oInvokeWS.Url = "http://notifications.example:2133/notification/topic/com.GarnoVio.NOTIFICATION.digital";
+                    oInvokeWS.Url = Environment.GetEnvironmentVariable("GARNOVIO_NOTIFICATION_URL") ?? "http://notifications.example:2133/notification/topic/com.GarnoVio.NOTIFICATION.digital";
                     // Timeout of 30000 ms, i.e. 30 seconds before the post gives up.
                     oInvokeWS.TimeOut = 30000;
                     oInvokeWS.TypeAuthorizationWS = TypeAuthorizationWS.BEARER;

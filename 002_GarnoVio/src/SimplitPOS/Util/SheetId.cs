@@ -6,5 +6,11 @@ namespace GarnoVio.SimplitPOS.Util
     public class SheetId
     {
         public string id { get; set; }
+
+        /// <summary>
+        /// Sheet id that stands for every sheet of the branch: DELETE api/Sheet with this id clears
+        /// them all (SheetQuery.DeleteSheet) and answers Message.DeleteSheetAll.
+        /// </summary>
+        public const string SHEET_REGISTERTERMINAL = "REGISTERTERMINAL";
     }
 }

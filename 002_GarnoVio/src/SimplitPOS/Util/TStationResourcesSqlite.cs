@@ -5,6 +5,7 @@ using GarnoVio.Package;
 using GarnoVio.Package.SQLite;
 using static GarnoVio.Project.Model.TStationResources_Sqlite;
 using GarnoVio.Project.Model;
+using TExtBDSqlite = GarnoVio.Package.SQLite.ExtBDSqlite;
 
 namespace GarnoVio.SimplitPOS.Util
 {
@@ -102,8 +103,8 @@ namespace GarnoVio.SimplitPOS.Util
                 if (valResp.Item1 == TConstantApi.nA_OK)
                 {
                     // Rows not yet uploaded carry either the 1900-01-01 sentinel or null in
-                    // SyncDate. Newest rows come first.
-                    string wc = $@"WHERE SyncDate = '1900-01-01T00:00:00' or  SyncDate is null ORDER BY Id DESC";
+                    // DateSync. Newest rows come first.
+                    string wc = $@"WHERE DateSync = '1900-01-01T00:00:00' or  DateSync is null ORDER BY Id DESC";
                     TDBMSQLite tDBMSQLite = new TDBMSQLite();
                     lista = tDBMSQLite.GetList<TStationResources_Sqlite_Model>(_DBGarnoVioStationResources, wc,
                         TConstantApi.SQLite_Reset == 1, TExtBDSqlite.Security);
@@ -142,10 +143,10 @@ namespace GarnoVio.SimplitPOS.Util
             try
             {
 
-                // Setting SyncDate to the current local time moves the row off the sentinel, so it
+                // Setting DateSync to the current local time moves the row off the sentinel, so it
                 // no longer appears in TGetStationResourcesNoSync.
                 int resp = tDBMSQLite.ExecuteTran(_DBGarnoVioStationResources, TCommandSqlite.CMD_Sqlite_Update_TStationResources_Sql() + string.Format(@"
-                    SET SyncDate = '{0}'
+                    SET DateSync = '{0}'
                     WHERE Id = {1}
                     ", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), nId), TConstantApi.SQLite_Reset == 1, TExtBDSqlite.Security);
 
@@ -185,7 +186,7 @@ namespace GarnoVio.SimplitPOS.Util
                         if (Convert.ToInt32(isReset) == TConstantApi.nA_OK)
                         {
                             int respDelete = tDBMSQLite.ExecuteTran(_DBGarnoVioStationResources,
-                                $@"DELETE FROM {typeof(T).Name} where {typeof(T).Name}.station_id = {TSqlLiteral(stationId)};",
+                                $@"DELETE FROM {typeof(T).Name} where {typeof(T).Name}.StationId = {TSqlLiteral(stationId)};",
                             TConstantApi.SQLite_Reset == 1, TExtBDSqlite.Security);
                         }
 
@@ -193,7 +194,7 @@ namespace GarnoVio.SimplitPOS.Util
                         // gives 0, true gives 1). This runs before the insert, so the new row
                         // keeps whatever is_active it already carries.
                         int resp = tDBMSQLite.ExecuteTran(_DBGarnoVioStationResources,
-                            $@"UPDATE {typeof(T).Name} set is_active = {Convert.ToInt32(isReset)} where {typeof(T).Name}.station_id = {TSqlLiteral(stationId)};",
+                            $@"UPDATE {typeof(T).Name} set is_active = {Convert.ToInt32(isReset)} where {typeof(T).Name}.StationId = {TSqlLiteral(stationId)};",
                             TConstantApi.SQLite_Reset == 1, TExtBDSqlite.Security);
                     }
                     // The insert runs whether or not isDelete is set. Only the insert's status is
@@ -226,7 +227,7 @@ namespace GarnoVio.SimplitPOS.Util
             {
                 // Clears order_receipt_flag for a single station in the TStation_Model table.
                 int respDelete = tDBMSQLite.ExecuteTran(_DBGarnoVioStationResources,
-                    $@"Update {nameof(TStation_Model)} set order_receipt_flag = 0 where {nameof(TStation_Model.Station_Id)} = {TSqlLiteral(stationId)};",
+                    $@"Update {nameof(TStation_Model)} set order_receipt_flag = 0 where {nameof(TStation_Model.stationId)} = {TSqlLiteral(stationId)};",
                     TConstantApi.SQLite_Reset == 1, TExtBDSqlite.Security);
 
                 TReturnCodeErrorMessate(tDBMSQLite.Error, tDBMSQLite.Mensaje, ref cError, ref dError);
@@ -260,7 +261,7 @@ namespace GarnoVio.SimplitPOS.Util
 
                 if (valResp.Item1 == TConstantApi.nA_OK)
                 {
-                    string wc = $@"WHERE SyncDate = '1900-01-01T00:00:00' or  SyncDate is null ORDER BY Id DESC";
+                    string wc = $@"WHERE DateSync = '1900-01-01T00:00:00' or  DateSync is null ORDER BY Id DESC";
                     string wcd = $@"ORDER BY Id DESC";
                     TDBMSQLite tDBMSQLite = new TDBMSQLite();
                     lista = tDBMSQLite.GetList<SystemResourcesSQLIte_Model>(_DBGarnoVioStationResources, wc,TConstantApi.SQLite_Reset == 1, TExtBDSqlite.Security);
@@ -304,8 +305,8 @@ namespace GarnoVio.SimplitPOS.Util
                    TConstantApi.SQLite_Reset == 1, TExtBDSqlite.Security);
 
                 // All disk rows of the station are deleted, synced or not, since this statement
-                // has no SyncDate condition.
-                respDelete = tDBMSQLite.ExecuteTran(_DBGarnoVioStationResources, $@"DELETE FROM {typeof(SystemDisk_Model).Name} where station_id = {TSqlLiteral(stationId)};",
+                // has no DateSync condition.
+                respDelete = tDBMSQLite.ExecuteTran(_DBGarnoVioStationResources, $@"DELETE FROM {typeof(SystemDisk_Model).Name} where StationId = {TSqlLiteral(stationId)};",
                    TConstantApi.SQLite_Reset == 1, TExtBDSqlite.Security);
 
                 TReturnCodeErrorMessate(tDBMSQLite.Error, tDBMSQLite.Mensaje, ref cError, ref dError);

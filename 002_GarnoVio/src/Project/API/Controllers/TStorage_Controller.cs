@@ -1,16 +1,15 @@
 using System;
 using GarnoVio.Project.BLL;
 using GarnoVio.Package.DTO;
-using GarnoVio.Package.Enum;
 using GarnoVio.Project.Model;
 using Microsoft.AspNetCore.Cors;
 using Microsoft.AspNetCore.Http;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Mvc;
-using GarnoVio.Project.Model.TStorage_Model;
+using static GarnoVio.Project.Model.TStorage_Model;
 using API.BasicAuth.Attributes;
 
-namespace GarnoVio.Project.API.Controllers
+namespace GarnoVio.Project.Controllers
 {
     [EnableCors("AllowAllHeaders")]
     [Route("api/StorageSp")]

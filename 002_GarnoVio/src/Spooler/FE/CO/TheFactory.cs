@@ -12,6 +12,7 @@ using GarnoVio.Package.DAL;
 using GarnoVio.Package.DTO;
 using GarnoVio.Package.SQLite;
 using GarnoVio.Package.UTIL;
+using GarnoVio.SimplitPOS.Util;
 using GarnoVio.Spooler.DTO.FE.CO;
 using TFHKAColVPEmision;
 using QRCoder;
@@ -25,7 +26,7 @@ namespace GarnoVio.Spooler.FE.CO
     /// outcome in the sales database or in a local SQLite queue of pending documents that
     /// PostImpPend replays.
     /// </summary>
-    public class TheFactory : TBase_ExecScript_DAL
+    public partial class TheFactory : TBase_ExecScript_DAL
     {
         private TConf _Config = new TConf();
 

@@ -511,6 +511,54 @@ namespace GarnoVio.Spooler.SeWoo.PA
 			}
 		}
 
+		/// <summary>
+		/// Prints Fact as one fiscal document: opens it (a return names the invoice it returns),
+		/// sells each item (quantity with 3 decimals, price with 2), comments the notes, pays each
+		/// payment and closes. A refused step cancels the document (ValidarRespuesta).
+		/// </summary>
+		public override void PrintDoc()
+		{
+			base.OK();
+			try
+			{
+				bool bDevol = this.Fact.TipoFac == "B";
+				this.nRetorno = Convert.ToInt32(GarnoVio.Spooler.SeWoo.PA.THelperTF.ImpTF?.AbrirCF((byte)(bDevol ? 1 : 0), this.Fact.CodSucu ?? "", this.Fact.CodEsta ?? "", this.Fact.Descrip ?? "", this.Fact.ID3 ?? "", 0, bDevol ? (this.Fact.NumeroR ?? "") : "", "", "", 0));
+				this.ValidarRespuesta(this.nRetorno, "AbrirCF");
+				foreach (var oItem in this.Fact.ITEMFAC)
+				{
+					uint nCantidad = Convert.ToUInt32(Math.Round(oItem.Cantidad * 1000m));
+					uint nPrecio = Convert.ToUInt32(Math.Round(oItem.Precio * 100m));
+					byte nTasa = (byte)(oItem.EsExento == 1 ? 0 : oItem.TipoIVA);
+					this.nRetorno = Convert.ToInt32(GarnoVio.Spooler.SeWoo.PA.THelperTF.ImpTF?.ItemCF((ushort)(oItem.EsServ == 1 ? 2 : 1), oItem.Descrip1 ?? "", oItem.CodItem ?? "", nCantidad, "", nPrecio, nTasa, "3", "2"));
+					this.ValidarRespuesta(this.nRetorno, "ItemCF " + oItem.CodItem);
+				}
+				this.InternalComentarioCF(this.Fact.Notas1);
+				this.InternalComentarioCF(this.Fact.Notas2);
+				this.InternalComentarioCF(this.Fact.Notas3);
+				if (this.Fact.IPAVTA != null && this.Fact.IPAVTA.Count > 0)
+				{
+					foreach (var oPago in this.Fact.IPAVTA)
+					{
+						ushort nFPago;
+						this.InternalPagoCF(oPago.Monto, ushort.TryParse(oPago.CodPago, out nFPago) ? nFPago : (ushort)1, oPago.DescripPag ?? "");
+					}
+				}
+				else
+				{
+					this.InternalPagoCF(this.Fact.MtoTotal, 1, "");
+				}
+				this.InternalCerrarCF();
+				this.NumeroF = Convert.ToString(GarnoVio.Spooler.SeWoo.PA.THelperTF.ImpTF?.RetornoCerrarCF.uiNumeroDocumento);
+			}
+			catch (Exception ex)
+			{
+				if (base.IsOK)
+				{
+					base.InternalServerError(ex.Message, TTypeError.IF, "");
+				}
+			}
+		}
+
 		~TSeWoo()
 		{
 		}

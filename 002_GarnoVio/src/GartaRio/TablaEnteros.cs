@@ -1,0 +1,12 @@
+// Hidden values: FenvalixComClass reads its own numbers from this table by number. The table is not
+// in the first commit; its values are hidden and not decoded, so every read returns 0.
+namespace GartaRio
+{
+    internal static class TablaEnteros
+    {
+        public static int Obtener(int nId)
+        {
+            return 0;
+        }
+    }
+}

@@ -1,0 +1,60 @@
+using System;
+using System.Net;
+using System.Runtime.Serialization;
+
+namespace GarnoVio.Package.DTO
+{
+    /// <summary>
+    /// The forms of the status helpers that the DALs call: the error given by its origin, as an
+    /// exception with a text or type, or as text.
+    /// </summary>
+    public partial class TInfoEstatus_DTO
+    {
+        /// <summary>Extra text a DAL carries with the status (e.g. the SQL it ran).</summary>
+        [DataMember(IsRequired = false)] public virtual string Adicional { get; set; }
+        /// <summary>Flag a DAL sets on the status for its caller.</summary>
+        public virtual bool Tag { get; set; }
+
+        public virtual void OK(string sOrigen, string sMensaje)
+        {
+            OK(sMensaje);
+            this.MensajeDev = sOrigen;
+        }
+
+        public virtual void Created()
+        {
+            Created("");
+        }
+
+        /// <summary>A 409: what was asked for already exists.</summary>
+        public virtual void InternalServerConflic(string sMensaje)
+        {
+            InfoEstatus(1, sMensaje, HttpStatusCode.Conflict, TTypeError.Err_NA, sMensaje);
+        }
+
+        public virtual void InfoEstatus(string sError, string sMensaje, HttpStatusCode oStatusCode, TTypeError oErrType = TTypeError.Err_NA, string sMensajeDev = "")
+        {
+            InfoEstatus(oStatusCode == HttpStatusCode.OK ? 0 : 1, sMensaje, oStatusCode, oErrType, string.IsNullOrEmpty(sMensajeDev) ? sError : sMensajeDev);
+        }
+
+        public virtual void InternalServerError(string sOrigen, string sMensaje, TTypeError oErrType = TTypeError.Err_NA, string sMensajeDev = "")
+        {
+            InternalServerError(sMensaje, 1, oErrType, string.IsNullOrEmpty(sMensajeDev) ? sOrigen : sOrigen + ": " + sMensajeDev);
+        }
+
+        public virtual void InternalServerError(string sMensaje, int nError, string sMensajeDev)
+        {
+            InternalServerError(sMensaje, nError, TTypeError.Err_NA, sMensajeDev);
+        }
+
+        public virtual void InternalServerError(Exception ex, TTypeError oErrType, string sMensajeDev = "")
+        {
+            InternalServerError(ex.Message, 1, oErrType, string.IsNullOrEmpty(sMensajeDev) ? MessageException(ex) : sMensajeDev);
+        }
+
+        public virtual void InternalServerError(Exception ex, string sMensaje, string sMensajeDev = "")
+        {
+            InternalServerError(sMensaje, 1, TTypeError.Err_NA, string.IsNullOrEmpty(sMensajeDev) ? MessageException(ex) : sMensajeDev);
+        }
+    }
+}

@@ -1,0 +1,14 @@
+namespace GarnoVio.PelvavexPOS.Controllers
+{
+    /// <summary>
+    /// Texts the controllers use when a request body is missing (ImageController; written from its
+    /// callers, the first commit does not hold it).
+    /// </summary>
+    public static class Cfg
+    {
+        public static class OthersMsg
+        {
+            public const string oDtoIsNull = "The request body is empty.";
+        }
+    }
+}

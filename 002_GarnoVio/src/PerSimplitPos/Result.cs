@@ -1,0 +1,11 @@
+namespace GarnoVio.PerSimplitPos
+{
+    /// <summary>
+    /// Result codes of the spooler call (InvokeSpooler; written from its callers, the first commit
+    /// does not hold it). OK is the code of a finished run.
+    /// </summary>
+    public static class Result
+    {
+        public const int OK = 0;
+    }
+}

@@ -1,0 +1,14 @@
+namespace GarnoVio.SimplitPOS.Controllers
+{
+    /// <summary>
+    /// Error codes the controllers report with InternalServerError_EN (written from its callers in
+    /// AdvacementController; the first commit does not hold it).
+    /// </summary>
+    public interface IGarnoVioCodeError
+    {
+        public enum Plataform
+        {
+            ServerIdentifyCode = 1
+        }
+    }
+}

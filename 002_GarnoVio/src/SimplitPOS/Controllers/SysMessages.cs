@@ -1,0 +1,14 @@
+namespace GarnoVio.SimplitPOS.Controllers
+{
+    /// <summary>
+    /// Message texts by id (CashBoxController turn actions; written from its callers, the first
+    /// commit does not hold it).
+    /// </summary>
+    public static class SysMessages
+    {
+        public static class MessageID
+        {
+            public const string MS000001 = "Internal server error";
+        }
+    }
+}

@@ -1,0 +1,15 @@
+namespace GarnoVio.SimplitPOS.Controllers
+{
+    /// <summary>
+    /// Text helpers of the controllers (FreeFormController; written from its callers, the first
+    /// commit does not hold it).
+    /// </summary>
+    public static class TExtra
+    {
+        /// <summary>The word without surrounding spaces; null becomes "".</summary>
+        public static string GetWordSpace(string sWord)
+        {
+            return (sWord ?? "").Trim();
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace GarnoVio.SimplitPOS.Query
+{
+    /// <summary>Sellers of the ERP (SAVEND) by name, code or page (SellerDAL).</summary>
+    public static class SellerQuery
+    {
+        public static string TranGetSeller => @"SELECT CodVend AS id, Descrip AS name FROM SAVEND
+                                                 WHERE Activo = 1 AND ('@NAME' = '' OR Descrip LIKE '%@NAME%') AND ('@IDRECORD' = '' OR CodVend = '@IDRECORD')
+                                                 ORDER BY Descrip";
+        public static string GetSellersDetail => @"SELECT CodVend AS id, Descrip AS name FROM SAVEND WHERE CodVend = '@IDRECORD'";
+    }
+}

@@ -1,0 +1,12 @@
+// Hidden values: CommandDAL reads its own texts through TIStr("<encoded id>"). The table is not in the first
+// commit; its values are hidden and not decoded, so every read returns "".
+namespace GarnoVio.SimplitPOS.Util
+{
+    public static class TIStrings
+    {
+        public static string TIStr(string sId)
+        {
+            return "";
+        }
+    }
+}

@@ -1,0 +1,47 @@
+namespace GarnoVio.Spooler
+{
+    /// <summary>
+    /// The sale's printing, offline and sync codes as the sales path compares them (SalesDAL.2,
+    /// with using static). The first commit names them and holds no definition: 0 stays "none"
+    /// (an online sale, no printer type), the fiscal printer is 1 in both printer lists, and the
+    /// names read with nameof or ToString keep their names.
+    /// </summary>
+    public static class TPublicEnum
+    {
+        public enum ePrinter
+        {
+            PosFiscal = 1,
+            PrinterPos = 2,
+            PrinterRaw = 3,
+            ElectronicInvoice = 4
+        }
+
+        public enum eSalePrinterType
+        {
+            Fiscal = 1,
+            Others = 2
+        }
+
+        public enum eSaleOfflineVsOnline
+        {
+            Offline = 1,
+            ImpDocsVarios = 2
+        }
+
+        public enum eSync
+        {
+            Offline = 1
+        }
+
+        public enum eSalesType
+        {
+            Facturas = 1
+        }
+
+        public enum eTypePrinter
+        {
+            Raw = 1,
+            Word = 2
+        }
+    }
+}
