@@ -72,7 +72,7 @@ namespace GarnoVio.Package
         /// A fixed number worked out from the text (first 8 bytes of its SHA-256, sign bit
         /// cleared): the same text always gives the same id.
         /// </summary>
-        public static long TToAlgoritInt64(string sValor)
+        public static long TToAlgoritInt64(this string sValor)
         {
             using (SHA256 sha = SHA256.Create())
             {

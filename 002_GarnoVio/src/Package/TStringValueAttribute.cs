@@ -19,6 +19,12 @@ namespace GarnoVio.Package
 
     public static class TEnumExtensions
     {
+        /// <summary>The member's value as another type (e.g. its byte code).</summary>
+        public static T Convertir<T>(this Enum oValue)
+        {
+            return (T)Convert.ChangeType(oValue, typeof(T));
+        }
+
         /// <summary>
         /// Text of the TStringValue attribute on the member with this value. A value that no member
         /// with the attribute holds (a member without it, or a number cast to the enum) gives its

@@ -25,6 +25,12 @@ namespace GarnoVio.Project
         /// <summary>UTC offset of the fiscal dates (Venezuela).</summary>
         public const string U4FC_sFechaF_minus4 = "-04:00";
 
+        /// <summary>Values of the points-only loyalty payment row (SalesQuery.PostAdvcIpavta): the
+        /// logical "on" of its numeric flag columns, the generic client code and the points-only card code.</summary>
+        public const string LOGICO_ACTIVO = "1";
+        public const string Producto_Generico = "GENERICO";
+        public const string OPERTYPE_SOLO_PUNTOS = "PUNTOS";
+
         /// <summary>Configuration lookups take the default (national) configuration.</summary>
         public const bool IsNationalConfig = true;
     }

@@ -45,6 +45,30 @@ namespace GarnoVio.Project.BLL
         }
 
         /// <summary>
+        /// Prints a sale document (format, printer or output file, copies, report type, device
+        /// such as "Raw" or "Word", source and state of the job, and the sale's type, number and
+        /// branch, which filter the report on TipoFac, NumeroD and CodSucu).
+        /// </summary>
+        public (int Status, string Message, string Data) PrintFreeForm(string sFormatName, string sPrinter, string sCopy, string sTypeRep, string sDevice,
+            string sSource, string sState, string sSaleType, string sNumberD, string sBOffice)
+        {
+            string sValues = $"'{sSaleType?.Replace("'", "''")}','{sNumberD?.Replace("'", "''")}','{sBOffice?.Replace("'", "''")}'";
+            return PrintFreeForm(sFormatName, sPrinter, sCopy, sTypeRep, "TipoFac,NumeroD,CodSucu", "'=','=','='", $"{sSource} {sState}".Trim(), sValues, sDevice);
+        }
+
+        /// <summary>
+        /// Writes a report as a PDF file: format, output file, two layout flags the report printer
+        /// does not take, engine, kind and flag of the file, and the web path the file is served
+        /// under, which comes back as Data.
+        /// </summary>
+        public (int Status, string Message, string Data) PrintFreeForm(string sFormatName, string sFilePath, bool bFlag1, bool bFlag2, string sEngine,
+            string sKind, string sFlag, string sWebPath, string sExtra)
+        {
+            var oResult = PrintFreeForm(sFormatName, sFilePath, "1", "0", "", "", $"{sEngine} {sKind}".Trim(), "", "PDF");
+            return (oResult.Status, oResult.Message, sWebPath);
+        }
+
+        /// <summary>
         /// Queues a free-form document for printing (format, command, printer, copies, report type,
         /// field names, operators, field values, trace name) on the ERP connection of the key.
         /// </summary>

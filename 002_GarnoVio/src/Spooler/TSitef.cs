@@ -1140,14 +1140,14 @@ namespace GarnoVio.Spooler
 				{
 					if (!pmMessage.TIsNullOrEmpty())
 					{
-						var lB = ldb.CreateTable<TblMessageTran>(TFuncSP._sBD, ldbGenLog: false, ExtBDSqlite.TDBGeneral_Id);
+						var lB = ldb.CreateTable<TblMessageTran>(TFuncSP._sBD, false, ExtBDSqlite.TDBGeneral_Id);
 						lReg.CodEsta = pmCodEsta;
 						lReg.Message = pmMessage;
 						lReg.IMessage = pmMessage.TToAlgoritInt64();
 
 						DeleteMessage(pmCodEsta);
 
-						var li = ldb.Insert(TFuncSP._sBD, lReg, ldbGenLog: false, ExtBDSqlite.TDBGeneral_Id);
+						var li = ldb.Insert(TFuncSP._sBD, lReg, false, ExtBDSqlite.TDBGeneral_Id);
 					}
 				}
 			}
@@ -1170,7 +1170,7 @@ namespace GarnoVio.Spooler
 					// Single quotes are doubled to keep the value inside the SQL literal, so A'B
 					// is matched as 'A''B'.
 					var lQuery = "DELETE FROM TblMessageTran WHERE CodEsta = \'" + pmCodEsta.Replace("'", "''") + "\'";
-					var li = ldb.ExecuteTran(TFuncSP._sBD, lQuery, ldbGenLog: false, ExtBDSqlite.TDBGeneral_Id);
+					var li = ldb.ExecuteTran(TFuncSP._sBD, lQuery, false, ExtBDSqlite.TDBGeneral_Id);
 				}
 			}
 			catch (Exception)

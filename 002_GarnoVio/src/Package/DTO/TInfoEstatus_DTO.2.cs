@@ -42,6 +42,17 @@ namespace GarnoVio.Package.DTO
             InternalServerError(sMensaje, 1, oErrType, string.IsNullOrEmpty(sMensajeDev) ? sOrigen : sOrigen + ": " + sMensajeDev);
         }
 
+        /// <summary>The error's text is the text of its type.</summary>
+        public virtual void InternalServerError(int nError, TTypeError oErrType, string sMensajeDev = "")
+        {
+            InternalServerError(nError, oErrType.TStringValueAttributeToString(), oErrType, sMensajeDev);
+        }
+
+        public virtual void InternalServerError(TTypeError oErrType, string sMensajeDev)
+        {
+            InternalServerError(1, oErrType, sMensajeDev);
+        }
+
         public virtual void InternalServerError(string sMensaje, int nError, string sMensajeDev)
         {
             InternalServerError(sMensaje, nError, TTypeError.Err_NA, sMensajeDev);

@@ -9,6 +9,7 @@ using GarnoVio.PelvavexPOS.Model;
 using GarnoVio.SimplitPOS.Query;
 using GarnoVio.SimplitPOS.Model;
 using System.Data;
+using static GarnoVio.SimplitPOS.Util.TIStrings;
 
 namespace GarnoVio.SimplitPOS.DAL
 {

@@ -375,6 +375,24 @@ namespace GarnoVio.SimplitPOS.DAL
 
             return (sPrinter, oIdCmd);
         }
+        /// <summary>
+        /// Adds a command to the printers of a sale line when the line belongs to it: a kitchen
+        /// command takes the item (its items of the same type, or its categories), an order-printer
+        /// command takes the lines of its storage. The command's printer (its idCommand, as
+        /// PrintCommand prints to it) goes to sPrinter and its id to oIdCmd.
+        /// </summary>
+        private void GetPrinterCommand(int nIsServer, string sItemId, ref string xResult, ref List<int> oIdCmd, ref string sPrinter, GetCommandModel oItem, string sStorageId)
+        {
+            if (oItem?.command == null) return;
+            bool bTakes = oItem.command.commandType == (int)ECommandType.OrderPrinter
+                ? oItem.command.storageId == sStorageId
+                : oItem.item.Exists(i => i.id == sItemId && i.type == nIsServer) || oItem.category.Exists(c => c.id == sItemId);
+            if (!bTakes) return;
+            if (int.TryParse(oItem.command.idCommand, out int nId) && !oIdCmd.Contains(nId)) oIdCmd.Add(nId);
+            sPrinter = oItem.command.idCommand;
+            xResult += (xResult.Length > 0 ? "," : "") + oItem.command.idCommand;
+        }
+
         public (int, string) PrintCommand(List<GetCommandModel> oList, int nCommandId, string sTranPrintId, string sStationId)
         {            
             var nStatus = 0;

@@ -66,6 +66,18 @@ namespace GarnoVio.PelvavexPOS.Model
         /// </summary>
         public class GetPaymentInstrument
         {
+			// Read by the cash-box DALs (CashBoxDAL.7/.9/.10/.18): the printed amount, its text, the
+			// ordering keys, the instrument's codes and totals.
+			public decimal Monto { get; set; }
+			public string MontoStr { get; set; }
+			public int RateLocation { get; set; }
+			public int cIndex { get; set; }
+			public string pytCode { get; set; }
+			public string reference { get; set; }
+			public decimal total { get; set; }
+			public int tpiCodigo { get; set; }
+			public string type { get; set; }
+			public decimal value { get; set; }
 			private string _id; public string id { get { return _id; } set { _id = value; } }
 			private string _name; public string name { get { return _name; } set { _name = value; } }
 			/// <summary>
@@ -102,6 +114,15 @@ namespace GarnoVio.PelvavexPOS.Model
 
 		public class GetDenominationDetail
         {
+			// Read by the cash-box DALs (CashBoxDAL.7/.9/.10): count, subtotal and its text, ordering keys.
+			public decimal Quantity { get; set; }
+			public decimal SubTotal { get; set; }
+			public string SubTotalStr { get; set; }
+			public decimal Amount { get; set; }
+			public decimal Denomination { get; set; }
+			public int WithValue { get; set; }
+			public int cIndex { get; set; }
+			public int numPayment { get; set; }
 			private int _id; public int id { get { return _id; } set { _id = value; } }
 			private string _name; public string name { get { return _name; } set { _name = value; } }
 			private decimal _value; public decimal value { get { return _value; } set { _value = value; } }
@@ -214,6 +235,12 @@ namespace GarnoVio.PelvavexPOS.Model
 		/// </summary>
 		public class CashBoxDenomEncrypt
 		{
+			// The denomination's grouping keys as the cash-box DALs read them (CashBoxDAL.2/.3/.4).
+			public int ItemId { get; set; }
+			public int screenItemCode { get; set; }
+			public string paymentInstrument { get; set; }
+			public string origin { get; set; }
+			public decimal exRate { get; set; }
 			private int _id; public int id { get { return _id; } set { _id = value; } }
 			private int _idCashBox; public int idCashBox { get { return _idCashBox; } set { _idCashBox = value; } }
 			private int _idDenom; public int idDenom { get { return _idDenom; } set { _idDenom = value; } }
@@ -258,6 +285,14 @@ namespace GarnoVio.PelvavexPOS.Model
 
 		public class CashBoxDetEncryptV2
 		{
+			// The payment line's grouping keys as the cash-box DALs read them (CashBoxDAL.2/.3/.4).
+			public string paymcod { get; set; }
+			public string posId { get; set; }
+			public string userId { get; set; }
+			public int screenItemCode { get; set; }
+			public string generalIdBOffice { get; set; }
+			public string origin { get; set; }
+			public decimal exRate { get; set; }
 			private string _id; public string id { get { return _id; } set { _id = value; } }
 			private string _name; public string name { get { return _name; } set { _name = value; } }
 			private decimal _factor; public decimal factor { get { return _factor; } set { _factor = value; } }
@@ -322,6 +357,16 @@ namespace GarnoVio.PelvavexPOS.Model
 		/// </summary>
 		public class Cashier
         {
+			// One cashier's closing line (CashBoxDAL.11, daily close report).
+			public decimal BillAmount { get; set; }
+			public string CashBox { get; set; }
+			public string CashBoxName { get; set; }
+			public DateTime ClosingDate { get; set; }
+			public int CountTran { get; set; }
+			public string Currency { get; set; }
+			public int Division { get; set; }
+			public string Instrument { get; set; }
+			public string User { get; set; }
 			private int _idCashBox; public int idCashBox { get { return _idCashBox; } set { _idCashBox = value; } }
 			private string _userId; public string userId { get { return _userId; } set { _userId = value; } }
 			private string _cashierName; public string cashierName { get { return _cashierName; } set { _cashierName = value; } }
@@ -378,6 +423,24 @@ namespace GarnoVio.PelvavexPOS.Model
 
 		public class GetPaymentInstrumentC
         {
+			// Consolidated instrument line (CashBoxDAL.11/.19): totals, counts and the payment lines.
+			public decimal BillAmount { get; set; }
+			public int CountTran { get; set; }
+			public int Division { get; set; }
+			public decimal Extract { get; set; }
+			public string Instrument { get; set; }
+			public decimal Intake { get; set; }
+			public int IsWay { get; set; }
+			public string ReasonTip { get; set; }
+			public int idCashBox { get; set; }
+			public string userId { get; set; }
+			public decimal value { get; set; }
+			public List<PaymentInformation> paymentInformationList { get; set; } = new List<PaymentInformation>();
+			public string Cajero { get; set; }
+			public decimal Currency { get; set; }
+			public string Description { get; set; }
+			public decimal Quantity { get; set; }
+			public decimal Subtotal { get; set; }
 			private string _idPayment; public string idPayment { get { return _idPayment; } set { _idPayment = value; } }
 			private string _name; public string name { get { return _name; } set { _name = value; } }
 			private int _order; public int order { get { return _order; } set { _order = value; } }
@@ -408,6 +471,31 @@ namespace GarnoVio.PelvavexPOS.Model
 
 		public class GetDenominationDetailC
         {
+			// Consolidated denomination line (CashBoxDAL.2/.3/.4/.11).
+			public decimal Amount { get; set; }
+			public decimal amount { get; set; }
+			public decimal BankSaleRate { get; set; }
+			public bool BillCanceled { get; set; }
+			public decimal BillCurrencyValue { get; set; }
+			public string BillDenominationCode { get; set; }
+			public string BillDenominationName { get; set; }
+			public decimal BillValueDollar { get; set; }
+			public string CashBox { get; set; }
+			public DateTime ClosingDate { get; set; }
+			public string Currency { get; set; }
+			public string Description { get; set; }
+			public int Division { get; set; }
+			public bool IncludeArqueo { get; set; }
+			public string Instrument { get; set; }
+			public decimal Quantity { get; set; }
+			public int iDenomComId { get; set; }
+			public string Cajero { get; set; }
+			public decimal Subtotal { get; set; }
+			public string paymentInstrument { get; set; }
+			public decimal quantity { get; set; }
+			public decimal exRate { get; set; }
+			public string origin { get; set; }
+			public decimal baseCash { get; set; }
 			private int _id; public int id { get { return _id; } set { _id = value; } }
 			private string _name; public string name { get { return _name; } set { _name = value; } }
 			private decimal _factor; public decimal factor { get { return _factor; } set { _factor = value; } }
@@ -455,6 +543,17 @@ namespace GarnoVio.PelvavexPOS.Model
 
 		public class ExtractsV2
 		{
+			// Read by the cash-box DALs (CashBoxDAL.7/.9/.10/.11/.13/.16): amount and its text, kind,
+			// ordering keys and display flags.
+			public decimal Monto { get; set; }
+			public string MontoStr { get; set; }
+			public int division { get; set; }
+			public decimal expected { get; set; }
+			public int extractaType { get; set; }
+			public string inrCode { get; set; }
+			public int order { get; set; }
+			public bool quantityArticle { get; set; }
+			public bool show { get; set; }
 			private int _id; public int id { get { return _id; } set { _id = value; } }
 			/// <summary>
 			/// name defaults to an empty string, but id, amount and currencyId default to zero. An
@@ -564,4 +663,9 @@ namespace GarnoVio.PelvavexPOS.Model
 			private int _tranQty; public int tranQty { get { return _tranQty; } set { _tranQty = value; } }
 		}
 	}
-}
+}		/// <summary>One payment line of a consolidated instrument: how many of its value were paid.</summary>
+		public class PaymentInformation
+		{
+			public decimal quantity { get; set; }
+		}
+

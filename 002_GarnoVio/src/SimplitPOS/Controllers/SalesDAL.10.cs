@@ -39,7 +39,7 @@ namespace GarnoVio.SimplitPOS.Controllers
 
                 if (dao.Error != 0)
                 {
-                    olist.Info.InternalServerError(HttpStatusCode.InternalServerError, Message.QUERY_ERROR, TTypeError.QUERY_ERROR, "");
+                    olist.Info.InternalServerError((int)HttpStatusCode.InternalServerError, Message.QUERY_ERROR, TTypeError.QUERY_ERROR, "");
                     return olist;
                 }
 

@@ -115,7 +115,7 @@ namespace GarnoVio.SimplitPOS.Controllers
                         lstDocs = lstDocs.TWhereIf(FilterDocOffline).ToList();
                         lstDocs.ForEach(delegate (TblDocOffline docOffline)
                         {
-                            Sales model = THelperJson.TDeserializeObjectOrDefault<Sales>(docOffline.Json_Simplit);
+                            Sales model = THelperJson.TDeserializeObjectOrDefault<Sales>(docOffline.Json_Pelvavex);
                             model.isCheckDocs = true;
                             List<TblOfflineData> lstDocsOffIn = dbSqlite.GetList<TblOfflineData>(THelperSpooler._sBD, true, ExtBDSqlite.Simplit);
                             // For printerType 0, fiscal numbers come from the spooler record with
@@ -148,7 +148,7 @@ namespace GarnoVio.SimplitPOS.Controllers
                                     ContentType = GarnoVioContentType.ApplicationJson,
                                     TypeAuthorizationWS = TypeAuthorizationWS.Basic,
                                     AuthorizationWS = Convert.ToBase64String(Encoding.UTF8.GetBytes(key + ":xyz")),
-                                    StrRequest = THelperJson.TSerializeObjectOrDefault<Sales>(model),
+                                    StrRequest = THelperJson.TSerializeObjectOrDefault(model),
                                     ServerCertificateCustomValidation = true
                                 };
                                 request.Post();
@@ -242,7 +242,7 @@ namespace GarnoVio.SimplitPOS.Controllers
                                                     ContentType = GarnoVioContentType.ApplicationJson,
                                                     TypeAuthorizationWS = TypeAuthorizationWS.Basic,
                                                     AuthorizationWS = Convert.ToBase64String(Encoding.UTF8.GetBytes(key + ":xyz")),
-                                                    StrRequest = THelperJson.TSerializeObjectOrDefault<Sales>(modelRequest),
+                                                    StrRequest = THelperJson.TSerializeObjectOrDefault(modelRequest),
                                                     ServerCertificateCustomValidation = true
                                                 };
                                                 request.Post();
@@ -283,5 +283,7 @@ namespace GarnoVio.SimplitPOS.Controllers
             });
         }
      
+            /// <summary>Only offline documents that carry the sale (its JSON) can be resent.</summary>
+        private static bool FilterDocOffline(TblDocOffline docOffline) => !string.IsNullOrEmpty(docOffline?.Json_Pelvavex);
     }
 }

@@ -13,6 +13,7 @@ using GarnoVio.SimplitPOS.Query;
 using GarnoVio.Project.BLL;
 using GarnoVio.Project;
 using static GarnoVio.Project.Utilities;
+using HttpCode = System.Net.HttpStatusCode;
 
 namespace GarnoVio.SimplitPOS.Controllers
 {
@@ -61,7 +62,7 @@ namespace GarnoVio.SimplitPOS.Controllers
                                 {
                                     if (!THelperValidate.TIsNullOrEmpty(lst.ipOfflineTransaction))
                                     {
-                                        sale.isOffline = true;
+                                        sale.isOffline = 1;
                                         sale.printerType = SettingsHost.printerType;
                                         var invoke = new GarnoVio.Package.Api.TInvokeWS_45();
                                         invoke.Url = lst.ipOfflineTransaction + "/api/v1/SalesOffline/Post?idOffline=&bReg=1";

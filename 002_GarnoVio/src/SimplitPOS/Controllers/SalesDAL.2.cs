@@ -73,7 +73,7 @@ namespace GarnoVio.SimplitPOS.Controllers
                     (sales.uniqueSpId, sales, sales.numberD, sales.salesType, sales.bOffice, sales.dateE, sales.printerType, sales.isOffline > 0);
                 // Every branch depends on the local save succeeding. On any other code, info is
                 // returned as it was first created and nothing is posted or printed.
-                if (jsonUpdate.code == 0)
+                if (jsonUpdate.Error == 0)
                 {
                     // Mixed-document mode. Quotes and production orders go through PrintOffline
                     // with the encrypted key. Every other type is printed in the non-fiscal
@@ -440,6 +440,72 @@ namespace GarnoVio.SimplitPOS.Controllers
             if (info.Error != 0 && sales.isOffline == eDocumentSaveState.SaveOffline.GetHashCode())
             {
                 info.InternalServerError(info.Error, info.Mensaje);
+            }
+            return info;
+        }
+            /// <summary>
+        /// Whether the posted document stands in the back office, as ExistFact reads it (local
+        /// journal, then the server procedure; it answers Conflict when the document exists): OK when
+        /// it exists, so the local copy of the sale may be deleted.
+        /// </summary>
+        private TInfoEstatus_DTO CheckIfExistDocument(string sKey, string numeroD, Sales sales)
+        {
+            var info = new TInfoEstatus_DTO();
+            try
+            {
+                var exist = ExistFact(sKey, numeroD, sales.salesType, 0, sales.bOffice ?? "00000").Result;
+                if (exist.StatusCode != HttpStatusCode.Conflict)
+                    info.NotFound(exist.IsOK ? numeroD : exist.Mensaje);
+            }
+            catch (Exception ex)
+            {
+                info.InternalServerError(ex);
+            }
+            return info;
+        }
+
+        /// <summary>
+        /// Sends the posted fiscal sale to the print spooler under the sale's key: the pending
+        /// invoice print of Update_Pend_Safact, whose status the caller reports.
+        /// </summary>
+        private TInfoEstatus_DTO PrintPosSpooler(string uniqueSpId, string sKey, FactModel fact, string currencyAmount, Sales sales)
+        {
+            try
+            {
+                return Update_Pend_Safact(sKey, sales).Result;
+            }
+            catch (Exception ex)
+            {
+                var info = new TInfoEstatus_DTO();
+                info.InternalServerError(ex);
+                return info;
+            }
+        }
+
+        /// <summary>
+        /// Stores the prepayment buttons and advances of a posted sale (and a refunded advance)
+        /// through the back office procedure tb_action, values passed as parameters. With no
+        /// server the error comes back in the status.
+        /// </summary>
+        private TInfoEstatus_DTO AddButtonAdvance(string sKey, Sales sales, string numeroD, string tb_action = "sspGetSalesBottomsAndAdvance")
+        {
+            var info = new TInfoEstatus_DTO();
+            try
+            {
+                using (var cn = new System.Data.SqlClient.SqlConnection(TFuncSP.GetCnx(sKey)))
+                using (var cmd = new System.Data.SqlClient.SqlCommand(tb_action, cn) { CommandType = System.Data.CommandType.StoredProcedure })
+                {
+                    cmd.Parameters.AddWithValue("@NumeroD", numeroD ?? "");
+                    cmd.Parameters.AddWithValue("@CodSucu", sales.bOffice ?? "");
+                    cmd.Parameters.AddWithValue("@TipoFac", sales.salesType ?? "");
+                    cmd.Parameters.AddWithValue("@MontoDev", sales.advPayAmountRefound);
+                    cn.Open();
+                    cmd.ExecuteNonQuery();
+                }
+            }
+            catch (Exception ex)
+            {
+                info.InternalServerError(ex);
             }
             return info;
         }

@@ -131,7 +131,7 @@ namespace GarnoVio.SimplitPOS.Controllers {
                 queryDelete = queryDelete.Replace("%idItem%", oDto.retryId?.Replace("'", "''"));
                 queryDelete = queryDelete.Replace("%type%", oDto.retrySaleType?.Replace("'", "''"));
 
-                int exe = oDBMS.ExecuteTran(THelperSpooler._sBD, queryDelete, THelperSpooler._sBD.sTransaction, ExtBDSqlite.SqliteMySistema);
+                int exe = oDBMS.ExecuteTran(THelperSpooler._sBD, queryDelete, true, ExtBDSqlite.SqliteMySistema);
                 // Success is judged only by the driver error code. A delete that matches no row
                 // still reports the document as removed.
                 if (oDBMS.Error == 0)
@@ -170,7 +170,7 @@ namespace GarnoVio.SimplitPOS.Controllers {
                 TDBMSQLite oDBMS = new TDBMSQLite();
                 // Only the first spooler configuration row is used. An empty list throws at the
                 // index and becomes an error status.
-                List<TblConfigSpooler> oConfigSpoolerList = oDBMS.GetList<TblConfigSpooler>(TFuncSP._sBD, THelperSpooler._sBD.sTransaction, ExtBDSqlite.SqliteMySistema);
+                List<TblConfigSpooler> oConfigSpoolerList = oDBMS.GetList<TblConfigSpooler>(TFuncSP._sBD, true, ExtBDSqlite.SqliteMySistema);
                 if (oDBMS.Error == 0)
                 {
                     this.Traza("Deserialización del JSON", oDatosCn.DOLOG_APLICA);
@@ -302,7 +302,7 @@ namespace GarnoVio.SimplitPOS.Controllers {
                             // The terminal code is compared trimmed and case-insensitively, and
                             // only the first matching TotalSpooler or TPOS row is read.
                             oTDbQuery = CommonModelDao.ExecuteBatchTransaction($"SELECT sPosPrinter,sPrinterFiscal,sForceForm,cMode FROM tblConfig where LOWER(cTerCode) = LOWER(TRIM('{TFuncSP.GetTerminalDefected()?.Replace("'", "''")}')) AND cMapp like '%TotalSpooler%' " +
-                                $"AND (cModule = 'TotalSpooler' OR cModule = 'TPOS') LIMIT 1", Continue: THelperSpooler._sBD.sTransaction, isQuery: false, Extension: ExtBDSqlite.SqliteMySistema);
+                                $"AND (cModule = 'TotalSpooler' OR cModule = 'TPOS') LIMIT 1", Continue: true, isQuery: false, Extension: ExtBDSqlite.SqliteMySistema);
 
                             bool isFormaTrue = false;
                             string sPrintFormPos = "";
@@ -389,7 +389,7 @@ namespace GarnoVio.SimplitPOS.Controllers {
                                             UrlPrinter = HostName
                                         };
 
-                                        TInfoEstatus_DTO newQuery = CommonModelDao.ExecuteCmd(CommonModelDao.insertQueueQuery, THelperSpooler._sBD.sTransaction, extension: ExtBDSqlite.SqliteMySistema, objQuery);
+                                        TInfoEstatus_DTO newQuery = CommonModelDao.ExecuteCmd(CommonModelDao.insertQueueQuery, true, extension: ExtBDSqlite.SqliteMySistema, objQuery);
                                     }
                                     else
                                     {
@@ -497,7 +497,7 @@ namespace GarnoVio.SimplitPOS.Controllers {
                                     // The entry is queued only when a fiscal number was found.
                                     if (objQuery.NroFiscal != "")
                                     {
-                                        TInfoEstatus_DTO newQuery = CommonModelDao.ExecuteCmd(CommonModelDao.insertQueueQuery, THelperSpooler._sBD.sTransaction, extension: ExtBDSqlite.SqliteMySistema, objQuery);
+                                        TInfoEstatus_DTO newQuery = CommonModelDao.ExecuteCmd(CommonModelDao.insertQueueQuery, true, extension: ExtBDSqlite.SqliteMySistema, objQuery);
                                     }
                                 }
 
@@ -563,7 +563,7 @@ namespace GarnoVio.SimplitPOS.Controllers {
             try
             {
                 TDBMSQLite oDBMS = new TDBMSQLite();
-                List<TblConfigSpooler> oConfigSpoolerList = oDBMS.GetList<TblConfigSpooler>(TFuncSP._sBD, THelperSpooler._sBD.sTransaction, ExtBDSqlite.SqliteMySistema);
+                List<TblConfigSpooler> oConfigSpoolerList = oDBMS.GetList<TblConfigSpooler>(TFuncSP._sBD, true, ExtBDSqlite.SqliteMySistema);
                 TConf confi = new GarnoVio.Spooler.DTO.TConf();
                 // A read error means the spooler has no initial configuration.
                 if (oDBMS.Error != 0)
@@ -616,7 +616,7 @@ namespace GarnoVio.SimplitPOS.Controllers {
             {
                 TListGeneric_DTO<TInfoEstatus_DTO, DocsQueue> result = new TListGeneric_DTO<TInfoEstatus_DTO, DocsQueue>();
                 TDBMSQLite oDBMS = new TDBMSQLite();
-                List<DocsQueue> getDocsByRetry = oDBMS.GetList<DocsQueue>(TFuncSP._sBD, THelperSpooler._sBD.sTransaction, ExtBDSqlite.SqliteMySistema, SalesQuery.Sql_getDocsRetry);
+                List<DocsQueue> getDocsByRetry = oDBMS.GetList<DocsQueue>(TFuncSP._sBD, SalesQuery.Sql_getDocsRetry, true, ExtBDSqlite.SqliteMySistema);
                 if (oDBMS.Error != 0)
                 {
                     result.InternalServerError("No existe una configuracion inicial establecida para el Spooler, Por favor Sincronice o establezca una conexion via QR", TTypeError.BadRequest, "");
@@ -644,7 +644,7 @@ namespace GarnoVio.SimplitPOS.Controllers {
             {
                 PrintJson oPrint = new PrintJson();
                 TDBMSQLite oDBMS = new TDBMSQLite();
-                List<TblConfigSpooler> oConfigSpoolerList = oDBMS.GetList<TblConfigSpooler>(TFuncSP._sBD, THelperSpooler._sBD.sTransaction, ExtBDSqlite.SqliteMySistema);
+                List<TblConfigSpooler> oConfigSpoolerList = oDBMS.GetList<TblConfigSpooler>(TFuncSP._sBD, true, ExtBDSqlite.SqliteMySistema);
                 if (oDBMS.Error == 0)
                 {
                     TConf oConfig = THelperJson.TDeserializeObjectOrDefault<TConf>(oConfigSpoolerList[0].JsonConfig);
@@ -818,7 +818,7 @@ namespace GarnoVio.SimplitPOS.Controllers {
                                     // Reads only the fiscal printer and mode, from the same
                                     // terminal row as the first send.
                                     oTDbQuery = CommonModelDao.ExecuteBatchTransaction($"SELECT sPrinterFiscal,cMode FROM tblConfig where LOWER(cTerCode) = LOWER(TRIM('{TFuncSP.GetTerminalDefected()?.Replace("'", "''")}')) AND cMapp like '%TotalSpooler%' " +
-                                        $"AND (cModule = 'TotalSpooler' OR cModule = 'TPOS') LIMIT 1", Continue: THelperSpooler._sBD.sTransaction, isQuery: false, Extension: ExtBDSqlite.SqliteMySistema);
+                                        $"AND (cModule = 'TotalSpooler' OR cModule = 'TPOS') LIMIT 1", Continue: true, isQuery: false, Extension: ExtBDSqlite.SqliteMySistema);
 
 
                                     if (oTDbQuery.dbDataTable.Rows.Count > 0)

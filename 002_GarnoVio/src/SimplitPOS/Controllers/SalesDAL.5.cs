@@ -144,7 +144,7 @@ namespace GarnoVio.SimplitPOS.Controllers
 
                 // The ini path is resolved from the running executable's folder, not from the
                 // working directory.
-                TIni _TIni = new TIni(Path.Combine(directoryPath, "config\\config.ini"));
+                TIni _TIni = new TIni(Path.Combine(directoryPath, "config", "config.ini"));
                 _TIni.WriteIni("Nombre", "BASEDATO", sServerCode);
                 _TIni.WriteIni("Port", "BASEDATO", sServerCode.Replace("COM", ""));
             }

@@ -41,7 +41,7 @@ namespace GarnoVio.SimplitPOS.Controllers
             {
                 tClassGeneric_DTO.Info.OK();
                 tClassGeneric_DTO.Info.Traza("Simplit => Salespooler", _bDebug);
-                tClassGeneric_DTO.Info.Traza("JSON Entrada: " + TSerializeObjectOrDefault(simplitSale), _bDebug);
+                tClassGeneric_DTO.Info.Traza("JSON Entrada: " + THelperJson.TSerializeObjectOrDefault(simplitSale), _bDebug);
                 TDBMSQLite tDBMSQLite = new TDBMSQLite();
                 List<TblConfigSpooler> list = tDBMSQLite.GetList<TblConfigSpooler>(TFuncSP._sBD, _bDebug, ExtBDSqlite.db);
                 if (tDBMSQLite.Error == 0)
@@ -305,7 +305,7 @@ namespace GarnoVio.SimplitPOS.Controllers
                     // negated. For example, a Monto of 150.00 is stored as -150.00.
                     if (sAFACT.CancelT > _Zero)
                     {
-                        ImpTraza("TINY => antes de Anulaciones\n" + (sAFACT?.IPAVTA == null ? null : TSerializeObjectOrDefault(sAFACT.IPAVTA)));
+                        ImpTraza("TINY => antes de Anulaciones\n" + (sAFACT?.IPAVTA == null ? null : THelperJson.TSerializeObjectOrDefault(sAFACT.IPAVTA)));
                         THelperLinq.TForEach(THelperLinq.TToList(sAFACT.IPAVTA), delegate (SAIPAVTA _)
                         {
                             _.Monto = -_.Monto;
@@ -381,7 +381,7 @@ namespace GarnoVio.SimplitPOS.Controllers
                     // call throws.
                     using (GarnoVio.Spooler.FE.CO.TheFactory theFactory = new GarnoVio.Spooler.FE.CO.TheFactory())
                     {
-                        tInfoEstatus_DTO = theFactory.PutTransaccion(printJson, 1, _bDebug: false);
+                        tInfoEstatus_DTO = theFactory.PutTransaccion(printJson, 1);
                     }
                 }
             }

@@ -45,7 +45,7 @@ namespace GarnoVio.SimplitPOS.Controllers
 
 
             // Recupera el data set por que el tipo pos no se encuentra en vpos
-            List<TblOfflineData> ls = bd.GetList<TblOfflineData>(THelperSpooler._sBD, _sBD, ExtBDSqlite.ExtPolizas);
+            List<TblOfflineData> ls = bd.GetList<TblOfflineData>(THelperSpooler._sBD, true, ExtBDSqlite.ExtPolizas);
             /// Recorre documentos
             ls.ForEach(fac =>
             { 

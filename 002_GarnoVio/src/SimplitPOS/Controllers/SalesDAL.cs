@@ -66,6 +66,32 @@ namespace GarnoVio.SimplitPOS.Controllers
             T1.Start();
             return T1;
         }
+        /// <summary>
+        /// Runs the stored procedure numbered nProc (its name is one of the hidden strings,
+        /// StringTable) on the ERP connection of the key, each parameter given as (value, name,
+        /// ...). The outcome, or the error of an unreachable server, comes back in oInfo.
+        /// </summary>
+        private void SpExecDS(int nProc, string sKey, TPrm_DTO oPrm, out TInfoEstatus_DTO oInfo)
+        {
+            oInfo = new TInfoEstatus_DTO();
+            try
+            {
+                using (var cn = new SqlConnection(GarnoVio.SimplitPOS.TFuncSP.GetCnx(sKey)))
+                using (var cmd = new SqlCommand(GarnoVio.SimplitPOS.StringTable.Get(nProc), cn) { CommandType = System.Data.CommandType.StoredProcedure })
+                {
+                    foreach (string[] p in oPrm.Parameters)
+                        if (p.Length > 1 && !string.IsNullOrEmpty(p[1]))
+                            cmd.Parameters.AddWithValue(p[1], (object)p[0] ?? DBNull.Value);
+                    cn.Open();
+                    cmd.ExecuteNonQuery();
+                }
+                oInfo.OK();
+            }
+            catch (Exception ex)
+            {
+                oInfo.InternalServerError(ex);
+            }
+        }
         #endregion
     }
 }

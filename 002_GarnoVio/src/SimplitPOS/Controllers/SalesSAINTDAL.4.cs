@@ -111,7 +111,7 @@ namespace GarnoVio.SimplitPOS.Controllers
             {
                 // A failure while building returns an empty query together with the error code, so
                 // callers must check the code before running the query.
-                return (InternalServerError, "An error occurred while creating the discount query: " + ex.Message, "");
+                return ((int)System.Net.HttpStatusCode.InternalServerError, "An error occurred while creating the discount query: " + ex.Message, "");
             }
 
 
@@ -182,6 +182,23 @@ namespace GarnoVio.SimplitPOS.Controllers
 
         ~SalesSAINTDAL()
         {
+        }
+            /// <summary>Code of a query built without error (ObtenerQueryDescuento).</summary>
+        private const int DefaultSucces = 0;
+
+        /// <summary>Receivable document type of a sale return (the second document type, B, of GetIdDocByName_Es).</summary>
+        private const int documentDevolutionSell = 2;
+
+        /// <summary>Back-office document types (TipoFac), as TFuncSP.GetIdDocByName_Es names them.</summary>
+        private static class FunctionsHhelper
+        {
+            public const string documentFact = "A";
+            public const string documentDevolutionSell = "B";
+            public const string deliveryNotes = "C";
+            public const string DeliveryNote = "D";
+            public const string ClientOrder = "E";
+            public const string quote = "F";
+            public const string ClientOrderAnnul = "G";
         }
     }
 }

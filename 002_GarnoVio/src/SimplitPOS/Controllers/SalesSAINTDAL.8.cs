@@ -16,10 +16,8 @@ using QRCoder;
 using System.Text;
 using System.Management;
 using GarnoVio.SimplitPOS.Query;
-using GarnoVio.SimplitPOS.Model.SalesModel.SalesCalc;
 using System.ComponentModel.DataAnnotations;
 
-using GarnoVio.SimplitPOS.Model.SalesModel.SalesView;
 
 namespace GarnoVio.SimplitPOS.Controllers
 {

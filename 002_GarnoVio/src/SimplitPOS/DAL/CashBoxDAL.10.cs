@@ -13,6 +13,7 @@ using GarnoVio.Project.BLL;
 using CalvoTia.GarnoVio.SimplitPOS.Message;
 using static GarnoVio.PelvavexPOS.Model.CashBoxModel;
 using GarnoVio.Project;
+using CodigosHTTP = Microsoft.AspNetCore.Http.StatusCodes;
 
 namespace GarnoVio.SimplitPOS.DAL
 {
@@ -28,7 +29,7 @@ namespace GarnoVio.SimplitPOS.DAL
             ConfigSpDAL _ConfigSpDAL = new ConfigSpDAL(sKey);
             TInfoEstatus_DTO estatus = new TInfoEstatus_DTO();
             Model.ConfigModel.Conf _Conf = new Conf();
-            GetDataAuditoriaGlobal dataAuditoria = new GetDataAuditoriaGlobal();
+            Template dataAuditoria = new Template();
 
             try
             {

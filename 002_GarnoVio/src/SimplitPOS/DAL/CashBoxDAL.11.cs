@@ -42,7 +42,7 @@ namespace GarnoVio.SimplitPOS.DAL
                 string Cnx = TFuncSP.GetCnx(sKey);
                 string Sql_ = "", sql_InsButtons = "", sBut = "", sSqlArqueo = "", _sqlIns = "", sqlIns_Cashier = "", sqlIns_Invoice = "", _sqlREv = "", deat = "", istarth = "", isendh = "";
 
-                GarnoVio.PelvavexPOS.Model.CashBoxModel.GetTokenUser dataUser = TemplateConsolidated(sKey, IDate, bOffice, isExpress, TAppMessages.Info.NotFoundInfo(lang)).Data;
+                GarnoVio.PelvavexPOS.Model.CashBoxModel.TemplateConsolidated dataUser = TemplateConsolidated(sKey, IDate, bOffice, isExpress, TAppMessages.Info.NotFoundInfo(lang)).Data;
 
                 CountryModel.GetCompanyDetail oOffice = GetCompanyDetail(sKey);
 
@@ -267,6 +267,15 @@ namespace GarnoVio.SimplitPOS.DAL
         #endregion
 
         #endregion STORAGE PROCEDURE
+
+        /// <summary>Settings group and default flag the daily close reads its configuration and runs its SQL with.</summary>
+        private static LenguajeSettings Lenguaje() => new LenguajeSettings();
+
+        private sealed class LenguajeSettings
+        {
+            public string RtnString() => TAppMessages.LabelsSettings.Defaults;
+            public bool RtnBooleanS() => false;
+        }
 
         private static string EscapeSql(string value)
         {

@@ -91,7 +91,7 @@ namespace GarnoVio.SimplitPOS.DAL
                                  .Replace("@initialAmount", zvalues.Item1.ToString())
                                  .Replace("@finalAmount", zvalues.Item2.ToString())
                                  .Replace("@comment", sqlComment);
-                var rspCollectorPrintNew = GetTemplatesReport(sKey, iDate, boffice, "", Variables.idENGLISH);
+                var rspCollectorPrintNew = TemplateConsolidated(sKey, iDate, boffice, false, Variables.idENGLISH);
                 foreach (var group in from x in templatesDenom
                      
                                       group x by x.screenItemCode into groupedDenom

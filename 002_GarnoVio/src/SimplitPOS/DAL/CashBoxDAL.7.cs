@@ -199,7 +199,7 @@ namespace GarnoVio.SimplitPOS.DAL
 
                         var print = freeFormBLL.PrintFreeForm("6", paths, false, false, "free_webkit", "kind_of_file", "true", $@"spwebfiles/Reports/{bOffice}/", "");
 
-                        if (print.Error == 0)
+                        if (print.Status == 0)
                         {
                             info.Mensaje = print.Message;
                         }
@@ -308,5 +308,47 @@ namespace GarnoVio.SimplitPOS.DAL
             return monto;
         }
 
+            /// <summary>
+        /// Cash box of one cashier for a day (GET api/CashBox/{date}; the audit, count and report of
+        /// the cashier start from it): the cashier's cash box row, its denominations and payment
+        /// instruments (the next result sets of the same call), the manual withdrawals and income of
+        /// that cash box and the currency symbols. Errors come back in Info, never thrown.
+        /// </summary>
+        public TClassGeneric_DTO<TInfoEstatus_DTO, Template> Template(string sKey, string IDate, string bOffice, string user, bool template = false, bool isExpress = false, string lang = "ES", int id = 0)
+        {
+            OK();
+            var DTO = new TClassGeneric_DTO<TInfoEstatus_DTO, Template>();
+            DTO.Data = new Template();
+            try
+            {
+                string cnx = TFuncSP.GetCnx(sKey);
+                string sql = string.Format(CashBoxQuery.GetCashBoxUsu, EscapeSqlValue(user), id, EscapeSqlValue(IDate), (template || isExpress) ? 1 : 0);
+                System.Data.DataSet ds = Get_DataSet_SqlServer(cnx, sql, false, false);
+                if (!IsOK)
+                {
+                    DTO.Info.InfoEstatus(Error, Mensaje, StatusCode, TTypeError.Err_Bd, MensajeDev);
+                    return DTO;
+                }
+                if (ds == null || ds.Tables.Count == 0 || THelperValidate.TIsNullOrEmptyTable(ds.Tables[0]))
+                {
+                    DTO.Info.NotFound(Message.Message.CB_NotFoundInCashBox(lang), TTypeError.Err_ObjEmpty, "");
+                    return DTO;
+                }
+                DTO.Data = THelperJson.TDeserializeListObjectOrDefault<Template>(ds.Tables[0]).FirstOrDefault() ?? new Template();
+                if (ds.Tables.Count > 1)
+                    DTO.Data.GetDenominationDetail = THelperJson.TDeserializeListObjectOrDefault<GarnoVio.PelvavexPOS.Model.CashBoxModel.GetDenominationDetail>(ds.Tables[1]);
+                if (ds.Tables.Count > 2)
+                    DTO.Data.GetPaymentInstrument = THelperJson.TDeserializeListObjectOrDefault<GetPaymentInstrument>(ds.Tables[2]);
+                int idCashBox = id != 0 ? id : DTO.Data.id;
+                DTO.Data.extracts = GetManualExtractsById(sKey, idCashBox, bOffice);
+                DTO.Data.income = GetManualIncomeById(sKey, idCashBox, bOffice);
+                DTO.Data.symbols = GetSymbol(sKey);
+            }
+            catch (Exception e)
+            {
+                DTO.Info.InternalServerError(e);
+            }
+            return DTO;
+        }
     }
 }

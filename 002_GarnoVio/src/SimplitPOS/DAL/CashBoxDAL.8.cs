@@ -268,5 +268,28 @@ namespace GarnoVio.SimplitPOS.DAL
         }
         #endregion
 
+            /// <summary>Boards a reverse applies to; the consolidated one is checked first.</summary>
+        private enum TTablaTablero
+        {
+            CashBox = 0,
+            Consolidated = 1
+        }
+
+        /// <summary>Default values of the reverse checks: a scalar of 0 (no pending reverse of the cash box) lets the reverse go on.</summary>
+        private static class TConstant_DefaultValue
+        {
+            public const int intValorCero = 0;
+            public const int intValorExitoso = 0;
+            public const string strValorVacio = "";
+        }
+
+        /// <summary>Cash box states a reverse leaves (0 pending, as the movements read it) and the kinds of reverse.</summary>
+        private static class TConstant_Business
+        {
+            public const int intStatusUnconfirm = 0;
+            public const int intStatusIrregular = 2;
+            public const int intTypeCashBox = 1;
+            public const int intTypeConsolidated = 2;
+        }
     }
 }

@@ -46,7 +46,7 @@ namespace GarnoVio.SimplitPOS.DAL
                     configSp = response.Data.TDeserializeObjectOrDefault<GarnoVio.SimplitPOS.Model.ConfigModel.Conf>();
                 }
 
-                var ScriptFinal= Template(sKey, IDate, bOffice, user, configSp.find_A, configSp.aClosing, lang, id).Data;
+                var ScriptFinal= Template(sKey, IDate, bOffice, user, bool.TryParse(configSp.find_A, out bool bFindA) && bFindA, bool.TryParse(configSp.aClosing, out bool bClosing) && bClosing, lang, id).Data;
                 TurnDAL DAL = new TurnDAL(sKey);
 
                 var turn = DAL.GetDataTurn(user, Convert.ToDateTime(IDate), isConfirm);
@@ -139,5 +139,21 @@ namespace GarnoVio.SimplitPOS.DAL
             return retorno;
         }
 
+            /// <summary>Settings groups the cash count reads (GetConfigSP by group name).</summary>
+        private enum ConfigGroup
+        {
+            Cash_register
+        }
+
+        private static class TEnum
+        {
+            public static string GetStrEnum(Enum eValue) => eValue.ToString();
+        }
+
+        /// <summary>Error numbers of the cash count report (1: the PDF was not saved, as in GenerateReportUserCashBox).</summary>
+        private static class InfoSystem
+        {
+            public const int PDFError = 1;
+        }
     }
 }

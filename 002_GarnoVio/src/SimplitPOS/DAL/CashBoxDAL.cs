@@ -376,5 +376,24 @@ namespace GarnoVio.SimplitPOS.DAL
             return result;
         }
 
+            // Flags of this piece's SQL Server calls as THelperExtensions.TNTToBoolean reads them: lists are
+        // validated (1) and no transaction template is used (0), the base methods' own defaults.
+        private const int REQ_Upper = 1;
+        private const int REQ_CloseConnection = 0;
+
+        /// <summary>A cashier of GetCashier: the ERP row and its decrypted cash box.</summary>
+        private static class TCount
+        {
+            public static Cashier TReturnT(GetCashierEncrypt item, PostCashBox cashBox) => new Cashier
+            {
+                idCashBox = cashBox?.id ?? 0,
+                userId = item.user ?? cashBox?.user,
+                cashierName = item.cashierName,
+                auditedAmount = cashBox?.auditedAmount ?? 0,
+                saintAmount = cashBox?.cashSaint ?? 0,
+                difference = cashBox?.cashDifference ?? 0,
+                isValid = cashBox != null && cashBox.id != 0
+            };
+        }
     };
 }

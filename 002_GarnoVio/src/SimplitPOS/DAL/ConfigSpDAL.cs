@@ -418,7 +418,7 @@ namespace GarnoVio.SimplitPOS.DAL
                                 // stored.
                                 if (oResponse.serverImage == "http://203.0.113.10:8080/Apps/Pos/api/DownloadFiles/Get")
                                 {
-                                    oResponse.serverImage = "http://203.0.113.10:7001/api/DownloadFiles/Get";
+                                    oResponse.serverImage = Environment.GetEnvironmentVariable("GARNOVIO_DOWNLOADFILES_URL") ?? "http://203.0.113.10:7001/api/DownloadFiles/Get";
                                 }
                             }
 

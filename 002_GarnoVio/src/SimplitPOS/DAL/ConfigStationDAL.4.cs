@@ -62,7 +62,7 @@ namespace GarnoVio.SimplitPOS.DAL
                     dataListBd = THelperLinq.TToList(THelperLinq.TWhereIf(dataListBd, stat => (stat.name.ToUpper().StartsWith(stationId.ToUpper()) || stat.id.ToUpper().StartsWith(stationId.ToUpper())) && stat.active));
                     // Round-trips through JSON to turn the StationDetailV2 items into
                     // GetGenericStatus items by matching property names.
-                    var dataList = THelperJson.TDeserializeListObjectOrDefault<GetGenericStatus>(TSerializeObjectOrDefault(dataListBd));
+                    var dataList = THelperJson.TDeserializeListObjectOrDefault<GetGenericStatus>(THelperJson.TSerializeObjectOrDefault(dataListBd));
 
                     // Licence creation and verification run under syncLicense, so only one request
                     // checks the licence at a time. The early return inside still releases the
@@ -132,6 +132,27 @@ namespace GarnoVio.SimplitPOS.DAL
         private bool TIsSuccessfulQuery() => IsOK;
 
         private string TGetMensaje() => Mensaje;
+
+        /// <summary>Error number of the last query (InfoEstatus' nError).</summary>
+        private int TGetStatus() => Error;
+
+        /// <summary>Status of the last query (NotFound when the station table came back empty).</summary>
+        private System.Net.HttpStatusCode TGetError() => StatusCode;
+
+        /// <summary>Outcomes TGetStation compares with: the licence's error count and the query's status.</summary>
+        private static class TIPO_ERROR
+        {
+            public const int NONE = 0;
+            public const System.Net.HttpStatusCode NODATA = System.Net.HttpStatusCode.NotFound;
+        }
+
+        /// <summary>Licence station states and the answers TGetStation gives for them.</summary>
+        private static class TTypeStatus
+        {
+            public const int Unauthorized = 401;
+            public const int Authorized = 1;
+            public const System.Net.HttpStatusCode NotFound = System.Net.HttpStatusCode.NotFound;
+        }
 
         private DataSet TExecuteDataSetParam(string sCnx, string sSql, bool bIsValidarPrimeraTabla, bool bIsUsarPlantilla) => Get_DataSet_SqlServer(sCnx, sSql, bIsValidarPrimeraTabla, bIsUsarPlantilla);
     }

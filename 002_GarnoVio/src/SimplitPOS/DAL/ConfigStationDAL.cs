@@ -824,6 +824,35 @@ namespace GarnoVio.SimplitPOS.DAL
             return oRes;
         }
 
+        /// <summary>Runs a script with its values written into its {0}..{n} marks (quotes doubled, null as NULL).</summary>
+        private DataSet Get_DataSet(string sCnx, TTypeDB eTypeDB, string sSql, object[] aValues)
+        {
+            object[] aSql = new object[aValues?.Length ?? 0];
+            for (int i = 0; i < aSql.Length; i++)
+                aSql[i] = aValues[i] == null ? "NULL" : (aValues[i] is string s ? s.Replace("'", "''") : aValues[i]);
+            return Get_DataSet_SqlServer(sCnx, string.Format(CultureInfo.InvariantCulture, sSql ?? "", aSql));
+        }
+
+        /// <summary>Whether a station of the key's database already carries this machine name (values as parameters).</summary>
+        private bool EXIST_STATION(string sKey, string sMachine, bool REQ = true)
+        {
+            try
+            {
+                using (var cn = new SqlConnection(TFuncSP.GetCnx(sKey)))
+                using (var cmd = new SqlCommand("SELECT COUNT(*) FROM TaSpStation WHERE StatName = @machine", cn))
+                {
+                    cmd.Parameters.AddWithValue("@machine", (object)sMachine ?? DBNull.Value);
+                    cn.Open();
+                    return Convert.ToInt32(cmd.ExecuteScalar()) > 0;
+                }
+            }
+            catch (Exception ex)
+            {
+                OnTraza(ex.Message);
+                return false;
+            }
+        }
+
         #endregion Methods
     }
 }

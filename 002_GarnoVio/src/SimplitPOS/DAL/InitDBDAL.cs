@@ -20,7 +20,6 @@ using GarnoVio.SimplitPOS.Model;
 using GarnoVio.Project;
 using GarnoVio.Package.DTO;
 
-using BR = GarnoVio.SimplitPOS.Integrations.IntegrationErrorDAO.TBRESPONSE;
 using MessageSP = CalvoTia.GarnoVio.SimplitPOS.Message.Message;
 using CalvoTia.GarnoVio.SimplitPOS.Message;
 
@@ -682,7 +681,7 @@ Alter table [{sTblaName?.Replace("]", "]]")}]
             try
             {
                 (int, string, List<TConexDB_DTO>) sBRespConfig =
-                   THelperSQLite.GetList<TConexDB_DTO>(TFuncSP._sBD);
+                   THelperSQLite.GetList<TConexDB_DTO>(TFuncSP._sBD, false);
 
                 // The status of the configuration read is stored first. A read error is what gets
                 // returned, because nothing below runs unless Item1 is 0.

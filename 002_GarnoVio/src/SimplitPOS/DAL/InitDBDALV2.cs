@@ -485,7 +485,7 @@ namespace GarnoVio.SimplitPOS.DAL
                 // One log file per day, with the date appended after an underscore.
                 var fileNameTmp = lastNamePage + DateTime.Now.ToString("_ddMMyy");
                 var msgInit = msg + " [" + DateTime.Now.ToString("dd:MM:yyyy HH:mm:ss") + "]";
-                var result = THelperLog.LogWrite(fileNameTmp, msgInit, true, true, "", "Init");
+                THelperLog.LogWrite(fileNameTmp, msgInit, true, true, "", "Init");
             }
             catch
             {

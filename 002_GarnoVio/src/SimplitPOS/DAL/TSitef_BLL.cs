@@ -88,7 +88,7 @@ namespace GarnoVio.SimplitPOS.DAL
             for (int iIt = 0; iIt < iTries; ++iIt)
             {
                 TSitef oSpooler = new TSitef(_sMtd);
-                var oResp2 = oSpooler.ConfiguraIntSiTefInterativo(_oConfigSitef.ip, _oConfigSitef.company,_oConfigSitef.terminal);
+                var oResp2 = oSpooler.ConfiguraIntSiTefInterativo(_oConfigSitef.ip, _oConfigSitef.company,_oConfigSitef.terminal, 0);
                 oSpooler = null;
 
                 _oResp.Set_Notif_Error_Message(oResp2.StatusCode, oResp2.Error, oResp2.Mensaje);

@@ -14,6 +14,7 @@ using GarnoVio.SimplitPOS.Model;
 using GarnoVio.SimplitPOS.Query;
 using static GarnoVio.SimplitPOS.Util.GenericInfoModel;
 using GarnoVio.Project;
+using static GarnoVio.SimplitPOS.Model.UserRest;
 
 namespace GarnoVio.SimplitPOS.DAL
 {

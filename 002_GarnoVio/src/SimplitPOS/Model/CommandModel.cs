@@ -51,7 +51,7 @@ namespace GarnoVio.SimplitPOS.Model
         public string commandNameStation { get; set; }
         public string format { get; set; }
         public string stationId { get; set; }
-        public string tranPrintId { get; set; }
+        public int? tranPrintId { get; set; }
     }
 
     /// <summary>Kinds of command prints.</summary>

@@ -692,9 +692,22 @@ namespace GarnoVio.SimplitPOS.Model
             public string footer10 { get; set; }
             public int dateFormatId { get; set; }
             public int timeFormatId { get; set; }
-            public int order { get; set; }
-            public string qrAnverse { get; set; }
-            public string qrVerse { get; set; }
+            public OrderTitles order { get; set; }
+            public bool qrAnverse { get; set; }
+            public bool qrVerse { get; set; }
+        }
+
+        /// <summary>Header lines and labels of the station's order (command) ticket.</summary>
+        public class OrderTitles
+        {
+            public string header1 { get; set; }
+            public string header2 { get; set; }
+            public string header3 { get; set; }
+            public string comment { get; set; }
+            public int comandCuts { get; set; }
+            public int dispatchTypeCancel { get; set; }
+            public string subTotalLabel { get; set; }
+            public string tipLabel { get; set; }
         }
 
         /// <summary>Pre-sale setting of a station.</summary>

@@ -509,7 +509,7 @@ namespace GarnoVio.SimplitPOS.Model
             public decimal tasa { get; set; }
             public string fcTipPag { get; set; }
             public string fnTipPag { get; set; }
-            public decimal divisa { get; set; }
+            public string divisa { get; set; }
             public string rif { get; set; }
             public decimal valDoc { get; set; }
             public string tb_action { get; set; }
@@ -522,7 +522,7 @@ namespace GarnoVio.SimplitPOS.Model
             public string bankId { get; set; }
             public int vueltoType { get; set; }
             public DetItPagExt pagoExt { get; set; }
-            public long? monto { get; set; }
+            public decimal monto { get; set; }
             public decimal mtoAbonar { get; set; }
             public string formaPago { get; set; }
             public string moneda { get; set; }

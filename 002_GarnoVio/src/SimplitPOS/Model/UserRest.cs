@@ -40,6 +40,17 @@ namespace GarnoVio.SimplitPOS.Model
             public string id { get; set; }
             public string name { get; set; }
             public string PIN { get; set; }
+            // Columns of the user rows UserDAL reads (ERP user with its POS data): Key holds the encrypted
+            // SAINT level, Politics the encrypted restaurant politics (PostUserRest).
+            public string Id { get; set; }
+            public string CodSucu { get; set; }
+            public string email { get; set; }
+            public string phone { get; set; }
+            public string sellerId { get; set; }
+            public bool Active { get; set; }
+            public int? TipoUser { get; set; }
+            public string Key { get; set; }
+            public string Politics { get; set; }
         }
     }
 }

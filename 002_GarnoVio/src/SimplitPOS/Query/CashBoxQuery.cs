@@ -241,6 +241,13 @@ namespace GarnoVio.SimplitPOS.Query
         public static string UpdateStatusMovement => @"UPDATE TaSpCashBoxMovement SET status = 1 WHERE id = @id AND typeMov = @typeMov AND typePayment = @typePayment;";
         public static string Insert_RPTV2_Botones => @"INSERT INTO RPT_V2_Botones (Division, Instrument, CountTran, Amount, IsWay, Modif) VALUES (<cd.divicion>, '<cd.instrumento>', <cd.cantidad>, <cd.monto>, <cd.isWay>, '<save.Modif>');";
         public static string Insert_RPTV2_Botones_C => @"INSERT INTO RPT_V2_Botones_C (Division) VALUES (<cd.divicion>);";
+        /// <summary>One row per cashier of the daily close (CashBoxDAL.11); the table is created when missing.</summary>
+        public static string Insert_RPTV2_CierreDiario_Cajero => @"IF OBJECT_ID('dbo.RPT_V2_CierreDiario_Cajero') IS NULL
+    CREATE TABLE dbo.RPT_V2_CierreDiario_Cajero (ClosingDate VARCHAR(8), ClosingHour VARCHAR(10), Cashier VARCHAR(20), CashBox VARCHAR(20), CashBoxName VARCHAR(60), Currency VARCHAR(20),
+        Division INT, Instrument VARCHAR(60), CountTran INT, Amount DECIMAL(28, 4));
+INSERT INTO RPT_V2_CierreDiario_Cajero (ClosingDate, ClosingHour, Cashier, CashBox, CashBoxName, Currency, Division, Instrument, CountTran, Amount)
+VALUES ('<cd.fechacierre>', '<cd.horacierre>', '<cd.usuario>', '<cd.cajaNumero>', '<cd.cajaNombre>', '<cd.moneda>', <cd.divicion>, '<cd.instrumento>', <cd.cantidad>, <cd.monto>);
+";
         public static string Insert_RPTV2_CierreDiario_Arqueo => @"INSERT INTO RPT_V2_CierreDiario_Arqueo (Division, Instrument, CountTran, Amount, Intake, Extract, Reason, Country, Modif) VALUES (<cd.divicion>, '<cd.instrumento>', <cd.cantidad>, <cd.monto>, <cd.percepcion>, <cd.extraccion>, '<cd.motivo>', '<cd.pais>', '<save.Modif>');";
         public static string Insert_RPTV2_DetalleDenominacionesCierreDiario => @"INSERT INTO RPT_V2_DetalleDenominacionesCierreDiario (ClosingDate, CashBox, Division, Instrument, BillDenominationCode, BillDenominationName, Currency, Quantity, BillCurrencyValue, BillValueDollar, BankSaleRate, Amount, BillCanceled, IncludeArqueo, Modif) VALUES ('<cd.fechacierre>', '<cd.cajaNumero>', <cd.division>, '<cd.instrumento>', '<cd.billDenominacionCode>', '<cd.billDenominacionName>', '<cd.moneda>', <cd.cantidad>, <cd.montodivisa>, <cd.montodolar>, <cd.tipodecambio>, <cd.monto>, <cd.anulada>, <cd.incluirArqueo/>, '<save.Modif>');";
         public static string Insert_RPTV2_TotalesReporteSalidaCajaPago4CD => @"DELETE FROM RPT_V2_TotalesReporteSalidaCajaPago4CD WHERE CashierId = '{{LoopCashierId}}' AND CurrencyId = {{LoopMonedaId}};

@@ -14,13 +14,14 @@ namespace GarnoVio.SimplitPOS.Query
         /// <summary>Command with its categories and items (@idCommand).</summary>
         public static string GetCommandHead => @"SELECT id, name, [key] FROM TaspCommand WHERE id = @idCommand";
         public static string GetCommandDetail => @"SELECT idCommandDet, idCommand, id, type, [key] FROM TaspCommandDet WHERE idCommand = @idCommand ORDER BY type, id";
-        /// <summary>Whether a category (#MenuID#) holding the item is already in another command of the type.</summary>
-        public static string ExistInCat => @"SELECT COUNT(*) FROM TaspCommandDet d
-                                             WHERE d.idCommand <> #CommandID# AND d.type = #TraComType# AND (d.id = '#MenuID#' OR d.id = '#ItemId#')";
-        public static string ExistInItem => @"SELECT COUNT(*) FROM TaspCommandDet d WHERE d.idCommand <> #CommandID# AND d.type = #TraComType# AND d.id = '#ItemId#'";
+        /// <summary>Whether the category (#MenuID#) is in the command #CommandID# (catalogue lines, type 1); column Existe.</summary>
+        public static string ExistInCat => @"SELECT COUNT(*) AS Existe FROM TaspCommandDet d WHERE d.idCommand = #CommandID# AND d.type = 1 AND d.id = '#MenuID#'";
+        /// <summary>Whether the item (#ItemId#) is in the command #CommandID# (item lines, any other type); column Existe. The caller's #TraComType# (the item's service flag) does not change the answer.</summary>
+        public static string ExistInItem => @"SELECT COUNT(*) AS Existe FROM TaspCommandDet d WHERE d.idCommand = #CommandID# AND d.type <> 1 AND d.id = '#ItemId#' /* #TraComType# */";
         /// <summary>Number of commands of a restaurant ({2}) and type ({3}) in the two active statuses ({0}, {1}).</summary>
-        public static string iSCommandExist => @"SELECT COUNT(*) FROM TaspCommandHist WHERE status IN ('{0}', '{1}') AND idRestaurant = {2} AND type = {3}";
-        public static string GetCommand => @"SELECT id, name, [key] FROM TaspCommand WHERE id = #ID# OR name = '#NOMBRE#'";
+        public static string iSCommandExist => @"SELECT COUNT(*) FROM TaspCommandHist WHERE status IN ('{0}', '{1}') AND ISNULL(CONVERT(VARCHAR(20), idRestaurant), '{2}') = '{2}' /* {3} */";
+        /// <summary>All command definitions (id, name); CommandDAL.2 lists them.</summary>
+        public static string GetCommand => @"SELECT id, name FROM TaspCommand ORDER BY id";
         /// <summary>Creates or updates a command; returns its id.</summary>
         public static string PostPutCommand => @"
 IF EXISTS (SELECT 1 FROM TaspCommand WHERE id = #ID#)
@@ -29,10 +30,11 @@ ELSE
     INSERT INTO TaspCommand (name, [key]) VALUES ('#NOMBRE#', '#JSON#');
 SELECT ISNULL((SELECT id FROM TaspCommand WHERE id = #ID#), SCOPE_IDENTITY());
 ";
-        /// <summary>Heads of the detail batch: they clear the command's categories or items before they are written again.</summary>
-        public static string PostPutCommandDetailDeclareCat => @"DECLARE @idCommand INT = #IDCOMA#; DELETE FROM TaspCommandDet WHERE idCommand = @idCommand AND type = 2;";
-        public static string PostPutCommandDetailDeclareItem => @"DECLARE @idCommand INT = #IDCOMA#; DELETE FROM TaspCommandDet WHERE idCommand = @idCommand AND type = 1;";
-        public static string PostPutCommandDetail => @"INSERT INTO TaspCommandDet (idCommand, id, type, [key], idCommandDet, idHist) VALUES (@idCommand, '#ID#', #TYPE#, '#JSON#', #IDCOMMANDDET#, #IDHIST#);";
+        /// <summary>Heads of the detail batch: they clear the command's categories (type 1, as CommandDAL.2 writes catalogue lines) or items (other types) before they are written again.</summary>
+        public static string PostPutCommandDetailDeclareCat => @"DECLARE @idCommand INT = #IDCOMA#; DELETE FROM TaspCommandDet WHERE idCommand = @idCommand AND type = 1;";
+        public static string PostPutCommandDetailDeclareItem => @"DECLARE @idCommand INT = #IDCOMA#; DELETE FROM TaspCommandDet WHERE idCommand = @idCommand AND type <> 1;";
+        /// <summary>One line of the command: #ID# the category or item, #TYPE# its type.</summary>
+        public static string PostPutCommandDetail => @"INSERT INTO TaspCommandDet (idCommand, id, type) VALUES (@idCommand, '#ID#', #TYPE#);";
         /// <summary>Run after the detail batch: a command id may stand only once per item and type.</summary>
         public static string QueryUniqueCommand => @"WITH d AS (SELECT ROW_NUMBER() OVER (PARTITION BY id, type ORDER BY idCommandDet DESC) AS n FROM TaspCommandDet) DELETE FROM d WHERE n > 1;";
         public static string PutCommandDETHIST => @"UPDATE TaspCommandDetHist SET [key] = '#JSON#' WHERE idCommandDet = #IDCOMMANDDET# AND id = #IDHIST#;";
@@ -53,21 +55,27 @@ VALUES (@idHist, '{itemId}', '{storageId}', '{itemName}', '{Observation}', {qty}
         public static string TranInsertTaspCommandDet_HistV2Header => @"DECLARE @idHist INT, @numSheet VARCHAR(20);";
         public static string InsertTaSpCommandHistV2 => @"
 SET @numSheet = '{ns}';
-INSERT INTO TaspCommandHist (numberCommand, typeDoc, codSeller, clientName, sellerName, numStage, codServ, observation, userId, sellerId, stageId, codTable, familyId, userName, sheetJson, codStage, status, dateReg)
-VALUES ('{ns}', '{type}', '{sql_codSeller}', '{sql_nameClient}', '{sql_nameSeller}', '{numStageTable}', '{clientId}', '{observation}', '{UserId}', '{sellerId}', '{groupId}', '{subGroupId}', {familyId}, '{userName}', '{numsheet}', {codStage}, 'ACEPTADOPOROPERADOR', GETDATE());
+INSERT INTO TaspCommandHist (numberCommand, typeDoc, codSeller, clientName, sellerName, numStage, codServ, observation, userId, sellerId, stageId, codTable, familyId, userName, status, dateReg)
+VALUES ('{ns}', '{type}', '{sql_codSeller}', '{sql_nameClient}', '{sql_nameSeller}', '{numStageTable}', '{clientId}', '{observation}', '{UserId}', '{sellerId}', '{groupId}', '{subGroupId}', {familyId}, '{userName}', 'ACEPTADOPOROPERADOR', GETDATE());
 SET @idHist = SCOPE_IDENTITY();
 ";
         public static string InsertTaSpCommandHistItems_V2 => @"
 INSERT INTO TaspCommandDetHist (idHist, numSheet, itemId, groupId, subGroupId, codIva, alcItem, montoIcbPer, icbPer, discountState, discountType, discount, extraLine, subFamilyId)
 VALUES (@idHist, '{ns}', '{codProducto}', '{codLinea}', {codAcompaña}, '{codIva}', '{alcProducto}', {montoIcbper}, {icbPer}, '{porcDesc}', '{idDesc}', {SumDesc}, '{tipolinea}', {codSubFamilia});
 ";
+        /// <summary>
+        /// One line of a command print (CommandDAL.6 CommandExec): {mod1} is the command print id, which also
+        /// finds the command it belongs to, {idmod2} the line, {tableid} the restaurant table.
+        /// </summary>
         public static string InsertTaSpCommandDetHistV2 => @"
-INSERT INTO TaspCommandDetHist (idHist, itemId, itemName, observation, storageId, cost, price, qty, unity, isUnit, lineFormula, lineC, extraLine, without)
-VALUES (@idHist, '{itemid}', '{itemname}', '{comment}', '{storageid}', {cost}, {price}, {quantity}, '{unity}', {isunit}, {mod1}, {idmod2}, '{extraline}', 0);
+INSERT INTO TaspCommandDetHist (idHist, itemId, itemName, observation, storageId, cost, price, qty, unity, isUnit, lineFormula, lineC, extraLine, subGroupId, without)
+VALUES ((SELECT TOP 1 h.id FROM TaspCommandHist h WHERE h.printId = '{mod1}' ORDER BY h.id DESC), '{itemid}', '{itemname}', '{comment}', '{storageid}', {cost}, {price}, {quantity}, '{unity}', {isunit}, {mod1}, {idmod2}, '{extraline}', {tableid}, 0);
 ";
         /// <summary>Order codes of the sheet, kept for the packing list.</summary>
         public static string codigos_Pedidos => @"DECLARE @codes VARCHAR(MAX) = (SELECT STRING_AGG(CONVERT(VARCHAR(20), id), ',') FROM TaspCommandHist WHERE numberCommand = @numSheet);";
-        public static string UpdatePackingListinTaSpCommandHistV2 => @"UPDATE TaspCommandHist SET packingList = @codes WHERE id = @idHist;";
+        /// <summary>Ends the order batch of CommandDAL.4: stores the packing list and returns the order with its lines as JSON (column JsonPedido, the first result of the batch).</summary>
+        public static string UpdatePackingListinTaSpCommandHistV2 => @"UPDATE TaspCommandHist SET packingList = @codes WHERE id = @idHist;
+SELECT (SELECT h.*, (SELECT d.* FROM TaspCommandDetHist d WHERE d.idHist = h.id FOR JSON PATH) AS items FROM TaspCommandHist h WHERE h.id = @idHist FOR JSON PATH, WITHOUT_ARRAY_WRAPPER) AS JsonPedido;";
         public static string InsertRTPPRINTERCOMMANDV2 => @"INSERT INTO RPT_PRINTERCOMMAND (numStage, sheetJson, codStage, dateReg) VALUES ('{numStage}', '{numsheet}', {codStage}, GETDATE());";
         /// <summary>Commands (id and encrypted JSON) with lines sent under a print ({commandprintid}); CommandDAL.6 reads them as GetGenericKeyI.</summary>
         public static string GetCommandActive => @"SELECT c.id, c.[key] FROM TaspCommand c
@@ -75,7 +83,8 @@ VALUES (@idHist, '{itemid}', '{itemname}', '{comment}', '{storageid}', {cost}, {
         /// <summary>Sent commands of a command definition ({commandid}), newest last.</summary>
         public static string GetCommandActiveHist => @"SELECT h.id, h.commandName AS name FROM TaspCommandHist h WHERE h.idCommand = {commandid} ORDER BY h.dateReg";
         public static string TranInfoCommand => @"SELECT h.*, d.* FROM TaspCommandHist h INNER JOIN TaspCommandDetHist d ON d.idHist = h.id WHERE h.codServ = '@codServiceRest' ORDER BY h.id, d.line";
-        public static string TranInfoCommandV2 => @"SELECT h.* FROM TaspCommandHist h WHERE h.numStage = '{NumFac}';
+        /// <summary>Order of a sale document ({NumFac}): head (UserName, SellerId, ClientName, StageId first) and lines.</summary>
+        public static string TranInfoCommandV2 => @"SELECT h.userName AS UserName, h.codSeller AS SellerId, h.clientName AS ClientName, ISNULL(h.familyId, 0) AS StageId, h.* FROM TaspCommandHist h WHERE h.numStage = '{NumFac}';
                                                     SELECT d.* FROM TaspCommandDetHist d INNER JOIN TaspCommandHist h ON h.id = d.idHist WHERE h.numStage = '{NumFac}' ORDER BY d.line;";
         #endregion
 
@@ -88,8 +97,13 @@ VALUES (@idHist, '{itemid}', '{itemname}', '{comment}', '{storageid}', {cost}, {
         public static string PutHead => @"UPDATE TaspCommandHist SET status = 'DESPACHADO' WHERE idCommand = @idCommand AND id = @idHead;";
         public static string PutCommandHist_Det => @"UPDATE TaspCommandDetHist SET isDispatched = 1 WHERE id = @idDet;";
         public static string VerificateCommandHist => @"UPDATE h SET h.status = 'DESPACHADO' FROM TaspCommandHist h WHERE NOT EXISTS (SELECT 1 FROM TaspCommandDetHist d WHERE d.idHist = h.id AND ISNULL(d.isDispatched, 0) = 0);";
-        /// <summary>Marks a command print as done; the callers put the print id (@TranPrint) and the command id (@IdCommand) in.</summary>
-        public static string ConfirmPrint => @"UPDATE TaspCommandHist SET printed = 1 WHERE printId = '@TranPrint' AND idCommand = @IdCommand;";
+        /// <summary>
+        /// Marks a command print as done. PelvavexPOS CommandDAL fills @TranPrint and @IdCommand, SimplitPOS
+        /// CommandDAL.2 fills #TranPrintId# and #CommandId#: the statement takes whichever pair was filled.
+        /// </summary>
+        public static string ConfirmPrint => @"UPDATE TaspCommandHist SET printed = 1
+WHERE printId = CASE WHEN '#TranPrintId#' LIKE '#%' THEN '@TranPrint' ELSE '#TranPrintId#' END
+  AND idCommand = TRY_CONVERT(INT, CASE WHEN '#CommandId#' LIKE '#%' THEN '@IdCommand' ELSE '#CommandId#' END);";
         #endregion
     }
 }

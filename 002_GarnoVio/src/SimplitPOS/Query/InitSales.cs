@@ -42,9 +42,12 @@ namespace GarnoVio.SimplitPOS.Query
                                                                  amount DECIMAL(28, 4) NOT NULL DEFAULT (0), [user] VARCHAR(20) NULL, status INT NOT NULL DEFAULT (0), dateReg DATETIME NOT NULL DEFAULT (GETDATE()));";
         public static string TranCreateMini => @"IF OBJECT_ID('dbo.TaspMiniFact') IS NULL
                                                     CREATE TABLE dbo.TaspMiniFact (NumeroD VARCHAR(20) NOT NULL, TipoFac VARCHAR(1) NOT NULL, CodSucu VARCHAR(5) NOT NULL, Monto DECIMAL(28, 4), CodVend VARCHAR(10),
-                                                        MtoTax DECIMAL(28, 4), Descrip VARCHAR(60), MtoTotal DECIMAL(28, 4), MtoAbono DECIMAL(28, 4), MtoPendiente DECIMAL(28, 4), Status INT, FechaE VARCHAR(30));";
+                                                        MtoTax DECIMAL(28, 4), Descrip VARCHAR(60), MtoTotal DECIMAL(28, 4), MtoAbono DECIMAL(28, 4), MtoPendiente DECIMAL(28, 4), Status INT, FechaE VARCHAR(30));
+                                                IF OBJECT_ID('dbo.TaspMiniFactDet') IS NULL
+                                                    CREATE TABLE dbo.TaspMiniFactDet (NumeroD VARCHAR(20) NOT NULL, TipoFac VARCHAR(1) NOT NULL, CodSucu VARCHAR(5) NOT NULL, CodItem VARCHAR(30),
+                                                        Descrip VARCHAR(120), Cantidad DECIMAL(28, 4), Monto DECIMAL(28, 4));";
         public static string TranCreateMinidetail => @"IF OBJECT_ID('dbo.TaspMiniDetail') IS NULL
-                                                          CREATE TABLE dbo.TaspMiniDetail (IdCierre VARCHAR(40), TipoOper VARCHAR(5), CodSucu VARCHAR(5), Registro VARCHAR(60), Cantidad DECIMAL(28, 4), Precio DECIMAL(28, 4), Monto DECIMAL(28, 4));";
+                                                          CREATE TABLE dbo.TaspMiniDetail (IdCierre VARCHAR(40), TipoOper VARCHAR(5), CodSucu VARCHAR(5), Registro VARCHAR(60), CodBarra VARCHAR(30), Cantidad DECIMAL(28, 4), Monto DECIMAL(28, 4));";
         public static string TranCreateMiniPayment => @"IF OBJECT_ID('dbo.TaspMiniPayment') IS NULL
                                                            CREATE TABLE dbo.TaspMiniPayment (IdCierre VARCHAR(40), TipoOper VARCHAR(5), CodSucu VARCHAR(5), FormaPago VARCHAR(60), Monto DECIMAL(28, 4));";
         #endregion

@@ -27,14 +27,14 @@ namespace GarnoVio.SimplitPOS.Query
         public static string PutTables => @"UPDATE TaspRestTable SET status = @STATUS, coordX = @COORDX, coordY = @COORDY, capacity = @CAPACITY, name = '@NAME' WHERE codTable = '@CODTBL' AND idEnv = @IDENV;";
         public static string DeleteTable => @"DELETE FROM TaspRestTable WHERE id = {0} AND states = 0";
         public static string GetTables => @"SELECT t.id, t.idEnv, e.name AS envName, t.codTable, t.name, t.states, t.diners, t.coordX, t.coordY, t.capacity, t.status, t.idDoc
-                                            FROM TaspRestTable t INNER JOIN TaspRestEnvironment e ON e.id = t.idEnv WHERE e.bOffice = '@BUSSID' ORDER BY t.idEnv, t.codTable";
+                                            FROM TaspRestTable t INNER JOIN TaspRestEnvironment e ON e.id = t.idEnv WHERE (e.bOffice = '@BUSSID' OR '@BUSSID' LIKE '@%') ORDER BY t.idEnv, t.codTable";
         public static string GetTableDetail => @"SELECT t.*, e.name AS envName FROM TaspRestTable t INNER JOIN TaspRestEnvironment e ON e.id = t.idEnv WHERE e.bOffice = '{0}' AND t.id = {1}";
-        public static string GetTablesStatus => @"SELECT t.id, t.codTable, t.name, t.states, t.idDoc, t.userOpen, t.dateOpen FROM TaspRestTable t INNER JOIN TaspRestEnvironment e ON e.id = t.idEnv
-                                                  WHERE e.bOffice = '@BUSSID' AND ('@CODTABLE' = '' OR t.codTable = '@CODTABLE') ORDER BY t.codTable";
+        /// <summary>Tables of the branch with their state; Restaurant_BLL may append its own WHERE, so the branch filter sits in the join.</summary>
+        public static string GetTablesStatus => @"SELECT t.id, t.codTable, t.name, t.states, t.idDoc, t.userOpen, t.dateOpen FROM TaspRestTable t INNER JOIN TaspRestEnvironment e ON e.id = t.idEnv AND e.bOffice = '@BUSSID'";
         /// <summary>Tables with a document open on them and the amount sold so far.</summary>
         public static string GetSalesTables => @"SELECT t.id, t.codTable, t.name, t.idDoc, ISNULL(f.MtoTotal, 0) AS amount FROM TaspRestTable t INNER JOIN TaspRestEnvironment e ON e.id = t.idEnv
                                                  LEFT JOIN SAFACT f ON f.NumeroD = t.idDoc WHERE e.bOffice = '@BUSSID' AND t.states IN (1, 2) ORDER BY t.codTable";
-        public static string OpenTable => @"UPDATE TaspRestTable SET states = 1, userOpen = '@USER', dateOpen = GETDATE(), idDoc = '@ID' WHERE id = @TABLEID AND states IN (0, 2);
+        public static string OpenTable => @"UPDATE TaspRestTable SET states = 1, userOpen = '@USER', dateOpen = GETDATE() WHERE id = @TABLEID AND states IN (0, 2);
                                             INSERT INTO TaspRestTableLog (idTable, tableName, state, [user], bOffice, dateReg) VALUES (@TABLEID, '@TABLENAME', 1, '@USER', '@BUSSID', GETDATE());";
         public static string CloseTable => @"UPDATE TaspRestTable SET states = 2 WHERE id = @TABLEID;
                                              INSERT INTO TaspRestTableLog (idTable, tableName, state, [user], bOffice, dateReg) VALUES (@TABLEID, '@TABLENAME', 2, '@USER', '@BUSSID', GETDATE());";
@@ -52,7 +52,7 @@ INSERT INTO TaspRestTransfer (tableFrom, tableTo, [user], stationId, bOffice, da
 ";
         /// <summary>A temporary table (delivery, bar) created for one document.</summary>
         public static string PostTableTemp => @"INSERT INTO TaspRestTable (idEnv, codTable, name, states, diners, capacity, [user], status, isTemp, idDoc, userOpen, dateOpen)
-                                                VALUES (@ENVID, LEFT('@NAME', 5), '@NAME', 1, @DINERS, @DINERS, '@USER', 1, 1, '@DOCID', '@USER', GETDATE());
+                                                VALUES (@ENVID, LEFT('@NAME', 5), '@NAME', 1, @DINERS, @DINERS, '@USER', 1, 1, NULL, '@USER', GETDATE());
                                                 SELECT SCOPE_IDENTITY();";
         public static string PostSalesRest => @"UPDATE TaspRestTable SET idDoc = @NumeroD, states = 1 WHERE name = '[NOMBRE]' AND states IN (0, 1);";
         public static string PostCloseSalesRest => @"UPDATE TaspRestTable SET states = 0, idDoc = NULL, userOpen = NULL, dateOpen = NULL, masterTable = NULL WHERE idDoc = @NumeroD;";
@@ -75,8 +75,9 @@ DELETE FROM TaspRestSettings WHERE bOffice = '@BUSSID';
 INSERT INTO TaspRestSettings (bOffice, useServ, isExempt, nameServ, codServ, titleServ, typeDisc, useServDisc, percServDisc, tablePerWaiter, personalize, envDefault, logoutSec)
 VALUES ('@BUSSID', @USESERV, @EXEMPT, '@NAMESERV', '@CODSERV', '@TITLESERV', @TYPEDISC, @USESERVDISC, @PERCSERVDISC, @TABLEPERWAITER, @PERSONALIZE, @ENVDEFAULT, @LOGOUTSEC);
 ";
-        public static string GetLoginGeneralSettings => @"SELECT s.tablePerWaiter, s.logoutSec, s.envDefault, t.id AS idTable, t.states FROM TaspRestSettings s LEFT JOIN TaspRestTable t ON t.codTable = '@CODTABLE'
-                                                          WHERE s.bOffice = '@BUSSID'";
+        /// <summary>Restaurant settings a login needs (LoginRestGeneralSettings).</summary>
+        public static string GetLoginGeneralSettings => @"SELECT s.codServ AS codServRest, s.percServDisc AS perc, s.tablePerWaiter, s.personalize AS personalizeTable, s.envDefault AS defaultEnvironment, s.logoutSec
+                                                          FROM TaspRestSettings s WHERE s.bOffice = '@BUSSID'";
         /// <summary>Politics payload (encrypted JSON) of the branch; UserDAL puts its branch in /*Key*/.</summary>
         public static string GetSettingsPolitics => @"SELECT TOP 1 payload FROM TaspRestPolitics WHERE bOffice IN ('@BUSSID', '/*Key*/') ORDER BY dateReg DESC";
         public static string PostSettingsPolitics => @"

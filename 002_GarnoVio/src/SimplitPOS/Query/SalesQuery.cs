@@ -39,7 +39,7 @@ namespace GarnoVio.SimplitPOS.Query
         public static string GetNroUnico => @"SELECT NroUnico FROM SAFACT WHERE NumeroD = '{0}' AND TipoFac = '{1}' AND CodSucu = '{2}'";
         public static string GetSATAXVTA => @"SELECT CodTaxs, Monto, TGravable, MtoTax FROM SATAXVTA WHERE NumeroD = '{0}' AND TipoFac = '{1}' AND CodSucu = '{2}'";
         public static string GetClientAdic => @"SELECT * FROM SACLIE_01 WHERE CodClie = '{0}'";
-        public static string GetCorrelSis => @"SELECT FieldName, PrxNumero, ValueInt FROM SACORRELSIS WHERE FieldName = '{0}' AND CodSucu = '{2}'";
+        public static string GetCorrelSis => @"SELECT * FROM SACORRELSIS WHERE FieldName = '{0}' AND CodSucu = '{2}'";
         public static string GetHaciendaResp => @"SELECT TOP 1 ISNULL(Respuesta, '') FROM TaspHaciendaResp WHERE NroUnico = '{0}' ORDER BY FechaE DESC";
         public static string GetExistSainDoc => @"SELECT COUNT(*) FROM SAFACT WHERE NroUnico = '{0}'";
         public static string ExistSafact => @"SELECT COUNT(*) FROM SAFACT WHERE NumeroD = '_param1' AND TipoFac = '_param2' AND CodSucu = '_param3' AND YEAR(FechaE) * 100 + MONTH(FechaE) = _param4";
@@ -164,18 +164,29 @@ SET @DesctoDoc = @DesctoDoc + amount;
 INSERT INTO TaspDocDiscount (NumeroD, TipoDes, Monto) VALUES (@NumeroD, TipoNapcd, amount);
 ";
         public static string DiscountForDoc => @"INSERT INTO TaspDocDiscount (NumeroD, TipoDes, Monto) VALUES (@NumeroD, {idTypeDes}, {amount});";
-        public static string ResetSheetOrder => @"UPDATE TaspSheet SET Estado = 0, NumeroD = NULL WHERE CodSucu = '[BILLER]' AND Hoja = '[SHEET]'";
+        /// <summary>
+        /// Frees an order sheet (TaSpSheet, InitSpSheet). SalesSAINTDAL.2 fills [BILLER]/[SHEET], SheetDAL fills
+        /// {boffice}/{sheetServer}: the statement takes whichever pair was filled.
+        /// </summary>
+        public static string ResetSheetOrder => @"UPDATE TaSpSheet SET state = 0, numeroD = NULL
+WHERE bOffice = CASE WHEN '{boffice}' LIKE '{%' THEN '[BILLER]' ELSE '{boffice}' END
+  AND sheet = CASE WHEN '{sheetServer}' LIKE '{%' THEN '[SHEET]' ELSE '{sheetServer}' END";
         #endregion
 
         #region mini document (summary copy of a sale)
+        /// <summary>
+        /// Head of a mini invoice (spooler TPublic.8 fills the @ tokens and appends TaspMiniFactDet lines);
+        /// the DELETE takes the --x-- tokens SalesDAL.8 fills and matches nothing when they are not filled.
+        /// </summary>
         public static string TranMiniFact => @"
 DELETE FROM TaspMiniFact WHERE NumeroD = '--sNumberDoc--' AND TipoFac = '--salesType--' AND CodSucu = '--bOffice--';
 INSERT INTO TaspMiniFact (NumeroD, TipoFac, CodSucu, Monto, CodVend, MtoTax, Descrip, MtoTotal, MtoAbono, MtoPendiente, Status, FechaE)
 VALUES ('@NumeroD', '@TipoFac', '@CodSucu', @Monto, '@CodVend', @MtoTax, '@Descrip', @MtoTotal, @MtoAbono, @MtoPendiente, @Status, '@Fecha');
 ";
         public static string TranMiniDetailFact => @"
-INSERT INTO TaspMiniDetail (IdCierre, TipoOper, CodSucu, Registro, Cantidad, Precio, Monto)
-VALUES ('#{_FECHA_CIERRE_}#', '#{_TIPO_OPERACION_}#', '#{_NRO_COMERCIO_}#', '#{_REGISTRO_}#', #{_CANTIDAD_}#, #{_PRECIO_}#, #{_MONTO_}#);
+INSERT INTO TaspMiniDetail (IdCierre, TipoOper, CodSucu, Registro, CodBarra, Cantidad, Monto)
+VALUES ('#{_FECHA_CIERRE_}#', '#{_TIPO_OPERACION_}#', '#{_NRO_COMERCIO_}#', '#{_REGISTRO_}#', '#{_CODIGO_BARRA_}#',
+    ISNULL(TRY_CONVERT(DECIMAL(28, 4), '#{_CANTIDAD_VENTA_}#'), 0), ISNULL(TRY_CONVERT(DECIMAL(28, 4), '#{_VALOR_VENTA_}#'), 0));
 ";
         public static string TranMiniPayment => @"
 INSERT INTO TaspMiniPayment (IdCierre, TipoOper, CodSucu, FormaPago, Monto)

@@ -4,7 +4,7 @@ namespace GarnoVio.SimplitPOS.Query
     public static class SellerQuery
     {
         public static string TranGetSeller => @"SELECT CodVend AS id, Descrip AS name FROM SAVEND
-                                                 WHERE Activo = 1 AND ('@NAME' = '' OR Descrip LIKE '%@NAME%') AND ('@IDRECORD' = '' OR CodVend = '@IDRECORD')
+                                                 WHERE Activo = 1 AND ('@NAME' = '' OR Descrip LIKE '%@NAME%') /* @INDEX @CODIGOOFICINA */
                                                  ORDER BY Descrip";
         public static string GetSellersDetail => @"SELECT CodVend AS id, Descrip AS name FROM SAVEND WHERE CodVend = '@IDRECORD'";
     }

@@ -5,7 +5,6 @@ namespace GarnoVio.SimplitPOS.Query
     {
         public static string TranGetSerial => @"SELECT s.CodUbic AS idStorage, s.NroSerial AS idSerial FROM SASERI s
                                                  WHERE s.CodProd = '@ITEM' AND s.CodUbic = '@STORAGE' AND ISNULL(s.Estado, 0) = 0
-                                                   AND s.NroSerial NOT IN (SELECT NroSerial FROM SASEPRFAC WHERE NumeroD = '@NUMERO_D' AND TipoFac = '@SALES_TYPE' AND CodSucu = '@BOFFICE')
                                                  ORDER BY s.NroSerial";
         public static string TranGetSerialDevo => @"SELECT f.CodUbic AS idStorage, sp.NroSerial AS idSerial FROM SASEPRFAC sp
                                                      INNER JOIN SAFACT f ON f.NumeroD = sp.NumeroD AND f.TipoFac = sp.TipoFac AND f.CodSucu = sp.CodSucu

@@ -7,6 +7,6 @@ namespace GarnoVio.SimplitPOS.Query
     public static class ServerQuery
     {
         public static string GetServer => @"SELECT CodMeso AS id, Descrip AS name FROM SAMESO WHERE (':name' = '' OR Descrip LIKE '%:name%') AND (':boffice' = '' OR CodSucu = ':boffice') ORDER BY Descrip";
-        public static string GetServerDetail => @"SELECT CodMeso AS id, Descrip AS name FROM SAMESO WHERE CodMeso = ':id' AND (':boffice' = '' OR CodSucu = ':boffice')";
+        public static string GetServerDetail => @"SELECT CodMeso AS id, Descrip AS name, CodSucu AS boffice FROM SAMESO WHERE CodMeso = ':id' AND (':boffice' = '' OR CodSucu = ':boffice')";
     }
 }

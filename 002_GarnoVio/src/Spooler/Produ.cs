@@ -1,0 +1,11 @@
+namespace GarnoVio.Spooler
+{
+    /// <summary>
+    /// The value TVPOS passes as the station detail's language, as TSolvaTia_BLL does in the same
+    /// call with TApp.APP_NAME_DEVELOPMENT_VALUE; the first commit names it and holds no definition.
+    /// </summary>
+    public static class Produ
+    {
+        public const string Empre = TApp.APP_NAME_DEVELOPMENT_VALUE;
+    }
+}
