@@ -98,6 +98,24 @@ namespace GarnoVio.Package
 
             return bIsOk;
         }
+        /// <summary>The text, or "" for null.</summary>
+        public static string TToStringOrEmpty(this object oValue)
+        {
+            return oValue?.ToString() ?? "";
+        }
+
+        /// <summary>The number the text holds, or 0.</summary>
+        public static int ToInt(this string sValue)
+        {
+            return int.TryParse(sValue, out int nValue) ? nValue : 0;
+        }
+
+        /// <summary>The time of day as HH:mm:ss.</summary>
+        public static string ToHour(this DateTime dValue)
+        {
+            return dValue.ToString("HH:mm:ss");
+        }
+
         public static bool TToBool(this string sValue)
         {
             // Input is lower-cased and trimmed, so " TRUE " and "Falso" are accepted; null or

@@ -119,6 +119,12 @@ namespace GarnoVio.Package
             return new TInfoEstatus_DTO(nError, ex.Message, HttpStatusCode.InternalServerError, TTypeError.Err_Exception);
         }
 
+        /// <summary>The same, with where it happened as the developer's text.</summary>
+        public static TInfoEstatus_DTO TException(this Exception ex, string sMensajeDev)
+        {
+            return new TInfoEstatus_DTO(1, ex.Message, HttpStatusCode.InternalServerError, TTypeError.Err_Exception, sMensajeDev);
+        }
+
         public static TInfoEstatus_DTO InternalServerError(string sMensaje)
         {
             return new TInfoEstatus_DTO(1002, sMensaje, HttpStatusCode.InternalServerError, TTypeError.Err_Exception);

@@ -19,6 +19,18 @@ namespace GarnoVio.Package
 
     public static class TEnumExtensions
     {
+        /// <summary>The member's number (an HTTP status, an error code).</summary>
+        public static int TInt(this Enum oValue)
+        {
+            return Convert.ToInt32(oValue);
+        }
+
+        /// <summary>The error type's code, as the status keeps it.</summary>
+        public static TTypeError CodigoTipoEror(this TTypeError oValue)
+        {
+            return oValue;
+        }
+
         /// <summary>The member's value as another type (e.g. its byte code).</summary>
         public static T Convertir<T>(this Enum oValue)
         {

@@ -57,6 +57,8 @@ namespace GarnoVio.Package.DAL
 		void   AddParameters(int nIndex, string sParamName, object objValue, ParameterDirection oDirection, int nSize, DbType oDbType, byte byPresion);
         void   AddParameters(int nIndex, string sParamName, object objValue, ParameterDirection oDirection, DbType oDbType);
         void   AddParameters(int nIndex, string sParamName, object objValue, ParameterDirection oDirection, SqlDbType oSqlDbType);
+        void   AddParameters(int nIndex, string sParamName, object objValue, ParameterDirection oDirection);
+        void   AddParameters(int nIndex, string sParamName, object objValue, ParameterDirection oDirection, SqlDbType oSqlDbType, int nSize);
 		void   AddParameters(int nIndex, string sParamName, object objValue, ParameterDirection oDirection, int nSize, DbType oDbType, byte byPresion, byte byScale);
 		/// <summary>
 		/// An open reader must be closed before the connection is used for another command.

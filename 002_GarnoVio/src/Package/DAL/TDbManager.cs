@@ -469,6 +469,20 @@ namespace GarnoVio.Package.DAL
             }
         }
 
+        public void AddParameters(int nIndex, string sParamName, object objValue, ParameterDirection oDirection)
+        {
+            AddParameters(nIndex, sParamName, objValue);
+            if (nIndex < _Parameters.Length)
+                this._Parameters[nIndex].Direction = oDirection;
+        }
+
+        public void AddParameters(int nIndex, string sParamName, object objValue, ParameterDirection oDirection, SqlDbType oSqlDbType, int nSize)
+        {
+            AddParameters(nIndex, sParamName, objValue, oDirection, oSqlDbType);
+            if (nIndex < _Parameters.Length)
+                this._Parameters[nIndex].Size = nSize;
+        }
+
         public void AddParameters(int nIndex, string sParamName, object objValue, ParameterDirection oDirection, SqlDbType oSqlDbType)
         {
             AddParameters(nIndex, sParamName, objValue, oDirection, new SqlParameter { SqlDbType = oSqlDbType }.DbType);

@@ -15,6 +15,13 @@ namespace GarnoVio.Package.DTO
         /// <summary>Flag a DAL sets on the status for its caller.</summary>
         public virtual bool Tag { get; set; }
 
+        // Other names the DALs give the status fields.
+        public virtual int Estatus { get { return Error; } set { Error = value; } }
+        public virtual string sInfoMessage { get { return Mensaje; } set { Mensaje = value; } }
+        public virtual bool bLastOperationOk { get { return IsOK; } }
+        /// <summary>What the last operation produced, for its caller.</summary>
+        public virtual object oData { get; set; }
+
         public virtual void OK(string sOrigen, string sMensaje)
         {
             OK(sMensaje);

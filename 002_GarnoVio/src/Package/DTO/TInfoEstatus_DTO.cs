@@ -246,7 +246,7 @@ namespace GarnoVio.Package.DTO
         /// Llamar sin usar InfoEstatus_<see cref="Imprimir_Traza"/> para ir viendo en una ventana emergente el procedimiento
         /// </summary>
         /// <param name="sMensaje"></param>
-        public void OnTraza(string sMensaje)
+        public void OnTraza(string sMensaje = "")
         {
             if (EventTraza != null)
             {

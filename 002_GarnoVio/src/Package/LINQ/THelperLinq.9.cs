@@ -219,7 +219,7 @@ namespace GarnoVio.Package.LINQ
         /// <summary>
         /// An empty sequence gives null rather than an empty list, so callers must check for null.
         /// </summary>
-        public static IList<T> TToList<T>(this IEnumerable<T> source) {
+        public static List<T> TToList<T>(this IEnumerable<T> source) {
             if (source != null && source.Any())
                 return (from item in source select item).ToList();
 

@@ -58,6 +58,87 @@ namespace GarnoVio.PelvavexPOS.Model
 			private List<ExtractsV2> _income; public List<ExtractsV2> income { get { return _income; } set { _income = value; } }
 			private List<GenericInfoModel.GetGenericInfo> _symbols; public List<GenericInfoModel.GetGenericInfo> symbols { get { return _symbols; } set { _symbols = value; } }
 			private List<Movement.GetMovement> _tblMovement; public List<Movement.GetMovement> tblMovement { get { return _tblMovement; } set { _tblMovement = value; } }
+			/// <summary>Whether the report shows the fund, expense and movement totals (CashBoxDAL.18).</summary>
+			private bool _FondoNA; public bool FondoNA { get { return _FondoNA; } set { _FondoNA = value; } }
+			/// <summary>Free-form format the cash count (arqueo) report is printed with (CashBoxDAL.9).</summary>
+			private string _cnxfId = ""; public string cnxfId { get { return _cnxfId; } set { _cnxfId = value; } }
+
+			// Report script of the cash count (CashBoxDAL.9 ArqueoCajero): each method below appends one
+			// statement of the given CashBoxQuery.Insert_RPTV2_* text to its batch, which the caller runs.
+			// Text values have quotes doubled; numbers use the invariant culture. The batches are not
+			// part of the JSON of the cash box.
+			private string _insert = ""; [Newtonsoft.Json.JsonIgnore] public string insert { get { return _insert; } set { _insert = value; } }
+			private string _InsertDivisa = ""; [Newtonsoft.Json.JsonIgnore] public string InsertDivisa { get { return _InsertDivisa; } set { _InsertDivisa = value; } }
+			private string _updatePaymentMethodI = ""; [Newtonsoft.Json.JsonIgnore] public string updatePaymentMethodI { get { return _updatePaymentMethodI; } set { _updatePaymentMethodI = value; } }
+			private string _updatePaymentMethodE = ""; [Newtonsoft.Json.JsonIgnore] public string updatePaymentMethodE { get { return _updatePaymentMethodE; } set { _updatePaymentMethodE = value; } }
+			private string _plusInfoSql = ""; [Newtonsoft.Json.JsonIgnore] public string plusInfoSql { get { return _plusInfoSql; } set { _plusInfoSql = value; } }
+
+			/// <summary>System count row of one (terminal) payment instrument: name, amount, currency, factor.</summary>
+			public void paymentInstrument(GetPaymentInstrument item)
+			{
+				_insert += string.Format(GarnoVio.SimplitPOS.Query.CashBoxQuery.Insert_RPTV2_ConteoSistema,
+					SqlText(item.name), SqlNumber(item.amount), item.currencyId, SqlNumber(item.factor)) + "\n";
+			}
+
+			/// <summary>Fund row of one payment instrument (currency tab): its amount.</summary>
+			public void divisa(GetPaymentInstrument item)
+			{
+				_InsertDivisa += string.Format(GarnoVio.SimplitPOS.Query.CashBoxQuery.Insert_RPTV2_FondoEgresoIngreso, SqlNumber(item.amount)) + "\n";
+			}
+
+			/// <summary>
+			/// Total income row of the instruments sharing one RateLocation: the amount, the currency of
+			/// the first such instrument, the amount converted by each instrument's factor, the amount in
+			/// local currency and the instruments' total.
+			/// </summary>
+			public void RateAndBaseAmount(int rateLocation)
+			{
+				decimal amount = 0, converted = 0, total = 0;
+				int currencyId = 0; bool first = true;
+				foreach (GetPaymentInstrument item in _GetPaymentInstrument ?? new List<GetPaymentInstrument>())
+				{
+					if (item.RateLocation != rateLocation) continue;
+					if (first) { currencyId = item.currencyId; first = false; }
+					amount += item.amount;
+					converted += item.amount * item.factor;
+					total += item.total;
+				}
+				_updatePaymentMethodI += string.Format(GarnoVio.SimplitPOS.Query.CashBoxQuery.Insert_RPTV2_TotalIngreso,
+					SqlNumber(amount), currencyId, SqlNumber(converted), SqlNumber(amount), SqlNumber(total)) + "\n";
+			}
+
+			/// <summary>Cash income movement row (manual income of the cash box).</summary>
+			public void incomePaymentMethod(ExtractsV2 item)
+			{
+				_updatePaymentMethodE += Movement(GarnoVio.SimplitPOS.Query.CashBoxQuery.Insert_RPTV2_MovimientoCajaIngreso, item);
+			}
+
+			/// <summary>Cash outflow movement row (manual withdrawal of the cash box).</summary>
+			public void extractPaymentMethod(ExtractsV2 item)
+			{
+				_updatePaymentMethodE += Movement(GarnoVio.SimplitPOS.Query.CashBoxQuery.Insert_RPTV2_MovimientoCajaEgreso, item);
+			}
+
+			/// <summary>Denomination row: name, declared quantity, amount, payment number, currency.</summary>
+			public void plusInfo(GetDenominationDetail item)
+			{
+				_plusInfoSql += string.Format(GarnoVio.SimplitPOS.Query.CashBoxQuery.Insert_RPTV2_DetalleDenom,
+					SqlText(item.name), SqlNumber(item.quantityDeclared), SqlNumber(item.amount), item.numPayment, item.currencyId, item.currencyId) + "\n";
+			}
+
+			// Movement row: type (name), document (id), amount, currency, amount text, factor of the
+			// currency's first payment instrument (1 when none).
+			private string Movement(string sql, ExtractsV2 item)
+			{
+				decimal factor = 1;
+				foreach (GetPaymentInstrument instrument in _GetPaymentInstrument ?? new List<GetPaymentInstrument>())
+					if (instrument.currencyId == item.currencyId) { factor = instrument.factor; break; }
+				return string.Format(sql, SqlText(item.name), item.id, SqlNumber(item.amount), item.currencyId,
+					SqlText(item.MontoStr ?? SqlNumber(item.amount)), SqlNumber(factor)) + "\n";
+			}
+
+			private static string SqlText(string value) { return (value ?? "").Replace("'", "''"); }
+			private static string SqlNumber(decimal value) { return value.ToString(System.Globalization.CultureInfo.InvariantCulture); }
 		}
 
         /// <summary>
@@ -103,6 +184,7 @@ namespace GarnoVio.PelvavexPOS.Model
 			private decimal _saintAmount; public decimal saintAmount { get { return _saintAmount; } set { _saintAmount = value; } }
 			private decimal _auditedAmount; public decimal auditedAmount { get { return _auditedAmount; } set { _auditedAmount = value; } }
 			private decimal _difference; public decimal difference { get { return _difference; } set { _difference = value; } }
+			private string _idPayment; public string idPayment { get { return _idPayment; } set { _idPayment = value; } }
 		}
 
 		public class SymbolList
@@ -180,6 +262,7 @@ namespace GarnoVio.PelvavexPOS.Model
 			private List<PostCashBoxDetail> _PostCashBoxDetail; public List<PostCashBoxDetail> PostCashBoxDetail { get { return _PostCashBoxDetail; } set { _PostCashBoxDetail = value; } }
 			private List<PostCashBoxDenom> _PostCashBoxDenom; public List<PostCashBoxDenom> PostCashBoxDenom { get { return _PostCashBoxDenom; } set { _PostCashBoxDenom = value; } }
 			private List<Movement.GetMovement> _tblMovement; public List<Movement.GetMovement> tblMovement { get { return _tblMovement; } set { _tblMovement = value; } }
+			private string _idBranch; public string idBranch { get { return _idBranch; } set { _idBranch = value; } }
 		}
 
 		/// <summary>
@@ -196,6 +279,8 @@ namespace GarnoVio.PelvavexPOS.Model
 			private decimal _factor; public decimal factor { get { return _factor; } set { _factor = value; } }
 			private int _currencyId; public int currencyId { get { return _currencyId; } set { _currencyId = value; } }
 			private int _order; public int order { get { return _order; } set { _order = value; } }
+			private string _observation; public string observation { get { return _observation; } set { _observation = value; } }
+			private int _icfPayModeDetId; public int icfPayModeDetId { get { return _icfPayModeDetId; } set { _icfPayModeDetId = value; } }
 		}
 
 		/// <summary>
@@ -211,6 +296,8 @@ namespace GarnoVio.PelvavexPOS.Model
 			private decimal _auditedAmount; public decimal auditedAmount { get { return _auditedAmount; } set { _auditedAmount = value; } }
 			private decimal _value; public decimal value { get { return _value; } set { _value = value; } }
 			private string _name; public string name { get { return _name; } set { _name = value; } }
+			private int _id; public int id { get { return _id; } set { _id = value; } }
+			private string _idPayment; public string idPayment { get { return _idPayment; } set { _idPayment = value; } }
 		}
 
 		/// <summary>
@@ -227,6 +314,21 @@ namespace GarnoVio.PelvavexPOS.Model
 			private string _regDate; public string regDate { get { return _regDate; } set { _regDate = value; } }
 			private decimal _amount; public decimal amount { get { return _amount; } set { _amount = value; } }
 			private string _cDate; public string cDate { get { return _cDate; } set { _cDate = value; } }
+			// The cashier's Saint references (CashBoxDAL.12).
+			private string _refSaint; public string refSaint { get { return _refSaint; } set { _refSaint = value; } }
+			private string _user; public string user { get { return _user; } set { _user = value; } }
+			private string _code; public string code { get { return _code; } set { _code = value; } }
+			private string _barcode; public string barcode { get { return _barcode; } set { _barcode = value; } }
+			private string _coin; public string coin { get { return _coin; } set { _coin = value; } }
+			private string _bankOffice; public string bankOffice { get { return _bankOffice; } set { _bankOffice = value; } }
+			private string _cashierName; public string cashierName { get { return _cashierName; } set { _cashierName = value; } }
+			// The encrypted record's cipher parameters, handed to CipherServices.process_String_CBC (CashBoxDAL.2).
+			private string _leter; public string leter { get { return _leter; } set { _leter = value; } }
+			private string _prefix; public string prefix { get { return _prefix; } set { _prefix = value; } }
+			private string _password; public string password { get { return _password; } set { _password = value; } }
+			private string _cifrado; public string cifrado { get { return _cifrado; } set { _cifrado = value; } }
+			private string _llave; public string llave { get { return _llave; } set { _llave = value; } }
+			private int _fixedLength; public int fixedLength { get { return _fixedLength; } set { _fixedLength = value; } }
 		}
 
 		/// <summary>
@@ -245,6 +347,17 @@ namespace GarnoVio.PelvavexPOS.Model
 			private int _idCashBox; public int idCashBox { get { return _idCashBox; } set { _idCashBox = value; } }
 			private int _idDenom; public int idDenom { get { return _idDenom; } set { _idDenom = value; } }
 			private string _cdkey; public string cdkey{ get { return _cdkey; } set { _cdkey = value; } }
+			// Denomination name, count and face value as CashBoxDAL.4 sums them.
+			private string _Name; public string Name { get { return _Name; } set { _Name = value; } }
+			private decimal _Amount; public decimal Amount { get { return _Amount; } set { _Amount = value; } }
+			private decimal _Denomination; public decimal Denomination { get { return _Denomination; } set { _Denomination = value; } }
+			// The encrypted record's cipher parameters, handed to CipherServices.process_String_CBC (CashBoxDAL.2).
+			private string _leter; public string leter { get { return _leter; } set { _leter = value; } }
+			private string _prefix; public string prefix { get { return _prefix; } set { _prefix = value; } }
+			private string _password; public string password { get { return _password; } set { _password = value; } }
+			private string _cifrado; public string cifrado { get { return _cifrado; } set { _cifrado = value; } }
+			private string _llave; public string llave { get { return _llave; } set { _llave = value; } }
+			private int _fixedLength; public int fixedLength { get { return _fixedLength; } set { _fixedLength = value; } }
 			private string _cbdkey; public string cbdkey { get { return _cbdkey; } set { _cbdkey = value; } }
 			private decimal _factor; public decimal factor { get { return _factor; } set { _factor = value; } }
 			private int _currencyId; public int currencyId { get { return _currencyId; } set { _currencyId = value; } }
@@ -299,6 +412,17 @@ namespace GarnoVio.PelvavexPOS.Model
 			private int _currencyId; public int currencyId { get { return _currencyId; } set { _currencyId = value; } }
 			private string _cbdkey; public string cbdkey { get { return _cbdkey; } set { _cbdkey = value; } }
 			private int _order; public int order { get { return _order; } set { _order = value; } }
+			// Currency and payment totals per payment line as CashBoxDAL.4 sums them.
+			private decimal _MONEDA; public decimal MONEDA { get { return _MONEDA; } set { _MONEDA = value; } }
+			private decimal _monrtopmt; public decimal monrtopmt { get { return _monrtopmt; } set { _monrtopmt = value; } }
+			private decimal _monrtoorg; public decimal monrtoorg { get { return _monrtoorg; } set { _monrtoorg = value; } }
+			// The encrypted record's cipher parameters, handed to CipherServices.process_String_CBC (CashBoxDAL.2).
+			private string _leter; public string leter { get { return _leter; } set { _leter = value; } }
+			private string _prefix; public string prefix { get { return _prefix; } set { _prefix = value; } }
+			private string _password; public string password { get { return _password; } set { _password = value; } }
+			private string _cifrado; public string cifrado { get { return _cifrado; } set { _cifrado = value; } }
+			private string _llave; public string llave { get { return _llave; } set { _llave = value; } }
+			private int _fixedLength; public int fixedLength { get { return _fixedLength; } set { _fixedLength = value; } }
 		}
 
 		public class CashBoxDetEncryptUser
@@ -338,6 +462,8 @@ namespace GarnoVio.PelvavexPOS.Model
 			private string _factor; public string factor { get { return _factor; } set { _factor = value; } }
 			private string _amount; public string amount { get { return _amount; } set { _amount = value; } }
 			private string _currencyAmount; public string currencyAmount { get { return _currencyAmount; } set { _currencyAmount = value; } }
+			private string _Currency; public string Currency { get { return _Currency; } set { _Currency = value; } }
+			private string _CurrencyName; public string CurrencyName { get { return _CurrencyName; } set { _CurrencyName = value; } }
 		}
 
 		public class GetCashierEncrypt
@@ -419,6 +545,7 @@ namespace GarnoVio.PelvavexPOS.Model
 			private List<ExtractsV2> _extracts; public List<ExtractsV2> extracts { get { return _extracts; } set { _extracts = value; } }
 			private List<ExtractsV2> _income; public List<ExtractsV2> income { get { return _income; } set { _income = value; } }
 			private List<GenericInfoModel.GetGenericInfo> _symbols; public List<GenericInfoModel.GetGenericInfo> symbols { get { return _symbols; } set { _symbols = value; } }
+			private List<GetPaymentInstrument> _GetPaymentInstrument; public List<GetPaymentInstrument> GetPaymentInstrument { get { return _GetPaymentInstrument; } set { _GetPaymentInstrument = value; } }
 		}
 
 		public class GetPaymentInstrumentC
@@ -615,6 +742,7 @@ namespace GarnoVio.PelvavexPOS.Model
 			private int _status; public int status { get { return _status; } set { _status = value; } }
 			private int _isRegister; public int isRegister { get { return _isRegister; } set { _isRegister = value; } }
 			private int _idCashBox; public int idCashBox { get { return _idCashBox; } set { _idCashBox = value; } }
+			private string _COND; public string COND { get { return _COND; } set { _COND = value; } }
 		}
 		public class SaintCash
 		{
@@ -661,6 +789,7 @@ namespace GarnoVio.PelvavexPOS.Model
 			private decimal _amountBs; public decimal amountBs { get { return _amountBs; } set { _amountBs = value; } }
 			private decimal _amountDs; public decimal amountDs { get { return _amountDs; } set { _amountDs = value; } }
 			private int _tranQty; public int tranQty { get { return _tranQty; } set { _tranQty = value; } }
+			private decimal _balance; public decimal balance { get { return _balance; } set { _balance = value; } }
 		}
 	}
 }		/// <summary>One payment line of a consolidated instrument: how many of its value were paid.</summary>

@@ -78,13 +78,13 @@ namespace GarnoVio.Project.BLL
                     {
                         var(nResult1, sOut1, oConfigSP) = obj.GetConfigSPV2();
 
-                        if (nResult1 == 1)
+                        if (nResult1 == 0)
                         {
                             config = oConfigSP;
                         }
                         else
                         {
-                            nResult = nResult1;
+                            nResult = 0;
                             sOut = sOut1;
                         }
                     }

@@ -232,6 +232,22 @@ public class TCxc_Model {
       get { return _factor; }
       set { _factor = value; }
     }
+
+    /// <summary>
+    /// The payment code under the name the SAINT document builder fills (the same value as codPag),
+    /// the amount in local currency, the reference and the currency of the payment.
+    /// </summary>
+    [Newtonsoft.Json.JsonIgnore]
+    public string codePay {
+      get { return _codPag; }
+      set { _codPag = value; }
+    }
+
+    public decimal amountLocal { get; set; }
+
+    public string nroRef { get; set; }
+
+    public string moneda { get; set; }
   }
   public class CxcDoc {
     private int _id;

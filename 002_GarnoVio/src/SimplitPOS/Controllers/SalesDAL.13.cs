@@ -283,7 +283,31 @@ namespace GarnoVio.SimplitPOS.Controllers
             });
         }
      
-            /// <summary>Only offline documents that carry the sale (its JSON) can be resent.</summary>
+        /// <summary>Only offline documents that carry the sale (its JSON) can be resent.</summary>
         private static bool FilterDocOffline(TblDocOffline docOffline) => !string.IsNullOrEmpty(docOffline?.Json_Pelvavex);
+            /// <summary>
+        /// Sales of the contingency for a day (TContingeny_BLL's sync file): the sale JSON of every
+        /// offline document registered that day in the local offline store. Returns the error code
+        /// (0, or 500 with the message), the day read, the file's sub-folder ("") and the batch.
+        /// </summary>
+        public static (int, string, string, string, GarnoVio.Project.Model.TSync_File_Model) GetSalesContingency(string sKey, string sDate)
+        {
+            var oSync = new GarnoVio.Project.Model.TSync_File_Model();
+            try
+            {
+                DateTime dDate = Convert.ToDateTime(sDate);
+                TIDBMSQLite dbSqlite = new TDBMSQLite();
+                dbSqlite.CreateTable<TblDocOffline>(TFuncSP._sBDSpooler, true, ExtBDSqlite.Simplit_Offline);
+                List<TblDocOffline> lstDocs = dbSqlite.GetList<TblDocOffline>(TFuncSP._sBDSpooler, true, ExtBDSqlite.Simplit_Offline);
+                foreach (TblDocOffline doc in lstDocs)
+                    if (doc.FechaReg.Date == dDate.Date && FilterDocOffline(doc))
+                        oSync.Json.Add(doc.Json_Pelvavex);
+                return (0, "", dDate.ToString("yyyy-MM-dd"), "", oSync);
+            }
+            catch (Exception ex)
+            {
+                return (500, ex.Message, sDate, "", oSync);
+            }
+        }
     }
 }

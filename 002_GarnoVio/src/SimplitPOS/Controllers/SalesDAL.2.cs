@@ -443,7 +443,7 @@ namespace GarnoVio.SimplitPOS.Controllers
             }
             return info;
         }
-            /// <summary>
+        /// <summary>
         /// Whether the posted document stands in the back office, as ExistFact reads it (local
         /// journal, then the server procedure; it answers Conflict when the document exists): OK when
         /// it exists, so the local copy of the sale may be deleted.

@@ -191,7 +191,7 @@ namespace GarnoVio.SimplitPOS.Controllers {
                         using (TPublic oPublic = new TPublic())
                         {
                             this.Traza("Haciendo impresion Fiscal local", oDatosCn.DOLOG_APLICA);
-                            result = oPublic.Print(sKey, sKeyPrint, oPrint, isRetry: 0);
+                            result = oPublic.Print(sKey, sKeyPrint, oPrint);
 
                             if (result.IsOK)
                             {
@@ -369,7 +369,7 @@ namespace GarnoVio.SimplitPOS.Controllers {
                                         // doubled.
                                         sql += "   WHERE DMI.numerod = '" + sClave?.Replace("'", "''") + "' ";
 
-                                        oDSDocxSendLoc = THelper_DDBB_Remote_SqlServer.Get_DataSet_SqlServer(TFuncSP.GetCnx(sKey), sql, Convert.ToInt32(TFuncSP.GetFilterValue(sKey, "DOPUBCNC")) > 0, (Convert.ToInt32(TFuncSP.GetFilterValue(sKey, "DOPUBCNV")) > 0));
+                                        oDSDocxSendLoc = Get_DataSet_SqlServer(TFuncSP.GetCnx(sKey), sql, Convert.ToInt32(TFuncSP.GetFilterValue(sKey, "DOPUBCNC")) > 0, (Convert.ToInt32(TFuncSP.GetFilterValue(sKey, "DOPUBCNV")) > 0));
                                         var oEntNumFact = getSize(oDSDocxSendLoc.Tables[0]);
 
                                         // Rows[0] assumes the document exists in DocMoveIngreso. A
@@ -1018,5 +1018,57 @@ namespace GarnoVio.SimplitPOS.Controllers {
         }
         
         
+        /// <summary>
+        /// Non-fiscal print of a sale under its own number (numberD, else invoiceCode). With
+        /// forceFormPrinter the copy goes to the sale's form and printer (RegularPrinterFormat).
+        /// </summary>
+        private TInfoEstatus_DTO PrintNoFiscalFormat(Sales oDto, bool forceFormPrinter = false)
+        {
+            string numeroD = string.IsNullOrEmpty(oDto.numberD) ? oDto.invoiceCode : oDto.numberD;
+            if (!forceFormPrinter)
+                return PrintNoFiscalFormat(oDto, numeroD, false);
+            var oInfo = new TInfoEstatus_DTO();
+            var oPrint = RegularPrinterFormat(Key, oDto, numeroD, oDto.formatName, oDto.printerName);
+            if (!oPrint.IsOK)
+                oInfo.InternalServerError(oPrint.GetDataJson, TTypeError.Exclamacion, "");
+            return oInfo;
+        }
+        /// <summary>Connection data of the key the print flow works and logs with (DOLOG_APLICA), read by SetDatosCn.</summary>
+        private TDatosConex_DTO oDatosCn = new TDatosConex_DTO();
+
+        /// <summary>
+        /// Reads the connection data of the key into oDatosCn, on the named database when one is
+        /// given (the spooler's); the status tells whether it was read.
+        /// </summary>
+        private void SetDatosCn(string sKey, bool bIsDirectoryDefault, string sDBName)
+        {
+            try
+            {
+                oDatosCn = TFuncSP.StringCnxToObject(sKey) ?? new TDatosConex_DTO();
+                if (!string.IsNullOrEmpty(sDBName)) oDatosCn.DB = sDBName;
+                OK();
+            }
+            catch (Exception ex)
+            {
+                InternalServerError(ex);
+            }
+        }
+
+        /// <summary>Releases the connection data read for the print flow.</summary>
+        private void FreeAll()
+        {
+            oDatosCn = new TDatosConex_DTO();
+        }
+            /// <summary>The first row of a table as column name to value (empty when there is none).</summary>
+        private static Dictionary<string, object> getSize(DataTable dt)
+        {
+            var dRow = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+            if (dt != null && dt.Rows.Count > 0)
+                foreach (DataColumn c in dt.Columns) dRow[c.ColumnName] = dt.Rows[0][c];
+            return dRow;
+        }
+
+        /// <summary>Runs a query on the given connection data (the key's ERP database).</summary>
+        private DataSet buScalar(string sSql, TDatosConex_DTO oCn) => Get_DataSet_SqlServer(oCn, sSql);
     }
 }

@@ -306,7 +306,7 @@ namespace GarnoVio.SimplitPOS.Controllers
                     if (sAFACT.CancelT > _Zero)
                     {
                         ImpTraza("TINY => antes de Anulaciones\n" + (sAFACT?.IPAVTA == null ? null : THelperJson.TSerializeObjectOrDefault(sAFACT.IPAVTA)));
-                        THelperLinq.TForEach(THelperLinq.TToList(sAFACT.IPAVTA), delegate (SAIPAVTA _)
+                        THelperLinq.TForEach(THelperLinq.TToList<SAIPAVTA>(sAFACT.IPAVTA), delegate (SAIPAVTA _)
                         {
                             _.Monto = -_.Monto;
                             _.MontoEX = -_.MontoEX;
@@ -319,7 +319,7 @@ namespace GarnoVio.SimplitPOS.Controllers
                         // other amounts stay negative.
                         if (conf.Fabricante == 1)
                         {
-                            THelperLinq.TForEach(THelperLinq.TToList(sAFACT.IPAVTA), delegate (SAIPAVTA _)
+                            THelperLinq.TForEach(THelperLinq.TToList<SAIPAVTA>(sAFACT.IPAVTA), delegate (SAIPAVTA _)
                             {
                                 _.Monto = -_.Monto;
                             });

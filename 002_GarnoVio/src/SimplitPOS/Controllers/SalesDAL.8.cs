@@ -462,7 +462,7 @@ namespace GarnoVio.SimplitPOS.Controllers
             return EscapeSqlLiteral(value)?.Replace("\"", "\"\"");
         }
 
-            /// <summary>The offline-sales check of api/Sale CheckDocsOffline V2/V3: the resend of the pending offline documents (TSimplit_CheckDocsOffline).</summary>
+        /// <summary>The offline-sales check of api/Sale CheckDocsOffline V2/V3: the resend of the pending offline documents (TSimplit_CheckDocsOffline).</summary>
         private OfflineSalesRequest TInfoRequest => new OfflineSalesRequest(this);
 
         private sealed class OfflineSalesRequest
@@ -475,7 +475,7 @@ namespace GarnoVio.SimplitPOS.Controllers
             /// <summary>The station's documents: the resend reads the station configuration of this terminal itself.</summary>
             public TInfo_Anonymous_DTO PostSalesOfflineCheckTaskV3(string sKey, string sStationId) => _oDal.TSimplit_CheckDocsOffline(sKey).Result;
         }
-            /// <summary>The free-form printer of this DAL's key (dispatch report and regular printer format).</summary>
+        /// <summary>The free-form printer of this DAL's key (dispatch report and regular printer format).</summary>
         private GarnoVio.Project.BLL.TFreeForm_BLL TFreePrint => new GarnoVio.Project.BLL.TFreeForm_BLL(Key);
     }
 }

@@ -334,7 +334,7 @@ namespace GarnoVio.SimplitPOS.Controllers
                         if (!IsOK)
                         {
                             Traza($"Error= Estado falso es invalido en datos: verificar", true);
-                            Traza($"Error= Estado falso es invalido en datos: verificar {Error}--{Mensaje}--##--{MensajeDev}", true);
+                            Traza($"Error= Estado falso es invalido en datos: verificar {Error}--{base.Mensaje}--##--{MensajeDev}", true);
                             res.Info.InfoEstatus(Error, $"{CalvoTia.GarnoVio.SimplitPOS.Message.Message.SAL_ErrorInternal()}:  {MensajeDev}", HttpStatusCode.InternalServerError, TTypeError.tPos, "");
                         }
                         else
@@ -378,7 +378,7 @@ namespace GarnoVio.SimplitPOS.Controllers
                                 {
                                     var resDelete = THelperApp.TDeleteSale(oDto.uniqueSpId, true);
                                     Traza("No hay conección",true);
-                                    res.Info.InfoEstatus(Error, Mensaje, StatusCode, TTypeError.tPos, "");
+                                    res.Info.InfoEstatus(Error, base.Mensaje, StatusCode, TTypeError.tPos, "");
                                 }
 
                             }

@@ -117,7 +117,7 @@ namespace GarnoVio.SimplitPOS.Controllers
                     Unidad = _detail.UndVenta,
                     Cant = _detail.quantity,
                     Precio = _detail.itemPrice,
-                    Monto = _detail.itemAmount,
+                    Monto = Convert.ToDecimal(_detail.itemAmount, System.Globalization.CultureInfo.InvariantCulture),
                     Imponible = _detail.taxable,
                     Descuen = _detail.discount1,
                     CodAlmac = _detail.whsId
@@ -133,7 +133,7 @@ namespace GarnoVio.SimplitPOS.Controllers
                     NumeroD = nroFact,
                     CodProg = detIpagtVta.idFormaPag,
                     TipoDoc = "FAC",
-                    Monto = Convert.ToDouble(detIpagtVta.amount),
+                    Monto = detIpagtVta.amount,
                     NumRefer = detIpagtVta.payTypeId,
                     CodCaja = detIpagtVta.cashRegCode,
                     CodOpera = source.userId,
@@ -565,7 +565,18 @@ namespace GarnoVio.SimplitPOS.Controllers
         }
 
         // Whether the ERP item table holds the total PVP and the tax amount columns (read per sale).
-        private int withTotalPVPField, withMtoTaxoField;
+        private int withTotalPVPField, withMtoTaxoField, TipoPvp;
+
+        /// <summary>
+        /// Texts of the SAINT script builders' results (a caught error is this prefix and the
+        /// exception's message). Inside SalesSAINTDAL this name stands for the class; the inherited
+        /// status text is read as base.Mensaje.
+        /// </summary>
+        private static class Mensaje
+        {
+            internal const string CatchMesage = "Error: ";
+            internal const string SuccessOperatio = "Transacción exitosa";
+        }
 
         /// <summary>Result codes of the SAINT script builders.</summary>
         private enum Estatus
@@ -607,6 +618,48 @@ namespace GarnoVio.SimplitPOS.Controllers
                 internal const string L = "L";
                 internal const string N = "N";
                 internal const string R = "R";
+            }
+        }
+        /// <summary>Rows of a query run with its values as parameters; an error leaves the DAL status set and an empty table.</summary>
+        private System.Data.DataTable Get_Table_SqlServer(string sCnx, string sSql, System.Collections.Generic.Dictionary<string, object> dParameters)
+        {
+            var dt = new System.Data.DataTable();
+            try
+            {
+                using (var cn = new System.Data.SqlClient.SqlConnection(sCnx))
+                using (var cmd = new System.Data.SqlClient.SqlCommand(sSql, cn))
+                {
+                    if (dParameters != null)
+                        foreach (var p in dParameters) cmd.Parameters.AddWithValue(p.Key, p.Value ?? System.DBNull.Value);
+                    using (var da = new System.Data.SqlClient.SqlDataAdapter(cmd)) da.Fill(dt);
+                }
+                OK();
+            }
+            catch (System.Exception ex)
+            {
+                InternalServerError(ex);
+            }
+            return dt;
+        }
+
+        /// <summary>Records a failed check (the given insert, values as parameters, plus @Origen); an error only sets the DAL status.</summary>
+        private void Set_Error_SqlServer(string sCnx, string sSql, System.Collections.Generic.Dictionary<string, object> dParameters, string sOrigen)
+        {
+            try
+            {
+                using (var cn = new System.Data.SqlClient.SqlConnection(sCnx))
+                using (var cmd = new System.Data.SqlClient.SqlCommand(sSql, cn))
+                {
+                    if (dParameters != null)
+                        foreach (var p in dParameters) cmd.Parameters.AddWithValue(p.Key, p.Value ?? System.DBNull.Value);
+                    if (sSql.Contains("@Origen")) cmd.Parameters.AddWithValue("@Origen", sOrigen ?? "");
+                    cn.Open();
+                    cmd.ExecuteNonQuery();
+                }
+            }
+            catch (System.Exception ex)
+            {
+                InternalServerError(ex);
             }
         }
     }

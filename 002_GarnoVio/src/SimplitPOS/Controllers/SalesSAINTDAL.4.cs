@@ -183,7 +183,7 @@ namespace GarnoVio.SimplitPOS.Controllers
         ~SalesSAINTDAL()
         {
         }
-            /// <summary>Code of a query built without error (ObtenerQueryDescuento).</summary>
+        /// <summary>Code of a query built without error (ObtenerQueryDescuento).</summary>
         private const int DefaultSucces = 0;
 
         /// <summary>Receivable document type of a sale return (the second document type, B, of GetIdDocByName_Es).</summary>

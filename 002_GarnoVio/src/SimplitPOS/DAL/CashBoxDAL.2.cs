@@ -161,5 +161,31 @@ namespace GarnoVio.SimplitPOS.DAL
             return DTO;
         }
 
+        /// <summary>
+        /// Marks of the consolidated cash box texts, as GetReport (CashBoxDAL.3) fills the same
+        /// GetCashBoxCons text, and the result set of its payment details (the third: header,
+        /// denominations, details).
+        /// </summary>
+        private static class C
+        {
+            public const string REP_IDATE = "@iDate";
+            public const string REP_ID_BOFFICE = "@bOffice";
+            public const int RESULT_OF_POS_ANNULMENT = 2;
+        }
+
+        /// <summary>
+        /// Numbers TemplateConsolidated reads its call flags, result sets and error kinds with: the
+        /// header set (0), the denominations set (1), validation of the first table on (1), no
+        /// transaction template (0), a database error as Err_Bd (1), an empty cash box as Err_ObjEmpty (5).
+        /// </summary>
+        private static class P_ConfigFile
+        {
+            public const int cd_Linux = 1;
+            public const int cd_Logger = 0;
+            public const int cd_DBConType_Mysql = 0;
+            public const int cd_DBConType_Oracle = 5;
+            public const int cd_Linux_Wow64 = 1;
+            public const int cd_Linux_WowArm = 1;
+        }
     }
 }

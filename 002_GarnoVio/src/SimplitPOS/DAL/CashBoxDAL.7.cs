@@ -308,7 +308,7 @@ namespace GarnoVio.SimplitPOS.DAL
             return monto;
         }
 
-            /// <summary>
+        /// <summary>
         /// Cash box of one cashier for a day (GET api/CashBox/{date}; the audit, count and report of
         /// the cashier start from it): the cashier's cash box row, its denominations and payment
         /// instruments (the next result sets of the same call), the manual withdrawals and income of

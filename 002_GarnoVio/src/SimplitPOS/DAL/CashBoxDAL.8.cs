@@ -268,7 +268,7 @@ namespace GarnoVio.SimplitPOS.DAL
         }
         #endregion
 
-            /// <summary>Boards a reverse applies to; the consolidated one is checked first.</summary>
+        /// <summary>Boards a reverse applies to; the consolidated one is checked first.</summary>
         private enum TTablaTablero
         {
             CashBox = 0,

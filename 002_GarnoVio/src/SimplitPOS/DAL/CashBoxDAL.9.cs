@@ -139,7 +139,7 @@ namespace GarnoVio.SimplitPOS.DAL
             return retorno;
         }
 
-            /// <summary>Settings groups the cash count reads (GetConfigSP by group name).</summary>
+        /// <summary>Settings groups the cash count reads (GetConfigSP by group name).</summary>
         private enum ConfigGroup
         {
             Cash_register

@@ -376,7 +376,7 @@ namespace GarnoVio.SimplitPOS.DAL
             return result;
         }
 
-            // Flags of this piece's SQL Server calls as THelperExtensions.TNTToBoolean reads them: lists are
+        // Flags of this piece's SQL Server calls as THelperExtensions.TNTToBoolean reads them: lists are
         // validated (1) and no transaction template is used (0), the base methods' own defaults.
         private const int REQ_Upper = 1;
         private const int REQ_CloseConnection = 0;

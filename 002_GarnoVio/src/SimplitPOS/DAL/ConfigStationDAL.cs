@@ -333,7 +333,7 @@ namespace GarnoVio.SimplitPOS.DAL
                 string stat = "null";
 
                 if (oDto.station.status != null)
-                    stat = oDto.station.status;
+                    stat = oDto.station.status.ToString();
 
 
                 int itemHide = 0;
@@ -852,6 +852,9 @@ namespace GarnoVio.SimplitPOS.DAL
                 return false;
             }
         }
+
+        /// <summary>A default printer row of the station data set, as the typed Printers table holds it.</summary>
+        private static DataSetConfigStation.PrintersRow MapPrinterDefault(DataRow oRow) => oRow as DataSetConfigStation.PrintersRow;
 
         #endregion Methods
     }

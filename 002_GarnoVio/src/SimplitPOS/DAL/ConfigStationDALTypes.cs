@@ -79,3 +79,44 @@ namespace GarnoVio.SimplitPOS.DAL
         }
     }
 }
+
+namespace GarnoVio.SimplitPOS.DAL
+{
+    /// <summary>
+    /// Typed data set of the station configuration (ConfigStationDAL): the default printers
+    /// (Printers, rows as PrintersRow) and the stations (ConfigStation). Columns come from the
+    /// rows a query loads into them.
+    /// </summary>
+    public class DataSetConfigStation : DataSet
+    {
+        public DataSetConfigStation()
+        {
+            DataSetName = nameof(DataSetConfigStation);
+            Tables.Add(new PrintersDataTable());
+            Tables.Add(new ConfigStationDataTable());
+        }
+
+        public PrintersDataTable Printers => (PrintersDataTable)Tables["Printers"];
+
+        public ConfigStationDataTable ConfigStation => (ConfigStationDataTable)Tables["ConfigStation"];
+
+        public class PrintersDataTable : DataTable
+        {
+            public PrintersDataTable() : base("Printers") { }
+
+            protected override Type GetRowType() => typeof(PrintersRow);
+
+            protected override DataRow NewRowFromBuilder(DataRowBuilder builder) => new PrintersRow(builder);
+        }
+
+        public class PrintersRow : DataRow
+        {
+            internal PrintersRow(DataRowBuilder builder) : base(builder) { }
+        }
+
+        public class ConfigStationDataTable : DataTable
+        {
+            public ConfigStationDataTable() : base("ConfigStation") { }
+        }
+    }
+}

@@ -128,6 +128,8 @@ INSERT INTO SAIPAVTA (CodSucu, TipoFac, NumeroD, CodTarj, Descrip, Monto, MontoN
 VALUES ('{BOFFICEID}', '{SALESTYPE}', '{SALEID}', '{OPERTYPE}', 'ANTICIPO', {AMOUNT}, {NETAMOUNT}, CONVERT(DATETIME, '{DATE}', 114), '{CLIENTID}', '{OPERTYPE}', {FLAGTEST}, '{COUNTRYID}', '{MONEYID}', {PRODID});
 ";
         public static string PostAdvcIpavta => TranIpaVtaBegin;
+        /// <summary>Ends the payment batch SalesSAINTDAL.3 appends after TranIpaVtaBegin and its values.</summary>
+        public static string TranIpaVtaEnd => ";";
         /// <summary>One payment of the sale.</summary>
         public static string TranIpaVta => @"
 INSERT INTO SAIPAVTA (CodSucu, TipoFac, NumeroD, TipoPag, CodTarj, Descrip, Monto, Propina, MtoTax, RetenT, Titular, NroCuenta, NroLote, Afiliado, Terminal,

@@ -211,7 +211,7 @@ namespace API.BasicAuth.Attributes
             {
                 var id = THelperConvert.TToAlgoritNumber(TFuncSP.GetDecryptingLicencia(sKey) + Boffice);
                 var lst = IDB.GetList<API.BasicAuth.Model.TBasicAuthModel>(TFuncSP.BDSQLITE, true);
-                lstLic = (List<API.BasicAuth.Model.TBasicAuthModel>)THelperLinq.TToList<API.BasicAuth.Model.TBasicAuthModel>(THelperLinq.TWhereIf(lst, w => w.id == id));
+                lstLic = THelperLinq.TToList<API.BasicAuth.Model.TBasicAuthModel>(THelperLinq.TWhereIf(lst, w => w.id == id));
             }
             catch
             {
