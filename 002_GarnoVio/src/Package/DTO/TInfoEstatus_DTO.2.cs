@@ -21,6 +21,10 @@ namespace GarnoVio.Package.DTO
         public virtual bool bLastOperationOk { get { return IsOK; } }
         /// <summary>What the last operation produced, for its caller.</summary>
         public virtual object oData { get; set; }
+        public virtual object Data { get { return oData; } set { oData = value; } }
+        public virtual TTypeError IDError { get { return TypeErr; } set { TypeErr = value; } }
+        /// <summary>Number of the message text the DAL chose.</summary>
+        public virtual int IDMessage { get; set; }
 
         public virtual void OK(string sOrigen, string sMensaje)
         {

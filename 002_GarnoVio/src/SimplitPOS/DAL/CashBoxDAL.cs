@@ -176,7 +176,7 @@ namespace GarnoVio.SimplitPOS.DAL
 
                             if (!response_AR.IsOK)
                             {
-                                infoProcess.InternalServerError(TStaticVarGlobal.MYSIM.TGetVar(2101), response_AR.Mensaje, TTypeError.Exception);
+                                infoProcess.InternalServerError((int)TStaticVarGlobal.MYSIM.TGetVar(2101), response_AR.Mensaje, TTypeError.Exception);
                             }
                             else
                             {
@@ -216,7 +216,7 @@ namespace GarnoVio.SimplitPOS.DAL
             }
             catch (Exception e)
             {
-                infoProcess.InternalServerError(e, TStaticVarGlobal.MYSIM.TGetVar(2110));
+                infoProcess.InternalServerError(e, (int)TStaticVarGlobal.MYSIM.TGetVar(2110));
             }
 
             return infoProcess;
@@ -248,7 +248,7 @@ namespace GarnoVio.SimplitPOS.DAL
 
                 if (details.TIsNull())
                 {
-                    infoProcess.InternalServerError(TStaticVarGlobal.MYSIM.TGetVar(2112), CalvoTia.GarnoVio.SimplitPOS.Message.Message.NotFoundInfo(lang), TTypeError.Warning);
+                    infoProcess.InternalServerError((int)TStaticVarGlobal.MYSIM.TGetVar(2112), CalvoTia.GarnoVio.SimplitPOS.Message.Message.NotFoundInfo(lang), TTypeError.Warning);
                     return infoProcess;
                 }
                 else
@@ -272,7 +272,7 @@ namespace GarnoVio.SimplitPOS.DAL
 
                     if (!IsOK)
                     {
-                        infoProcess.InternalServerError(TStaticVarGlobal.MYSIM.TGetVar(2114), CalvoTia.GarnoVio.SimplitPOS.Message.Message.ErrorInUpdate(lang), TTypeError.Exception);
+                        infoProcess.InternalServerError((int)TStaticVarGlobal.MYSIM.TGetVar(2114), CalvoTia.GarnoVio.SimplitPOS.Message.Message.ErrorInUpdate(lang), TTypeError.Exception);
                     }
                     else
                     {
@@ -291,7 +291,7 @@ namespace GarnoVio.SimplitPOS.DAL
             }
             catch (Exception e)
             {
-                infoProcess.InternalServerError(e, TStaticVarGlobal.MYSIM.TGetVar(2115));
+                infoProcess.InternalServerError(e, (int)TStaticVarGlobal.MYSIM.TGetVar(2115));
             }
 
             return infoProcess;
@@ -370,7 +370,7 @@ namespace GarnoVio.SimplitPOS.DAL
             }
             catch (Exception e)
             {
-                result.Info.InternalServerError(e, TStaticVarGlobal.MYSIM.TGetVar(2117));
+                result.Info.InternalServerError(e, (int)TStaticVarGlobal.MYSIM.TGetVar(2117));
             }
 
             return result;
