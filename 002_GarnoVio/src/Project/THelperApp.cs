@@ -130,7 +130,7 @@ namespace GarnoVio.Project
             }
         }
 
-        public static (Int32, string, Int32, string) PDF_RPT(string sSaleId, string sSaleType, string sCustomMessage, string sConecction, string sTypeRep, string sFormatName, string sPrinter, string sCopy = "1", string sFldNames = "TipoFac,NumeroD", string sFldValues = "'@tipofac','@numeroD'", string sOperadores = "'=','='", string sDevice = "PDF")
+        public static (Int32, string, Int32, string) PDF_RPT(string sSaleId, string sSaleType, string sCustomMessage, string sConecction, string sTypeRep, string sFormatName, string sPrinter, string sCopy = "1", string sFldNames = "TipoFac,NumeroD", string sFldValues = "'@tipofac','@numeroD'", string sOperadores = "'=','='", string sDevice = "PDF", string sErrorAdicional = "")
         {
             int iRep = -1;
             string mensaje = "";
@@ -141,7 +141,7 @@ namespace GarnoVio.Project
                 try { sConecction = StringCnxProvider(sConecction); } catch { }
                 sFldValues = sFldValues.Replace("@tipofac", sSaleType);
                 sFldValues = sFldValues.Replace("@numeroD", sSaleId);
-                CheckAndCreateIfNotExistPatth(SpWebFilesPath() + "\\PDF", false);
+                CheckAndCreateIfNotExistPatth(System.IO.Path.Combine(SpWebFilesPath(), "PDF"), false);
                 (Int32 iResultRPT, string sMessageRPT, Int32 iRepS) = InvokeRPT(sConecction, sTypeRep, sFormatName, sPrinter, sCopy, sFldNames, sFldValues, sOperadores, sDevice);
                 ExceptionMessage(iResultRPT, sMessageRPT);
                 Status = iRepS;
@@ -159,7 +159,7 @@ namespace GarnoVio.Project
                 }
                 else
                 {
-                    ExceptionMessage(-1, "Error Inesperado al generar PDF");
+                    ExceptionMessage(-1, "Error Inesperado al generar PDF" + (string.IsNullOrEmpty(sErrorAdicional) ? "" : " " + sErrorAdicional));
                 }
             }
             catch (Exception ex)
@@ -225,7 +225,7 @@ namespace GarnoVio.Project
 
         public static string SpWebFilesPath()
         {
-            return System.IO.Path.GetDirectoryName(System.Diagnostics.Process.GetCurrentProcess().MainModule.FileName) + "\\TPO_TR_WEB";
+            return System.IO.Path.Combine(System.IO.Path.GetDirectoryName(System.Diagnostics.Process.GetCurrentProcess().MainModule.FileName), "TPO_TR_WEB");
         }
         public static void CheckAndCreateIfNotExistPatth(this string sPath, bool sRootPath = false)
         {

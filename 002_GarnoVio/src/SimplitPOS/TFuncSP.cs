@@ -19,7 +19,7 @@ using GarnoVio.Project.Controllers;
 using System.Diagnostics;
 
 namespace GarnoVio.SimplitPOS {
-	public static class TFuncSP {
+	public static partial class TFuncSP {
 		public static string BDSQLITE_LOGS = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "BD", "Logs.s3db");
 		public static string X_Mashape_Key = "YOUR_RAPIDAPI_KEY";
 		public static string X_Mashape_Host = "trueway-matrix.p.rapidapi.com";
@@ -201,8 +201,15 @@ namespace GarnoVio.SimplitPOS {
 				return "";
 			}
 		}
+		/// <summary>As PathOfflineDB(sKey, dbsqlite); with bIsDebug the path is written to the trace log.</summary>
+		public static string PathOfflineDB(string sKey, string dbsqlite, bool bIsDebug) {
+			string sPath = PathOfflineDB(sKey, dbsqlite);
+			if (bIsDebug)
+				GarnoVio.Package.UTIL.THelperLog.LogWrite("PathOfflineDB", sPath);
+			return sPath;
+		}
 		///<summary>Obtiene la ruta generica de los archivos locales sqlite </summary>
-		public static string PathOfflineDBGeneral(string dbsqlite) {
+		public static string PathOfflineDBGeneral(string dbsqlite = "SimpliPOS") {
 			// Directory creation errors are swallowed, so a failure only shows up when the
 			// database file is opened.
 			CheckAndCreateIfNotExistPatth(@"\BD\", true);
@@ -376,5 +383,100 @@ namespace GarnoVio.SimplitPOS {
 		}
 
 
+	
+
+		// Texts, codes and settings that the DALs read from TFuncSP (HashLoginDAL, StageDAL, SalesDAL,
+		// ConfigStationDAL, Order_BLL).
+		public static string ERROR_SQLSERVER = "Error al consultar la base de datos";
+		public static string ERROR_TABLEDB = "Error al crear la tabla local";
+		public static string ERROR_SEE_EXCEPTION = "Error inesperado, ver la excepcion";
+		public static string ERRR_GUARDAR = "Error al guardar el registro";
+		public static string ERROR_NOREGIS = "No existe el registro";
+		public static int ERRR_ENESTADO = 1;
+		public static string ERR_TIME = "El token ha expirado";
+		public static string MSGCONNCION = "La conexion es requerida";
+		public static string MSGESTACIO = "La estacion es requerida";
+		public static string rowcmd_CODSUCU = "La sucursal es requerida";
+		public static string MSGLICENCIA = "La licencia es requerida";
+		public static string MSGUSUARIO = "El usuario es requerido";
+		/// <summary>HashLoginDAL: the stored hash of one login id (XXX is the numeric id).</summary>
+		public static string MSGTABLEHASHBY = "SELECT id, hash FROM HashLoginModel WHERE id = XXX";
+		public static string MSGTABLEHASHLOGIN = "SELECT * FROM HashLoginModel WHERE id = XXX";
+		/// <summary>SalesDAL: a sale queued for a later print in the spooler's TblRetryFact, and its removal once printed.</summary>
+		public static string SelBillRetried = "SELECT * FROM TblRetryFact WHERE NumeroD = '{RETRY_ID}' AND TipoFac = '{USER_SALES}'";
+		public static string UpdBillRetried = "DELETE FROM TblRetryFact WHERE NumeroD = '{RETRY_ID}' AND TipoFac = '{USER_SALES}'";
+		/// <summary>Cash box code of this station.</summary>
+		public static string _sCaja = "";
+		/// <summary>1 turns on the SQL trace of the local databases.</summary>
+		public static int STrace = 0;
+
+		public static int Log() {
+			return STrace;
+		}
+		public static bool IsDebug() {
+			return false;
+		}
+		public static bool IsTraza() {
+			return STrace == 1;
+		}
+		/// <summary>Error number given to an exception of the stage jobs.</summary>
+		public static int LogServerity() {
+			return 1;
+		}
+		public static string Int2Str(int n) {
+			return n.ToString();
+		}
+		public static string version() {
+			return System.Reflection.Assembly.GetEntryAssembly()?.GetName().Version?.ToString() ?? "";
+		}
+		/// <summary>Folder of the spooler's files (the service folder).</summary>
+		public static string spwin() {
+			return filespath() + Path.DirectorySeparatorChar;
+		}
+		public static bool CheckIfExistPrtPrc(string sFile) {
+			return File.Exists(sFile);
+		}
+		/// <summary>Terminal code (tblConfig.cTerCode) of this machine.</summary>
+		public static string GetTerminalDefected() {
+			return Environment.MachineName;
+		}
+		/// <summary>Value of a field of the key's connection data (e.g. DOPUBCNC) as text, "0" when it has none.</summary>
+		public static string GetFilterValue(string sKey, string sField) {
+			TDatosConex_DTO obj = StringCnxToObject(sKey);
+			return typeof(TDatosConex_DTO).GetProperty(sField)?.GetValue(obj)?.ToString() ?? "0";
+		}
+		/// <summary>Connection string of the key's database for the station tables (TaSp*).</summary>
+		public static string GetCnxTS(string sKey) {
+			return GetCnx(sKey);
+		}
+		/// <summary>Document type letter (as in salesType) of a document name.</summary>
+		public static string GetIdDocByName_Es(string sName) {
+			switch (sName) {
+				case "Facturas": return "A";
+				case "Devoluciones": return "B";
+				case "NotasEntrega": return "C";
+				case "DevNotasEntrega": return "D";
+				case "Pedidos": return "E";
+				case "Cotizacion": return "F";
+				case "OrdenP": return "G";
+				default: return "";
+			}
+		}
+		public static string GetProductId() {
+			return "00000";
+		}
+		/// <summary>
+		/// Serial check before printing a published sale: the project holds no list of valid serials to check
+		/// against, so it refuses (the check stays in force).
+		/// </summary>
+		public static bool bValidSeriales() {
+			return false;
+		}
+		/// <summary>A published key "value!=hash" is valid when hash is the encrypted value.</summary>
+		public static bool bValidKey(string sValue, string sHash) {
+			if (string.IsNullOrEmpty(sValue) || string.IsNullOrEmpty(sHash))
+				return false;
+			return THelper_Encrypt_Compress.TEncrypt(sValue) == sHash;
+		}
 	}
 }

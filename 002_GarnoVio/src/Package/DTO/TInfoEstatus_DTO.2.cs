@@ -11,7 +11,7 @@ namespace GarnoVio.Package.DTO
     public partial class TInfoEstatus_DTO
     {
         /// <summary>Extra text a DAL carries with the status (e.g. the SQL it ran).</summary>
-        [DataMember(IsRequired = false)] public virtual string Adicional { get; set; }
+        public virtual string Adicional { get; set; }
         /// <summary>Flag a DAL sets on the status for its caller.</summary>
         public virtual bool Tag { get; set; }
 

@@ -111,6 +111,9 @@ namespace GarnoVio.PerPelvavexPos.Model
         /// </summary>
         public decimal importe { get; set; }
 
+        /// <summary>The line as the no-fiscal ticket prints it (item name and price).</summary>
+        public string desc { get; set; }
+
         /// <summary>
         /// cant times amount is not worked out here. importe holds whatever the JSON sends, for
         /// example 2 × 1.50 arrives as 3.00 only if the sender puts it there.
@@ -133,6 +136,13 @@ namespace GarnoVio.PerPelvavexPos.Model
         /// Monto recibido
         /// </summary>
         public decimal amount { get; set; } 
+
+        // The payment as the no-fiscal ticket lists it (SalesDAL.8): its name, amount, payment type
+        // and the document type that payment type belongs to.
+        public string pagoDes { get; set; }
+        public decimal pagoMonto { get; set; }
+        public string paymentTypeId { get; set; }
+        public string tipoDoc { get; set; }
 
         /// <summary>
         /// A list can hold one payment name more than once. Each entry keeps its own amount, and

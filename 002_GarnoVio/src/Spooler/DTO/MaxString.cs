@@ -44,6 +44,7 @@ namespace GarnoVio.Spooler.DTO
         public int Decim { get; set; }
         public iPag iPag { get; set; }
         public bool isIGTF { get; set; }
+        public int Prot_Active { get; set; }
 
         ~TConf() { }
     }

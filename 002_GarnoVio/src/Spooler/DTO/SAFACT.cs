@@ -393,6 +393,32 @@ namespace GarnoVio.Spooler.DTO
             set { _igtfAmount = value; }
         }
         #endregion
+        #region Columnas SAINT (SalesDAL.5/.6)
+        private decimal _mtoExento;
+        public decimal MtoExento
+        {
+            get { return _mtoExento; }
+            set { _mtoExento = value; }
+        }
+        private string _totaliZAdor;
+        public string TotaliZAdor
+        {
+            get { return _totaliZAdor; }
+            set { _totaliZAdor = value; }
+        }
+        private string _transac;
+        public string Transac
+        {
+            get { return _transac; }
+            set { _transac = value; }
+        }
+        private string _vENDEDOR;
+        public string VENDEDOR
+        {
+            get { return _vENDEDOR; }
+            set { _vENDEDOR = value; }
+        }
+        #endregion
         #endregion
         ~SAFACT()
         {

@@ -1345,5 +1345,47 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
         {
             return Texts(lang, "Fiscal printer (" + n + "): ", "Impresora fiscal (" + n + "): ", "Impressora fiscal (" + n + "): ");
         }
+
+        // Card-payment (Sitef) jobs: placeholders of the SitefQuery scripts, texts and error numbers of SitefDAL.
+        public static string CODEsta = "@sCodEsta";
+        public static string StationID = "@StationID";
+        public static string ClientId = "@ClientId";
+        public static string DateI = "@DateI";
+        public static string DateF = "@DateF";
+        public static string FechaI = "@FechaI";
+        public static string FechaF = "@FechaF";
+        public static string Sale = "@Sale";
+        public static string Lot = "@Lot";
+        public static string Oper = "@Oper";
+        public static string Tickert = "@Ticket";
+        public static string param1 = "@param1";
+        public static string param2 = "@param2";
+        public static string InvalidData = "Datos invalidos";
+        public static int CodCompanyInvalidData = 2;
+        public static int IpInvalidData = 3;
+        public static int TerminalInvalidData = 4;
+        public static int ErrorInternalServer = 500;
+        public static string ErrorQuerySqlite = "Error en la consulta de la base de datos local";
+        public static int ErrorTruncateSqlite = 5;
+        public static string QueryError = "Error en la consulta";
+        public static string ConfigurationSuccessful = "Configuracion guardada";
+        public static string InternalProcessError = "Error en el proceso interno";
+        public static int ErrorCodeSitef = 6;
+        public static string SuccessfulTransaction = "Transaccion exitosa";
+        public static string SitefNoConfig = "Sitef no esta configurado";
+        public static int SitefNotConfig = 7;
+        public static int StationIDNoValid = 8;
+        public static string ErrorGetLastCorrelative = "Error al obtener el ultimo correlativo";
+        public static string ErrorBulkCopy = "Error al copiar las transacciones";
+        public static string ErrorTransactSqlServer = "Error al actualizar las transacciones en el servidor";
+        public static string SetConnection = "Conectando con la base de datos";
+        public static string EndProcess = "Fin del proceso";
+        public static string ErrorConfigSitef = "Error en la configuracion de Sitef";
+        public static string Stat_DispatchError = "Error al despachar la solicitud";
+        public static string NFoundLevelUser = "No se encontro el nivel del usuario";
+        public static string InactiveSecurity = "La seguridad del usuario esta inactiva";
+        /// <summary>Desktop spooler program that InvokeSpooler starts, relative to the service folder (THelper.DirectorioRaiz).</summary>
+        public static string cRUTASP_SPLSIMPLITPOS_DESKTOP = System.IO.Path.DirectorySeparatorChar + System.IO.Path.Combine("SplSimplitPOS", "SplSimplitPOS.Desktop.exe");
+        public static string INTGRT_SPOOLER = "Spooler ejecutado";
     }
 }

@@ -224,5 +224,72 @@ namespace GarnoVio.Spooler.DTO.FE.CO
 
         }
 
+
+        #region "SimplitToSpoolerFE"
+        // Line fields SalesDAL.7 fills from the sale detail.
+        string _CodProd;
+        public string CodProd
+        {
+            get { return _CodProd; }
+            set { _CodProd = value; }
+        }
+
+        string _Departamento;
+        public string Departamento
+        {
+            get { return _Departamento; }
+            set { _Departamento = value; }
+        }
+
+        string _Descrip;
+        public string Descrip
+        {
+            get { return _Descrip; }
+            set { _Descrip = value; }
+        }
+
+        decimal _Precio1;
+        public decimal Precio1
+        {
+            get { return _Precio1; }
+            set { _Precio1 = value; }
+        }
+
+        string _SubTotalG;
+        public string SubTotalG
+        {
+            get { return _SubTotalG; }
+            set { _SubTotalG = value; }
+        }
+
+        decimal _MontoTax;
+        public decimal MontoTax
+        {
+            get { return _MontoTax; }
+            set { _MontoTax = value; }
+        }
+
+        string _TipoImp;
+        public string TipoImp
+        {
+            get { return _TipoImp; }
+            set { _TipoImp = value; }
+        }
+
+        string _Cedula;
+        public string Cedula
+        {
+            get { return _Cedula; }
+            set { _Cedula = value; }
+        }
+
+        string _CantDec;
+        public string CantDec
+        {
+            get { return _CantDec; }
+            set { _CantDec = value; }
+        }
+
+        #endregion
     }
 }

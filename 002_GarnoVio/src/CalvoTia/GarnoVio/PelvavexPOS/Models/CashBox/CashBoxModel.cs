@@ -21,6 +21,8 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Models.CashBox
         /// Check for null before iterating.
         /// </summary>
         List<TurnDetail> detail_; public List<TurnDetail> detail { get { return detail_; } set { detail_ = value; } }
+        // Code of the cashier of the turn (audit report).
+        public string inrCode { get; set; }
     }
     /// <summary>
     /// One period within a turn.

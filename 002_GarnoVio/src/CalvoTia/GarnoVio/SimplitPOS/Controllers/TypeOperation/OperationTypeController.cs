@@ -59,7 +59,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Controllers.TypeOperation
         {
             using (OperationTypeDAL DAO = new OperationTypeDAL())
             {
-                var Package = new TClassGeneric_DTO<TInfoEstatus_DTO, global::GarnoVio.SimplitPOS.Model.OperationTypeModel.GetOperationType>();
+                var Package = new TClassGeneric_DTO<TInfoEstatus_DTO, global::GarnoVio.PelvavexPOS.Model.OperationTypeModel.GetOperationType>();
 
                 try
                 {
