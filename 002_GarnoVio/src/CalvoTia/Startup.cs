@@ -33,6 +33,9 @@ namespace CalvoTia
                 {
                     options.AddPolicy("AllowAll",
                         builder => builder.AllowAnyOrigin().AllowAnyHeader().AllowAnyMethod());
+                    // The controllers name the same policy "AllowAllHeaders".
+                    options.AddPolicy("AllowAllHeaders",
+                        builder => builder.AllowAnyOrigin().AllowAnyHeader().AllowAnyMethod());
                 });
                 var mvcBuilder = services.AddMvc(options => options.EnableEndpointRouting = false).AddNewtonsoftJson();
             }

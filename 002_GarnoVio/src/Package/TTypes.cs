@@ -11,6 +11,9 @@ namespace GarnoVio.Package
 
     public enum TypeInstacia { Local = 0, Remota = 1 }
 
+    /// <summary>The HTTP status a DAL gives its answer.</summary>
+    public enum TTypeEstatus { OK = 200, InternalServerError = 500 }
+
     /// <summary>
     /// The combined members name two steps; their order is part of the contract.
     /// Names written another way share the value of the member they repeat; None and the plain

@@ -48,6 +48,11 @@ namespace GarnoVio.Package.DTO
             InfoEstatus(oStatusCode == HttpStatusCode.OK ? 0 : 1, sMensaje, oStatusCode, oErrType, string.IsNullOrEmpty(sMensajeDev) ? sError : sMensajeDev);
         }
 
+        public virtual void InfoEstatus(TTypeEstatus oEstatus, string sMensaje, TTypeError oErrType = TTypeError.Err_NA, string sMensajeDev = "")
+        {
+            InfoEstatus(oEstatus == TTypeEstatus.OK ? 0 : 1, sMensaje, (HttpStatusCode)oEstatus, oErrType, sMensajeDev);
+        }
+
         public virtual void InternalServerError(string sOrigen, string sMensaje, TTypeError oErrType = TTypeError.Err_NA, string sMensajeDev = "")
         {
             InternalServerError(sMensaje, 1, oErrType, string.IsNullOrEmpty(sMensajeDev) ? sOrigen : sOrigen + ": " + sMensajeDev);

@@ -7,12 +7,12 @@ namespace API.BasicAuth.Attributes
     public class BasicAuthorizeAttribute : TypeFilterAttribute
     {
         /// <summary>
-        /// The realm is passed to the BasicAuthorizeFilter constructor through Arguments; null
-        /// means no realm.
+        /// The realm is passed to the BasicAuthorizeFilter constructor through Arguments; no realm
+        /// goes as "" (the filter factory cannot take a null argument).
         /// </summary>
         public BasicAuthorizeAttribute(string realm = null) : base(typeof(BasicAuthorizeFilter))
         {
-            Arguments = new object[] { realm };
+            Arguments = new object[] { realm ?? "" };
         }
     }
 }
