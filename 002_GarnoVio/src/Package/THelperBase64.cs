@@ -9,7 +9,7 @@ namespace GarnoVio.Package
     /// </summary>
     public static class THelperBase64
     {
-        public static string TBase64EncodeOrDefault(string sText)
+        public static string TBase64EncodeOrDefault(this string sText)
         {
             if (string.IsNullOrEmpty(sText))
                 return "";

@@ -98,6 +98,12 @@ namespace GarnoVio.Package
 
             return bIsOk;
         }
+        /// <summary>A flag kept as a number: any value but 0 is true.</summary>
+        public static bool TNTToBoolean(this int nValue)
+        {
+            return nValue != 0;
+        }
+
         /// <summary>The text, or "" for null.</summary>
         public static string TToStringOrEmpty(this object oValue)
         {

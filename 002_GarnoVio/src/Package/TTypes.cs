@@ -11,6 +11,9 @@ namespace GarnoVio.Package
 
     public enum TypeInstacia { Local = 0, Remota = 1 }
 
+    /// <summary>HTTP statuses the sales DAL sets on its answers.</summary>
+    public enum eHttp { OK = 200, InternalServerError = 500 }
+
     /// <summary>The HTTP status a DAL gives its answer.</summary>
     public enum TTypeEstatus { OK = 200, InternalServerError = 500 }
 

@@ -43,5 +43,24 @@ namespace GarnoVio.Spooler
             Raw = 1,
             Word = 2
         }
+
+        /// <summary>What a SiTef payment is recorded against (its name is stored).</summary>
+        public enum eTypeDispattch
+        {
+            Facturas = 1
+        }
+
+        /// <summary>The action the tb_action procedure is asked for (its name is sent).</summary>
+        public enum eTable_Action
+        {
+            Insert = 1
+        }
+
+        /// <summary>Where a sale was saved; compared with the sale's isOffline flag.</summary>
+        public enum eDocumentSaveState
+        {
+            SaveOnline = 0,
+            SaveOffline = 1
+        }
     }
 }
