@@ -16,6 +16,13 @@ namespace GarnoVio.Package.DTO {
         /// <summary>A 500 whose notice carries where it happened and the message.</summary>
         public virtual void InternalServerError_EN(string sOrigen, string sMessage) { StrError = sOrigen; InternalServerError_EN(sMessage); } // 500
         public virtual void OK_EN() { OK(); } // 200
+        public virtual void OK_EN(int nError, string sMessage) { StatusCode = HttpStatusCode.OK; Set_Notif_EN(nError, sMessage); } // 200
+        /// <summary>A 500 with the message, its error code and the key of its text.</summary>
+        public virtual void InternalServerError_EN(string sMessage, int nError, string sMessageKey = "") { InternalServerError_EN(nError, sMessage); } // 500
+        public virtual void InternalServerError_EN(System.Exception ex) { InternalServerError_EN(ex.Message); } // 500
+
+        /// <summary>The message of the notice Data holds ("" when Data is no notice).</summary>
+        public virtual string Message { get { return Data?.GetType().GetProperty("Message")?.GetValue(Data) as string ?? ""; } }
 
         /// <summary>A 500 whose notice carries the error code and text (and the data, when given).</summary>
         public virtual void SendError(int nError, string sMessage, object obj = null) {
