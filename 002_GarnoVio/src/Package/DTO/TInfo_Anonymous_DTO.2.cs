@@ -21,6 +21,20 @@ namespace GarnoVio.Package.DTO {
         public virtual void InternalServerError_EN(string sMessage, int nError, string sMessageKey = "") { InternalServerError_EN(nError, sMessage); } // 500
         public virtual void InternalServerError_EN(System.Exception ex) { InternalServerError_EN(ex.Message); } // 500
 
+        /// <summary>The same answer (status kept) carrying obj as its data.</summary>
+        public virtual TInfo_Anonymous_DTO TReturn_Anonymous(object obj) { Data = obj; return this; }
+
+        /// <summary>The messages Data holds (one notice or a list of them) in one text.</summary>
+        public virtual string TJoinMessages() {
+            if (Data is System.Collections.IEnumerable oList && !(Data is string)) {
+                var lMessages = new System.Collections.Generic.List<string>();
+                foreach (var oItem in oList)
+                    lMessages.Add(oItem?.GetType().GetProperty("Message")?.GetValue(oItem) as string ?? oItem?.ToString());
+                return string.Join("; ", lMessages);
+            }
+            return Message;
+        }
+
         /// <summary>The message of the notice Data holds ("" when Data is no notice).</summary>
         public virtual string Message { get { return Data?.GetType().GetProperty("Message")?.GetValue(Data) as string ?? ""; } }
 
