@@ -87,7 +87,7 @@ namespace GarnoVio.SimplitPOS.DAL
                     // clears any earlier failure so it does not leak into this check.
                     if (!IsOK)
                     {
-                        oDTO.InternalServerError(Message.ErrorInCreate(lang), TTypeError.Severity.BADREQUEST);
+                        oDTO.InternalServerError(Message.ErrorInCreate(lang), TTypeError.BadRequest);
                     }
                     else
                     {
@@ -98,7 +98,7 @@ namespace GarnoVio.SimplitPOS.DAL
                         var db = CierreDiario(sKey, oDto.date.ToString("yyyy-MM-dd"), TFuncSP.GetBoffice(sKey), false, lang);
                         if (!db.IsOK)
                         {
-                            oDTO.InternalServerError(474, Message.ErrorInCreate(lang), TTypeError.Severity.BADREQUEST);
+                            oDTO.InternalServerError(474, Message.ErrorInCreate(lang), TTypeError.BadRequest);
                         }
                         else
                         {
@@ -120,7 +120,7 @@ namespace GarnoVio.SimplitPOS.DAL
                 }
                 else
                 {
-                    oDTO.InternalServerError(Message.CB_UserNotFound(lang), TTypeError.Severity.BADREQUEST);
+                    oDTO.InternalServerError(Message.CB_UserNotFound(lang), TTypeError.BadRequest);
                 }
             }
             catch (Exception ex)
@@ -231,7 +231,7 @@ namespace GarnoVio.SimplitPOS.DAL
                     }
                     else
                     {
-                        res.InternalServerError_EN((byte)TTypeError.Severity.ERROR, Message.NotFoundInfo(lang));
+                        res.InternalServerError_EN((byte)TTypeError.ERROR, Message.NotFoundInfo(lang));
                     }
                 }
             }
