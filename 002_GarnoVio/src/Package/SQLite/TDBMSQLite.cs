@@ -263,7 +263,10 @@ namespace GarnoVio.Package.SQLite
                 if (!System.IO.Path.IsPathRooted(sBd))
                     sBd = sBd.ToUpper();
 
-                sBd += oExt.SqliteStringValueAttributeToString();
+                // A full path that names its file with an extension (TFuncSP._sBD, _sBDCommands …) is
+                // that file, whether callers pass the default directory or not.
+                if (!System.IO.Path.IsPathRooted(sBd) || !System.IO.Path.HasExtension(sBd))
+                    sBd += oExt.SqliteStringValueAttributeToString();
 
                 _sFullBd = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(_BaseDirectoryBD), sBd);
             }

@@ -31,7 +31,7 @@ namespace GarnoVio.SimplitPOS.Util
           oData = THelperInfoEstatus.TException(ex);
         }
 
-        return StatusCode(oData.Error, new
+        return StatusCode((int)oData.StatusCode, new
         {
           status = oData.Error,
           message = oData.Mensaje,
@@ -57,7 +57,7 @@ namespace GarnoVio.SimplitPOS.Util
           oData = THelperInfoEstatus.TException(ex);
         }
 
-        return StatusCode(oData.Error, new
+        return StatusCode((int)oData.StatusCode, new
         {
           status = oData.Error,
           message = oData.Mensaje,

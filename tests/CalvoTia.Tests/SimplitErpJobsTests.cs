@@ -1,0 +1,79 @@
+using System;
+using System.Net.Http;
+using System.Text;
+using System.Threading.Tasks;
+using GarnoVio.Package;
+using GarnoVio.Package.DTO;
+using GarnoVio.Package.SQLite;
+using GarnoVio.SimplitPOS;
+using GarnoVio.SimplitPOS.Model;
+using Microsoft.AspNetCore.TestHost;
+using Xunit;
+
+namespace CalvoTia.Tests
+{
+    /// <summary>
+    /// Jobs that read the ERP database, through the real Startup. The local config names SQL Server's own pipe, which
+    /// can't be reached here (the code's "Connection Timeout=6000" would make a TCP address wait that long), so each job
+    /// must come back with its DAL's answer for a server that does not open.
+    /// </summary>
+    [Collection(ServiceFolder.Name)]
+    public class SimplitErpJobsTests
+    {
+        public const string Pipe = @"np:\\.\pipe\sql\query";
+        public const string PipeError = "The name of a pipe on this platform must be a valid file name";
+
+        /// <summary>An auth key as the front end sends it: encrypted server#db#user#back office#licence.</summary>
+        public static readonly string Key = THelper_Encrypt_Compress.TEncrypt("srv#POSDB#sa#BO1#LIC9");
+
+        /// <summary>Writes the connection row that api/ConfigDB keeps in BD/SimplitPOS.s3db and drops the cached one.</summary>
+        public static void ConfigureServer(string server)
+        {
+            ServiceFolder.Prepare();
+            var db = new TDBMSQLite();
+            db.DropTableAndCreateTable<TConexDB_DTO>(TFuncSP._sBD, false);
+            db.Insert(TFuncSP._sBD, new TConexDB_DTO { Server = server, DB = "conex0", User = "sa", Pass = "x" }, false);
+            TFuncSP.ConexBD = new TDatosConex_DTO();
+        }
+
+        public static HttpClient Client(TestServer server, string key)
+        {
+            var client = server.CreateClient();
+            client.DefaultRequestHeaders.TryAddWithoutValidation("Authorization", "bc " + Convert.ToBase64String(Encoding.UTF8.GetBytes(key + ":x")));
+            return client;
+        }
+
+        [Theory]
+        [InlineData("GET", "/api/Storage", 500, "Cadena de conexion invalida")]
+        [InlineData("GET", "/api/Item", 500, "Cadena de conexion invalida")]
+        [InlineData("GET", "/api/Seller", 500, "Cadena de conexion invalida")]
+        [InlineData("GET", "/api/Lot/01", 500, "Cadena de conexion invalida")]
+        [InlineData("GET", "/api/Serial/01", 500, "Cadena de conexion invalida")]
+        [InlineData("GET", "/api/PaymentMethod", 500, "Cadena de conexion invalida")]
+        [InlineData("GET", "/api/OperationType", 500, "Cadena de conexion invalida")]
+        [InlineData("GET", "/api/Country", 500, "Cadena de conexion invalida")]
+        [InlineData("GET", "/api/ConfigCompany", 500, "Cadena de conexion invalida")]
+        [InlineData("GET", "/api/ConfigRest", 500, "Cadena de conexion invalida")]
+        [InlineData("GET", "/api/Sitef/documents", 500, "Cadena de conexion invalida")]
+        [InlineData("GET", "/api/AuthTran", 500, PipeError)]
+        [InlineData("POST", "/api/Authorization", 409, PipeError)]
+        [InlineData("POST", "/api/ConfigLabel", 409, PipeError)]
+        [InlineData("POST", "/api/Stage", 500, PipeError)]
+        [InlineData("POST", "/api/PushNotification", 200, PipeError)]
+        [InlineData("GET", "/api/Formula", 500, "No se pudo procesar la informaci")]
+        public async Task ErpJob_AnswersWithItsDalErrorForAServerThatDoesNotOpen(string verb, string url, int status, string message)
+        {
+            ConfigureServer(Pipe);
+            using (var server = StartTests.NewServer())
+            using (var client = Client(server, Key))
+            {
+                var request = new HttpRequestMessage(new HttpMethod(verb), url);
+                if (verb != "GET")
+                    request.Content = new StringContent("{\"user\":\"ana\",\"id\":\"1\"}", Encoding.UTF8, "application/json");
+                var response = await client.SendAsync(request);
+                Assert.Equal(status, (int)response.StatusCode);
+                Assert.Contains(message, await response.Content.ReadAsStringAsync());
+            }
+        }
+    }
+}
