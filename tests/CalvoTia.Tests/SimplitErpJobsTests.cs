@@ -21,6 +21,7 @@ namespace CalvoTia.Tests
     public class SimplitErpJobsTests
     {
         public const string Pipe = @"np:\\.\pipe\sql\query";
+        private const string PipeJson = @"np:\\\\.\\pipe\\sql\\query";
         public const string PipeError = "The name of a pipe on this platform must be a valid file name";
 
         /// <summary>An auth key as the front end sends it: encrypted server#db#user#back office#licence.</summary>
@@ -44,6 +45,24 @@ namespace CalvoTia.Tests
         }
 
         [Theory]
+        [InlineData("{\"Server\":\"db1\",\"Pass\":\"x\"}", "Database user required")]
+        [InlineData("{\"Server\":\"db1\",\"User\":\"sa\"}", "Required database password")]
+        [InlineData("{\"Server\":\"" + PipeJson + "\",\"User\":\"sa\",\"Pass\":\"x\"}", "You do not have permissions")]
+        public async Task ConfigDB_ChecksEachFieldThenTheServerBeforeSaving(string body, string message)
+        {
+            ConfigureServer("kept");
+            using (var server = StartTests.NewServer())
+            using (var client = Client(server, "101"))
+            {
+                var response = await client.PostAsync("/api/ConfigDB", new StringContent(body, Encoding.UTF8, "application/json"));
+                Assert.Equal(500, (int)response.StatusCode);
+                Assert.Contains(message, await response.Content.ReadAsStringAsync());
+            }
+            // Nothing was saved: the jobs keep the server configured before.
+            Assert.Contains("Data Source=kept;", TFuncSP.GetConexDB("POSDB"));
+        }
+
+        [Theory]
         [InlineData("GET", "/api/Storage", 500, "Cadena de conexion invalida")]
         [InlineData("GET", "/api/Item", 500, "Cadena de conexion invalida")]
         [InlineData("GET", "/api/Seller", 500, "Cadena de conexion invalida")]
@@ -61,6 +80,20 @@ namespace CalvoTia.Tests
         [InlineData("POST", "/api/Stage", 500, PipeError)]
         [InlineData("POST", "/api/PushNotification", 200, PipeError)]
         [InlineData("GET", "/api/Formula", 500, "No se pudo procesar la informaci")]
+        [InlineData("GET", "/api/LoadDocument", 500, "No information found")]
+        [InlineData("GET", "/api/PrinterFiscal/GetRePrintDoc/00001/A/20260101/20260131", 500, "Error en el servidor")]
+        [InlineData("POST", "/api/Advacement", 500, "Falla al registrar anticipo")]
+        [InlineData("POST", "/api/Pin", 500, "ajax_alert_error_pin")]
+        [InlineData("POST", "/api/Fav", 500, "There has been an error")]
+        [InlineData("GET", "/api/configuser/user/ana", 500, "There has been an error")]
+        [InlineData("GET", "/api/Test", 200, "Error conectando a la base de datos")]
+        // Permissions and free-form formats don't look at the status of their reads: empty lists.
+        [InlineData("GET", "/api/Permisson", 200, "{\"doc\":[],\"loadDoc\":[]")]
+        [InlineData("GET", "/api/FreeForm/Formats", 200, "[]")]
+        // Their SQL text is a hidden value (README, "Hidden values"): the DAL's catch answers.
+        [InlineData("GET", "/api/Category", 500, "\"mensaje\":")]
+        [InlineData("GET", "/api/Server", 500, "\"mensaje\":")]
+        [InlineData("GET", "/api/Image/Item", 500, "\"error\":990000")]
         public async Task ErpJob_AnswersWithItsDalErrorForAServerThatDoesNotOpen(string verb, string url, int status, string message)
         {
             ConfigureServer(Pipe);

@@ -6,7 +6,9 @@ using System.Text;
 using System.Threading.Tasks;
 using GarnoVio.Package.SQLite;
 using GarnoVio.SimplitPOS;
+using GarnoVio.PerPelvavexPos.Model;
 using GarnoVio.SimplitPOS.Model;
+using GarnoVio.Spooler.DTO;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -62,6 +64,54 @@ namespace CalvoTia.Tests
                 var queued = queue.Single(c => c.Value<string>("numeroD") == numero);
                 Assert.Equal(7, queued.Value<int>("commandId"));
                 Assert.Equal("COCINA", queued.Value<string>("format"));
+            }
+        }
+
+        [Fact]
+        public async Task Billing_StoresTheInvoiceAndNeedsTheSpoolerConfig()
+        {
+            var numero = "F" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var invoice = Json("{\"TipoFac\":\"A\",\"NumeroD\":\"" + numero + "\",\"Descrip\":\"Ana\",\"ITEMFAC\":[]}");
+            using (var server = StartTests.NewServer())
+            using (var client = SimplitErpJobsTests.Client(server, "101"))
+            {
+                new TDBMSQLite().DropTable<TblConfigSpooler>(TFuncSP._sBD, false);
+                var unconfigured = await client.PutAsync("/api/Billing/K1", invoice);
+                Assert.Equal(HttpStatusCode.InternalServerError, unconfigured.StatusCode);
+                Assert.Contains("Error en Tabla de Base de Datos.", await unconfigured.Content.ReadAsStringAsync());
+
+                await client.PostAsync("/api/ConfigPeripheral", Json("{\"Puerto\":\"/dev/ttyS3\",\"iPag\":{\"liPag\":[]}}"));
+                var billed = await client.PutAsync("/api/Billing/K1", invoice);
+                Assert.Equal(HttpStatusCode.OK, billed.StatusCode);
+            }
+            var rows = new TDBMSQLite().GetList<TblBilling>(TFuncSP._sBD, false).Where(b => b.NumeroD == numero).ToList();
+            Assert.Equal(2, rows.Count);
+            Assert.Equal(new[] { "Ana", "Ana" }, rows.Select(b => b.Descrip));
+            Assert.Equal("[]", rows[0].sITEMFAC);
+        }
+
+        /// <summary>Device jobs: no fiscal printer, pin pad, report DLL or printer service here, so each takes its own error path.</summary>
+        [Theory]
+        [InlineData("GET", "/api/Spooler/GetImpPend", 200, "[]")]
+        [InlineData("POST", "/api/Spooler/PostImpPend", 200, "No hay Facturas Pendientes")]
+        [InlineData("GET", "/api/Sitef/Config", 500, "\"error\":7")]
+        [InlineData("POST", "/api/Sitef/Transact", 500, "Cannot connect DLL sitef")]
+        [InlineData("POST", "/api/FreeForm/PrintDoc", 500, "prnReports.dll")]
+        [InlineData("GET", "/api/FreeForm/Printers", 500, "Error al consultar las impresoras almacenadas")]
+        [InlineData("POST", "/api/Printer/Print", 500, "System.Drawing.Printing")]
+        [InlineData("GET", "/api/Version", 200, "\"statusCode\":9999")]
+        public async Task DeviceJob_TakesItsOwnErrorPathWithoutTheDevice(string verb, string url, int status, string message)
+        {
+            SimplitErpJobsTests.ConfigureServer(SimplitErpJobsTests.Pipe);
+            using (var server = StartTests.NewServer())
+            using (var client = SimplitErpJobsTests.Client(server, SimplitErpJobsTests.Key))
+            {
+                var request = new HttpRequestMessage(new HttpMethod(verb), url);
+                if (verb != "GET")
+                    request.Content = Json("{}");
+                var response = await client.SendAsync(request);
+                Assert.Equal(status, (int)response.StatusCode);
+                Assert.Contains(message, await response.Content.ReadAsStringAsync());
             }
         }
     }
