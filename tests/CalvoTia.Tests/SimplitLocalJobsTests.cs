@@ -100,6 +100,8 @@ namespace CalvoTia.Tests
         [InlineData("GET", "/api/FreeForm/Printers", 500, "Error al consultar las impresoras almacenadas")]
         [InlineData("POST", "/api/Printer/Print", 500, "System.Drawing.Printing")]
         [InlineData("GET", "/api/Version", 200, "\"statusCode\":9999")]
+        [InlineData("POST", "/api/ImpFormaLibre/PostFL?sServidor=db1&sBDatos=POS&sUsuario=sa&sTipoFact=A&sNumeroD=1", 500, "\"code\":1004")]
+        [InlineData("POST", "/api/ImpFormaLibre/PostFL?sServidor=db1&sBDatos=POS&sUsuario=sa&sClave=x&sTipoFact=A&sNumeroD=1&sFormatName=FAC", 500, "\"code\":1001")]
         public async Task DeviceJob_TakesItsOwnErrorPathWithoutTheDevice(string verb, string url, int status, string message)
         {
             SimplitErpJobsTests.ConfigureServer(SimplitErpJobsTests.Pipe);

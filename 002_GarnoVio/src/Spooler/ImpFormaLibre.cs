@@ -17,8 +17,7 @@ namespace GarnoVio.Spooler
     public class ImpFormaLibre : global::GarnoVio.Package.DAL.TBase_ExecScript_DAL
     {
         /// <summary>
-        /// Runs Print on a new task. The status returned here is a fresh object, so the result of
-        /// Print is not passed back; only an exception caught here sets an error.
+        /// Runs Print on a new task and passes its status back; an exception caught here sets an error.
         /// </summary>
         public Task<TInfoEstatus_DTO> PrintAsync(string sServidor, string sBDatos, string sUsuario, string sClave, string sIsGenRep, string sFormatName, string sPrinter, string sCopy, string sfldnames, string sCondition, string sTipoFact, string sNumeroD)
         {
@@ -26,7 +25,7 @@ namespace GarnoVio.Spooler
                 var oEstado = new TInfoEstatus_DTO();
                 try
                 {
-                    Print(sServidor, sBDatos, sUsuario, sClave, sIsGenRep, sFormatName, sPrinter, sCopy, sfldnames, sCondition, sTipoFact, sNumeroD);
+                    oEstado = Print(sServidor, sBDatos, sUsuario, sClave, sIsGenRep, sFormatName, sPrinter, sCopy, sfldnames, sCondition, sTipoFact, sNumeroD);
                 }
                 catch (Exception ex)
                 {
