@@ -87,6 +87,8 @@ namespace CalvoTia.Tests
         [InlineData("POST", "/api/Fav", 500, "There has been an error")]
         [InlineData("GET", "/api/configuser/user/ana", 500, "There has been an error")]
         [InlineData("GET", "/api/Test", 200, "Error conectando a la base de datos")]
+        [InlineData("GET", "/api/DrugStore/order", 500, "Fail process consult DrugStore products.")]
+        [InlineData("PUT", "/api/Permisson", 500, "Error while updating", "[{\"codParam\":\"P1\",\"module\":1,\"param\":2,\"permDet\":[]}]")]
         // Permissions and free-form formats don't look at the status of their reads: empty lists.
         [InlineData("GET", "/api/Permisson", 200, "{\"doc\":[],\"loadDoc\":[]")]
         [InlineData("GET", "/api/FreeForm/Formats", 200, "[]")]
@@ -94,7 +96,7 @@ namespace CalvoTia.Tests
         [InlineData("GET", "/api/Category", 500, "\"mensaje\":")]
         [InlineData("GET", "/api/Server", 500, "\"mensaje\":")]
         [InlineData("GET", "/api/Image/Item", 500, "\"error\":990000")]
-        public async Task ErpJob_AnswersWithItsDalErrorForAServerThatDoesNotOpen(string verb, string url, int status, string message)
+        public async Task ErpJob_AnswersWithItsDalErrorForAServerThatDoesNotOpen(string verb, string url, int status, string message, string body = null)
         {
             ConfigureServer(Pipe);
             using (var server = StartTests.NewServer())
@@ -102,7 +104,7 @@ namespace CalvoTia.Tests
             {
                 var request = new HttpRequestMessage(new HttpMethod(verb), url);
                 if (verb != "GET")
-                    request.Content = new StringContent("{\"user\":\"ana\",\"id\":\"1\"}", Encoding.UTF8, "application/json");
+                    request.Content = new StringContent(body ?? "{\"user\":\"ana\",\"id\":\"1\"}", Encoding.UTF8, "application/json");
                 var response = await client.SendAsync(request);
                 Assert.Equal(status, (int)response.StatusCode);
                 Assert.Contains(message, await response.Content.ReadAsStringAsync());
