@@ -1,9 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Threading.Tasks;
 using GarnoVio.Package;
 using GarnoVio.Package.DTO;
 using GarnoVio.Package.SQLite;
 using GarnoVio.SimplitPOS;
+using GarnoVio.SimplitPOS.DAL;
 using GarnoVio.SimplitPOS.Model;
 using Xunit;
 
@@ -75,6 +78,34 @@ namespace CalvoTia.Tests
                 File.Delete(file);
                 File.Delete(db.NewConex(bare).DatabasePath);
             }
+        }
+
+        [Fact]
+        public async Task SerialQueries_TakeTheRequestValuesAsQuotedLiterals()
+        {
+            SimplitErpJobsTests.ConfigureServer(SimplitErpJobsTests.Pipe);
+            var sql = new List<string>();
+            THelper.TrazaSQL = true;
+            try
+            {
+                using (var dal = new SerialDAL())
+                {
+                    dal.EventTraza += m => { if (m.StartsWith("SQL ")) sql.Add(m); };
+                    var serials = await dal.GetSerial(SimplitErpJobsTests.Key, "01", "00001", "A'1");
+                    Assert.False(serials.Info.IsOK);
+                    await dal.GetSerialDevo(SimplitErpJobsTests.Key, "01", "C'7", "A1", "", "FAC", "00001");
+                }
+            }
+            finally
+            {
+                THelper.TrazaSQL = false;
+            }
+
+            Assert.Equal(2, sql.Count);
+            Assert.Contains("s.CodProd = 'A''1' AND s.CodUbic = '01'", sql[0]);
+            Assert.Contains("f.CodClie = 'C''7' AND f.CodUbic = '01' AND f.CodSucu = '00001'", sql[1]);
+            // An empty document number lets every document of the client through.
+            Assert.Contains("('' = '' OR f.NumeroD = '') AND ('FAC' = '' OR f.TipoFac = 'FAC')", sql[1]);
         }
     }
 }
