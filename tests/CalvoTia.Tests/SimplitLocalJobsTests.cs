@@ -30,10 +30,10 @@ namespace CalvoTia.Tests
             using (var client = SimplitErpJobsTests.Client(server, key))
             {
                 var posted = await client.PostAsync("/api/ConfigPeripheral",
-                    Json("{\"Pais\":\"VE\",\"Fabricante\":3,\"Puerto\":\"/dev/ttyS3\",\"iPag\":{\"liPag\":[{\"Active\":false},{\"Active\":true}]}}"));
+                    Json("{\"Pais\":\"VE\",\"Fabricante\":3,\"Puerto\":\"/dev/ttyS3\",\"iPag\":{\"liPag\":[{\"CodIP\":\"01\",\"Active\":true}]}}"));
                 Assert.Equal(HttpStatusCode.OK, posted.StatusCode);
 
-                                var config = JObject.Parse(await client.GetStringAsync("/api/ConfigPeripheral"));
+                var config = JObject.Parse(await client.GetStringAsync("/api/ConfigPeripheral"));
                 Assert.Equal("/dev/ttyS3", config.Value<string>("puerto"));
                 Assert.Equal(3, config.Value<int>("fabricante"));
                 // The card list is the ERP's (none here), not the one posted.
