@@ -8,7 +8,7 @@ namespace GarnoVio.Package.SQLite
     {
         public static ExtBDSqlite ExtBDSqlite()
         {
-            return SQLite.ExtBDSqlite.sqlite;
+            return SQLite.ExtBDSqlite.Sqlite;
         }
 
         public static ExtBDSqlite ExtBDSqliteSQLBD()

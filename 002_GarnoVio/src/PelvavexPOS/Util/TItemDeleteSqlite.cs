@@ -22,9 +22,9 @@ namespace GarnoVio.PelvavexPOS.Util
             {
                 bool bitexisteDB = dBMSQLite.CreateBD(_DBGarnoVioItemDelete, true, ExtBDSqlite.BDTotalWebSitePosUser);
                 setting_err(dBMSQLite.Error, dBMSQLite.Mensaje, ref NcodeResult, ref mensajeResultado);
-                // The table is created only when CreateBD reports Error 1, and its result then
+                // The table is created once CreateBD reports no error, and its result then
                 // replaces the CreateBD result.
-                if (dBMSQLite.Error == 1)
+                if (dBMSQLite.Error == 0)
                 {
                     bool bitEx = dBMSQLite.CreateTable<TItemDelete_Model>(_DBGarnoVioItemDelete, true, ExtBDSqlite.BDTotalWebSitePosUser);
                     setting_err(dBMSQLite.Error, dBMSQLite.Mensaje, ref NcodeResult, ref mensajeResultado);
@@ -49,9 +49,9 @@ namespace GarnoVio.PelvavexPOS.Util
 
             var res = TInitDBSQLiteItemDelete();
             setting_err(res.cod, res.message, ref NcodeResult, ref mensajeResultado);
-            // The insert runs only when initialisation returned code 2; any other code is passed
+            // The insert runs only when initialisation returned no error; any other code is passed
             // straight back to the caller.
-            if (NcodeResult == 2)
+            if (NcodeResult == 0)
             {
                 GarnoVio.Package.SQLite.TIDBMSQLite dBMSQLite = new GarnoVio.Package.SQLite.TDBMSQLite();
                 try

@@ -6,6 +6,7 @@ namespace GarnoVio.Project.Model {
   /// Register station record stored through SQLite-net, with its licence, numbering range, sync
   /// dates and encrypted key.
   /// </summary>
+  [SQLite.Table ("station")]
   public class TStation_Model {
 
     int _corrValue;
@@ -40,7 +41,7 @@ namespace GarnoVio.Project.Model {
     /// <summary>
     /// Named index on stationId; keep the name stable so the existing index is matched.
     /// </summary>
-    [SQLite.Indexed (Name = "Idx_TStation_Model_stationId")]
+    [SQLite.Indexed (Name = "Idx_TStation_Model_stationId"), SQLite.Column ("station")]
     public string stationId {
       get {
         return this._stationId;
