@@ -31,6 +31,21 @@ namespace GarnoVio.Package
                 });
             }
         }
+        /// <summary>Settings that write property names in camelCase (stations sent to the front end).</summary>
+        public static readonly JsonSerializerSettings JsonCamelCase = new JsonSerializerSettings()
+        {
+            ContractResolver = new Newtonsoft.Json.Serialization.CamelCasePropertyNamesContractResolver()
+        };
+        /// <summary>Returns null for a null object; written with the given settings.</summary>
+        public static string TSerializeObjectOrDefault(this object oObj, JsonSerializerSettings oSettings)
+        {
+            lock (lockerTHelperJson_TSerializeObjectOrDefault)
+            {
+                return THelperValidate.TIsNull(oObj) ? null : JsonConvert.SerializeObject(oObj, Formatting.None, oSettings);
+            }
+        }
+        public static string TSerializeObject(object oObj) { return TSerializeObjectOrDefault(oObj); }
+        public static T TDeserializeObject<T>(string sJson) where T : class { return TDeserializeObjectOrDefault<T>(sJson); }
         public static T TDeserializeObjectOrDefault<T>(this string sJson) where T : class
         {
             lock (lockerTHelperJson_TDeserializeObjectOrDefault)

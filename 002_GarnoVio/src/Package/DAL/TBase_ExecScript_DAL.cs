@@ -13,7 +13,7 @@ namespace GarnoVio.Package.DAL
     /// through the inherited status methods, not thrown, so callers must check the status after
     /// each call.
     /// </summary>
-    public class TBase_ExecScript_DAL : TBase_Exec_DAL
+    public partial class TBase_ExecScript_DAL : TBase_Exec_DAL
     {
         public TBase_ExecScript_DAL( )
         {

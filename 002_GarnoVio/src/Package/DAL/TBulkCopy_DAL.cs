@@ -380,6 +380,11 @@ namespace GarnoVio.Package.DAL
                 TExceptionSql(sTabla, null, ex);
             }
         }
+        /// <summary>The form called with named arguments (ConfigCorrelative_BLL): destName is the connection string.</summary>
+        public void SqlBulkCopy(DataTable sourceTable, string destName, string destTableName, string[] mappingColumn)
+        {
+            SqlBulkCopy(sourceTable, destName, destTableName, mappingColumn, false);
+        }
         public virtual void SqlBulkCopy(DataTable oData, string sServidor, string sBd, string sUsuario, string sClave, string sTabla, string[] sCampos = null, bool bIsGenerateTableScriptAuto = false)
         {
             SqlBulkCopy(oData, CnxStringSqlServer(sServidor, sBd, sUsuario, sClave), sTabla, sCampos, bIsGenerateTableScriptAuto);

@@ -259,6 +259,13 @@ namespace GarnoVio.Package.DTO
             }
         }
 
+        /// <summary>The header (Info) under the name the DALs set it by; not a member of the contract.</summary>
+        public T GenericInfo
+        {
+            get { return Info; }
+            set { Info = value; }
+        }
+
         public override string ToString()
         {
             return THelperJson.TSerializeObjectOrDefault(this, "");

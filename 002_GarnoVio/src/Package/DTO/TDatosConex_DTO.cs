@@ -2,7 +2,7 @@ using System;
 
 namespace GarnoVio.Package.DTO
 {
-    public class TDatosConex_DTO
+    public partial class TDatosConex_DTO
     {
         DateTime m_FechaReg;
         string m_Server = "";

@@ -20,6 +20,8 @@ namespace GarnoVio.Package.DTO {
         /// <summary>A 500 with the message, its error code and the key of its text.</summary>
         public virtual void InternalServerError_EN(string sMessage, int nError, string sMessageKey = "") { InternalServerError_EN(nError, sMessage); } // 500
         public virtual void InternalServerError_EN(System.Exception ex) { InternalServerError_EN(ex.Message); } // 500
+        /// <summary>A 500 with the error code and message; the notice carries no error type, so oErrType is not kept.</summary>
+        public virtual void InternalServerError(int nError, string sMessage, TTypeError oErrType) { InternalServerError_EN(nError, sMessage); } // 500
 
         /// <summary>The same answer (status kept) carrying obj as its data.</summary>
         public virtual TInfo_Anonymous_DTO TReturn_Anonymous(object obj) { Data = obj; return this; }

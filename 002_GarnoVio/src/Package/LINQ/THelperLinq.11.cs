@@ -59,6 +59,12 @@ namespace GarnoVio.Package.LINQ
             return string.Join(separator, this_);
         }
 
+        /// <summary>The items joined by separator, each written with the format sFormat when it takes one.</summary>
+        public static string TToString<T>(this IEnumerable<T> this_, String separator, String sFormat)
+        {
+            return string.Join(separator, this_.Select(x => x is IFormattable f ? f.ToString(sFormat, null) : Convert.ToString(x)));
+        }
+
         public static IEnumerable<TResult> TSelect<TLeft, TResult>(
             this IEnumerable<TLeft> left,
             Func<TLeft, TResult> selector

@@ -54,6 +54,8 @@ namespace GarnoVio.Package.SQLite
         /// The raw SQL text is passed as given and must match the columns of T.
         /// </summary>
         List<T> GetList<T>(string sBd, string sSql, bool bIsDirectoryDefault = true, ExtBDSqlite oExt = ExtBDSqlite.sqlite) where T : class, new();
+        /// <summary>Rows of T's table that match a WHERE fragment ("Where ...").</summary>
+        List<T> GetList<T>(string sBd, bool bIsDirectoryDefault, string sWhere, ExtBDSqlite oExt = ExtBDSqlite.sqlite) where T : class, new();
         /// <summary>
         /// Each Table holds only a table name.
         /// </summary>

@@ -498,7 +498,7 @@ namespace GarnoVio.SimplitPOS.DAL
             var result_sp = sp.GetConfigSP("CurrencyNotRate", "POS.Currency_TPM", ref config).Result;
             if (result_sp.IsOK)
             {
-                config = THelperJson.TDeserializeObjectOrDefault<Conf>(result_sp.Data, isDecrypData: true);
+                config = THelperJson.TDeserializeObjectOrDefault<Conf>(result_sp.Data);
             }
             string query = MultiCurrencyQuery.migrateIpavta;
             query = query.Replace("{country}", config.country);

@@ -28,6 +28,7 @@ namespace GarnoVio.PelvavexPOS.Model
             public string name { get; set; }
             public string docFiscal { get; set; }
             public decimal mtoTotal { get; set; }
+            public string uniqueSpId { get; set; }
         }
 
         /// <summary>

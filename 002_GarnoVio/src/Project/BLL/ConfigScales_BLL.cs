@@ -112,7 +112,7 @@ namespace GarnoVio.Project.BLL
                                 // This rewrites the caller's obj, and a null sendCommand throws
                                 // here and is reported as the log-creation error.
                                 obj.sendCommand = obj.sendCommand.Replace("/r", THelperCom.CHR_13.ToString());
-                                THelperLog.LogWriteDirect(strFile, THelperJson.TSerializeObjectOrDefault(obj, true));
+                                THelperLog.LogWriteDirect(strFile, THelperJson.TSerializeObjectOrDefault(obj));
                             }
                             catch (System.Exception)
                             {

@@ -66,7 +66,7 @@ namespace GarnoVio.SimplitPOS.DAL
                         }
                         else
                         {
-                            GetCashBoxSummary(sKey, iDate, boffice, "");
+                            GetSaintMounts(sKey, iDate, boffice, "");
 
                             cashBoxEncrypts = THelperJson.TDeserializeListObjectOrDefault<CashBoxEncrypt>(dsResultado.Tables[P_ConfigFile.cd_Logger]);
                             THelperLinq.TForEach(cashBoxEncrypts, cashCons =>
@@ -133,7 +133,7 @@ namespace GarnoVio.SimplitPOS.DAL
                                 {
                                     var cipherServices = new CipherServices();
                                     sOrigin = cipherServices.process_String_CBC(item1.First().leter, item1.First().prefix, item1.First().password, item1.First().cifrado, item1.First().llave, item1.First().fixedLength);
-                                    ParsePaymentDetail(sOrigin);
+                                    paymentInstrument.AddRange(ParsePaymentDetail(sOrigin));
                                     incount++;
                                 });
                             }
@@ -156,9 +156,27 @@ namespace GarnoVio.SimplitPOS.DAL
             }
             catch (Exception e)
             {
-                DTO.Info.InternalServerError(e, Logger);
+                DTO.Info.InternalServerError(e, 500);
             }
             return DTO;
+        }
+
+        /// <summary>Denominations of one payment instrument as a decrypted record holds them.</summary>
+        private class DenominationRecord
+        {
+            public string pi { get; set; }
+            public List<GetDenominationDetailC> denominations { get; set; } = new List<GetDenominationDetailC>();
+        }
+
+        private static DenominationRecord ParseDenomination(string sRecord)
+        {
+            return THelperJson.TDeserializeObjectOrDefault<DenominationRecord>(sRecord) ?? new DenominationRecord();
+        }
+
+        /// <summary>Payment lines of a decrypted record (one object or a list).</summary>
+        private static List<GetPaymentInstrumentC> ParsePaymentDetail(string sRecord)
+        {
+            return THelperJson.TDeserializeConvertListObjectOrDefault<GetPaymentInstrumentC>(sRecord) ?? new List<GetPaymentInstrumentC>();
         }
 
         /// <summary>

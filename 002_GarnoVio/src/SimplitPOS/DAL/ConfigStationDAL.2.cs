@@ -76,7 +76,7 @@ namespace GarnoVio.SimplitPOS.DAL
                 // typeDoc codes 1 to 6 mark Factura, Devolucion, NotaDeEntrega, DevNotaDeEntrega,
                 // Pedido and Presupuesto in that order. Each V2 list gets exactly one entry built
                 // from the legacy section.
-                confDetV2.typeDoc = "1";
+                confDetV2.typeDoc = 1;
                 // If any legacy section is null, the exception is logged and the partly filled
                 // object is returned. Lists after the failing section stay unset.
                 confPrintV2.Factura = new List<ConfigStationModel.ConfigPrintDetailV2>();
@@ -89,7 +89,7 @@ namespace GarnoVio.SimplitPOS.DAL
                 confPrintV2.Factura.Add(confDetV2);
 
                 confDetV2 = new ConfigStationModel.ConfigPrintDetailV2();
-                confDetV2.typeDoc = "2";
+                confDetV2.typeDoc = 2;
                 confPrintV2.Devolucion = new List<ConfigStationModel.ConfigPrintDetailV2>();
                 confDetV2.formats = confPrint.Devolucion.formats;
                 confDetV2.ip = confPrint.Devolucion.ip;
@@ -98,7 +98,7 @@ namespace GarnoVio.SimplitPOS.DAL
                 confPrintV2.Devolucion.Add(confDetV2);
 
                 confDetV2 = new ConfigStationModel.ConfigPrintDetailV2();
-                confDetV2.typeDoc = "3";
+                confDetV2.typeDoc = 3;
                 confPrintV2.NotaDeEntrega = new List<ConfigStationModel.ConfigPrintDetailV2>();
                 confDetV2.formats = confPrint.NotaDeEntrega.formats;
                 confDetV2.ip = confPrint.NotaDeEntrega.ip;
@@ -107,7 +107,7 @@ namespace GarnoVio.SimplitPOS.DAL
                 confPrintV2.NotaDeEntrega.Add(confDetV2);
 
                 confDetV2 = new ConfigStationModel.ConfigPrintDetailV2();
-                confDetV2.typeDoc = "4";
+                confDetV2.typeDoc = 4;
                 confPrintV2.DevNotaDeEntrega = new List<ConfigStationModel.ConfigPrintDetailV2>();
                 confDetV2.formats = confPrint.DevNotaDeEntrega.formats;
                 confDetV2.ip = confPrint.DevNotaDeEntrega.ip;
@@ -116,7 +116,7 @@ namespace GarnoVio.SimplitPOS.DAL
                 confPrintV2.DevNotaDeEntrega.Add(confDetV2);
 
                 confDetV2 = new ConfigStationModel.ConfigPrintDetailV2();
-                confDetV2.typeDoc = "5";
+                confDetV2.typeDoc = 5;
                 confPrintV2.Pedido = new List<ConfigStationModel.ConfigPrintDetailV2>();
                 confDetV2.formats = confPrint.Pedido.formats;
                 confDetV2.ip = confPrint.Pedido.ip;
@@ -125,7 +125,7 @@ namespace GarnoVio.SimplitPOS.DAL
                 confPrintV2.Pedido.Add(confDetV2);
 
                 confDetV2 = new ConfigStationModel.ConfigPrintDetailV2();
-                confDetV2.typeDoc = "6";
+                confDetV2.typeDoc = 6;
                 confPrintV2.Presupuesto = new List<ConfigStationModel.ConfigPrintDetailV2>();
                 confDetV2.formats = confPrint.Presupuesto.formats;
                 confDetV2.ip = confPrint.Presupuesto.ip;
@@ -134,7 +134,7 @@ namespace GarnoVio.SimplitPOS.DAL
                 confPrintV2.Presupuesto.Add(confDetV2);
 
                 confDetV2 = new ConfigStationModel.ConfigPrintDetailV2();
-                confDetV2.typeDoc = "7";
+                confDetV2.typeDoc = 7;
             }
 	        catch (Exception ex)
 	        {

@@ -503,7 +503,7 @@ namespace GarnoVio.SimplitPOS.DAL
 
                 DataSet ODts = Get_DataSet_SqlServer(
                   sCnx, TMensajes.Xtraer(30001),
-                  id
+                  (object)id
                   );
 
                 if (!base.IsOK)
@@ -824,13 +824,10 @@ namespace GarnoVio.SimplitPOS.DAL
             return oRes;
         }
 
-        /// <summary>Runs a script with its values written into its {0}..{n} marks (quotes doubled, null as NULL).</summary>
+        /// <summary>Runs a script with its values bound to its {0}..{n} marks as parameters.</summary>
         private DataSet Get_DataSet(string sCnx, TTypeDB eTypeDB, string sSql, object[] aValues)
         {
-            object[] aSql = new object[aValues?.Length ?? 0];
-            for (int i = 0; i < aSql.Length; i++)
-                aSql[i] = aValues[i] == null ? "NULL" : (aValues[i] is string s ? s.Replace("'", "''") : aValues[i]);
-            return Get_DataSet_SqlServer(sCnx, string.Format(CultureInfo.InvariantCulture, sSql ?? "", aSql));
+            return Get_DataSet_SqlServer(sCnx, sSql, aValues);
         }
 
         /// <summary>Whether a station of the key's database already carries this machine name (values as parameters).</summary>
