@@ -252,6 +252,9 @@ namespace GarnoVio.SimplitPOS.Controllers {
                     if (oDatosCn.DOPUBSKey)
                     {
                         this.SetDatosCn(sKey, false, "TotalSpooler_DB");
+                        String HostName = HttpService.GetHeader("HostName");
+                        string sClave = oDto.invoiceCode;
+                        decimal totalAPagar = oDto.totalAmount;
                         if (this.IsOK)
                         {
                             // Serial and key checks come before any printing. Either failure
@@ -270,10 +273,6 @@ namespace GarnoVio.SimplitPOS.Controllers {
                                 oInfoTask.InternalServerError("Key no es Valido", TTypeError.InternalServerError, "");
                                 return oInfoTask;
                             }
-                            String HostName = HttpService.GetHeader("HostName");
-
-                            string sClave = oDto.invoiceCode;
-                            decimal totalAPagar = oDto.totalAmount;
                             GarnoVio.Package.SQLite.TDbResult oTDbQuery;
 
                             // Non-fiscal sales return here, before the terminal configuration is
@@ -513,7 +512,7 @@ namespace GarnoVio.SimplitPOS.Controllers {
 
                             // IsOK is reset so that the following buScalar call alone decides
                             // success.
-                            this.IsOK = false;
+                            this.StatusCode = default;
                             string oSqlConf;
                             string oSqlConf1;
                             oSqlConf = "SELECT top 1 Id,TipoFac,NroDoc,Convert(Varchar(19),id) as Id FROM " + oDatosCn.DOPUBTbSafact + " where NroDoc = @0";
@@ -623,7 +622,7 @@ namespace GarnoVio.SimplitPOS.Controllers {
                     return result;
                 }
                 result.Mensaje = "OK";
-                result.ListGeneric = getDocsByRetry;
+                result.Data = getDocsByRetry;
                 return result;
 
             });
@@ -653,7 +652,7 @@ namespace GarnoVio.SimplitPOS.Controllers {
                     // With manufacturer 1 the IGTF fields are zeroed as well.
                     if (oDtoFac.safact.CancelT > 0)
                     {
-                        THelperLinq.TForEach<SAIPAVTA>(THelperLinq.TToList(oDtoFac.safact.IPAVTA), s =>
+                        THelperLinq.TForEach<SAIPAVTA>(THelperLinq.TToList<SAIPAVTA>(oDtoFac.safact.IPAVTA), s =>
                          {
                              s.ImpuestoICT = 0;
                              s.MontoICT = 0;
@@ -661,7 +660,7 @@ namespace GarnoVio.SimplitPOS.Controllers {
                          });
                         if (oConfig.Fabricante == 1)
                         {
-                            THelperLinq.TForEach<SAIPAVTA>(THelperLinq.TToList(oDtoFac.safact.IPAVTA), s =>
+                            THelperLinq.TForEach<SAIPAVTA>(THelperLinq.TToList<SAIPAVTA>(oDtoFac.safact.IPAVTA), s =>
                             {
                                 s.MontoIGTF = 0;
                                 s.TasaIGTF = 0;
@@ -680,7 +679,7 @@ namespace GarnoVio.SimplitPOS.Controllers {
                         // The serialized JSON is not used by the print call.
                         string sJson = THelperJson.TSerializeObjectOrDefault(oPrint, "");
                         // cData is true here, unlike in _Print.
-                        result = oPublic.Print(sKey, THelper_Encrypt_Compress.TEncrypt(sKey), oPrint, isRetry: 0, cData: true);
+                        result = oPublic.Print(sKey, THelper_Encrypt_Compress.TEncrypt(sKey), oPrint, 0, true);
                     }
                 }
                 else
@@ -700,7 +699,7 @@ namespace GarnoVio.SimplitPOS.Controllers {
         public Task<TListGeneric_DTO<TInfoEstatus_DTO, ResponsePrintErrors>> Reprint(String sKey, List<DocsQueue> docs)
         {
             // Each entry in the list is handled on its own. Per-document failures are written into
-            // ListGeneric, and the loop continues.
+            // Data, and the loop continues.
             Task<TListGeneric_DTO<TInfoEstatus_DTO, ResponsePrintErrors>> Tarea = new Task<TListGeneric_DTO<TInfoEstatus_DTO, ResponsePrintErrors>>(() =>
             {
                 TListGeneric_DTO<TInfoEstatus_DTO, ResponsePrintErrors>  oInfoTask = new TListGeneric_DTO<TInfoEstatus_DTO,ResponsePrintErrors>();
@@ -761,10 +760,10 @@ namespace GarnoVio.SimplitPOS.Controllers {
                                 {
                                     if (DeleteRetryQueue(sKey, oDto).IsOK)
                                     {
-                                    // ListGeneric is recreated for each document, so the response
+                                    // Data is recreated for each document, so the response
                                     // holds only the entry of the last document processed.
-                                    oInfoTask.ListGeneric = new List<ResponsePrintErrors>();
-                                    oInfoTask.ListGeneric.Add(new ResponsePrintErrors(){
+                                    oInfoTask.Data = new List<ResponsePrintErrors>();
+                                    oInfoTask.Data.Add(new ResponsePrintErrors(){
                                          Code = $"DOC: {sClave} Removido exitosamente",
                                         ProcedureName = "-----",
                                         Line = 0,
@@ -868,7 +867,7 @@ namespace GarnoVio.SimplitPOS.Controllers {
                                             // type contains "freeformat", safact and conex are
                                             // present, and NumeroF is still empty. In every other
                                             // case a default status counts as success.
-                                            oInfoTaskFree = oInfoTask.Item.Count == 0 || oInfoTask.Item[0].IsOK
+                                            oInfoTaskFree = oInfoTask.Data.Count == 0 || oInfoTask.Data[0].error == 0
                                                 ? (element.cFormatType.ToLower().Contains("freeformat") && element.oData.safact != null 
                                                 && element.oData.conex != null && THelperValidate.TIsNullOrEmpty(element.oData.safact.NumeroF))
                                                 ? ReqFreeFormat(
@@ -890,8 +889,8 @@ namespace GarnoVio.SimplitPOS.Controllers {
                                                 // carries text.
                                                 errorDoc.Code = errorDoc.Code.Length > 0 ? errorDoc.Code : "Debe Examinar el Log para Mayor Detalle";
 
-                                                oInfoTask.ListGeneric = new List<ResponsePrintErrors>();
-                                                oInfoTask.ListGeneric.Add(new ResponsePrintErrors(){
+                                                oInfoTask.Data = new List<ResponsePrintErrors>();
+                                                oInfoTask.Data.Add(new ResponsePrintErrors(){
                                                      Code = errorDoc.Code,
                                                     ProcedureName = "-----",
                                                     Line = 0,
@@ -908,8 +907,8 @@ namespace GarnoVio.SimplitPOS.Controllers {
                                         }
                                     }
                                 }
-                                    oInfoTask.ListGeneric = new List<ResponsePrintErrors>();
-                                     oInfoTask.ListGeneric.Add(new ResponsePrintErrors(){
+                                    oInfoTask.Data = new List<ResponsePrintErrors>();
+                                     oInfoTask.Data.Add(new ResponsePrintErrors(){
                                          Code =$"DOC: {element.cCodItem} re-impreso exitosamente",
                                         ProcedureName = "-----",
                                         Line = 0,
@@ -926,8 +925,8 @@ namespace GarnoVio.SimplitPOS.Controllers {
                             }
                             catch (Exception)
                             {
-                            oInfoTask.ListGeneric = new List<ResponsePrintErrors>();
-                                     oInfoTask.ListGeneric.Add(new ResponsePrintErrors(){
+                            oInfoTask.Data = new List<ResponsePrintErrors>();
+                                     oInfoTask.Data.Add(new ResponsePrintErrors(){
                                          Code = $"DOC: {element.cCodItem} " +  "Error Inesperado",
                                         ProcedureName = "-----",
                                         Line = 0,
@@ -943,10 +942,10 @@ namespace GarnoVio.SimplitPOS.Controllers {
                         }
                         else
                         {
-                                     // ListGeneric is only created once an entry has been
+                                     // Data is only created once an entry has been
                                      // recorded. On this path it is used without being created
                                      // first.
-                                     oInfoTask.ListGeneric.Add(new ResponsePrintErrors(){
+                                     oInfoTask.Data.Add(new ResponsePrintErrors(){
                                          Code = $"DOC: {element.cCodItem} no cuenta con un ticket para reimpresión ",
                                         ProcedureName = "-----",
                                         Line = 0,
@@ -966,7 +965,7 @@ namespace GarnoVio.SimplitPOS.Controllers {
                 {
                                      // An empty docs list returns only this message, with Mensaje
                                      // set to "Documentos Recibidos".
-                                     oInfoTask.ListGeneric.Add(new ResponsePrintErrors(){
+                                     oInfoTask.Data.Add(new ResponsePrintErrors(){
                                          Code = $"No existen Reintentos en Cola ",
                                         ProcedureName = "-----",
                                         Line = 0,

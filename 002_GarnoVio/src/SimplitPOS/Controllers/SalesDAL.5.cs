@@ -371,7 +371,7 @@ namespace GarnoVio.SimplitPOS.Controllers
                         // ToList copies the list but keeps the same objects, so these changes also
                         // reach oFact.IPAVTA.
                         ListTaxes.ToList().TForEach(oss => oss.MontoEquivalente = oss.Monto);
-                        if (oConf.Fabricante != "SAINT SERVER")
+                        if (oConf.Fabricante.ToString() != "SAINT SERVER")
                             ListTaxes.ToList().TForEach(oss => oss.Monto = 0);
                     }
 

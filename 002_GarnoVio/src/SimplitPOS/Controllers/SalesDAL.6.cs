@@ -281,10 +281,10 @@ namespace GarnoVio.SimplitPOS.Controllers
                     THelperLinq.TForEach(simplitSale.detItPag, delegate (DetItPag _)
                     {
                         string text = "";
-                        if (TIsNullOrEmpty(_.pagoExt))
+                        if (TIsNull(_.pagoExt))
                         {
                             text = _.monto.ToString();
-                            if (TIsNullOrEmpty(_.monto))
+                            if (_.monto == 0)
                             {
                                 text = _.mtoAbonar.ToString();
                             }

@@ -397,7 +397,7 @@ namespace GarnoVio.SimplitPOS.Controllers
                             });
                             if (ListaUp.Count > 0)
                             {
-                                oDBsqlite.UpdateBatch<TBD_DocPending>(TFuncSP._sBD, ListaUp, false, ExtBDSqlite.Default);
+                                oDBsqlite.UpdateAll<TBD_DocPending>(TFuncSP._sBD, ListaUp, false, ExtBDSqlite.Default);
 
                                 TLOGFile.TraceFile(TConstantesSpooler.LogCheckDocPth + TConstantesSpooler.TypeLog4Net.CheckDocsOffline, true, "CheckDocsOffline() Actualizar envidados " + ListaUp.Count + " Documento/s");
                             }
