@@ -29,6 +29,8 @@ namespace CalvoTia
 
                 // Any origin, header and method is allowed, so browser pages from other origins
                 // can call this API.
+                // The sales DAL reads the caller's headers through HttpService.
+                services.AddHttpContextAccessor();
                 services.AddCors(options =>
                 {
                     options.AddPolicy("AllowAll",

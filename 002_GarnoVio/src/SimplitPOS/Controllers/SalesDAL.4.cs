@@ -678,7 +678,7 @@ namespace GarnoVio.SimplitPOS.Controllers {
                     {
                         // The serialized JSON is not used by the print call.
                         string sJson = THelperJson.TSerializeObjectOrDefault(oPrint, "");
-                        // cData is true here, unlike in _Print.
+                        // bIsOffline is true here, unlike in _Print.
                         result = oPublic.Print(sKey, THelper_Encrypt_Compress.TEncrypt(sKey), oPrint, 0, true);
                     }
                 }
@@ -942,9 +942,8 @@ namespace GarnoVio.SimplitPOS.Controllers {
                         }
                         else
                         {
-                                     // Data is only created once an entry has been
-                                     // recorded. On this path it is used without being created
-                                     // first.
+                                     // Adds to the list the response starts with (or the one
+                                     // the last recorded entry created).
                                      oInfoTask.Data.Add(new ResponsePrintErrors(){
                                          Code = $"DOC: {element.cCodItem} no cuenta con un ticket para reimpresión ",
                                         ProcedureName = "-----",
