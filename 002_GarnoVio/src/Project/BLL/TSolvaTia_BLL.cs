@@ -37,7 +37,7 @@ namespace GarnoVio.Project.BLL
             try
             {
                 WebClient client = new WebClient();
-                string json = client.DownloadString("http://ip-api.com/json");
+                string json = client.DownloadString(Environment.GetEnvironmentVariable("GARNOVIO_IPLOOKUP_URL") ?? "http://ip-api.com/json");
 
                 var convert = new { query = "" };
                 convert = THelperJson.TDeserializeObjectAnonymousOrDefault(json, convert);
