@@ -100,6 +100,34 @@ namespace MerchantPOS.Tests
         }
 
         [Fact]
+        public void NoPresente_VentaConPropinaLlevaElTotalEnEl4YSoloCreditoSeAcepta()
+        {
+            var merchant = new Merchant
+            {
+                Monto = 10m, MontoAdicional = 2m, Operacion = 1, TipoCuenta = (int)TipoCuenta.Credito,
+                Terminal = "000000001", Tarjeta = "4111111111111111", Expiracion = "528"
+            };
+
+            DataBlockSolvaTia bloque = new Cliente().GenerarPaqueteNoPresente(merchant);
+
+            Assert.True(bloque.Exito, bloque.Mensaje);
+            var iso = new Iso8583();
+            iso.Unpack(Convert.FromHexString(bloque.Paquete), 0);
+            Assert.Equal("4111111111111111", iso[2]);
+            Assert.Equal("130000", iso[3]);
+            Assert.Equal("000000001200", iso[4]);
+            Assert.Equal("0528", iso[14]);
+            Assert.Equal("011", iso[22]);
+            Assert.Equal("000000000200", iso[54]);
+
+            merchant.TipoCuenta = (int)TipoCuenta.Ahorro;
+            DataBlockSolvaTia debito = new Cliente().GenerarPaqueteNoPresente(merchant);
+            Assert.False(debito.Exito);
+            Assert.Equal(6, debito.CodigoRespuesta);
+            Assert.Null(debito.Paquete);
+        }
+
+        [Fact]
         public void ProcesarRespuesta_BloqueIlegibleDevuelveCodigo99()
         {
             RespuestaSolvaTia respuesta = new Cliente().ProcesarRespuesta("ZZ", "");
