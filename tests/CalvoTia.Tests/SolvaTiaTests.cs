@@ -22,7 +22,14 @@ namespace CalvoTia.Tests
     [Collection(ServiceFolder.Name)]
     public class SolvaTiaTests
     {
-        private static readonly string PinPad = Path.Combine(Path.GetTempPath(), "garnovio-pinpad-" + Environment.ProcessId);
+        /// <summary>MerchantPOS reads its settings once per process, so the file is written before any call.</summary>
+        static SolvaTiaTests()
+        {
+            string pinPad = Path.Combine(Path.GetTempPath(), "garnovio-pinpad-" + Environment.ProcessId);
+            PinPadStandIn.PinPad.Iniciar(pinPad);
+            File.WriteAllText(Path.Combine(AppContext.BaseDirectory, "MerchantPOS.settings.json"),
+                new JObject { ["ModeloPinPad"] = "Vx820", ["PuertoUnix"] = pinPad }.ToString());
+        }
 
         /// <summary>Answers the IP lookup (GET) and the payment host (POST, DELETE) on a free local port.</summary>
         private sealed class Host : IDisposable
@@ -76,9 +83,6 @@ namespace CalvoTia.Tests
         [Fact]
         public async Task Transact_SendsTheCardReadToTheHostAndKeepsItsApproval()
         {
-            if (!File.Exists(PinPad)) PinPadStandIn.PinPad.Iniciar(PinPad);
-            File.WriteAllText(Path.Combine(AppContext.BaseDirectory, "MerchantPOS.settings.json"),
-                new JObject { ["ModeloPinPad"] = "Vx820", ["PuertoUnix"] = PinPad }.ToString());
             using (var host = new Host("{\"success\":true,\"responsecode\":\"00\",\"approval\":\"A1B2C3\",\"authid\":\"123456\",\"amount\":\"25.00\",\"voucher\":\"V-77\"}"))
             using (var server = StartTests.NewServer())
             using (var client = Client(server))
