@@ -27,6 +27,7 @@ namespace CalvoTia.Tests
         {
             string pinPad = Path.Combine(Path.GetTempPath(), "garnovio-pinpad-" + Environment.ProcessId);
             PinPadStandIn.PinPad.Iniciar(pinPad);
+            AppDomain.CurrentDomain.ProcessExit += (sender, e) => File.Delete(pinPad);
             File.WriteAllText(Path.Combine(AppContext.BaseDirectory, "MerchantPOS.settings.json"),
                 new JObject { ["ModeloPinPad"] = "Vx820", ["PuertoUnix"] = pinPad }.ToString());
         }
