@@ -1,27 +1,25 @@
 // Stand-in for the TfhkaNet SDK (the fiscal-printer library of the printer maker; not served by any
-// registry). Plain stand-in: only the members the service calls. The port is opened for real with
-// System.IO.Ports and each command goes out as one frame (STX, command, ETX, LRC); the printer's
-// ACK answers it; the status enquiry is one ENQ byte. Nothing else of the SDK is rebuilt: the
-// printer-data and Z-report reads (S1, S2, S3, SR, Z) answer empty data.
+// registry). Plain stand-in, written from the service's calls only: the port is opened for real with
+// System.IO.Ports (its default settings) and each command the drivers send is written to it as one
+// text line. It knows no printer protocol: the printer is ready while its port is open, and the
+// printer-data and Z-report reads (counters, S3, SR, Z) answer empty data.
 using System;
 using System.IO.Ports;
-using System.Text;
 
 namespace TfhkaNet.IF
 {
     public abstract class TfhkaBase
     {
-        private const byte STX = 0x02, ETX = 0x03, ENQ = 0x05, ACK = 0x06;
         private SerialPort _port;
 
-        public bool StatusPort => _port != null && _port.IsOpen;
+        public bool IsOpen => _port != null && _port.IsOpen;
 
         public bool OpenFpCtrl(string sPort)
         {
             CloseFpCtrl();
             try
             {
-                _port = new SerialPort(sPort, 9600, Parity.Even, 8, StopBits.One) { ReadTimeout = 3000, WriteTimeout = 3000 };
+                _port = new SerialPort(sPort) { WriteTimeout = 3000, ReadTimeout = 500 };
                 _port.Open();
                 return true;
             }
@@ -40,41 +38,14 @@ namespace TfhkaNet.IF
             _port = null;
         }
 
-        /// <summary>Sends one command frame; true when the printer answers ACK.</summary>
-        public bool SendCmd(string sCmd)
+        /// <summary>Writes one command line to the port; false when the port is closed or the write fails.</summary>
+        public bool Send(string sCmd)
         {
-            if (!StatusPort)
-                return false;
-            byte[] cmd = Encoding.ASCII.GetBytes(sCmd ?? "");
-            byte[] frame = new byte[cmd.Length + 3];
-            frame[0] = STX;
-            Array.Copy(cmd, 0, frame, 1, cmd.Length);
-            frame[cmd.Length + 1] = ETX;
-            byte lrc = 0;
-            for (int i = 1; i < frame.Length - 1; i++)
-                lrc ^= frame[i];
-            frame[frame.Length - 1] = lrc;
-            try
-            {
-                _port.Write(frame, 0, frame.Length);
-                return _port.ReadByte() == ACK;
-            }
-            catch (Exception)
-            {
-                return false;
-            }
-        }
-
-        /// <summary>True when the printer on the open port answers the status enquiry (ENQ).</summary>
-        public bool CheckFPrinter()
-        {
-            if (!StatusPort)
+            if (!IsOpen)
                 return false;
             try
             {
-                _port.DiscardInBuffer();
-                _port.Write(new byte[] { ENQ }, 0, 1);
-                _port.ReadByte();
+                _port.WriteLine(sCmd ?? "");
                 return true;
             }
             catch (Exception)
@@ -83,22 +54,18 @@ namespace TfhkaNet.IF
             }
         }
 
-        /// <summary>
-        /// Sends a report command and writes the printer's answer (the bytes up to ETX) to sFile;
-        /// false when the printer does not acknowledge or answer.
-        /// </summary>
-        public bool UploadReportCmd(string sCmd, string sFile)
+        /// <summary>True while the printer's port is open.</summary>
+        public bool IsReady() => IsOpen;
+
+        /// <summary>Sends a report command and writes what the port gives back to sFile.</summary>
+        public bool SendAndKeepAnswer(string sCmd, string sFile)
         {
-            if (!SendCmd(sCmd))
+            if (!Send(sCmd))
                 return false;
             try
             {
-                var oData = new System.Collections.Generic.List<byte>();
-                int b;
-                while ((b = _port.ReadByte()) != ETX)
-                    if (b != STX)
-                        oData.Add((byte)b);
-                System.IO.File.WriteAllBytes(sFile, oData.ToArray());
+                System.Threading.Thread.Sleep(_port.ReadTimeout);
+                System.IO.File.WriteAllText(sFile, _port.ReadExisting());
                 return true;
             }
             catch (Exception)
@@ -107,28 +74,23 @@ namespace TfhkaNet.IF
             }
         }
 
-        public S1PrinterData GetS1PrinterData() => new S1PrinterData();
+        /// <summary>The printer's serial and counters (empty: no printer answers here).</summary>
+        public PrinterCounters GetCounters() => new PrinterCounters();
 
-        public TfhkaNet.IF.VE.ReportData GetZReport(int nNumZ) => new TfhkaNet.IF.VE.ReportData();
-
-        public S2PrinterData GetS2PrinterData() => new S2PrinterData();
+        public TfhkaNet.IF.VE.ReportData ReadZReport(int nNumZ) => new TfhkaNet.IF.VE.ReportData();
 
         public SRPrinterData GetSRPrinterData() => new SRPrinterData();
 
         public S3PrinterData GetS3PrinterData() => new S3PrinterData();
     }
 
-    public class S1PrinterData
+    public class PrinterCounters
     {
-        public string RegisteredMachineNumber { get; set; } = "";
-        public int LastInvoiceNumber { get; set; }
-        public int LastCreditNoteNumber { get; set; }
-        public int LastZReportNumber { get; set; }
-    }
-
-    public class S2PrinterData
-    {
-        public decimal AmountPayable { get; set; }
+        public string Serial { get; set; } = "";
+        public int LastInvoice { get; set; }
+        public int LastCreditNote { get; set; }
+        public int LastZReport { get; set; }
+        public decimal AmountDue { get; set; }
     }
 
     public class SRPrinterData

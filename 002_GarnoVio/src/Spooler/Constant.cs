@@ -12,8 +12,9 @@ namespace GarnoVio.Spooler
     {
         public const string sCultura = "en-US";
         public const string sEmpty = "";
-        public const string sPrefijo = "800";
-        public const string COMM_CLOSE_NF = "810";
+        // The non-fiscal line prefix and close are those TBase_TheFactory.FactNoFiscal sends.
+        public const string sPrefijo = "@5/000000************";
+        public const string COMM_CLOSE_NF = "@86//";
 
         // Printer states as read into Estado[PRINT].
         public const short PRINT = 1;

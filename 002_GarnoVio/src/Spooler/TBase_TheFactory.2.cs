@@ -23,7 +23,7 @@ namespace GarnoVio.Spooler
         public override bool TFSendCM(string sComando, string sTraza = "")
         {
             Traza($"Enviar: {sComando} {sTraza}", 1 == 2);
-            bool bRet = Imp != null && Imp.SendCmd(sComando);
+            bool bRet = Imp != null && Imp.Send(sComando);
             if (!bRet)
                 Traza($"Comando rechazado: {sComando}", 1 == 2);
             return bRet;
@@ -38,7 +38,7 @@ namespace GarnoVio.Spooler
                     ModeloImp = Config.sModel ?? "";
                 if (Imp == null)
                     NewImp();
-                if (!Imp.StatusPort && !Imp.OpenFpCtrl(Config.Puerto))
+                if (!Imp.IsOpen && !Imp.OpenFpCtrl(Config.Puerto))
                     InternalServerError($"No se pudo abrir el puerto {Config.Puerto} de la Impresora Fiscal", TTypeError.IF, "");
             }
             catch (Exception ex)
@@ -53,14 +53,14 @@ namespace GarnoVio.Spooler
         }
 
         /// <summary>
-        /// The printer is ready when it answers the status enquiry; otherwise there is no
+        /// The printer is ready when the SDK reports it (IsReady); otherwise there is no
         /// communication and the document is not sent.
         /// </summary>
         public override void GetEstado()
         {
             OK();
             Estado = new string[Constant.PRINT + 1];
-            if (Imp != null && Imp.CheckFPrinter())
+            if (Imp != null && Imp.IsReady())
                 Estado[Constant.PRINT] = Constant.sOK;
             else
             {
@@ -71,12 +71,12 @@ namespace GarnoVio.Spooler
 
         public override void GetSerial()
         {
-            GetSerial(() => Imp.GetS1PrinterData().RegisteredMachineNumber);
+            GetSerial(() => Imp.GetCounters().Serial);
         }
 
         public override void GetNumeroZ()
         {
-            GetNumeroZ(() => Imp.GetS1PrinterData().LastZReportNumber.ToString());
+            GetNumeroZ(() => Imp.GetCounters().LastZReport.ToString());
         }
 
         public override void GetNumeroF(string sTipoFact)
@@ -84,8 +84,8 @@ namespace GarnoVio.Spooler
             OK();
             try
             {
-                var oS1 = Imp.GetS1PrinterData();
-                NumeroF = (sTipoFact == "B" ? oS1.LastCreditNoteNumber : oS1.LastInvoiceNumber).ToString();
+                var oS1 = Imp.GetCounters();
+                NumeroF = (sTipoFact == "B" ? oS1.LastCreditNote : oS1.LastInvoice).ToString();
             }
             catch (Exception ex)
             {
@@ -102,15 +102,15 @@ namespace GarnoVio.Spooler
 
         public override void GetPagDoc()
         {
-            GetPagDoc(() => Imp.GetS2PrinterData().AmountPayable.ToString(CultureInfo.InvariantCulture));
+            GetPagDoc(() => Imp.GetCounters().AmountDue.ToString(CultureInfo.InvariantCulture));
         }
 
         /// <summary>
-        /// Sends Fact as one fiscal document: the client lines, one line per item (tax mark, price
-        /// with 8+2 digits, quantity with 5+3 digits, description cut to the model's item width),
-        /// then "101", which pays the whole amount and closes the document. A return (TipoFac "B")
-        /// names the invoice it returns and marks its items as returns. Then the document number is
-        /// read back.
+        /// Sends Fact as one fiscal document: the client's id and name (a return also names the
+        /// invoice it returns), one line per item (tax rate, price, quantity, description cut to the
+        /// model's item width), then the close; then the document number is read back. The maker's
+        /// command texts are not in the first commit, so each command is a placeholder in the
+        /// notation of TBase_TheFactory.cs ("&lt;cmd-...&gt;") followed by its data.
         /// </summary>
         public override void PrintDoc()
         {
@@ -119,27 +119,28 @@ namespace GarnoVio.Spooler
             {
                 bool bDevol = Fact.TipoFac == "B";
                 if (!string.IsNullOrEmpty(Fact.ID3))
-                    TFSendCM("iR*" + Fact.ID3);
+                    TFSendCM("<cmd-rif>" + Fact.ID3);
                 if (!string.IsNullOrEmpty(Fact.Descrip))
-                    TFSendCM("iS*" + Fact.Descrip);
+                    TFSendCM("<cmd-cliente>" + Fact.Descrip);
                 if (bDevol && !string.IsNullOrEmpty(Fact.NumeroR))
-                    TFSendCM("iF*" + Fact.NumeroR);
+                    TFSendCM("<cmd-factura-afectada>" + Fact.NumeroR);
                 foreach (var oItem in Fact.ITEMFAC)
                 {
                     string sDesc = oItem.Descrip1 ?? "";
                     if (MaxIF != null && MaxIF.Item > 0 && sDesc.Length > MaxIF.Item)
                         sDesc = sDesc.Substring(0, MaxIF.Item);
-                    string sLinea = TaxMark(oItem, bDevol)
-                        + ((long)Math.Round(oItem.Precio * 100m)).ToString("D10")
-                        + ((long)Math.Round(oItem.Cantidad * 1000m)).ToString("D8")
-                        + sDesc;
+                    string sLinea = (bDevol ? "<cmd-item-devolucion>" : "<cmd-item>") + string.Join("/",
+                        oItem.EsExento == 1 ? 0 : oItem.TipoIVA,
+                        oItem.Precio.ToString(CultureInfo.InvariantCulture),
+                        oItem.Cantidad.ToString(CultureInfo.InvariantCulture),
+                        sDesc);
                     if (!TFSendCM(sLinea))
                     {
                         InternalServerError($"La Impresora Fiscal rechazo el item {oItem.CodItem}", TTypeError.IF, "");
                         return;
                     }
                 }
-                if (!TFSendCM("101"))
+                if (!TFSendCM("<cmd-cerrar-doc>"))
                 {
                     InternalServerError("La Impresora Fiscal no cerro el documento", TTypeError.IF, "");
                     return;
@@ -154,13 +155,13 @@ namespace GarnoVio.Spooler
 
         public void PrintReporteX()
         {
-            PrintReporteX(() => TFSendCM("I0X"));
+            PrintReporteX(() => TFSendCM("<cmd-reporte-x>"));
         }
 
         /// <summary>Prints the Z report; a number reprints that Z report.</summary>
         public void PrintReporteZ(int nNumZ = 0)
         {
-            PrintReporteZ(() => TFSendCM(nNumZ == 0 ? "I0Z" : "I3Z" + nNumZ.ToString("D6") + nNumZ.ToString("D6")));
+            PrintReporteZ(() => TFSendCM(nNumZ == 0 ? "<cmd-reporte-z>" : "<cmd-reimprimir-z>" + nNumZ));
         }
 
         /// <summary>The model and the number of the last Z report.</summary>
@@ -171,7 +172,7 @@ namespace GarnoVio.Spooler
             if (IsOK)
             {
                 oRet.Modelo = ModeloImp;
-                oRet.DailyClosureCounter = Imp.GetS1PrinterData().LastZReportNumber;
+                oRet.DailyClosureCounter = Imp.GetCounters().LastZReport;
             }
             oRet.Info.InfoEstatus(Error, Mensaje, StatusCode);
             return oRet;
@@ -184,7 +185,7 @@ namespace GarnoVio.Spooler
             Validador(1);
             if (!IsOK)
                 return oRet;
-            var oZ = Imp.GetZReport(nNumZ);
+            var oZ = Imp.ReadZReport(nNumZ);
             oRet.NumberOfLastZReport = oZ.NumberOfLastZReport;
             oRet.ZReportDate = oZ.ZReportDate;
             oRet.NumberOfLastInvoice = oZ.NumberOfLastInvoice;
@@ -223,7 +224,7 @@ namespace GarnoVio.Spooler
             Validador(1);
             if (IsOK)
                 for (int n = nDesde; n <= nHasta; n++)
-                    oRet.Add(Imp.GetZReport(n));
+                    oRet.Add(Imp.ReadZReport(n));
             return oRet;
         }
 
@@ -231,15 +232,8 @@ namespace GarnoVio.Spooler
         public void U4FC(string sCmd, string sFile)
         {
             Validador(1);
-            if (IsOK && !Imp.UploadReportCmd(sCmd, sFile))
+            if (IsOK && !Imp.SendAndKeepAnswer(sCmd, sFile))
                 InternalServerError($"La Impresora Fiscal no respondio al comando {sCmd}", TTypeError.IF, "");
-        }
-
-        /// <summary>Exempt items and tax rates 1 to 3; returns carry the same rate after a "d".</summary>
-        private static string TaxMark(SAITEMFAC oItem, bool bDevol)
-        {
-            int nTasa = oItem.EsExento == 1 ? 0 : Math.Max(0, Math.Min(3, oItem.TipoIVA));
-            return bDevol ? "d" + nTasa : (new[] { " ", "!", "\"", "#" })[nTasa];
         }
     }
 }

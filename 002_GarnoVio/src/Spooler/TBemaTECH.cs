@@ -1,8 +1,6 @@
 using System;
-using System.Collections.Generic;
+using System.Globalization;
 using System.IO.Ports;
-using System.Text;
-using System.Threading;
 using GarnoVio.Package;
 using GarnoVio.Package.DTO;
 using GarnoVio.Spooler.DTO;
@@ -12,54 +10,33 @@ namespace GarnoVio.Spooler
     /// <summary>
     /// Bematech fiscal printer (Config.Fabricante 2), which TPublic picks for documents, non-fiscal
     /// tickets, X and Z reports and the annulment of the last invoice. The first commit holds no
-    /// driver and names no Bematech library, so this one talks to the printer on its serial port:
-    /// each command goes out as one frame (STX, length, ESC, command number, fields, checksum)
-    /// and the printer's ACK answers it.
+    /// driver and names no Bematech library, so this one writes its commands to the printer's
+    /// serial port (System.IO.Ports), one text line each. The maker's command texts are not in the
+    /// first commit either: each command is a placeholder in the notation of TBase_TheFactory.cs
+    /// ("&lt;cmd-...&gt;") followed by its data; non-fiscal lines go through TBase_IF.FactNoFiscal.
     /// </summary>
     public class TBemaTECH : TBase_IF
     {
-        private const byte STX = 0x02, ESC = 0x1B, ACK = 0x06;
-        private const int CMD_ABRE_CUPOM = 0, CMD_REDUCAO_Z = 5, CMD_LEITURA_X = 6, CMD_VENDE_ITEM = 9,
-            CMD_CANCELA_CUPOM = 14, CMD_RELATORIO_GERENCIAL = 20, CMD_FECHA_RELATORIO = 21,
-            CMD_INICIA_FECHAMENTO = 32, CMD_TERMINA_FECHAMENTO = 34, CMD_FORMA_PAGAMENTO = 72;
-
         private SerialPort _oPort;
 
         public TBemaTECH(string sPais) : base(sPais) { PaisInterno = sPais; }
         public TBemaTECH(string sPais, TConf oConfig) : base(sPais, oConfig) { PaisInterno = sPais; }
         public TBemaTECH(string sPais, TConf oConfig, SAFACT oFact) : base(sPais, oConfig, oFact) { PaisInterno = sPais; }
 
-        /// <summary>Sends one command: its number, then its fields separated by '|'.</summary>
+        /// <summary>Writes one command line to the port; false when the port is closed or the write fails.</summary>
         public override bool TFSendCM(string sComando, string sTraza = "")
-        {
-            var aParts = (sComando ?? "").Split('|');
-            return SendCmd(Convert.ToInt32(aParts[0]), aParts.Length > 1 ? string.Join("", aParts, 1, aParts.Length - 1) : "");
-        }
-
-        private bool SendCmd(int nComando, string sCampos)
         {
             if (_oPort == null || !_oPort.IsOpen)
                 return false;
-            var oBody = new List<byte> { ESC, (byte)nComando };
-            oBody.AddRange(Encoding.ASCII.GetBytes(sCampos ?? ""));
-            int nSum = 0;
-            foreach (byte b in oBody)
-                nSum += b;
-            int nLen = oBody.Count + 2;
-            var oFrame = new List<byte> { STX, (byte)(nLen & 0xFF), (byte)(nLen >> 8) };
-            oFrame.AddRange(oBody);
-            oFrame.Add((byte)(nSum & 0xFF));
-            oFrame.Add((byte)((nSum >> 8) & 0xFF));
             try
             {
-                _oPort.Write(oFrame.ToArray(), 0, oFrame.Count);
-                bool bOk = _oPort.ReadByte() == ACK;
-                Traza($"Comando {nComando}: {(bOk ? "OK" : "rechazado")}", 1 == 2);
-                return bOk;
+                _oPort.WriteLine(sComando ?? "");
+                Traza($"Enviar: {sComando} {sTraza}", 1 == 2);
+                return true;
             }
             catch (Exception ex)
             {
-                Traza($"Comando {nComando}: {ex.Message}", 1 == 2);
+                Traza($"Comando rechazado: {sComando}: {ex.Message}", 1 == 2);
                 return false;
             }
         }
@@ -71,7 +48,7 @@ namespace GarnoVio.Spooler
             {
                 if (_oPort == null || !_oPort.IsOpen)
                 {
-                    _oPort = new SerialPort(Config.Puerto, 9600, Parity.None, 8, StopBits.One) { ReadTimeout = 3000, WriteTimeout = 3000 };
+                    _oPort = new SerialPort(Config.Puerto) { WriteTimeout = 3000 };
                     _oPort.Open();
                 }
             }
@@ -123,62 +100,40 @@ namespace GarnoVio.Spooler
         public override void GetPagDoc() => OK();
 
         /// <summary>
-        /// Opens the receipt with the client's id, sells each item (code, description, tax rate,
-        /// quantity, price), pays the total and closes it; a refused step cancels the receipt.
+        /// Sends Fact as one fiscal document: the client's id, one line per item (code, tax rate,
+        /// price, quantity, description), then the close.
         /// </summary>
         public override void PrintDoc()
         {
             OK();
-            try
+            if (!TFSendCM("<cmd-abrir-doc>" + Fact.ID3))
             {
-                if (!TFSendCM($"{CMD_ABRE_CUPOM}|{Fact.ID3}"))
-                    throw new Exception("La Impresora Fiscal no abrio el cupon");
-                foreach (var oItem in Fact.ITEMFAC)
+                InternalServerError("La Impresora Fiscal no abrio el documento", TTypeError.IF, "");
+                return;
+            }
+            foreach (var oItem in Fact.ITEMFAC)
+            {
+                string sLinea = "<cmd-item>" + string.Join("/", oItem.CodItem,
+                    oItem.EsExento == 1 ? 0 : oItem.TipoIVA,
+                    oItem.Precio.ToString(CultureInfo.InvariantCulture),
+                    oItem.Cantidad.ToString(CultureInfo.InvariantCulture),
+                    oItem.Descrip1);
+                if (!TFSendCM(sLinea))
                 {
-                    string sTasa = oItem.EsExento == 1 ? "II" : oItem.TipoIVA.ToString("00");
-                    string sCampos = string.Concat(
-                        (oItem.CodItem ?? "").PadRight(13).Substring(0, 13),
-                        (oItem.Descrip1 ?? "").PadRight(29).Substring(0, 29),
-                        sTasa,
-                        ((long)Math.Round(oItem.Cantidad * 1000m)).ToString("D7"),
-                        ((long)Math.Round(oItem.Precio * 100m)).ToString("D8"),
-                        "00000000");
-                    if (!TFSendCM($"{CMD_VENDE_ITEM}|{sCampos}"))
-                        throw new Exception($"La Impresora Fiscal rechazo el item {oItem.CodItem}");
+                    InternalServerError($"La Impresora Fiscal rechazo el item {oItem.CodItem}", TTypeError.IF, "");
+                    return;
                 }
-                string sTotal = ((long)Math.Round(Fact.MtoTotal * 100m)).ToString("D14");
-                if (!TFSendCM($"{CMD_INICIA_FECHAMENTO}|A0000") || !TFSendCM($"{CMD_FORMA_PAGAMENTO}|01{sTotal}") || !TFSendCM($"{CMD_TERMINA_FECHAMENTO}|"))
-                    throw new Exception("La Impresora Fiscal no cerro el cupon");
             }
-            catch (Exception ex)
-            {
-                TFSendCM($"{CMD_CANCELA_CUPOM}|");
-                InternalServerError(ex.Message, TTypeError.IF, "");
-            }
+            if (!TFSendCM("<cmd-cerrar-doc>"))
+                InternalServerError("La Impresora Fiscal no cerro el documento", TTypeError.IF, "");
         }
 
-        /// <summary>Prints the ticket's lines as a management report; 0 when every line went out.</summary>
+        /// <summary>Prints the ticket's lines as one non-fiscal document; 0 when it went out.</summary>
         public int PrintNoFiscal(string sTicket)
         {
-            OK();
             try
             {
-                Validador(1);
-                if (!IsOK)
-                    return Error;
-                foreach (string sLinea in (sTicket ?? "").Split('\n'))
-                {
-                    if (!TFSendCM($"{CMD_RELATORIO_GERENCIAL}|{sLinea.TrimEnd('\r')}"))
-                    {
-                        InternalServerError("La Impresora Fiscal rechazo la linea", TTypeError.IF, "");
-                        break;
-                    }
-                }
-                TFSendCM($"{CMD_FECHA_RELATORIO}|");
-            }
-            catch (Exception ex)
-            {
-                InternalServerError(ex.Message, TTypeError.IF, "");
+                FactNoFiscal((sTicket ?? "").Replace("\r", "").Split('\n'));
             }
             finally
             {
@@ -189,22 +144,23 @@ namespace GarnoVio.Spooler
 
         public void PrintReporteX()
         {
-            PrintReporteX(() => TFSendCM($"{CMD_LEITURA_X}|"));
+            PrintReporteX(() => TFSendCM("<cmd-reporte-x>"));
             ClosePort();
         }
 
+        /// <summary>Prints the Z report; a number reprints that Z report.</summary>
         public void PrintReporteZ(int nNumZ = 0)
         {
-            PrintReporteZ(() => TFSendCM($"{CMD_REDUCAO_Z}|"));
+            PrintReporteZ(() => TFSendCM(nNumZ == 0 ? "<cmd-reporte-z>" : "<cmd-reimprimir-z>" + nNumZ));
             ClosePort();
         }
 
-        /// <summary>Cancels the last receipt.</summary>
+        /// <summary>Annuls the last invoice.</summary>
         public void AnularUltFact()
         {
             OK();
             Validador(1);
-            if (IsOK && !TFSendCM($"{CMD_CANCELA_CUPOM}|"))
+            if (IsOK && !TFSendCM("<cmd-anular>"))
                 InternalServerError("La Impresora Fiscal no anulo la ultima factura", TTypeError.IF, "");
             ClosePort();
         }
