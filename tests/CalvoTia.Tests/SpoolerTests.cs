@@ -1,0 +1,154 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Text;
+using System.Threading.Tasks;
+using GarnoVio.Package.SQLite;
+using GarnoVio.PerPelvavexPos.Model;
+using GarnoVio.Spooler;
+using GarnoVio.Spooler.DTO;
+using Microsoft.AspNetCore.TestHost;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace CalvoTia.Tests
+{
+    /// <summary>
+    /// The spooler jobs of api/Spooler and the TPublic rules they rest on: the fiscal printer is chosen by
+    /// Config.Fabricante and Config.Pais (the TConfig_Spooler row of BD/SimplitPOS.s3db), its driver writes
+    /// to the configured port (here a pseudo-terminal), and the print queue lives in BD/PRINTER.s3db.
+    /// </summary>
+    [Collection(ServiceFolder.Name)]
+    public class SpoolerTests
+    {
+        private static HttpClient Client(TestServer server)
+        {
+            var client = server.CreateClient();
+            client.DefaultRequestHeaders.TryAddWithoutValidation("Authorization", "bc " + Convert.ToBase64String(Encoding.UTF8.GetBytes("101:x")));
+            return client;
+        }
+
+        /// <summary>Stores the printer configuration as the config job does and drops the TheFactory handles left open.</summary>
+        private static void SetPrinter(int fabricante, string pais, string puerto)
+        {
+            ServiceFolder.Prepare();
+            var db = new TDBMSQLite();
+            db.DropTableAndCreateTable<TblConfigSpooler>(global::GarnoVio.SimplitPOS.TFuncSP._sBD, false);
+            db.Insert(global::GarnoVio.SimplitPOS.TFuncSP._sBD, new TblConfigSpooler { JsonConfig = JsonConvert.SerializeObject(new TConf { Fabricante = fabricante, Pais = pais, Puerto = puerto }) }, false);
+            Assert.Equal(0, db.Error);
+            global::GarnoVio.Spooler.VE.THelperTF.InitImpTF();
+            global::GarnoVio.Spooler.DO.THelperTF.InitImpTF();
+            global::GarnoVio.Spooler.PA.THelperTF.InitImpTF();
+        }
+
+        private static async Task<JObject> Answer(HttpResponseMessage response) => JObject.Parse(await response.Content.ReadAsStringAsync());
+
+        [Fact]
+        public async Task GetRePrintZ_SendsTheReprintOfThatZReportToThePrinter()
+        {
+            using (var port = new PrinterPort())
+            using (var server = StartTests.NewServer())
+            using (var client = Client(server))
+            {
+                SetPrinter(2, "VE", port.Path);
+
+                var response = await client.GetAsync("/api/Spooler/GetRePrintZ/7");
+
+                Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+                Assert.Contains("<cmd-reimprimir-z>7", port.Written("<cmd-reimprimir-z>7"));
+            }
+        }
+
+        [Fact]
+        public async Task PostAnularUltFact_SendsTheAnnulmentToThePrinter()
+        {
+            using (var port = new PrinterPort())
+            using (var server = StartTests.NewServer())
+            using (var client = Client(server))
+            {
+                SetPrinter(2, "VE", port.Path);
+
+                var response = await client.PostAsync("/api/Spooler/PostAnularUltFact", null);
+
+                Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+                Assert.Contains("<cmd-anular>", port.Written("<cmd-anular>"));
+            }
+        }
+
+        [Fact]
+        public async Task PostLimpiarCola_EmptiesThePrintQueueOfPrinterS3db()
+        {
+            var bd = new TDBMSQLite();
+            bd.CreateTable<TFact_Temp>(THelperSpooler._sBD, (byte)SQLite_BDPath.BD_Printer);
+            bd.CreateTable<TFact_En_Cola>(THelperSpooler._sBD, (byte)SQLite_BDPath.BD_Printer);
+            bd.Insert(THelperSpooler._sBD, new TFact_Temp { NumeroD = "F1", TipoFac = "A", CodSucu = "00001", Json = "{}" }, (byte)SQLite_BDPath.BD_Printer);
+            bd.Insert(THelperSpooler._sBD, new TFact_En_Cola { NumeroD = "F2", TipoFac = "A", CodSucu = "00001", Json = "{}" }, (byte)SQLite_BDPath.BD_Printer);
+            Assert.Equal(0, bd.Error);
+            Assert.Contains(bd.GetList<TFact_En_Cola>(THelperSpooler._sBD, (byte)SQLite_BDPath.BD_Printer), x => x.NumeroD == "F2");
+
+            using (var server = StartTests.NewServer())
+            using (var client = Client(server))
+            {
+                var response = await client.PostAsync("/api/Spooler/PostLimpiarCola", null);
+                Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+            }
+
+            Assert.Empty(bd.GetList<TFact_Temp>(THelperSpooler._sBD, (byte)SQLite_BDPath.BD_Printer));
+            Assert.Empty(bd.GetList<TFact_En_Cola>(THelperSpooler._sBD, (byte)SQLite_BDPath.BD_Printer));
+        }
+
+        [Fact]
+        public void PrintReporteX_PicksTheDriverByMakerAndCountry()
+        {
+            using (var port = new PrinterPort())
+            {
+                SetPrinter(0, "DO", port.Path);
+                Assert.True(new TPublic().PrintReporteX().IsOK);
+                Assert.NotNull(global::GarnoVio.Spooler.DO.THelperTF.ImpTF);
+                Assert.Null(global::GarnoVio.Spooler.VE.THelperTF.ImpTF);
+
+                SetPrinter(0, "VE", port.Path);
+                Assert.True(new TPublic().PrintReporteX().IsOK);
+                Assert.NotNull(global::GarnoVio.Spooler.VE.THelperTF.ImpTF);
+
+                // Any other country goes to the Panamá driver, which serves only its own.
+                SetPrinter(0, "PA", port.Path);
+                Assert.True(new TPublic().PrintReporteX().IsOK);
+                Assert.NotNull(global::GarnoVio.Spooler.PA.THelperTF.ImpTF);
+                SetPrinter(0, "CO", port.Path);
+                var refused = new TPublic().PrintReporteX();
+                Assert.False(refused.IsOK);
+                Assert.Equal(Msg.sERRVALPAISSP, refused.Mensaje);
+
+                // Bematech takes the port itself; an unknown maker prints nothing.
+                SetPrinter(2, "CO", port.Path);
+                Assert.True(new TPublic().PrintReporteX().IsOK);
+                Assert.Null(global::GarnoVio.Spooler.PA.THelperTF.ImpTF);
+                SetPrinter(9, "VE", port.Path);
+                Assert.True(new TPublic().PrintReporteX().IsOK);
+
+                var written = port.Written();
+                Assert.Equal(4, written.Split("<cmd-reporte-x>").Length - 1);
+            }
+        }
+
+        [Fact]
+        public async Task GetRePrintZ_ErrorPaths_UnknownMakerAndPortUnavailable()
+        {
+            using (var server = StartTests.NewServer())
+            using (var client = Client(server))
+            {
+                SetPrinter(9, "VE", "/dev/null");
+                var unknown = await Answer(await client.GetAsync("/api/Spooler/GetRePrintZ/7"));
+                Assert.Equal(global::GarnoVio.SimplitPOS.Error.TError.AA000001_FABRICANTE_IMPRESORA_INCORRECTO.TMessage(), unknown.Value<string>("message"));
+
+                SetPrinter(2, "VE", "/dev/no-such-port");
+                var response = await client.GetAsync("/api/Spooler/GetRePrintZ/7");
+                Assert.NotEqual(HttpStatusCode.OK, response.StatusCode);
+                Assert.StartsWith("No se pudo abrir el puerto /dev/no-such-port", (await Answer(response)).Value<string>("message"));
+            }
+        }
+    }
+}
