@@ -62,6 +62,26 @@ namespace CalvoTia.Tests
         }
 
         [Fact]
+        public async Task PostPrint_RefusesADocumentWithoutConnectionConfigInvoiceOrItems()
+        {
+            using (var server = StartTests.NewServer())
+            using (var client = Client(server))
+            {
+                async Task<string> Print(string body)
+                {
+                    var response = await client.PostAsync("/api/Spooler/PostPrint", new StringContent(body, Encoding.UTF8, "application/json"));
+                    Assert.Equal(HttpStatusCode.InternalServerError, response.StatusCode);
+                    return (await Answer(response)).Value<string>("message");
+                }
+
+                Assert.Equal("No se ha establecido la Conexión con el SAINT", await Print("{\"Key\":\"K1\"}"));
+                Assert.Equal("No se ha especificado los datos de Configuración de la Impr. Fiscal", await Print("{\"Key\":\"K1\",\"Conex_SAINT\":\"x\"}"));
+                Assert.Equal("No se ha especificado la Factura a la cual se le aplicará este movimiento", await Print("{\"Key\":\"K1\",\"Conex_SAINT\":\"x\",\"Config\":{}}"));
+                Assert.Equal("No se ha especificado los items de la factura", await Print("{\"Key\":\"K1\",\"Conex_SAINT\":\"x\",\"Config\":{},\"Fact\":{\"NumeroD\":\"F1\"}}"));
+            }
+        }
+
+        [Fact]
         public async Task PostAnularUltFact_SendsTheAnnulmentToThePrinter()
         {
             using (var port = new PrinterPort())
