@@ -45,6 +45,7 @@ namespace CalvoTia.Tests
             ServiceFolder.Exec("SimplitPOS.s3db", "insert into TConexDB_DTO(Server, DB, User, Pass, isSQLServer) values (?, ?, ?, ?, 1)", "127.0.0.1," + ErpPort, "POS", "sa", "x");
             TFuncSP.ConexBD = null;
             Directory.CreateDirectory(Path.Combine(AppContext.BaseDirectory, "Configuracion"));
+            Directory.CreateDirectory(Path.Combine(AppContext.BaseDirectory, "Logs"));
             var client = server.CreateClient();
             client.DefaultRequestHeaders.TryAddWithoutValidation("Authorization", "bc " + Convert.ToBase64String(Encoding.UTF8.GetBytes(Key + ":x")));
             return client;
@@ -162,6 +163,58 @@ namespace CalvoTia.Tests
                 await AssertErpError(client, HttpMethod.Post, "/api/Offline/Insertar_Offline", Handshake, Json(new { }));
                 await AssertErpError(client, HttpMethod.Post, "/api/Offline/login", "PostLogin: ",
                     new FormUrlEncodedContent(new[] { KeyValuePair("user", "ana"), KeyValuePair("password", "x") }));
+            }
+        }
+
+        [Fact]
+        public async Task Scales_KeepTheirSettingsAndOpenTheConfiguredPort()
+        {
+            using (var server = StartTests.NewServer())
+            using (var client = Client(server))
+            {
+                var config = new { codBal = "B1", parity = "Even", stopBit = "One", baudRate = 2400, port = "/dev/ttyNOSCALE", dataBit = 7, sendCommand = "W/r" };
+                Assert.Equal(HttpStatusCode.OK, (await Send(client, HttpMethod.Post, "/api/ConfigScales", Json(config))).Item1);
+                var current = JObject.Parse((await Send(client, HttpMethod.Get, "/api/ConfigScales")).Item2)["currentConfig"];
+                Assert.Equal("B1", current.Value<string>("codBal"));
+                Assert.Equal("W\r", current.Value<string>("sendCommand"));
+                await AssertErpError(client, HttpMethod.Post, "/api/ConfigScales", "Balance model is null or empty", Json(new { port = "x" }));
+
+                var assets = Directory.CreateDirectory(Path.Combine(AppContext.BaseDirectory, "assets")).FullName;
+                File.Delete(Path.Combine(assets, "ScaleConfig.json"));
+                await AssertErpError(client, HttpMethod.Get, "/api/Scales/Weight", "the scale configuration is not found");
+                File.WriteAllText(Path.Combine(assets, "ScaleConfig.json"), "{\"Port\":\"/dev/ttyNOSCALE\",\"BaudRate\":2400,\"DataBit\":8,\"StopBit\":\"One\",\"Parity\":\"None\",\"SendCommand\":\"W\"}");
+                await AssertErpError(client, HttpMethod.Get, "/api/Scales/Weight", "the scale port is disconnected");
+            }
+        }
+
+        [Fact]
+        public async Task ErpJobs_ConfigCashClosePaymentsAndLookups_AnswerTheirBllError()
+        {
+            using (var server = StartTests.NewServer())
+            using (var client = Client(server))
+            {
+                await AssertErpError(client, HttpMethod.Get, "/api/ConfigCorrelative", "Error ejecutando el comando en la base de datos.");
+                await AssertErpError(client, HttpMethod.Post, "/api/CloseExpress/Online", "Cadena de conexion invalida: A connection was successfully established", Json(new { seller = "1" }));
+                await AssertErpError(client, HttpMethod.Post, "/api/Offline/PublishMasterSP", "dt_GetMasterPublish: A connection", Json(new { }));
+                await AssertErpError(client, HttpMethod.Post, "/api/Zelle", "unique id sp is null or empty", Json(new { amount = 5 }));
+                await AssertErpError(client, HttpMethod.Get, "/api/Sitef/Bank", "Error en los datos del pago SiTef.");
+                await AssertErpError(client, HttpMethod.Get, "/api/SalesBook/SalesBook/DateStart/2024-01-01/DateEnd/2024-01-31", "Cadena de conexion invalida");
+                Assert.Equal(HttpStatusCode.NotFound, (await Send(client, HttpMethod.Get, "/api/Format")).Item1);
+                Assert.Equal(HttpStatusCode.NotFound, (await Send(client, HttpMethod.Get, "/api/NotificationTG/Users")).Item1);
+            }
+        }
+
+        [Fact]
+        public async Task NotificationGoalsAndFingerprintReader_AnswerWithoutErpOrDevice()
+        {
+            using (var server = StartTests.NewServer())
+            using (var client = Client(server))
+            {
+                var goals = JArray.Parse((await Send(client, HttpMethod.Get, "/api/NotificationTG/TypeGoals")).Item2);
+                Assert.Equal(Enumerable.Range(1, 6), goals.Select(g => g.Value<int>("id")));
+                Assert.Equal("Meta por vendedor", goals[4].Value<string>("name"));
+
+                await AssertErpError(client, HttpMethod.Get, "/api/FingerprintCap/Validate", "No hay conexión con el lector de huellas");
             }
         }
 

@@ -80,7 +80,7 @@ namespace GarnoVio.Project.BLL
             {
                 _oResp = new TInfo_Anonymous_DTO();
                 // The file is looked up under the assets folder of the application base directory.
-                string fileConfig = string.Concat(AppDomain.CurrentDomain.BaseDirectory, "\\assets\\ScaleConfig.json");
+                string fileConfig = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "assets", "ScaleConfig.json");
 
                 TScaleConfig_DTO oScaleConfigDTO = new TScaleConfig_DTO();
                 
