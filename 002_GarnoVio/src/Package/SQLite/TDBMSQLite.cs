@@ -253,7 +253,7 @@ namespace GarnoVio.Package.SQLite
                 throw new Exception("El nombre de la DB está vacía");
             }
 
-            // With the default directory, the name is uppercased and given the extension for oExt.
+            // With the default directory, a bare name is uppercased and given the extension for oExt.
             // For example, "ventas" with a base of "C:\app\" resolves to "C:\app\VENTAS" followed
             // by that extension. Otherwise sBd is used exactly as given, as a full or relative
             // path, with no extension added.
