@@ -100,9 +100,10 @@ namespace CalvoTia.Tests
         [InlineData("GET", "/api/FreeForm/Printers", 500, "Error al consultar las impresoras almacenadas")]
         [InlineData("POST", "/api/Printer/Print", 500, "System.Drawing.Printing")]
         [InlineData("GET", "/api/Version", 200, "\"statusCode\":9999")]
+        [InlineData("POST", "/api/Spooler/Reprint", 200, "[]", "[{\"idDoc\":\"F1\",\"docType\":\"A\"}]")]
         [InlineData("POST", "/api/ImpFormaLibre/PostFL?sServidor=db1&sBDatos=POS&sUsuario=sa&sTipoFact=A&sNumeroD=1", 500, "\"code\":1004")]
         [InlineData("POST", "/api/ImpFormaLibre/PostFL?sServidor=db1&sBDatos=POS&sUsuario=sa&sClave=x&sTipoFact=A&sNumeroD=1&sFormatName=FAC", 500, "\"code\":1001")]
-        public async Task DeviceJob_TakesItsOwnErrorPathWithoutTheDevice(string verb, string url, int status, string message)
+        public async Task DeviceJob_TakesItsOwnErrorPathWithoutTheDevice(string verb, string url, int status, string message, string body = "{}")
         {
             SimplitErpJobsTests.ConfigureServer(SimplitErpJobsTests.Pipe);
             using (var server = StartTests.NewServer())
@@ -110,7 +111,7 @@ namespace CalvoTia.Tests
             {
                 var request = new HttpRequestMessage(new HttpMethod(verb), url);
                 if (verb != "GET")
-                    request.Content = Json("{}");
+                    request.Content = Json(body);
                 var response = await client.SendAsync(request);
                 Assert.Equal(status, (int)response.StatusCode);
                 Assert.Contains(message, await response.Content.ReadAsStringAsync());

@@ -65,6 +65,8 @@ namespace GarnoVio.SimplitPOS.Model
             public string ProcedureName { get; set; }
             public int Line { get; set; }
             public int Number { get; set; }
+            // Its own key beside "message" in the camel-cased JSON answer.
+            [Newtonsoft.Json.JsonProperty("Message")]
             public string Message { get; set; }
             public int cTipoMensaje { get; set; }
             public bool bIsAutodestruible { get; set; }
