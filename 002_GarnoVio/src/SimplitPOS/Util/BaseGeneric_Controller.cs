@@ -103,10 +103,7 @@ namespace GarnoVio.SimplitPOS.Util
                 case (int)HttpStatusCode.NotModified:
                     return new StatusCodeResult(304);
                 default:
-                    // The default branch takes the status from obj.StatusCode, not
-                    // obj.Info.StatusCode, so the two must agree or the switch and the response
-                    // status can differ.
-                    return StatusCode((int)obj.StatusCode, new TAuxErrMess_DTO(obj.Error, obj.Mensaje));
+                    return StatusCode((int)obj.Info.StatusCode, new TAuxErrMess_DTO(obj.Info.Error, obj.Info.Mensaje));
             }
         }
         protected virtual IActionResult ReturnHttpI<T, U>(TListGeneric_DTO<T, U> obj)
@@ -120,9 +117,7 @@ namespace GarnoVio.SimplitPOS.Util
                 case (int)HttpStatusCode.NotFound:
                     return NotFound(new TAuxErrMess_DTO(obj.Error, obj.Mensaje));
                 default:
-                    // As in the single-object overload, the default status comes from
-                    // obj.StatusCode rather than the Info value used by the switch.
-                    return StatusCode((int)obj.StatusCode, new TAuxErrMess_DTO(obj.Error, obj.Mensaje));
+                    return StatusCode((int)obj.Info.StatusCode, new TAuxErrMess_DTO(obj.Info.Error, obj.Info.Mensaje));
             }
         }
         protected virtual IActionResult ReturnHttpDataSet<T, U>(TClassGeneric_DTO<T, U> obj)
