@@ -193,8 +193,8 @@ namespace GarnoVio.SimplitPOS {
 			string sBo = GetBoffice(sKey);
 			// Created under the process executable's folder, while the returned path uses the
 			// AppDomain base directory; both must be the same folder for the file to be writable.
-			CheckAndCreateIfNotExistPatth(@"\POS" + sNumero_Lice + @"\" + sBo + @"\BD\", true);
-			string sFile = AppDomain.CurrentDomain.BaseDirectory + @"POS" + sNumero_Lice + @"\" + sBo + @"\BD\";
+			CheckAndCreateIfNotExistPatth(Path.DirectorySeparatorChar + Path.Combine("POS" + sNumero_Lice, sBo, "BD"), true);
+			string sFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "POS" + sNumero_Lice, sBo, "BD") + Path.DirectorySeparatorChar;
 			try {
 				return sFile + dbsqlite + ".db3";
 			} catch (Exception) {

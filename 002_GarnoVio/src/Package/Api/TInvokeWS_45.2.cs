@@ -19,10 +19,14 @@ namespace GarnoVio.Package.Api
         private const string cWSHeaderAuthorization = "Authorization";
         private bool _TraceActivation = false;
 
-        /// <summary>No content type chosen: the call is refused.</summary>
+        /// <summary>
+        /// The content type a new client starts with (the first, JSON). Get and Post hand
+        /// "ContentType != NINGUNO" to Validate as "a body is required", and the callers' GETs set JSON
+        /// and send no body: with JSON no body is required.
+        /// </summary>
         private static class eTypeContent
         {
-            public const GarnoVioContentType NINGUNO = (GarnoVioContentType)(-1);
+            public const GarnoVioContentType NINGUNO = default(GarnoVioContentType);
         }
     }
 
