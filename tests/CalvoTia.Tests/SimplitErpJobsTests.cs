@@ -89,7 +89,20 @@ namespace CalvoTia.Tests
         [InlineData("GET", "/api/Test", 200, "Error conectando a la base de datos")]
         [InlineData("GET", "/api/DrugStore/order", 500, "Fail process consult DrugStore products.")]
         [InlineData("PUT", "/api/Permisson", 500, "Error while updating", "[{\"codParam\":\"P1\",\"module\":1,\"param\":2,\"permDet\":[]}]")]
-        // Permissions and free-form formats don't look at the status of their reads: empty lists.
+        [InlineData("GET", "/api/CashBox/2026-12-13", 500, "Cadena de conexion invalida")]
+        [InlineData("GET", "/api/Client", 500, "Cadena de conexion invalida")]
+        [InlineData("GET", "/api/Lot/Check", 500, "Cadena de conexion invalida")]
+        [InlineData("GET", "/api/UserPermission/UserLevel/Level/1", 500, "Cadena de conexion invalida")]
+        [InlineData("GET", "/api/vpos/documents", 500, "Cadena de conexion invalida")]
+        [InlineData("GET", "/api/Web/User", 500, "No information found")]
+        [InlineData("GET", "/api/Restaurant/Tables", 500, "Imposible obtener el Catalogo")]
+        [InlineData("POST", "/api/Sheet/DeleteSheet", 200, "Delete document is wrong.Cadena de conexion invalida")]
+        [InlineData("POST", "/api/Client", 500, PipeError)]
+        // The station types are the query class's own list.
+        [InlineData("GET", "/api/Station/Types", 200, "{\"id\":3,\"name\":\"RESTAURANTE\"}")]
+        // Permissions, free-form formats, company config and currencies don't look at the status of their reads.
+        [InlineData("GET", "/api/config", 200, "\"emails\":[]")]
+        [InlineData("GET", "/api/MultiCurrency", 200, "\"currency\":[]")]
         [InlineData("GET", "/api/Permisson", 200, "{\"doc\":[],\"loadDoc\":[]")]
         [InlineData("GET", "/api/FreeForm/Formats", 200, "[]")]
         // Their SQL text is a hidden value (README, "Hidden values"): the DAL's catch answers.
@@ -108,6 +121,27 @@ namespace CalvoTia.Tests
                 var response = await client.SendAsync(request);
                 Assert.Equal(status, (int)response.StatusCode);
                 Assert.Contains(message, await response.Content.ReadAsStringAsync());
+            }
+        }
+
+        /// <summary>Licence and login routes: no licence is granted here, so each refuses with its own error (never a 200).</summary>
+        [Theory]
+        [InlineData("GET", "/api/License/Verify")]
+        [InlineData("GET", "/api/LicenseV2/Verify/00001")]
+        [InlineData("POST", "/api/Login/ValidateUser")]
+        [InlineData("GET", "/api/Login/Company")]
+        public async Task LicenceRoute_RefusesWithoutALicence(string verb, string url)
+        {
+            ConfigureServer(Pipe);
+            using (var server = StartTests.NewServer())
+            using (var client = Client(server, Key))
+            {
+                var request = new HttpRequestMessage(new HttpMethod(verb), url);
+                if (verb != "GET")
+                    request.Content = new StringContent("{\"user\":\"ana\",\"password\":\"x\"}", Encoding.UTF8, "application/json");
+                var response = await client.SendAsync(request);
+                Assert.Equal(500, (int)response.StatusCode);
+                Assert.DoesNotContain("\"mensaje\":\"\"", await response.Content.ReadAsStringAsync());
             }
         }
     }

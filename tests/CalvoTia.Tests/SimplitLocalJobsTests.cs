@@ -90,6 +90,43 @@ namespace CalvoTia.Tests
             Assert.Equal("[]", rows[0].sITEMFAC);
         }
 
+        [Fact]
+        public async Task VposConfig_StoresTheTerminalUrlAndReadsItBack()
+        {
+            using (var server = StartTests.NewServer())
+            using (var client = SimplitErpJobsTests.Client(server, "101"))
+            {
+                var posted = await client.PostAsync("/api/vpos/Config", Json("{\"Url\":\"https://vpos.local:9000\"}"));
+                Assert.Equal(HttpStatusCode.OK, posted.StatusCode);
+                Assert.Contains("https://vpos.local:9000", await client.GetStringAsync("/api/vpos/Config"));
+
+                var noUrl = await client.PostAsync("/api/vpos/Config", Json("{}"));
+                Assert.Equal(HttpStatusCode.InternalServerError, noUrl.StatusCode);
+                Assert.Contains("NoIquiereUnaConexionDeUrl", await noUrl.Content.ReadAsStringAsync());
+            }
+        }
+
+        [Fact]
+        public async Task SaleOffline_AnInvoiceInTheLocalFiscalJournalExists_OthersAreAskedOfTheErp()
+        {
+            SimplitErpJobsTests.ConfigureServer(SimplitErpJobsTests.Pipe);
+            var numero = "F" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var db = new TDBMSQLite();
+            db.CreateTable<TblFactFiscalContStatus>(TFuncSP._sBD, false);
+            db.Insert(TFuncSP._sBD, new TblFactFiscalContStatus { NumeroD = numero, TipoFac = "A" }, false);
+
+            using (var server = StartTests.NewServer())
+            using (var client = SimplitErpJobsTests.Client(server, SimplitErpJobsTests.Key))
+            {
+                var local = await client.GetAsync("/api/Sale/Offline?numberD=" + numero + "&salesType=A");
+                Assert.Equal(HttpStatusCode.Conflict, local.StatusCode);
+
+                var other = await client.GetAsync("/api/Sale/Offline?numberD=" + numero + "&salesType=B");
+                Assert.Equal(HttpStatusCode.InternalServerError, other.StatusCode);
+                Assert.Contains(SimplitErpJobsTests.PipeError, await other.Content.ReadAsStringAsync());
+            }
+        }
+
         /// <summary>Device jobs: no fiscal printer, pin pad, report DLL or printer service here, so each takes its own error path.</summary>
         [Theory]
         [InlineData("GET", "/api/Spooler/GetImpPend", 200, "[]")]
@@ -100,6 +137,7 @@ namespace CalvoTia.Tests
         [InlineData("GET", "/api/FreeForm/Printers", 500, "Error al consultar las impresoras almacenadas")]
         [InlineData("POST", "/api/Printer/Print", 500, "System.Drawing.Printing")]
         [InlineData("GET", "/api/Version", 200, "\"statusCode\":9999")]
+        [InlineData("POST", "/api/ReportsSAINT/ValidateFormat", 500, "El par\u00e1metro 'App Path' es requerido.")]
         [InlineData("POST", "/api/Spooler/Reprint", 200, "[]", "[{\"idDoc\":\"F1\",\"docType\":\"A\"}]")]
         [InlineData("POST", "/api/ImpFormaLibre/PostFL?sServidor=db1&sBDatos=POS&sUsuario=sa&sTipoFact=A&sNumeroD=1", 500, "\"code\":1004")]
         [InlineData("POST", "/api/ImpFormaLibre/PostFL?sServidor=db1&sBDatos=POS&sUsuario=sa&sClave=x&sTipoFact=A&sNumeroD=1&sFormatName=FAC", 500, "\"code\":1001")]
