@@ -18,6 +18,8 @@ namespace GarnoVio.SimplitPOS.DAL
 
         private sealed partial class caa5298140675b25ab631aee5107d7571
         {
+            public List<GetDenominationDetailC> c1a79c4e33ecf2acb92fd11cc400412b4 = new List<GetDenominationDetailC>(); public List<GetPaymentInstrumentC> c3fdc9025bfcade73952b5d44b101d4d8 = new List<GetPaymentInstrumentC>();
+            public string c256666f7bdf2c6cb6f8fde494820ee79, cf9cbdfea10cbc60dc6dec105d33983a2, c0c71ceb9098696610d30886b03574567, cb23d0f38bd390167eaf2201bb639d4b8, cbc87d63ed1e598a133e3173b307ed6c9, c10223674b1b6296e8ef2a01e70aafa83, ce3293618feed650ae347873394a2b1d5, c2d27da37ef1abe26baf1c03431f45d7e, c74fcb9db1821171f4cc8e21a4590e56d;
             internal void AddDenominationGroup(IGrouping<int, CashBoxDenomEncrypt> group)
             {
                 GetDenominationDetailC detail = new GetDenominationDetailC();
@@ -106,34 +108,34 @@ namespace GarnoVio.SimplitPOS.DAL
 
                 THelperLinq.TForEach(datoDesencrypt.PostCashBoxDetail, scope.AppendPaymentDetail);
                 THelperLinq.TForEach(datoDesencrypt.extracts, scope.AppendExtract);
-                THelperLinq.TForEach(datoDesencrypt.income, scope.cc18701f9f1804fc88c109c9efecea09f);
+                THelperLinq.TForEach(datoDesencrypt.income, scope.AppendIncomeQuery);
             }
 
             internal void AppendDenominations(CashBoxDetEncryptUser cashBoxUser)
             {
-                c6532727bf02ad5138edde023d43a5c06 scope = new c6532727bf02ad5138edde023d43a5c06();
-                scope.cf2e9fb347cbd17cd91466d070dfb37d9 = this;
-                scope.ce6914f4376d4eda851bac70463eef170 = cashBoxUser;
+                DenominationQueryScope scope = new DenominationQueryScope();
+                scope.state = this;
+                scope.users = cashBoxUser;
 
                 //se consulta último turno del usuario que hace la petición
 
                 var turn = new TurnDAL(c0c71ceb9098696610d30886b03574567);
-                scope.cba4a93119927bd2bdc9a76cd3e3793dc = turn.GetDataTurn(scope.ce6914f4376d4eda851bac70463eef170.user, Convert.ToDateTime(cb23d0f38bd390167eaf2201bb639d4b8), true);
+                scope.response = turn.GetDataTurn(scope.users.user, Convert.ToDateTime(cb23d0f38bd390167eaf2201bb639d4b8), true);
 
-                if (scope.cba4a93119927bd2bdc9a76cd3e3793dc.Data.dateInit == DateTime.MinValue)
-                    scope.cba4a93119927bd2bdc9a76cd3e3793dc.Data.dateInit = DateTime.Now;
+                if (scope.response.Data.dateInit == DateTime.MinValue)
+                    scope.response.Data.dateInit = DateTime.Now;
 
-                if (scope.cba4a93119927bd2bdc9a76cd3e3793dc.Data.dateEnd == DateTime.MinValue)
-                    scope.cba4a93119927bd2bdc9a76cd3e3793dc.Data.dateEnd = DateTime.Now;
+                if (scope.response.Data.dateEnd == DateTime.MinValue)
+                    scope.response.Data.dateEnd = DateTime.Now;
 
-                if (THelperValidate.TIsNullOrEmpty(scope.ce6914f4376d4eda851bac70463eef170.key))
+                if (THelperValidate.TIsNullOrEmpty(scope.users.key))
                     return;
 
                 //Deserializar cashBox
 
-                var datoDesencrypt = THelperJson.TDeserializeObjectOrDefault<PostCashBox>(THelper_Encrypt_Compress.TDecrypting(scope.ce6914f4376d4eda851bac70463eef170.key));
+                var datoDesencrypt = THelperJson.TDeserializeObjectOrDefault<PostCashBox>(THelper_Encrypt_Compress.TDecrypting(scope.users.key));
 
-                THelperLinq.TForEach(datoDesencrypt.PostCashBoxDenom, scope.ca6a15b07b3a4be134b377cd0679eccc3);
+                THelperLinq.TForEach(datoDesencrypt.PostCashBoxDenom, scope.AppendDenominationQuery);
             }
         }
 

@@ -157,6 +157,10 @@ namespace GarnoVio.PelvavexPOS.Model
 			public string reference { get; set; }
 			public decimal total { get; set; }
 			public int tpiCodigo { get; set; }
+			// Official-rate, net and gross amounts summed by currency in the total-income row (CashBoxDAL.17).
+			public decimal montoTasaOfi { get; set; }
+			public decimal montoNeto { get; set; }
+			public decimal montoBruto { get; set; }
 			public string type { get; set; }
 			public decimal value { get; set; }
 			private string _id; public string id { get { return _id; } set { _id = value; } }

@@ -18,7 +18,7 @@ namespace GarnoVio.SimplitPOS.DAL
     /// </summary>
     public partial class CashBoxDAL : TBase_ExecScript_DAL
     {
-        public void BreakdownPaymentInstrument(TListGeneric_DTO<TInfoEstatus_DTO, List<CashBoxDenomEncrypt>> pData)
+        public void BreakdownPaymentInstrument(TListGeneric_DTO<TInfoEstatus_DTO, CashBoxDenomEncrypt> pData)
         {
             List<GetDenominationDetailC> ListGetDenominationDetailC = new List<GetDenominationDetailC>();
             pData.Data.GroupBy(x => x.id)
@@ -62,7 +62,7 @@ namespace GarnoVio.SimplitPOS.DAL
             this.ExecSql(query, null, out string message);
         }
 
-        public void PaymentInstrument_ProcIncome(TListGeneric_DTO<TInfoEstatus_DTO, List<CashBoxDetEncryptV2>> pData, Conf pConf)
+        public void PaymentInstrument_ProcIncome(TListGeneric_DTO<TInfoEstatus_DTO, CashBoxDetEncryptV2> pData, Conf pConf)
         {
             List<ExtractsV2> sumExtracts = pConf.extracts.Where(x => x.show == true && x.quantityArticle == true).ToList();
             List<ExtractsV2> sumIncome = pConf.income.Where(x => x.show == true && x.quantityArticle == true).ToList();
@@ -147,7 +147,7 @@ namespace GarnoVio.SimplitPOS.DAL
             });
         }
 
-        public void PaymentInstrument_ProcConsolExtracts(TListGeneric_DTO<TInfoEstatus_DTO, List<CashBoxDetEncryptUser>> pData, string user)
+        public void PaymentInstrument_ProcConsolExtracts(TListGeneric_DTO<TInfoEstatus_DTO, CashBoxDetEncryptUser> pData, string user)
         {
             TurnDAL turnDAL = new TurnDAL();
             pData.Data.TForEach(userData =>
@@ -160,7 +160,7 @@ namespace GarnoVio.SimplitPOS.DAL
                     {
                         pDataSave.id = Convert.ToInt32(userData.id);
                     }
-                    TGetDataDB turno = turnDAL.GetDataTurnMult(userData.user, pDataSave.id.ToString());
+                    var turno = turnDAL.GetDataTurnMult(userData.user, pDataSave.id.ToString());
                     if (turno.Data.dateInit == DateTime.MinValue)
                     {
                         turno.Data.dateInit = DateTime.Now;

@@ -26,7 +26,7 @@ namespace GarnoVio.SimplitPOS.DAL
                     .TForEach(denom =>
                         {
                             var turn =
-                                GetDataTurnMult(t.user, t.id.ToString());
+                                new TurnDAL().GetDataTurnMult(t.user, t.id.ToString());
                             if (turn.Data.dateInit == DateTime.MinValue)
                                 turn.Data.dateInit = DateTime.Now;
                             if (turn.Data.dateEnd == DateTime.MinValue)
@@ -125,8 +125,8 @@ namespace GarnoVio.SimplitPOS.DAL
 
             if (detail.idPayment.ToUpper() == CashBoxQueryKeys.MainPaymentId)
                 sql = sql
-                    .Replace(CashBoxQueryKeys.Extracts, state.c65984993ab059dc951c710c1e54e057b.ce91ad8176a52dd7415d8989364fbe6c0(ce.extracts, detail.currencyId).ToString().Replace(CashBoxQueryKeys.DecimalSeparator, CashBoxQueryKeys.SqlDecimalSeparator))
-                    .Replace(CashBoxQueryKeys.Income, state.c65984993ab059dc951c710c1e54e057b.ce91ad8176a52dd7415d8989364fbe6c0(ce.income, detail.currencyId).ToString().Replace(CashBoxQueryKeys.DecimalSeparator, CashBoxQueryKeys.SqlDecimalSeparator));
+                    .Replace(CashBoxQueryKeys.Extracts, GetAmountByCurrency(ce.extracts, detail.currencyId).ToString().Replace(CashBoxQueryKeys.DecimalSeparator, CashBoxQueryKeys.SqlDecimalSeparator))
+                    .Replace(CashBoxQueryKeys.Income, GetAmountByCurrency(ce.income, detail.currencyId).ToString().Replace(CashBoxQueryKeys.DecimalSeparator, CashBoxQueryKeys.SqlDecimalSeparator));
             else
                 sql = sql
                     .Replace(CashBoxQueryKeys.Income, CashBoxQueryKeys.DefaultAmount)

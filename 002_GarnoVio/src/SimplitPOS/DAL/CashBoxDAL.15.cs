@@ -22,6 +22,9 @@ namespace GarnoVio.SimplitPOS.DAL
 {
     public partial class CashBoxDAL : TBase_ExecScript_DAL
     {
+        // Long date of the turn in the report rows.
+        private const string _fechaLarga = CashBoxQueryKeys.DateFormat;
+
         private sealed partial class cda03cf9158eab5a81dac6dffe1b54b36
         {
             internal void AppendIncomeQuery(ExtractsV2 extract)
@@ -153,7 +156,7 @@ namespace GarnoVio.SimplitPOS.DAL
                 query = query.Replace(A.cd693e574c368c436d0d4810cfdb997df.c11bf5b83f0170dfff4e7631a3e738baf(3620687), detail.idPayment);
                 query = query.Replace(A.cd693e574c368c436d0d4810cfdb997df.c11bf5b83f0170dfff4e7631a3e738baf(64516), THelper_Encrypt_Compress.TEncrypt(THelperJson.TSerializeObjectOrDefault(detail, _fechaLarga)));
 
-                owner.cbc964dee9bd4b00f82f2962c306737a6(source, query, A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(49946) != 0);
+                owner.Tran_Exec_SqlServer(source, query, A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(49946) != 0);
             }
         }
 

@@ -99,7 +99,7 @@ namespace GarnoVio.SimplitPOS.DAL
             query = query.Replace("@HISTORY", count.ToString());
             query = query.Replace("@IDTURN", EscapeSql(movement.id));
 
-            PostQuery(user, query, true);
+            Tran_Exec_SqlServer(user, query, true);
         }
 
         #endregion

@@ -29,7 +29,7 @@ namespace GarnoVio.SimplitPOS.DAL
             }
         }
 
-        private sealed partial class cf650db1145dc816edfbe0dd06f4c8548
+        private sealed partial class c5da217d99d82277f4fa43adace3c11df
         {
             /// <summary>
             /// Builds one total-income row for a currency. Official, net and gross totals each add

@@ -52,7 +52,7 @@ namespace GarnoVio.SimplitPOS.DAL
                 }
                 else
                 {
-                    data.Info.InternalServerError(Exception, Error.Stationtype_Get, "");
+                    data.Info.InternalServerError(Exception, TTypeError.CatchGral, "");
                 }
             }
 
@@ -73,7 +73,7 @@ namespace GarnoVio.SimplitPOS.DAL
             //Garantizar que los datos estaran en formato ingles.
             Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
             var query = string.Empty;
-            Get_GNull_Ok_Gentilmente();
+            OK();
             var data = new TInfoEstatus_DTO();
 
             data.Traza(Newtonsoft.Json.JsonConvert.SerializeObject(dto));           
@@ -89,7 +89,7 @@ namespace GarnoVio.SimplitPOS.DAL
 
                 try
                 {
-                    lock (YieldLocker)
+                    lock (_regLock)
                     {
                         var string_cnx = TFuncSP.GetCnx(typeConex);
 
@@ -128,7 +128,7 @@ namespace GarnoVio.SimplitPOS.DAL
 
                         var childrenrForm = new LicenseV2DAL();
                         var af = new TaLicense(TFuncSP.GetConexFormatLicense(typeConex), ApiConex.ApiKey());
-                        af.VerificarLicencia(childrenrForm.Get_StationConnected(), fabricante, tipoApp, proposito, "",
+                        af.VerificarLicencia(TFuncSP.GetCountryCode(), TFuncSP.GetToken(), TFuncSP.GetSerialId(), THelper_Encrypt_Compress.TEncrypt(ConstSP.DefaultSystem), "",
                                              "", true, "", "", machineCode, "");
                         if (af.Error < 0)
                         {
@@ -141,24 +141,24 @@ namespace GarnoVio.SimplitPOS.DAL
                         newStation.Add(new TStationDetail_DTO()
                         {
                             StationCode = dto.id,
-                            Status = "OK",
+                            Status = TipoEstatusStation.DISPONIBLE,
                         });
 
                         bool WasSuccesExecuteRecord = af.PostStationDetail(newStation);
 
                         if (af.Error == 0)
                         {
-                            var id_transaction = Exec_Trans_SqlServer(string_cnx, query, false);
+                            var id_transaction = Tran_Exec_SqlServer(string_cnx, query, false);
 
-                            if (!WasSuccesExecute())
+                            if (!IsSuccess())
                             {
                                 var error = Message.ErrorInCreate(typeString);
 
-                                if (Get_Msg_EsTecnico().Contains(NameException.INVALID_OPERATION))
+                                if (MensajeDev.Contains(NameException.INVALID_OPERATION))
                                 {
                                     error = Message.Stat_ExistName(typeString);
                                 }
-                                data.InfoEstatus(Get_Idioma_Mensaje(), error, HttpStatusCode.NotModified, TTypeError.Usuario);
+                                data.InfoEstatus(GetMessage(), error, HttpStatusCode.NotModified, TTypeError.Usuario);
                             }
                             else
                             {
@@ -174,10 +174,28 @@ namespace GarnoVio.SimplitPOS.DAL
                 }
                 catch (Exception Exception)
                 {
-                    data.InternalServerError(Exception, Error.Stationtype_Get, "");
+                    data.InternalServerError(Exception, TTypeError.CatchGral, "");
                 }
             }
             return data;
+        }
+
+        /// <summary>Station types that Get_StationType lists (CAJA keeps the id of ConfigStationQuery.TGetStationType).</summary>
+        private static class Types
+        {
+            public const int ADMINS = 0, CAJA = 1, BARRA = 2, COCINA = 3;
+        }
+
+        /// <summary>Names of the station types listed by Get_StationType.</summary>
+        private static class Name
+        {
+            public const string ADMINS = "ADMINS", CAJA = "CAJA", BARRA = "BARRA", COCINA = "COCINA";
+        }
+
+        /// <summary>Text of SQL Server's technical message when an insert repeats a key (a station name that exists).</summary>
+        private static class NameException
+        {
+            public const string INVALID_OPERATION = "duplicate key";
         }
     }
 }

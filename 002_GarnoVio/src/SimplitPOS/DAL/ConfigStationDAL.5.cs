@@ -20,7 +20,7 @@ namespace GarnoVio.SimplitPOS.DAL
         /// </summary>
         public TListGeneric_DTO<TInfoEstatus_DTO, Util.GenericInfoModel.GetGenericInfo> TGetStationList(string customer, string stationId, string version, string idPeripheric)
         {
-            TInitStatus();
+            ResetStatus();
 
             //$^Crear cuerpo del resultado
             TListGeneric_DTO<TInfoEstatus_DTO, Util.GenericInfoModel.GetGenericInfo> result = new TListGeneric_DTO<TInfoEstatus_DTO, Util.GenericInfoModel.GetGenericInfo>();
@@ -31,10 +31,10 @@ namespace GarnoVio.SimplitPOS.DAL
                 string cnx = TFuncSP.GetCnx(customer);
                 string sql = ConfigStationQuery.TGetStation;
 
-                var dsResult = TGetData(cnx, sql, ApiConex.BolIsSuperAdmin(), ApiConex.IsSuperUser());
+                var dsResult = TExecuteDataSetParam(cnx, sql, ApiConex.BolIsSuperAdmin(), ApiConex.IsSuperUser());
 
                 //$^Existen datos
-                if (TCntrDat())
+                if (IsSuccess())
                 {
                     //$^Rellenar información
                     List<Util.GenericInfoModel.GetGenericKey> listClaveStation = dsResult.Tables[0].TDataTableToListOrDefault<Util.GenericInfoModel.GetGenericKey>();
@@ -47,7 +47,7 @@ namespace GarnoVio.SimplitPOS.DAL
                     lstStationList = lstStationList.TWhereIf(x => x.isActive).TToList();
                     List<Util.GenericInfoModel.GetGenericInfo> listStationV2 = lstStationList.TSerializeObjectOrDefault().TDeserializeListObjectOrDefault<Util.GenericInfoModel.GetGenericInfo>();
 
-                    lock (LicenseLock)
+                    lock (syncLicense)
                     {
                         TaLicense license = new TaLicense(TFuncSP.GetConexFormatLicense(customer), ApiConex.ApiKey(), "", true);
                         license.VerificarLicencia(1, "<LICENSE_PARAM_1>", "<LICENSE_PARAM_2>", "<LICENSE_PARAM_3>", "", "", false, "", "", version, "");
@@ -77,13 +77,13 @@ namespace GarnoVio.SimplitPOS.DAL
                 }
                 else
                 {
-                    string bitacora = StatusMessage();
-                    if ((int)StatusCode() == (int)TStatusCode.TPreconditionNecessary)
+                    string bitacora = GetMessage();
+                    if ((int)GetStatusCode() == (int)TStatusCode.TPreconditionNecessary)
                     {
                         bitacora = Message.Message.Stat_NotFoundConfig(idPeripheric);
                     }
 
-                    result.Info.InfoEstatus(ErrorCode(), bitacora, StatusCode(), TTypeError.TLogicNotification, "");
+                    result.Info.InfoEstatus(GetErrorCode(), bitacora, GetStatusCode(), TTypeError.TLogicNotification, "");
                 }
 
             }
@@ -102,7 +102,7 @@ namespace GarnoVio.SimplitPOS.DAL
         /// </summary>
         public TClassGeneric_DTO<TInfoEstatus_DTO, Model.ConfigStationModel.StationDetailV2> TGetStationById(string customer, string stationId, string version, bool getStationAvailable)
         {
-            TInitStatus();
+            ResetStatus();
 
             //$^Crear cuerpo del resultado
             TClassGeneric_DTO<TInfoEstatus_DTO, Model.ConfigStationModel.StationDetailV2> result = new TClassGeneric_DTO<TInfoEstatus_DTO, Model.ConfigStationModel.StationDetailV2>();
@@ -123,7 +123,7 @@ namespace GarnoVio.SimplitPOS.DAL
                     TaLicense ModelLicense = new TaLicense(TFuncSP.GetConexFormatLicense(customer), ApiConex.ApiKey(), "", true);
                     ModelLicense.VerificarLicencia(1, "<LICENSE_PARAM_1>", "<LICENSE_PARAM_2>", "<LICENSE_PARAM_3>", "", "", false, "", "", version, "");
 
-                    lock (LicenseLock)
+                    lock (syncLicense)
                     {
                         //$^Obtener puesto
                         if (ModelLicense.Error < 0)
@@ -158,7 +158,7 @@ namespace GarnoVio.SimplitPOS.DAL
         /// </summary>
         public TInfoEstatus_DTO TPostPeripheric(string customer, Model.ConfigStationModel.PostPeripheric peripheric, string version, string idPeripheric)
         {
-            TInitStatus();
+            ResetStatus();
 
             //$^Conexion con supadmin
             TInfoEstatus_DTO result = new TInfoEstatus_DTO();
@@ -170,21 +170,21 @@ namespace GarnoVio.SimplitPOS.DAL
                 //$^Validar si la licencia contiene este puesto                                      
                 TFuncSP.SetConexDB();              
                 string script = ConfigStationQuery.CheckTaSpStation;
-                int result1 = TExecScript(cnx, script, ApiConex.IsSuperUser());
+                int result1 = ExecNonQuery(cnx, script, ApiConex.IsSuperUser());
 
                 script = ConfigStationQuery.AddPeripheric;
                 script = script.Replace("!1", peripheric.idStation?.Replace("'", "''"));
                 script = script.Replace("!2", peripheric.PeriphericPath?.Replace("'", "''"));
 
-                int result2 = TExecScript(cnx, script, ApiConex.IsSuperUser());
+                int result2 = ExecNonQuery(cnx, script, ApiConex.IsSuperUser());
 
-                if (TCntrDat())
+                if (IsSuccess())
                 {
                     result.Created(Message.Message.Stat_RegisterSucces(idPeripheric));
                 }
                 else
                 {
-                    result.InfoEstatus(ErrorCode(), Message.Message.ErrorMessage(idPeripheric), TStatusCode.TNotAllowed, TTypeError.TLogicNotification, "");
+                    result.InfoEstatus(GetErrorCode(), Message.Message.ErrorMessage(idPeripheric), TStatusCode.TNotAllowed, TTypeError.TLogicNotification, "");
                 } 
                 
 
@@ -196,7 +196,16 @@ namespace GarnoVio.SimplitPOS.DAL
 
             return result;
         }
-        
-        
+
+        /// <summary>Error numbers and statuses the station-list, station and peripheric jobs answer with.</summary>
+        private static class TStatusCode
+        {
+            /// <summary>Error number of a refused licence check: the operation may be repeated later.</summary>
+            public const int TRepeatOperation = 503;
+            /// <summary>No station answers: the status the base DAL sets for an empty station table (as TIPO_ERROR.NODATA).</summary>
+            public const System.Net.HttpStatusCode TPreconditionNecessary = System.Net.HttpStatusCode.NotFound;
+            public const int TBadRequest = 400;
+            public const System.Net.HttpStatusCode TNotAllowed = System.Net.HttpStatusCode.Forbidden;
+        }
     }
 }

@@ -24,9 +24,20 @@ namespace GarnoVio.SimplitPOS.DAL
             return value?.Replace("'", "''");
         }
 
+        /// <summary>Trace switches of the station-config jobs; no setting turns one on, so Debug is None.</summary>
+        [Flags]
+        private enum TDebug { None = 0, Query_TBaseDAL = 1, PrintQuery_TBaseDAL = 2, Http_Message = 4, Message = 8, ExecuteScript_TBaseDAL = 16 }
+
+        private TDebug Debug => TDebug.None;
+
+        // SQL runs through the base class, which traces every statement itself.
+        private DataSet TExecuteQueryDataSet(string cnx, string query, bool trace, bool printquery) => Get_DataSet_SqlServer(cnx, query);
+
+        private int TExecuteScript(string cnx, string script, bool trace) => Tran_Exec_SqlServer(cnx, script);
+
         public TInfoEstatus_DTO TSaveStationConfig(string DataBaseName, string name, int tilesPerPage)
         {
-            SetDebugAndConnectionStatus();
+            ResetStatus();
             var dt = new TInfoEstatus_DTO();
 
             try
@@ -39,10 +50,10 @@ namespace GarnoVio.SimplitPOS.DAL
                 dt.Traza(THelper_Encrypt_Compress.TEncrypt(query), (Debug.HasFlag(TDebug.Message)));
                 var getGenericKey = THelperConvert.TDataTableToListOrDefault<GenericInfoModel.GetGenericKey>(ds.Tables[0])[0];
                 var info = THelperJson.TDeserializeObjectOrDefault<ConfigStationModel.StationDetailV2>(THelper_Encrypt_Compress.TDecrypting(getGenericKey.key));
-                if (!IsOk)
+                if (!IsOK)
                 {
 
-                    dt.InfoEstatus(EstatusObj.Estatus, EstatusObj.Estatus_EN, EstatusObj.Mensaje, TTypeError.OK, "");
+                    dt.InfoEstatus(GetErrorCode(), GetMessage(), GetStatusCode(), TTypeError.OK, "");
                 }
                 else
                 {
@@ -54,10 +65,10 @@ namespace GarnoVio.SimplitPOS.DAL
 
                 var result = TExecuteScript(cnx, updateQuery, trace: (Debug.HasFlag(TDebug.ExecuteScript_TBaseDAL)));
 
-                if (!IsOk)
+                if (!IsOK)
                 {
 
-                    dt.InfoEstatus(EstatusObj.Estatus, EstatusObj.Estatus_EN, EstatusObj.Mensaje, TTypeError.OK, "");
+                    dt.InfoEstatus(GetErrorCode(), GetMessage(), GetStatusCode(), TTypeError.OK, "");
                 }
                 else
                 {
@@ -77,7 +88,7 @@ namespace GarnoVio.SimplitPOS.DAL
 
         public TInfoEstatus_DTO TSaveConfigItemCategory(string DataBaseName, ConfigStationModel.PutTitles obj, string key, string value)
         {
-            SetDebugAndConnectionStatus();
+            ResetStatus();
             var dt = new TInfoEstatus_DTO();
             try
             {
@@ -92,10 +103,10 @@ namespace GarnoVio.SimplitPOS.DAL
                     dt.Traza(THelper_Encrypt_Compress.TEncrypt(query), (Debug.HasFlag(TDebug.Message)));
                     var getGenericKey = THelperConvert.TDataTableToListOrDefault<GenericInfoModel.GetGenericKey>(ds.Tables[0])[0];
                     var info = THelperJson.TDeserializeObjectOrDefault<ConfigStationModel.StationDetailV2>(THelper_Encrypt_Compress.TDecrypting(getGenericKey.key));
-                    if (!IsOk)
+                    if (!IsOK)
                     {
 
-                        dt.InfoEstatus(EstatusObj.Estatus, EstatusObj.Estatus_EN, EstatusObj.Mensaje, TTypeError.OK, "");
+                        dt.InfoEstatus(GetErrorCode(), GetMessage(), GetStatusCode(), TTypeError.OK, "");
                     }
                     else
                     {
@@ -113,19 +124,19 @@ namespace GarnoVio.SimplitPOS.DAL
                     updateQuery = updateQuery.Replace("@newparameter", THelper_Encrypt_Compress.TEncrypt(THelperJson.TSerializeObjectOrDefault(info, "")));
 
                     var result = TExecuteScript(cnx, updateQuery, trace: (Debug.HasFlag(TDebug.ExecuteScript_TBaseDAL)));
-                    if (!IsOk)
+                    if (!IsOK)
                     {
 
-                        dt.InfoEstatus(EstatusObj.Estatus, EstatusObj.Estatus_EN, EstatusObj.Mensaje, TTypeError.OK, "");
+                        dt.InfoEstatus(GetErrorCode(), GetMessage(), GetStatusCode(), TTypeError.OK, "");
                     }
                     else
                     {
-                        dt.Created(Message.Message.RegisterSucces("configStation.titles".translateTo(language)));
+                        dt.Created(Message.Message.RegisterSucces(ConstSP.Default_Lang));
                     }
                 }
                 else
                 {
-                    dt.InternalServerError(Message.Message.ErrorInCreate("configStation.titles".translateTo(language)), TTypeError.INTERNALERROR, "");
+                    dt.InternalServerError(Message.Message.ErrorInCreate(ConstSP.Default_Lang), TTypeError.INTERNALERROR, "");
                 }
             }
             catch (Exception ex)
@@ -169,20 +180,20 @@ namespace GarnoVio.SimplitPOS.DAL
                 }
                 query = query + query2;
                 TExecuteScript(cnx, query, trace: (Debug.HasFlag(TDebug.ExecuteScript_TBaseDAL)));
-                if (IsOk)
+                if (IsOK)
                 {
-                    r.OK_EN(Message.Message.ConfigSucces("configStation.hideItem".translateTo(language)));
+                    r.OK_EN(Message.Message.ConfigSucces(ConstSP.Default_Lang));
                 }
                 else
                 {
-                    r.OK_EN(Message.Message.ErrorInCreate("configStation.hideItem".translateTo(language)));
+                    r.OK_EN(Message.Message.ErrorInCreate(ConstSP.Default_Lang));
                 }
             }
           
             catch (Exception ex)
             {
               
-                r.OK_EN(Message.Message.ErrorMessage("configStation.hideItem".translateTo(language)));
+                r.OK_EN(Message.Message.ErrorMessage(ConstSP.Default_Lang));
                 OnTraza("ERROR : " + ex.Message);
             }
             finally
@@ -223,20 +234,20 @@ namespace GarnoVio.SimplitPOS.DAL
                 }
                 query = query + query2;
                 var result = TExecuteScript(cnx, query, trace: (Debug.HasFlag(TDebug.ExecuteScript_TBaseDAL)));
-                if (IsOk)
+                if (IsOK)
                 {
-                    r.OK_EN(Message.Message.ConfigSucces("configStation.showItem".translateTo(language)));
+                    r.OK_EN(Message.Message.ConfigSucces(ConstSP.Default_Lang));
                 }
                 else
                 {
-                    r.OK_EN(Message.Message.ErrorInCreate("configStation.showItem".translateTo(language)));
+                    r.OK_EN(Message.Message.ErrorInCreate(ConstSP.Default_Lang));
                 }
             }
           
             catch (Exception ex)
             {
               
-                r.OK_EN(Message.Message.ErrorMessage("configStation.showItem".translateTo(language)));
+                r.OK_EN(Message.Message.ErrorMessage(ConstSP.Default_Lang));
                 OnTraza("ERROR : " + ex.Message);
             }
             finally

@@ -1,0 +1,13 @@
+namespace GarnoVio.Package.DTO
+{
+    public partial class TInfoEstatus_DTO
+    {
+        /// <summary>Where the request came from: the page whose id the cash box report rows carry (CashBoxDAL.13).</summary>
+        public virtual TProcedence Procedence { get; set; } = new TProcedence();
+
+        public class TProcedence
+        {
+            public string IdPage { get; set; }
+        }
+    }
+}
