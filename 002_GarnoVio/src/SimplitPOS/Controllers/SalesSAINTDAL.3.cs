@@ -645,22 +645,9 @@ namespace GarnoVio.SimplitPOS.Controllers
         /// <summary>Records a failed check (the given insert, values as parameters, plus @Origen); an error only sets the DAL status.</summary>
         private void Set_Error_SqlServer(string sCnx, string sSql, System.Collections.Generic.Dictionary<string, object> dParameters, string sOrigen)
         {
-            try
-            {
-                using (var cn = new System.Data.SqlClient.SqlConnection(sCnx))
-                using (var cmd = new System.Data.SqlClient.SqlCommand(sSql, cn))
-                {
-                    if (dParameters != null)
-                        foreach (var p in dParameters) cmd.Parameters.AddWithValue(p.Key, p.Value ?? System.DBNull.Value);
-                    if (sSql.Contains("@Origen")) cmd.Parameters.AddWithValue("@Origen", sOrigen ?? "");
-                    cn.Open();
-                    cmd.ExecuteNonQuery();
-                }
-            }
-            catch (System.Exception ex)
-            {
-                InternalServerError(ex);
-            }
+            var dAll = new System.Collections.Generic.Dictionary<string, object>(dParameters ?? new System.Collections.Generic.Dictionary<string, object>());
+            if (sSql.Contains("@Origen")) dAll["@Origen"] = sOrigen ?? "";
+            Get_Table_SqlServer(sCnx, sSql, dAll);
         }
     }
 }
