@@ -139,6 +139,7 @@ namespace CalvoTia.Tests
         [InlineData("GET", "/api/Version", 200, "\"statusCode\":9999")]
         [InlineData("POST", "/api/ReportsSAINT/ValidateFormat", 500, "El par\u00e1metro 'App Path' es requerido.")]
         [InlineData("POST", "/api/Spooler/Reprint", 200, "[]", "[{\"idDoc\":\"F1\",\"docType\":\"A\"}]")]
+        [InlineData("POST", "/api/Command/RePrintCommand", 500, "No se complet\u00f3 la transacci\u00f3n", "{\"commandId\":7,\"commandIdStation\":\"P1\",\"format\":\"COMANDA\",\"stationId\":\"CAJA1\",\"tranPrintId\":42}")]
         [InlineData("POST", "/api/ImpFormaLibre/PostFL?sServidor=db1&sBDatos=POS&sUsuario=sa&sTipoFact=A&sNumeroD=1", 500, "\"code\":1004")]
         [InlineData("POST", "/api/ImpFormaLibre/PostFL?sServidor=db1&sBDatos=POS&sUsuario=sa&sClave=x&sTipoFact=A&sNumeroD=1&sFormatName=FAC", 500, "\"code\":1001")]
         public async Task DeviceJob_TakesItsOwnErrorPathWithoutTheDevice(string verb, string url, int status, string message, string body = "{}")

@@ -279,7 +279,7 @@ namespace GarnoVio.SimplitPOS.DAL
             Task<TInfo_Anonymous_DTO> worker = new Task<TInfo_Anonymous_DTO>(() =>
             {
                 OnTraza($"DAL >> RePrint :{DateTime.Now}");
-                return _oResp;
+                return OnExecCommandRePrint(obj);
             });
             worker.Start();
             return worker;
