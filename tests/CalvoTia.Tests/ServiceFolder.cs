@@ -6,8 +6,8 @@ using Xunit;
 namespace CalvoTia.Tests
 {
     /// <summary>
-    /// The service keeps its SQLite files in &lt;exe dir&gt;/BD and serves &lt;exe dir&gt;/wwwroot; under the test
-    /// runner the exe dir is the test output folder. Tests that touch those files share this collection.
+    /// The service keeps its SQLite files in &lt;exe dir&gt;/BD and &lt;exe dir&gt;/Configuracion and serves &lt;exe dir&gt;/wwwroot;
+    /// under the test runner the exe dir is the test output folder. Tests that touch those files share this collection.
     /// </summary>
     [CollectionDefinition(Name)]
     public class ServiceFolder
@@ -20,6 +20,7 @@ namespace CalvoTia.Tests
         {
             Directory.CreateDirectory(BD);
             Directory.CreateDirectory(Path.Combine(AppContext.BaseDirectory, "wwwroot"));
+            Directory.CreateDirectory(Path.Combine(AppContext.BaseDirectory, "Configuracion"));
         }
 
         /// <summary>Runs SQL on a SQLite file under BD, as the README start command does with sqlite3.</summary>

@@ -82,6 +82,28 @@ namespace CalvoTia.Tests
         }
 
         [Fact]
+        public async Task GetImpPend_ListsTheSaleThatPostPrintStored()
+        {
+            SetPrinter(9, "VE", "/dev/null");
+            var key = "K" + Guid.NewGuid().ToString("N");
+            using (var server = StartTests.NewServer())
+            using (var client = Client(server))
+            {
+                var body = "{\"Key\":\"" + key + "\",\"Conex_SAINT\":\"x\",\"Config\":{},\"Fact\":{\"Descrip\":\"" + key + "\",\"ITEMFAC\":[]}}";
+                Assert.Equal(HttpStatusCode.OK, (await client.PostAsync("/api/Spooler/PostPrint", new StringContent(body, Encoding.UTF8, "application/json"))).StatusCode);
+                try
+                {
+                    Assert.Contains(JArray.Parse(await client.GetStringAsync("/api/Spooler/GetImpPend")), p => p.Value<string>("clie") == key);
+                }
+                finally
+                {
+                    global::GarnoVio.Project.THelperApp.TDeleteSale(key);
+                    global::GarnoVio.Project.THelperApp.TDeleteSaleQueueIF(key);
+                }
+            }
+        }
+
+        [Fact]
         public async Task PostAnularUltFact_SendsTheAnnulmentToThePrinter()
         {
             using (var port = new PrinterPort())

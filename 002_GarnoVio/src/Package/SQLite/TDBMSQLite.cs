@@ -708,9 +708,10 @@ namespace GarnoVio.Package.SQLite
                     }
 
                     var oConex = NewConex(sBd, bIsDirectoryDefault, oExt);
-                    // Callers also pass only the condition ("Where ... Order By ..."): it is read
-                    // from T's table.
-                    if (sSql.TrimStart().StartsWith("where", StringComparison.OrdinalIgnoreCase))
+                    // Callers also pass only the condition ("Where ... Order By ..." or "Order By ..."):
+                    // it is read from T's table.
+                    if (sSql.TrimStart().StartsWith("where", StringComparison.OrdinalIgnoreCase)
+                        || sSql.TrimStart().StartsWith("order by", StringComparison.OrdinalIgnoreCase))
                         sSql = "SELECT * FROM \"" + oConex.GetMapping<T>().TableName + "\" " + sSql;
                     // The result columns are matched to T's mapped properties by name. Columns
                     // with no matching property are ignored.
