@@ -127,6 +127,22 @@ namespace CalvoTia.Tests
             }
         }
 
+        [Fact]
+        public async Task CheckDocsOffline_KeepsThePendingOfflineSales()
+        {
+            ServiceFolder.Prepare();
+            var db = new TDBMSQLite();
+            db.DropTableAndCreateTable<TblDocOffline>(TFuncSP._sBDSpooler, true, ExtBDSqlite.Simplit_Offline);
+            db.Insert(TFuncSP._sBDSpooler, new TblDocOffline { NumeroD = "F1", TipoFac = "A", Json = "{}" }, true, ExtBDSqlite.Simplit_Offline);
+            db.Insert(TFuncSP._sBDSpooler, new TblDocOffline { NumeroD = "F2", TipoFac = "A", Json = "{}" }, true, ExtBDSqlite.Simplit_Offline);
+
+            using (var server = StartTests.NewServer())
+            using (var client = SimplitErpJobsTests.Client(server, "101"))
+                Assert.Equal(HttpStatusCode.OK, (await client.GetAsync("/api/Sale/CheckDocsOffline")).StatusCode);
+
+            Assert.Equal(2, db.GetList<TblDocOffline>(TFuncSP._sBDSpooler, true, ExtBDSqlite.Simplit_Offline).Count);
+        }
+
         /// <summary>Device jobs: no fiscal printer, pin pad, report DLL or printer service here, so each takes its own error path.</summary>
         [Theory]
         [InlineData("GET", "/api/Spooler/GetImpPend", 200, "[]")]

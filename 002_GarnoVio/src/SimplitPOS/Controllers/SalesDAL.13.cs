@@ -101,7 +101,7 @@ namespace GarnoVio.SimplitPOS.Controllers
                     // The offline table is created if missing, so the count and list below never
                     // fail on a fresh store.
                     bool created = dbSqlite.CreateTable<TblDocOffline>(TFuncSP._sBDSpooler, true, ExtBDSqlite.Simplit_Offline);
-                    int cantDocs = dbSqlite.ExecuteScalar<int>(TFuncSP._sBDSpooler, "Select COUNT(id) cant from TblDocOffline ", true, ExtBDSqlite.Simplit_Offline);
+                    int cantDocs = dbSqlite.ExecuteScalar<int>(TFuncSP._sBDSpooler, "Select COUNT(*) cant from TblDocOffline ", true, ExtBDSqlite.Simplit_Offline);
                     if (cantDocs == 0)
                     {
                         int execute_sql = dbSqlite.ExecuteTran(TFuncSP._sBDSpooler, "DELETE FROM TblDocOffline", true, ExtBDSqlite.Simplit_Offline);
