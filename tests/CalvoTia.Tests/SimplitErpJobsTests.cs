@@ -124,6 +124,24 @@ namespace CalvoTia.Tests
             }
         }
 
+        [Fact]
+        public async Task PostImage_WritesThePngUnderTheServiceFolder()
+        {
+            ConfigureServer(Pipe);
+            var id = "T" + Guid.NewGuid().ToString("N");
+            var file = System.IO.Path.Combine(TFuncSP.filespath(), "Images", "Products", id + ".png");
+            using (var server = StartTests.NewServer())
+            using (var client = Client(server, Key))
+            {
+                var png = "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8BQDwAEhQGAhKmMIQAAAABJRU5ErkJggg==";
+                var response = await client.PostAsync("/api/Image", new StringContent("{\"id\":\"" + id + "\",\"type\":0,\"opt\":0,\"imageB64\":\"" + png + "\"}", Encoding.UTF8, "application/json"));
+                // The file is written first; the row's SQL is a hidden value, so the DAL's catch answers.
+                Assert.Contains("Sentencia Sql", await response.Content.ReadAsStringAsync());
+            }
+            Assert.True(System.IO.File.Exists(file));
+            System.IO.File.Delete(file);
+        }
+
         /// <summary>Licence and login routes: no licence is granted here, so each refuses with its own error (never a 200).</summary>
         [Theory]
         [InlineData("GET", "/api/License/Verify")]

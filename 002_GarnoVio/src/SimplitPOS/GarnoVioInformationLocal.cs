@@ -6,7 +6,7 @@ namespace GarnoVio.SimplitPOS
     /// </summary>
     public static class GarnoVioInformationLocal
     {
-        public static string RutaSimplitPOSImage = TFuncSP.filespath();
+        public static string RutaSimplitPOSImage = "";
         public static string RutaSimplitPOSImageCategory = "/Images/Category/";
         public static string RutaSimplitPOSImageMassiveProd = "/Images/Products/";
         public static string RutaSimplitPOSImageMassiveServ = "/Images/Services/";

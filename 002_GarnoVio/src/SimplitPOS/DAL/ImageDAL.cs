@@ -93,7 +93,7 @@ namespace GarnoVio.SimplitPOS.DAL
                             break;
                     }
 
-                    TFuncSP.CheckAndCreateIfNotExistPatth(sSaveFile);
+                    TFuncSP.CheckAndCreateIfNotExistPatth(sSaveFile, true);
 
                     sSaveFile = sSaveFile + "/" + oDto.id + GarnoVioInformationLocal.ExtensionImg;
 
@@ -167,7 +167,7 @@ namespace GarnoVio.SimplitPOS.DAL
 
                     sSaveFile = sSaveFile + GarnoVioInformationLocal.RutaSimplitPOSImageCategory;
 
-                    TFuncSP.CheckAndCreateIfNotExistPatth(sSaveFile);
+                    TFuncSP.CheckAndCreateIfNotExistPatth(sSaveFile, true);
 
                     sSaveFile = sSaveFile + "/" + oDto.id + GarnoVioInformationLocal.ExtensionImg;
 
@@ -239,7 +239,7 @@ namespace GarnoVio.SimplitPOS.DAL
 
                     string sSaveFile = GarnoVioInformationLocal.RutaSimplitPOSImage;
 
-                    TFuncSP.CheckAndCreateIfNotExistPatth(sSaveFile);
+                    TFuncSP.CheckAndCreateIfNotExistPatth(sSaveFile, true);
 
                     sSaveFile = sSaveFile + "/" + oDto.id + GarnoVioInformationLocal.ExtensionImg;
 
