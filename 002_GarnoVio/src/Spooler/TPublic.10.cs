@@ -28,7 +28,7 @@ namespace GarnoVio.Spooler
           case 0:
             switch (Config.Pais)
             {
-              case "071":
+              case TPais.Venezuela:
                 using (VE.TheFactory loAPI = new VE.TheFactory(Pais, Config))
                 {
                   oRetornar.Data = loAPI.GetInfoLastReportZ(); 
@@ -36,7 +36,7 @@ namespace GarnoVio.Spooler
                 }
               break;
 
-              case "591":
+              case TPais.RepublicaDominicana:
                 using (DO.TheFactory loAPI = new DO.TheFactory(Pais, Config))
                 {
                   oRetornar.Data = loAPI.GetInfoLastReportZ();
@@ -44,7 +44,7 @@ namespace GarnoVio.Spooler
                 }
               break;
 
-              case "505":
+              case TPais.Panamá:
                 using (PA.TheFactory loAPI = new PA.TheFactory(Pais, Config))
                 {
                   oRetornar.Data = loAPI.GetInfoLastReportZ();
@@ -83,7 +83,7 @@ namespace GarnoVio.Spooler
                 case 0:
                 switch (Config.Pais)
                     {
-                        case "071":
+                        case TPais.Venezuela:
                             using (VE.TheFactory loAPI = new VE.TheFactory(Pais, Config))
                             {
                                 loAPI.PrintReporteZ(nNumZ);
@@ -91,7 +91,7 @@ namespace GarnoVio.Spooler
                             }
                             break;
 
-                        case "591":
+                        case TPais.RepublicaDominicana:
                             using (DO.TheFactory loAPI = new DO.TheFactory(Pais, Config))
                             {
                                 loAPI.PrintReporteZ(nNumZ);
@@ -99,7 +99,7 @@ namespace GarnoVio.Spooler
                             }
                             break;
 
-                        case "505":
+                        case TPais.Panamá:
                             using (PA.TheFactory loAPI = new PA.TheFactory(Pais, Config, Fact))
                             {
                                 loAPI.PrintReporteZ(nNumZ);
@@ -162,7 +162,7 @@ namespace GarnoVio.Spooler
           case 0:
             switch (Config.Pais)
             {
-              case "071":
+              case TPais.Venezuela:
                 using (VE.TheFactory loAPI = new VE.TheFactory(Pais, Config))
                 {
                   oRetornar.Data = prvTransformar_SH(loAPI.Get_Solicit_ReportZ(nNumZ));
@@ -171,7 +171,7 @@ namespace GarnoVio.Spooler
                 }
                 break;
 
-              case "591":
+              case TPais.RepublicaDominicana:
                 using (DO.TheFactory loAPI = new DO.TheFactory(Pais, Config))
                 {
                   oRetornar.Data = prvTransformar_SH(loAPI.Get_Solicit_ReportZ(nNumZ));
@@ -180,7 +180,7 @@ namespace GarnoVio.Spooler
                 }
                 break;
 
-              case "505":
+              case TPais.Panamá:
                 using (PA.TheFactory loAPI = new PA.TheFactory(Pais, Config))
                 {
                   oRetornar.Data = prvTransformar_SH(loAPI.Get_Solicit_ReportZ(nNumZ));
@@ -262,7 +262,7 @@ namespace GarnoVio.Spooler
               case 0:
                   switch (Config.Pais)
                   {
-                        case "071":
+                        case TPais.Venezuela:
                             using (VE.TheFactory loAPI = new VE.TheFactory(Pais, Config))
                             {
                                 loAPI.U4FC(sCmd, sFile);
@@ -301,7 +301,7 @@ namespace GarnoVio.Spooler
                     case 0:
                         switch (Config.Pais)
                         {
-                            case "071":
+                            case TPais.Venezuela:
                                 using (VE.TheFactory loAPI = new VE.TheFactory(Pais, Config))
                                 {
                                     loAPI.AnularUltFact();
@@ -309,7 +309,7 @@ namespace GarnoVio.Spooler
                                 }
                                 break;
 
-                            case "591":
+                            case TPais.RepublicaDominicana:
                                 using (DO.TheFactory loAPI = new DO.TheFactory(Pais, Config))
                                 {
                                     loAPI.AnularUltFact();
@@ -317,7 +317,7 @@ namespace GarnoVio.Spooler
                                 }
                                 break;
 
-                            case "505":
+                            case TPais.Panamá:
                                 using (PA.TheFactory loAPI = new PA.TheFactory(Pais, Config))
                                 {
                                     loAPI.AnularUltFact();

@@ -255,19 +255,20 @@ namespace GarnoVio.Spooler
                     Resultado.InternalServerError("Configuración es requerida!", TTypeError.Error);
                     return Resultado;
                 }
+                ReadConfig();
 
                 // The local database is opened before any factory is built.
                 TOpenDB();
 
                 switch (oConfig.Fabricante) {
                     case (int)TFabricantes.Tomza:
-                        // Only country codes "186", "194" and "591" are handled. Any other code
+                        // Only the countries VE, DO and PA are handled. Any other code
                         // leaves Resultado in its OK state with nothing sent.
                         switch (oConfig.Pais) {
-                            case "186":
+                            case TPais.Venezuela:
                                 {
                                     using (GarnoVio.Spooler.VE.TheFactory Factory = new GarnoVio.Spooler.VE.TheFactory(Pais, oConfig)) {
-                                        // Only this branch forwards isIGTF; the "194" and "591"
+                                        // Only this branch forwards isIGTF; the DO and PA
                                         // branches always pass true.
                                         Factory.ActMetodosDePago(oConfig.isIGTF);
                                         // Error, message and HTTP status are copied from the
@@ -281,7 +282,7 @@ namespace GarnoVio.Spooler
                                     break;
                                 }
 
-                            case "194":
+                            case TPais.RepublicaDominicana:
                                 {
                                     using (GarnoVio.Spooler.DO.TheFactory Factory = new GarnoVio.Spooler.DO.TheFactory(Pais, oConfig)) {
                                         Factory.ActMetodosDePago(true);
@@ -294,7 +295,7 @@ namespace GarnoVio.Spooler
                                     break;
                                 }
 
-                            case "591":
+                            case TPais.Panamá:
                                 {
                                     using (GarnoVio.Spooler.PA.TheFactory Factory = new GarnoVio.Spooler.PA.TheFactory(Pais, oConfig)) {
                                         Factory.ActMetodosDePago(true);
@@ -341,6 +342,7 @@ namespace GarnoVio.Spooler
             try {
                 Resultado.OK();
                 Config = CalvoTia.Config.GeneralConfig.GetConf();
+                ReadConfig();
 
                 TOpenDB();
 
@@ -348,7 +350,7 @@ namespace GarnoVio.Spooler
                     case (int)TFabricantes.Tomza: {
                             // An unmatched country code falls through with the result still OK.
                             switch (Config.Pais) {
-                                case "186":
+                                case TPais.Venezuela:
                                     {
                                         using (GarnoVio.Spooler.VE.TheFactory Factory = new GarnoVio.Spooler.VE.TheFactory(Pais, Config)) {
                                             Factory.OpenDrawer();
@@ -361,7 +363,7 @@ namespace GarnoVio.Spooler
                                         break;
                                     }
 
-                                case "194":
+                                case TPais.RepublicaDominicana:
                                     {
                                         using (GarnoVio.Spooler.DO.TheFactory Factory = new GarnoVio.Spooler.DO.TheFactory(Pais, Config)) {
                                             Factory.OpenDrawer();
@@ -374,7 +376,7 @@ namespace GarnoVio.Spooler
                                         break;
                                     }
 
-                                case "591":
+                                case TPais.Panamá:
                                     {
                                         using (GarnoVio.Spooler.PA.TheFactory Factory = new GarnoVio.Spooler.PA.TheFactory(Pais, Config)) {
                                             Factory.OpenDrawer();
