@@ -62,6 +62,23 @@ namespace CalvoTia.Tests
         }
 
         [Fact]
+        public async Task PrintZ_AndOpenDrawer_ReachTheFactoryPrinterOfTheStoredCountry()
+        {
+            using (var port = new PrinterPort())
+            using (var server = StartTests.NewServer())
+            using (var client = Client(server))
+            {
+                SetPrinter(0, "VE", port.Path);
+
+                Assert.Equal(HttpStatusCode.OK, (await client.PostAsync("/api/Spooler/PrintZ", null)).StatusCode);
+                Assert.Equal(HttpStatusCode.OK, (await client.PostAsync("/api/Spooler/OpenDrawer", null)).StatusCode);
+                var written = port.Written("@33/");
+                Assert.Contains("<cmd-reporte-z>", written);
+                Assert.Contains("@33/", written);
+            }
+        }
+
+        [Fact]
         public async Task PostPrint_RefusesADocumentWithoutConnectionConfigInvoiceOrItems()
         {
             using (var server = StartTests.NewServer())
