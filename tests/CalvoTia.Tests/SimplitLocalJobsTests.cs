@@ -48,9 +48,9 @@ namespace CalvoTia.Tests
         [Fact]
         public async Task CommandQueue_ListsTheCommandATabletQueued()
         {
-            ServiceFolder.Prepare();
-            // The table is made by the first ticket the POS queues itself (CommandDAL.PrintCommandValidateQueue).
-            new TDBMSQLite().CreateTable<TblCommandQueue>(TFuncSP._sBDCommands);
+            // The DAL opens with the configured connection; on a new service the queue's table is made where it is written.
+            SimplitErpJobsTests.ConfigureServer(SimplitErpJobsTests.Pipe);
+            new TDBMSQLite().DropTable<TblCommandQueue>(TFuncSP._sBDCommands);
             var numero = "T" + Guid.NewGuid().ToString("N").Substring(0, 8);
 
             using (var server = StartTests.NewServer())

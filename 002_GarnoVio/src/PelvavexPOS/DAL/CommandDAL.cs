@@ -34,6 +34,7 @@ namespace GarnoVio.SimplitPOS.DAL
                     var oDBMSQLite = new TDBMSQLite();
 
                     var bOk = oDBMSQLite.CreateBD(TFuncSP._sBDCommands, true, ExtBDSqlite.SQLITE);
+                    oDBMSQLite.CreateTable<TblCommandQueue>(TFuncSP._sBDCommands, true, ExtBDSqlite.SQLITE);
 
                     // Insertar info en BD interna
                     var nId = oDBMSQLite.Insert(TFuncSP._sBDCommands, cmd, true, ExtBDSqlite.SQLITE);
