@@ -89,6 +89,7 @@ namespace CalvoTia.Tests
         [InlineData("GET", "/api/Test", 200, "Error conectando a la base de datos")]
         [InlineData("GET", "/api/DrugStore/order", 500, "Fail process consult DrugStore products.")]
         [InlineData("PUT", "/api/Permisson", 500, "Error while updating", "[{\"codParam\":\"P1\",\"module\":1,\"param\":2,\"permDet\":[]}]")]
+        [InlineData("PUT", "/api/Permisson/M1", 500, "Error while updating", "{\"data\":[{\"id\":\"1\",\"key\":[]}]}")]
         [InlineData("GET", "/api/CashBox/2026-12-13", 500, "Cadena de conexion invalida")]
         [InlineData("GET", "/api/Client", 500, "Cadena de conexion invalida")]
         [InlineData("GET", "/api/Lot/Check", 500, "Cadena de conexion invalida")]

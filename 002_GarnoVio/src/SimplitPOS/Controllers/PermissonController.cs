@@ -75,7 +75,7 @@ namespace GarnoVio.SimplitPOS.Controllers
             {
                 // The module comes from the route and the access level from the JSON body, and
                 // both go to the data layer as given.
-                using (var oPermissonDAL = new PermissonDAL())
+                using (var oPermissonDAL = new PermissonDAL(GetAuthKey()))
                     oReturn = await oPermissonDAL.PutPermisson(GetAuthKey(), module, oBody, lang);
             }
             catch (Exception ex)

@@ -309,9 +309,7 @@ namespace GarnoVio.SimplitPOS.DAL
             {
                 OnTraza(Modo.Modo_Function_In);
 
-                // This uses the instance Key, not the sKey parameter that picks the connection
-                // below, so defaults can be seeded against a different store than the one being
-                // updated.
+                // This uses the instance Key, the request's key the controller builds the DAL with.
                 InsertDefaultPermisson(Key);
 
                 var _oResp = new TInfoEstatus_DTO();
