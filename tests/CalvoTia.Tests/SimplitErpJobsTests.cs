@@ -99,6 +99,8 @@ namespace CalvoTia.Tests
         [InlineData("GET", "/api/Restaurant/Tables", 500, "Imposible obtener el Catalogo")]
         [InlineData("POST", "/api/Sheet/DeleteSheet", 200, "Delete document is wrong.Cadena de conexion invalida")]
         [InlineData("POST", "/api/Client", 500, PipeError)]
+        // ValidateUser answers 0 for a wrong password or a failed read (1 is a match): the controller's refusal.
+        [InlineData("POST", "/api/Login", 500, "La clave del usuario no es correcta", "{\"userId\":\"ana\",\"password\":\"wrong\"}")]
         // The station types are the query class's own list.
         [InlineData("GET", "/api/Station/Types", 200, "{\"id\":3,\"name\":\"RESTAURANTE\"}")]
         // Permissions, free-form formats, company config and currencies don't look at the status of their reads.

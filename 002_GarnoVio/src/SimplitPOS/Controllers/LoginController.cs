@@ -130,7 +130,7 @@ namespace GarnoVio.SimplitPOS.Controllers
             try
             {
 
-                if (_iError == 0)
+                if (_iError == 1)
                 {
                     try
                     {
