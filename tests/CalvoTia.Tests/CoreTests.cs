@@ -54,9 +54,10 @@ namespace CalvoTia.Tests
             var text = "{\"server\":\"127.0.0.1\",\"db\":\"POS\"}";
             var crypt = new TEncrypt_Compress();
 
-            var encrypted = crypt.Encrypt(text);
-            Assert.NotEqual(text, encrypted);
-            Assert.Equal(text, crypt.Decrypting(encrypted));
+            Assert.NotEqual(text, crypt.Encrypt(text));
+            // Each call takes a random key: some cipher texts end in '/', next to the separator.
+            for (int i = 0; i < 1000; i++)
+                Assert.Equal(text, crypt.Decrypting(crypt.Encrypt(text)));
             Assert.Equal(text, crypt.DeCompress(crypt.Compress(text)));
         }
 

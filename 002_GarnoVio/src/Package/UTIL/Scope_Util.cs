@@ -389,14 +389,17 @@ namespace GarnoVio.Package.UTIL
             if (sCadena.TIsNullOrEmpty())
                 ArgumentNull();
 
-            string[] cDato = new string[] { "///" };
+            string cDato = "//////";
 
             sCadena = sCadena.Replace("&&", "+");
             sCadena = sCadena.Replace("$$", "=");
 
-            string[] array = sCadena.Split(cDato, StringSplitOptions.None);
+            // The cipher text is Base64 (a length of 4n) and may itself end in '/'.
+            int i = sCadena.IndexOf(cDato);
+            while (i > 0 && i % 4 != 0)
+                i = sCadena.IndexOf(cDato, i + 1);
 
-            sCadena = MD5Desencriptacion(array[0], array[2]);
+            sCadena = MD5Desencriptacion(sCadena.Substring(0, i), sCadena.Substring(i + cDato.Length));
             return sCadena;
         }
         #endregion De encriptacion
