@@ -57,7 +57,7 @@ namespace TfhkaNet.IF
         /// <summary>True while the printer's port is open.</summary>
         public bool IsReady() => IsOpen;
 
-        /// <summary>Sends a report command and writes what the port gives back to sFile.</summary>
+        /// <summary>Sends a report command and writes what the port gives back to sFile (its folder is made).</summary>
         public bool SendAndKeepAnswer(string sCmd, string sFile)
         {
             if (!Send(sCmd))
@@ -65,6 +65,7 @@ namespace TfhkaNet.IF
             try
             {
                 System.Threading.Thread.Sleep(_port.ReadTimeout);
+                System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(sFile)));
                 System.IO.File.WriteAllText(sFile, _port.ReadExisting());
                 return true;
             }

@@ -19,6 +19,7 @@ namespace CalvoTia.Tests
         [DllImport("libc", SetLastError = true)] static extern int open(string path, int flags);
         [DllImport("libc")] static extern int close(int fd);
         [DllImport("libc")] static extern nint read(int fd, byte[] buf, nint count);
+        [DllImport("libc")] static extern nint write(int fd, byte[] buf, nint count);
 
         private readonly int _master, _held;
         private readonly StringBuilder _written = new StringBuilder();
@@ -56,6 +57,13 @@ namespace CalvoTia.Tests
                 Thread.Sleep(50);
             }
             lock (_written) return _written.ToString();
+        }
+
+        /// <summary>The printer's answer: a line the driver reads back from the port.</summary>
+        public void Answer(string line)
+        {
+            var buf = Encoding.ASCII.GetBytes(line + "\n");
+            write(_master, buf, buf.Length);
         }
 
         public void Dispose()

@@ -205,6 +205,32 @@ namespace CalvoTia.Tests
         }
 
         [Fact]
+        public async Task U4FCSaveFact_KeepsThePrintersAnswerInTheFileItReads()
+        {
+            var list = Path.Combine(AppContext.BaseDirectory, "U4FC.json");
+            File.WriteAllText(list, "{\"fac\":[\"101\",\"101\"],\"dev\":[]}");
+            using (var port = new PrinterPort())
+            using (var server = StartTests.NewServer())
+            using (var client = Client(server))
+            {
+                SpoolerTests.SetPrinter(0, "VE", port.Path);
+                var answer = Task.Run(() => { port.Written("NF0000010100000101"); port.Answer("F;0000101"); });
+                try
+                {
+                    var body = await (await client.GetAsync("/api/U4FC/SaveFact")).Content.ReadAsStringAsync();
+                    await answer;
+                    Assert.DoesNotContain("no respondio", body);
+                    Assert.DoesNotContain("No se puede obtener el archivo", body);
+                    Assert.Contains("F;0000101", File.ReadAllText(Path.Combine(AppContext.BaseDirectory + "SQLiteG_", "NF0000010100000101.txt")));
+                }
+                finally
+                {
+                    File.Delete(list);
+                }
+            }
+        }
+
+        [Fact]
         public async Task NotificationGoalsAndFingerprintReader_AnswerWithoutErpOrDevice()
         {
             using (var server = StartTests.NewServer())

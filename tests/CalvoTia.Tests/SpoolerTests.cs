@@ -31,7 +31,7 @@ namespace CalvoTia.Tests
         }
 
         /// <summary>Stores the printer configuration as the config job does and drops the TheFactory handles left open.</summary>
-        private static void SetPrinter(int fabricante, string pais, string puerto)
+        internal static void SetPrinter(int fabricante, string pais, string puerto)
         {
             ServiceFolder.Prepare();
             var db = new TDBMSQLite();
