@@ -166,7 +166,7 @@ namespace GarnoVio.ConfPelvavexPos.DTO
             string sDirCompleto = AppDomain.CurrentDomain.BaseDirectory + "\\" + "Tralogs" + "\\" + sNombreArc + sExt;
             if (sDir.Trim().Length > 0)
             {
-                sDirCompleto = sDirCompleto + "\\" + "Tralogs" + "\\" + sNombreArc + sExt;
+                sDirCompleto = sDir + "\\" + "Tralogs" + "\\" + sNombreArc + sExt;
             };
 
             this.Escribir_Linea(sDirCompleto, sMensaje);
@@ -185,7 +185,7 @@ namespace GarnoVio.ConfPelvavexPos.DTO
             {
                 if (lineaValue.Trim().Length > 0)
                 {
-                    using (FileStream fstream = new FileStream(rutaValue, FileMode.OpenOrCreate, FileAccess.Write))
+                    using (FileStream fstream = new FileStream(rutaValue, FileMode.Append, FileAccess.Write))
                     {
                         // Closing the writer flushes the text and also closes fstream.
                         StreamWriter streamWriter = new StreamWriter(fstream);
@@ -330,8 +330,8 @@ namespace GarnoVio.ConfPelvavexPos.DTO
         }
         public virtual void InternalServerError(Exception ex, int nError = 1, string sMensajeDev = "")
         {
-            this.Error = 1;
-            // A null ex throws here, after Error has already been set to 1.
+            this.Error = nError;
+            // A null ex throws here, after Error has already been set to nError.
             this.Mensaje = ex.Message;
             this.StatusCode = HttpStatusCode.InternalServerError;
         }
@@ -339,19 +339,19 @@ namespace GarnoVio.ConfPelvavexPos.DTO
         {
             this.Error = nError;
             this.Mensaje = sMensaje;
-            this.StatusCode = HttpStatusCode.NotFound;
+            this.StatusCode = oStatusCode;
         }
         public virtual void ErrorObjEmpty(string sMensaje, int nError, HttpStatusCode oStatusCode = HttpStatusCode.NotFound)
         {
             this.Error = nError;
             this.Mensaje = sMensaje;
-            this.StatusCode = HttpStatusCode.NotFound;
+            this.StatusCode = oStatusCode;
         }
         public virtual void ErrorObjEmpty(string sMensaje, HttpStatusCode oStatusCode = HttpStatusCode.NotFound)
         {
             this.Error = 0;
             this.Mensaje = sMensaje;
-            this.StatusCode = HttpStatusCode.NotFound;
+            this.StatusCode = oStatusCode;
         }
         public virtual void Created(string sMensaje)
         {
