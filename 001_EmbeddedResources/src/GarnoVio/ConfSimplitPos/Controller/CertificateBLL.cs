@@ -82,8 +82,8 @@ namespace GarnoVio.ConfSimplitPos.Controller
                         }
                     }
                 }
-                string[] lIn = output.Split(new char[] { ',' ,' '});
-                iVersion = Convert.ToInt32(lIn[1]);
+                string[] lIn = output.Split(new char[] { '.' });
+                iVersion = Convert.ToInt32(lIn[0]);
             }
             catch(Exception ex)
             {
@@ -153,13 +153,17 @@ namespace GarnoVio.ConfSimplitPos.Controller
                         Traza("extension.Oid=>" + asndata.Oid.Value.ToString());
                         if (asndata.Oid.Value.ToString() == "2.5.29.17")
                         {
-                            string[] slIps = asndata.Format(true).ToString().Split(new char[] { ',' });
+                            string[] slIps = asndata.Format(false).ToString().Split(new char[] { ',' });
                             Traza("slIps=>" + slIps[0].ToString());
                             Traza("dirIp=>" + dirIp);
 
-                            if (dirIp.Trim() == slIps[0].ToString().Trim())
+                            foreach (string sIp in slIps)
                             {
-                                tiene = true;
+                                string sVal = sIp.Substring(sIp.IndexOfAny(new char[] { '=', ':' }) + 1).Trim();
+                                if (dirIp.Trim() == sVal)
+                                {
+                                    tiene = true;
+                                }
                             }
                         }
                     }
