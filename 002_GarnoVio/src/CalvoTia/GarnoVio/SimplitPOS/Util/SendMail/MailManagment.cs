@@ -154,13 +154,15 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Util.SendMail
                                     ImpTraza("Status_opp EMail.Attachment: " + oEMail?.CountAttachment);
                                     oEMail.SendVTres();
 
-                                    // On a send error only the log records the message. The
-                                    // returned result keeps its initial state and is never marked
-                                    // as a server error.
+                                    // On a send error the log records the message and the
+                                    // returned result is marked as a server error.
                                     if (!oEMail.Error)
                                         respuesta.OK(CalvoTia.TfhkaNet.Config.ERROR_OK, Config.MSG_OK);
                                     else
+                                    {
                                         ImpTraza($"Error al enviar el Email: {oEMail.Mensaje}");
+                                        respuesta.InternalServerError(CalvoTia.TfhkaNet.Config.ERROR_ADVISE, "No se pudo enviar el correo", TTypeError.THK_ERROR_COMUNICATION_PRINTER);
+                                    }
                                 }
                                 else
                                     respuesta.InternalServerError(CalvoTia.TfhkaNet.Config.ERROR_ADVISE, "the attachment file not exist in folder mail", TTypeError.THK_ERROR_COMUNICATION_PRINTER);
