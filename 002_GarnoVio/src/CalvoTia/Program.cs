@@ -55,7 +55,7 @@ namespace CalvoTia
                              listenOptions.UseHttps(sslCertificate);
                          });
                      })
-                    .UseContentRoot(Directory.GetCurrentDirectory())
+                    .UseContentRoot(path)
                     .UseIISIntegration()
                     .UseStartup<Startup>()
                     .UseApplicationInsights()
