@@ -538,12 +538,15 @@ namespace DfiscalCom
                 string str2 = new string(' ', 0x200);
                 uint uiNumBytes = 0x200;
                 num = c122bcc5e9f85033db236adebd882276d(ref str2, ref uiNumBytes, 0x1a01);
+                if (num == 0)
+                {
                 // Keeps only the filled prefix, so for 20 bytes returned, Mid(str2, 1, 20) yields
                 // characters 0 to 19. The checked cast throws OverflowException if the count
                 // exceeds int.MaxValue. Mid throws if the count exceeds the buffer length.
                 cf3b933ab24bd72c854950b2e9f246680.sRevision = Mid(str2, 1, checked((int)uiNumBytes));
-                // Reported as success regardless of the code the read call returned.
+                // Reported as success only when the read call returned 0.
                 num = 0;
+                }
             }
             return Conversions.ToString(num);
         }
