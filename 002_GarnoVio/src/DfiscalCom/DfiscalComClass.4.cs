@@ -43,113 +43,139 @@ namespace DfiscalCom {
                     // leaves later parameters unchanged.
                     this.c7570c2fab5216d95ee21026c8b623a8d.bParam1 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
                 }
-                // responseLength is not reset before this call, so the capacity passed in is
-                // whatever length the previous field returned; a shorter earlier field can limit
-                // how much of a later field is reported.
+                // responseLength is reset to the buffer size before each later call, so the
+                // capacity passed in does not depend on the length the previous field returned.
+                responseLength = ((uint)(50));
                 result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, 1);
                 if ((responseLength > 0)) {
                     this.c7570c2fab5216d95ee21026c8b623a8d.bParam2 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
                 }
+                responseLength = ((uint)(50));
                 result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, 2);
                 if ((responseLength > 0)) {
                     this.c7570c2fab5216d95ee21026c8b623a8d.bParam3 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
                 }
+                responseLength = ((uint)(50));
                 result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, 3);
                 if ((responseLength > 0)) {
                     this.c7570c2fab5216d95ee21026c8b623a8d.bParam4 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
                 }
+                responseLength = ((uint)(50));
                 result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, 4);
                 if ((responseLength > 0)) {
                     this.c7570c2fab5216d95ee21026c8b623a8d.bParam5 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
                 }
+                responseLength = ((uint)(50));
                 result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, 5);
                 if ((responseLength > 0)) {
                     this.c7570c2fab5216d95ee21026c8b623a8d.bParam6 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
                 }
+                responseLength = ((uint)(50));
                 result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, 6);
                 if ((responseLength > 0)) {
                     this.c7570c2fab5216d95ee21026c8b623a8d.bParam7 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
                 }
+                responseLength = ((uint)(50));
                 result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, 7);
                 if ((responseLength > 0)) {
                     this.c7570c2fab5216d95ee21026c8b623a8d.bParam8 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
                 }
+                responseLength = ((uint)(50));
                 result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, 8);
                 if ((responseLength > 0)) {
                     this.c7570c2fab5216d95ee21026c8b623a8d.bParam9 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
                 }
+                responseLength = ((uint)(50));
                 result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, 9);
                 if ((responseLength > 0)) {
                     this.c7570c2fab5216d95ee21026c8b623a8d.bParam10 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
                 }
+                responseLength = ((uint)(50));
                 result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, 10);
                 if ((responseLength > 0)) {
                     this.c7570c2fab5216d95ee21026c8b623a8d.bParam11 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
                 }
+                responseLength = ((uint)(50));
                 result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, 11);
                 if ((responseLength > 0)) {
                     this.c7570c2fab5216d95ee21026c8b623a8d.bParam12 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
                 }
+                responseLength = ((uint)(50));
                 result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, 12);
                 if ((responseLength > 0)) {
                     this.c7570c2fab5216d95ee21026c8b623a8d.bParam13 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
                 }
+                responseLength = ((uint)(50));
                 result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, 13);
                 if ((responseLength > 0)) {
                     this.c7570c2fab5216d95ee21026c8b623a8d.bParam14 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
                 }
+                responseLength = ((uint)(50));
                 result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, 14);
                 if ((responseLength > 0)) {
                     this.c7570c2fab5216d95ee21026c8b623a8d.bParam15 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
                 }
+                responseLength = ((uint)(50));
                 result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, 15);
                 if ((responseLength > 0)) {
                     this.c7570c2fab5216d95ee21026c8b623a8d.bParam16 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
                 }
+                responseLength = ((uint)(50));
                 result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, 16);
                 if ((responseLength > 0)) {
                     this.c7570c2fab5216d95ee21026c8b623a8d.bParam17 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
                 }
+                responseLength = ((uint)(50));
                 result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, 17);
                 if ((responseLength > 0)) {
                     this.c7570c2fab5216d95ee21026c8b623a8d.bParam18 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
                 }
+                responseLength = ((uint)(50));
                 result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, 18);
                 if ((responseLength > 0)) {
                     this.c7570c2fab5216d95ee21026c8b623a8d.bParam19 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
                 }
+                responseLength = ((uint)(50));
                 result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, 19);
                 if ((responseLength > 0)) {
                     this.c7570c2fab5216d95ee21026c8b623a8d.bParam20 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
                 }
+                responseLength = ((uint)(50));
                 result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, 20);
                 if ((responseLength > 0)) {
                     this.c7570c2fab5216d95ee21026c8b623a8d.bParam21 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
                 }
+                responseLength = ((uint)(50));
                 result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, 21);
                 if ((responseLength > 0)) {
                     this.c7570c2fab5216d95ee21026c8b623a8d.bParam22 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
                 }
+                responseLength = ((uint)(50));
                 result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, 22);
                 if ((responseLength > 0)) {
                     this.c7570c2fab5216d95ee21026c8b623a8d.bParam23 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
                 }
+                responseLength = ((uint)(50));
                 result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, 23);
                 if ((responseLength > 0)) {
                     this.c7570c2fab5216d95ee21026c8b623a8d.bParam24 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
                 }
+                responseLength = ((uint)(50));
                 result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, 24);
                 if ((responseLength > 0)) {
                     this.c7570c2fab5216d95ee21026c8b623a8d.bParam25 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
                 }
+                responseLength = ((uint)(50));
                 result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, 25);
                 if ((responseLength > 0)) {
                     this.c7570c2fab5216d95ee21026c8b623a8d.bParam26 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
                 }
+                responseLength = ((uint)(50));
                 result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, 26);
                 if ((responseLength > 0)) {
                     this.c7570c2fab5216d95ee21026c8b623a8d.bParam27 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
                 }
+                responseLength = ((uint)(50));
                 result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, 27);
                 if ((responseLength > 0)) {
                     this.c7570c2fab5216d95ee21026c8b623a8d.bParam28 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
