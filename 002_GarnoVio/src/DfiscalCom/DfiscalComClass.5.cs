@@ -71,8 +71,8 @@ namespace DfiscalCom
             {
                 //Cantidad Items
                 sTemp = new string('0', 40);
-                // iLen is set to ECR_LEN only here. It is passed by ref, so each later call starts
-                // from the length the previous call left in it.
+                // iLen is passed by ref and comes back as the field's length, so it is set to
+                // ECR_LEN again before each later call.
                 uint iLen = ECR_LEN;
                 ret = RecuperarValorRespuestaCF(ref sTemp, ref iLen, RESP_CANTIDAD_ITEM);
 
@@ -94,13 +94,14 @@ namespace DfiscalCom
 
                 //Monto Total Items
                 sTemp = new string('0', 40);
+                iLen = ECR_LEN;
                 ret = RecuperarValorRespuestaCF(ref sTemp, ref iLen, RESP_TOTAL_ITEM);
 
                 if (iLen > 0)
                 {
                     try
                     {
-                        gstRespuestaCF.usTotalItem = checked((ushort)Convert.ToInt16(Mid(sTemp, 1, (int)iLen)));
+                        gstRespuestaCF.usTotalItem = Convert.ToUInt16(Mid(sTemp, 1, (int)iLen));
                     }
                     catch (Exception e)
                     {
@@ -110,6 +111,7 @@ namespace DfiscalCom
 
                 //Cantidad Lineas Impresas
                 sTemp = new string('0', 40);
+                iLen = ECR_LEN;
                 ret = RecuperarValorRespuestaCF(ref sTemp, ref iLen, RESP_CANT_LINEAS_IMPRESAS);
 
                 if (iLen > 0)
@@ -178,6 +180,7 @@ namespace DfiscalCom
                     }
                 }
 
+                iLen = ECR_LEN;
                 ret = RecuperarValorRespuestaCF(ref sTemp, ref iLen, RESP_MONTO_VENTA1);
 
                 if (iLen > 0)
@@ -192,6 +195,7 @@ namespace DfiscalCom
                     }
                 }
 
+                iLen = ECR_LEN;
                 ret = RecuperarValorRespuestaCF(ref sTemp, ref iLen, RESP_MONTO_IMPUESTO1);
 
                 if (iLen > 0)
@@ -206,6 +210,7 @@ namespace DfiscalCom
                     }
                 }
 
+                iLen = ECR_LEN;
                 ret = RecuperarValorRespuestaCF(ref sTemp, ref iLen, RESP_MONTO_VENTA2);
 
                 if (iLen > 0)
@@ -220,6 +225,7 @@ namespace DfiscalCom
                     }
                 }
 
+                iLen = ECR_LEN;
                 ret = RecuperarValorRespuestaCF(ref sTemp, ref iLen, RESP_MONTO_IMPUESTO2);
 
                 if (iLen > 0)
@@ -234,6 +240,7 @@ namespace DfiscalCom
                     }
                 }
 
+                iLen = ECR_LEN;
                 ret = RecuperarValorRespuestaCF(ref sTemp, ref iLen, RESP_MONTO_VENTA3);
 
                 if (iLen > 0)
@@ -248,6 +255,7 @@ namespace DfiscalCom
                     }
                 }
 
+                iLen = ECR_LEN;
                 ret = RecuperarValorRespuestaCF(ref sTemp, ref iLen, RESP_MONTO_IMPUESTO3);
 
                 if (iLen > 0)
@@ -262,6 +270,7 @@ namespace DfiscalCom
                     }
                 }
 
+                iLen = ECR_LEN;
                 ret = RecuperarValorRespuestaCF(ref sTemp, ref iLen, RESP_MONTO_VENTA4);
 
                 if (iLen > 0)
@@ -276,6 +285,7 @@ namespace DfiscalCom
                     }
                 }
 
+                iLen = ECR_LEN;
                 ret = RecuperarValorRespuestaCF(ref sTemp, ref iLen, RESP_MONTO_IMPUESTO4);
 
                 if (iLen > 0)
@@ -290,6 +300,7 @@ namespace DfiscalCom
                     }
                 }
 
+                iLen = ECR_LEN;
                 ret = RecuperarValorRespuestaCF(ref sTemp, ref iLen, RESP_MONTO_VENTA5);
 
                 if (iLen > 0)
@@ -304,6 +315,7 @@ namespace DfiscalCom
                     }
                 }
 
+                iLen = ECR_LEN;
                 ret = RecuperarValorRespuestaCF(ref sTemp, ref iLen, RESP_MONTO_IMPUESTO5);
 
                 if (iLen > 0)
@@ -318,6 +330,7 @@ namespace DfiscalCom
                     }
                 }
 
+                iLen = ECR_LEN;
                 ret = RecuperarValorRespuestaCF(ref sTemp, ref iLen, RESP_MONTO_TOTAL);
 
                 if (iLen > 0)
@@ -332,6 +345,7 @@ namespace DfiscalCom
                     }
                 }
 
+                iLen = ECR_LEN;
                 ret = RecuperarValorRespuestaCF(ref sTemp, ref iLen, RESP_CANTIDAD_ITEMS);
 
                 if (iLen > 0)
@@ -348,6 +362,7 @@ namespace DfiscalCom
                     }
                 }
 
+                iLen = ECR_LEN;
                 ret = RecuperarValorRespuestaCF(ref sTemp, ref iLen, RESP_CANT_LINEAS_IMPRESORAS);
 
                 if (iLen > 0)
@@ -422,9 +437,9 @@ namespace DfiscalCom
                     }
                 }
 
-                // The buffer is refilled, but iLen still holds the length returned by the previous
-                // read.
+                // The buffer is refilled and iLen set back to ECR_LEN before the next read.
                 sTemp = new string('0', 40);
+                iLen = ECR_LEN;
                 ret = RecuperarValorRespuestaCF(ref sTemp, ref iLen, RESP_CANT_LINEAS_IMPRESAS);
 
                 if (iLen > 0)
