@@ -555,8 +555,7 @@ namespace DfiscalCom
 				sLongMsg = new string(' ', 256);
 				// uiMsgLength is passed by reference: 32 is the capacity offered to the driver and
 				// it is overwritten with the real field length. The same variable is reused for
-				// fields 1 and 2 without being reset to 32, so each later call is offered the
-				// length of the field before it.
+				// fields 1 and 2 and is reset to 32 before each of those calls.
 				uiMsgLength = 32;
 
 				// Obtiene el código de respuesta
@@ -582,6 +581,7 @@ namespace DfiscalCom
 				}
 
 				// Obtiene el estado actual de la impresora
+				uiMsgLength = 32;
 				Status = GetMessageField(ref sLongMsg, ref uiMsgLength, 1);
 
 				if (uiMsgLength > 0)
@@ -599,6 +599,7 @@ namespace DfiscalCom
 				}
 
 				// Obtiene el estado fiscal de la impresora
+				uiMsgLength = 32;
 				Status = GetMessageField(ref sLongMsg, ref uiMsgLength, 2);
 
 				if (uiMsgLength > 0)
