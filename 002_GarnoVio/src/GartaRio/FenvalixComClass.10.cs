@@ -252,18 +252,20 @@ namespace GartaRio
 							string tercerCampo = "";
 							string segundoCampo = "";
 							string primerCampo = "";
-							// All three reads reuse the same buffer without clearing it, so a
-							// shorter later field can keep leftover bytes from an earlier one.
+							// All three reads reuse the same buffer, which is cleared before each
+							// later read so no bytes from an earlier field are left behind.
 							this.LeerCampo(buffer, ref longitud, (uint)TablaEnteros.Obtener(8648));
 							valor = Encoding.ASCII.GetString(buffer).Trim((char)TablaEnteros.Obtener(8652));
 							if (valor.Trim().Length > TablaEnteros.Obtener(8656))
 							{
 								primerCampo = valor;
+								Array.Clear(buffer, 0, buffer.Length);
 								this.LeerCampo(buffer, ref longitud, (uint)TablaEnteros.Obtener(8660));
 								valor = Encoding.ASCII.GetString(buffer).Trim((char)TablaEnteros.Obtener(8664));
 								if (valor.Trim().Length > TablaEnteros.Obtener(8668))
 								{
 									segundoCampo = valor;
+									Array.Clear(buffer, 0, buffer.Length);
 									this.LeerCampo(buffer, ref longitud, (uint)TablaEnteros.Obtener(8672));
 									valor = Encoding.ASCII.GetString(buffer).Trim((char)TablaEnteros.Obtener(8676));
 									if (valor.Trim().Length > TablaEnteros.Obtener(8680))
@@ -381,7 +383,7 @@ namespace GartaRio
 					int posicion = sUrl.IndexOf(TablaCadenas.Obtener(17685));
 					if (posicion > TablaEnteros.Obtener(8760))
 					{
-						campoInicial = TablaCadenas.Obtener(18425) + sUrl.Substring(posicion);
+						campoInicial = TablaCadenas.Obtener(18425) + sUrl.Substring(0, posicion);
 						sUrl = sUrl.Remove(TablaEnteros.Obtener(8764), checked(posicion + TablaEnteros.Obtener(8768)));
 						posicion = sUrl.IndexOf(TablaCadenas.Obtener(18143));
 						campoFinal = sUrl.Substring(posicion);
