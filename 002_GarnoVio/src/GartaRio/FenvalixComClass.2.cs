@@ -247,7 +247,7 @@ namespace GartaRio
                         if (num3 > 0)
                         {
                             c1f4c84c3c4118ee78edeb82b41cbd3b7.uiNumeroFactura = Convert.ToUInt32(str.Substring(0, num3));
-                            c1f4c84c3c4118ee78edeb82b41cbd3b7.uiUltNumeroCancelado = Convert.ToUInt32(str.Substring(checked(str.Length - num3), num3));
+                            c1f4c84c3c4118ee78edeb82b41cbd3b7.uiUltNumeroCancelado = Convert.ToUInt32(str.Substring(checked(num3 + 1)));
                         }
                     }
                     // Number of name lines, using integer division. For a 50-character name and
@@ -269,7 +269,7 @@ namespace GartaRio
                             c0862e8d7d343e587915e20d50ee5e438(ref sMsg, checked((uint)(cc4ba4151cbbf59df44ad548066590d35(sRazonSocial, checked(iCw - 7)).Length + 1)));
                             if (sRazonSocial.Length > checked(iCw - 7))
                             {
-                                sRazonSocial = sRazonSocial.Remove(0, checked(iCw - 6));
+                                sRazonSocial = sRazonSocial.Remove(0, checked(iCw - 7));
                             }
                         }
                         else
