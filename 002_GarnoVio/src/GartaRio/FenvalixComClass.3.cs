@@ -26,12 +26,12 @@ namespace GartaRio
             }
             try
             {
-                int num4 = sDescripcion.Length;
+                int num4 = sDescripcion.Length - 1;
                 num4 /= iCW;
-                // The number of description passes is length / iCW + 2. For example, 85 characters
-                // at iCW 40 give 4 passes. The text is only shortened while it is longer than iCW,
-                // so any pass after that sends the remaining tail again.
-                num4 += 2;
+                // The number of description passes is (length - 1) / iCW + 1, with at least one
+                // pass. For example, 85 characters at iCW 40 give 3 passes. The text is only
+                // shortened while it is longer than iCW, so the last pass sends the remaining tail.
+                num4 += 1;
                 int num5 = num4;
                 for (int i = 1; i <= num5; i++)
                 {
@@ -77,9 +77,8 @@ namespace GartaRio
                     // Input that is not numeric throws here and ends in error code 11.
                     sCantidad = Convert.ToString(Convert.ToDouble(sCantidad));
                     sPrecio = Convert.ToString(Convert.ToDouble(sPrecio));
-                    // The total is quantity times price, with both taken as the plain numbers
-                    // given.
-                    num3 = Convert.ToDouble(sCantidad) / 1.0 * Convert.ToDouble(sPrecio);
+                    // The total is quantity times price, with the quantity given in thousandths.
+                    num3 = Convert.ToDouble(sCantidad) / 1000.0 * Convert.ToDouble(sPrecio);
                     // Adding 0.5 before truncating rounds a positive total half up, so 7.5 becomes
                     // 8.
                     num3 = Math.Truncate(num3 + 0.5);
