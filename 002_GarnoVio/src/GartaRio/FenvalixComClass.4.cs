@@ -31,12 +31,11 @@ namespace GartaRio
                 //Parte 1. Envías Descripción
 
                 int iCantFor;
-                // Sends Length / iCW + 1 messages, of at most iCW characters each. An exact
-                // multiple of iCW sends one more message, which repeats the last chunk because the
-                // description is only trimmed while it is longer than iCW. A null description
+                // Sends one message per started block of iCW characters, and at least one
+                // message, of at most iCW characters each. A null description
                 // throws and returns 0x1352.
                 iCantFor = sDescripcion.Length;
-                iCantFor = iCantFor / iCW;
+                iCantFor = (iCantFor - 1) / iCW;
                 iCantFor = iCantFor + 1;
 
                 for (int i = 1; 
@@ -139,8 +138,8 @@ namespace GartaRio
                         sSecuenciaCaracter = sTipo.Substring(0);
                         uint ui = c0862e8d7d343e587915e20d50ee5e438(ref sSecuenciaCaracter, 0x1);
 
-                        // Only the first character of the quantity/price text is written here.
-                        c0862e8d7d343e587915e20d50ee5e438(ref sLenByte, 0x1);
+                        // The whole quantity/price text is written here.
+                        c0862e8d7d343e587915e20d50ee5e438(ref sLenByte, (uint)sLenByte.Length);
                         ui = c0862e8d7d343e587915e20d50ee5e438(ref sPrecioAux, (uint)sPrecioAux.Length);
 
                         sSecuenciaCaracter = sImpuesto.Substring(0);
@@ -177,7 +176,7 @@ namespace GartaRio
                         sSecuenciaCaracter = sTipo.Substring(0);
                         ui = c0862e8d7d343e587915e20d50ee5e438(ref sSecuenciaCaracter, 0x1);
 
-                        ui = c0862e8d7d343e587915e20d50ee5e438(ref sLenByte, 0x1);
+                        ui = c0862e8d7d343e587915e20d50ee5e438(ref sLenByte, (uint)sLenByte.Length);
                         ui = c0862e8d7d343e587915e20d50ee5e438(ref sPrecioAux, (uint)sPrecioAux.Length);
 
                         sSecuenciaCaracter = sImpuesto.Substring(0);
