@@ -34,10 +34,10 @@ namespace GartaRio
 
             try
             {
-                // The description is sent in Length/iCW + 1 passes. For 85 characters at iCW 40,
+                // The description is sent in (Length - 1)/iCW + 1 passes. For 85 characters at iCW 40,
                 // that is 3 passes of 40, 40 and 5 characters. An iCW of 0 throws here and the
                 // method returns 65535.
-                var num3 = sDescripcion.Length/iCW;
+                var num3 = (sDescripcion.Length - 1)/iCW;
                 num3 += 1;
                 var num4 = num3;
                 var j = 1;
