@@ -90,36 +90,36 @@ namespace GartaRio
                     if (lRetSend == 0)
                     {
                         GetResponseField(Respuesta, ref uiLength, 1502);
-                        StRetornando.llSubtotal = Convert.ToDouble(Encoding.ASCII.GetString(Respuesta).Trim('0'));
+                        StRetornando.llSubtotal = Convert.ToDouble(Encoding.ASCII.GetString(Respuesta).Trim('\0'));
                         // Only the first four bytes are cleared between reads, so a shorter field
                         // can leave bytes from the previous one in the buffer.
                         Array.Clear(Respuesta, 0, 4);
                         GetResponseField(Respuesta, ref uiLength, 5002);
-                        StRetornando.llTotVenta_E = Convert.ToDouble(Encoding.ASCII.GetString(Respuesta).Trim('0'));
+                        StRetornando.llTotVenta_E = Convert.ToDouble(Encoding.ASCII.GetString(Respuesta).Trim('\0'));
                         Array.Clear(Respuesta, 0, 4);
                         uint ret = GetResponseField(Respuesta, ref uiLength, 5032);
-                        StRetornando.llTotVenta_G = Convert.ToDouble(Encoding.ASCII.GetString(Respuesta).Trim('0'));
+                        StRetornando.llTotVenta_G = Convert.ToDouble(Encoding.ASCII.GetString(Respuesta).Trim('\0'));
                         Array.Clear(Respuesta, 0, 4);
                         GetResponseField(Respuesta, ref uiLength, 508);
-                        StRetornando.llTotAlicuotaG = Convert.ToDouble(Encoding.ASCII.GetString(Respuesta).Trim('0'));
+                        StRetornando.llTotAlicuotaG = Convert.ToDouble(Encoding.ASCII.GetString(Respuesta).Trim('\0'));
                         Array.Clear(Respuesta, 0, 4);
                         uint err_ = GetResponseField(Respuesta, ref uiLength, 5062);
-                        StRetornando.llTotVenta_R = Convert.ToDouble(Encoding.ASCII.GetString(Respuesta).Trim('0'));
+                        StRetornando.llTotVenta_R = Convert.ToDouble(Encoding.ASCII.GetString(Respuesta).Trim('\0'));
                         Array.Clear(Respuesta, 0, 4);
                         GetResponseField(Respuesta, ref uiLength, 507);
-                        StRetornando.llTotAlicuotaR = Convert.ToDouble(Encoding.ASCII.GetString(Respuesta).Trim('0'));
+                        StRetornando.llTotAlicuotaR = Convert.ToDouble(Encoding.ASCII.GetString(Respuesta).Trim('\0'));
                         Array.Clear(Respuesta, 0, 4);
                         uint err = GetResponseField(Respuesta, ref uiLength, 5001);
-                        StRetornando.llTotVenta_A = Convert.ToDouble(Encoding.ASCII.GetString(Respuesta).Trim('0'));
+                        StRetornando.llTotVenta_A = Convert.ToDouble(Encoding.ASCII.GetString(Respuesta).Trim('\0'));
                         Array.Clear(Respuesta, 0, 4);
                         uint resa = GetResponseField(Respuesta, ref uiLength, 5003);
-                        StRetornando.llTotVenta_P = Convert.ToDouble(Encoding.ASCII.GetString(Respuesta).Trim('0'));
+                        StRetornando.llTotVenta_P = Convert.ToDouble(Encoding.ASCII.GetString(Respuesta).Trim('\0'));
                         Array.Clear(Respuesta, 0, 4);
                         GetResponseField(Respuesta, ref uiLength, 5034);
-                        StRetornando.uiCantidadItems = Convert.ToUInt32(Encoding.ASCII.GetString(Respuesta).Trim('0'));
+                        StRetornando.uiCantidadItems = Convert.ToUInt32(Encoding.ASCII.GetString(Respuesta).Trim('\0'));
                         Array.Clear(Respuesta, 0, 4);
                         uint resu = GetResponseField(Respuesta, ref uiLength, 506);
-                        StRetornando.llTotIGTF = Convert.ToDouble(Encoding.ASCII.GetString(Respuesta).Trim('0'));
+                        StRetornando.llTotIGTF = Convert.ToDouble(Encoding.ASCII.GetString(Respuesta).Trim('\0'));
                         return lRetSend;
                     }
                     else
