@@ -37,9 +37,8 @@ namespace GartaRio
                     string a = "02\x001c";
                     uint num2 = c0862e8d7d343e587915e20d50ee5e438(ref a, 1u);
                     // The first two characters of the decimal form of sTipo are sent. A
-                    // single-digit sTipo makes Substring throw, and the catch below turns that
-                    // into the failure code.
-                    a = Conversions.ToString(sTipo).Substring(0, 2);
+                    // single-digit sTipo is sent as its one digit.
+                    a = Conversions.ToString(sTipo).Substring(0, Math.Min(2, Conversions.ToString(sTipo).Length));
                     uint num3 = c0862e8d7d343e587915e20d50ee5e438(ref a, 1u);
                     num2 = c0862e8d7d343e587915e20d50ee5e438(ref sDescripcionPago, 40u);
                     num2 = c0862e8d7d343e587915e20d50ee5e438(ref sMontoPago, 10u);
@@ -74,11 +73,11 @@ namespace GartaRio
             {
                 ProjectData.SetProjectError(ex);
                 // Every exception inside the try, including a null argument, is reported as
-                // 2147483647 instead of being thrown to the caller.
+                // 2147483647, returned as the largest ushort, instead of being thrown to the caller.
                 num = 2147483647u;
                 ProjectData.ClearProjectError();
             }
-            return checked((ushort)num);
+            return num > ushort.MaxValue ? ushort.MaxValue : (ushort)num;
         }
 
         /// <summary>
