@@ -66,11 +66,11 @@ namespace GartaRio
                     if (c1ecdda2a02f04a424a6cd43f11cee26d.sData.Trim().Length > 2048)
                     {
                         char[] separator = new char[1] { '|' };
-                        // RemoveEmptyEntries drops empty fields, so an empty value moves every
-                        // later index down by one. Every index from 0 to 52 is read, so fewer than
+                        // Empty fields are kept, so every value stays at its own index. Every
+                        // index from 0 to 52 is read, so fewer than
                         // 53 fields throws and gives status 1003, as does any field Convert cannot
                         // parse.
-                        string[] array2 = c1ecdda2a02f04a424a6cd43f11cee26d.sData.Split(separator, StringSplitOptions.RemoveEmptyEntries);
+                        string[] array2 = c1ecdda2a02f04a424a6cd43f11cee26d.sData.Split(separator, StringSplitOptions.None);
                         c1ecdda2a02f04a424a6cd43f11cee26d.uiUltNumZ = Convert.ToUInt16(array2[0]);
                         c1ecdda2a02f04a424a6cd43f11cee26d.sFechaHoraUltNumZ = array2[1];
                         // Amounts come as whole numbers in hundredths, so a field of "123456"
