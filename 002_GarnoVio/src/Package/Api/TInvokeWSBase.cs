@@ -436,7 +436,7 @@ namespace GarnoVio.Package.Api
                 ftpRequest.Credentials = new System.Net.NetworkCredential(sUser, sPass);
                 // This is the FTP MDTM query. It reads only the modification time and transfers no
                 // file content.
-                ftpRequest.Method = "GETDATETIMESTAMP";
+                ftpRequest.Method = System.Net.WebRequestMethods.Ftp.GetDateTimestamp;
                 // Passive mode makes the client open the data connection.
                 ftpRequest.UsePassive = true;
                 
@@ -484,7 +484,7 @@ namespace GarnoVio.Package.Api
                         }
                     case TypeResponseDataWS.Base64:
                         {
-                            aJsonHelper.Json = THelperBase64.TBase64EncodeOrDefault(StrResponse);
+                            aJsonHelper.Json = THelperBase64.TBase64DecodeOrDefault(StrResponse);
                             break;
                         }
                     // An unlisted mode returns null without deserializing.
@@ -546,7 +546,7 @@ namespace GarnoVio.Package.Api
                         }
                     case TypeResponseDataWS.Base64:
                         {
-                            aJsonHelper.Json = THelperBase64.TBase64EncodeOrDefault(StrResponse);
+                            aJsonHelper.Json = THelperBase64.TBase64DecodeOrDefault(StrResponse);
                             break;
                         }
                     default:
