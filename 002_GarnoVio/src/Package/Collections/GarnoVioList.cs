@@ -108,9 +108,9 @@ namespace GarnoVio.Package.Collections
             if (oItem == null)
                 throw new ArgumentNullException(@"Item can not be NULL.");
 
-            // An empty list throws here rather than returning false.
+            // An empty list has nothing to remove, so it returns false.
             if (ArrayList.Length == 0)
-                throw new ArgumentNullException(@"List is empty.");
+                return false;
             
             // Only the first match is removed. Later duplicates stay in the list.
             var nIndex = Array.IndexOf(ArrayList, oItem);
@@ -168,9 +168,9 @@ namespace GarnoVio.Package.Collections
         {
             if (ArrayList == null)
                 throw new InvalidOperationException("List is not initialized.");
-            // The index must point at an existing item, so appending at index Count is rejected.
-            // Use Add to append.
-            if (nIndex < 0 || ArrayList.Length <= nIndex)
+            // The index may point at an existing item or at Count, which appends the item.
+            // Add also appends.
+            if (nIndex < 0 || ArrayList.Length < nIndex)
                 throw new ArgumentException(@"Index is out of range.");
             if (oItem == null)
                 throw new ArgumentNullException(@"Item can not be NULL.");
