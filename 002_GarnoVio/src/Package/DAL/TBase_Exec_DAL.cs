@@ -74,17 +74,17 @@ namespace GarnoVio.Package.DAL {
 			string T = THelper.Random(1 == 1);
 			string strT = "exec {BD}.dbo.DEV_SP_SQLManipuleJson_Ra '{SQLEXE}', 1";
 			strT = strT.Replace("{BD}", sBd);
-			strT = strT.Replace("{SQLEXE}", "[" + T + "]");
+			strT = strT.Replace("{SQLEXE}", sql.Replace("'", "''"));
 			// The {SQL} token is absent from the template here, so this replacement changes
-			// nothing; the sql argument never reaches the result.
+			// nothing; the sql argument is placed through {SQLEXE} above.
 			strT = strT.Replace("{SQL}", sql);
 			return strT;
 		}
 		public virtual string Templade_Tran_Sql(string sql) {
 			string T = THelper.Random(1 == 1);
 			string strT = "exec dbo.SP_SQLManipuleJson_Ra '{SQLEXE}', 1";
-			strT = strT.Replace("{SQLEXE}", "[" + T + "]");
-			// The template holds no {SQL} token, so sql is not placed in the returned string.
+			strT = strT.Replace("{SQLEXE}", sql.Replace("'", "''"));
+			// The template holds no {SQL} token; sql is placed in the returned string through {SQLEXE}.
 			strT = strT.Replace("{SQL}", sql);
 			return strT;
 		}
