@@ -184,14 +184,14 @@ namespace GarnoVio.Package.DAL
             connectionString += "TrustServerCertificate=False;";
             connectionString += "MultipleActiveResultSets=True;";
             connectionString += "Encrypt=@Encrypt;";
-            connectionString += "MaxPoolSize=81920;";
+            connectionString += "Max Pool Size=81920;";
             // The placeholders are replaced by plain text substitution in this order, and the
             // values are inserted exactly as given.
             connectionString = connectionString.Replace("@DataSource", sServidor);
             connectionString = connectionString.Replace("@BD_ADMIN", sBd);
             connectionString = connectionString.Replace("@User", sUsuario);
             connectionString = connectionString.Replace("@Password", sClave);
-            connectionString = connectionString.Replace("@Encrypt", sGuid);
+            connectionString = connectionString.Replace("@Encrypt", "False");
             return connectionString;
         }
         private void TExceptionSql(string sTabla, SqlBulkCopy bulkCopy, Exception ex)
@@ -212,10 +212,11 @@ namespace GarnoVio.Package.DAL
             StatusCode = HttpStatusCode.InternalServerError;
             // The column detail is only added for this exact English message text. Any other
             // message leaves MensajeDev with just the table name and the exception text.
-            if (ex.Message.Contains("The given ColumnMapping does not match up with any column in the source or destination."))
+            if (bulkCopy != null && ex.Message.Contains("The given ColumnMapping does not match up with any column in the source or destination."))
             {
                 string sRgx = "\\d{1,3}"; // posibles numeros
                 Match matchRegex = Regex.Match(ex.Message.ToString(), sRgx);
+                if (!matchRegex.Success) return;
                 // The first run of one to three digits in the message is taken as the one-based
                 // position of the failing mapping, and one is subtracted to index the mapping
                 // list. For example, a message carrying 3 gives index 2, the third mapping added.
@@ -226,13 +227,12 @@ namespace GarnoVio.Package.DAL
                 FieldInfo _sortCompareInfo = typeof(SqlBulkCopy).GetField("_localColumnMappings", BindingFlags.NonPublic | BindingFlags.Instance);
                 object _sortCompareValue = _sortCompareInfo.GetValue(bulkCopy);
                 System.Array aNames = (System.Array)_sortCompareValue.GetType().GetField("_items", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(_sortCompareValue);
-                // The object read from this field is used below as the holder of the _sourceColumn
-                // and _destinationColumn fields, which give the source and destination names shown
-                // in the detail message.
-                FieldInfo SourceColumnPropertyInfo = aNames.GetValue(iNumeroDeColumnaResulta).GetType().GetField("_destinationColumnOrdinal", BindingFlags.NonPublic | BindingFlags.Instance);
-                object SourceColumnOrdinal = SourceColumnPropertyInfo.GetValue(aNames.GetValue(iNumeroDeColumnaResulta));
-                object SourceColumnOrdinal_sourceColumn = SourceColumnOrdinal.GetType().GetField("_sourceColumn", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(SourceColumnOrdinal);
-                object SourceColumnOrdinal_destinationColumn = SourceColumnOrdinal.GetType().GetField("_destinationColumn", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(SourceColumnOrdinal);
+                // The mapping at that index gives the source and destination names shown in the
+                // detail message.
+                FieldInfo SourceColumnPropertyInfo = null;
+                SqlBulkCopyColumnMapping SourceColumnOrdinal = (SqlBulkCopyColumnMapping)aNames.GetValue(iNumeroDeColumnaResulta);
+                object SourceColumnOrdinal_sourceColumn = SourceColumnOrdinal.SourceColumn;
+                object SourceColumnOrdinal_destinationColumn = SourceColumnOrdinal.DestinationColumn;
                 MensajeDev += string.Format("Columna que no coincide en el mapeo\r\nFuente: {0},\r\nDestino: {1}", SourceColumnOrdinal_sourceColumn, SourceColumnOrdinal_destinationColumn);
                 _sortCompareInfo = null;
                 SourceColumnPropertyInfo = null;
