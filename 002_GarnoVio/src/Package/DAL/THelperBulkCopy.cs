@@ -68,16 +68,17 @@ namespace GarnoVio.Package.DAL
                     case "String":
                         sTypeSql = "nvarchar(MAX)";
                         break;
-                    // Boolean and Int64 both map to int, so a long above 2147483647 will not fit
-                    // the created column.
-                    case "Int32":
+                    // Boolean maps to int; Int64 maps to bigint.
                     case "Int64":
+                        sTypeSql = "bigint";
+                        break;
+                    case "Int32":
                     case "Boolean":
                         sTypeSql = "int";
                         break;
                     case "Double":
                     case "Decimal":
-                        sTypeSql = "double";
+                        sTypeSql = "float";
                         break;
                     case "DateTime":
                         sTypeSql = "datetime2(7)";
