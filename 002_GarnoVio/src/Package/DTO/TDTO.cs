@@ -105,13 +105,13 @@ namespace GarnoVio.Package.DTO
             // The argument is a whole serialized envelope, not the payload. The outer envelope is
             // read first, then its Json is unwrapped with the given flags.
             TJsonHelper_DTO tJsonHelper_DTO = THelperJson.TDeserializeObjectOrDefault<TJsonHelper_DTO>(sJson);
-            return ReturnObjectOrDefault<T>(tJsonHelper_DTO.Json, bIsDecrypting, bIsDecompressData);
+            return tJsonHelper_DTO == null ? null : ReturnObjectOrDefault<T>(tJsonHelper_DTO.Json, bIsDecrypting, bIsDecompressData);
         }
 
         public List<T> ThisReturnListObjectOrDefault<T>(string sJson, bool bIsDecrypting = true , bool bIsDecompressData = true) where T : class
         {
             TJsonHelper_DTO tJsonHelper_DTO = THelperJson.TDeserializeObjectOrDefault<TJsonHelper_DTO>(sJson);
-            return ReturnListObjectOrDefault<T>(tJsonHelper_DTO.Json, bIsDecrypting, bIsDecompressData);
+            return tJsonHelper_DTO == null ? null : ReturnListObjectOrDefault<T>(tJsonHelper_DTO.Json, bIsDecrypting, bIsDecompressData);
         }
 
         /// <summary>
@@ -140,12 +140,12 @@ namespace GarnoVio.Package.DTO
 
         public void ThisCompress()
         {
-            Json = Encrypt(Json);
+            Json = Compress(Json);
         }
 
         public void ThisDeCompress()
         {
-            Json = Decrypting(Json);
+            Json = DeCompress(Json);
         }
 
         public void ThisEncrypt_Compress()
