@@ -587,7 +587,7 @@ namespace GarnoVio.Package.DTO
             this.StatusCode = HttpStatusCode.InternalServerError;
             this.TipoError(TTypeError.Err_SqlClient, sMensajeDev);
 
-            GarnoVio.PerSimplitPos.Util.GenerateLogs.ExportLogSql(sMensajeDev, "Dispatcher_Controller");
+            GarnoVio.PerSimplitPos.Util.GenerateLogs.ExportLogSql(THelperValidate.TIsNullOrEmpty(sMensajeDev) ? this.MessageException(ex) : sMensajeDev, "Dispatcher_Controller");
         }
 
         public virtual void InternalServerError(string sMensaje, Exception ex, int nError = 1)
@@ -611,8 +611,7 @@ namespace GarnoVio.Package.DTO
         {
             this.Error = nError;
             this.Mensaje = sMensaje;
-            // The oStatusCode argument is not used; the status is always 404.
-            this.StatusCode = HttpStatusCode.NotFound;
+            this.StatusCode = oStatusCode;
             this.TipoError(TTypeError.Err_NotFound);
         }
 
@@ -620,7 +619,7 @@ namespace GarnoVio.Package.DTO
         {
             this.Error = nError;
             this.Mensaje = sMensaje;
-            this.StatusCode = HttpStatusCode.NotFound;
+            this.StatusCode = oStatusCode;
             this.TipoError(TTypeError.Err_NotFound);
         }
 
@@ -628,7 +627,7 @@ namespace GarnoVio.Package.DTO
         {
             this.Error = 0;
             this.Mensaje = sMensaje;
-            this.StatusCode = HttpStatusCode.NotFound;
+            this.StatusCode = oStatusCode;
             this.TipoError(TTypeError.Err_NotFound);
         }
         #endregion
