@@ -61,13 +61,9 @@ namespace GarnoVio.Package.LINQ
                 var pending = new Queue<T>(qtyskip);
                 foreach (var item in collection)
                 {
-                    if (pending.Count < qtyskip)
-                    {
-                        pending.Enqueue(item);
-                        continue;
-                    }
-                    yield return pending.Dequeue();
                     pending.Enqueue(item);
+                    if (pending.Count > qtyskip)
+                        yield return pending.Dequeue();
                 }
             }
 
