@@ -451,8 +451,7 @@ namespace GarnoVio.Package.LINQ
                 THelperInfoEstatus.ArgumentNull(THelperLinqDescriptionAxiliar.SourceEmpty + " oData '" + typeof(int).Name + "'.");
             }
 
-            // Stays NaN when the first element is null, because the scan below runs only when the
-            // first element is non-null.
+            // Stays NaN until a non-null element is converted.
             double num = double.NaN;
             using (IEnumerator<object> enumerator = oData.GetEnumerator())
             {
@@ -461,24 +460,24 @@ namespace GarnoVio.Package.LINQ
                     THelperInfoEstatus.NoElements();
                 }
 
-                // The whole loop is nested under this check, so a null first element skips every
+                // A null first element leaves num as NaN, and the loop below still reads every
                 // later element.
                 if (enumerator.Current != null)
                 {
                     num = THelperConvert.TToDoubleOrDefault(enumerator.Current.ToString());
+                }
 
-                    while (enumerator.MoveNext())
+                while (enumerator.MoveNext())
+                {
+                    // Null elements after the first are skipped instead of being converted.
+                    if (enumerator.Current != null)
                     {
-                        // Null elements after the first are skipped instead of being converted.
-                        if (enumerator.Current != null)
+                        double num2 = THelperConvert.TToDoubleOrDefault(enumerator.Current.ToString());
+                        // A NaN result from conversion never compares below num, so it cannot
+                        // lower a numeric minimum.
+                        if (num2 < num || double.IsNaN(num))
                         {
-                            double num2 = THelperConvert.TToDoubleOrDefault(enumerator.Current.ToString());
-                            // A NaN result from conversion never compares below num, so it cannot
-                            // lower a numeric minimum.
-                            if (num2 < num)
-                            {
-                                num = num2;
-                            }
+                            num = num2;
                         }
                     }
                 }
@@ -504,7 +503,7 @@ namespace GarnoVio.Package.LINQ
             }
 
             // Remains NaN until an accepted element is converted. If the first element is
-            // rejected, num is NaN, and later accepted values fail the NaN comparison.
+            // rejected, num is NaN until a later accepted value replaces it.
             double num = double.NaN;
             using (IEnumerator<object> enumerator = oData.GetEnumerator())
             {
@@ -520,16 +519,16 @@ namespace GarnoVio.Package.LINQ
                     {
                         num = THelperConvert.TToDoubleOrDefault(enumerator.Current.ToString());
                     }
+                }
 
-                    while (enumerator.MoveNext())
+                while (enumerator.MoveNext())
+                {
+                    if (enumerator.Current != null && oPred(enumerator.Current) == true)
                     {
-                        if (enumerator.Current != null && oPred(enumerator.Current) == true)
+                        double num2 = THelperConvert.TToDoubleOrDefault(enumerator.Current.ToString());
+                        if (num2 < num || double.IsNaN(num))
                         {
-                            double num2 = THelperConvert.TToDoubleOrDefault(enumerator.Current.ToString());
-                            if (num2 < num)
-                            {
-                                num = num2;
-                            }
+                            num = num2;
                         }
                     }
                 }
