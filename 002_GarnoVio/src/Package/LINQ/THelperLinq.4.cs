@@ -360,10 +360,10 @@ namespace GarnoVio.Package.LINQ
                 Exception e = THelperInfoEstatus.ArgumentNull(TResources.COL1_oPred);
             }
 
-            // This returns true at the first element for which the predicate holds, and false for
+            // This returns true at the first element for which the predicate fails, and false for
             // an empty sequence.
             foreach(T cE in oData) {
-                if(oPred(cE))
+                if(!oPred(cE))
                     return true;
             } // End it foeach
 
