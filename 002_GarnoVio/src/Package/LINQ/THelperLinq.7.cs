@@ -35,6 +35,10 @@ namespace GarnoVio.Package.LINQ
             {
                 var exItem1 = THelperInfoEstatus.ArgumentNull(nameof(source));
             }
+            if (THelperValidate.TIsNull(predicate))
+            {
+                var exItem1 = THelperInfoEstatus.ArgumentNull(nameof(predicate));
+            }
             if (THelperValidate.TIsNull(action))
             {
                 var exItem1 = THelperInfoEstatus.ArgumentNull(nameof(action));
@@ -55,6 +59,10 @@ namespace GarnoVio.Package.LINQ
             if (THelperValidate.TIsNull(source))
             {
                 var exItem1 = THelperInfoEstatus.ArgumentNull(nameof(source));
+            }
+            if (THelperValidate.TIsNull(predicate))
+            {
+                var exItem1 = THelperInfoEstatus.ArgumentNull(nameof(predicate));
             }
             if (THelperValidate.TIsNull(action))
             {
