@@ -20,7 +20,7 @@ namespace GarnoVio.Package.LINQ
         /// Remueve todos los elementos que cumplan con una condicion.
         /// </summary>
         public static void TForRemoveNot<T>(this IList<T> source, Func<T, bool> match) {
-            source.TForEachIfNot(match, (item) =>
+            source?.ToList().TForEachIfNot(match, (item) =>
             {
                 // Null items are left in the list.
                 if (item != null)
@@ -281,7 +281,7 @@ namespace GarnoVio.Package.LINQ
         {
             // The typed default(Action<T>) selects the overload whose false action takes the item.
             // A plain null would match both overloads.
-            source.TForEachIf(match, (item) => source.Remove(item), default(Action<T>));
+            source?.ToList().TForEachIf(match, (item) => source.Remove(item), default(Action<T>));
         }
 
         /// <summary>
@@ -289,7 +289,7 @@ namespace GarnoVio.Package.LINQ
         /// </summary>
         public static void TRemoveItem<T>(this IEnumerable<T> source, Func<T, bool> match)
         {
-            source.TForEachIf(match, (item) => ((IList<T>)source).Remove(item), default(Action<T>));
+            source?.ToList().TForEachIf(match, (item) => ((IList<T>)source).Remove(item), default(Action<T>));
         }
 
         /// <summary>
