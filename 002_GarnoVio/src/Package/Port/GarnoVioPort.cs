@@ -64,8 +64,9 @@ namespace GarnoVio.Package.Port
             dataBits = 8;
             stopBits = System.IO.Ports.StopBits.One;
             readPort = "";
-            // This constructor does not call SetEncoding.
             NumberOfAttemps = nNumberOfAttemps;
+            //'*************************************** DEFAUT VALUE
+            SetEncoding("iso-8859-15");
         }
         public GarnoVioPort(string sCom, string sSendCommand = "", int nNumberOfAttemps = 1, int nBaudRate = 9600, int nDataBits = 8, StopBits oStopBits = StopBits.One, Parity oParity = Parity.None)
         {
@@ -329,7 +330,7 @@ namespace GarnoVio.Package.Port
                                     // SendCommand holds one character code written in hex, for
                                     // example "1B" becomes (char)0x1B. Text that is not hex throws
                                     // here, the catch below counts the attempt as failed, and
-                                    // IsOpen goes back to false although the port was opened.
+                                    // IsOpen goes back to false and the opened port is closed.
                                     cz[0] = Convert.ToChar(Convert.ToUInt32(SendCommand, 16));
                                     int nCountSend = SerialPortWriteAndRead(cz, 1);
 
@@ -340,6 +341,10 @@ namespace GarnoVio.Package.Port
                         catch (Exception ex)
                         {
                             IsOpen = false;
+                            if (serialPort != null && serialPort.IsOpen)
+                            {
+                                try { serialPort.Close(); } catch (Exception) { }
+                            }
                             // Every failed attempt records error 3 with its attempt number and
                             // then continues retrying.
                             SetError(3, "Can't open port, " + Convert.ToString(nAttemps) + " attemp. Error: " + ex.Message, false);
