@@ -71,10 +71,10 @@ namespace GarnoVio.Package
         {
             lock (lockerTHelperJson_TDeserializeObjectOrDefault)
             {
-                // With bIsUnicoReg, every '[' and ']' is removed from the serialized text, so a
+                // With bIsUnicoReg, the outer '[' and ']' of a serialized array are removed, so a
                 // one-element array is read as its single object.
                 return bIsUnicoReg ?
-                    THelperValidate.TIsNull(oObj) ? default(T) : JsonConvert.DeserializeAnonymousType(oObj.TSerializeObjectOrDefault().Replace("[", "").Replace("]", ""), objAnonymous) :
+                    THelperValidate.TIsNull(oObj) ? default(T) : JsonConvert.DeserializeAnonymousType(TStripOuterBrackets(oObj.TSerializeObjectOrDefault()), objAnonymous) :
                     THelperValidate.TIsNull(oObj) ? default(T) : JsonConvert.DeserializeAnonymousType(oObj.TSerializeObjectOrDefault(), objAnonymous);
             }
         }
@@ -87,9 +87,13 @@ namespace GarnoVio.Package
             lock (lockerTHelperJson_TDeserializeObjectOrDefault)
             {
                 return bIsUnicoReg ?
-                    THelperValidate.TIsNull(oObj) ? null : JsonConvert.DeserializeObject<T>(oObj.TSerializeObjectOrDefault().Replace("[", "").Replace("]", "")) :
+                    THelperValidate.TIsNull(oObj) ? null : JsonConvert.DeserializeObject<T>(TStripOuterBrackets(oObj.TSerializeObjectOrDefault())) :
                     THelperValidate.TIsNull(oObj) ? null : JsonConvert.DeserializeObject<T>(oObj.TSerializeObjectOrDefault());
             }
+        }
+        private static string TStripOuterBrackets(string sJson)
+        {
+            return sJson.Length > 1 && sJson[0] == '[' && sJson[sJson.Length - 1] == ']' ? sJson.Substring(1, sJson.Length - 2) : sJson;
         }
         public static List<T> TDeserializeListObjectOrDefault<T>(this string sJson) where T : class
         {
