@@ -1,5 +1,6 @@
 using System.Xml;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using System.Xml.Serialization;
 using System.Xml.XPath;
 using System.Web;
@@ -100,11 +101,21 @@ namespace GarnoVio.Package
                 }
                 else
                 {
-                    // After the root is dropped, the JSON must be an array for List<T> to
-                    // deserialize. Otherwise JsonConvert throws.
-                    return JsonConvert.DeserializeObject<List<T>>(oObj.TSerializeXmlToJsonOrDefault());
+                    // After the root is dropped, the repeated item elements sit under a single
+                    // property, so its value is read as the list.
+                    return TDeserializeItemsOrDefault<T>(oObj.TSerializeXmlToJsonOrDefault());
                 }
             }
+        }
+
+        private static List<T> TDeserializeItemsOrDefault<T>(string sJson) where T : class
+        {
+            JToken oToken = JToken.Parse(sJson);
+            if (oToken.Type == JTokenType.Object && ((JObject)oToken).Count == 1)
+            {
+                oToken = ((JProperty)oToken.First).Value;
+            }
+            return oToken.Type == JTokenType.Array ? oToken.ToObject<List<T>>() : new List<T> { oToken.ToObject<T>() };
         }
 
         public static List<T> TDeserializeListObjectXmlToJsonOrDefault<T>(this string sXml) where T : class
@@ -117,7 +128,7 @@ namespace GarnoVio.Package
                 }
                 else
                 {
-                    return JsonConvert.DeserializeObject<List<T>>(sXml.TSerializeXmlToJsonOrDefault());
+                    return TDeserializeItemsOrDefault<T>(sXml.TSerializeXmlToJsonOrDefault());
                 }
             }
         }
