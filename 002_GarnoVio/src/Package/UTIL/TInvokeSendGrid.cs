@@ -540,6 +540,7 @@ namespace GarnoVio.Package.UTIL {
                         // protocol error from the service.
                         this.Mensaje="La respuesta no fue recibida. "+err.Message.ToString()+Environment.NewLine;
                         this.Mensaje+="Estado : "+err.Status.ToString();
+                        if(err.Response!=null) { err.Response.Close(); }
                     }
                 }
             } catch(Exception err) {
@@ -547,6 +548,7 @@ namespace GarnoVio.Package.UTIL {
                 this.Mensaje="Se produjo un error al procesar la solicitud:"+err.Message.ToString();
             }
             finally {
+                if(_HttpWebResponse!=null) { _HttpWebResponse.Close(); }
                 _HttpWebResponse=null;
                 _Stream=null;
                 _HttpWebRequest=null;
