@@ -115,9 +115,11 @@ namespace GarnoVio.Package.UTIL
             {
                 // The path is built once here and then reused for every buffered line, so all of
                 // them land in the same file.
+                string sDirBase = Dir;
                 ProcessDir();
                 foreach (string s in LogArr)
                     LogWriteDirect(Dir, s);
+                Dir = sDirBase;
 
                 // A new list replaces the old one after the flush, so the next batch starts empty
                 // instead of writing old lines again.
@@ -140,6 +142,7 @@ namespace GarnoVio.Package.UTIL
 
             ProcessDir();
             LogWriteDirect(Dir, sMensaje);
+            Dir = sDir;
         }
 
         public void LogWriteObject(object obj, string sNombreArc, string sMensaje, bool bIsAddFechaHoraAlNombreDelArchivo = false, bool bIsAddFechaHoraAlMensaje = false, string sDir = "", string sExt = ".txt")
