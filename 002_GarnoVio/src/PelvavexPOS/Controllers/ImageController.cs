@@ -156,8 +156,9 @@ namespace GarnoVio.PelvavexPOS.Controllers
                     oReturno = await oDs.PostMassive(GetAuthKey());
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                oReturno = THelperInfoEstatus.TException(ex, (3 << 8) + 1);
             }
             return base.TCreatedDwPath(oReturno);
         }
