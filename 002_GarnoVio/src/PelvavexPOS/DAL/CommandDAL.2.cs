@@ -49,7 +49,7 @@ namespace GarnoVio.SimplitPOS.DAL
                                         Scope.QSQL = Scope.QSQL.Replace("{itemId}", EscapeSqlText(entity2.itemId));
                                         Scope.QSQL = Scope.QSQL.Replace("{storageId}", EscapeSqlText(entity2.storageId));
                                         Scope.QSQL = Scope.QSQL.Replace("{itemName}", EscapeSqlText(entity2.itemName));
-                                        Scope.QSQL = Scope.QSQL.Replace("{qty}", detail.QtyExc.ToString());
+                                        Scope.QSQL = Scope.QSQL.Replace("{qty}", detail.QtyExc.ToString(System.Globalization.CultureInfo.InvariantCulture));
                                         Scope.QSQL = Scope.QSQL.Replace("{void}", "false");
                                         Scope.QSQL = Scope.QSQL.Replace("{unity}", EscapeSqlText(entity2.unity));
                                         Scope.QSQL = Scope.QSQL.Replace("{line}", Scope.LineNumber.ToString());
@@ -104,7 +104,7 @@ namespace GarnoVio.SimplitPOS.DAL
                             Scope.QSQL = Scope.QSQL.Replace("{itemId}", EscapeSqlText(entity2.itemId));
                             Scope.QSQL = Scope.QSQL.Replace("{storageId}", EscapeSqlText(entity2.storageId));
                             Scope.QSQL = Scope.QSQL.Replace("{itemName}", EscapeSqlText(entity2.itemName));
-                            Scope.QSQL = Scope.QSQL.Replace("{qty}", QtyExc.ToString());
+                            Scope.QSQL = Scope.QSQL.Replace("{qty}", QtyExc.ToString(System.Globalization.CultureInfo.InvariantCulture));
                             Scope.QSQL = Scope.QSQL.Replace("{void}", "false");
                             Scope.QSQL = Scope.QSQL.Replace("{unity}", EscapeSqlText(entity2.unity));
                             Scope.QSQL = Scope.QSQL.Replace("{line}", entity2.line.ToString());
