@@ -59,7 +59,7 @@ namespace GarnoVio.SimplitPOS.DAL
                     if (THelperBase64.TBase64DecodeOrDefault(idsHeadPaginations).TDeserializeObjectOrDefault<CommandList>().id.Count > 0)                       
                     {
                         var values = THelperBase64.TBase64DecodeOrDefault(idsHeadPaginations).TDeserializeObjectOrDefault<CommandList>().id.Any(a => true);
-                        if (!values)
+                        if (values)
                         {
                             var arrIds = THelperBase64.TBase64DecodeOrDefault(idsHeadPaginations).TDeserializeObjectOrDefault<CommandList>().id.Select(s => s.ToString()).ToArray();
                             if (arrIds.Length > 0)
