@@ -86,16 +86,16 @@ namespace GarnoVio.SimplitPOS.DAL
 
             clave = clave.PadRight(21);
 
-            sPassword3 = ReplaceAt(sPassword3, 19, 1, clave[0].ToString()); 
-            sPassword1 = ReplaceAt(sPassword1, 15, 1, clave[1].ToString());
-            sPassword2 = ReplaceAt(sPassword2, 18, 1, clave[2].ToString());
-            sPassword3 = ReplaceAt(sPassword3, 17, 1, clave[3].ToString());
-            sPassword1 = ReplaceAt(sPassword1, 2, 1, clave[4].ToString());
-            sPassword3 = ReplaceAt(sPassword3, 8, 1, clave[5].ToString());
-            sPassword3 = ReplaceAt(sPassword3, 13, 1, clave[6].ToString());
-            sPassword2 = ReplaceAt(sPassword2, 1, 1, clave[7].ToString());
-            sPassword2 = ReplaceAt(sPassword2, 3, 1, clave[8].ToString());
-            sPassword3 = ReplaceAt(sPassword3, 14, 1, clave[9].ToString());
+            sPassword3 = ReplaceAt(sPassword3, 7, 1, clave[0].ToString()); 
+            sPassword1 = ReplaceAt(sPassword1, 2, 1, clave[1].ToString());
+            sPassword2 = ReplaceAt(sPassword2, 1, 1, clave[2].ToString());
+            sPassword3 = ReplaceAt(sPassword3, 3, 1, clave[3].ToString());
+            sPassword1 = ReplaceAt(sPassword1, 0, 1, clave[4].ToString());
+            sPassword3 = ReplaceAt(sPassword3, 4, 1, clave[5].ToString());
+            sPassword3 = ReplaceAt(sPassword3, 5, 1, clave[6].ToString());
+            sPassword2 = ReplaceAt(sPassword2, 11, 1, clave[7].ToString());
+            sPassword2 = ReplaceAt(sPassword2, 12, 1, clave[8].ToString());
+            sPassword3 = ReplaceAt(sPassword3, 6, 1, clave[9].ToString());
 
             return (sPassword1, sPassword2, sPassword3);
 
