@@ -119,7 +119,7 @@ namespace GarnoVio.SimplitPOS.DAL
                     _sComents = oDto.coment;
                     _sFooter = "FIN";
 
-                    int printInx = 2;
+                    int printInx = 0;
 
                     foreach (string printer in printers1)
                     {
