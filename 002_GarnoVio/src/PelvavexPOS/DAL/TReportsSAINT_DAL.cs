@@ -66,7 +66,7 @@ namespace GarnoVio.SimplitPOS.DAL
                 // checked before binding parameters.
                 if (db.Error == 0)
                 {
-                    db.CreateParameters(5);
+                    db.CreateParameters(6);
                     db.AddParameters(0, ParamCons.FolderId, nFolderId, ParameterDirection.Input);
                     db.AddParameters(1, ParamCons.ItemName, sItemName, ParameterDirection.Input);
                     db.AddParameters(2, ParamCons.ItemSize, nItemSize, ParameterDirection.Input);
