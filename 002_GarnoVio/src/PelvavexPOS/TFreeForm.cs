@@ -301,6 +301,7 @@ namespace GarnoVio.PelvavexPOS
                 catch (Exception ex)
                 {
                     THelperLog.LogWrite("TFreeForm", "Error 01 :: " + ex.Message, true, true);
+                    bJ.InternalServerError_EN("Error al imprimir");
                 }
             }
             catch (Exception e)
@@ -340,6 +341,7 @@ namespace GarnoVio.PelvavexPOS
                 }
                 catch (Exception ex)
                 {
+                    bJ.InternalServerError_EN("Error al imprimir");
                 }
             }
             catch (Exception e)
