@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Data;
+using System.Globalization;
 using GarnoVio.Project.Model;
 using static GarnoVio.Project.Model.Restaurant_DTO;
 using GarnoVio.Package;
@@ -94,7 +95,7 @@ namespace GarnoVio.Project.BLL
                         sMessage = Id == 0 ? "No existen ambientes registrados" : "Ambiente no encontrado";
                         this._oResp.NotFound(sMessage);
                     }
-                    else if (Id == 0)
+                    else if (Id == 0 || all)
                     {
                         // With Id 0, or with all set, the whole table is returned. The per-id
                         // mapping below runs only for a specific id.
@@ -730,7 +731,7 @@ namespace GarnoVio.Project.BLL
                 {
                     // The appended filter starts with WHERE, so the base query must not end with a
                     // WHERE of its own. Only the first format argument is used.
-                    sSql += string.Format(" where CONVERT(DATE, doc.DfPuntoTime) = CONVERT(DATE, '{0}')", oDate, oDate, oDate);
+                    sSql += string.Format(" where CONVERT(DATE, doc.DfPuntoTime) = CONVERT(DATE, '{0}')", oDate.ToString("yyyyMMdd", CultureInfo.InvariantCulture), oDate, oDate);
                 }
                 else if (nId > 0)
                 {
@@ -1228,7 +1229,7 @@ namespace GarnoVio.Project.BLL
                     // GetTablesStatus, must already end in a WHERE clause.
                     if (oDate != myDate)
                     {
-                        sSql += string.Format(" AND CONVERT(DATE, doc.DfPuntoTime) = CONVERT(DATE, '{0}')", oDate);
+                        sSql += string.Format(" AND CONVERT(DATE, doc.DfPuntoTime) = CONVERT(DATE, '{0}')", oDate.ToString("yyyyMMdd", CultureInfo.InvariantCulture));
                     }
                 
                     // The waiters query is appended to the same batch. Its rows are read from the
@@ -1347,6 +1348,11 @@ namespace GarnoVio.Project.BLL
                         // transaction. A failure on a later item leaves the earlier ones saved and
                         // printed.
                         int iExec = this.Tran_Exec_SqlServer(this.BD, sSql);
+                        if (!this.IsOK)
+                        {
+                            iResult = (Int16)ExternalStatus.StatusInternalServerError;
+                            return;
+                        }
 
                         // Imprimir
                         string sIDNota = this.Get_Scalar_SqlServer(this.BD, Restaurant_SQL.GetIdCurrenCommentCommand).ToString();
