@@ -289,7 +289,7 @@ namespace GarnoVio.Project.BLL
                     // on the returned object decides whether callers continue.
                     if (!(resp.httpStatusCode == System.Net.HttpStatusCode.OK))
                     {
-                        _oResp = THelperJson.TDeserializeObjectOrDefault<TInfo_Anonymous_DTO>(resp);
+                        _oResp = THelperJson.TDeserializeObjectOrDefault<TInfo_Anonymous_DTO>(resp.content);
                     }
                     else
                     {
