@@ -509,6 +509,7 @@ namespace GarnoVio.Project.BLL {
                     }
                     catch (Exception)
                     {
+                        this._oResp.InternalServerError_EN(1, "Error: No se pudo construir el cierre.");
                     }
                 }
             }
