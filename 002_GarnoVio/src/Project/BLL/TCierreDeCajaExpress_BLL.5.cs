@@ -211,10 +211,11 @@ namespace GarnoVio.Project.BLL
                                 {
                                     _oTCloseExpress_ModelAnuladas.Taxable = _oLstSalesFacturasFiscalesAnuladas.Sum(c => c.impTaxBase);
                                     _oTCloseExpress_ModelAnuladas.Exempt = _oLstSalesFacturasFiscalesAnuladas.Sum(c => c.impExe);
-                                    // For cancelled invoices only taxable, exempt and tax amounts
-                                    // are summed here. TotalAmount keeps its default, and that
-                                    // value feeds the consolidated total below.
+                                    // For cancelled invoices taxable, exempt, tax and total amounts
+                                    // are summed here. TotalAmount feeds the consolidated total
+                                    // below.
                                     _oTCloseExpress_ModelAnuladas.TaxAmount = _oLstSalesFacturasFiscalesAnuladas.Sum(c => c.imptotal);
+                                    _oTCloseExpress_ModelAnuladas.TotalAmount = _oLstSalesFacturasFiscalesAnuladas.Sum(c => c.grandtotal);
 
                                     // This is the same reset for the cancelled group.
                                     _oLstTCloseExpress_MetPag_ModelTickets = new List<TCloseExpress_MetPag_Model>();
