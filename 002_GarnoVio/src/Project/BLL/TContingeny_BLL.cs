@@ -629,7 +629,12 @@ namespace GarnoVio.Project.BLL
                                             catch (Exception EInt)
                                             {
                                                 cMessage = cMessage + "" + EInt.Message;
+                                                nError += 4;
                                             }
+                                        }
+                                        if (nError != 0)
+                                        {
+                                            _oResp.InternalServerError_EN(500, cMessage);
                                         }
                                     }
 
@@ -740,8 +745,9 @@ namespace GarnoVio.Project.BLL
                                                     SalesDAL oSucu = new SalesDAL();
                                                     try { 
                                                         TInfoEstatus_DTO oResponde = oSucu.DirectPrint(Key, THelperJson.TDeserializeObjectOrDefault<Sales>( oSales.json));
+                                                        if (!oResponde.IsOK) nError += 8;
                                                     }
-                                                    catch { }
+                                                    catch { nError += 8; }
                                                     oSucu = null;
                                                 }
                                             }
@@ -750,6 +756,10 @@ namespace GarnoVio.Project.BLL
                                                 nError += 8;
                                                 break;
                                             }
+                                        }
+                                        if (nError != 0)
+                                        {
+                                            _oResp.InternalServerError_EN(500, "No se pudieron procesar todas las ventas del archivo.");
                                         }
                                     }
 
