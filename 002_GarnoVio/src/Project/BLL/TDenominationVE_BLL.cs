@@ -239,10 +239,9 @@ namespace GarnoVio.Project.BLL
 					{
 						insertCurrencyDenomination = "";
 						currencyDenomination = "";
-						// Contains is a substring match, and the first matching row wins. "5 BSS"
-						// also matches "50 BSS", and "0 BSS" would match several names. Both
-						// filters are passed the same string, so the second test adds nothing.
-						var element = denominationList.Where(x => x.Obj.name.Contains(denominationFilter) || x.Obj.name.Contains(containsFilter)).FirstOrDefault();
+						// The name must equal a filter exactly, and the first matching row wins.
+						// Both filters are passed the same string, so the second test adds nothing.
+						var element = denominationList.Where(x => x.Obj.name == denominationFilter || x.Obj.name == containsFilter).FirstOrDefault();
 
 						// A missing row, or one with Id 0, gets inserted with the given ROW_ID.
 						// Otherwise the row is updated only when the value differs; the name and
