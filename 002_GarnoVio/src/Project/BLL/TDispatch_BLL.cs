@@ -99,7 +99,7 @@ namespace GarnoVio.Project.BLL
                     string sSQL = THelperApp.PostDispatchConfirm;
                     sSQL = sSQL.Replace("@numeroDocu", obj.numeroD?.Replace("'", "''"));
                     sSQL = sSQL.Replace("@boffice", BOffice);
-                    sSQL = sSQL.Replace("@usuario", obj.user.Replace("'", "''"));
+                    sSQL = sSQL.Replace("@usuario", obj.user?.Replace("'", "''"));
                     sSQL = sSQL.Replace("@tipoDispatch", obj.tipofac?.Replace("'", "''"));
 
                     int nAftReg = Tran_Exec_SqlServer(sSQL);
@@ -117,7 +117,7 @@ namespace GarnoVio.Project.BLL
                             sSQL = sSQL.Replace("@boffice", BOffice);
                             sSQL = sSQL.Replace("@tipoDispatch", obj.tipofac?.Replace("'", "''"));
                             sSQL = sSQL.Replace("@nLinea", item.nroLinea.ToString());
-                            sSQL = sSQL.Replace("@comments", item.comment.Replace("'", "''"));
+                            sSQL = sSQL.Replace("@comments", item.comment?.Replace("'", "''"));
                             sSQL = sSQL.Replace("@existen", item.existen.ToString());
                             sSQL = sSQL.Replace("@check", (item.check) ? "1" : "0");
                             Tran_Exec_SqlServer(sSQL);
