@@ -389,6 +389,7 @@ namespace GarnoVio.Project.BLL
                                 // Any other failure leaves nResult non-Ok, so the second printer
                                 // read below is skipped.
                                 TSetError((int)TypeWarning.Runtime_Exception, oLastZ.Item2);
+                                return (nResult, sReference);
                             }
                         }
                         else
