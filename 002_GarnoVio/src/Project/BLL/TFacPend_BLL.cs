@@ -59,11 +59,11 @@ namespace GarnoVio.Project.BLL
                                                 " and numberSale = " + TSqlValue(obj.comment) + "" + "\n\r" +
                                                 " " + "\n\r";
 
-                            var DataDetalle = " Update ADN_" + ".dbo.saleRemiDetail  set Eliminada = 1" + "\n\r" +
-                                              " from ADN_" + ".dbo.saleRemiDetail (nolock)" + "\n\r" +
+                            var DataDetalle = " Update ADN_" + BOffice + ".dbo.saleRemiDetail  set Eliminada = 1" + "\n\r" +
+                                              " from ADN_" + BOffice + ".dbo.saleRemiDetail (nolock)" + "\n\r" +
                                               " Where typeDoc = {0} and usuarioCreacion = {1}" + "\n\r" +
-                                             " and userId =   " + "\n\r" +
-                                                " and numberSale =  " + "\n\r" +
+                                             " and userId = " + TSqlValue(obj.userId).Replace("{", "{{").Replace("}", "}}") + "\n\r" +
+                                                " and numberSale = " + TSqlValue(obj.comment).Replace("{", "{{").Replace("}", "}}") + "\n\r" +
                                                 " " + "\n\r";
 
                             var StringOrdenes = new List<string>();
@@ -104,7 +104,19 @@ namespace GarnoVio.Project.BLL
                                                 " ");
                                         }
                                     }
+                                    else
+                                    {
+                                        _oResp.InternalServerError_EN("FenneDex: No se eliminó" + "\n\r" + " ");
+                                    }
                                 }
+                                else
+                                {
+                                    _oResp.InternalServerError_EN("FenneDex: No se encontraron documentos" + "\n\r" + " ");
+                                }
+                            }
+                            else
+                            {
+                                _oResp.InternalServerError_EN("FenneDex: No se encontraron documentos" + "\n\r" + " ");
                             }
                         }
                         catch (Exception)
