@@ -623,10 +623,12 @@ namespace GarnoVio.Project.BLL
                 if (THelperValidate.TIsNull(objUsu))
                 {
                     base.InternalServerError(TConstant.MSG_USER_NON_EXISTS);
+                    _oResp.InternalServerError_EN(TConstant.MSG_FINGERPRINT_CAP_VALIDATE, TConstant.MSG_USER_NON_EXISTS);
                 }
                 else if (THelperValidate.TIsNullOrEmptyDataSet(oData))
                 {
                     base.InternalServerError(TConstant.MSG_EMPTY_PARAMETERS);
+                    _oResp.InternalServerError_EN(TConstant.MSG_FINGERPRINT_CAP_VALIDATE, TConstant.MSG_EMPTY_PARAMETERS);
                 }
                 else
                 {
@@ -641,7 +643,7 @@ namespace GarnoVio.Project.BLL
                         _oResp.OK();
                         #region Manual Validar seguido de las huellas con todos los clientes....
                         bool success = Validate(objUsu, item);
-                        if (base.IsOK)
+                        if (base.IsOK && _oResp.IsOK)
                             if (bIsRegister)
                             {
                                 if (success)
@@ -823,14 +825,13 @@ namespace GarnoVio.Project.BLL
                             } else
                             {
                                 // Checks only that the customer has at least one local print. The
-                                // identification below runs over all local prints, so a match on
-                                // another customer returns that customer's code.
+                                // identification below runs over this customer's local prints only.
                                 List<P.Model.TblFingerPrint> objs = THelperLinq.TToList(THelperLinq.TWhereIf(listFingerPintSql, x => x.CodClie.ToLower() == customerId.ToLower()));
                                 if (!THelperValidate.TIsNullOrEmpty(objs))
                                 {
                                     // The local table stores templates as Base64 text, so each one
                                     // is decoded back to bytes before matching.
-                                    List<TValidateFingerprintCap_Model> generics = listFingerPintSql.Select(x => new TValidateFingerprintCap_Model()
+                                    List<TValidateFingerprintCap_Model> generics = objs.Select(x => new TValidateFingerprintCap_Model()
                                     {
                                         codClie = x.CodClie,
                                         template = Convert.FromBase64String(x.Template),
@@ -976,12 +977,12 @@ namespace GarnoVio.Project.BLL
                                 }).ToList();
 
                                 bool isMatch = TConstant.FALSE_BOOL;
-                                // An empty local table leaves isMatch false, so nothing is saved.
-                                // Any successful Validate3 call sets isMatch true, even when no
+                                // An empty local table sets isMatch true, so the print is saved.
+                                // A successful Validate3 call sets isMatch true only when no
                                 // template matched.
                                 if (listFingerPintSql.Count == 0)
                                 {
-                                    isMatch = TConstant.FALSE_BOOL;
+                                    isMatch = TConstant.TRUE_BOOL;
                                 }
                                 else
                                 {
@@ -990,6 +991,10 @@ namespace GarnoVio.Project.BLL
                                     if (code != (int)TConstant.COD_OK)
                                     {
                                         _oResp.InternalServerError_EN(code, message);
+                                    }
+                                    else if (isMatch2)
+                                    {
+                                        _oResp.InternalServerError_EN(TFingerprintCap_Model.COD_DIGITAL, THelperUFScanner.MSG_FINGERPRINT_MATCH_OTHER_ID);
                                     }
                                     else
                                     {
@@ -1061,12 +1066,11 @@ namespace GarnoVio.Project.BLL
                                             oData = GetALL();
                                             if (IsOK)
                                             {
-                                                // An empty table leaves isMatch false, so the very
-                                                // first enrollment in an empty database is never
-                                                // saved.
+                                                // An empty table sets isMatch true, so the very
+                                                // first enrollment in an empty database is saved.
                                                 if (oData.Tables[0].Rows.Count == 0)
                                                 {
-                                                    isMatch = TConstant.FALSE_BOOL;
+                                                    isMatch = TConstant.TRUE_BOOL;
                                                 }
                                                 else
                                                 {
@@ -1077,13 +1081,15 @@ namespace GarnoVio.Project.BLL
                                                     {
                                                         _oResp.InternalServerError_EN(code, message);
                                                     }
+                                                    else if (isMatch2)
+                                                    {
+                                                        _oResp.InternalServerError_EN(TFingerprintCap_Model.COD_DIGITAL, THelperUFScanner.MSG_FINGERPRINT_MATCH_OTHER_ID);
+                                                    }
                                                     else
                                                     {
                                                         // isMatch here means the duplicate check ran without
-                                                        // error. Validate3 is called with no expected
-                                                        // customer, so its match result is not checked and a
-                                                        // print already stored for another customer does not
-                                                        // stop the save.
+                                                        // error and found no print already stored for
+                                                        // another customer.
                                                         isMatch = TConstant.TRUE_BOOL;
                                                     }
                                                 }
