@@ -61,6 +61,7 @@ namespace GarnoVio.Project.BLL
       }
       catch (Exception Excep)
       {
+        oResp.InternalServerError_EN(Excep.Message);
         oResp.Data = Excep.Data;
       }
 
@@ -105,6 +106,7 @@ namespace GarnoVio.Project.BLL
       }
       catch (Exception Excep)
       {
+        oResp.InternalServerError_EN(Excep.Message);
         oResp.Data = Excep.Data;
       }
 
