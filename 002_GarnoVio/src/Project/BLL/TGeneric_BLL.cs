@@ -139,7 +139,10 @@ namespace GarnoVio.Project.BLL
                                 Save_GarnoVioSale_SQLite(oJson);
                             }
                         }
-                        catch (Exception) { }
+                        catch (Exception ex)
+                        {
+                            _oResp.InternalServerError_EN("TPost - " + ex.Message);
+                        }
                     }
                 }
                 catch (Exception ex)
