@@ -1,6 +1,7 @@
 using static GarnoVio.Project.Model.TItemDelete_DTO;
 using GarnoVio.Project.Sql;
 using System;
+using System.Globalization;
 using System.Net.Http.Headers;
 using System.Threading.Tasks;
 using GarnoVio.Package;
@@ -76,10 +77,10 @@ namespace GarnoVio.Project.BLL
                                     value = TItemDelete_SQL.TItemInsert
                                         .Replace("<#itemId#>", TSqlText(line.itemId))
                                         .Replace("<#isServ#>", line.isServ.ToString())
-                                        .Replace("<#price#>", line.price.ToString())
-                                        .Replace("<#cost#>", line.cost.ToString())
-                                        .Replace("<#quantity#>", line.quantity.ToString())
-                                        .Replace("<#quantityO#>", line.quantityO.ToString())
+                                        .Replace("<#price#>", Convert.ToString(line.price, CultureInfo.InvariantCulture))
+                                        .Replace("<#cost#>", Convert.ToString(line.cost, CultureInfo.InvariantCulture))
+                                        .Replace("<#quantity#>", Convert.ToString(line.quantity, CultureInfo.InvariantCulture))
+                                        .Replace("<#quantityO#>", Convert.ToString(line.quantityO, CultureInfo.InvariantCulture))
                                         .Replace("<#storageId#>", TSqlText(line.storageId));
                                     sqlLine += value;
                                 }
