@@ -144,7 +144,7 @@ namespace GarnoVio.Project.BLL
                             }
 
                             System.ValueTuple<int, string, List<TSale_Model>> oResult = TGetSaleList(sSQLWhere);
-                            if (oResult.Item1 == 1)
+                            if (oResult.Item1 != 0)
                             {
                                 _oResp.NotFound_EN(5004, "NodocumentData");
                             }
@@ -262,7 +262,7 @@ namespace GarnoVio.Project.BLL
                             var sSQLWhere = " SELECT * FROM CCCDocument WHERE WHBOFF = '" + TSqlText(sBoffice) + "'" +
                               "  AND WHDOCTY = '" + TSqlText(sDocType) + "' AND WHINVO = '" + TSqlText(sId) + "' ";
                             System.ValueTuple<int, string, List<TSale_Model>> oResult = TGetSaleList(sSQLWhere);
-                            if (oResult.Item1 == 1)
+                            if (oResult.Item1 != 0)
                             {
                                 _oResp.NotFound_EN(5004, "NodocumentData");
                             }
