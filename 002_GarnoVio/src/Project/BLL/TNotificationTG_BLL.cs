@@ -419,6 +419,11 @@ namespace GarnoVio.Project.BLL
                                         msg = Response.Tables[0].Rows[0]["msg"].ToString();
                                         getout = THelperApp.Yes;
                                     }
+                                    else if (stopWatch.Elapsed > TimeSpan.FromMilliseconds(obj.timeRequest))
+                                    {
+                                        getout = THelperApp.Yes;
+                                        result = THelperApp.Yes;
+                                    }
                                 }
                             }
 
@@ -519,7 +524,7 @@ namespace GarnoVio.Project.BLL
                 {
                     List.ForEach(x =>
                     {
-                        oPolitics.Add(THelperJson.TDeserializeObjectOrDefault<PostPolitic>(x.key));
+                        oPolitics.Add(THelperJson.TDeserializeObjectOrDefault<PostPolitic>(THelper_Encrypt_Compress.TDecrypting(x.key)));
                     });
                 }
             }
@@ -1006,7 +1011,7 @@ namespace GarnoVio.Project.BLL
                         message = message + " has " + obj.message + "";
                         return message;
                     default:
-                        return message;
+                        return obj.message;
                 }
             }
             catch (Exception)
