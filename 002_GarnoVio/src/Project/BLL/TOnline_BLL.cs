@@ -624,6 +624,7 @@ namespace GarnoVio.Project.BLL
                 catch (Exception oException)
                 {
                     oResult.Info.InternalServerError(oException, (int)ApiResponseCode.InternalError, "");
+                    _oResp.InternalServerError_EN("Se produjo una excepción interna, contacte al administrador: ");
                 }
                 return _oResp;
             });
