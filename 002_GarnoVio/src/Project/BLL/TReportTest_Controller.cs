@@ -1,3 +1,4 @@
+using API.BasicAuth.Attributes;
 using Microsoft.AspNetCore.Cors;
 using Microsoft.AspNetCore.Mvc;
 using System;
@@ -7,6 +8,7 @@ using System.Threading.Tasks;
 
 namespace GarnoVio.Project.BLL
 {
+    [BasicAuthorize("")]
     [EnableCors("AllowAllHeaders")]
     [Route("api/Report")]
     public class TReportTest_Controller : TBaseGeneric_Controller
