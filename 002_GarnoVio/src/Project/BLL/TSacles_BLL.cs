@@ -291,7 +291,7 @@ namespace GarnoVio.Project.BLL
 
                         // The divisor is a 1 followed by (trimmed length − 1) zeros. A 9-character
                         // reply gives 100000000, so "123456789" becomes 1.23456789.
-                        Mult = Convert.ToInt32("1".PadRight(PortConnection.Trim().Length - 1, (char)(48)));
+                        Mult = Convert.ToInt32("1".PadRight(PortConnection.Trim().Length, (char)(48)));
                     }
                     catch
                     {
