@@ -57,8 +57,8 @@ namespace GarnoVio.Project.BLL
                             // The time part is dropped and a day-start suffix is added, so a date
                             // given with a time still counts from the beginning of that day. With
                             // the end suffix below, both end days are included in the range.
-                            sFechaDesde = $"{dFecDesde.ToString("yyyy-MM-dd")} 00:00:000";
-                            sFechaHasta = $"{dFecHasta.ToString("yyyy-MM-dd")} 23:59:999";
+                            sFechaDesde = $"{dFecDesde.ToString("yyyy-MM-dd")} 00:00:00.000";
+                            sFechaHasta = $"{dFecHasta.ToString("yyyy-MM-dd")} 23:59:59.997";
                         }
                     }
 
@@ -297,8 +297,8 @@ namespace GarnoVio.Project.BLL
                         if (dFecDesde > dFecHasta) _oResp.InternalServerError_EN("La fecha Desde no puede ser mayor que la fecha hasta.");
                         else
                         {
-                            sFechaDesde = $"{dFecDesde.ToString("yyyy-MM-dd")} 00:00:000";
-                            sFechaHasta = $"{dFecHasta.ToString("yyyy-MM-dd")} 23:59:999";
+                            sFechaDesde = $"{dFecDesde.ToString("yyyy-MM-dd")} 00:00:00.000";
+                            sFechaHasta = $"{dFecHasta.ToString("yyyy-MM-dd")} 23:59:59.997";
                         }
                     }
 
