@@ -19,6 +19,7 @@ using System.Diagnostics;
 using Object = System.Object;
 using GarnoVio.SimplitPOS.Util;
 using System.Net.Http;
+using System.Globalization;
 
 
 namespace GarnoVio.Project.BLL
@@ -166,7 +167,7 @@ namespace GarnoVio.Project.BLL
                                        stationId = stationId
                                    }, stationId);
                                
-                                   if (resultResources.Item1 == 1)
+                                   if (resultResources.Item1 == 0)
                                    {
 
                                        foreach (var item in systemInfo.diskInfo)
@@ -292,7 +293,7 @@ namespace GarnoVio.Project.BLL
                        string updateString = TStationResources_SQL.TPostStationResources
                        .Replace("@0", EscapeSql(BOffice)).Replace("@1", EscapeSql(obj.stationId)).Replace("@2", EscapeSql(obj.processId))
                        .Replace("@3", EscapeSql(obj.processName)).Replace("@4", EscapeSql(obj.dateReg))
-                       .Replace("@5", obj.memoryUsage.ToString("0.00")).Replace("@6", obj.cpuUsage.ToString("0.00")).
+                       .Replace("@5", obj.memoryUsage.ToString("0.00", CultureInfo.InvariantCulture)).Replace("@6", obj.cpuUsage.ToString("0.00", CultureInfo.InvariantCulture)).
                        Replace("@7", obj.priorityLvl.ToString()).Replace("@8", obj.highConsume == false ? "N" : "Y");
 
                        int Result = Tran_Exec_SqlServer(BD, updateString, true);
@@ -365,7 +366,8 @@ namespace GarnoVio.Project.BLL
                                     
 
                                 }else{
-                                         detailsString += TStationResources_SQL.InsertResourcesInfo.Replace("@0", EscapeSql(BOffice)).Replace("@1", EscapeSql(model.stationId))
+                                         diskInfo = "";
+                                         detailsString = TStationResources_SQL.InsertResourcesInfo.Replace("@0", EscapeSql(BOffice)).Replace("@1", EscapeSql(model.stationId))
                                 .Replace("@2", EscapeSql(item.CPU)).Replace("@3", EscapeSql(item.totalRamMemory)).Replace("@4", item.RamFrecuency.ToString()).Replace("@5", EscapeSql(item.SO.ToString())).Replace("@6", EscapeSql(item.SOVersion.ToString()));
 
                                         foreach (var disk in item.diskInfo)
