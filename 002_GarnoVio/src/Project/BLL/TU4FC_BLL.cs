@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
@@ -158,9 +159,9 @@ namespace GarnoVio.Project.BLL
                                                  + SqlText(item.Tipo) + "', '"
                                                  + SqlText(item.NumFact) + "', '"
                                                  + item.FechaHora.ToString(MensajeU4FC.U4FC_FECHA_STR) + "', '"
-                                                 + item.CantArt.ToString() + "', '"
-                                                 + item.SubTotal.ToString() + "', '"
-                                                 + item.Total.ToString() + "') ";
+                                                 + item.CantArt.ToString(CultureInfo.InvariantCulture) + "', '"
+                                                 + item.SubTotal.ToString(CultureInfo.InvariantCulture) + "', '"
+                                                 + item.Total.ToString(CultureInfo.InvariantCulture) + "') ";
                                             int iRet = Tran_Exec_SqlServer(BD, sSQL, Globals.ValReturn);
                                             if (!IsOK)
                                             {
@@ -340,9 +341,9 @@ namespace GarnoVio.Project.BLL
                                         sDetalle += "     Cantidad, PrecioU, Neto, IVA, ";
                                         sDetalle += "     Exento, PrecioL, CodItem, Um, Fecha ) ";
                                         sDetalle += " Values ( @NumeroD, @CodCliente, @CodTienda, 'C', " + iRenglon.ToString() + ", ";
-                                        sDetalle = sDetalle + "'" + oItem.Cant.ToString() + "', '" + oItem.Precio.ToString() + "', '"
-                                                 + nMonto.ToString() + "', '" + nMontoIva.ToString() + "', ";
-                                        sDetalle = sDetalle + "'" + (oItem.Exento ? 1 : 0).ToString() + "', '" + oItem.Precio.ToString() + "', ";
+                                        sDetalle = sDetalle + "'" + oItem.Cant.ToString(CultureInfo.InvariantCulture) + "', '" + oItem.Precio.ToString(CultureInfo.InvariantCulture) + "', '"
+                                                 + nMonto.ToString(CultureInfo.InvariantCulture) + "', '" + nMontoIva.ToString(CultureInfo.InvariantCulture) + "', ";
+                                        sDetalle = sDetalle + "'" + (oItem.Exento ? 1 : 0).ToString() + "', '" + oItem.Precio.ToString(CultureInfo.InvariantCulture) + "', ";
                                         // Quotes in the item code become a typographic apostrophe
                                         // instead of being doubled, so the stored code differs
                                         // from the source wherever it contained a quote.
@@ -384,7 +385,7 @@ namespace GarnoVio.Project.BLL
                                         }
                                         nOtrosPagos += oMP.Monto;
                                         sPagos = sPagos + " Insert Into vPvPosFormaPagoT ( NumeroD, CodCliente, CodTienda, Monto, CodFormaPago, [Status] ) "
-                                               + " Values ( @NumeroD, @CodCliente, @CodTienda, '" + oMP.Monto.ToString() + "', '"
+                                               + " Values ( @NumeroD, @CodCliente, @CodTienda, '" + oMP.Monto.ToString(CultureInfo.InvariantCulture) + "', '"
                                                + SqlText(oMP.MetPag.Trim()) + "', 'C' ); ";
                                     });
 
@@ -399,15 +400,15 @@ namespace GarnoVio.Project.BLL
                                     nTotalNeto = nBase + nExento + nIva;
 
                                     // Totales
-                                    sSQL += " Set @Total = '" + nTotal.ToString() + "'; ";
-                                    sSQL += " Set @Exento = '" + nExento.ToString() + "'; ";
-                                    sSQL += " Set @Base = '" + nBase.ToString() + "'; ";
-                                    sSQL += " Set @Iva = '" + nIva.ToString() + "'; ";
-                                    sSQL += " Set @Neto = '" + nTotalNeto.ToString() + "'; ";
-                                    sSQL += " Set @Venta = '" + nTotalVenta.ToString() + "'; ";
-                                    sSQL += " Set @EfectivoBs = '" + nEfectivoBs.ToString() + "'; ";
-                                    sSQL += " Set @OtrosPagos = '" + nOtrosPagos.ToString() + "'; ";
-                                    sSQL += " Set @EfectivoUsd = '" + nEfectivoUsd.ToString() + "'; ";
+                                    sSQL += " Set @Total = '" + nTotal.ToString(CultureInfo.InvariantCulture) + "'; ";
+                                    sSQL += " Set @Exento = '" + nExento.ToString(CultureInfo.InvariantCulture) + "'; ";
+                                    sSQL += " Set @Base = '" + nBase.ToString(CultureInfo.InvariantCulture) + "'; ";
+                                    sSQL += " Set @Iva = '" + nIva.ToString(CultureInfo.InvariantCulture) + "'; ";
+                                    sSQL += " Set @Neto = '" + nTotalNeto.ToString(CultureInfo.InvariantCulture) + "'; ";
+                                    sSQL += " Set @Venta = '" + nTotalVenta.ToString(CultureInfo.InvariantCulture) + "'; ";
+                                    sSQL += " Set @EfectivoBs = '" + nEfectivoBs.ToString(CultureInfo.InvariantCulture) + "'; ";
+                                    sSQL += " Set @OtrosPagos = '" + nOtrosPagos.ToString(CultureInfo.InvariantCulture) + "'; ";
+                                    sSQL += " Set @EfectivoUsd = '" + nEfectivoUsd.ToString(CultureInfo.InvariantCulture) + "'; ";
                                     sSQL += " Update vGlPvPosCtrl Set ";
                                     sSQL += "        MontoExento = @Exento, BaseImponible = @Base, Iva = @Iva, ";
                                     sSQL += "        BaseCosto = @Neto, BaseVenta = @Venta, BaseCr = @Total ";
@@ -509,13 +510,13 @@ namespace GarnoVio.Project.BLL
                         string sDir = THelperApp.TCreateDirectoryU4FC();
                         List<TInfoEstatus_DTO> lstRespUtf8 = new List<TInfoEstatus_DTO>();
 
-                        foreach (string sFact in oU4FC.fac)
+                        foreach (string sFact in oU4FC.fac ?? Array.Empty<string>())
                         {
                             // Each listed number is sent as a range of one, with the same value as
                             // start and end.
                             lstRespUtf8.Add(InvokeU4FC(sDir, Constantes.U4FC_NF, sFact, sFact, FechaE, codSucu, codUbic));
                         }
-                        foreach (string sDev in oU4FC.dev)
+                        foreach (string sDev in oU4FC.dev ?? Array.Empty<string>())
                         {
                             lstRespUtf8.Add(InvokeU4FC(sDir, Constantes.U4FC_NDV, sDev, sDev, FechaE, codSucu, codUbic));
                         }
@@ -581,11 +582,11 @@ namespace GarnoVio.Project.BLL
                         List<TInfoEstatus_DTO> lstRespUtf8 = new List<TInfoEstatus_DTO>();
                         // Here each list must hold exactly two entries, start and end. Any other
                         // length skips that document type without reporting an error.
-                        if (oU4FC.fac.Length == Constantes.iTwo)
+                        if (oU4FC.fac?.Length == Constantes.iTwo)
                         {
                             lstRespUtf8.Add(InvokeU4FC_SaveFact(sDir, Constantes.U4FC_NF, oU4FC.fac[Constantes.iZero], oU4FC.fac[Constantes.iOne]));
                         }
-                        if (oU4FC.dev.Length == Constantes.iTwo)
+                        if (oU4FC.dev?.Length == Constantes.iTwo)
                         {
                             lstRespUtf8.Add(InvokeU4FC_SaveFact(sDir, Constantes.U4FC_NDV, oU4FC.dev[Constantes.iZero], oU4FC.dev[Constantes.iOne]));
                         }
