@@ -199,7 +199,7 @@ namespace GarnoVio.Project.BLL
                             {
                                 sCodeCrypt = THelper_Encrypt_Compress.TEncrypt(THelperJson.TSerializeObjectOrDefault(obj));
 
-                                string sQuery = Zinli_SQL.TInsertPayCodeZinliSync.Replace("<#uniquespid>", TSqlText(obj.uniqueSpId.ToString())).Replace("<#amounts#>", obj.amount.ToString()).Replace("<#key#>", sCodeCrypt).Replace("<#auto#>", obj.isAuto.ToString()).Replace("<#stats#>", obj.status.ToString());
+                                string sQuery = Zinli_SQL.TInsertPayCodeZinliSync.Replace("<#uniquespid>", TSqlText(obj.uniqueSpId.ToString())).Replace("<#amounts#>", obj.amount.ToString(System.Globalization.CultureInfo.InvariantCulture)).Replace("<#key#>", sCodeCrypt).Replace("<#auto#>", obj.isAuto.ToString()).Replace("<#stats#>", obj.status.ToString());
                                 var result = Get_Scalar_SqlServer(BD, sQuery, TParam.IsDebug ? true : false);
                                 if (!IsOK)
                                 {
@@ -254,7 +254,7 @@ namespace GarnoVio.Project.BLL
                                                 objSql.amount = obj.amount;
                                                 sCodeCrypt = THelper_Encrypt_Compress.TEncrypt(THelperJson.TSerializeObjectOrDefault(objSql));
 
-                                                int nRows = Tran_Exec_SqlServer(BD, Zinli_SQL.TUpdateKeyAmountCodeZinli.Replace("<#key#>", sCodeCrypt).Replace("<#id#>", nId.ToString()).Replace("<#amounts#>", obj.amount.ToString()), TParam.IsDebug ? true : false);
+                                                int nRows = Tran_Exec_SqlServer(BD, Zinli_SQL.TUpdateKeyAmountCodeZinli.Replace("<#key#>", sCodeCrypt).Replace("<#id#>", nId.ToString()).Replace("<#amounts#>", obj.amount.ToString(System.Globalization.CultureInfo.InvariantCulture)), TParam.IsDebug ? true : false);
                                             }
                                         }
                                         catch { }
@@ -264,7 +264,11 @@ namespace GarnoVio.Project.BLL
                                 if (!offline)
                                 {
                                     var lsBanks = GetBanks();
-                                    if (lsBanks.Item1 == 1)
+                                    if (lsBanks.Item1 != 1)
+                                    {
+                                        _oResp.InternalServerError_EN(Res_SP.T_ERROR_ZELLE_GUARDAR_INFO + lsBanks.Item2);
+                                    }
+                                    else
                                     {
                                         List<ZinliBank> bankData = lsBanks.Item3;
                                         obj.code = GenerateToken(6);
@@ -289,7 +293,7 @@ namespace GarnoVio.Project.BLL
                                         }
                                         else
                                         {
-                                            string sQuery = Zinli_SQL.TInsertPayCodeZinli.Replace("<#uniquespid>", TSqlText(obj.uniqueSpId.ToString())).Replace("<#amounts#>", obj.amount.ToString()).Replace("<#key#>", sCodeCrypt);
+                                            string sQuery = Zinli_SQL.TInsertPayCodeZinli.Replace("<#uniquespid>", TSqlText(obj.uniqueSpId.ToString())).Replace("<#amounts#>", obj.amount.ToString(System.Globalization.CultureInfo.InvariantCulture)).Replace("<#key#>", sCodeCrypt);
                                             var result = Get_Scalar_SqlServer(BD, sQuery, TParam.IsDebug ? true : false);
                                             if (!IsOK)
                                             {
