@@ -116,7 +116,7 @@ namespace GarnoVio.Project.Model
 					sTokenJson = ResolveInPackage(sTokenJson);
 					using (FileStream id_stream = new FileStream(sCredentialJson, FileMode.Open, FileAccess.Read))
 					{
-						id_credential = GoogleWebAuthorizationBroker.AuthorizeAsync(GoogleClientSecrets.FromStream(id_stream).Secrets, UTIL_GMAIL_SCOPES, Base64Decode("dXNlcg"), CancellationToken.None, new FileDataStore(input, true)).Result;
+						id_credential = GoogleWebAuthorizationBroker.AuthorizeAsync(GoogleClientSecrets.FromStream(id_stream).Secrets, UTIL_GMAIL_SCOPES, Base64Decode("dXNlcg"), CancellationToken.None, new FileDataStore(sTokenJson, true)).Result;
 					}
 
 					if (id_credential != null)
@@ -193,9 +193,9 @@ namespace GarnoVio.Project.Model
 
 														/// Si la diferencia es < 30 minutos se valida el correo
 														/// Si la diferencia es mayor descartamos este correo
-														if ((((sRecibeDate != null) ? sRecibeDate : DateTime.Now) - dtDate).Value.TotalMinutes < 30)
+														if (sRecibeDate != null && Math.Abs((sRecibeDate - dtDate).Value.TotalMinutes) < 30)
 														{
-															Boolean IsFrom = miHeader.Any(Header => Header.Value.Contains(sFrom));
+															Boolean IsFrom = miHeader.Any(Header => String.Equals(Header.Name, "From", StringComparison.OrdinalIgnoreCase) && Header.Value.Contains(sFrom));
 															if (IsFrom)
 															{
 																if (sSnippet.Contains(sAmount))
