@@ -172,23 +172,23 @@ namespace GarnoVio.Project.Sql
                 // Strips the outer brackets from the @Token array, adds a trailing comma and then
                 // splits on commas. For example, ["a","b"] becomes "a","b", and after the quotes
                 // are removed the values are a and b. Every active row whose first paymentId is
-                // not in that list is set to Status 1. The query reads from tmp, which must be
-                // defined by a recursive CTE this text does not contain.
+                // not in that list is set to Status 1. The query reads from tmp, a recursive CTE
+                // defined in this text.
                 return @"
                         update TaSpCodeZelle set Status = 1 
                            where Status = 0 and json_extract(TaSpCodeZelle.SenderEmailAccount, '$[0].paymentId') not in (
-                                   select distinct replace(tt.token,'""','')
-                                   from (
-                                       SELECT substr(apps,1,1+instr(apps,',')-1) as row, 
+                                   with recursive tmp(row, remainder) as (
+                                       SELECT substr(apps,1,instr(apps,',')-1) as row, 
                                        substr(apps,1+instr(apps,',')) as remainder
                                        from (select rtrim(ltrim(@Token,'['),']') || ',' apps)
                                        where apps <> '' 
                                        union all
-                                       select substr(remainder,1,1+instr(remainder,',')-1), 
+                                       select substr(remainder,1,instr(remainder,',')-1), 
                                        substr(remainder,1+instr(remainder,',')) as remainder
                                        from tmp where remainder <> ''
-                                   ) tt
-                                   join tmp sq2 on sq2.row = tt.row
+                                   )
+                                   select distinct replace(tt.row,'""','')
+                                   from tmp tt
                                    where tt.row <> ''
                         );
                 ";
