@@ -168,22 +168,23 @@ namespace GarnoVio.Project.Sql
             get
             {
                 // Same token-splitting logic as the Zelle version. Active rows whose first
-                // paymentId is missing from the list are set to Status 1. The query relies on tmp
-                // existing as a recursive CTE when it runs.
+                // paymentId is missing from the list are set to Status 1. The query defines tmp
+                // as a recursive CTE inside the subquery.
                 return @"
                         update TaSpCodeZinli set Status = 1 
                            where Status = 0 and json_extract(TaSpCodeZinli.SenderEmailAccount, '$[0].paymentId') not in (
-                                   select distinct replace(tt.token,'""','')
-                                   from (
-                                       SELECT substr(apps,1,1+instr(apps,',')-1) as row, 
+                                   with recursive tmp(row, remainder) as (
+                                       SELECT substr(apps,1,instr(apps,',')-1) as row, 
                                        substr(apps,1+instr(apps,',')) as remainder
                                        from (select rtrim(ltrim(@Token,'['),']') || ',' apps)
                                        where apps <> '' 
                                        union all
-                                       select substr(remainder,1,1+instr(remainder,',')-1), 
+                                       select substr(remainder,1,instr(remainder,',')-1), 
                                        substr(remainder,1+instr(remainder,',')) as remainder
                                        from tmp where remainder <> ''
-                                   ) tt
+                                   )
+                                   select distinct replace(tt.row,'""','')
+                                   from tmp tt
                                    join tmp sq2 on sq2.row = tt.row
                                    where tt.row <> ''
                         );
