@@ -8,8 +8,11 @@ namespace GarnoVio.Project.Stimulsoft
     public class MSSQLAdapter
     {
         #region Variables
+        [ThreadStatic]
         private static SqlConnection MConnection;
+        [ThreadStatic]
         private static SqlDataReader Reader;
+        [ThreadStatic]
         private static CommandJson Command;
         #endregion
 
