@@ -234,7 +234,7 @@ namespace GarnoVio.Project
                             StringBuilder s = StbLinea.AppendLine(sIzq.Substring(nc, 35));
                         }
 
-                        nc += 34;
+                        nc += 35;
                     }
                     StringBuilder s1 = StbLinea.AppendLine(sIzq.Substring(nc, sIzq.Length - nc));
 
@@ -389,10 +389,10 @@ namespace GarnoVio.Project
                                     StringBuilder s = StbLinea.AppendLine(sArt.Substring(nc, 30));
                                 }
 
-                                nc += 29;
+                                nc += 30;
                             }
 
-                            StringBuilder s1 = StbLinea.AppendLine(sArt.Substring(nc, sArt.Length - nc));
+                            StringBuilder s1 = StbLinea.AppendLine(sArt.Substring(nc, sArt.Length - nc) + (b ? "" : sNc));
                         }
                         else
                         {
