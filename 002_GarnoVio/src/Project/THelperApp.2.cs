@@ -148,9 +148,8 @@ namespace GarnoVio.Project
         {
             (int Error, string Message) vRes;
 
-            // Passes CS.iYes as the drop-and-create flag, so the table is rebuilt before every
-            // insert. Keep this in mind before relying on older rows still being there.
-            vRes = MasterSP_ValidAndCreateTablesSQLite(CS.iYes);
+            // Creates the table only when it is missing, so rows from earlier inserts are kept.
+            vRes = MasterSP_ValidAndCreateTablesSQLite();
             if (vRes.Error == CS.iError)
             {
                 return vRes;
@@ -272,7 +271,7 @@ namespace GarnoVio.Project
                                                               " desins as Nombre" +
                                                               " from" +
                                                               " tgr_depo" +
-                                                              " WHERE desins ^'DA' or desins ^'DV' or desins ^'MM' and unidnegoId=@unidad" +
+                                                              " WHERE (desins ^'DA' or desins ^'DV' or desins ^'MM') and unidnegoId=@unidad" +
                                                               " ORDER BY cast(claveins as Integer)";}}
 
         public static string GarnoVio_TGR_Tarj { get { return "select" +
@@ -426,8 +425,8 @@ namespace GarnoVio.Project
                                                                "ORDER BY fsc.SubClienteId DESC"; } }
 
 
-        public static string GarnoVio_Online_Item { get { return "SELECT [Clavins] AS [Codigo] " +
-                                                                 ",[Desins] AS [Descripcion] " +
+        public static string GarnoVio_Online_Item { get { return "SELECT i.[Clavins] AS [Codigo] " +
+                                                                 ",i.[Desins] AS [Descripcion] " +
                                                                  ",[Precio1] " +
                                                                  ",[Precio2] " +
                                                                  ",[Precio3] " +
@@ -446,7 +445,7 @@ namespace GarnoVio.Project
                                                                  "on i.TaxPrdId = t.Id " +
                                                                  "INNER JOIN  [STAGECLIENT].[dbo].clitem as c " +
                                                                  "on i.id = c.itemid " +
-                                                                 "WHERE id IN  (SELECT itemid FROM precios) "; } }
+                                                                 "WHERE i.id IN  (SELECT itemid FROM precios) "; } }
 
         public static string GarnoVio_OnlineItem_ExisXdepo { get { return "SELECT" +
                                                                           " Clavins AS Item" +
