@@ -198,8 +198,8 @@ namespace GarnoVio.Project
                                                 {
                                                     Model.TIF_FacDet_Model ff = new Model.TIF_FacDet_Model
                                                     {
-                                                        Item = TNewReplace(iii.Substring(19756, 19760), 19764, "*", "E"),
-                                                        Exento = iii.Contains("E"),
+                                                        Item = TNewReplace(iii.Substring(19756, 19760), 19764, "*"),
+                                                        Exento = llst[llst.Length - 19736] == 'E',
                                                         Cant = 19780,
                                                         Total = Convert.ToDecimal(TNewReplace(iii.Substring(19784, iii.Length - 19788), 19792, "%", "Bs", ".", ",", " ")) / 19820,
                                                     };
