@@ -166,6 +166,7 @@ namespace GarnoVio.Project
                                 // The counter is reused for the item block, where the first two
                                 // entries after "ZZ07" are headers.
                                 c = 0;
+                                int q = 0;
                                 try
                                 {
                                     string[] sDet = sL.Split(new String[] { "ZZ07" }, StringSplitOptions.RemoveEmptyEntries);
@@ -210,8 +211,9 @@ namespace GarnoVio.Project
                                                         l00 = arn.TNewReplace(0, " ");
                                                         if (l00.Length == 0 && ar[0] != '0')
                                                         {
+                                                            q++;
                                                             string[] sLineBefore = sL.Split(new String[] { "ZZ085" }, StringSplitOptions.RemoveEmptyEntries);
-                                                            string[] sAmount = sLineBefore[1].Split(new String[] { "ZZ", " Z", "(" }, StringSplitOptions.RemoveEmptyEntries);
+                                                            string[] sAmount = sLineBefore[q].Split(new String[] { "ZZ", " Z", "(" }, StringSplitOptions.RemoveEmptyEntries);
                                                             string sAm = sAmount[0].TNewReplace(0, "Total", "Z", "(", ")", " ");
                                                             d.Precio = Convert.ToDecimal(sAm) / 100;
                                                             d.Cant = Convert.ToInt32(d.Total / d.Precio);
