@@ -251,14 +251,15 @@ namespace GarnoVio.Project
                     {
                         // When no live row matches the key, a new sale holding only the Key is
                         // inserted and returned. Reading an unknown key therefore creates it, and
-                        // the insert result lands in a local that is never checked, so an insert
-                        // failure does not change the returned Error.
+                        // an insert failure is reported in the returned Error.
                         if (oLstSale_Model.TIsNullOrEmpty() || oLstSale_Model[0].TIsNull())
                         {
                             //sin regsitro
                             oSale_Model.Key = sKey;
                             //inster
                             _IDBMSQLiteCreateDisk = TInsertSale(oSale_Model);
+                            //validar
+                            TValideError(_IDBMSQLiteCreateDisk.Error, _IDBMSQLiteCreateDisk.Mensaje, ref nError, ref sMensaje);
                         }
                         else
                         {
@@ -325,6 +326,8 @@ namespace GarnoVio.Project
                             oQueueIF_NumF_Model.Json = Json.TEncrypt();
                             //inster
                             _IDBMSQLiteCreateDisk = TInserNumF(oQueueIF_NumF_Model);
+                            //validar
+                            TValideError(_IDBMSQLiteCreateDisk.Error, _IDBMSQLiteCreateDisk.Mensaje, ref nError, ref sMensaje);
                         }
                         else
                         {
