@@ -279,10 +279,10 @@ namespace GarnoVio.Project
 
             try
             {
-                // This removes rows whose SendDate is on or after the date 90 days before today in
-                // UTC. It runs against the current sale store and not the history store.
-                string sCondi = $"delete FROM TSale_Model where SendDate>= date('now','-90 days');";
-                int iCountDB = objDB.ExecuteTran(_DBGarnoVioSale, sCondi, A.THardCode.TConvertToBool.ToBool("1"), ExtBDSqlite.Sqlite);
+                // This removes rows whose SendDate is before the date 90 days before today in
+                // UTC. It runs against the history store.
+                string sCondi = $"delete FROM TSale_Model where SendDate< date('now','-90 days');";
+                int iCountDB = objDB.ExecuteTran(_DBGarnoVioHistorySale, sCondi, A.THardCode.TConvertToBool.ToBool("1"), ExtBDSqlite.Sqlite);
                 THelperApp.TShowAndAddError(objDB.Error, objDB.Mensaje, ref bError, ref sMensaje);
             }
             catch (Exception ex)
