@@ -475,6 +475,7 @@ namespace GarnoVio.Project
                             Obj.DateUpd = DateTime.Now;
                             t = Obj.TUpdateUniqueSpId();
                         }
+                        TSetError(t.Error, t.Mensaje);
                     }
                     db = null;
                 }
