@@ -58,7 +58,7 @@ namespace GarnoVio.Project
             TInsert = TInsert.Replace("_userId", userId?.Replace("'", "''"));
             TInsert = TInsert.Replace("_modulo", sModule?.Replace("'", "''"));
             string TInsetDet = sTicket.TScriptVPOSAdminDet();
-            TInsert = TInsert.Replace("@Ticket", TInsetDet);
+            TInsert = TInsert.Replace("@Ticket", "'" + TInsetDet + "'");
 
             return TInsert;
         }
@@ -67,7 +67,7 @@ namespace GarnoVio.Project
         {
             string Script = "";
 
-            string sInsertLinea = "Descargar Ticket FiscalPrinter_Insertar()";
+            string sInsertLinea = "_Descargar";
             sTicket = sTicket.Replace("'", "");
             string TInsetDet = "";
             string[] Result = sTicket.Split(new string[] { "\r\n", "\r", "\n" }, StringSplitOptions.RemoveEmptyEntries);
@@ -727,7 +727,7 @@ namespace GarnoVio.Project
             get
             {
                 return "INSERT INTO [TA_SPIP] ([Id],[Ip],[Nombre],[Usuario],[Clave],[ServicioImpresion],[NoEjecutar],[Folder],[Mapeo],[PathReport]) " +
-                    "VALUES (null,'' '||_FullIpName' ','', '000000','0', '||_ServicioImpFormat' ,'N','Mapeo','','') ";
+                    "VALUES (null,'||_FullIpName','', '000000','0', '||_ServicioImpFormat' ,'N','Mapeo','','') ";
             }
         }
 
