@@ -149,7 +149,7 @@ namespace GarnoVio.SimplitPOS.Controllers
         /// </summary>
         [Route("Extracts/{iDate}/{fDate}")]
         [HttpGet]
-        public async Task<IActionResult> GetExtracts(string iDdate = "",
+        public async Task<IActionResult> GetExtracts([FromRoute(Name = "iDate")] string iDdate = "",
                                                     string fDate = "",
                                                     string boffice = "00000",
                                                     string coduser = "", string lang = "ES")
@@ -160,8 +160,7 @@ namespace GarnoVio.SimplitPOS.Controllers
             {
                 using (var wo_CashBoxDAL = new CashBoxDAL())
                 {
-                    // The lang value is not forwarded to GetExtracts. The action parameter is
-                    // named iDdate, while the route segment is iDate.
+                    // The lang value is not forwarded to GetExtracts.
                     wv_Class = wo_CashBoxDAL.GetExtracts(GetAuthKey(), iDdate, fDate, boffice, coduser);
                 }
             }
