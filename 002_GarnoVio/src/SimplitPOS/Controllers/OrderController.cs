@@ -25,6 +25,7 @@ namespace GarnoVio.SimplitPOS.Controllers
 
         [HttpGet]
         [Route("/user/{user}")]
+        [Route("user/{user}")]
         public async Task<IActionResult> GetProdTemplate(string user, string boffice = "00000", string lang = "ES")
         {
             var dresult = new TListGeneric_DTO<TInfoEstatus_DTO, OrderModel.GetProdTemplate>();
