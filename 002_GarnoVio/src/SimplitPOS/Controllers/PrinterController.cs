@@ -15,6 +15,7 @@ namespace GarnoVio.SimplitPOS.Controllers
     using MODEL = Model;
     #endregion
 
+    [BasicAuthorize]
     [Route("api/Printer")]
     [Produces("application/json")]
     [EnableCors("AllowAllHeaders")]
