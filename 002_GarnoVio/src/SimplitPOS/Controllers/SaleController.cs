@@ -114,9 +114,9 @@ namespace GarnoVio.SimplitPOS.Controllers
             }
             catch (Exception eEx)
             {
-                // The status built here is discarded and oAnon is returned unchanged, so after an
-                // exception the client gets the empty object created above.
+                // After an exception the client gets a status reply built from it.
                 var oEx = THelperInfoEstatus.ToException(oAnon);
+                return TReturnHttp(THelperInfoEstatus.TException(eEx, 0));
             }
 
             return TReturnHttpAnonymous(oAnon);
@@ -144,6 +144,7 @@ namespace GarnoVio.SimplitPOS.Controllers
             catch (Exception eEx)
             {
                 var oEx = THelperInfoEstatus.ToException(oAnon);
+                return TReturnHttp(THelperInfoEstatus.TException(eEx, 0));
             }
 
             return TReturnHttpAnonymous(oAnon);
@@ -173,6 +174,7 @@ namespace GarnoVio.SimplitPOS.Controllers
             catch (Exception eEx)
             {
                 var oEx = THelperInfoEstatus.ToException(oAnon);
+                return TReturnHttp(THelperInfoEstatus.TException(eEx, 0));
             }
 
             return TReturnHttpAnonymous(oAnon);
