@@ -192,11 +192,15 @@ namespace GarnoVio.SimplitPOS.Controllers
                         {
                             nError = ExecSqlInSpecificServer(cSql, SalesQuery.TranUpdateFactPend);
 
-                            if (IsConnect())
+                            if (!IsConnect())
                             {
-                                // Local rows are deleted only after the bulk copy succeeded and
-                                // the server is still reachable, so a failed upload keeps them for
-                                // the next run.
+                                oInfo.InfoEstatus(GetError(), "Error al actualizar documentos pendientes", HttpStatusCode.InternalServerError, TTypeError.QUERY_ERROR, "");
+                            }
+                            else
+                            {
+                                // Local rows are deleted only after the bulk copy and the update
+                                // succeeded and the server is still reachable, so a failed upload
+                                // keeps them for the next run.
                                 nError = dao.DeleteFromTable<TFact_Pend_X_ActSAINT>(
                                     THelperSpooler._sBD,
                                     "1 = 1"
@@ -241,6 +245,8 @@ namespace GarnoVio.SimplitPOS.Controllers
             {
                 olist.ForEach(x =>
                {
+                 try
+                 {
                    // Single quotes are doubled before the ids are spliced into the SQL text, so a
                    // quote inside an id cannot end the string literal.
                    var cSqlDoc = cSql.Replace("@IdDoc", x.idDoc?.Replace("'", "''"));
@@ -253,7 +259,7 @@ namespace GarnoVio.SimplitPOS.Controllers
 
                    // The query returns four result sets in a fixed order: header, items, payments,
                    // serials. If no header row comes back, indexing [0] throws and the catch below
-                   // ends the whole loop.
+                   // reports this document as failed.
                    doc = THelperConvert.TDataTableToListOrDefault<SAFACT>(ds.Tables[0])[0];
 
                    doc.ITEMFAC = THelperConvert.TDataTableToListOrDefault<SAITEMFAC>(ds.Tables[1]);
@@ -286,6 +292,17 @@ namespace GarnoVio.SimplitPOS.Controllers
                    }
 
                    oResponse.Data.Add(resp);
+                 }
+                 catch (Exception exDoc)
+                 {
+                   var respErr = new ResponsePrintErrors();
+                   respErr.cause = exDoc.Message;
+                   respErr.docType = x.docType;
+                   respErr.error = 1;
+                   respErr.idDoc = x.idDoc;
+                   respErr.message = "DOCUMENTO CON ERROR EN REIMPRESIÓN";
+                   oResponse.Data.Add(respErr);
+                 }
 
                });
             }
