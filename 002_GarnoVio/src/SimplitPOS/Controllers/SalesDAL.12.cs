@@ -221,10 +221,9 @@ namespace GarnoVio.SimplitPOS.Controllers
 
                         SASEPRFAC sasprefac = new SASEPRFAC();
                         sasprefac.CodItem = c.itemId;
-                        // The serial row takes c.cantReg from the detail, not the local counter,
-                        // so it carries whatever line number the caller put on the detail rather
-                        // than the NROLNFAC just assigned above.
-                        sasprefac.NroLinea = c.cantReg;
+                        // The serial row takes the local counter, so it carries the NROLNFAC
+                        // just assigned above.
+                        sasprefac.NroLinea = cantReg;
                         sasprefac.CodUbic = c.storageId;
                         sasprefac.NroSerial = Nroserial;
                         sasprefac.NumeroD = pOption != "T" ? oSales.numberD : string.Empty;
