@@ -49,8 +49,8 @@ namespace GarnoVio.SimplitPOS.Controllers
                 textDetail = textDetail.Replace("#{_FECHA_CIERRE_}#", uniqueId);
                 textDetail = textDetail.Replace("#{_TIPO_OPERACION_}#", model.salesType);
                 textDetail = textDetail.Replace("#{_NRO_COMERCIO_}#", model.bOffice.ToString());
-                textDetail = textDetail.Replace("#{_REGISTRO_}#", item_Detail.itemName);
-                textDetail = textDetail.Replace("#{_CODIGO_BARRA_}#", item_Detail.itemId);
+                textDetail = textDetail.Replace("#{_REGISTRO_}#", TEscapeSql(item_Detail.itemName));
+                textDetail = textDetail.Replace("#{_CODIGO_BARRA_}#", TEscapeSql(item_Detail.itemId));
                 // ToString uses the current culture, so the decimal separator in the SQL text
                 // depends on the host's regional settings.
                 textDetail = textDetail.Replace("#{_VALOR_VENTA_}#", item_Detail.amount.ToString());
@@ -132,7 +132,7 @@ namespace GarnoVio.SimplitPOS.Controllers
                             // Station config is looked up per document because branch and stage
                             // can differ between sales.
                             StationDetailV2 stationConfigDetail = configStationDAL.GetConfigStationDetailEncryptV2(key, model.bOffice, model.stageId, "1", true).Result.Data;
-                            if (THelperValidate.TIsNullOrEmpty(stationConfigDetail.ipOfflineTransaction) || stationConfigDetail.ipOfflineTransaction == "http://")
+                            if (!THelperValidate.TIsNull(stationConfigDetail) && (THelperValidate.TIsNullOrEmpty(stationConfigDetail.ipOfflineTransaction) || stationConfigDetail.ipOfflineTransaction == "http://"))
                             {
                                 stationConfigDetail.ipOfflineTransaction = "http://127.0.0.1:5011";
                             }
