@@ -45,7 +45,7 @@ namespace GarnoVio.SimplitPOS.Controllers
                         {
                             Sales sale = THelperJson.TDeserializeObjectOrDefault<Sales>(THelper_Encrypt_Compress.TDecrypting(f.JsonSale));
 
-                            if (sale.stageId.ToLower() == numeroD.ToLower())
+                            if (sale != null && sale.stageId != null && sale.stageId.ToLower() == numeroD.ToLower())
                             {
                                 //Numeros de Pos y Z y F
                                 sale.numF = f.NumberF;
@@ -53,7 +53,7 @@ namespace GarnoVio.SimplitPOS.Controllers
                                 sale.numZ = f.NumberZ;
                                 sale.isCheckDocs = SettingsHost.bStringCheckingDocs != "OFF" ? true : false;
                                
-                                if (THelperValidate.TIsNullOrEmpty(lst.ipOfflineTransaction) || lst.ipOfflineTransaction == "127.0.0.1")
+                                if (!THelperValidate.TIsNull(lst) && (THelperValidate.TIsNullOrEmpty(lst.ipOfflineTransaction) || lst.ipOfflineTransaction == "127.0.0.1"))
                                 {
                                     lst.ipOfflineTransaction = "http://localhost";
                                 }
@@ -92,6 +92,7 @@ namespace GarnoVio.SimplitPOS.Controllers
                     }
                     catch (Exception e)
                     {
+                        oDto.InternalServerError_EN("Error MockSync" + e.Message);
                     }
                 }
                 else
