@@ -233,14 +233,12 @@ namespace GarnoVio.SimplitPOS.Controllers
                                                             {
                                                                 var infoUpdateSitef2 = Save_Sitef(sqlTP, sales.lotSitef, rsl.Data.numeroD, sales, eTypeDispattch.Facturas.ToString());
                                                             }
-                                                            // Only a non-OK status that is not 500 turns the
-                                                            // reply into a WARNING with status 500 and appends
-                                                            // the fiscal message. A 500 from the spooler leaves
-                                                            // info unchanged, so the sale is still reported as
-                                                            // registered.
+                                                            // Any non-OK status turns the reply into a
+                                                            // WARNING with status 500 and appends the fiscal
+                                                            // message.
                                                             if ((int)infoFiscalVarious.StatusCode != GarnoVio.Package.eHttp.OK.GetHashCode())
                                                             {
-                                                                if ((int)infoFiscalVarious.StatusCode != GarnoVio.Package.eHttp.InternalServerError.GetHashCode())
+                                                                if ((int)infoFiscalVarious.StatusCode != GarnoVio.Package.eHttp.OK.GetHashCode())
                                                                 {
                                                                     Traza("CUIDADO", getFlagFileApi());
                                                                     info.Error = eError.WARNING.GetHashCode();
@@ -301,7 +299,7 @@ namespace GarnoVio.SimplitPOS.Controllers
                                                     info.Traza("Mensaje de la fiscal:" + infoFiscalVarious.Mensaje, getFlagFileApi());
                                                 }
                                                 else
-                                                    info.Cadena = infoPrinter.Data.ToString();
+                                                    info.Cadena = infoPrinter.Data?.ToString();
                                                 break;
                                             case (int)TPublicEnum.ePrinter.PrinterPos:
                                                 if (sales.formatName != "" && sales.printerName != "")
@@ -428,7 +426,7 @@ namespace GarnoVio.SimplitPOS.Controllers
             catch (NullReferenceException nullReferenceException)
             {
                 Traza("Error en: " + nullReferenceException.Message, getFlagFileApi());
-                InternalServerError(nullReferenceException, GarnoVio.Package.eHttp.InternalServerError.GetHashCode(), "");
+                info.InternalServerError(nullReferenceException);
             }
             catch (Exception ex)
             {
