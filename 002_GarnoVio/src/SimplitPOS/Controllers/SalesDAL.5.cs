@@ -214,9 +214,9 @@ namespace GarnoVio.SimplitPOS.Controllers
 
                     //Datos defaults para impresión
                     oFact.CodSucu = simplitSale.bOffice;
-                    // Single throws when more than one tax entry has typeCurrency 1; zero entries
-                    // give an IGTF amount of 0.
-                    oFact.IGTFAmount = simplitSale.saleTax.Where(t => t.typeCurrency == 1).Count() > 0 ? simplitSale.saleTax.Where(t => t.typeCurrency == 1).Single().taxable : 0;
+                    // The taxable amounts of all tax entries with typeCurrency 1 are added; zero
+                    // entries give an IGTF amount of 0.
+                    oFact.IGTFAmount = simplitSale.saleTax.Where(t => t.typeCurrency == 1).Count() > 0 ? simplitSale.saleTax.Where(t => t.typeCurrency == 1).Sum(t => t.taxable) : 0;
                     // TipoFac "0" prints as a control document and any other value prints as a
                     // till sale; only "1" also gets return details.
                     if (oFact.TipoFac == "0")
