@@ -87,10 +87,9 @@ namespace GarnoVio.SimplitPOS.Controllers
                     sAFACT.Direc2 = simplitSale.clientAddress2;
                     sAFACT.CodClie = simplitSale.clientId;
                     sAFACT.DescripClie = simplitSale.clientName;
-                    // The IGTF amount is the taxable base of the sale-tax entry with itemRate 3,
-                    // or zero when there is none. Single() throws if two such entries exist, and
-                    // the catch below reports that as a server error.
-                    sAFACT.IGTFAmount = ((simplitSale.saleTax.Count((TaxSale _) => _.itemRate == 3) > 0) ? simplitSale.saleTax.Where((TaxSale _) => _.itemRate == 3).Single().taxable : 0m);
+                    // The IGTF amount is the sum of the taxable bases of the sale-tax entries with
+                    // itemRate 3, or zero when there is none.
+                    sAFACT.IGTFAmount = ((simplitSale.saleTax.Count((TaxSale _) => _.itemRate == 3) > 0) ? simplitSale.saleTax.Where((TaxSale _) => _.itemRate == 3).Sum((TaxSale _) => _.taxable) : 0m);
                     // NEG sales are typed "N"; every other sale type is typed "C".
                     if (sAFACT.TipoFac == "NEG")
                     {
@@ -330,8 +329,12 @@ namespace GarnoVio.SimplitPOS.Controllers
                     printJson.Config = conf;
                     printJson.Conex_SAINT = "";
                     // The document is attached to the result only on this path. If the
-                    // configuration read failed, the status stays OK with no invoice data.
+                    // configuration read failed, an error status is returned instead.
                     tClassGeneric_DTO.Data.safact = sAFACT;
+                }
+                else
+                {
+                    tClassGeneric_DTO.Info.InternalServerError("(Simplit => Saint: configuracion del spooler no disponible", TTypeError.SAINT, "");
                 }
             }
             catch (Exception ex)
