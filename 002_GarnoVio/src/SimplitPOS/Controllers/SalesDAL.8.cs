@@ -166,6 +166,7 @@ namespace GarnoVio.SimplitPOS.Controllers
             }
             catch (Exception exc)
             {
+                oTEstatus.InternalServerError(exc.Message, TTypeError.Exclamacion, "");
             }
 
             return oTEstatus;
@@ -281,6 +282,7 @@ namespace GarnoVio.SimplitPOS.Controllers
 			}
 			catch (Exception exc)
             {
+                oTEstatus.InternalServerError<String>(exc.Message);
             }
             return oTEstatus;
         }
