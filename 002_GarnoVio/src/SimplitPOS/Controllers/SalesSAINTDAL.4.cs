@@ -101,8 +101,8 @@ namespace GarnoVio.SimplitPOS.Controllers
                     var temQuery = SalesQuery.DiscountForDocs;
                     // This is a plain text replace, so every occurrence of "amount" in the
                     // template is overwritten by the number, and the number is formatted with the
-                    // current culture's ToString.
-                    temQuery = temQuery.Replace("amount",det.amount.ToString());
+                    // invariant culture's ToString.
+                    temQuery = temQuery.Replace("amount",det.amount.ToString(System.Globalization.CultureInfo.InvariantCulture));
                     temQuery = temQuery.Replace("TipoNapcd", det.id.ToString());
                     query += temQuery;
                 });
