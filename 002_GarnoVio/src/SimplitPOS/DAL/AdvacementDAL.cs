@@ -136,16 +136,7 @@ namespace GarnoVio.SimplitPOS.DAL
                             nocaceq = nocaceq.Replace("@CorAdap", "A");
                             nocaceq = nocaceq.Replace("@CorAdapN", "A");
                             nocaceq = nocaceq.Replace("@Estatus", "N");
-                            Tran_Exec_SqlServer(BD, nocaceq);
-
-                            if (IsOK)
-                            {
-                                oRet.OK_EN(Message.RegisterSucces(lang));
-                            }
-                            else
-                            {
-                                oRet.InternalServerError<string>(Message.ErrorInCreate(lang));
-                            }
+                            sSql = nocaceq + "\n" + sSql;
                         }
                     }
                     else
@@ -236,21 +227,21 @@ namespace GarnoVio.SimplitPOS.DAL
                         sSql = sSql.Replace("@OperId", SqlText(oBody.operId));
                         sSql = sSql.Replace("@cPagador", SqlText(oBody.seller));
                         sSql = sSql.Replace("@documento", SqlText(oBody.document));
-                        sSql = sSql.Replace("@amount", oBody.amount.ToString());
-                        sSql = sSql.Replace("@netAmount", oBody.amount.ToString());
+                        sSql = sSql.Replace("@amount", oBody.amount.ToString().Replace(",", "."));
+                        sSql = sSql.Replace("@netAmount", oBody.amount.ToString().Replace(",", "."));
                         sSql = sSql.Replace("@saleCod", "");
                         sSql = sSql.Replace("@cTipOrig", "");
-                        sSql = sSql.Replace("@cancelE", oBody.cancelE.ToString());
-                        sSql = sSql.Replace("@cancelA", oBody.cancelA.ToString());
-                        sSql = sSql.Replace("@cancelC", oBody.cancelC.ToString());
-                        sSql = sSql.Replace("@cancelT", oBody.cancelT.ToString());
-                        sSql = sSql.Replace("@cancelG", oBody.cancelG.ToString());
-                        sSql = sSql.Replace("@cancelP", oBody.cancelP.ToString());
-                        sSql = sSql.Replace("@cancelD", oBody.cancelD.ToString());
-                        sSql = sSql.Replace("@ComissondeLaArepa", oBody.comisson.ToString());
+                        sSql = sSql.Replace("@cancelE", oBody.cancelE.ToString().Replace(",", "."));
+                        sSql = sSql.Replace("@cancelA", oBody.cancelA.ToString().Replace(",", "."));
+                        sSql = sSql.Replace("@cancelC", oBody.cancelC.ToString().Replace(",", "."));
+                        sSql = sSql.Replace("@cancelT", oBody.cancelT.ToString().Replace(",", "."));
+                        sSql = sSql.Replace("@cancelG", oBody.cancelG.ToString().Replace(",", "."));
+                        sSql = sSql.Replace("@cancelP", oBody.cancelP.ToString().Replace(",", "."));
+                        sSql = sSql.Replace("@cancelD", oBody.cancelD.ToString().Replace(",", "."));
+                        sSql = sSql.Replace("@ComissondeLaArepa", oBody.comisson.ToString().Replace(",", "."));
                         sSql = sSql.Replace("@nroUnico", SqlText(oBody.nroUnico));
                         sSql = sSql.Replace("@pagosmixtos3qsvendedor", SqlText(oBody.pagtype.ToString()));
-                        sSql = sSql.Replace("@MontoAPagarEnDivisas", oBody.cancelD.ToString());
+                        sSql = sSql.Replace("@MontoAPagarEnDivisas", oBody.cancelD.ToString().Replace(",", "."));
 
                         Tran_Exec_SqlServer(BD, sSql);
 
@@ -278,7 +269,7 @@ namespace GarnoVio.SimplitPOS.DAL
                         sSql = sSql.Replace("@OperId", SqlText(oBody.operId));
                         sSql = sSql.Replace("@cPagador", SqlText(oBody.seller));
                         sSql = sSql.Replace("@documento", SqlText(oBody.document));
-                        sSql = sSql.Replace("@amount", oBody.amount.ToString());
+                        sSql = sSql.Replace("@amount", oBody.amount.ToString().Replace(",", "."));
                         sSql = sSql.Replace("@netAmount", "");
                         sSql = sSql.Replace("@saleCod", "");
                         sSql = sSql.Replace("@cTipOrig", "");
