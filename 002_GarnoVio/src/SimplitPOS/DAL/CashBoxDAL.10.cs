@@ -56,7 +56,7 @@ namespace GarnoVio.SimplitPOS.DAL
                 sqlMR = CashBoxQuery.Insert_RPTV2_AuditoriaCajero;
                 sqlMR = sqlMR.Replace(_Spcons.varExtrasRPTV2.IDBitacora, "");
                 sqlMR = sqlMR.Replace(_Spcons.varExtrasRPTV2.IDCertificacion, _Spcons.word.CertificadoPorCierre);
-                sqlMR = sqlMR.Replace(_Spword.OFICINA, bOffice);
+                sqlMR = sqlMR.Replace(_Spword.OFICINA, bOffice?.Replace("'", "''"));
 
                
                 sqlMR = sqlMR.Replace(_Spword.FechaAuxiliar, DateTime.Now.ToString(_Spcons.Format.PatronFecha));
@@ -98,6 +98,7 @@ namespace GarnoVio.SimplitPOS.DAL
                 });
 
                 a = Tran_Exec_SqlServer(cnsx, sqlPaymentT, false);
+                if (sqlPaymentT != "") isOK = isOK && IsOK;
 
                 //Insert Wallet
                 dataAuditoria.GetPaymentInstrument.TForEach((item) =>
@@ -111,6 +112,7 @@ namespace GarnoVio.SimplitPOS.DAL
                 });
 
                 a = Tran_Exec_SqlServer(cnsx, sqlWallet, false);
+                if (sqlWallet != "") isOK = isOK && IsOK;
 
                 //Instrumentos
                 var listDtoT = dataAuditoria.GetPaymentInstrument
@@ -123,6 +125,7 @@ namespace GarnoVio.SimplitPOS.DAL
                 });
 
                 a = Tran_Exec_SqlServer(cnsx, sqlInstruments, false);
+                if (sqlInstruments != "") isOK = isOK && IsOK;
 
                 //Insert Ingresos
                 income.ForEach((item) =>
@@ -154,16 +157,18 @@ namespace GarnoVio.SimplitPOS.DAL
                 });
 
                 Tran_Exec_SqlServer(cnsx, sqlMovements, false);
+                if (sqlMovements != "") isOK = isOK && IsOK;
 
                 //Insert CC
                 sqlw = CashBoxQuery.Insert_RPTV2_ResumenCierre;
                 sqlw = sqlw.Replace(_Spcons.varExtrasRPTV2.FechaIniClosse, InfoCajero.Data.dateInit.ToString());
                 sqlw = sqlw.Replace(_Spcons.varExtrasRPTV2.FechaFinClosse, InfoCajero.Data.dateEnd.ToString());
-                sqlw = sqlw.Replace(_Spword.OFICINA, bOffice);
-                sqlw = sqlw.Replace(_Spcons.varMail.UserName, user);
+                sqlw = sqlw.Replace(_Spword.OFICINA, bOffice?.Replace("'", "''"));
+                sqlw = sqlw.Replace(_Spcons.varMail.UserName, user?.Replace("'", "''"));
                 _Conf = THelperJson.TDeserializeObjectOrDefault<Conf>(_ConfigSpDAL.GetConfigSP(TipoAccion.ConfSp.Get_ConfSp_Read_Conf_Mail, _Spcons.Format.FormatoJsonNew).Result.Data);
                 sqlw = sqlw.Replace(_Spcons.varMail.emailForm, _Spcons.varMail.FormatMailForm);
                 int bw = Tran_Exec_SqlServer(cnsx, sqlw, false);
+                isOK = isOK && IsOK;
 
 
                  if (isOK)
@@ -197,6 +202,10 @@ namespace GarnoVio.SimplitPOS.DAL
                             {
                                 _FreeFormBLL = null;
                     }
+                 }
+                 else
+                 {
+                    estatus.InternalServerError(CalvoTia.GarnoVio.SimplitPOS.Message.Message.Prn_ErrorInPrintPdf(lang), TTypeError.Custom);
                  }
             }
             catch (Exception e)
