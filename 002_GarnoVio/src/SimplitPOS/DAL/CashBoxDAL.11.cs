@@ -46,7 +46,7 @@ namespace GarnoVio.SimplitPOS.DAL
 
                 CountryModel.GetCompanyDetail oOffice = GetCompanyDetail(sKey);
 
-                if (!IsOK) response.InfoEstatus(Error, CalvoTia.GarnoVio.SimplitPOS.Message.Message.NotFoundInfo(lang), StatusCode, TTypeError.DataBase);
+                if (!IsOK) { response.InfoEstatus(Error, CalvoTia.GarnoVio.SimplitPOS.Message.Message.NotFoundInfo(lang), StatusCode, TTypeError.DataBase); return response; }
                 else (istarth, isendh) = GetTurno(IDate, oOffice);
 
                 Sql_ = CashBoxQuery.Insert_RPTV2_CierreDiario;
@@ -148,11 +148,11 @@ namespace GarnoVio.SimplitPOS.DAL
                                                                                                                  .Replace("<cd.billDenominacionCode>", EscapeSql(c.BillDenominationCode))
                                                                                                                  .Replace("<cd.billDenominacionName>", EscapeSql(c.BillDenominationName))
                                                                                                                  .Replace("<cd.moneda>", EscapeSql(c.Currency))
-                                                                                                                 .Replace("<cd.cantidad>", c.Quantity.ToString())
-                                                                                                                 .Replace("<cd.montodivisa>", c.BillCurrencyValue.ToString())
-                                                                                                                 .Replace("<cd.montodolar>", c.BillValueDollar.ToString())
-                                                                                                                 .Replace("<cd.tipodecambio>", c.BankSaleRate.ToString())
-                                                                                                                 .Replace("<cd.monto>", c.Amount.ToString())
+                                                                                                                 .Replace("<cd.cantidad>", c.Quantity.ToString().Replace(",", "."))
+                                                                                                                 .Replace("<cd.montodivisa>", c.BillCurrencyValue.ToString().Replace(",", "."))
+                                                                                                                 .Replace("<cd.montodolar>", c.BillValueDollar.ToString().Replace(",", "."))
+                                                                                                                 .Replace("<cd.tipodecambio>", c.BankSaleRate.ToString().Replace(",", "."))
+                                                                                                                 .Replace("<cd.monto>", c.Amount.ToString().Replace(",", "."))
                                                                                                                  .Replace("<cd.anulada>", c.BillCanceled ? "1" : "0")
                                                                                                                  .Replace("<cd.incluirArqueo/>", c.IncludeArqueo ? "1" : "0")
                                                                                                                  .Replace("<save.Modif>", EscapeSql(dataUser.user)));
@@ -241,8 +241,8 @@ namespace GarnoVio.SimplitPOS.DAL
                             _turn = TDeserializeObjectOrDefault<TurnModel>(TDAL.GetDataTurnMult(_User, numberTurn, sDateTime).Data, true);
 
 
-                        start = _turn.dateInit.ToString(@"hh\:mm");
-                        end = _turn.dateEnd.ToString(@"hh\:mm");
+                        start = _turn.dateInit.ToString(@"HH\:mm");
+                        end = _turn.dateEnd.ToString(@"HH\:mm");
                         start = _turn.dateInit == DateTime.MinValue ? turn.Item1 : start;
                         end = _turn.dateEnd == DateTime.MinValue ? turn.Item2 : end;
                     }
