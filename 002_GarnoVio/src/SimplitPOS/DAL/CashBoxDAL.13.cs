@@ -49,9 +49,9 @@ namespace GarnoVio.SimplitPOS.DAL
                 string queryInsert = CashBoxQuery.GetReportDenominationDet;
                 queryInsert = queryInsert.Replace("@id", item.id.ToString());
                 queryInsert = queryInsert.Replace("@name", item.name?.Replace("'", "''"));
-                queryInsert = queryInsert.Replace("@value", item.value.ToString());
-                queryInsert = queryInsert.Replace("@auditedQuantity", item.auditedQuantity.ToString());
-                queryInsert = queryInsert.Replace("@auditedAmount", item.auditedAmount.ToString());
+                queryInsert = queryInsert.Replace("@value", item.value.ToString().Replace(",", "."));
+                queryInsert = queryInsert.Replace("@auditedQuantity", item.auditedQuantity.ToString().Replace(",", "."));
+                queryInsert = queryInsert.Replace("@auditedAmount", item.auditedAmount.ToString().Replace(",", "."));
                 queryInsert = queryInsert.Replace("@saintQuantity", "0");
                 queryInsert = queryInsert.Replace("@currencyId", item.currencyId.ToString());
                 queryInsert = queryInsert.Replace("@factor", item.factor.ToString().Replace(",", "."));
@@ -126,7 +126,7 @@ namespace GarnoVio.SimplitPOS.DAL
                 queryInsert = queryInsert.Replace("@idPayment", item.idPayment.ToUpper().Replace("'", "''"));
                 queryInsert = queryInsert.Replace("@auditedAmount", item.auditedAmount.ToString().Replace(",", "."));
                 queryInsert = queryInsert.Replace("@saintAmount", item.saintAmount.ToString().Replace(",", "."));
-                queryInsert = queryInsert.Replace("@difference", item.difference.ToString());
+                queryInsert = queryInsert.Replace("@difference", item.difference.ToString().Replace(",", "."));
                 queryInsert = queryInsert.Replace("@amount", item.amount.ToString().Replace(",", "."));
                 queryInsert = queryInsert.Replace("@pId", pConf.pagId?.Replace("'", "''"));
                 queryInsert = queryInsert.Replace("@fecha", "");
@@ -185,7 +185,7 @@ namespace GarnoVio.SimplitPOS.DAL
                             string query = CashBoxQuery.Insert_RptSpConsolExtracts;
                             query = query.Replace("@idConceptHeadPayment", item.id.ToString());
                             query = query.Replace("@name", item.name?.Replace("'", "''"));
-                            query = query.Replace("@amount", item.amount.ToString());
+                            query = query.Replace("@amount", item.amount.ToString().Replace(",", "."));
                             query = query.Replace("@pId", pData.Info.Procedence.IdPage?.Replace("'", "''"));
                             query = query.Replace("@currencyId", item.currencyId.ToString());
                             pData.Info.Adicional = pData.Info.Adicional +query;
