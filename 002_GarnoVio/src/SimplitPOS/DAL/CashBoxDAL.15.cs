@@ -31,11 +31,11 @@ namespace GarnoVio.SimplitPOS.DAL
             {
                 string qu = CashBoxQuery.Insert_RptSpIncomeUser;
                 qu = qu.Replace("@id", extract.id.ToString());
-                qu = qu.Replace("@name", extract.name.ToString());
-                qu = qu.Replace("@amount", extract.amount.ToString());
+                qu = qu.Replace("@name", extract.name.ToString().Replace("'", "''"));
+                qu = qu.Replace("@amount", extract.amount.ToString().Replace(",", "."));
                 qu = qu.Replace("@json", c866210fe438d413722d1aa071d479f82.c256666f7bdf2c6cb6f8fde494820ee79);
-                qu = qu.Replace("@user", c5cebd5540429a8a24872be98de0da7ea.user);
-                qu = qu.Replace("@idTurn", cba4a93119927bd2bdc9a76cd3e3793dc.Data.idturn);
+                qu = qu.Replace("@user", c5cebd5540429a8a24872be98de0da7ea.user?.Replace("'", "''"));
+                qu = qu.Replace("@idTurn", cba4a93119927bd2bdc9a76cd3e3793dc.Data.idturn?.Replace("'", "''"));
                 qu = qu.Replace("@dateInit", cba4a93119927bd2bdc9a76cd3e3793dc.Data.dateInit.ToString(_fechaLarga));
                 qu = qu.Replace("@dateEnd", cba4a93119927bd2bdc9a76cd3e3793dc.Data.dateEnd.ToString(_fechaLarga));
 
@@ -52,14 +52,14 @@ namespace GarnoVio.SimplitPOS.DAL
             internal void AppendDenominationQuery(PostCashBoxDenom denomination)
             {
                 string q = CashBoxQuery.GetReportDenominationDetUser;
-                    q = q.Replace("@user", users.user.ToUpper())
+                    q = q.Replace("@user", users.user.ToUpper().Replace("'", "''"))
                     .Replace("@denomination", denomination.idDenom.ToString())
-                    .Replace("@auditedQuantity", denomination.auditedQuantity.ToString())
-                    .Replace("@quantityDeclared", denomination.quantityDeclared.ToString())
-                    .Replace("@totalAmount", denomination.totalAmount.ToString())
-                    .Replace("@auditedAmount", denomination.auditedAmount.ToString())
+                    .Replace("@auditedQuantity", denomination.auditedQuantity.ToString().Replace(",", "."))
+                    .Replace("@quantityDeclared", denomination.quantityDeclared.ToString().Replace(",", "."))
+                    .Replace("@totalAmount", denomination.totalAmount.ToString().Replace(",", "."))
+                    .Replace("@auditedAmount", denomination.auditedAmount.ToString().Replace(",", "."))
                     .Replace("@device", state.c256666f7bdf2c6cb6f8fde494820ee79)
-                    .Replace("@idTurn", response.Data.idturn)
+                    .Replace("@idTurn", response.Data.idturn?.Replace("'", "''"))
                     .Replace("@dateInit", response.Data.dateInit.ToString(_fechaLarga))
                     .Replace("@dateEnd", response.Data.dateEnd.ToString(_fechaLarga));
 
@@ -177,15 +177,15 @@ namespace GarnoVio.SimplitPOS.DAL
             {
                 string query = CashBoxQuery.GetReportDenominationDetUserU;
 
-                query = query.Replace("@user", c3fd025229aa69b0be85166d2363df601.ToUpper())
+                query = query.Replace("@user", c3fd025229aa69b0be85166d2363df601.ToUpper().Replace("'", "''"))
                         .Replace("@denomination", detail.id.ToString())
-                        .Replace("@denominationAlias", detail.name)
+                        .Replace("@denominationAlias", detail.name?.Replace("'", "''"))
                         .Replace("@denominationValue", detail.value.ToString().Replace(",", "."))
                         .Replace("@idCoin", c5ee13787d5cab0aba4f6d39e39715d36.id.ToString())
                         .Replace("@currencyId", detail.currencyId.ToString())
                         .Replace("@factor", detail.factor.ToString().Replace(",", "."))
                         .Replace("@device", c82d60e8f33008f06fe7921ece158b5de)
-                        .Replace("@idTurn", cba4a93119927bd2bdc9a76cd3e3793dc.Data.idturn)
+                        .Replace("@idTurn", cba4a93119927bd2bdc9a76cd3e3793dc.Data.idturn?.Replace("'", "''"))
                         .Replace("@dateInit", cba4a93119927bd2bdc9a76cd3e3793dc.Data.dateInit.ToString(_fechaLarga))
                         .Replace("@dateEnd", cba4a93119927bd2bdc9a76cd3e3793dc.Data.dateEnd.ToString(_fechaLarga))
                         .Replace("@totalAmount", detail.amount.ToString().Replace(",", "."))
