@@ -25,14 +25,14 @@ namespace GarnoVio.SimplitPOS.DAL
         {
             string queryInsert1 = CashBoxQuery.Insert_RptSpExtractsUser;
 
+            queryInsert1 = queryInsert1.Replace("@IDTURN", EscapeSql(turn.Data.idturn));
             queryInsert1 = queryInsert1.Replace("@ID", item.id.ToString());
             queryInsert1 = queryInsert1.Replace("@NAME", EscapeSql(item.name.ToString()));
             queryInsert1 = queryInsert1.Replace("@AMOUNT", item.amount.ToString().Replace(",", "."));
             queryInsert1 = queryInsert1.Replace("@USER", EscapeSql(user));
             queryInsert1 = queryInsert1.Replace("@USR", EscapeSql(check));
-            queryInsert1 = queryInsert1.Replace("@IDTURN", EscapeSql(turn.Data.idturn));
-            queryInsert1 = queryInsert1.Replace("@DATE_INIT", turn.Data.dateInit.ToString("MM/dd/yyyy hh:mm:ss"));
-            queryInsert1 = queryInsert1.Replace("@DATE_END", turn.Data.dateEnd.ToString("MM/dd/yyyy hh:mm:ss"));
+            queryInsert1 = queryInsert1.Replace("@DATE_INIT", turn.Data.dateInit.ToString("MM/dd/yyyy HH:mm:ss"));
+            queryInsert1 = queryInsert1.Replace("@DATE_END", turn.Data.dateEnd.ToString("MM/dd/yyyy HH:mm:ss"));
             queryInsert1 = queryInsert1.Replace("@CURRENCYID", item.currencyId.ToString());
 
             return queryInsert1;
@@ -45,14 +45,14 @@ namespace GarnoVio.SimplitPOS.DAL
         {
             string queryInsert2 = CashBoxQuery.Insert_RptSpIncomeUser;
 
+            queryInsert2 = queryInsert2.Replace("@IDTURN", EscapeSql(turn.Data.idturn));
             queryInsert2 = queryInsert2.Replace("@ID", item.id.ToString());
             queryInsert2 = queryInsert2.Replace("@NAME", EscapeSql(item.name.ToString()));
             queryInsert2 = queryInsert2.Replace("@AMOUNT", item.amount.ToString().Replace(",", "."));
             queryInsert2 = queryInsert2.Replace("@USER", EscapeSql(user));
             queryInsert2 = queryInsert2.Replace("@USR", EscapeSql(check));
-            queryInsert2 = queryInsert2.Replace("@IDTURN", EscapeSql(turn.Data.idturn));
-            queryInsert2 = queryInsert2.Replace("@DATE_INIT", turn.Data.dateInit.ToString("MM/dd/yyyy hh:mm:ss"));
-            queryInsert2 = queryInsert2.Replace("@DATE_END", turn.Data.dateEnd.ToString("MM/dd/yyyy hh:mm:ss"));
+            queryInsert2 = queryInsert2.Replace("@DATE_INIT", turn.Data.dateInit.ToString("MM/dd/yyyy HH:mm:ss"));
+            queryInsert2 = queryInsert2.Replace("@DATE_END", turn.Data.dateEnd.ToString("MM/dd/yyyy HH:mm:ss"));
             queryInsert2 = queryInsert2.Replace("@CURRENCYID", item.currencyId.ToString());
 
             return queryInsert2;
@@ -117,9 +117,9 @@ namespace GarnoVio.SimplitPOS.DAL
             var difference = THelperLinq.TWhereIf(differenceList, invoice => invoice.currencyId == item.currencyId).Sum(x => x.amount);
 
             queryInsert1 = queryInsert1.Replace("@NAME", EscapeSql(item.name));
-            queryInsert1 = queryInsert1.Replace("@EXTRACT", item.amount.ToString());
-            queryInsert1 = queryInsert1.Replace("@EXPECTED", expected.ToString());
-            queryInsert1 = queryInsert1.Replace("@DIFFERENCE", difference.ToString());
+            queryInsert1 = queryInsert1.Replace("@EXTRACT", item.amount.ToString().Replace(",", "."));
+            queryInsert1 = queryInsert1.Replace("@EXPECTED", expected.ToString().Replace(",", "."));
+            queryInsert1 = queryInsert1.Replace("@DIFFERENCE", difference.ToString().Replace(",", "."));
 
             return queryInsert1 + ";";
         }
