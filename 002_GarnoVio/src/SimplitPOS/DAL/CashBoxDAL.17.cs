@@ -85,7 +85,7 @@ namespace GarnoVio.SimplitPOS.DAL
                 incomeQuery = incomeQuery
                     .Replace("$ID_MONEDA$", (string)(extract.currencyId.ToString()))
                     .Replace("$NOMBRE$", (string)(EscapeSqlText(extract.name)))
-                    .Replace("$MONTO$", (string)(extract.amount.ToString()));
+                    .Replace("$MONTO$", (string)(extract.amount.ToString().Replace(",", ".")));
                 // Income and expense movements go into the same script, in the order they are
                 // appended.
                 c2c84d00bc09df5810d4c08d7ea6da2ef = c2c84d00bc09df5810d4c08d7ea6da2ef + incomeQuery + "\n";
@@ -96,19 +96,19 @@ namespace GarnoVio.SimplitPOS.DAL
                 expenseQuery = expenseQuery
                     .Replace("$ID_MONEDA$", (string)(extract.currencyId.ToString()))
                     .Replace("$NOMBRE$", (string)(EscapeSqlText(extract.name)))
-                    .Replace("$MONTO$", (string)(extract.amount.ToString()));
+                    .Replace("$MONTO$", (string)(extract.amount.ToString().Replace(",", ".")));
                 c2c84d00bc09df5810d4c08d7ea6da2ef = c2c84d00bc09df5810d4c08d7ea6da2ef + expenseQuery + "\n";
             }
             internal void AppendDenominationDetail(GetDenominationDetail denomination)
             {
                 string denominationQuery = GarnoVio.SimplitPOS.Query.CashBoxQuery.Insert_RPTV2_DetalleDenom;
                 // The denomination name is escaped. The value, declared quantity and amount are
-                // written unquoted with the culture's default format.
+                // written unquoted, with a dot as the decimal separator.
                 denominationQuery = denominationQuery
                     .Replace("$NOMBRE$", (string)(EscapeSqlText(denomination.name.ToString())))
-                    .Replace("$VALOR$", (string)(denomination.value.ToString()))
-                    .Replace("$DECLARADO$", (string)(denomination.quantityDeclared.ToString()))
-                    .Replace("$MONTO$", (string)(denomination.amount.ToString()));
+                    .Replace("$VALOR$", (string)(denomination.value.ToString().Replace(",", ".")))
+                    .Replace("$DECLARADO$", (string)(denomination.quantityDeclared.ToString().Replace(",", ".")))
+                    .Replace("$MONTO$", (string)(denomination.amount.ToString().Replace(",", ".")));
 
                 cd0f4ba44e557b62c0db77ccee232b887 = cd0f4ba44e557b62c0db77ccee232b887 + denominationQuery + "\n";
             }
@@ -148,9 +148,9 @@ namespace GarnoVio.SimplitPOS.DAL
                 // in the template is filled in both places.
                 fundQuery = fundQuery
                     .Replace("$NOMBRE$", (string)(EscapeSqlText(instrument.name)))
-                    .Replace("$MONTO$", (string)(instrument.amount.ToString()))
-                    .Replace("$EGRESO$", (string)(outflowTotal.ToString()))
-                    .Replace("$INGRESO$", (string)(inflowTotal.ToString()));
+                    .Replace("$MONTO$", (string)(instrument.amount.ToString().Replace(",", ".")))
+                    .Replace("$EGRESO$", (string)(outflowTotal.ToString().Replace(",", ".")))
+                    .Replace("$INGRESO$", (string)(inflowTotal.ToString().Replace(",", ".")));
 
 
                 cc6444d50e8f1fef3c39fcecec8494319 = cc6444d50e8f1fef3c39fcecec8494319 + fundQuery + "\n";
