@@ -36,16 +36,16 @@ namespace GarnoVio.SimplitPOS.DAL
 
 			query =  CashBoxQuery.Insert_RPTV2_TotalIngresoAC;
 			query = query.Replace("#currencyId#", currencyId.ToString());
-			// Commas are stripped from the number text so a culture that formats with a group or
-			// decimal comma cannot split the value inside the SQL statement.
-			query = query.Replace("#TotalIngreso#", ifNull.ToString().Replace(",", ""));
+			// The number text is written with the invariant culture and commas are stripped, so a
+			// host culture's group or decimal comma cannot split the value inside the SQL statement.
+			query = query.Replace("#TotalIngreso#", System.Convert.ToString(ifNull, System.Globalization.CultureInfo.InvariantCulture).Replace(",", ""));
 
 			// Without FondoNA the three expense placeholders are still replaced with 0, so the
 			// template never reaches the script with a # marker left in it.
 			if (idcashboxModel.FondoNA) {
-				 query = query.Replace("#MovCompraVenta#", ifNullC.ToString().Replace(",", ""));
-				 query = query.Replace("#TotalEgreso#", ifNullA.ToString().Replace(",", ""));
-				 query = query.Replace("#TotalEgresoMan#", ifNullB.ToString().Replace(",", ""));
+				 query = query.Replace("#MovCompraVenta#", System.Convert.ToString(ifNullC, System.Globalization.CultureInfo.InvariantCulture).Replace(",", ""));
+				 query = query.Replace("#TotalEgreso#", System.Convert.ToString(ifNullA, System.Globalization.CultureInfo.InvariantCulture).Replace(",", ""));
+				 query = query.Replace("#TotalEgresoMan#", System.Convert.ToString(ifNullB, System.Globalization.CultureInfo.InvariantCulture).Replace(",", ""));
 			} else {
 				query = query.Replace("#MovCompraVenta#", "0");
 				query = query.Replace("#TotalEgreso#", "0");
@@ -136,10 +136,10 @@ namespace GarnoVio.SimplitPOS.DAL
                 {
 
 					query = query.Replace("#NameBillete#", SqlText(item.name));
-					query = query.Replace("#TotalIngreso#", item.amount.ToString().Replace(",", ""));
-					query = query.Replace("#TotalEgreso#", item.auditedAmount.ToString().Replace(",", ""));
-					query = query.Replace("#countIngreso#", item.saintAmount.ToString().Replace(",", ""));
-					query = query.Replace("#TotalEgresoMan#", item.difference.ToString().Replace(",", ""));
+					query = query.Replace("#TotalIngreso#", System.Convert.ToString(item.amount, System.Globalization.CultureInfo.InvariantCulture).Replace(",", ""));
+					query = query.Replace("#TotalEgreso#", System.Convert.ToString(item.auditedAmount, System.Globalization.CultureInfo.InvariantCulture).Replace(",", ""));
+					query = query.Replace("#countIngreso#", System.Convert.ToString(item.saintAmount, System.Globalization.CultureInfo.InvariantCulture).Replace(",", ""));
+					query = query.Replace("#TotalEgresoMan#", System.Convert.ToString(item.difference, System.Globalization.CultureInfo.InvariantCulture).Replace(",", ""));
 					SqlAEjecutar += query + ";";
                 }
             }
