@@ -108,9 +108,8 @@ namespace GarnoVio.SimplitPOS.DAL
 
                 query3 = query3.Replace("{{LoopMonedaId}}", ParamSalidas.currencyId.ToString());
                 query3 = query3.Replace("{{LoopNombre}}", EscapeSqlText(ParamSalidas.name));
-                // The amount is written with the culture's default formatting and no comma-to-dot
-                // swap, unlike the totals above.
-                query3 = query3.Replace("{{LoopMonto}}", ParamSalidas.amount.ToString());
+                // The amount has its decimal comma swapped for a dot, like the totals above.
+                query3 = query3.Replace("{{LoopMonto}}", ParamSalidas.amount.ToString().Replace(",", "."));
                
                 query3 = query3.Replace("{{LoopCashier}}", EscapeSqlText(cashierModel.cashierName.ToString()));
                 query3 = query3.Replace("{{LoopCashierId}}", EscapeSqlText(cashierModel.userId.ToString()));
@@ -124,7 +123,7 @@ namespace GarnoVio.SimplitPOS.DAL
 
                 query3 = query3.Replace("{{LoopMonedaId}}", ParamEntradas.currencyId.ToString());
                 query3 = query3.Replace("{{LoopNombre}}", EscapeSqlText(ParamEntradas.name));
-                query3 = query3.Replace("{{LoopMonto}}", ParamEntradas.amount.ToString());
+                query3 = query3.Replace("{{LoopMonto}}", ParamEntradas.amount.ToString().Replace(",", "."));
                
                 query3 = query3.Replace("{{LoopCashier}}", EscapeSqlText(cashierModel.cashierName.ToString()));
                 query3 = query3.Replace("{{LoopCashierId}}", EscapeSqlText(cashierModel.userId.ToString()));
@@ -168,13 +167,13 @@ namespace GarnoVio.SimplitPOS.DAL
                     // example, extracts of 50 and income of 20 write 30.
                     if (totalizerSales.Data.balance >= 0)
                     {
-                        query = query.Replace("{{LoopValor}}", totalizerSales.Data.balance.ToString());
+                        query = query.Replace("{{LoopValor}}", totalizerSales.Data.balance.ToString().Replace(",", "."));
                     }
                     else
                     {
                         var escritoDescripcion = totalEntradas - totalSalidas;
 
-                        query = query.Replace("{{LoopValor}}", escritoDescripcion.ToString());
+                        query = query.Replace("{{LoopValor}}", escritoDescripcion.ToString().Replace(",", "."));
                     }
 
                     query = query.Replace("{{LoopMonedaId}}", paymentInformation.currencyId.ToString());
@@ -197,9 +196,9 @@ namespace GarnoVio.SimplitPOS.DAL
             var query = CashBoxQuery.Insert_RPTV2_DetalleDenomCD;
 
             query = query.Replace("{{LoopDenomName}}", EscapeSqlText(posDenomination.name.ToString()));
-            query = query.Replace("{{LoopDenomValue}}", posDenomination.value.ToString());
-            query = query.Replace("{{LoopDeomQuantity}}", posDenomination.auditedQuantity.ToString());
-            query = query.Replace("{{LoopMonto}}", posDenomination.auditedAmount.ToString());
+            query = query.Replace("{{LoopDenomValue}}", posDenomination.value.ToString().Replace(",", "."));
+            query = query.Replace("{{LoopDeomQuantity}}", posDenomination.auditedQuantity.ToString().Replace(",", "."));
+            query = query.Replace("{{LoopMonto}}", posDenomination.auditedAmount.ToString().Replace(",", "."));
 
             queueDenomination.Add(query);
         }
