@@ -34,6 +34,7 @@ namespace GarnoVio.SimplitPOS.DAL
             {
                 return new TResult<double>().TSetMessageError(_msgError);
             }
+            __getBalance.AddRange(response.Data);
             String _posDate = __req.pos_date;
             int _ret = 0;
             __getBalance.ForEach(_item =>
