@@ -170,6 +170,7 @@ namespace GarnoVio.SimplitPOS.DAL
                                             rptIncomenGenerico);
                 base.Tran_Exec_SqlServer(cnx, strSqlTran2);
                 if (!this.IsOK) result.InternalServerError(Variables.errAtSqlCli, Message.ErrorInRequest(lang));
+                else if (string.IsNullOrEmpty(reportHtml)) result.Info.OK(Message.Succes(lang));
                 else
                 {
                     // Guarda en tabla 
