@@ -46,6 +46,7 @@ namespace GarnoVio.SimplitPOS.DAL
                 if (!this.IsOK)
                 {
                     defaultValues.Info.InfoEstatus(this.Error, Message.NotFoundInfo(lang), this.StatusCode, TTypeError.Error, "");
+                    return defaultValues;
                 }
                 else
                 {
@@ -57,19 +58,19 @@ namespace GarnoVio.SimplitPOS.DAL
                 //***********************
                 //Carga de Cabecera en TP
                 StructCom = Query.CashBoxQuery.GetReportCashBoxHead;
-                StructCom = StructCom.Replace("@SFDATE", stBegin);
                 StructCom = StructCom.Replace("@SFDATEEND", stEnd);
-                StructCom = StructCom.Replace("@SBOFFICE", boffice);
+                StructCom = StructCom.Replace("@SFDATE", stBegin);
+                StructCom = StructCom.Replace("@SBOFFICE", boffice?.Replace("'", "''"));
                 StructCom = StructCom.Replace("@IZNRO", iZNro.ToString());
                 StructCom = StructCom.Replace("@DECSUBTOT", decSaleWithTax.ToString());
-                StructCom = StructCom.Replace("@COMMENT", comment);
+                StructCom = StructCom.Replace("@COMMENT", comment?.Replace("'", "''"));
 
                 //*********************
                 //Arqueo desde el Model
                 var strcashbox = Query.CashBoxQuery.GetCashBoxCons_User;
                 strcashbox = strcashbox.Replace("@SFDATE", iDate);
-                strcashbox = strcashbox.Replace("@SBOFFICE", boffice);
-                strcashbox = strcashbox.Replace("@IDUSER", idUser);
+                strcashbox = strcashbox.Replace("@SBOFFICE", boffice?.Replace("'", "''"));
+                strcashbox = strcashbox.Replace("@IDUSER", idUser?.Replace("'", "''"));
 
                 DataSet dSetresult = this.Get_DataSet_SqlServer(cnx, strcashbox, Convert.ToInt32(ECashBoxReg.cb) != 0, Convert.ToInt32(DBGenFilter.ApplyFilter) != 0);
 
@@ -127,8 +128,8 @@ namespace GarnoVio.SimplitPOS.DAL
 
                 var strListUserOrNot = Query.CashBoxQuery.Get_RptSpC_RptSpPayInstUser_User;
                 strListUserOrNot = strListUserOrNot.Replace("@SFDATE", iDate);
-                strListUserOrNot = strListUserOrNot.Replace("@SBOFFICE", boffice);
-                strListUserOrNot = strListUserOrNot.Replace("@IDUSER", idUser);
+                strListUserOrNot = strListUserOrNot.Replace("@SBOFFICE", boffice?.Replace("'", "''"));
+                strListUserOrNot = strListUserOrNot.Replace("@IDUSER", idUser?.Replace("'", "''"));
 
                 var listRsSpPayInstUser = this.Get_List_SqlServer< CashBoxDetEncryptUser >(cnx, strListUserOrNot, Convert.ToInt32(ECashBoxReg.cb) != 0, Convert.ToInt32(DBGenFilter.ApplyFilter) != 0);
 
@@ -209,7 +210,8 @@ namespace GarnoVio.SimplitPOS.DAL
                         string filePath = TFuncSP.spwebfilespath() + "Formas/";
                         TFuncSP.CheckAndCreateIfNotExistPatth(filePath, Convert.ToInt32(DirectoryType.Only) != 0);
 
-                        var FilePath = TFuncSP.spwebfilespath() + "Formas/" + boffice + "/" + DateTime.Now.ToString("HH:mm:ss") + "/";
+                        var FilePath = TFuncSP.spwebfilespath() + "Formas/" + boffice + "/" + DateTime.Now.ToString("HHmmss") + "/";
+                        TFuncSP.CheckAndCreateIfNotExistPatth(FilePath, Convert.ToInt32(DirectoryType.Only) != 0);
 
                         var (iret, sErrorMss, result) = objReport.PrintFreeForm("CRC", FilePath, "Z", "Z", "", "", "Reporte_Arqueo", "MINIMON" + boffice + "MINIMON", "");
 
