@@ -170,8 +170,8 @@ namespace GarnoVio.SimplitPOS.DAL
             {
                 if (THelperValidate.TIsNullOrEmpty(fechaI) || THelperValidate.TIsNullOrEmpty(fechaF))
                 {
-                    fechaI = THelperDateTime.TFirstDayOfMonthFromDateTime(DateTime.Now).ToString();
-                    fechaF = THelperDateTime.TLastDayOfMonthFromDateTime(DateTime.Now).ToString();
+                    fechaI = THelperDateTime.TFirstDayOfMonthFromDateTime(DateTime.Now).ToString("yyyyMMdd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
+                    fechaF = THelperDateTime.TLastDayOfMonthFromDateTime(DateTime.Now).ToString("yyyyMMdd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
                 }
                 var sKEYCNN = TFuncSP.GetCnx(sKey);
                 sqlQuery = CashBoxQuery.GetExtracts;
@@ -263,8 +263,9 @@ namespace GarnoVio.SimplitPOS.DAL
                 {
                     TurnDAL turnDAL = new TurnDAL();
                     TurnModel turn = THelperJson.TDeserializeObjectOrDefault<TurnModel>(turnDAL.GetDataTurn(iduser, date).Data);
-                    fechaI = turn.dateInit.ToString("yyyyMMdd HH:mm:ss");
-                    fechaF = turn.dateEnd.ToString("yyyyMMdd HH:mm:ss");
+                    var HoraTurn = GetTurno(fecha, CompanyDetail);
+                    fechaI = turn.dateInit == DateTime.MinValue ? HoraTurn.Item1 : turn.dateInit.ToString("yyyyMMdd HH:mm:ss");
+                    fechaF = turn.dateEnd == DateTime.MinValue ? HoraTurn.Item2 : turn.dateEnd.ToString("yyyyMMdd HH:mm:ss");
                 }
                 else
                 {
