@@ -77,7 +77,10 @@ namespace GarnoVio.SimplitPOS.DAL
                     (THelperJson.TSerializeObjectOrDefault(reslust));
 
             }
-            catch (Exception ex) { }
+            catch (Exception)
+            {
+                throw;
+            }
 
             return lst;
         }
@@ -138,7 +141,7 @@ namespace GarnoVio.SimplitPOS.DAL
                         .Replace("@tipo_pos", "*")
                         .Replace("@condicion", "")
                         .Replace("@Cantidad_Z", Cantidad.ToString())
-                        .Replace("@Monto_Cierre_Caja", Monto.ToString())
+                        .Replace("@Monto_Cierre_Caja", Monto.ToString().Replace(",", "."))
                         .Replace("@user", "0")
                         .Replace("--Comentario", EscapeSqlValue(CurrentDate.comments));
 
