@@ -74,7 +74,7 @@ namespace GarnoVio.SimplitPOS.DAL
                     query = query.Replace("@typeReverse", oDto.typeReverse.ToString());
                     query = query.Replace("@userReverse", EscapeSqlLiteral(oDto.userReverse));
                     query = query.Replace("@dataReverse", EscapeSqlLiteral(oDto.dataReverse));
-                    query = query.Replace("@dateReverse", oDto.dateReverse.ToString("yyyyMMdd hh:mm:ss:ffff"));
+                    query = query.Replace("@dateReverse", oDto.dateReverse.ToString("yyyyMMdd HH:mm:ss:ffff"));
                     query = query.Replace("@from", EscapeSqlLiteral(oDto.from));
                     query = query.Replace("@cashBoxId", EscapeSqlLiteral(oDto.cashBoxId));
 
