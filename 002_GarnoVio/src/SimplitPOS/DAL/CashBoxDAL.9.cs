@@ -57,7 +57,7 @@ namespace GarnoVio.SimplitPOS.DAL
                 qriesInformation = Query.CashBoxQuery.Insert_RPTV2_ArqueoCaja;
                 qriesInformation = qriesInformation.Replace("@TNAME", ""); 
                 qriesInformation = qriesInformation.Replace("@SCHEMAANDTNAME", "ArqueoCajero");
-                qriesInformation = qriesInformation.Replace("@W_OFFICE", bOffice);
+                qriesInformation = qriesInformation.Replace("@W_OFFICE", (bOffice ?? "").Replace("'", "''"));
                 qriesInformation = qriesInformation.Replace("@FSDATETIME", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
                 qriesInformation = qriesInformation.Replace("@W_USER", ScriptFinal.user);
                 qriesInformation = qriesInformation.Replace("@W_INIT", turn.Data.dateInit.ToString("yyyy-MM-dd HH:mm:ss"));
@@ -91,7 +91,7 @@ namespace GarnoVio.SimplitPOS.DAL
                 if (!string.IsNullOrEmpty(ScriptFinal.updatePaymentMethodE))
                 {
                     Tran_Exec_SqlServer(cnx, ScriptFinal.updatePaymentMethodE, isConfirm);
-                    resCurrentBaseAmountRes = IsOK;
+                    resCurrentBaseAmountRes = resCurrentBaseAmountRes && IsOK;
                 }
 
                 var quesryDenomination = ScriptFinal.GetDenominationDetail;
@@ -100,7 +100,7 @@ namespace GarnoVio.SimplitPOS.DAL
                 var resPlusinfo= Tran_Exec_SqlServer(cnx, ScriptFinal.plusInfoSql, isConfirm);
                 var resPlusinfoRes= IsOK;
 
-                if (resInfo)
+                if (resInfo && resDetalle && resDivisaRes && resCurrentBaseAmountRes && resPlusinfoRes)
                 {           
                     TFreeForm_BLL FreeForm = new TFreeForm_BLL(sKey);
                     try
@@ -133,6 +133,10 @@ namespace GarnoVio.SimplitPOS.DAL
                     {
                         FreeForm = null;
                     }
+                }
+                else
+                {
+                    retorno.InternalServerError(CalvoTia.GarnoVio.SimplitPOS.Message.Message.Prn_ErrorInPrintPdf(lang), TTypeError.Information, "");
                 }
             }
             catch (Exception) { throw; }
