@@ -91,8 +91,8 @@ namespace GarnoVio.SimplitPOS.DAL
                     queryCashBox = queryCashBox.Replace(TStaticVarGlobal.MYSIM.TGetVar(9649), THelper_Encrypt_Compress.TEncrypt(oDto.TSerializeObjectOrDefault(TStaticVarGlobal.MYSIM.TGetVar(100017))));
                     queryCashBox = queryCashBox.Replace(TStaticVarGlobal.MYSIM.TGetVar(17631), oDto.iDate.ToString());
                     queryCashBox = queryCashBox.Replace(TStaticVarGlobal.MYSIM.TGetVar(17632), _datetimeF.ToString());
-                    queryCashBox = queryCashBox.Replace(TStaticVarGlobal.MYSIM.TGetVar(17504), oDto.user);
-                    queryCashBox = queryCashBox.Replace(TStaticVarGlobal.MYSIM.TGetVar(17516), oDto.bOffice);
+                    queryCashBox = queryCashBox.Replace(TStaticVarGlobal.MYSIM.TGetVar(17504), SqlText(oDto.user));
+                    queryCashBox = queryCashBox.Replace(TStaticVarGlobal.MYSIM.TGetVar(17516), SqlText(oDto.bOffice));
 
                     // en el cierre, se agrega la actualizacion del estatus
                     if (oDto.status == TStaticVarGlobal.MYSIM.TGetVar(2099))
@@ -107,8 +107,8 @@ namespace GarnoVio.SimplitPOS.DAL
                         {
                             queryF1 += GarnoVio.SimplitPOS.Query.CashBoxQuery.TranPaymentMethodCashBoxDetail;
                             queryF1 = queryF1.Replace(TStaticVarGlobal.MYSIM.TGetVar(10446), oDto.id.ToString());
-                            queryF1 = queryF1.Replace(TStaticVarGlobal.MYSIM.TGetVar(17504), oDto.user);
-                            queryF1 = queryF1.Replace(TStaticVarGlobal.MYSIM.TGetVar(17516), oDto.bOffice);
+                            queryF1 = queryF1.Replace(TStaticVarGlobal.MYSIM.TGetVar(17504), SqlText(oDto.user));
+                            queryF1 = queryF1.Replace(TStaticVarGlobal.MYSIM.TGetVar(17516), SqlText(oDto.bOffice));
                             queryF1 = queryF1.Replace(TStaticVarGlobal.MYSIM.TGetVar(17382), item.icfPayModeDetId.ToString());
                         });
                     }
@@ -120,7 +120,7 @@ namespace GarnoVio.SimplitPOS.DAL
                         {
                             queryF2 += GarnoVio.SimplitPOS.Query.CashBoxQuery.TranUpdateCashBoxDenom;
                             queryF2 = queryF2.Replace(TStaticVarGlobal.MYSIM.TGetVar(17630), item.id.ToString());
-                            queryF2 = queryF2.Replace(TStaticVarGlobal.MYSIM.TGetVar(17383), oDto.user);
+                            queryF2 = queryF2.Replace(TStaticVarGlobal.MYSIM.TGetVar(17383), SqlText(oDto.user));
 
 
                         });
@@ -262,8 +262,8 @@ namespace GarnoVio.SimplitPOS.DAL
                     // detalle del cashbox
                     query = GarnoVio.SimplitPOS.Query.CashBoxQuery.TranUpdateStatusCashBox;
                     query = query.Replace(TStaticVarGlobal.MYSIM.TGetVar(19792), id.ToString());
-                    query = query.Replace(TStaticVarGlobal.MYSIM.TGetVar(17504), cashBox.user);
-                    query = query.Replace(TStaticVarGlobal.MYSIM.TGetVar(17516), cashBox.bOffice);
+                    query = query.Replace(TStaticVarGlobal.MYSIM.TGetVar(17504), SqlText(cashBox.user));
+                    query = query.Replace(TStaticVarGlobal.MYSIM.TGetVar(17516), SqlText(cashBox.bOffice));
                     query = query.Replace(TStaticVarGlobal.MYSIM.TGetVar(9649), THelper_Encrypt_Compress.TEncrypt(cashBox.TSerializeObjectOrDefault(TStaticVarGlobal.MYSIM.TGetVar(100017))));
                     query = query.Replace(TStaticVarGlobal.MYSIM.TGetVar(17631), cashBox.iDate.ToString(TStaticVarGlobal.MYSIM.TGetVar(2113)));
                     query = query.Replace(TStaticVarGlobal.MYSIM.TGetVar(64770), cashBox.fDate.ToString(TStaticVarGlobal.MYSIM.TGetVar(2113)));
@@ -338,7 +338,7 @@ namespace GarnoVio.SimplitPOS.DAL
                 query = query.Replace(TStaticVarGlobal.MYSIM.TGetVar(19971), fecha);
                 query = query.Replace(TStaticVarGlobal.MYSIM.TGetVar(19972), fechaI.ToString(TStaticVarGlobal.MYSIM.TGetVar(100017)));
                 query = query.Replace(TStaticVarGlobal.MYSIM.TGetVar(19973), dateFinal);
-                query = query.Replace(TStaticVarGlobal.MYSIM.TGetVar(17516), codsucu);
+                query = query.Replace(TStaticVarGlobal.MYSIM.TGetVar(17516), SqlText(codsucu));
 
                 object_t = Get_List_SqlServer<GetCashierEncrypt>(cnx, query, THelperExtensions.TNTToBoolean(REQ_Upper), THelperExtensions.TNTToBoolean(REQ_CloseConnection));
 
