@@ -357,11 +357,13 @@ namespace GarnoVio.SimplitPOS.DAL
                 // depends on whether the spooler status equals 1.
                 Tran_Exec_SqlServer(BD, sCadSql, Status != 1);
 
-                // On success nResult keeps its initial INTERNAL_SERVER_ERROR value, because only
-                // the failure branch reassigns the tuple; callers cannot tell success from failure
-                // by nResult alone.
+                // On success nResult is set to the OK status code; the failure branch reassigns
+                // the tuple with the internal server error code.
                 if (IsOK)
+                {
+                    nResult = (int)System.Net.HttpStatusCode.OK;
                     oTFreeForm_BLL = null;
+                }
                 else
                     (nResult, sMensajeDev) = (Status: (int)TConstantsHttpCodes.INTERNAL_SERVER_ERROR, MensajeDev: $"{Mensaje}+\n{MensajeDev}");
             }
