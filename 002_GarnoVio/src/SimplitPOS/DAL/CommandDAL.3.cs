@@ -170,12 +170,12 @@ namespace GarnoVio.SimplitPOS.DAL
                                         extraLine += 1;
                                         idDoc = idDoc + "{<tr>";
                                         idDoc = idDoc + "<td align=\"center\">" + span(itemDetSales.qty.ToString(), "font-size:12.5px;", "") + "</td>";
-                                        idDoc = idDoc + "<td align=\"left\">" + itemDetSales.description + "</td>";
+                                        idDoc = idDoc + "<td align=\"left\">" + EscapeSqlText(itemDetSales.description) + "</td>";
                                         idDoc = idDoc + "</tr>}";
                                     }
                                 );
 
-                                if (noExecuteInsert)
+                                if (!noExecuteInsert)
                                 {
                                     var valScript = queryDeclare + idDoc + docTrigger + ";select 1";
                                     DataSet dts = TDataSQLOperation(BD, valScript, neededKey: GetEstatusKey() != "", decrypting: GetEstatusKey() != "");
@@ -210,6 +210,7 @@ namespace GarnoVio.SimplitPOS.DAL
             }
             catch (Exception ex)
             {
+                respuesta.InternalServerError_EN("Ocurrio un problema al registrar la comanda");
                 OnTraza("Exception: " + ex.Message);
             }
             finally
