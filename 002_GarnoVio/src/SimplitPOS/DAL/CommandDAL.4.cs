@@ -173,6 +173,7 @@ namespace GarnoVio.SimplitPOS.DAL
             catch (Exception e)
             {
                 this.OnTraza("Error Command: " + e.Message);
+                result.InternalServerError_EN("Ocurrio un problema al registrar la comanda");
             }
             finally
             {
