@@ -30,8 +30,8 @@ namespace GarnoVio.SimplitPOS.DAL
                     var qty = (type == Constant.CancelationType.Prepare || type == Constant.CancelationType.NoPrepare) ? po.qty * -1 : po.qty - po.qtyBo;
                     var query = CommandQuery.InsertTaSpCommandDetHistV2;
                     query = query.Replace(UiMessage.Prepare.Item_ID, po.itemId);
-                    query = query.Replace(UiMessage.Prepare.Item_Name, po.itemName);
-                    query = query.Replace(UiMessage.Prepare.Observation, po.commandDetObservation);
+                    query = query.Replace(UiMessage.Prepare.Item_Name, po.itemName?.Replace("'", "''"));
+                    query = query.Replace(UiMessage.Prepare.Observation, po.commandDetObservation?.Replace("'", "''"));
                     query = query.Replace(UiMessage.Prepare.Storage_ID, po.storageId);
                     query = query.Replace(UiMessage.Prepare.Cost, po.cost.ToString());
                     query = query.Replace(UiMessage.Prepare.Price, po.price.ToString());
@@ -71,7 +71,7 @@ namespace GarnoVio.SimplitPOS.DAL
                                     formulaWithout = !withoutUpdatePrepare ? THelper.THelpers.TValidate.TIsNullOrEmpty(t.without) ? "0" : t.without.ToString() : UiMessage.Prepare.According_Parent;
                                 }
 
-                                var queryFormula = query.Replace("@COMMANDDETOBSERVATION", t.commandDetObservation)
+                                var queryFormula = query.Replace("@COMMANDDETOBSERVATION", t.commandDetObservation?.Replace("'", "''"))
                                 .Replace("@INDEXFATHER", po.index.ToString())
                                 .Replace("@ITEMIDFORMULA", t.itemId)
                                 .Replace("@QUANTITYFORMULA", quantity)
@@ -97,10 +97,10 @@ namespace GarnoVio.SimplitPOS.DAL
                                 lineC++;
                                 var linesShowCommand = CommandQuery.InsertTaSpCommandDetHistV2;
 
-                                linesShowCommand = linesShowCommand.Replace(UiMessage.Prepare.Observation, apv.commandDetObservation);
+                                linesShowCommand = linesShowCommand.Replace(UiMessage.Prepare.Observation, apv.commandDetObservation?.Replace("'", "''"));
                                 linesShowCommand = linesShowCommand.Replace(UiMessage.Prepare.Item_ID, apv.itemId);
                                 linesShowCommand = linesShowCommand.Replace(UiMessage.Prepare.Storage_ID, apv.storageId);
-                                linesShowCommand = linesShowCommand.Replace(UiMessage.Prepare.Item_Name, apv.itemName.Replace(" ", " "));
+                                linesShowCommand = linesShowCommand.Replace(UiMessage.Prepare.Item_Name, apv.itemName.Replace(" ", " ").Replace("'", "''"));
                                 linesShowCommand = linesShowCommand.Replace(UiMessage.Prepare.Quantity, apvQty.ToString());
                                 linesShowCommand = linesShowCommand.Replace(UiMessage.Prepare.Unity, apv.unity);
                                 linesShowCommand = linesShowCommand.Replace(UiMessage.Prepare.Cost, apv.cost.ToString());
