@@ -97,7 +97,7 @@ namespace GarnoVio.SimplitPOS.DAL
             try
             {
                 string sql = CommandQuery.GetCommandActive;
-                sql = sql.Replace("{commandprintid}", commandPrintId);
+                sql = sql.Replace("{commandprintid}", EscapeSqlText(commandPrintId));
                 DataTable dt = DbExecuteSql(sql);
                 if (!THelperValidate.TIsNull(dt) && dt.Rows.Count > 0)
                 {
@@ -164,14 +164,14 @@ namespace GarnoVio.SimplitPOS.DAL
                     {
                         sql = CommandQuery.InsertTaSpCommandDetHistV2;
 
-                        sql = sql.Replace("{comment}", detail.commandDetObservation);
+                        sql = sql.Replace("{comment}", EscapeSqlText(detail.commandDetObservation));
 
                         sql = sql.Replace("{itemid}", detail.itemId);
                         sql = sql.Replace("{storageid}", detail.storageId);
-                        sql = sql.Replace("{itemname}", detail.itemName.Replace("\"", "\\\""));
+                        sql = sql.Replace("{itemname}", EscapeSqlText(detail.itemName.Replace("\"", "\\\"")));
 
                         sql = sql.Replace("{tableid}", tableUnitId.ToString());
-                        sql = sql.Replace("{unity}", detail.unity);
+                        sql = sql.Replace("{unity}", EscapeSqlText(detail.unity));
                         sql = sql.Replace("{cost}", detail.cost.ToString());
                         sql = sql.Replace("{price}", detail.price.ToString());
                         sql = sql.Replace("{isunit}", detail.isUnit.ToString());
@@ -212,6 +212,7 @@ namespace GarnoVio.SimplitPOS.DAL
             catch (Exception e)
             {
                 log("ERROR CommandExec" + e.Message);
+                newCommands_IncSQL.Clear();
             }
             finally
             {
