@@ -59,6 +59,7 @@ namespace GarnoVio.SimplitPOS.DAL
                     string sBoffice = TFuncSP.GetBoffice(Key);
                     string sSql = string.Empty;
                     sSql = ConfigSpQuery.Tran_Insert_ConfigSp;
+                    bool bCorrelOK = true;
 
                     if (GarnoVio.Package.THelperValidate.TIsNull(oDto))
                     {
@@ -96,6 +97,7 @@ namespace GarnoVio.SimplitPOS.DAL
                                         if (oDto.peru.ticket.active)
                                         {
                                             var res = this.PostCorrel(oDto.peru.ticket, sBoffice, lang);
+                                            bCorrelOK &= res.IsOK;
                                         }
                                     }
 
@@ -104,6 +106,7 @@ namespace GarnoVio.SimplitPOS.DAL
                                         if (oDto.peru.boleta.active)
                                         {
                                             var res = this.PostCorrel(oDto.peru.boleta, sBoffice, lang);
+                                            bCorrelOK &= res.IsOK;
                                         }
                                     }
                                 }
@@ -134,15 +137,17 @@ namespace GarnoVio.SimplitPOS.DAL
                                     {
                                         if (!GarnoVio.Package.THelperValidate.TIsNull(oDto.colombia.fact))
                                         {
-                                            // This replaces _oResp with the numbering result. The
-                                            // final OK_EN below overwrites it again, so a failed
-                                            // numbering insert is not reported to the caller.
+                                            // This replaces _oResp with the numbering result. A
+                                            // failed numbering insert is recorded, so the final
+                                            // response reports it to the caller.
                                             _oResp = PostCorrel(oDto.colombia.fact, "FACTURA DE VENTA", sBoffice, lang);
+                                            bCorrelOK &= _oResp.IsOK;
                                         }
 
                                         if (!GarnoVio.Package.THelperValidate.TIsNull(oDto.colombia.devF))
                                         {
                                             _oResp = PostCorrel(oDto.colombia.devF, "DEVOLUCION FACTURA", sBoffice, lang);
+                                            bCorrelOK &= _oResp.IsOK;
                                         }
                                     }
                                 }
@@ -210,7 +215,10 @@ namespace GarnoVio.SimplitPOS.DAL
 
                             try
                             {
-                                _oResp.OK_EN(CalvoTia.GarnoVio.SimplitPOS.Message.Message.RegisterSucces(lang));
+                                if (bCorrelOK)
+                                    _oResp.OK_EN(CalvoTia.GarnoVio.SimplitPOS.Message.Message.RegisterSucces(lang));
+                                else
+                                    _oResp.InternalServerError_EN(CalvoTia.GarnoVio.SimplitPOS.Message.Message.ErrorMessage(lang));
                             }
                             catch (Exception)
                             {
@@ -295,7 +303,13 @@ namespace GarnoVio.SimplitPOS.DAL
                             if (GarnoVio.Package.THelperValidate.TIsNull(oResponse.peru))
                             {
                                 oResponse.peru = new Peru();
+                            }
+                            if (GarnoVio.Package.THelperValidate.TIsNull(oResponse.peru.ticket))
+                            {
                                 oResponse.peru.ticket = new Ticket();
+                            }
+                            if (GarnoVio.Package.THelperValidate.TIsNull(oResponse.peru.boleta))
+                            {
                                 oResponse.peru.boleta = new Boleta();
                             }
                             GetCompanyDetail oCompanyDetail = GetHourConfig();
@@ -352,7 +366,13 @@ namespace GarnoVio.SimplitPOS.DAL
                             if (GarnoVio.Package.THelperValidate.TIsNull(oResponse.colombia))
                             {
                                 oResponse.colombia = new Colombia();
+                            }
+                            if (GarnoVio.Package.THelperValidate.TIsNull(oResponse.colombia.fact))
+                            {
                                 oResponse.colombia.fact = new Fact_Dev();
+                            }
+                            if (GarnoVio.Package.THelperValidate.TIsNull(oResponse.colombia.devF))
+                            {
                                 oResponse.colombia.devF = new Fact_Dev();
                             }
                             // A missing province list is replaced by a list holding this single
