@@ -333,10 +333,13 @@ namespace GarnoVio.SimplitPOS.DAL
 			                        }
 		                        }
 	                        }
-	                        // This checks only the local database error flag. If the configuration
-	                        // fetch returned null or an error, nothing is written and the result
-	                        // is still OK.
-	                        if (oMBMSQLite.Error == (byte)TErrorCtrl.NO_HAY_ERROR_CONTROLADO)
+	                        // A null or failed configuration fetch is reported as an error;
+	                        // otherwise the local database error flag decides the result.
+	                        if (THelperValidate.TIsNull(Object) || Object.Error != (byte)TErrorCtrl.NO_HAY_ERROR_CONTROLADO)
+	                        {
+		                        oTInfo_Anonymous_DTO.InternalServerError_EN(TErrorCtrl.ERROR_CONTROLADO, "No se ha podido obtener la configuración de la estación");
+	                        }
+	                        else if (oMBMSQLite.Error == (byte)TErrorCtrl.NO_HAY_ERROR_CONTROLADO)
 	                        {
 		                        oTInfo_Anonymous_DTO.OK_EN();
 	                        }
