@@ -121,9 +121,10 @@ namespace GarnoVio.SimplitPOS.DAL
                             station.formulaControl = model.formulaControl;
                         if (!THelperValidate.TIsNullOrEmpty<int>(model.commandList))
                             station.commandList = model.commandList;
-                        // The station type is copied unconditionally, so a partial update without
-                        // it overwrites the stored value with the model's default.
-                        station.stationType = model.stationType;
+                        // The station type is copied only when it is sent (0, the model's default,
+                        // is no station type), so a partial update without it keeps the stored value.
+                        if (model.stationType != 0)
+                            station.stationType = model.stationType;
                     }
 
                     trace.Traza(StringPool.Get(3629383) + THelperJson.TSerializeObjectOrDefault(station, StringPool.Get(17089)), NumberPool.Get(54282) != 0);
