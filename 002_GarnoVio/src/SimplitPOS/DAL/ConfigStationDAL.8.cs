@@ -163,9 +163,8 @@ namespace GarnoVio.SimplitPOS.DAL
             stationV2.configPrint = ConfigPrintToV2(configPrint);
             string script = ConfigStationQuery.MigrateConfigV2;
             script = script.Replace("@CONFIGV2", THelper_Encrypt_Compress.TEncrypt(THelperJson.TSerializeObjectOrDefault(stationV2)));
-            // The id from the decrypted config is written into the script unquoted and unescaped,
-            // so it must match the row being migrated.
-            script = script.Replace("@ID", stationV2.id);
+            // The row id comes from the record being migrated, not from the decrypted config.
+            script = script.Replace("@ID", station.id);
             // The affected row count is not checked, so a script that matches no row passes
             // without notice.
             int _return = ChangeAndQuery_SqlServer(cnxx, script, false);
@@ -186,7 +185,7 @@ namespace GarnoVio.SimplitPOS.DAL
 
             string script = ConfigStationQuery.MigrateConfigV2;
             script = script.Replace("@CONFIGV2", THelper_Encrypt_Compress.TEncrypt(THelperJson.TSerializeObjectOrDefault(stations)));
-            // Unlike the migration, the row id comes from the record itself, not from the
+            // As in the migration, the row id comes from the record itself, not from the
             // decrypted config.
             script = script.Replace("@ID", station.id);
             int _return = ChangeAndQuery_SqlServer(cnxx, script, false);
