@@ -205,7 +205,7 @@ namespace GarnoVio.SimplitPOS.DAL
                     sCnx, script, false, true
                     );
 
-                if (!base.IsOK)
+                if (!base.IsOK || dataSet.Tables[TP.Xtraer(18549)].Rows.Count == 0)
                 {
                     if (isDefault)
                     {
@@ -401,9 +401,9 @@ namespace GarnoVio.SimplitPOS.DAL
 
                     if (ODts.Tables[TP.Xtraer(18562)].Rows.Count > 0)
                     {
-                        DataSetConfigStation.ConfigStationDataTable dt =
+                        DataTable dt =
                         new DataSetConfigStation.ConfigStationDataTable();
-                        dt = (DataSetConfigStation.ConfigStationDataTable)ODts.Tables[TP.Xtraer(18566)];
+                        dt = ODts.Tables[TP.Xtraer(18566)];
                         oRes.Data = THelperJson.TSerializeObject(dt);
                     }
                     else
@@ -711,7 +711,7 @@ namespace GarnoVio.SimplitPOS.DAL
                     sCnx, script, false, true
                     );
 
-                if (!base.IsOK)
+                if (!base.IsOK || dataSet.Tables[TP.Xtraer(18549)].Rows.Count == 0)
                 {
                     if (isDefault)
                     {
