@@ -106,6 +106,8 @@ namespace GarnoVio.SimplitPOS.DAL
             try
             {
                 Tran_Exec_SqlServer(FreeFormQuery.CreateTableTaspAccountCut);
+                if (!IsOK)
+                    oResponse.InternalServerError("Ocurrio un error al momento de imprimir el corte");
 
                 if (IsOK)
                 {
@@ -126,6 +128,8 @@ namespace GarnoVio.SimplitPOS.DAL
                         sQuery += sSqlItem;
                     });
                     this.Tran_Exec_SqlServer(this.BD, sQuery);
+                    if (!IsOK)
+                        oResponse.InternalServerError("Ocurrio un error al momento de imprimir el corte");
 
                     if (IsOK)
                     {
@@ -163,6 +167,8 @@ namespace GarnoVio.SimplitPOS.DAL
             try
             {
                 int bg = Tran_Exec_SqlServer(FreeFormQuery.CreateTableTaspAccountCutV2);
+                if (!IsOK)
+                    oResponse.InternalServerError("Ocurrio un error al momento de imprimir el corte");
                 if (IsOK)
                 {
                     string sQuery = FreeFormQuery.Insert_RptAccountCutV2;
@@ -195,6 +201,8 @@ namespace GarnoVio.SimplitPOS.DAL
                     });
 
                     int qq = this.Tran_Exec_SqlServer(this.BD, sQuery);
+                    if (!IsOK)
+                        oResponse.InternalServerError("Ocurrio un error al momento de imprimir el corte");
 
                     if (IsOK)
                     {
