@@ -711,18 +711,18 @@ Alter table [{sTblaName?.Replace("]", "]]")}]
                                 // configured as the main server.
                                 string sql = "SELECT top 1 CASE WHEN ( [CHK_SINCR] = 'N' or [CHK_SINCR] is null )THEN 1 else 0 end FROM [dbo].[TASPCONFIG]";
 
-                                // The scalar is cast straight to bool. If the table has no rows,
-                                // or the value cannot be cast, an exception is raised and handled
-                                // by the catch below.
-                                bool _flag = (bool)base.Get_Scalar_SqlServer(BD, sql);
+                                // The scalar is converted to an integer and compared with 1. If the
+                                // table has no rows the result is 0. If the value cannot be
+                                // converted, an exception is raised and handled by the catch below.
+                                bool _flag = Convert.ToInt32(base.Get_Scalar_SqlServer(BD, sql)) == 1;
 
                                 if (!_flag)
                                     SetError(StatusRequest.ConnectionServerBD, "NO esta configurado como servidor Principal en [TaSpConfig]");
                             }
                         }
-                        catch
+                        catch (Exception exc)
                         {
-
+                            SetError(StatusRequest.Err, exc.Message);
                         }
 
 
@@ -1378,16 +1378,17 @@ Alter table [{sTblaName?.Replace("]", "]]")}]
         }
 		
 		/// <summary>
-		/// Installs the audit object. Unlike most steps, a failure here returns 96 instead of this
-		/// version, so the version loop continues from 96.
+		/// Installs the audit object. A failure is only traced, and this version is still
+		/// returned.
 		/// </summary>
 		public long ExecuteUpdates147(string sKey)
         {
             long _LastVercion = TUpdateConstant.VERSION_147;
             try
             {
-                // The error state is reset first, so IsOK below reflects only this script.
+                // The error state is reset first, so IsOK below reflects only this step.
                 OK();
+                Inicializar(sKey);
 
                 string sqlQueryAdd = GarnoVio.Project.Sql.Assembly.GarnoVio_TaSpAuditoria__214;
 
@@ -1395,7 +1396,7 @@ Alter table [{sTblaName?.Replace("]", "]]")}]
 
                 if (!IsOK)
                 {
-                    _LastVercion = 96;
+                    OnTraza("ExecuteUpdates147 failed");
                 }
 				
             }
@@ -1645,6 +1646,7 @@ Alter table [{sTblaName?.Replace("]", "]]")}]
 
             try
             {
+                Inicializar(sKey);
                 var _w  = base.Tran_Exec_SqlServer(BD, GarnoVio.SimplitPOS.Query.InitSales.DeleteSaipavtaTacash);
                 var _w2 = base.Tran_Exec_SqlServer(BD, GarnoVio.SimplitPOS.Query.InitSales.DeleteSaipavtaTacash2);
                 // Duplicates are removed and cash box details updated before MigrateDocs runs, so
