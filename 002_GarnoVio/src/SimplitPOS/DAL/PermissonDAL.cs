@@ -276,8 +276,10 @@ namespace GarnoVio.SimplitPOS.DAL
                 }
             }
             #region ERRORES
-            catch (Exception)
+            catch (Exception exc)
             {
+                _oPermisson.InternalServerError(Message.Message.GetError(lang, exc));
+                OnTraza($" Error: {exc.Message}");
             }
             #endregion
 
@@ -557,8 +559,10 @@ namespace GarnoVio.SimplitPOS.DAL
                 }
             }
             #region ERRORES
-            catch (Exception)
+            catch (Exception exc)
             {
+                _oPermisson.InternalServerError($"{Message.Message.ExceptionNotControled}");
+                OnTraza($" Error: {exc.Message}");
             }
             #endregion
 
