@@ -159,17 +159,23 @@ namespace GarnoVio.SimplitPOS.DAL
                         string sHorario = DateTime.Now.ToString("HH:mm:ss");
 
                         correlSitef = this.GetNroComprobante(sKey, oDto.stationId);
+                        if (!IsOK)
+                        {
+                            oRsp.Info.InternalServerError(Message.Message.InternalProcessError, Message.Message.ErrorGetLastCorrelative, TTypeError.P, "");
+                            return oRsp;
+                        }
 
                         oRsp.Info = sitef.IniciaFuncaoSiTefInterativo(oDto.function, oDto.value.ToString(), correlSitef, sFecha, sHorario, oDto.operators, null, oDto.identify, oDto.accountType, oDto.stationId);
 
                         string strace = sitef.Leer_Traza();
+                        bool bFallo = oRsp.Info.Error < 0;
 
                         if (oRsp.Info.Error < 0)
                         {
                             if (intry == 0)
                             {
-                                var finalizar = PostConfigSitef(sKey, oSitef);
-                                var iresult = PostTransactSitef(sKey, oDto, 1);
+                                var finalizar = PostConfigSitef(sKey, oSitef).Result;
+                                return PostTransactSitef(sKey, oDto, 1).Result;
                             }
                             else
                             {
@@ -207,6 +213,10 @@ namespace GarnoVio.SimplitPOS.DAL
                         if (sqlite.Error != 0)
                         {
                             oRsp.Info.InternalServerError(Message.Message.InternalProcessError, Message.Message.ErrorCodeSitef, TTypeError.P, "");
+                            return oRsp;
+                        }
+                        if (bFallo)
+                        {
                             return oRsp;
                         }
                         oRsp.Data.tranNumber = oTran.NroOper;
@@ -337,7 +347,7 @@ namespace GarnoVio.SimplitPOS.DAL
             string sResult = "";
             var sCor = correl.ToString() + CodEsta;
             sCor = sCor.Trim();
-            for (int i = 0; i < 8; i += 8)
+            for (int i = 0; i < 20; i++)
             {
                 Random aleatorio = new Random();
                 int NumeroAleatorio = aleatorio.Next(1, 8);
@@ -449,7 +459,7 @@ namespace GarnoVio.SimplitPOS.DAL
                     THelperConvert.TConvertTo<int>(THelperValidate.TIsNullOrEmpty(operId)) +
                     THelperConvert.TConvertTo<int>(THelperValidate.TIsNullOrEmpty(ticketId)) +
                     THelperConvert.TConvertTo<int>(THelperValidate.TIsNullOrEmpty(dateI)) +
-                    THelperConvert.TConvertTo<int>(THelperValidate.TIsNullOrEmpty(dateI));
+                    THelperConvert.TConvertTo<int>(THelperValidate.TIsNullOrEmpty(dateF));
                     if (cantNull >= 6)
                     {
                         query = SitefQuery.SitefFliterReport_Dinamic;
