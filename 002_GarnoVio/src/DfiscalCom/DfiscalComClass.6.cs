@@ -75,6 +75,7 @@ namespace DfiscalCom
 						ProjectData.ClearProjectError();
 					}
 				}
+				uiLongitud = (uint)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(4968);
 				result = c122bcc5e9f85033db236adebd882276d(ref sRespuesta, ref uiLongitud, (uint)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(4988));
 				if (uiLongitud > (ulong)(long)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(4992))
 				{
@@ -89,6 +90,7 @@ namespace DfiscalCom
 						ProjectData.ClearProjectError();
 					}
 				}
+				uiLongitud = (uint)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(4968);
 				result = c122bcc5e9f85033db236adebd882276d(ref sRespuesta, ref uiLongitud, (uint)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(5004));
 				if (uiLongitud > (ulong)(long)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(5008))
 				{
@@ -147,6 +149,7 @@ namespace DfiscalCom
 						ProjectData.ClearProjectError();
 					}
 				}
+				uiLongitud = (uint)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(5040);
 				result = c122bcc5e9f85033db236adebd882276d(ref sRespuesta, ref uiLongitud, (uint)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(5060));
 				if (uiLongitud > (ulong)(long)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(5064))
 				{
