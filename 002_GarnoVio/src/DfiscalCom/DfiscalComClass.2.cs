@@ -295,6 +295,7 @@ namespace DfiscalCom
 				}
 				// The field reads run one after another on the same buffer and length, so each
 				// read overwrites what the previous one returned.
+				length = (uint)IntConstants.Get(3512);
 				status = c122bcc5e9f85033db236adebd882276d(ref buffer, ref length, (uint)IntConstants.Get(3536));
 				if ((long)(ulong)length == IntConstants.Get(3540))
 				{
@@ -304,6 +305,7 @@ namespace DfiscalCom
 						c5425c8aeb4d3888a7704848ae3826bca.bAnchoCarro = checked((byte)anchoCarro);
 					}
 				}
+				length = (uint)IntConstants.Get(3512);
 				status = c122bcc5e9f85033db236adebd882276d(ref buffer, ref length, (uint)IntConstants.Get(3556));
 				if ((long)(ulong)length == IntConstants.Get(3560))
 				{
