@@ -64,6 +64,7 @@ namespace DfiscalCom
                         ProjectData.ClearProjectError();
                     }
                 }
+                num3 = (uint)NumericConstants.Get(5252);
                 num = LeerCampo(ref sValor, ref num3, (uint)NumericConstants.Get(5272));
                 if ((ulong)num3 > (ulong)((long)NumericConstants.Get(5276)))
                 {
@@ -78,14 +79,18 @@ namespace DfiscalCom
                         ProjectData.ClearProjectError();
                     }
                 }
+                num3 = (uint)NumericConstants.Get(5252);
                 num = LeerCampo(ref sValor, ref num3, (uint)NumericConstants.Get(5288));
                 // Text fields are copied without a length check. A length of 0 gives Strings.Mid
                 // an empty string, so the field is cleared.
                 this.stInformacionCF.sFechaDocumento = Strings.Mid(sValor, NumericConstants.Get(5292), (int)num3);
+                num3 = (uint)NumericConstants.Get(5252);
                 num = LeerCampo(ref sValor, ref num3, (uint)NumericConstants.Get(5296));
                 this.stInformacionCF.sHoraDocumento = Strings.Mid(sValor, NumericConstants.Get(5300), (int)num3);
+                num3 = (uint)NumericConstants.Get(5252);
                 num = LeerCampo(ref sValor, ref num3, (uint)NumericConstants.Get(5304));
                 this.stInformacionCF.sRucComprador = Strings.Mid(sValor, NumericConstants.Get(5308), (int)num3);
+                num3 = (uint)NumericConstants.Get(5252);
                 num = LeerCampo(ref sValor, ref num3, (uint)NumericConstants.Get(5312));
                 if ((ulong)num3 > (ulong)((long)NumericConstants.Get(5316)))
                 {
@@ -102,8 +107,10 @@ namespace DfiscalCom
                         ProjectData.ClearProjectError();
                     }
                 }
+                num3 = (uint)NumericConstants.Get(5252);
                 num = LeerCampo(ref sValor, ref num3, (uint)NumericConstants.Get(5328));
                 this.stInformacionCF.sNombreComprador = Strings.Mid(sValor, NumericConstants.Get(5332), (int)num3);
+                num3 = (uint)NumericConstants.Get(5252);
                 num = LeerCampo(ref sValor, ref num3, (uint)NumericConstants.Get(5336));
                 if ((ulong)num3 > (ulong)((long)NumericConstants.Get(5340)))
                 {
@@ -118,6 +125,7 @@ namespace DfiscalCom
                         ProjectData.ClearProjectError();
                     }
                 }
+                num3 = (uint)NumericConstants.Get(5252);
                 num = LeerCampo(ref sValor, ref num3, (uint)NumericConstants.Get(5352));
                 if ((ulong)num3 > (ulong)((long)NumericConstants.Get(5356)))
                 {
@@ -135,6 +143,7 @@ namespace DfiscalCom
                         ProjectData.ClearProjectError();
                     }
                 }
+                num3 = (uint)NumericConstants.Get(5252);
                 num = LeerCampo(ref sValor, ref num3, (uint)NumericConstants.Get(5368));
                 if ((ulong)num3 > (ulong)((long)NumericConstants.Get(5372)))
                 {
@@ -149,6 +158,7 @@ namespace DfiscalCom
                         ProjectData.ClearProjectError();
                     }
                 }
+                num3 = (uint)NumericConstants.Get(5252);
                 num = LeerCampo(ref sValor, ref num3, (uint)NumericConstants.Get(5384));
                 if ((ulong)num3 > (ulong)((long)NumericConstants.Get(5388)))
                 {
@@ -163,6 +173,7 @@ namespace DfiscalCom
                         ProjectData.ClearProjectError();
                     }
                 }
+                num3 = (uint)NumericConstants.Get(5252);
                 num = LeerCampo(ref sValor, ref num3, (uint)NumericConstants.Get(5400));
                 if ((ulong)num3 > (ulong)((long)NumericConstants.Get(5404)))
                 {
@@ -177,6 +188,7 @@ namespace DfiscalCom
                         ProjectData.ClearProjectError();
                     }
                 }
+                num3 = (uint)NumericConstants.Get(5252);
                 num = LeerCampo(ref sValor, ref num3, (uint)NumericConstants.Get(5416));
                 if ((ulong)num3 > (ulong)((long)NumericConstants.Get(5420)))
                 {
@@ -191,6 +203,7 @@ namespace DfiscalCom
                         ProjectData.ClearProjectError();
                     }
                 }
+                num3 = (uint)NumericConstants.Get(5252);
                 num = LeerCampo(ref sValor, ref num3, (uint)NumericConstants.Get(5432));
                 if ((ulong)num3 > (ulong)((long)NumericConstants.Get(5436)))
                 {
@@ -205,6 +218,7 @@ namespace DfiscalCom
                         ProjectData.ClearProjectError();
                     }
                 }
+                num3 = (uint)NumericConstants.Get(5252);
                 num = LeerCampo(ref sValor, ref num3, (uint)NumericConstants.Get(5448));
                 if ((ulong)num3 > (ulong)((long)NumericConstants.Get(5452)))
                 {
@@ -219,6 +233,7 @@ namespace DfiscalCom
                         ProjectData.ClearProjectError();
                     }
                 }
+                num3 = (uint)NumericConstants.Get(5252);
                 num = LeerCampo(ref sValor, ref num3, (uint)NumericConstants.Get(5464));
                 if ((ulong)num3 > (ulong)((long)NumericConstants.Get(5468)))
                 {
@@ -233,6 +248,7 @@ namespace DfiscalCom
                         ProjectData.ClearProjectError();
                     }
                 }
+                num3 = (uint)NumericConstants.Get(5252);
                 num = LeerCampo(ref sValor, ref num3, (uint)NumericConstants.Get(5480));
                 if ((ulong)num3 > (ulong)((long)NumericConstants.Get(5484)))
                 {
@@ -247,6 +263,7 @@ namespace DfiscalCom
                         ProjectData.ClearProjectError();
                     }
                 }
+                num3 = (uint)NumericConstants.Get(5252);
                 num = LeerCampo(ref sValor, ref num3, (uint)NumericConstants.Get(5496));
                 if ((ulong)num3 > (ulong)((long)NumericConstants.Get(5500)))
                 {
@@ -261,6 +278,7 @@ namespace DfiscalCom
                         ProjectData.ClearProjectError();
                     }
                 }
+                num3 = (uint)NumericConstants.Get(5252);
                 num = LeerCampo(ref sValor, ref num3, (uint)NumericConstants.Get(5512));
                 if ((ulong)num3 > (ulong)((long)NumericConstants.Get(5516)))
                 {
@@ -277,6 +295,7 @@ namespace DfiscalCom
                         ProjectData.ClearProjectError();
                     }
                 }
+                num3 = (uint)NumericConstants.Get(5252);
                 num = LeerCampo(ref sValor, ref num3, (uint)NumericConstants.Get(5528));
                 if ((ulong)num3 > (ulong)((long)NumericConstants.Get(5532)))
                 {
@@ -291,6 +310,7 @@ namespace DfiscalCom
                         ProjectData.ClearProjectError();
                     }
                 }
+                num3 = (uint)NumericConstants.Get(5252);
                 num = LeerCampo(ref sValor, ref num3, (uint)NumericConstants.Get(5544));
                 if ((ulong)num3 > (ulong)((long)NumericConstants.Get(5548)))
                 {
