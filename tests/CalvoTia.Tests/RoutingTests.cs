@@ -30,6 +30,7 @@ namespace CalvoTia.Tests
                 Assert.Empty(routes.GroupBy(r => r).Where(g => g.Count() > 1).Select(g => g.Key));
                 Assert.Contains("PUT api/permisson", routes);
                 Assert.Contains("PUT api/permisson/{}", routes);
+                Assert.Contains("GET api/drugstore/user/{}", routes);
             }
         }
 
