@@ -99,6 +99,9 @@ namespace CalvoTia.Tests
         [InlineData("GET", "/api/Restaurant/Tables", 500, "Imposible obtener el Catalogo")]
         [InlineData("POST", "/api/Sheet/DeleteSheet", 200, "Delete document is wrong.Cadena de conexion invalida")]
         [InlineData("POST", "/api/Client", 500, PipeError)]
+        // The account cut's report rows can't be written: no report is printed.
+        [InlineData("POST", "/api/Spooler/AccountCut", 500, "Ocurrio un error al momento de imprimir el corte", "{\"type\":1,\"item\":[]}")]
+        [InlineData("POST", "/api/Spooler/AccountCutV2", 500, "Ocurrio un error al momento de imprimir el corte", "{\"type\":1,\"item\":[]}")]
         // ValidateUser answers 0 for a wrong password or a failed read (1 is a match): the controller's refusal.
         [InlineData("POST", "/api/Login", 500, "La clave del usuario no es correcta", "{\"userId\":\"ana\",\"password\":\"wrong\"}")]
         // The station types are the query class's own list.
