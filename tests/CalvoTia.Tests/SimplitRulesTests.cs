@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Threading.Tasks;
 using GarnoVio.Package;
 using GarnoVio.Package.DTO;
@@ -106,6 +107,42 @@ namespace CalvoTia.Tests
             Assert.Contains("f.CodClie = 'C''7' AND f.CodUbic = '01' AND f.CodSucu = '00001'", sql[1]);
             // An empty document number lets every document of the client through.
             Assert.Contains("('' = '' OR f.NumeroD = '') AND ('FAC' = '' OR f.TipoFac = 'FAC')", sql[1]);
+        }
+
+        [Fact]
+        public async Task SitefReport_AStationAndAStartDateWithoutAnEndDateFilterBoth()
+        {
+            SimplitErpJobsTests.ConfigureServer(SimplitErpJobsTests.Pipe);
+            var sql = new List<string>();
+            THelper.TrazaSQL = true;
+            try
+            {
+                using (var dal = new SitefDAL())
+                {
+                    dal.EventTraza += m => { if (m.StartsWith("SQL ")) sql.Add(m); };
+                    await dal.SitefReport(SimplitErpJobsTests.Key, null, null, "01", null, null, null, "2026-01-01", null);
+                }
+            }
+            finally
+            {
+                THelper.TrazaSQL = false;
+            }
+
+            var report = Assert.Single(sql);
+            Assert.Contains("CodEsta = '01'", report);
+            Assert.Contains("FechaReg >= '2026-01-01'", report);
+        }
+
+        [Fact]
+        public void SitefReceiptNumber_IsTheCorrelativeAndStationFilledToTwentyDigits()
+        {
+            using (var dal = new SitefDAL())
+            {
+                var receipt = dal.GeneratComp(15, "A");
+                Assert.Equal(20, receipt.Length);
+                Assert.StartsWith("15A", receipt);
+                Assert.True(receipt.Substring(3).All(char.IsDigit));
+            }
         }
     }
 }
