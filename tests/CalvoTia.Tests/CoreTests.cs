@@ -75,6 +75,23 @@ namespace CalvoTia.Tests
             Assert.False(set.TIsNullOrEmptyDataSet(false));
         }
 
+        private class Seller { public string id; public string name; public List<string> cashBoxes; }
+
+        [Fact]
+        public void THelperJson_ReadsTheOneRowOfATableAsTheDalsDo()
+        {
+            // The DALs read a one-row table (or a model) with bIsUnicoReg: only the outer brackets go.
+            var table = new DataTable();
+            table.Columns.Add("id");
+            table.Columns.Add("name");
+            table.Rows.Add("V01", "Ana [Caja 2]");
+
+            Assert.Equal("Ana [Caja 2]", THelperJson.TDeserializeObjectOrDefault<Seller>(table, true).name);
+            Assert.Equal("Ana [Caja 2]", THelperJson.TDeserializeObjectAnonymousOrDefault(table, new { id = "", name = "" }, true).name);
+            var seller = new Seller { id = "V01", name = "Ana", cashBoxes = new List<string> { "1", "2" } };
+            Assert.Equal(new[] { "1", "2" }, THelperJson.TDeserializeObjectOrDefault<Seller>(seller, true).cashBoxes);
+        }
+
         private class Sale { public string Seller; public long Amount; public bool Paid; }
 
         [Fact]
