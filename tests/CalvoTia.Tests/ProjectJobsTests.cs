@@ -244,6 +244,26 @@ namespace CalvoTia.Tests
             }
         }
 
+        [Fact]
+        public async Task ContingencyLoadBoffice_SavesAFileAndReportsASaleNotTaken()
+        {
+            // A branch sales file is made with ExpirationDate = now + 12 h.
+            string File(DateTime expiration, params string[] sales) => THelper_Encrypt_Compress.TEncrypt_Compress(THelperJson.TSerializeObjectOrDefault(
+                new global::GarnoVio.Project.Model.TSync_File_Model { Function = "GetSales", Id = 1, ExpirationDate = expiration, Json = sales.ToList() }));
+            using (var server = StartTests.NewServer())
+            using (var client = Client(server))
+            {
+                var (status, text) = await Send(client, HttpMethod.Post, "/api/Contingency/Load/Boffice",
+                    Json(new { codUser = "ana", stationId = "07", fileName = "json-new.json", json = File(DateTime.Now.AddHours(12)) }));
+                Assert.Equal(HttpStatusCode.OK, status);
+                Assert.Contains("json-new.json", text);
+                // A sale of the file that the ERP does not take is not reported as saved.
+                await AssertErpError(client, HttpMethod.Post, "/api/Contingency/Load/Boffice", "No se pudieron procesar todas las ventas",
+                    Json(new { codUser = "ana", stationId = "07", fileName = "json-sale.json",
+                        json = File(DateTime.Now.AddHours(12), JToken.FromObject(new { url = "", json = JToken.FromObject(new { uniqueSpId = "S1", numberD = "101" }).ToString() }).ToString()) }));
+            }
+        }
+
         private static System.Collections.Generic.KeyValuePair<string, string> KeyValuePair(string k, string v) => new System.Collections.Generic.KeyValuePair<string, string>(k, v);
     }
 }
