@@ -50,6 +50,10 @@ namespace CalvoTia.Tests
                 // [BasicAuthorize] with no realm: the filter runs and refuses a request without the header.
                 var storage = await client.GetAsync("/api/Storage");
                 Assert.Equal(HttpStatusCode.Unauthorized, storage.StatusCode);
+
+                // The report endpoint runs the command it is sent against the database: it too needs the header.
+                var report = await client.PostAsync("/api/Report/stimulsoft", new StringContent("{}", Encoding.UTF8, "application/json"));
+                Assert.Equal(HttpStatusCode.Unauthorized, report.StatusCode);
             }
         }
     }
