@@ -222,6 +222,14 @@ namespace CalvoTia.Tests
                     Assert.DoesNotContain("no respondio", body);
                     Assert.DoesNotContain("No se puede obtener el archivo", body);
                     Assert.Contains("F;0000101", File.ReadAllText(Path.Combine(AppContext.BaseDirectory + "SQLiteG_", "NF0000010100000101.txt")));
+
+                    // A file that lists only the invoices.
+                    File.WriteAllText(list, "{\"fac\":[\"102\",\"102\"]}");
+                    answer = Task.Run(() => { port.Written("NF0000010200000102"); port.Answer("F;0000102"); });
+                    body = await (await client.GetAsync("/api/U4FC/SaveFact")).Content.ReadAsStringAsync();
+                    await answer;
+                    Assert.DoesNotContain("Error interno", body);
+                    Assert.Contains("F;0000102", File.ReadAllText(Path.Combine(AppContext.BaseDirectory + "SQLiteG_", "NF0000010200000102.txt")));
                 }
                 finally
                 {
