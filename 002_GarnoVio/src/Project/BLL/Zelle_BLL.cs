@@ -181,7 +181,7 @@ namespace GarnoVio.Project.BLL
                             if (obj.isSync)
                             {
                                 data = THelper_Encrypt_Compress.TEncrypt(THelperJson.TSerializeObjectOrDefault(obj));
-                                var sSql = Res_Sql.TInsertPayCodeZelleSync.Replace("@VALUE_CATALOGUE_ID", obj.bankId.ToString()).Replace("@VALUE_KEY", obj.uniqueSpId.ToString().Replace("'", "''")).Replace("@VALUE_AMOUNT", obj.amount.ToString()).Replace("@VALUE_JSON", data).Replace("@VALUE_IS_AUTO", obj.isAuto.ToString()).Replace("@VALUE_STATUS", obj.status.ToString());
+                                var sSql = Res_Sql.TInsertPayCodeZelleSync.Replace("@VALUE_CATALOGUE_ID", obj.bankId.ToString()).Replace("@VALUE_KEY", obj.uniqueSpId.ToString().Replace("'", "''")).Replace("@VALUE_AMOUNT", obj.amount.ToString(System.Globalization.CultureInfo.InvariantCulture)).Replace("@VALUE_JSON", data).Replace("@VALUE_IS_AUTO", obj.isAuto.ToString()).Replace("@VALUE_STATUS", obj.status.ToString());
                                 var inserted = Get_Scalar_SqlServer(BD, sSql, true);
                                 if (!IsOK)
                                 {
@@ -234,7 +234,7 @@ namespace GarnoVio.Project.BLL
                                                 isInsert = false;
                                                 datatable.amount = obj.amount;
                                                 data = THelper_Encrypt_Compress.TEncrypt(THelperJson.TSerializeObjectOrDefault(datatable));
-                                                var nCode = Tran_Exec_SqlServer(BD, Res_Sql.TUpdateKeyAmountCodeZelle.Replace("@VALUE_JSON", data).Replace("@VALUE_TBL_ID", tblId.ToString()).Replace("@VALUE_AMOUNT", obj.amount.ToString()), true);
+                                                var nCode = Tran_Exec_SqlServer(BD, Res_Sql.TUpdateKeyAmountCodeZelle.Replace("@VALUE_JSON", data).Replace("@VALUE_TBL_ID", tblId.ToString()).Replace("@VALUE_AMOUNT", obj.amount.ToString(System.Globalization.CultureInfo.InvariantCulture)), true);
                                             }
                                         }
                                         catch { }
@@ -268,7 +268,7 @@ namespace GarnoVio.Project.BLL
                                         }
                                         else
                                         {
-                                            var sSql = Res_Sql.TInsertPayCodeZelle.Replace("@VALUE_CATALOGUE_ID", obj.bankId.ToString()).Replace("@VALUE_KEY", obj.uniqueSpId.ToString().Replace("'", "''")).Replace("@VALUE_AMOUNT", obj.amount.ToString()).Replace("@VALUE_JSON", data);
+                                            var sSql = Res_Sql.TInsertPayCodeZelle.Replace("@VALUE_CATALOGUE_ID", obj.bankId.ToString()).Replace("@VALUE_KEY", obj.uniqueSpId.ToString().Replace("'", "''")).Replace("@VALUE_AMOUNT", obj.amount.ToString(System.Globalization.CultureInfo.InvariantCulture)).Replace("@VALUE_JSON", data);
                                             object tblId = Get_Scalar_SqlServer(BD, sSql, true);
                                             if (!IsOK)
                                             {
