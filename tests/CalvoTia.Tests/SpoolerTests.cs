@@ -121,6 +121,27 @@ namespace CalvoTia.Tests
         }
 
         [Fact]
+        public async Task FormatTrans_PrintsALongItemNameWithoutRepeatingACharacterAtTheWrap()
+        {
+            using (var port = new PrinterPort())
+            using (var server = StartTests.NewServer())
+            using (var client = Client(server))
+            {
+                SetPrinter(2, "VE", port.Path);
+                var body = "{\"seller\":\"ana\",\"client\":\"Luis\",\"items\":[{\"item\":\"Cafe con leche grande y dos medialunas\",\"cant\":1,\"amount\":4.5}],"
+                         + "\"pays\":[{\"name\":\"Efectivo\",\"amount\":5}],\"subTotal\":4.5,\"total\":4.5,\"pagado\":5}";
+
+                // The ticket reaches the printer; the answer then ends in the dated trace file, whose name is hidden here.
+                await client.PostAsync("/api/Spooler/FormatTrans", new StringContent(body, Encoding.UTF8, "application/json"));
+
+                var lines = Array.ConvertAll(port.Written("Gracias por su compra").Split('\n'), l => l.Trim());
+                // The first 35 characters carry the amount; the next line goes on at the 36th.
+                Assert.Contains(lines, l => l.StartsWith(Constant.sPrefijo + "Cafe con leche grande y dos medialu"));
+                Assert.Contains(Constant.sPrefijo + "nas", lines);
+            }
+        }
+
+        [Fact]
         public async Task PostAnularUltFact_SendsTheAnnulmentToThePrinter()
         {
             using (var port = new PrinterPort())
