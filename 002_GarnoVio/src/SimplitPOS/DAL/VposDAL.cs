@@ -41,14 +41,14 @@ namespace GarnoVio.SimplitPOS.DAL
             {
                 // With defaultDate false, these bounds stand for all dates, from the smallest to
                 // the largest DateTime value.
-                string sFechaHasta = DateTime.MaxValue.ToString("yyyy-MM-dd hh:mm:ss");
-                string sFechaDesde = DateTime.MinValue.ToString("yyyy-MM-dd hh:mm:ss");
+                string sFechaHasta = DateTime.MaxValue.ToString("yyyy-MM-dd HH:mm:ss");
+                string sFechaDesde = DateTime.MinValue.ToString("yyyy-MM-dd HH:mm:ss");
                 // With defaultDate true, the bounds become the last week ending now. For example,
                 // calling at 2:00 on day 10 gives day 3, 2:00 to day 10, 2:00.
                 if (defaultDate)
                 {
-                    sFechaHasta = DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss");
-                    sFechaDesde = DateTime.Now.AddDays(-7).ToString("yyyy-MM-dd hh:mm:ss");
+                    sFechaHasta = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+                    sFechaDesde = DateTime.Now.AddDays(-7).ToString("yyyy-MM-dd HH:mm:ss");
                 }
 
                 TInfo_Anonymous_DTO oInfo = new TInfo_Anonymous_DTO();
