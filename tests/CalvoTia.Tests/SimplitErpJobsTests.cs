@@ -91,6 +91,8 @@ namespace CalvoTia.Tests
         [InlineData("PUT", "/api/Permisson", 500, "Error while updating", "[{\"codParam\":\"P1\",\"module\":1,\"param\":2,\"permDet\":[]}]")]
         [InlineData("PUT", "/api/Permisson/M1", 500, "Error while updating", "{\"data\":[{\"id\":\"1\",\"key\":[]}]}")]
         [InlineData("GET", "/api/CashBox/2026-12-13", 500, "Cadena de conexion invalida")]
+        // The daily close stops at the failed company lookup, before its shift times are read.
+        [InlineData("GET", "/api/CashBox/RPTV2/CierreDiario/2026-12-13", 500, "No information found")]
         [InlineData("GET", "/api/Client", 500, "Cadena de conexion invalida")]
         [InlineData("GET", "/api/Lot/Check", 500, "Cadena de conexion invalida")]
         [InlineData("GET", "/api/UserPermission/UserLevel/Level/1", 500, "Cadena de conexion invalida")]
