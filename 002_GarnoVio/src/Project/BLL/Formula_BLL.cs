@@ -182,12 +182,12 @@ namespace GarnoVio.Project.BLL
                                     sValuesForm = sValuesForm.Replace("$Id$", Id.ToString());
                                     sValuesForm = sValuesForm.Replace("$codItem$", SqlText(oForm.codItem));
                                     sValuesForm = sValuesForm.Replace("$user$", SqlText(oForm.user));
-                                    sValuesForm = sValuesForm.Replace("$price1$", oForm.price1.ToString());
-                                    sValuesForm = sValuesForm.Replace("$price2$", oForm.price2.ToString());
-                                    sValuesForm = sValuesForm.Replace("$price3$", oForm.price3.ToString());
-                                    sValuesForm = sValuesForm.Replace("$price$", oForm.price.ToString());
-                                    sValuesForm = sValuesForm.Replace("$utility$", oForm.utility.ToString());
-                                    sValuesForm = sValuesForm.Replace("$cost$", oForm.cost.ToString());
+                                    sValuesForm = sValuesForm.Replace("$price1$", oForm.price1.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                                    sValuesForm = sValuesForm.Replace("$price2$", oForm.price2.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                                    sValuesForm = sValuesForm.Replace("$price3$", oForm.price3.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                                    sValuesForm = sValuesForm.Replace("$price$", oForm.price.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                                    sValuesForm = sValuesForm.Replace("$utility$", oForm.utility.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                                    sValuesForm = sValuesForm.Replace("$cost$", oForm.cost.ToString(System.Globalization.CultureInfo.InvariantCulture));
                                     sValuesForm = sValuesForm.Replace("$type$", oForm.type.ToString());
                                     sValuesForm = sValuesForm.Replace("$typeForm$", oForm.typeForm.ToString());
                                     sValuesForm = sValuesForm.Replace("$maxAmount$", oForm.maxAmount.ToString());
@@ -209,12 +209,12 @@ namespace GarnoVio.Project.BLL
                                         {
                                             sListPrice = Formula_SQL.PostListPrice;
                                             sListPrice = sListPrice.Replace("$codPrice$", SqlText(item.codPrice));
-                                            sListPrice = sListPrice.Replace("$price1$", item.price1.ToString());
-                                            sListPrice = sListPrice.Replace("$price2$", item.price2.ToString());
-                                            sListPrice = sListPrice.Replace("$price3$", item.price3.ToString());
-                                            sListPrice = sListPrice.Replace("$price$", item.price.ToString());
-                                            sListPrice = sListPrice.Replace("$utility$", item.utility.ToString());
-                                            sListPrice = sListPrice.Replace("$cost$", item.cost.ToString());
+                                            sListPrice = sListPrice.Replace("$price1$", item.price1.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                                            sListPrice = sListPrice.Replace("$price2$", item.price2.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                                            sListPrice = sListPrice.Replace("$price3$", item.price3.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                                            sListPrice = sListPrice.Replace("$price$", item.price.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                                            sListPrice = sListPrice.Replace("$utility$", item.utility.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                                            sListPrice = sListPrice.Replace("$cost$", item.cost.ToString(System.Globalization.CultureInfo.InvariantCulture));
                                             sListPrice = sListPrice.Replace("$discard$", (item.discard ? 1 : 0).ToString());
 
                                             sValuesForm += sListPrice;
@@ -227,14 +227,14 @@ namespace GarnoVio.Project.BLL
                                         {
                                             sValuesDetail = Formula_SQL.PostFormulaDetail;
                                             sValuesDetail = sValuesDetail.Replace("$codItem$", SqlText(item.codItem));
-                                            sValuesDetail = sValuesDetail.Replace("$price1$", item.price1.ToString());
-                                            sValuesDetail = sValuesDetail.Replace("$price2$", item.price2.ToString());
-                                            sValuesDetail = sValuesDetail.Replace("$price3$", item.price3.ToString());
-                                            sValuesDetail = sValuesDetail.Replace("$price$", item.price.ToString());
-                                            sValuesDetail = sValuesDetail.Replace("$cost$", item.cost.ToString());
+                                            sValuesDetail = sValuesDetail.Replace("$price1$", item.price1.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                                            sValuesDetail = sValuesDetail.Replace("$price2$", item.price2.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                                            sValuesDetail = sValuesDetail.Replace("$price3$", item.price3.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                                            sValuesDetail = sValuesDetail.Replace("$price$", item.price.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                                            sValuesDetail = sValuesDetail.Replace("$cost$", item.cost.ToString(System.Globalization.CultureInfo.InvariantCulture));
                                             sValuesDetail = sValuesDetail.Replace("$isModifier$", (item.isModifier ? 1 : 0).ToString());
                                             sValuesDetail = sValuesDetail.Replace("$type$", (item.type ? 1 : 0).ToString());
-                                            sValuesDetail = sValuesDetail.Replace("$amount$", item.amount.ToString());
+                                            sValuesDetail = sValuesDetail.Replace("$amount$", item.amount.ToString(System.Globalization.CultureInfo.InvariantCulture));
                                             sValuesDetail = sValuesDetail.Replace("$isGarnish$", (item.isGarnish ? 1 : 0).ToString());
                                             sValuesDetail = sValuesDetail.Replace("$isExtra$", (item.isExtra ? 1 : 0).ToString());
                                             sValuesDetail = sValuesDetail.Replace("$isPackage$", (item.isPackage ? 1 : 0).ToString());
@@ -258,13 +258,13 @@ namespace GarnoVio.Project.BLL
                                                 {
                                                     sValuesModifier = Formula_SQL.PostModifier;
                                                     sValuesModifier = sValuesModifier.Replace("$codItem$", SqlText(mod.codItem));
-                                                    sValuesModifier = sValuesModifier.Replace("$price1$", mod.price1.ToString());
-                                                    sValuesModifier = sValuesModifier.Replace("$price2$", mod.price2.ToString());
-                                                    sValuesModifier = sValuesModifier.Replace("$price3$", mod.price3.ToString());
-                                                    sValuesModifier = sValuesModifier.Replace("$price$", mod.price.ToString());
-                                                    sValuesModifier = sValuesModifier.Replace("$cost$", mod.cost.ToString());
+                                                    sValuesModifier = sValuesModifier.Replace("$price1$", mod.price1.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                                                    sValuesModifier = sValuesModifier.Replace("$price2$", mod.price2.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                                                    sValuesModifier = sValuesModifier.Replace("$price3$", mod.price3.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                                                    sValuesModifier = sValuesModifier.Replace("$price$", mod.price.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                                                    sValuesModifier = sValuesModifier.Replace("$cost$", mod.cost.ToString(System.Globalization.CultureInfo.InvariantCulture));
                                                     sValuesModifier = sValuesModifier.Replace("$type$", mod.type.ToString());
-                                                    sValuesModifier = sValuesModifier.Replace("$amount$", mod.amount.ToString());
+                                                    sValuesModifier = sValuesModifier.Replace("$amount$", mod.amount.ToString(System.Globalization.CultureInfo.InvariantCulture));
                                                     sValuesModifier = sValuesModifier.Replace("$isPackage$", (mod.isPackage ? 1 : 0).ToString());
                                                     sValuesModifier = sValuesModifier.Replace("$isExist$", (mod.isExist ? 1 : 0).ToString());
                                                     sValuesModifier = sValuesModifier.Replace("$isWithOut$", (mod.isWithOut ? 1 : 0).ToString());
