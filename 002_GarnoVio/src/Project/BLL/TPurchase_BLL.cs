@@ -45,11 +45,11 @@ namespace GarnoVio.Project.BLL
                                 sqlPostPurchaseHeader=sqlPostPurchaseHeader.Replace("{StationId}",SqlText(oBody.stationId));
                                 sqlPostPurchaseHeader=sqlPostPurchaseHeader.Replace("{UserId}",SqlText(oBody.userId));
                                 sqlPostPurchaseHeader=sqlPostPurchaseHeader.Replace("{DateE}",oBody.dateE.ToString("yyyyMMdd HH:mm:ss"));
-                                sqlPostPurchaseHeader=sqlPostPurchaseHeader.Replace("{Amount}",oBody.amount.ToString());
-                                sqlPostPurchaseHeader=sqlPostPurchaseHeader.Replace("{Taxable}",oBody.taxable.ToString());
-                                sqlPostPurchaseHeader=sqlPostPurchaseHeader.Replace("{Exempt}",oBody.exempt.ToString());
-                                sqlPostPurchaseHeader=sqlPostPurchaseHeader.Replace("{TaxAmount}",oBody.taxAmount.ToString());
-                                sqlPostPurchaseHeader=sqlPostPurchaseHeader.Replace("{TotalAmount}",oBody.totalAmount.ToString());
+                                sqlPostPurchaseHeader=sqlPostPurchaseHeader.Replace("{Amount}",oBody.amount.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                                sqlPostPurchaseHeader=sqlPostPurchaseHeader.Replace("{Taxable}",oBody.taxable.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                                sqlPostPurchaseHeader=sqlPostPurchaseHeader.Replace("{Exempt}",oBody.exempt.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                                sqlPostPurchaseHeader=sqlPostPurchaseHeader.Replace("{TaxAmount}",oBody.taxAmount.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                                sqlPostPurchaseHeader=sqlPostPurchaseHeader.Replace("{TotalAmount}",oBody.totalAmount.ToString(System.Globalization.CultureInfo.InvariantCulture));
 
                                 int nrolinDgv=0;
                                 oBody.items.ForEach
@@ -60,12 +60,12 @@ namespace GarnoVio.Project.BLL
                                         string sqlPostPurchaseItem = TPurchase_SQL.PostPurchaseItem;
                                         sqlPostPurchaseItem=sqlPostPurchaseItem.Replace("{CodItem}",SqlText(item.codItem));
                                         sqlPostPurchaseItem=sqlPostPurchaseItem.Replace("{Descrip}",SqlText(item.descrip));
-                                        sqlPostPurchaseItem=sqlPostPurchaseItem.Replace("{Qty}",item.qty.ToString());
+                                        sqlPostPurchaseItem=sqlPostPurchaseItem.Replace("{Qty}",item.qty.ToString(System.Globalization.CultureInfo.InvariantCulture));
                                         sqlPostPurchaseItem=sqlPostPurchaseItem.Replace("{StorageId}",SqlText(item.storageId));
-                                        sqlPostPurchaseItem=sqlPostPurchaseItem.Replace("{Cost}",item.cost.ToString());
-                                        sqlPostPurchaseItem=sqlPostPurchaseItem.Replace("{Total}",item.totalItem.ToString());
+                                        sqlPostPurchaseItem=sqlPostPurchaseItem.Replace("{Cost}",item.cost.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                                        sqlPostPurchaseItem=sqlPostPurchaseItem.Replace("{Total}",item.totalItem.ToString(System.Globalization.CultureInfo.InvariantCulture));
                                         sqlPostPurchaseItem=sqlPostPurchaseItem.Replace("{Linea}",nrolinDgv.ToString());
-                                        sqlPostPurchaseItem=sqlPostPurchaseItem.Replace("{MtoTax}",item.mtoTax.ToString());
+                                        sqlPostPurchaseItem=sqlPostPurchaseItem.Replace("{MtoTax}",item.mtoTax.ToString(System.Globalization.CultureInfo.InvariantCulture));
                                         sqlPostPurchaseItem=sqlPostPurchaseItem.Replace("{IsServ}",item.isServ.ToString());
                                         sqlPostPurchaseItem=sqlPostPurchaseItem.Replace("{IsLot}",item.isLot.ToString());                                   
                                         sqlPostPurchaseItem=sqlPostPurchaseItem.Replace("{IsSer}",item.isSer.ToString());
