@@ -94,7 +94,7 @@ namespace GarnoVio.Project.BLL
                     sSql = sSql.Replace("#INIDATE#", TStringQuery(oBody.iniDate.ToString()));
                     sSql = sSql.Replace("#ENDDATE#", TStringQuery(oBody.endDate.ToString()));
                     sSql = sSql.Replace("#PROMOTYPE#", oBody.promoType.ToString());
-                    sSql = sSql.Replace("#AMOUNT#", oBody.amount.ToString());
+                    sSql = sSql.Replace("#AMOUNT#", oBody.amount.ToString(System.Globalization.CultureInfo.InvariantCulture));
                     sSql = sSql.Replace("#CURRENCYID#", oBody.currencyId.ToString());
                     sSql = sSql.Replace("#HEADERTEXT#", TStringQuery(oBody.headerText.ToString()));
                     sSql = sSql.Replace("#BODYTEXT#", TStringQuery(oBody.bodyText.ToString()));
@@ -108,7 +108,7 @@ namespace GarnoVio.Project.BLL
                     {
                         String sDetalleSql = Promotions_SQL.Promotions_PostItemSQL;
                         sDetalleSql = sDetalleSql.Replace("#ITEMID#", oItem.itemId.ToString());
-                        sDetalleSql = sDetalleSql.Replace("#QTY#", oItem.qty.ToString());
+                        sDetalleSql = sDetalleSql.Replace("#QTY#", oItem.qty.ToString(System.Globalization.CultureInfo.InvariantCulture));
 
                         detalleSQL = detalleSQL + sDetalleSql + "&br";
                     });
