@@ -36,18 +36,18 @@ namespace GarnoVio.SimplitPOS.Controllers
                 cRenglon = cRenglon.Replace("#6", utilityGlobal.ToString());
                 detail.lineC = utilityGlobal;
                 cRenglon = cRenglon.Replace("#X", NowDate.ToString());
-                cRenglon = cRenglon.Replace("#4", detail.qty.ToString());
-                cRenglon = cRenglon.Replace("#2", detail.price.ToString());
-                cRenglon = cRenglon.Replace("#15", detail.priceO.ToString());
-                cRenglon = cRenglon.Replace("#16", detail.cost.ToString());
+                cRenglon = cRenglon.Replace("#4", detail.qty.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                cRenglon = cRenglon.Replace("#2", detail.price.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                cRenglon = cRenglon.Replace("#15", detail.priceO.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                cRenglon = cRenglon.Replace("#16", detail.cost.ToString(System.Globalization.CultureInfo.InvariantCulture));
                 cRenglon = cRenglon.Replace("#23", detail.isServ.ToString());
                 cRenglon = cRenglon.Replace("#25", detail.isUnit.ToString());
-                cRenglon = cRenglon.Replace("#29", detail.discount.ToString());
+                cRenglon = cRenglon.Replace("#29", detail.discount.ToString(System.Globalization.CultureInfo.InvariantCulture));
                 cRenglon = cRenglon.Replace("#Z", EscapeSqlText(detail.itemId));
                 cRenglon = cRenglon.Replace("#W", "0000002");
-                cRenglon = cRenglon.Replace("#40", detail.amount.ToString());
-                cRenglon = cRenglon.Replace("#44", detail.taxAmount.ToString());
-                cRenglon = cRenglon.Replace("#45", detail.taxAmountO.ToString());
+                cRenglon = cRenglon.Replace("#40", detail.amount.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                cRenglon = cRenglon.Replace("#44", detail.taxAmount.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                cRenglon = cRenglon.Replace("#45", detail.taxAmountO.ToString(System.Globalization.CultureInfo.InvariantCulture));
                 cRenglon = cRenglon.Replace("#46", detail.isExempt.ToString());
                 cRenglon = cRenglon.Replace("#47", detail.isLot.ToString());
                 cRenglon = cRenglon.Replace("#48", detail.isSeri.ToString());
@@ -70,11 +70,11 @@ namespace GarnoVio.SimplitPOS.Controllers
                 cRenglon = cRenglon.Replace("#66", EscapeSqlText(detail.oLine));
                 cRenglon = cRenglon.Replace("#67", detail.typePvp.ToString());
                 cRenglon = cRenglon.Replace("#69", EscapeSqlText(detail.refere));
-                cRenglon = cRenglon.Replace("#71", detail.qtyBo.ToString());
+                cRenglon = cRenglon.Replace("#71", detail.qtyBo.ToString(System.Globalization.CultureInfo.InvariantCulture));
                 cRenglon = cRenglon.Replace("#72", EscapeSqlText(detail.boxName));
-                cRenglon = cRenglon.Replace("#73", detail.volumeWeight.ToString());
-                cRenglon = cRenglon.Replace("#74", detail.weight.ToString());
-                cRenglon = cRenglon.Replace("#75", detail.priceCurrency.ToString());
+                cRenglon = cRenglon.Replace("#73", detail.volumeWeight.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                cRenglon = cRenglon.Replace("#74", detail.weight.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                cRenglon = cRenglon.Replace("#75", detail.priceCurrency.ToString(System.Globalization.CultureInfo.InvariantCulture));
                 cRenglon = cRenglon.Replace("#76", detail.isExist.ToString());
                 cRenglon = cRenglon.Replace("#78", detail.ogTable.ToString());
                 cRenglon = cRenglon.Replace("#79", detail.codInst.ToString());
@@ -154,7 +154,7 @@ namespace GarnoVio.SimplitPOS.Controllers
                                                         TIPO)
                                                         VALUES ('CTC','{nctrl1454Descrip:000001}',
                                                         '{e.code?.Replace("'", "''")}','{(e.type == "3" ? "2" : EscapeSqlText(e.type))}',
-                                                        '{e.simple}','{e.amount}','{(e.type == "3" ? "3" : EscapeSqlText(e.type))}',
+                                                        '{e.simple}','{e.amount.ToString(System.Globalization.CultureInfo.InvariantCulture)}','{(e.type == "3" ? "3" : EscapeSqlText(e.type))}',
                                                         '{NowDate}',
                                                         '000001','{cNameUser }','{NowDate}',@cCustomer,
                                                         @cDocumentNum,'0');";
