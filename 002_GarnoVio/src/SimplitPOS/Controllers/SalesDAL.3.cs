@@ -187,8 +187,8 @@ namespace GarnoVio.SimplitPOS.Controllers
                 sql = sql.Replace("{OPERTYPE}", Constantes.OPERTYPE_SOLO_PUNTOS);
 
                 // Both the amount and net-amount placeholders receive the same value.
-                sql = sql.Replace("{AMOUNT}", postAdvac.amount.ToString());
-                sql = sql.Replace("{NETAMOUNT}", postAdvac.amount.ToString());
+                sql = sql.Replace("{AMOUNT}", postAdvac.amount.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                sql = sql.Replace("{NETAMOUNT}", postAdvac.amount.ToString(System.Globalization.CultureInfo.InvariantCulture));
 
                 sql = sql.Replace("{FLAGTEST}", Constantes.LOGICO_ACTIVO);
                 // The timestamp is written with the time first, then day, month and year, in the
@@ -260,7 +260,7 @@ namespace GarnoVio.SimplitPOS.Controllers
 
                 // The line amount is formatted once and used for both the amount and net-amount
                 // placeholders.
-                string amountText = postAdvac.amount.ToString();
+                string amountText = postAdvac.amount.ToString(System.Globalization.CultureInfo.InvariantCulture);
 
                 sql = SalesQuery.PostAdvcIpavta
                     .Replace("{PRODID}", Constantes.LOGICO_ACTIVO)
