@@ -36,7 +36,7 @@ namespace GarnoVio.SimplitPOS.Controllers
                 auxSpString = auxSpString.Replace("#_@num_linea_c_#", oDto.numLineC.ToString());
                 auxSpString = auxSpString.Replace("#_@cod_articulo_#", SqlValue(oDto.item));
                 auxSpString = auxSpString.Replace("#_@serial_#", SqlValue(oDto.serial));
-                auxSpString = auxSpString.Replace("#_@cantidad_#", oDto.qty.ToString());
+                auxSpString = auxSpString.Replace("#_@cantidad_#", oDto.qty.ToString(System.Globalization.CultureInfo.InvariantCulture));
                 auxSpString = auxSpString.Replace("#_@is_devol_#", oDto.isDevol.ToString());
 
                 int rowsAffected= Tran_Exec_SqlServer(
@@ -77,7 +77,7 @@ namespace GarnoVio.SimplitPOS.Controllers
                     auxSpString = auxSpString.Replace("#_@num_linea_c_#", auxSp.numLineC.ToString());
                     auxSpString = auxSpString.Replace("#_@cod_articulo_#", SqlValue(auxSp.item));
                     auxSpString = auxSpString.Replace("#_@serial_#", SqlValue(auxSp.serial));
-                    auxSpString = auxSpString.Replace("#_@cantidad_#", auxSp.qty.ToString());
+                    auxSpString = auxSpString.Replace("#_@cantidad_#", auxSp.qty.ToString(System.Globalization.CultureInfo.InvariantCulture));
                     auxSpString = auxSpString.Replace("#_@is_devol_#", auxSp.isDevol.ToString());
 
                     int rowsAffected = Tran_Exec_SqlServer(
