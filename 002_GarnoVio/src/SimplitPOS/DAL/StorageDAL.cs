@@ -84,10 +84,17 @@ namespace GarnoVio.SimplitPOS.DAL
                     string script = StorageQuery.GetStorageDetail.Replace("@ID", id?.Replace("'", "''"));
                     script = script.Replace("@BOFFICE", boffice?.Replace("'", "''"));
 
-                    _response.Data = Get_Object_SqlServer<GetStorageDetail>(cnxx, script);
+                    _response.Data = Get_Object_SqlServer<GetStorageDetail>(cnxx, script, false);
 
+                    if (!IsOK)
+                    {
+                        _response.Info.InfoEstatus(Error, Mensaje, StatusCode, TTypeError.OK_EN, "");
+                        _response.StatusCode = StatusCode;
+                        _response.Mensaje = Mensaje;
+                        _response.Error = Error;
+                    }
                     // No matching row gives status 204 with error 300007 instead of an exception.
-                    if ((_response.Data) == null)
+                    else if ((_response.Data) == null)
                     {
                         _response.Info.StatusCode = HttpStatusCode.NoContent;
                         _response.Info.Mensaje = null;
