@@ -158,14 +158,14 @@ namespace GarnoVio.SimplitPOS.DAL
             string sCorrel = iLast.ToString() + sCodEsta;
             sCorrel = sCorrel.Trim();
 
-            for (int iCount = 7; iCount < 20; iCount += 12)
+            for (int iCount = 7; iCount < 20 || sRandom.Length < 20 - sCorrel.Length; iCount += 12)
             {
                 Random _rand = new Random();
                 int iNum = _rand.Next(1234567, 12345678);
                 sRandom += iNum.ToString();
             }
 
-            sRandom = sRandom.Remove(20 - sCorrel.Length);
+            sRandom = sRandom.Remove(Math.Max(0, 20 - sCorrel.Length));
             sCorrel += sRandom;
             return sCorrel;
         }
@@ -302,7 +302,7 @@ namespace GarnoVio.SimplitPOS.DAL
                             string sCorrel = _GetNextCorrel(oDto.stationId);
 
                             var oResp2 = oSpooler.IniciaFuncaoSiTefInterativo(oDto.function, oDto.value.ToString(), sCorrel,
-                              DateTime.Now.ToString("yyyyMMdd"), DateTime.Now.ToString("hhmmss"), oDto.operators,
+                              DateTime.Now.ToString("yyyyMMdd"), DateTime.Now.ToString("HHmmss"), oDto.operators,
                               null, oDto.identify, oDto.accountType, oDto.stationId);
 
                             _oResp.Set_Notif_Error_Message(oResp2.StatusCode, oResp2.Error, oResp2.Mensaje);
@@ -356,6 +356,8 @@ namespace GarnoVio.SimplitPOS.DAL
                                 sSql = sSql.Replace("@dAmount", oDto.value.ToString().Replace(",", "").Replace(".", ","));
 
                                 int iRes = Tran_Exec_SqlServer(BD, sSql, LOG_IN_ACTIVATED);
+                                if (IsOK == false)
+                                    _oResp.InternalServerError_EN(AppWebCode.CX_ERROR_BD_PROCESS, "Error process sitef transaction into DB.");
   
                                 TIDBMSQLite _oDBMsql = new TDBMSQLite();
                                 var bSiTable = _oDBMsql.CreateTable<TblSitefData>(TFuncSP._sBD, LOG_IN_ACTIVATED);
@@ -368,7 +370,7 @@ namespace GarnoVio.SimplitPOS.DAL
                                     {
                                         _oResp.InternalServerError_EN(AppWebCode.CX_ERROR_SQLITE_GENERIC, "Message");
                                     }
-                                    else
+                                    else if (_oResp.IsOK)
                                     {
                                         _oResp.StatusCode = HttpStatusCode.OK;
                                         _oResp.Data = new { idSitef = oEntity.NroOper, CodEsta = "OK", idDBSitef = 0 };
