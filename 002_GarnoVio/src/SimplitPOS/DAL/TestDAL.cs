@@ -63,10 +63,14 @@ namespace GarnoVio.SimplitPOS.DAL
                     // The test connects to the master database, so it checks only that the server
                     // and login can be reached, not the configured database.
                     var result = base.VerificarConexionSqlServer(THelper.CnxStringSqlServer(tConexDB_DTO.Server, tConexDB_DTO.DB, tConexDB_DTO.User, tConexDB_DTO.Pass, "master")); //"master"
-                    // When the check fails, _return stays 0, the same value as success.
+                    // When the check fails, _return is set to 2, the host connection error code.
                     if (base.IsOK)
                     {
                         _return = 0; ///<--- Se reintenta la conexion   
+                    }
+                    else
+                    {
+                        _return = 2; ///<--- No Intentar
                     }
                 }
             }
