@@ -76,10 +76,16 @@ namespace GarnoVio.SimplitPOS.DAL
 
                 ////Se vuelven asignar los valores , para tener publicad 
                 initialHour = new DateTime(dateCB.Year, dateCB.Month, dateCB.Day, initialHour.Hour, initialHour.Minute, initialHour.Second);
-                // The window and the current time are rebuilt on the chosen business day, so the
-                // range check below compares values that share one date.
+                // The window and the current time are rebuilt on the chosen business day. For a
+                // window that crosses midnight, the end and any time before the start move to the next day.
                 finalHour = new DateTime(dateCB.Year, dateCB.Month, dateCB.Day, finalHour.Hour, finalHour.Minute, finalHour.Second);
                 dateActual = new DateTime(dateCB.Year, dateCB.Month, dateCB.Day, dateActual.Hour, dateActual.Minute, dateActual.Second);
+                if (initialHour >= finalHour)
+                {
+                    finalHour = finalHour.AddDays(Convert.ToInt32(QCodes.turn_v_00012));
+                    if (dateActual < initialHour)
+                        dateActual = dateActual.AddDays(Convert.ToInt32(QCodes.turn_v_00012));
+                }
 
                 // Outside the company's hours, the response carries the out-of-hours codes. The
                 // idturn comes from the freshly created model, not from any stored shift, so no
@@ -260,18 +266,23 @@ namespace GarnoVio.SimplitPOS.DAL
             var dayDate = dateactualNormal.Day;       //DAY
             DateTime dateActual = new DateTime(yearDate, monthDate, dayDate, DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
 
-            // Closing searches with the local clock date and does not apply the business-day shift
-            // used when opening.
-            var oInfoTurn = GetDataTurn(idUser, DateTime.Now, Convert.ToInt32(QCodes.turn_v_00010) == 1);
-            if (oInfoTurn.Error != QCodes.turn_v_00000)
+            CashBoxDAL oDALCashBox = new CashBoxDAL();
+            var oinitialHour = oDALCashBox.GetCompanyDetail(Key);
+            var initialHour = new DateTime(yearDate, monthDate, dayDate, oinitialHour.initialHour.Hour, oinitialHour.initialHour.Minute, oinitialHour.initialHour.Second);
+            var finalHour = new DateTime(yearDate, monthDate, dayDate, oinitialHour.finalHour.Hour, oinitialHour.finalHour.Minute, oinitialHour.finalHour.Second);
+            var dateCB = (dateActual < initialHour && dateActual < finalHour && dateActual < dateactualNormal) ? DateTime.Now.AddDays(-1) : DateTime.Now;
+
+            // Closing searches with the business day, using the same rule applied when opening.
+            var oInfoTurn = GetDataTurn(idUser, dateCB, Convert.ToInt32(QCodes.turn_v_00010) == 1);
+            if (oInfoTurn.Error == QCodes.turn_v_00000)
             {
                 oInfoTurn.Data.dateEnd = DateTime.Now;
                 oInfoTurn.Data.status = QCodes.turn_v_00011;
                 string SQLQuery = TurnQuery.PutCashBoxTurn;
                 SQLQuery = SQLQuery.Replace(QCodes.turn_v_00005, SqlValue(oInfoTurn.Data.idUser));
                 SQLQuery = SQLQuery.Replace(QCodes.turn_c_72788, THelper_Encrypt_Compress.TEncrypt(THelperJson.TSerializeObjectOrDefault(oInfoTurn.Data)));
-                // The close query is stamped with the current local date.
-                SQLQuery = SQLQuery.Replace(QCodes.turn_c_02160, DateTime.Now.ToString(QCodes.turn_c_57921));
+                // The close query is stamped with the business day.
+                SQLQuery = SQLQuery.Replace(QCodes.turn_c_02160, dateCB.ToString(QCodes.turn_c_57921));
 
                 Tran_Exec_SqlServer(BD, SQLQuery, Convert.ToInt32(QCodes.turn_v_00002) == 1);
                 if (IsOK)
@@ -493,10 +504,11 @@ namespace GarnoVio.SimplitPOS.DAL
                 DateTime initialHour = oinitialHour.initialHour;
                 DateTime finalHour = oinitialHour.finalHour;
 
-                // This window is not extended past midnight here, so an overnight schedule yields
-                // an end hour earlier than the start.
+                // An overnight schedule has its end moved forward so the range stays ordered.
                 initialHour = new DateTime(date.Year, date.Month, date.Day, oinitialHour.initialHour.Hour, oinitialHour.initialHour.Minute, oinitialHour.initialHour.Second);
                 finalHour = new DateTime(date.Year, date.Month, date.Day, oinitialHour.finalHour.Hour, oinitialHour.finalHour.Minute, oinitialHour.finalHour.Second);
+                if (initialHour >= finalHour)
+                    finalHour = finalHour.AddDays(Convert.ToInt32(QCodes.turn_v_00012));
 
                 var SQLQuery = TurnQuery.GetCashBoxTurnMin2;
                 SQLQuery = SQLQuery.Replace(QCodes.turn_v_00005, SqlValue(idUser)); //---turi_user
