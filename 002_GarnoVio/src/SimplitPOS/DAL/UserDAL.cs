@@ -65,7 +65,7 @@ namespace GarnoVio.SimplitPOS.DAL
                         try
                         {
                             (string, string, string) Passwords = ("", "", "");
-                            if (postUser.password.Length > 5)
+                            if (postUser.password?.Length > 5)
                             {
                                 Passwords = GetPasswordSaintEncrypt(postUser.password, postUser.id);
                             }
