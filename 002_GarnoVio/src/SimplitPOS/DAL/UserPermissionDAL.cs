@@ -694,9 +694,6 @@ namespace GarnoVio.SimplitPOS.DAL
                         THelperLinq.TForEach(list, i =>
                         {
                             result.Data.Add(THelperJson.TDeserializeObjectOrDefault<
-                                UserPermissionModel.GetPermisologyConfiguredDetail>(i.id));
-
-                            result.Data.Add(THelperJson.TDeserializeObjectOrDefault<
                                 UserPermissionModel.GetPermisologyConfiguredDetail>(THelper_Encrypt_Compress.TDecrypting(i.key)));
   
                         });
