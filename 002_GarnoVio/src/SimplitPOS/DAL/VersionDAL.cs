@@ -99,7 +99,7 @@ namespace GarnoVio.SimplitPOS.DAL
                 List<TblVersionOffline> lstVersionOffline = tdbSQLite.GetList<TblVersionOffline>(sPath, true, ExtBDSqlite.sqlite);
                 if (!THelperValidate.TIsNullOrEmpty(lstVersionOffline))
                 {
-                    anonymousDTO.Data = THelperJson.TDeserializeListObjectOrDefault<VersionModel>(THelper_Encrypt_Compress.TDecrypting(lstVersionOffline[0].data));
+                    anonymousDTO.Data = THelperJson.TDeserializeObjectOrDefault<VersionModel>(THelper_Encrypt_Compress.TDecrypting(lstVersionOffline[0].data));
                 }
             }
             catch (Exception ex)
