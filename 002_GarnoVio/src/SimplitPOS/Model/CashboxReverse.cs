@@ -25,10 +25,10 @@ namespace GarnoVio.SimplitPOS.Model
         public class CashboxReversePost
         {
             /// <summary>
-            /// Default user and comment values are filled in when a request leaves these fields
+            /// A default comment value is filled in when a request leaves this field
             /// out.
             /// </summary>
-            public string user { get; set; } = "P2Antonio";
+            public string user { get; set; }
             public string cashBoxId { get; set; }
             public string comment { get; set; } = "Reverso de";
             // Module the reverse comes from (CashBoxController compares it with TFlags.FlagsConciliate.Arqueo).
