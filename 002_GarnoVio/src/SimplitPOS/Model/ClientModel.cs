@@ -36,7 +36,7 @@ namespace GarnoVio.SimplitPOS.Model
             [MaxLength(14)]
             public string phone { get; set; }
             [MaxLength(180)]
-            [RegularExpression(@"^[_a-z0-9-]+(\.[_a-z0-9-]+)*@[a-z0-9-]+(\.[a-z0-9-]+)*(\.[a-z]{2,3})$")]
+            [RegularExpression(@"^[_a-zA-Z0-9+-]+(\.[_a-zA-Z0-9+-]+)*@[a-zA-Z0-9-]+(\.[a-zA-Z0-9-]+)*(\.[a-zA-Z]{2,})$")]
             public string email { get; set; }
 
             /// <summary>
