@@ -68,7 +68,7 @@ namespace GarnoVio.SimplitPOS.Model
             [Compare("password")]
             public string passwordCheck { get => _passwordCheck; set => _passwordCheck = value; }
 
-            [RegularExpression(@"^[_a-z0-9-]+(\.[_a-z0-9-]+)*@[a-z0-9-]+(\.[a-z0-9-]+)*(\.[a-z]{2,3})$")]
+            [RegularExpression(@"^[_a-zA-Z0-9+-]+(\.[_a-zA-Z0-9+-]+)*@[a-zA-Z0-9-]+(\.[a-zA-Z0-9-]+)*(\.[a-zA-Z]{2,})$")]
             [StringLength(50)]
             public string email { get => _email; set => _email = value; }
 
@@ -142,10 +142,10 @@ namespace GarnoVio.SimplitPOS.Model
             public string passwordCheck { get => _passwordCheck; set => _passwordCheck = value; }
 
             /// <summary>
-            /// The rules here are the same as PostUser.email: lowercase only, a 2 or 3 letter
-            /// ending, and empty values allowed.
+            /// The rules here are the same as PostUser.email: letters of either case, a plus sign
+            /// allowed, an ending of two or more letters, and empty values allowed.
             /// </summary>
-            [RegularExpression(@"^[_a-z0-9-]+(\.[_a-z0-9-]+)*@[a-z0-9-]+(\.[a-z0-9-]+)*(\.[a-z]{2,3})$")]
+            [RegularExpression(@"^[_a-zA-Z0-9+-]+(\.[_a-zA-Z0-9+-]+)*@[a-zA-Z0-9-]+(\.[a-zA-Z0-9-]+)*(\.[a-zA-Z]{2,})$")]
             [StringLength(50)]
             public string email { get => _email; set => _email = value; }
 
