@@ -111,7 +111,7 @@ public class InitAssembler{
         public static string TranCreate_GarnoVio_Querys { get; } = @"CREATE VIEW [dbo].[GarnoVio_View_Querys]
 WITH SCHEMABINDING AS
 Select REK.BIRRAZON as BIRRAZON, RAZON as BRAZON, ESTADOS as BDESCRI, DIRECCION as BDIRECCION, TELEFONO1 as  BTELEFONOS, SISTEMA as BSISTEMA
- , BUSINESS from dbo.TATPROD as TPROD WITH (NOEXPAND), dbo.TATRAZON  as REK WITH (NOEXPAND), dbo.TATESTATUS WITH(NOEXPAND)
+ , BUSINESS from dbo.TATPROD as TPROD, dbo.TATRAZON  as REK, dbo.TATESTATUS
 
 -- crar view
 -- GarnoVio_View_Querys
@@ -130,7 +130,7 @@ Select REK.BIRRAZON as BIRRAZON, RAZON as BRAZON, ESTADOS as BDESCRI, DIRECCION 
         /// Returns 1 only when the name check matches; otherwise the ISNULL fallback 'N' fails the
         /// comparison and it returns 0.
         /// </summary>
-        public static string TranConfig_AsseblyConditionFunction { get; } = @"SELECT CASE WHEN IsNull(DB_NAME ('TProdcc'),'N') = 'TProdCc' THEN 1 ELSE 0 END";
+        public static string TranConfig_AsseblyConditionFunction { get; } = @"SELECT CASE WHEN IsNull(DB_NAME (DB_ID('TProdcc')),'N') = 'TProdCc' THEN 1 ELSE 0 END";
 
     }
 
