@@ -13,7 +13,7 @@ namespace GarnoVio.SimplitPOS.Query
                                             inner join Sa_company c ON c.company_id=z.company_id
                                             WHERE z.cashbox_id={0} and z.company_id={1} and z.corre_type_id={2} and correl_id={3}";
 
-        public static string GetTemplateV2 => @"SELECT d.fiscal_type,z.DocFisc as DOC_FISC,ISNULL(0.00,z.Bonus) as Bonus,z.Serie as Serie,z.Generation_Number as Generation_Number
+        public static string GetTemplateV2 => @"SELECT d.fiscal_type,z.DocFisc as DOC_FISC,ISNULL(z.Bonus,0.00) as Bonus,z.Serie as Serie,z.Generation_Number as Generation_Number
 	                                            ,z.Control_Number as Control_Number,z.doc_status as doc_status,z.doc_number as doc_number
 	                                            ,c.contributor_name,c.contributor_rif,c.contributor_address,c.warning_days,c.nex_payment,c.mac_address,c.afiliate
 	                                            ,'IVA'
@@ -45,10 +45,10 @@ namespace GarnoVio.SimplitPOS.Query
 			                                            end 
 		                                            ) as Código,
 		                                            a.user_id as Cajero,a.date_open as Fecha_Apertura,a.date_close as Fecha_Cierre,(SELECT COUNT(doc_number)AS ExpOp FROM dbo.TA_CORRSALE WHERE cashbox_id=a.cashbox_id AND company_id=a.company_id) as NumOP 
-		                                            ,(SELECT ISNULL(SUM(ISNULL(d.base_imp,0)),0) FROM TA_CORRSALE a INNER JOIN ta_corrsaleitem d ON(a.doc_number=d.doc_number) 
-		                                            WHERE a.cashbox_id=a.cashbox_id AND a.company_id=a.company_id) as ExpBase 
-		                                            ,(SELECT ISNULL(SUM(ISNULL(d.tax_imp,0)),0) FROM TA_CORRSALE a INNER JOIN ta_corrsaleitem d ON(a.doc_number=d.doc_number) 
-		                                            WHERE a.cashbox_id=a.cashbox_id AND a.company_id=a.company_id) as EXPIVA 
+		                                            ,(SELECT ISNULL(SUM(ISNULL(d.base_imp,0)),0) FROM TA_CORRSALE s INNER JOIN ta_corrsaleitem d ON(s.doc_number=d.doc_number) 
+		                                            WHERE s.cashbox_id=a.cashbox_id AND s.company_id=a.company_id) as ExpBase 
+		                                            ,(SELECT ISNULL(SUM(ISNULL(d.tax_imp,0)),0) FROM TA_CORRSALE s INNER JOIN ta_corrsaleitem d ON(s.doc_number=d.doc_number) 
+		                                            WHERE s.cashbox_id=a.cashbox_id AND s.company_id=a.company_id) as EXPIVA 
 		                                            ,(SELECT COUNT(doc_number)AS ExpOp FROM dbo.TA_corrsaleitem WHERE cashbox_id=a.cashbox_id AND company_id=a.company_id) as ItemsFacturados  
 		                                            ,(SELECT COUNT(doc_number)AS ExpOp FROM dbo.TA_corrsaleitem WHERE cashbox_id=a.cashbox_id AND company_id=a.company_id AND is_status='S') as ExpItems ,SUM(a.amount)as Monto,a.cashbox_id as Caja
 		                                            ,(SELECT TOP 1 affcode FROM TA_AFFILIATE WHERE company_id={0} AND afiliate_id=12) AS Versions,1 as Estatus,c.user_id as Codigo,a.seed as Semilla FROM TA_CashBox a INNER JOIN Sa_User c ON (a.user_id=c.user_id AND a.company_id=c.company_id)
@@ -61,10 +61,10 @@ namespace GarnoVio.SimplitPOS.Query
 
         public static string GetCashBoxCons => @"SELECT a.cashbox_id,t.user_login,a.user_id as id_usuario, t.codigo_ws, a.date_open as hora_apertura, a.date_close as hora_cierre,a.document_cashbox_id as num_doc, q.terminal_id, w.document_id, r.symbol,q.terminal_name
                                                     ,r.currency_id,r.is_decimal,x.level_amount_rnd,a.amount as monto,'false'is_autorize,(select top 1 affcode from TA_AFFILIATE where company_id={0} and afiliate_id=12)as Version 
-                                                    ,(SELECT ISNULL(SUM(ISNULL(d.base_imp,0)),0) FROM TA_CORRSALE a INNER JOIN ta_corrsaleitem d ON(a.doc_number=d.doc_number) 
-                                                    WHERE a.cashbox_id=case when'{4}'='true' then '0' else a.cashbox_id END AND a.company_id=a.company_id) as ExpBase 
-                                                    ,(SELECT ISNULL(SUM(ISNULL(d.tax_imp,0)),0) FROM TA_CORRSALE a INNER JOIN ta_corrsaleitem d ON(a.doc_number=d.doc_number) 
-                                                    WHERE a.cashbox_id=case when'{4}'='true' then '0' else a.cashbox_id END AND a.company_id=a.company_id) as EXPIVA 
+                                                    ,(SELECT ISNULL(SUM(ISNULL(d.base_imp,0)),0) FROM TA_CORRSALE s INNER JOIN ta_corrsaleitem d ON(s.doc_number=d.doc_number) 
+                                                    WHERE s.cashbox_id=case when'{4}'='true' then '0' else a.cashbox_id END AND s.company_id=a.company_id) as ExpBase 
+                                                    ,(SELECT ISNULL(SUM(ISNULL(d.tax_imp,0)),0) FROM TA_CORRSALE s INNER JOIN ta_corrsaleitem d ON(s.doc_number=d.doc_number) 
+                                                    WHERE s.cashbox_id=case when'{4}'='true' then '0' else a.cashbox_id END AND s.company_id=a.company_id) as EXPIVA 
                                                     ,(select iif(a.cierre_consolida='N',e.level_perc,0) from SA_Company e where e.company_id=a.company_id) as level_perc
 													,(select iif(a.cierre_consolida='N',e.tpv_decimal,0) from SA_Company e where e.company_id=a.company_id) as tpv_decimal
                                                     FROM TA_CASHBOX a inner join SA_USER t on t.company_id=a.company_id and a.user_id= t.user_id 
@@ -78,10 +78,10 @@ namespace GarnoVio.SimplitPOS.Query
 
         public static string GetCashBoxCons_User => @"SELECT a.cashbox_id,t.user_login,a.user_id as id_usuario, t.codigo_ws, a.date_open as hora_apertura, a.date_close as hora_cierre,a.document_cashbox_id as num_doc, q.terminal_id, w.document_id, r.symbol,q.terminal_name
                                                     ,r.currency_id,r.is_decimal,x.level_amount_rnd,a.amount as monto,'false'is_autorize,(select top 1 affcode from TA_AFFILIATE where company_id={0} and afiliate_id=12)as Version 
-                                                    ,(SELECT ISNULL(SUM(ISNULL(d.base_imp,0)),0) FROM TA_CORRSALE a INNER JOIN ta_corrsaleitem d ON(a.doc_number=d.doc_number) 
-                                                    WHERE a.cashbox_id=case when'{4}'='true' then '0' else a.cashbox_id END AND a.company_id=a.company_id) as ExpBase 
-                                                    ,(SELECT ISNULL(SUM(ISNULL(d.tax_imp,0)),0) FROM TA_CORRSALE a INNER JOIN ta_corrsaleitem d ON(a.doc_number=d.doc_number) 
-                                                    WHERE a.cashbox_id=case when'{4}'='true' then '0' else a.cashbox_id END AND a.company_id=a.company_id) as EXPIVA 
+                                                    ,(SELECT ISNULL(SUM(ISNULL(d.base_imp,0)),0) FROM TA_CORRSALE s INNER JOIN ta_corrsaleitem d ON(s.doc_number=d.doc_number) 
+                                                    WHERE s.cashbox_id=case when'{4}'='true' then '0' else a.cashbox_id END AND s.company_id=a.company_id) as ExpBase 
+                                                    ,(SELECT ISNULL(SUM(ISNULL(d.tax_imp,0)),0) FROM TA_CORRSALE s INNER JOIN ta_corrsaleitem d ON(s.doc_number=d.doc_number) 
+                                                    WHERE s.cashbox_id=case when'{4}'='true' then '0' else a.cashbox_id END AND s.company_id=a.company_id) as EXPIVA 
                                                     ,(select iif(a.cierre_consolida='N',e.level_perc,0) from SA_Company e where e.company_id=a.company_id) as level_perc
 													,(select iif(a.cierre_consolida='N',e.tpv_decimal,0) from SA_Company e where e.company_id=a.company_id) as tpv_decimal
                                                     FROM TA_CASHBOX a inner join SA_USER t on t.company_id=a.company_id and a.user_id= t.user_id 
