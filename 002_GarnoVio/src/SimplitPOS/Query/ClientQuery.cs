@@ -9,9 +9,9 @@ namespace GarnoVio.SimplitPOS.Query
         public static string GetClient => @"SELECT *,client_code as codigo_cliente,individual_name as nombre_cliente,individual_rif as rif_cliente FROM dbo.sa_client WHERE 
                                                 company_id={0} AND 
                                                 is_active='S' AND         
-                                                ('{1}' IS NULL OR RTRIM(LTRIM(client_id)) = '' OR ( client_id = RTRIM(LTRIM('{1}'))))  AND 
-                                                ('{2}' IS NULL OR RTRIM(LTRIM(client_id)) = '' OR ( individual_rif = (RTRIM(LTRIM('{2}')))))  AND 
-                                                ('{3}' IS NULL OR RTRIM(LTRIM(client_id)) = '' OR ( individual_name LIKE '%'+RTRIM(LTRIM('{3}'))+'%'))";
+                                                ('{1}' IS NULL OR RTRIM(LTRIM('{1}')) = '' OR ( client_id = RTRIM(LTRIM('{1}'))))  AND 
+                                                ('{2}' IS NULL OR RTRIM(LTRIM('{2}')) = '' OR ( individual_rif = (RTRIM(LTRIM('{2}')))))  AND 
+                                                ('{3}' IS NULL OR RTRIM(LTRIM('{3}')) = '' OR ( individual_name LIKE '%'+RTRIM(LTRIM('{3}'))+'%'))";
 
         public static string GetClientDetail => @"
                                                 SELECT  a.client_id,'discount_rate'=ISNULL((SELECT top 1 DISC_RATE FROM ta_disc_cust WHERE ta_disc_cust.COMPANY_ID=a.company_id AND ta_disc_cust.CLIENT_ID=a.client_id AND ta_disc_cust.EXPIRE_DATE>=getdate() ORDER BY EFFECTIVE_DATE DESC),0),e.client_type
@@ -55,7 +55,7 @@ namespace GarnoVio.SimplitPOS.Query
                                                     corre_type_id FROM TA_CORRSALE WHERE company_id={3} AND doc_number='{0}' 
                                                     ))";
 
-        public static string GetAmountBuyed => @"Select sum(iif(lign_amount is null or ltrim(rtrim(lign_amount))='',0,lign_amount)) as amount_buyed FROM TA_CORRSALEITEM WHERE Company_Id={0} AND DOC_ID='{1}' AND doc_number in(SELECT doc_number from TA_CORRSALE where company_id={0} and client_id='{2}' AND TRIM(CONVERT(VARCHAR(10),CAST(doc_date AS DATE),103)) BETWEEN '{3}' AND '{4}' and doc_status<2 and doc_fisc is null)";
+        public static string GetAmountBuyed => @"Select sum(iif(lign_amount is null or ltrim(rtrim(lign_amount))='',0,lign_amount)) as amount_buyed FROM TA_CORRSALEITEM WHERE Company_Id={0} AND DOC_ID='{1}' AND doc_number in(SELECT doc_number from TA_CORRSALE where company_id={0} and client_id='{2}' AND CAST(doc_date AS DATE) BETWEEN CONVERT(DATE,'{3}',103) AND CONVERT(DATE,'{4}',103) and doc_status<2 and doc_fisc is null)";
 
         public static string GetValidOffer => @"SELECT sum(amount_limit) as amount_limit FROM TA_DISC_CUST WHERE EFFECTIVE_DATE<=GETDATE() AND EXPIRE_DATE>=GETDATE() AND DISC_RATE>0 AND COMPANY_ID={0} AND CLIENT_ID='{1}'";
         public static string GetOfferV2 => @"SELECT  *
@@ -64,7 +64,7 @@ namespace GarnoVio.SimplitPOS.Query
                                             EXPIRE_DATE>=GETDATE() AND 
                                             DISC_RATE>0 AND COMPANY_ID={0} 
                                             AND ('{1}' IS NULL OR RTRIM(LTRIM(file_id)) = '' OR ( file_id LIKE RTRIM(LTRIM('{1}'))+'%'))
-                                            AND ('{2}' IS NULL OR RTRIM(LTRIM(client_id)) = '' OR ( client_id = RTRIM(LTRIM('{2}'))))
+                                            AND ('{2}' IS NULL OR RTRIM(LTRIM('{2}')) = '' OR ( client_id = RTRIM(LTRIM('{2}'))))
                                             ORDER BY disc_rate desc";
 
         public static string GetOfferDetail => @"SELECT b.item_id as Codigo_Producto,b.quantity as Cantidad,cli.client_code as codigo_cliente,cli.client_type,cli.individual_name as nombre_cliente,cli.branch_office
