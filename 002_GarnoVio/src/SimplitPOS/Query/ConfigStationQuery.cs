@@ -253,7 +253,7 @@ FROM            TaSpStation  where StationQty > 0 and StationVersion > 0";
                                                             StatusAssingB, UpdateAt, CreatedAt, IdStation, Distinction) Values (@sSection, 
                                                             (select TypeGrup from TaSpItemStation where [Category] = @sSection and Name = @sPeri),
                                                             'TRUE', @sPeri,'','','','',
-                                                            'TRUE','@UpdateAt','@CreatedAt', @IdStation, @sConf
+                                                            'TRUE',GETDATE(),GETDATE(), @IdStation, @sConf
                                                              ) ";
         /// <summary>
         /// A category row has TypeStat 1, an empty Predicate and the 'FALSE' flags, which marks it
@@ -264,7 +264,7 @@ FROM            TaSpStation  where StationQty > 0 and StationVersion > 0";
                                                             1,
                                                             'FALSE','','','','',
                                                             '',
-                                                            'FALSE','@UpdateAt','@CreatedAt', @IdStation, @sConf
+                                                            'FALSE',GETDATE(),GETDATE(), @IdStation, @sConf
                                                              )";
         /// <summary>
         /// Item and category cleanup run the same delete, so either one clears every row of the
