@@ -161,7 +161,7 @@ namespace GarnoVio.SimplitPOS.Query
                     select 0 as CODSUCU,b.hcrencodi as RENCODI,a.hccodemp AS CODEMPRESA,a.hcestacion AS ESTACION,a.hccodigo as CODIGO,hcdescri as DESCRIPCION,hccanc as NOTA_ARTICULO,
 	                    a.hcloteini as NUM_LABEL,'' as NOTA_ERROR,a.hclote as LOTE,a.hcfecha as FECHA_LOTE,a.hccoda as CODART,0 as TIPO_TRANSFER,0 as TIPO_IMPRESION,
 	                    a.hccodemp as CODEMPRESA_OLD,a.hcestacion as ESTACION_OLD,a.hccodigo as NOTA_OLD,'' as NOTA_NEW
-                    from deleted as a, RENART as b where a.hccodigo=b.rencodi and a.hcnotaart<>'' collate Modern_spanish_CI_AS and a.hcnota=b.rencodi
+                    from deleted as a, RENART as b where a.hccodigo=b.rencodi and a.hcnotaart<>'' collate Modern_spanish_CI_AS
                     end";
             }
         }
