@@ -16,8 +16,8 @@ namespace GarnoVio.SimplitPOS.Query
     {
 
         /// <summary>
-        /// Creates spUserLevel with an identity key. CodUserLevel has no unique constraint here,
-        /// yet it is the column spPermission references.
+        /// Creates spUserLevel with an identity key. CodUserLevel is unique, as it is the column
+        /// spPermission references.
         /// </summary>
         public static string TranCreate_TaSpUserLevel
         {
@@ -26,7 +26,7 @@ namespace GarnoVio.SimplitPOS.Query
                 return @"
                         CREATE TABLE [dbo].[spUserLevel](
                                [IdUserLevel] [int] IDENTITY(1, 1) PRIMARY KEY CLUSTERED,
-                               [CodUserLevel] [varchar](5) NOT NULL,
+                               [CodUserLevel] [varchar](5) NOT NULL UNIQUE,
                                [Description] [varchar](20) NOT NULL,
                                [Offline] [bit] NULL
                         )
