@@ -101,9 +101,8 @@ namespace GarnoVio.SimplitPOS.Query
 
 
         /// <summary>
-        /// Creates spTipoRestUser without an identity column. DBCC CHECKIDENT raises an error on a
-        /// table with no identity, so the batch fails at that statement after the table has been
-        /// created.
+        /// Creates spTipoRestUser without an identity column. DBCC CHECKIDENT runs only when the
+        /// table has an identity column.
         /// </summary>
         public static string TranCreate_TaSpTipoRestUser
         {
@@ -115,7 +114,8 @@ namespace GarnoVio.SimplitPOS.Query
 	                    [UsDescrip] [varchar](50) NULL,
 	                    [UsActive] [bit] NULL DEFAULT (1)
                     ) ON [PRIMARY];
-                    DBCC CHECKIDENT ('spTipoRestUser', RESEED, 50);";
+                    IF OBJECTPROPERTY(OBJECT_ID('spTipoRestUser'), 'TableHasIdentity') = 1
+                        DBCC CHECKIDENT ('spTipoRestUser', RESEED, 50);";
             }
         }
 
