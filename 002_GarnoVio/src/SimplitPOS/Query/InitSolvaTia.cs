@@ -87,7 +87,7 @@ namespace GarnoVio.SimplitPOS.Query
                 )
             END
 
-            if @sDBMaster NOT IN ('SimpliSql', 'SimpliSql1', 'SimpliSql2')
+            if @sDBMaster IS NULL OR @sDBMaster NOT IN ('SimpliSql', 'SimpliSql1', 'SimpliSql2')
             BEGIN
                 INSERT INTO @ListOfClie
                 exec(
@@ -112,7 +112,7 @@ namespace GarnoVio.SimplitPOS.Query
                 ALTER TABLE TA_SOLVATIA_BKP NOCHECK CONSTRAINT FK_TA_SOLVATIA_BKP_TA_EMPRESA;
                 ALTER TABLE TA_CUENTAS_POR_COBRAR NOCHECK CONSTRAINT FK_TA_CUENTAS_POR_COBRAR_TA_SOLVATIA;
             
-                TRUNCATE TABLE TA_SOLVATIA;
+                DELETE FROM TA_SOLVATIA;
 			
                 INSERT INTO TA_SOLVATIA (BCO_SOLVATIA, CO_NUM_CTA, CODIGO_MERCHANT, CLAVE_ENCRIPTACION, MODO_TEST, USERNAME, PASSWORD, TITULAR, ACTIVO)
                 SELECT BCO_SOLVATIA,CO_NUM_CTA, CODIGO_MERCHANT, CLAVE_ENCRIPTACION, MODO_TEST, USERNAME, PASSWORD, TITULAR, ACTIVO FROM @ListOfClie;
