@@ -17,7 +17,7 @@ namespace GarnoVio.SimplitPOS.Query
         public static string TaspCreateMultiCurrency 
         { get { return @"CREATE TABLE [dbo].[spMultiCurrency](
 	                        [CurrencyCode] [varchar](4) NOT NULL,
-	                        [CurrencyDescription] [varchar](20) NULL,
+	                        [CurrencyDescription] [varchar](20) NOT NULL,
 	                        [CurrencyTC] [numeric](18, 6) NULL,
 	                        [NumDecimal] [int] NULL DEFAULT (2),
 	                        [ConvertAutomatic] [bit] NULL,
