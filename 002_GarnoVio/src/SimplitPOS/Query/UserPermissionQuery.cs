@@ -110,7 +110,7 @@ namespace GarnoVio.SimplitPOS.Query
         public static string GetPermisologyConfDetail { get; } = @"SELECT TPP.Id,TAP.Name,TAS.Name as SubMenu,0 as Lvl,Habilited FROM TaSpPermissionDetail TPP left JOIN TaSpModules TAP ON TAP.Key= TPP.Menu left JOIN TaSpModules TAS ON TAS.Key= TPP.SubMenu";
         public static string InsertPoliticsSp { get; } = @"  MERGE TaSpPermission T
                                                         USING 
-                                                        (select @PKL, @iMenu, @iSubMenu, @iHabilited) AS S (Habilited, IDMNU, IDSML, LvL)             
+                                                        (select @PKL, @iMenu, @iSubMenu, @iHabilited) AS S (LvL, IDMNU, IDSML, Habilited)             
                                                         ON T.Level = S.LvL  and T.Menu = S.IDMNU and T.SubMenu = S.IDSML
 
                                                         WHEN MATCHED THEN UPDATE SET T.Habilited = S.Habilited 
