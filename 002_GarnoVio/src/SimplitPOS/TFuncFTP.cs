@@ -31,6 +31,7 @@ namespace GarnoVio.SimplitPOS
             string sContent = reader.ReadToEnd();
 
             string sLocalFile = System.IO.Path.Combine(localPath, System.IO.Path.GetFileName(sFileName) + "/index.html");
+            System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(sLocalFile));
             var writer = new System.IO.StreamWriter(sLocalFile, false, System.Text.Encoding.UTF8);
             writer.Write(sContent);
             writer.Close();
