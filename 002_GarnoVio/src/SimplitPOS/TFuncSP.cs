@@ -139,9 +139,8 @@ namespace GarnoVio.SimplitPOS {
 
 		public static string JsonConfig {
 			get {
-				// JsonConfigDefault already ends in "?type=sitef", so this yields the query string
-				// twice.
-				return JsonConfigDefault + "?type=sitef";
+				// JsonConfigDefault already ends in "?type=sitef".
+				return JsonConfigDefault;
 			}
 		}
 		/// <summary>
