@@ -19,10 +19,10 @@ namespace GarnoVio.SimplitPOS
                                                 'FECHA_INVENTARIO',
                                                 'ESTACION_DEFECTO'
                                                 ) 
-                        ORDER BY FIELD (T.TABNAME, 'BASE_DATOS',
-                                                    'FECHA_INVENTARIO',
-                                                    'ESTACION_DEFECTO'
-                                                    )
+                        ORDER BY CASE T.TABNAME WHEN 'BASE_DATOS' THEN 1
+                                                    WHEN 'FECHA_INVENTARIO' THEN 2
+                                                    WHEN 'ESTACION_DEFECTO' THEN 3
+                                                    END
                           ;  
 
                         SELECT sc.name AS [COLUMN_NAME],
@@ -40,7 +40,7 @@ namespace GarnoVio.SimplitPOS
 		                            t170.ArchNom  COLLATE SQL_Latin1_General_Cp850_CI_AS AS FormatName,
 		                            --CHARACTER_MAXIMUM_LENGTH,
 		                            --NUMERIC_SCALE,  
-                                    SUBSTRING(sc.name, CHAR_LENGTH(t170.ArchNom) + 2,CHAR_LENGTH(sc.name)) COLLATE SQL_Latin1_General_Cp850_CI_AS AS ColumnName,
+                                    SUBSTRING(sc.name, LEN(t170.ArchNom) + 2,LEN(sc.name)) COLLATE SQL_Latin1_General_Cp850_CI_AS AS ColumnName,
 		                            CASE
 				                            WHEN st.name = 'varchar' THEN TC.FTipo1
 				                            WHEN st.name = 'char' THEN TC.FTipo1
