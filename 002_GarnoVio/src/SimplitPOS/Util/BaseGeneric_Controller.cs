@@ -68,7 +68,7 @@ namespace GarnoVio.SimplitPOS.Util
             where T : TInfoEstatus_DTO, new()
             where U : class, new()
         {
-            if ((int)obj.Info.StatusCode == (int)HttpStatusCode.Created)
+            if ((int)obj.Info.StatusCode == (int)HttpStatusCode.OK)
                 return Ok(obj.Data);
             else
                 return StatusCode((int)obj.Info.StatusCode, obj.Info);
