@@ -130,11 +130,15 @@ namespace GarnoVio.Spooler.FE.CO
 
                 int iTot = _DAL.Tran_Exec_SqlServer(Conex_SAINT, _saql);
 
-                if (IsOK)
+                if (IsOK && _DAL.IsOK)
                 {
                     _saql = _SQL_TRAN_UPDATE_CONVERSION_FACTURAS_FISCALES_COLOMBIA_CUFE;
 
                     Update_QR(_saql, sNroUnico, sCodigo, sHaciendaRespuesta, byQRCO);
+                }
+                else
+                {
+                    InternalServerError(_DAL.Error, _DAL.Mensaje, TTypeError.SQL, "");
                 }
             }
             catch (Exception ex)
@@ -279,10 +283,12 @@ namespace GarnoVio.Spooler.FE.CO
                 _Fact.impuestosTotales = new ImpuestosTotales[] { _ITotales };
             }
 
-            // The consumption tax total overwrites the first totals entry. That entry only exists
-            // when TGravable > 0, so this branch relies on the taxable branch having run first.
+            // The consumption tax total overwrites the first totals entry. When TGravable is not
+            // above zero, a one-entry totals array is created here first.
             if (V.CancelI > 0)
             {
+                if (_Fact.impuestosTotales == null) _Fact.impuestosTotales = new ImpuestosTotales[1];
+
                 ImpuestosTotales _ITotales = new ImpuestosTotales();
 
                 _ITotales.codigoTOTALImp = TAX_INC;
@@ -537,7 +543,7 @@ namespace GarnoVio.Spooler.FE.CO
 
                     // The percentage is made non-negative with Math.Abs. The division by PriceO
                     // requires a non-zero original price.
-                    decimal decen = (decimal)100 * items.Descto / items.PriceO * items.Cantidad;
+                    decimal decen = (decimal)100 * items.Descto / (items.PriceO * items.Cantidad);
 
                     _Des.porcentaje = stDo(Math.Abs(decen));
 
