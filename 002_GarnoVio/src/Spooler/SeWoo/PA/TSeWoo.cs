@@ -102,8 +102,8 @@ namespace GarnoVio.Spooler.SeWoo.PA
 							// the close result holds it.
 							if (this.nRetorno == 0)
 							{
-								this.nRetorno = Convert.ToInt32(THelperTF.ImpTF?.RetornoCerrarCNF.uiNumeroDocumento);
-								this.NumeroF = this.nRetorno.ToString().PadLeft(Valor(37023), (char)Valor(37027));
+								int nNumeroDocumento = Convert.ToInt32(THelperTF.ImpTF?.RetornoCerrarCNF.uiNumeroDocumento);
+								this.NumeroF = nNumeroDocumento.ToString().PadLeft(Valor(37023), (char)Valor(37027));
 							}
 						}
 					}
