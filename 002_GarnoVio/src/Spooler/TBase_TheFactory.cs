@@ -216,6 +216,7 @@ namespace GarnoVio.Spooler
                     int sFlagStart = 83;
                     int sFlagEnd = 0;
                     int nAllowedFlags;
+                    bool bIgtfFlags = false;
 
                     switch (ModeloImp)
                     {
@@ -324,6 +325,7 @@ namespace GarnoVio.Spooler
                             if (objSRPrinterData.TaxIGTF == 1 && isIgTF == true)
                             {
                                 TFSendCM("@109/0518/T81", "");
+                                bIgtfFlags = true;
                                 var x = TFSendCM("@109/0919/E13/*/P", "");
                             }
                             break;
@@ -406,6 +408,7 @@ namespace GarnoVio.Spooler
                         // passed it, no slot is blanked.
                         for (int i = sFlagStart; i <= sFlagEnd; i++)
                         {
+                            if (bIgtfFlags && (i == 518 || i == 919)) continue;
                             TFSendCM($"@109/{i.ToString().PadLeft(4, '0')}/@@", "");
                         }
                         foreach (var oItemMDP in listMediosPago)
