@@ -61,7 +61,7 @@ namespace GarnoVio.Spooler
                         // ErrorConectarPuerto.
                         SetResult((int)tRet.ErrorOpen, "");
                         vaux = printer.AbrirPuerto(sCom);
-                        if (vaux == (int)tRet.Ok) { break; }
+                        if (vaux == (int)tRet.Ok) { SetResult((int)tRet.Ok, ""); break; }
                         SetResult((int)tRet.ErrorOpen, Message.ErrorConectarPuerto);
                     }
                 }
@@ -97,7 +97,7 @@ namespace GarnoVio.Spooler
 
         #region EJECUTAR METODOS
         /// <summary>
-        /// The port is closed only when the Z report succeeds. On a printer error the result is
+        /// The port is closed whatever the Z report replies. On a printer error the result is
         /// ErrorPrinter with ErrorCerrarCaja.
         /// </summary>
         public (int iRetorno, string sErrorstring) ReportZ(string sCom)
@@ -113,6 +113,7 @@ namespace GarnoVio.Spooler
                         if (vaux > (uint)tRet.Ok)
                         {
                             SetResult((int)tRet.ErrorPrinter, Message.ErrorCerrarCaja);
+                            Close();
                         }
                         else
                         {
@@ -144,6 +145,7 @@ namespace GarnoVio.Spooler
                         if (vaux > (uint)tRet.Ok)
                         {
                             SetResult((int)tRet.ErrorPrinter, Message.ErrorImpresora);
+                            Close();
                         }
                         else
                         {
@@ -273,11 +275,12 @@ namespace GarnoVio.Spooler
                 SetResult(retorno.iRetorno, retorno.sErrorstring);
                 if (iRetorno == (int)tRet.Ok)
                 {
-                        // Closes the port only when the drawer command succeeds.
+                        // Closes the port whatever the drawer command replies.
                         vaux = printer.AbrirCajonDinero(0);
                         if (vaux > (uint)tRet.Ok)
                         {
                             SetResult((int)tRet.ErrorPrinter, Message.ErrorImpresora);
+                            Close();
                         }
                         else {  var retclose = Close(); }
                 }
@@ -659,11 +662,9 @@ namespace GarnoVio.Spooler
                                             }
                                         }
 
-                                        // With no global discount, status still holds the last
-                                        // printer reply from the item loop, which may come from an
-                                        // extra text line, so that reply decides whether the
-                                        // subtotal is sent.
-                                        if ((int)status == (int)tRet.Ok)
+                                        // The subtotal is sent only while no earlier step has
+                                        // stored an error; failed extra text lines do not stop it.
+                                        if (iRetorno == (int)tRet.Ok)
                                         {
                                             // With IGTF the amount is passed to
                                             // SubtotalT_sinRetorno; otherwise a plain Subtotal is
@@ -708,7 +709,7 @@ namespace GarnoVio.Spooler
                                                         }
                                                     }
 
-                                                    if (((int)status == (int)tRet.Ok) & (oFact.CancelA > 0))//Pagos Fiscal Adelanto IF
+                                                    if ((iRetorno == (int)tRet.Ok) & (oFact.CancelA > 0))//Pagos Fiscal Adelanto IF
                                                     {
                                                         status = printer.PagoCF(formatNumberFenvaLix(oFact.CancelA, 10), oConfig.iPag.Adelando, 0);
                                                         if (status > (uint)tRet.Ok)
@@ -720,7 +721,7 @@ namespace GarnoVio.Spooler
                                                         }
                                                     }
 
-                                                    if (((int)status == (int)tRet.Ok) & (oFact.CancelC > 0))//Pagos Fiscal Cheque IC
+                                                    if ((iRetorno == (int)tRet.Ok) & (oFact.CancelC > 0))//Pagos Fiscal Cheque IC
                                                     {
                                                         status = printer.PagoCF(formatNumberFenvaLix(oFact.CancelC, 10), oConfig.iPag.Cheque, 0);
                                                         if (status > (uint)tRet.Ok)
@@ -732,7 +733,7 @@ namespace GarnoVio.Spooler
                                                         }
                                                     }
 
-                                                    if (((int)status == (int)tRet.Ok) & (oFact.CancelT > 0))//Pagos Fiscal Tarjeta|Biopago IT
+                                                    if ((iRetorno == (int)tRet.Ok) & (oFact.CancelT > 0))//Pagos Fiscal Tarjeta|Biopago IT
                                                     {
                                                         // CancelT only gates the loop. The amounts sent are
                                                         // those of each IPAVTA entry, and DescripPag names
@@ -752,11 +753,12 @@ namespace GarnoVio.Spooler
                                                         }
                                                     }
 
-                                                    // Only when this line prints are the footer lines,
-                                                    // Cerrar and Close reached.
-                                                    status = printer.TextoNoFiscal("Factura: " + oFact.NumeroD);
-                                                    if ((int)status == (int)tRet.Ok)
+                                                    // Only when every payment printed are this line, the
+                                                    // footer lines, Cerrar and Close reached.
+                                                    if (iRetorno == (int)tRet.Ok)
                                                     {
+                                                        status = printer.TextoNoFiscal("Factura: " + oFact.NumeroD);
+                                                        Log("Numero de Factura: " + status.ToString());
                                                         foreach (Imprimir Campo in LImp)
                                                         {
                                                             // Footer failures are only logged and do not keep
@@ -854,10 +856,15 @@ namespace GarnoVio.Spooler
                                     }
                                 }
                             }
+                            else
+                            {
+                                Close();
+                            }
                         }
                         else
                         {
                             SetResult((int)tRet.ErrorPrinter, retstatus.sErrorstring);
+                            Close();
                         }
                     }
                     else
@@ -897,13 +904,13 @@ namespace GarnoVio.Spooler
         /// <summary>
         /// Formats with the given pattern, drops the dot and left-pads with zeros. For example, 2.5
         /// gives "2.50", then "250", then "0000000000000250" for length 16, and 1234.5 with length
-        /// 10 gives "0000123450". The pattern rounds to two decimals. ToString uses the current
-        /// culture, so removing the dot assumes "." is the decimal separator. A value longer than
+        /// 10 gives "0000123450". The pattern rounds to two decimals. ToString uses the invariant
+        /// culture, so "." is always the decimal separator. A value longer than
         /// iLen is not cut, and any exception yields an empty string.
         /// </summary>
         public string formatNumberFenvaLix(decimal sValue,int iLen, string sToString= "0.00")
         {
-            try { return sValue.ToString(sToString).Replace(".", "").PadLeft(iLen, '0'); } catch { return ""; }
+            try { return sValue.ToString(sToString, System.Globalization.CultureInfo.InvariantCulture).Replace(".", "").PadLeft(iLen, '0'); } catch { return ""; }
         }
 
         ~TFenvalix_BLL() { }
