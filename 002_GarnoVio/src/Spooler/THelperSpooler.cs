@@ -19,7 +19,7 @@ namespace GarnoVio.Spooler
         public static string _sBD = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "BD", "PRINTER.s3db");
 
         public static string stDateD(this DateTime Fecha) { return Fecha.ToString("dd/MM/yyyy"); }
-        public static string stDateH(this DateTime Fecha) { return Fecha.ToString("dd/MM/yyyy hh:mm:ss"); }
+        public static string stDateH(this DateTime Fecha) { return Fecha.ToString("dd/MM/yyyy HH:mm:ss"); }
         public static string stDateSQL(this DateTime Fecha) { return Fecha.ToString("yyyyMMdd"); }
 
         /// <summary>
