@@ -31,7 +31,7 @@ namespace GarnoVio.Spooler
         /// </summary>
         public (int ErrCode, string ErrText) Open(string sCom)
         {
-            int nErrCode = TError.Otro;
+            int nErrCode = TError.Exito;
             string sErrText = "";
             try
             {
@@ -694,7 +694,7 @@ namespace GarnoVio.Spooler
                                                     // and stops the item loop.
                                                     if (Resp != CError.FXC_COMANDO_EXEC_OK)
                                                     {
-                                                        Resp = TPnp.PFCancelaDoc("F", "");
+                                                        TPnp.PFCancelaDoc("F", "");
                                                         SalGen(TPnp.Otro, "Imprimiendo el renglon del documento " + oFact.TipoFac + " " + oFact.NumeroD + " articulo " + caItem.CodItem + ".", out nErrCode, out sErrText);
                                                         break;
                                                     }
