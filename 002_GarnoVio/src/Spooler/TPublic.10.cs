@@ -51,6 +51,10 @@ namespace GarnoVio.Spooler
                   prvTransformarErrorHttpStatus(loAPI.Error, loAPI.Mensaje, loAPI.StatusCode, loAPI.Leer_Traza(), ref oRetornar);
                 }
               break;
+
+              default:
+                oRetornar.InternalServerError(GarnoVio.SimplitPOS.Error.TError.AA000001_FABRICANTE_IMPRESORA_INCORRECTO.TValue(), GarnoVio.SimplitPOS.Error.TError.AA000001_FABRICANTE_IMPRESORA_INCORRECTO.TMessage(), GarnoVio.Package.TTypeError.Log, "");
+              break;
             }
           break;
 
@@ -58,6 +62,10 @@ namespace GarnoVio.Spooler
             oRetornar.StatusCode = System.Net.HttpStatusCode.InternalServerError;
             oRetornar.Error = GarnoVio.SimplitPOS.Error.TError.AA000001_FABRICANTE_IMPRESORA_INCORRECTO.TValue();
             oRetornar.Mensaje = GarnoVio.SimplitPOS.Error.TError.AA000001_FABRICANTE_IMPRESORA_INCORRECTO.TMessage();
+            break;
+
+          default:
+            oRetornar.InternalServerError(GarnoVio.SimplitPOS.Error.TError.AA000001_FABRICANTE_IMPRESORA_INCORRECTO.TValue(), GarnoVio.SimplitPOS.Error.TError.AA000001_FABRICANTE_IMPRESORA_INCORRECTO.TMessage(), GarnoVio.Package.TTypeError.Log, "");
             break;
         }
     }
