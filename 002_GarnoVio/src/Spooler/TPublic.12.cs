@@ -656,9 +656,8 @@ namespace GarnoVio.Spooler
                 }
             }
             else {
-                // Error stays 0 on timeout, so callers that check only Error see success; the
-                // timeout shows only through StatusCode and Mensaje.
-                Tinfo.Error = 0;
+                // On timeout Error carries the RequestTimeout code, matching StatusCode and Mensaje.
+                Tinfo.Error = (int)System.Net.HttpStatusCode.RequestTimeout;
                 Tinfo.Mensaje = "Se ha ejecutado un timeOut en la Imprecion, por favor valide su Impresora y vuelva a Intentarlo";
                 Tinfo.StatusCode = System.Net.HttpStatusCode.RequestTimeout;
             }
