@@ -82,8 +82,8 @@ namespace GarnoVio.Spooler
                     // queue head below.
                     var oR = THelperApp.TUpdateJsonHomogTrace(sNewKey, objP);
                     var oR_2 = THelperApp.TUpdateJsonHomog(sKey, objP);
-                    // Queue insertion happens before the status update and the wait loop, so the
-                    // sale already holds its place even if the status update fails.
+                    // Queue insertion happens before the status update and the wait loop; a failed
+                    // status update takes the sale out of the queue again.
                     var oR_3 = THelperApp.TInsertQueueIF(sKey);
 
                     if (!bIsOffline)
@@ -93,6 +93,11 @@ namespace GarnoVio.Spooler
                         {
                             nEstatus = 0;
                             objR.OK();
+                        }
+                        else
+                        {
+                            objR.InternalServerError("No se pudo actualizar el Estado del Documento en el SAINT", TTypeError.TBusiness, "");
+                            oR_3 = THelperApp.TDeleteSaleQueueIF(sKey);
                         }
                     }
                     #endregion
@@ -109,7 +114,7 @@ namespace GarnoVio.Spooler
                         int nIntento = 0;
                         // Wait up to nCont (100) rounds, one second apart, for this sale to reach
                         // the head of the fiscal queue: about 100 seconds before giving up with
-                        // objR still OK and nothing printed past this loop's outcome.
+                        // an error, the sale removed from the queue and nothing printed.
                         while (nIntento < nCont)
                         {
                             objR.OK();
@@ -154,6 +159,11 @@ namespace GarnoVio.Spooler
                                 // again after a second.
                                 nIntento += 1;
                                 System.Threading.Thread.Sleep(1000);
+                                if (nIntento >= nCont)
+                                {
+                                    objR.InternalServerError("Tiempo de espera agotado en la Cola de Envio", TTypeError.TBusiness, "");
+                                    oR_3 = THelperApp.TDeleteSaleQueueIF(sKey);
+                                }
                             }
                         }
 
