@@ -296,8 +296,10 @@ namespace GarnoVio.Spooler
                     retorno.InternalServerError<string>(base.Mensaje);
                 }
             }
-            catch (Exception)
-            { }
+            catch (Exception ex)
+            {
+                retorno.InternalServerError<string>(ex.Message);
+            }
 
             return retorno;
         }
