@@ -43,6 +43,7 @@ namespace GarnoVio.Spooler
                     return (tIError, tErrorDescription);
                 }
 
+                TSet((int)EErrors.iExitoso, "");
                 if (TRigazsa.IsOpen_Rigazsa == false)
                 {
                     // The port is passed as its number only: "com3" becomes "3".
@@ -377,6 +378,7 @@ namespace GarnoVio.Spooler
                         string tEstado = tArray[0];
                         if (tEstado == "K")
                         {
+                            TSet((int)EErrors.iExitoso, "");
                             tTicketFiscal = tArray[1];
                             tConsecutivoFiscal = tArray[2];
                         }
@@ -455,6 +457,7 @@ namespace GarnoVio.Spooler
                     string tEstado = tArray[0];
                     if (tEstado == "K")
                     {
+                        TSet((int)EErrors.iExitoso, "");
                         switch (sType)
                         {
                             case "T":
@@ -732,9 +735,9 @@ namespace GarnoVio.Spooler
                                             {
                                                 // The result is reset for each configured option, so
                                                 // only the reply for the last option in the list is
-                                                // checked below. When a row fails that check, its
-                                                // item line is not printed and the loop moves on to
-                                                // the next item.
+                                                // checked below. When a row fails that check, the
+                                                // document is cancelled and no further items are
+                                                // printed.
                                                 sResultado = "K";
                                                 switch (oImp.id)
                                                 {
@@ -775,6 +778,9 @@ namespace GarnoVio.Spooler
                                             if (sResultado != "K")
                                             {
                                                 TSet((int)EErrors.iErrorAplicacion, $"Error imprimiendo renglon");
+                                                //Cancelo el Documento fiscal si quedo abierto
+                                                TRigazsa.PFCancelaDoc(TRigazsa.TLetras, "R");
+                                                break;
                                             }
                                             else
                                             {
