@@ -446,8 +446,8 @@ namespace GarnoVio.Spooler
 		{
 			string msgtxt = "Envio: " + sBuffer + " | Comando: " + pmComando + " | TipoCampo: " + pmTipoCampo + " | TamMin: " + pmTamMin + " | TamMax: " + pmTamMax + "\n";
 			byte[] lBuffer;
-			// Only values longer than three characters are sent. Shorter ones such as "0", "-1" or
-			// "|" are replaced by an empty 512-byte buffer, which also gives the terminal room to
+			// Values longer than three characters are sent as they are. Shorter ones such as "0",
+			// "-1" or "|" are copied into a 512-byte buffer, which also gives the terminal room to
 			// write its reply.
 			if (sBuffer.Length > 3)
 			{
@@ -456,6 +456,8 @@ namespace GarnoVio.Spooler
 			else
 			{
 				lBuffer = new byte[512];
+				var lValor = FGetBArray(sBuffer);
+				Array.Copy(lValor, lBuffer, lValor.Length);
 			}
 
 			int lR = THelperSitef.ContinuaFuncaoSiTefInterativo(ref pmComando, ref pmTipoCampo, ref pmTamMin, ref pmTamMax, lBuffer, lBuffer.Length, 0);
@@ -786,9 +788,9 @@ namespace GarnoVio.Spooler
 						}
 					}
 				}
-				// The status object is rebuilt from STReturn only when no success was recorded in
+				// The status object is rebuilt from STReturn only when no error was recorded in
 				// it.
-				if (_R.Error != (int)ESitefSTReturn.ESITEF_OK)
+				if (_R.Error == (int)ESitefSTReturn.ESITEF_OK)
 				{
 					_R = CalcularSTReturn();
 				}
@@ -848,8 +850,8 @@ namespace GarnoVio.Spooler
 						{
 							lR = ContinuaFuncaoSiTef(sBuffer, lR.nRetorno, lR.pmStep, lR.pmTamMin, lR.pmTamMax);
 						}
-						// A confirmation prompt gets "-1". ContinuaFuncaoSiTef sends it as an
-						// empty buffer because it is under four characters.
+						// A confirmation prompt gets "-1". ContinuaFuncaoSiTef copies it into a
+						// 512-byte buffer because it is under four characters.
 						if (lR.nRetorno == (int)ESitefSTReturn.ESITEF_REQ_DATA_FROM_USER && lR.pmStep == (int)ESitefSTReturn.ESITEF_REQ_CONFIRM)
 						{
 							lR = ContinuaFuncaoSiTef("-1", lR.nRetorno, lR.pmStep, lR.pmTamMin, lR.pmTamMax);
@@ -1090,7 +1092,10 @@ namespace GarnoVio.Spooler
 						}
 					}
 				}
-				_R = CalcularSTReturn();
+				if (STReturn != (int)ESitefSTReturn.ESITEF_REQ_CONFIRM)
+				{
+					_R = CalcularSTReturn();
+				}
 			}
 			catch (Exception eEx)
 			{
@@ -1263,9 +1268,10 @@ namespace GarnoVio.Spooler
 					iLinea++;
 				}
 			});
-			// The lines before the marker are dropped, and the fixed offsets below are then added
-			// to iInicio again on the shortened array.
+			// The lines before the marker are dropped, so the fixed offsets below are counted from
+			// the start of the shortened array.
 			ArrayTicket = ArrayTicket.TSkip(iInicio).TToArray();
+			iInicio = 0;
 
 			try
 			{
@@ -1332,6 +1338,7 @@ namespace GarnoVio.Spooler
 				}
 			});
 			ArrayTicket = ArrayTicket.TSkip(iInicio).TToArray();
+			iInicio = 0;
 
 			try
 			{
