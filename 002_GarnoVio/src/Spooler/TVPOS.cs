@@ -400,7 +400,7 @@ namespace GarnoVio.Spooler
                             // A failure while recording or forwarding is turned back into success
                             // with an empty message. The sale itself has already gone through at
                             // the terminal, so it is not reported as failed.
-                            if (!IsOK)
+                            if (!IsOK && !THelperValidate.TIsNull(TVPOS_Response))
                                 OK("");
                             else if (!THelperValidate.TIsNull(TVPOS_Response))
                             {
@@ -1219,7 +1219,7 @@ namespace GarnoVio.Spooler
 
                             // A failure while recording or forwarding is reported as success with
                             // an empty message, just as for sales.
-                            if (!IsOK)
+                            if (!IsOK && !THelperValidate.TIsNull(TVPOS_Response))
                                 OK("");
                             else if (!THelperValidate.TIsNull(TVPOS_Response))
                             {
