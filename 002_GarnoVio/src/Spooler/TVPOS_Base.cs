@@ -218,8 +218,11 @@ using GarnoVio.SimplitPOS.Model;
 					return;
 				}
 				// A voucher is read only when the call succeeded, a response was parsed and it
-				// names a voucher file; otherwise IsVoucher, TVPOS_Voucher and TVPOS_ArrayTicket
-				// are left untouched from earlier calls.
+				// names a voucher file; after a successful call IsVoucher, TVPOS_Voucher and
+				// TVPOS_ArrayTicket are cleared first so earlier receipts do not carry over.
+				IsVoucher = false;
+				TVPOS_Voucher = null;
+				TVPOS_ArrayTicket = null;
 				if (!TIsNull(TVPOS_Response))
 				{
 					if (!TIsNullOrEmpty(TVPOS_Response!.nombreVoucher))
@@ -232,7 +235,7 @@ using GarnoVio.SimplitPOS.Model;
 						{
 							IsVoucher = true;
 							// The receipt text is split into lines for printing; IsVoucher is set
-							// true only when the file had content and is never reset here.
+							// true only when the file had content.
 							TVPOS_ArrayTicket = THelper.TSplitEnter(TVPOS_Voucher)!;
 						}
 					}
