@@ -94,6 +94,10 @@ namespace MerchantPOS.Comunicacion
                 {
                     __codRsp = "04";
                 }
+                catch (System.IO.IOException)
+                {
+                    __codRsp = "04";
+                }
             } else
             {
                	// With the port already open, "05" is returned when the controller reports a
@@ -101,8 +105,8 @@ namespace MerchantPOS.Comunicacion
                	if (!control.MismoPuerto) return "05";
                	return "00";
             }
-            // Codes: "00" opened, "03" access denied (port held elsewhere), "04" invalid port name
-            // or settings.
+            // Codes: "00" opened, "03" access denied (port held elsewhere), "04" invalid or
+            // unavailable port, or invalid settings.
             return __codRsp;
         }
 
