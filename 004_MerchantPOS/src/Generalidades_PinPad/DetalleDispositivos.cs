@@ -209,8 +209,8 @@ namespace MerchantPOS.Generalidades_PinPad
             // not the configured ones.
             Principal.financiero = false;
             Principal.DetallesPuertoUniversal(infoUSB.ObtenerInfoUSB(), ref detalles, ref idPuerto);
-            // With no port found nothing is sent and the previous respuesta of this instance is
-            // returned unchanged.
+            // With no port found nothing is sent and an empty respuesta is returned.
+            respuesta = string.Empty;
             if (!idPuerto.Equals(string.Empty))
             {
                 puerto = Principal.seteo(idPuerto);
