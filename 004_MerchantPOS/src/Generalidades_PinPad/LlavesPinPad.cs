@@ -165,10 +165,11 @@ namespace MerchantPOS.Generalidades_PinPad
                         if (respuesta.Equals("00"))
                         {
                             // For each AID of the card scheme, the inner loop repeats until a "00"
-                            // reply or until i passes 3; i is shared with the outer retry count.
+                            // reply or until its own count passes 3.
                             foreach (string elemento in esquema.ciclos)
                             {
                                 bool continuar = false;
+                                int intentos = 0;
                                 while (true)
                                 {
                                     Thread.Sleep(75);
@@ -211,11 +212,11 @@ namespace MerchantPOS.Generalidades_PinPad
                                         continuar = true;
                                         break;
                                     }
-                                    else if (i >= 3)
+                                    else if (intentos >= 3)
                                     {
                                         break;
                                     }
-                                    i++;
+                                    intentos++;
                                 }
                                 if (!continuar)
                                 {
