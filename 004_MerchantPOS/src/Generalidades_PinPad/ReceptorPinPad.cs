@@ -20,8 +20,8 @@ namespace MerchantPOS.Generalidades_PinPad
         {
             __tagemv = new TagEMV();
             __banda = new Track();
-            // Starts at three characters of message id; IdMensaje changes it to 2 or 0, and the
-            // new value stays for later calls on this instance.
+            // Starts at three characters of message id; IdMensaje sets it back to three on each
+            // call and may then change it to 2 or 0 for that frame.
             CaracteresPorLeer = 3;
             terminal = __terminal;
         }
@@ -48,6 +48,7 @@ namespace MerchantPOS.Generalidades_PinPad
         internal string IdMensaje(ref string __traza)
         {
             char cod = ' ';
+            CaracteresPorLeer = 3;
             string variable = __traza;
             // Frames of four characters or fewer have no id; CaracteresPorLeer becomes 0 and only
             // the code character is returned.
