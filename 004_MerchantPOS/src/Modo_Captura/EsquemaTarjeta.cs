@@ -54,10 +54,10 @@ namespace MerchantPOS.Modo_Captura
                      new EsquemaTarjeta {Identificador = "A0000001523010", Producto = "DINERS CLUB", Tipo = "CREDITO"}
                  };
 
-            // The match is reversed: it asks whether a table id contains the id read from the
-            // card, so a short or partial id matches the first row holding it as a substring. An
-            // empty id matches the first row, VISA, and a null id throws.
-            EsquemaTarjeta res = lista.Find(r => r.Identificador.Contains(idAplicacion));
+            // A row matches when its id contains the given id (a RID from the key load) or the id
+            // read from the card begins with it (an extended id). An empty id matches no row, and
+            // a null id throws.
+            EsquemaTarjeta res = lista.Find(r => idAplicacion != "" && (r.Identificador.Contains(idAplicacion) || idAplicacion.StartsWith(r.Identificador)));
 
             // ciclos keeps every table id that contains the read id, in table order. With
             // "A0000000031010" it holds the five VISA ids that begin with it.
@@ -149,7 +149,7 @@ namespace MerchantPOS.Modo_Captura
                     new EsquemaTarjeta {Producto = "MASTERCARD", VersionApl = "0002", Tdenial = "0400000000", Tonline = "FC5080A000", Tdefault = "FC50ACF800"},
                     new EsquemaTarjeta {Producto = "MAESTRO", VersionApl = "0002", Tdenial = "0400000000", Tonline = "FC50ACF800", Tdefault = "FC50ACA000"},
                     new EsquemaTarjeta {Producto = "AMEX", VersionApl = "0001", Tdenial = "0100000000", Tonline = "D84000F800", Tdefault = "D84000A800"},
-                    new EsquemaTarjeta {Producto = "BARICOMPRAS", VersionApl = "0001", Tdenial = "0100000000", Tonline = "D84000F800", Tdefault = "D84000A800"},
+                    new EsquemaTarjeta {Producto = "BANRICOMPRAS", VersionApl = "0001", Tdenial = "0100000000", Tonline = "D84000F800", Tdefault = "D84000A800"},
                     new EsquemaTarjeta {Producto = "MIRC", VersionApl = "0001", Tdenial = "0100000000", Tonline = "D84000F800", Tdefault = "D84000A800"},
                     new EsquemaTarjeta {Producto = "MIRD", VersionApl = "0001", Tdenial = "0100000000", Tonline = "D84000F800", Tdefault = "D84000A800"},
                     new EsquemaTarjeta {Producto = "INTERAC", VersionApl = "0001", Tdenial = "0100000000", Tonline = "D84000F800", Tdefault = "D84000A800"},
