@@ -240,9 +240,9 @@ namespace MerchantPOS.POS
                 }
                 else
                 {
-                    // Non-numeric device codes such as "C1" make Convert.ToInt16 throw, and this
-                    // method has no catch.
-                    Resultado.CodigoRespuesta = Convert.ToInt16(codigoRespuesta);
+                    // Non-numeric device codes such as "C1" are reported as code 99.
+                    short codigoDispositivo;
+                    Resultado.CodigoRespuesta = short.TryParse(codigoRespuesta, out codigoDispositivo) ? codigoDispositivo : (short)99;
                     Resultado.Mensaje = ExcepcioninterfazRespuesta.Genericos(Resultado.CodigoRespuesta);
                     return Resultado;
                 }
@@ -428,10 +428,9 @@ namespace MerchantPOS.POS
                         }
 
                         ValidarEjecucionPOS = true;
-                        // The success flag is set false even when the device returns "00". Because
-                        // of that the check below always returns right after the first successful
-                        // read, so the request block is never reached.
-                        respuesta.Exito = false;
+                        // The success flag is set so the request block below runs after a
+                        // successful read.
+                        respuesta.Exito = true;
 
                         break;
 
@@ -453,6 +452,7 @@ namespace MerchantPOS.POS
 
                             Intentos++;
                             System.Threading.Thread.Sleep(5000);
+                            continue;
                         }
                         else
                         {
@@ -679,6 +679,7 @@ namespace MerchantPOS.POS
 
                             Intentos++;
                             System.Threading.Thread.Sleep(5000);
+                            continue;
                         }
                         else
                         {
