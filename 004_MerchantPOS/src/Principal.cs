@@ -149,7 +149,7 @@ namespace MerchantPOS
                 DetalleDispositivos.CierreSesion(puerto, comunicacion);
 
                 // A "*" prefix on the operation chains a follow-up. Key loading runs only when the
-                // Solicitud_CargaPk setting is on. Without key loading the loop repeats with the
+                // Solicitud_CargaPk setting is on. Without key loading the loop ends with the
                 // stored operation.
                 if (resultado.Equals("00") && !financiero)
                 {
@@ -163,7 +163,7 @@ namespace MerchantPOS
                         resultado = LlavesPinPad.CargaActualizacionLlaves(__operacion.Remove(0, 1));
                         break;
                     }
-                    continue;
+                    break;
                 }
 
                 // The leading "*" is stripped and the loop repeats to run the chained operation.
