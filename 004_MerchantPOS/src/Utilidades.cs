@@ -83,7 +83,7 @@ namespace MerchantPOS
             string Nuevacadena = string.Empty;
             foreach (char item in CadenaChar)
             {
-                Nuevacadena += Convert.ToString(Convert.ToInt32(item), 16);
+                Nuevacadena += Convert.ToString(Convert.ToInt32(item), 16).PadLeft(2, '0');
             }
             return Nuevacadena;
         }
