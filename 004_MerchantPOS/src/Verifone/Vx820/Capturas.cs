@@ -153,10 +153,9 @@ namespace MerchantPOS.Verifone.Vx820
         public ConstruirMensajeVerifone(MensajeISO __iso)
         {
             MontoT = Utilidades.StringToHexa(__iso.DE004);
-            // With no DE054 the additional amount is hex of twelve zeros. Otherwise the left
-            // padding to 12 is applied after the hex conversion, so it pads the hex string and not
-            // the amount digits.
-            MontoA = (__iso.DE054 == null) ? Utilidades.StringToHexa("0".PadLeft(12, '0')): Utilidades.StringToHexa(__iso.DE054).PadLeft(12, '0');                           
+            // With no DE054 the additional amount is hex of twelve zeros. Otherwise the amount
+            // digits are left-padded to 12 before the hex conversion.
+            MontoA = (__iso.DE054 == null) ? Utilidades.StringToHexa("0".PadLeft(12, '0')): Utilidades.StringToHexa(__iso.DE054.PadLeft(12, '0'));                           
             // Runs through the texto setter, so mensaje2 receives the formatted decimal amount and
             // not the raw cents.
             texto = __iso.DE004.PadLeft(12, '0');
@@ -632,6 +631,7 @@ namespace MerchantPOS.Verifone.Vx820
                     // stripe. A PIN is considered requested only when the extra code is "E1A".
                     __datosVpos.DE022 = "051";
                     this.codigoOperacion = OperacionChip(__codigoAdicional.Equals("E1A"), ref __tagEMV, ref __datosVpos, ref __trazaToMercury, ref __codigoAdicional);
+                    return this.codigoOperacion;
                 }
                 else
                 {
@@ -639,8 +639,8 @@ namespace MerchantPOS.Verifone.Vx820
                     this.codigoOperacion = OperacionBanda(false, __banda, ref __datosVpos, ref __trazaToMercury, ref __codigoAdicional);
                 }
             }
-            // The code is mapped again here. A value OperacionChip already formatted is therefore
-            // passed through Formateo a second time.
+            // The code is mapped here. The chip path returns above, because OperacionChip already
+            // formats its value.
             return this.Formateo(this.codigoOperacion);
         }
 
