@@ -178,7 +178,7 @@ namespace GarnoVio.Package {
                 // The text form of a boxed value comes from its own ToString, so how decimals are
                 // written can depend on the current culture.
                 dbRes = nNum.ToString().TToDoubleOrDefault(0);
-                dbNum = nPorc.ToString().TToDoubleOrDefault(0);
+                dbNum = nPorc == null ? 0 : nPorc.ToString().TToDoubleOrDefault(0);
                 // The percentage is applied only when both parsed values are above zero. Otherwise
                 // the parsed nNum comes back unchanged: 200 with nPorc 0 returns 200, and -50 with
                 // nPorc 10 returns -50, not 0 or -5.
