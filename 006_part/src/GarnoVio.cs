@@ -227,6 +227,16 @@ public class GarnoVio
                             {
                                 if (sFields.Length > 0)
                                 {
+                                    // Column names of the trigger table, read by position from INSERTED.
+                                    String[] sNombres;
+                                    using (SqlCommand oCols = new SqlCommand("SELECT * FROM INSERTED", conn))
+                                    using (SqlDataReader oRCols = oCols.ExecuteReader(CommandBehavior.SchemaOnly))
+                                    {
+                                        sNombres = new String[oRCols.FieldCount];
+                                        for (Int32 i = 0; i < oRCols.FieldCount; i++)
+                                            sNombres[i] = oRCols.GetName(i);
+                                    }
+
                                     // This reader is not disposed here; it is left for the
                                     // connection dispose to close.
                                     IDataReader oIDr = oSql.ExecuteReader();
@@ -236,7 +246,7 @@ public class GarnoVio
                                     // Recorremos todas las columnas modificadas del TRG
                                     for (Int32 w = 0; w < oTipoTRG.ColumnCount; w++)
                                     {
-                                        OnTrace("Campo: " + oIDr.GetName(w));
+                                        OnTrace("Campo: " + sNombres[w]);
                                         OnTrace("Update: " + oTipoTRG.IsUpdatedColumn(w).ToString());
 
                                         // A match only counts when the trigger marks that same
@@ -244,7 +254,7 @@ public class GarnoVio
                                         foreach (String mCampo in sFields)
                                         {
                                             // El campo que se va comparar
-                                            if (mCampo == oIDr.GetName(w))
+                                            if (mCampo == sNombres[w])
                                             {
                                                 // Si se actualiza
                                                 if (oTipoTRG.IsUpdatedColumn(w))
