@@ -464,6 +464,7 @@ namespace App.Data
                 {
                     request = (HttpWebRequest)HttpWebRequest.Create(Url);
                     request.ContentType = EnumExtensions.GetDescription(Format) + StringResources.ReadString(20687);
+                    request.Timeout = Timeout;
                     request.UserAgent = StringResources.ReadString(20716);
 
                     if (!(string.IsNullOrEmpty(AuthorizationHeader)))
