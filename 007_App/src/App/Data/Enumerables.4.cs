@@ -58,7 +58,7 @@ namespace App.Data
                     while (this.enumerator.MoveNext())
                     {
                         bool flag4 = this.predicate(this.enumerator.Current);
-                        if (!flag4)
+                        if (flag4)
                         {
                             this.current = this.enumerator.Current;
                             this.state = PayloadReader.ReadInt(8174);
@@ -355,7 +355,6 @@ namespace App.Data
                             this.state = PayloadReader.ReadInt(8298);
                             return PayloadReader.ReadInt(8302) != 0;
                         }
-                        this.index += PayloadReader.ReadInt(8310);
                     }
                     this.ReleaseEnumerator();
                     this.enumerator = null;
