@@ -687,6 +687,7 @@ namespace App.Data
                         // failure message.
                         text = httpWebResponse.StatusDescription.ToString().ToUpper();
                         statusCode = httpWebResponse.StatusCode;
+                        httpWebResponse.Close();
                         // Only the two status codes read here count as delivered. Any other code
                         // that GetResponse returns without throwing is reported as a failure,
                         // together with its description.
