@@ -14,6 +14,7 @@ namespace App.Data
         {
             // Rounds to two places by formatting and parsing back in the current culture, so the
             // separator round-trips, e.g. 1.234 becomes 1.23.
+            if (!val.HasValue) return null;
             return decimal.Parse(String.Format("{0:0.00}", val));
         }
 
@@ -35,6 +36,7 @@ namespace App.Data
 
         public static double? ApplyToDouble(this double? val)
         {
+            if (!val.HasValue) return null;
             return double.Parse(String.Format("{0:0.00}", val));
         }
 
@@ -136,8 +138,10 @@ namespace App.Data
         public static string TakeRightTrimmed(this string str)
         {
             if (string.IsNullOrEmpty(str)) return "";
-            // The start comes from the trimmed length, but the text cut is untrimmed.
-            return str.Substring(str.Trim().Length - PayloadReader.ReadInt(4410), PayloadReader.ReadInt(4414));
+            // The start comes from the trimmed length, and the text cut is the trimmed text.
+            var trimmed = str.Trim();
+            if (trimmed.Length == 0) return "";
+            return trimmed.Substring(trimmed.Length - PayloadReader.ReadInt(4410), PayloadReader.ReadInt(4414));
         }
 
         public static string PadToLength(this string sourceString, string paddingChar, int totalNoChars, bool insertPading = false)
