@@ -46,9 +46,29 @@ namespace App.Data
             parts[PayloadReader.ReadInt(6346)] = AppPaths.GetApplicationName(PayloadReader.ReadInt(6350) != 0);
             string sessionName = string.Concat(parts);
             // The template is joined from several resource pieces, and each placeholder is then
-            // swapped for its value in a fixed order: server, user, password, database, then
-            // session name.
-            return (StringResources.ReadString(22051) + StringResources.ReadString(22096) + StringResources.ReadString(22137) + StringResources.ReadString(22190) + StringResources.ReadString(22225) + StringResources.ReadString(22258) + StringResources.ReadString(22307) + StringResources.ReadString(22352)).Replace(StringResources.ReadString(22381), server).Replace(StringResources.ReadString(22400), user).Replace(StringResources.ReadString(22407), password).Replace(StringResources.ReadString(22424), database).Replace(StringResources.ReadString(22437), sessionName);
+            // swapped for a marker in a fixed order: server, user, password, database, then
+            // session name. Each marker is then replaced by its value through the builder.
+            string[] markers = new string[5];
+            for (int i = 0; i < markers.Length; i++)
+            {
+                markers[i] = Guid.NewGuid().ToString("N");
+            }
+            string[] values = new string[] { server, user, password, database, sessionName };
+            SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder((StringResources.ReadString(22051) + StringResources.ReadString(22096) + StringResources.ReadString(22137) + StringResources.ReadString(22190) + StringResources.ReadString(22225) + StringResources.ReadString(22258) + StringResources.ReadString(22307) + StringResources.ReadString(22352)).Replace(StringResources.ReadString(22381), markers[0]).Replace(StringResources.ReadString(22400), markers[1]).Replace(StringResources.ReadString(22407), markers[2]).Replace(StringResources.ReadString(22424), markers[3]).Replace(StringResources.ReadString(22437), markers[4]));
+            foreach (string key in builder.Keys.Cast<string>().ToList())
+            {
+                string value = Convert.ToString(builder[key]);
+                if (value == null || !markers.Any(m => value.Contains(m)))
+                {
+                    continue;
+                }
+                for (int i = 0; i < markers.Length; i++)
+                {
+                    value = value.Replace(markers[i], values[i]);
+                }
+                builder[key] = value;
+            }
+            return builder.ConnectionString;
         }
         /// <summary>
         /// Copies a list of class instances into tableName. When columns is null, the bulk copy
