@@ -1,4 +1,5 @@
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using System.Xml;
 
 namespace App.Data
@@ -95,7 +96,7 @@ namespace App.Data
                 {
                     return null;
                 }
-                return JsonConvert.DeserializeObject<System.Collections.Generic.List<T>>(strXml.XmlToJson());
+                return ListFromJson<T>(strXml.XmlToJson());
             }
         }
 
@@ -110,8 +111,38 @@ namespace App.Data
                 {
                     return null;
                 }
-                return JsonConvert.DeserializeObject<System.Collections.Generic.List<T>>(strJson.XmlToJson());
+                return ListFromJson<T>(strJson.XmlToJson());
             }
+        }
+
+        /// <summary>
+        /// Reads the items under the root element of the root-wrapped JSON from XmlToJson.
+        /// A single child element gives a one-item list.
+        /// </summary>
+        private static System.Collections.Generic.List<T> ListFromJson<T>(string json) where T : class
+        {
+            JToken node = null;
+            foreach (var p in JObject.Parse(json).Properties())
+            {
+                if (!p.Name.StartsWith("?"))
+                {
+                    node = p.Value;
+                }
+            }
+            if (node is JObject wrapper && wrapper.Count == 1)
+            {
+                node = wrapper.First.First;
+            }
+            if (node is JArray array)
+            {
+                return array.ToObject<System.Collections.Generic.List<T>>();
+            }
+            var list = new System.Collections.Generic.List<T>();
+            if (node != null && node.Type != JTokenType.Null)
+            {
+                list.Add(node.ToObject<T>());
+            }
+            return list;
         }
 
         /// <summary>
