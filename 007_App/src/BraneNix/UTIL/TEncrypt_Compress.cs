@@ -24,14 +24,15 @@ namespace BraneNix.UTIL
 
         public TEncrypt_Compress(string val, bool bIs_Val_EnCrypt = true, bool bIs_Val_ComPress = true)
         {
-            if (bIs_Val_ComPress)
-            {
-                this.Text = Decompress(val);
-            }
             if (bIs_Val_EnCrypt)
             {
-                this.Text = DecryptToken(val);
+                val = DecryptToken(val);
             }
+            if (bIs_Val_ComPress)
+            {
+                val = Decompress(val);
+            }
+            this.Text = val;
         }
 
         #endregion
