@@ -35,6 +35,8 @@ namespace GarnoVio.Package
         public object MarshalNativeToManaged(IntPtr pNativeData)
         {
             string strRetVal = "";
+            if (pNativeData == IntPtr.Zero)
+                return null;
             // Byte count is the length of the ANSI decode up to the first null, so the terminator
             // is not copied.
             int iLen = Marshal.PtrToStringAnsi(pNativeData).Length;
