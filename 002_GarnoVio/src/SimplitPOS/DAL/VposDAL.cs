@@ -62,8 +62,8 @@ namespace GarnoVio.SimplitPOS.DAL
                     // The station id is placed inside the SQL text, so its single quotes are
                     // doubled first.
                     sQuery = sQuery.Replace("#sationid#", EscaparComillas(sationId));
-                    sQuery = sQuery.Replace("#fechahasta#", sFechaDesde);
-                    sQuery = sQuery.Replace("#fechadesde#", sFechaHasta);
+                    sQuery = sQuery.Replace("#fechahasta#", sFechaHasta);
+                    sQuery = sQuery.Replace("#fechadesde#", sFechaDesde);
                     // The base class records the status, error and message of this call. The lines
                     // that follow read that state.
                     List<TVPOS_ResponseTran> lst = Get_List_SqlServer<TVPOS_ResponseTran>(sConex, sQuery, true, false);
@@ -178,6 +178,7 @@ namespace GarnoVio.SimplitPOS.DAL
                             // The id is quote-escaped before it replaces its placeholder in the
                             // update script.
                             Tran_Exec_SqlServer(sConex, VposQuery.TranUpdateEstatusAnullment.Replace("#idtransaccionpos#", EscaparComillas(idTable.ToString())), true);
+                            oInfo.Set_Notif_Error_Message(StatusCode, Error, Mensaje);
                         }
                         catch (Exception)
                         {
