@@ -86,7 +86,7 @@ namespace CalvoTia.Tests
         [InlineData("POST", "/api/Pin", 500, "ajax_alert_error_pin")]
         [InlineData("POST", "/api/Fav", 500, "There has been an error")]
         [InlineData("GET", "/api/configuser/user/ana", 500, "There has been an error")]
-        [InlineData("GET", "/api/Test", 200, "Error conectando a la base de datos")]
+        [InlineData("GET", "/api/Test", 200, "\"code\":2")]
         [InlineData("GET", "/api/DrugStore/order", 500, "Fail process consult DrugStore products.")]
         [InlineData("PUT", "/api/Permisson", 500, "Error while updating", "[{\"codParam\":\"P1\",\"module\":1,\"param\":2,\"permDet\":[]}]")]
         [InlineData("PUT", "/api/Permisson/M1", 500, "Error while updating", "{\"data\":[{\"id\":\"1\",\"key\":[]}]}")]
