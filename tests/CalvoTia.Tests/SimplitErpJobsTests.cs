@@ -64,6 +64,7 @@ namespace CalvoTia.Tests
 
         [Theory]
         [InlineData("GET", "/api/Storage", 500, "Cadena de conexion invalida")]
+        [InlineData("GET", "/api/Storage/Detail/01", 500, "Cadena de conexion invalida")]
         [InlineData("GET", "/api/Item", 500, "Cadena de conexion invalida")]
         [InlineData("GET", "/api/Seller", 500, "Cadena de conexion invalida")]
         [InlineData("GET", "/api/Lot/01", 500, "Cadena de conexion invalida")]
