@@ -134,6 +134,30 @@ namespace CalvoTia.Tests
         }
 
         [Fact]
+        public async Task VposDocuments_AreReadFromSevenDaysAgoUpToNow()
+        {
+            SimplitErpJobsTests.ConfigureServer(SimplitErpJobsTests.Pipe);
+            var sql = new List<string>();
+            THelper.TrazaSQL = true;
+            try
+            {
+                using (var dal = new VposDAL())
+                {
+                    dal.EventTraza += m => { if (m.StartsWith("SQL ")) sql.Add(m); };
+                    await dal.GetFacts(SimplitErpJobsTests.Key, "01");
+                }
+            }
+            finally
+            {
+                THelper.TrazaSQL = false;
+            }
+
+            var query = Assert.Single(sql);
+            Assert.Contains("FechaReg >= '" + DateTime.Now.AddDays(-7).ToString("yyyy-MM-dd "), query);
+            Assert.Contains("DATEADD(DAY, 1, '" + DateTime.Now.ToString("yyyy-MM-dd "), query);
+        }
+
+        [Fact]
         public void SitefReceiptNumber_IsTheCorrelativeAndStationFilledToTwentyDigits()
         {
             using (var dal = new SitefDAL())
