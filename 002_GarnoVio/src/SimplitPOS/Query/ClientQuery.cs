@@ -63,7 +63,7 @@ namespace GarnoVio.SimplitPOS.Query
                                             WHERE EFFECTIVE_DATE<=GETDATE() AND 
                                             EXPIRE_DATE>=GETDATE() AND 
                                             DISC_RATE>0 AND COMPANY_ID={0} 
-                                            AND ('{1}' IS NULL OR RTRIM(LTRIM(file_id)) = '' OR ( file_id LIKE RTRIM(LTRIM('{1}'))+'%'))
+                                            AND ('{1}' IS NULL OR RTRIM(LTRIM('{1}')) = '' OR ( file_id LIKE RTRIM(LTRIM('{1}'))+'%'))
                                             AND ('{2}' IS NULL OR RTRIM(LTRIM('{2}')) = '' OR ( client_id = RTRIM(LTRIM('{2}'))))
                                             ORDER BY disc_rate desc";
 
