@@ -133,6 +133,21 @@ namespace CalvoTia.Tests
             Assert.Contains("FechaReg >= '2026-01-01'", report);
         }
 
+        /// <summary>The base controller's list answer, as api/Sitef/FactTran gives it.</summary>
+        private class ListController : global::GarnoVio.SimplitPOS.Util.BaseGeneric_Controller
+        {
+            public Microsoft.AspNetCore.Mvc.IActionResult Answer(TListGeneric_DTO<TInfoEstatus_DTO, global::GarnoVio.PerPelvavexPos.Model.Report> list) => ReturnHttp(list);
+        }
+
+        [Fact]
+        public void ListAnswer_ASuccessfulReadSendsItsRows()
+        {
+            var list = new TListGeneric_DTO<TInfoEstatus_DTO, global::GarnoVio.PerPelvavexPos.Model.Report>();
+            list.Data.Add(new global::GarnoVio.PerPelvavexPos.Model.Report());
+            var ok = Assert.IsType<Microsoft.AspNetCore.Mvc.OkObjectResult>(new ListController().Answer(list));
+            Assert.Same(list.Data, ok.Value);
+        }
+
         [Fact]
         public async Task VposDocuments_AreReadFromSevenDaysAgoUpToNow()
         {
