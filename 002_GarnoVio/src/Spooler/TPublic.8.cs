@@ -361,8 +361,10 @@ namespace GarnoVio.Spooler
                 }
                 objFreeForm = null;
             }
-            catch (Exception)
-            { }
+            catch (Exception ex)
+            {
+                retorno.InternalServerError<string>(ex.Message);
+            }
             
             return retorno;
         }
