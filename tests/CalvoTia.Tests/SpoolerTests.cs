@@ -107,7 +107,8 @@ namespace CalvoTia.Tests
             using (var client = Client(server))
             {
                 var body = "{\"Key\":\"" + key + "\",\"Conex_SAINT\":\"x\",\"Config\":{},\"Fact\":{\"Descrip\":\"" + key + "\",\"ITEMFAC\":[]}}";
-                Assert.Equal(HttpStatusCode.OK, (await client.PostAsync("/api/Spooler/PostPrint", new StringContent(body, Encoding.UTF8, "application/json"))).StatusCode);
+                // The SAINT status update fails (no server here), so nothing prints and the sale stays pending.
+                Assert.Equal(HttpStatusCode.InternalServerError, (await client.PostAsync("/api/Spooler/PostPrint", new StringContent(body, Encoding.UTF8, "application/json"))).StatusCode);
                 try
                 {
                     Assert.Contains(JArray.Parse(await client.GetStringAsync("/api/Spooler/GetImpPend")), p => p.Value<string>("clie") == key);
