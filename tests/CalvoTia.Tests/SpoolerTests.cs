@@ -231,5 +231,19 @@ namespace CalvoTia.Tests
                 Assert.StartsWith("No se pudo abrir el puerto /dev/no-such-port", (await Answer(response)).Value<string>("message"));
             }
         }
+
+        [Fact]
+        public void ElectronicInvoiceCO_BuildsConsumptionTaxWithoutTaxableAmountAndTheLineDiscountPercentage()
+        {
+            var item = new global::GarnoVio.Spooler.DTO.FE.CO.ITEMFAC { NroLinea = 1, Cantidad = 2, PriceO = 10, Precio = 9, Descto = 2, EsExento = 1 };
+            var fact = new global::GarnoVio.Spooler.DTO.FE.CO.SAFACT { NumeroD = "F1", Email = "", Telef = "", CancelI = 5, ITEMFAC = new() { item },
+                Correlsis = new global::GarnoVio.Spooler.DTO.FE.CO.Correlsis { ValueStr = "F" }, oSACLIECol = new global::GarnoVio.Spooler.DTO.FE.CO.Osacliecol() };
+
+            var built = new global::GarnoVio.Spooler.FE.CO.TheFactory().ConstruirTransaccion(fact);
+
+            Assert.Equal("04", built.impuestosTotales[0].codigoTOTALImp);
+            // A discount of 2 on two units of 10 is 10 %.
+            Assert.Equal(THelperSpooler.stDo(10m), built.detalleDeFactura[0].cargosDescuentos[0].porcentaje);
+        }
     }
 }
