@@ -107,6 +107,30 @@ namespace CalvoTia.Tests
         }
 
         [Fact]
+        public async Task VposSaleAndChange_ATerminalThatSendsNoDataIsNotASuccess()
+        {
+            var probe = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+            probe.Stop();
+            using (var terminal = new HttpListener())
+            using (var server = StartTests.NewServer())
+            // The terminal answers each call with an empty body; its jobs read the key as ';' fields.
+            using (var client = SimplitErpJobsTests.Client(server, global::GarnoVio.Package.THelper_Encrypt_Compress.TEncrypt("cnx;sa;x;BO1")))
+            {
+                terminal.Prefixes.Add(url);
+                terminal.Start();
+                _ = Task.Run(async () => { while (terminal.IsListening) (await terminal.GetContextAsync()).Response.Close(); });
+                foreach (var route in new[] { "Transact", "Change" })
+                {
+                    var sale = await client.PostAsync("/api/vpos/" + route, Json("{\"url\":\"" + url + "\",\"identify\":\"V1\",\"lot\":\"L1\",\"amount\":\"10\",\"stationId\":\"01\"}"));
+                    Assert.Equal(HttpStatusCode.InternalServerError, sale.StatusCode);
+                    Assert.Contains("NoRecibimosDatosdelVPOS", await sale.Content.ReadAsStringAsync());
+                }
+            }
+        }
+
+        [Fact]
         public async Task SaleOffline_AnInvoiceInTheLocalFiscalJournalExists_OthersAreAskedOfTheErp()
         {
             SimplitErpJobsTests.ConfigureServer(SimplitErpJobsTests.Pipe);
