@@ -1024,7 +1024,10 @@ namespace GarnoVio.Spooler
 						}
 					}
 				}
-				_R = CalcularSTReturn(_R);
+				if (STReturn != (int)ESitefSTReturn.ESITEF_REQ_CONFIRM)
+				{
+					_R = CalcularSTReturn(_R);
+				}
 			}
 			catch (Exception eEx)
 			{
