@@ -636,7 +636,7 @@ namespace GarnoVio.Spooler
 				}
 				// When the test already succeeded, CalcularSTReturn is skipped so the success
 				// message is not overwritten.
-				if (!_R.IsOK)
+				if (!_R.IsOK || STReturn != (int)ESitefSTReturn.ESITEF_OK)
 				{
 					_R = CalcularSTReturn(_R);
 				}				
