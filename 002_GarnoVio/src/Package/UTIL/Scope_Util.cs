@@ -23,10 +23,11 @@ namespace GarnoVio.Package.UTIL
 
         public TEncrypt_Compress(string sCadena, bool bIsDecrypting = true, bool bIsDecompressData = true)
         {
-            if (bIsDecompressData)
-                Cadena = DeCompress(sCadena);
             if (bIsDecrypting)
-                Cadena = Decrypting(sCadena);
+                sCadena = Decrypting(sCadena);
+            if (bIsDecompressData)
+                sCadena = DeCompress(sCadena);
+            Cadena = sCadena;
         }
 
         public virtual string Cadena
