@@ -13,6 +13,8 @@ namespace GarnoVio.Package
 
         public object MarshalNativeToManaged(IntPtr pNativeData)
         {
+            if (pNativeData == IntPtr.Zero)
+                return null;
             int Size = Marshal.PtrToStringAnsi(pNativeData).Length;
             byte[] buffer = new byte[Size];
             Marshal.Copy(pNativeData, buffer, 0, Size);
