@@ -20,17 +20,20 @@ namespace App.Data
 
         public static int? ApplyToInt(this int? val)
         {
+            if (!val.HasValue) return null;
             return int.Parse(String.Format("{0:0}", val));
         }
 
         public static long? ApplyToLong(this long? val)
         {
+            if (!val.HasValue) return null;
             return long.Parse(String.Format("{0:0}", val));
         }
 
         public static float? ApplyToDouble(this float? val)
         {
             // Rounds to two places through text, e.g. 3.14159 becomes 3.14.
+            if (!val.HasValue) return null;
             return float.Parse(String.Format("{0:0.00}", val));
         }
 
