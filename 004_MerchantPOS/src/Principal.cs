@@ -47,6 +47,9 @@ namespace MerchantPOS
             {
                 detalles = new DetalleDispositivos();
                 IsoMerchant = new MensajeISO();
+                // A new sale starts with no EMV tags left from the previous card.
+                foreach (var __propiedad in typeof(TagEMV).GetProperties(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static))
+                    __propiedad.SetValue(null, null, null);
 
                 IsoMerchant.DE003 = msgISO_VPOS[3];
                 IsoMerchant.DE004 = msgISO_VPOS[4];
