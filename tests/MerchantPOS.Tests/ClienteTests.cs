@@ -146,6 +146,24 @@ namespace MerchantPOS.Tests
         }
 
         [Fact]
+        public void PruebaConexion_SinPinPadEncontradoFallaAunqueLaAnteriorTuvieraExito()
+        {
+            var dispositivo = new MerchantPOS.Generalidades_PinPad.DetalleDispositivos();
+            Assert.True(dispositivo.PruebaConexion());
+
+            string puerto = Settings.Default.PuertoUnix;
+            Settings.Default.PuertoUnix = string.Empty;
+            try
+            {
+                Assert.False(dispositivo.PruebaConexion());
+            }
+            finally
+            {
+                Settings.Default.PuertoUnix = puerto;
+            }
+        }
+
+        [Fact]
         public void Reiniciar_ElDispositivoConfirma()
         {
             RespuestaSolvaTia respuesta = new Cliente().Reiniciar();
