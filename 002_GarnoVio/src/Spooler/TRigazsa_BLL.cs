@@ -686,9 +686,8 @@ namespace GarnoVio.Spooler
                                                     }
                                                     // When DevDet is null, both numbers stay empty and
                                                     // rFecha keeps its default value, so the date is
-                                                    // sent as "01/01/0001". The time uses the 12-hour hh
-                                                    // pattern.
-                                                    sResultado = TRigazsa.PFDevolucion(tMonto, tContado, sConsecutivoDevolucion, sConsecutivoFiscal, rFecha.ToString("dd/MM/yyyy"), rFecha.ToString("hh:mm"));
+                                                    // sent as "01/01/0001".
+                                                    sResultado = TRigazsa.PFDevolucion(tMonto, tContado, sConsecutivoDevolucion, sConsecutivoFiscal, rFecha.ToString("dd/MM/yyyy"), rFecha.ToString("HH:mm"));
 
                                                     // Obtengo los consecutivos despues de la affirmación de rigazsa
                                                     sConsecutivoDevolucion = tStatusR.sDevolucion;
