@@ -2,14 +2,14 @@ using System;
 
 namespace A
 {
-    /// <summary>Error codes of the sale-store steps (THelperApp.7): 0 is success, Catch an exception.</summary>
+    /// <summary>Error codes of the sale-store steps (THelperApp.SaleHistory): 0 is success, Catch an exception.</summary>
     public static class Err
     {
         public const int Ok = 0;
         public const int Catch = 500;
     }
 
-    /// <summary>Conversions of the literal flags written in THelperApp.7 ("1"/"true", "0"/"false").</summary>
+    /// <summary>Conversions of the literal flags written in THelperApp.SaleHistory ("1"/"true", "0"/"false").</summary>
     public static class THardCode
     {
         public static class TConvertToBool

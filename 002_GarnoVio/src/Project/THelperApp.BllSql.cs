@@ -38,7 +38,7 @@ namespace GarnoVio.Project
             ErrorCatch = 500
         }
 
-        /// <summary>Result of the interface-file line parser (THelperApp.4).</summary>
+        /// <summary>Result of the interface-file line parser (THelperApp.RefundParsing).</summary>
         internal enum Error
         {
             SinError = 0,

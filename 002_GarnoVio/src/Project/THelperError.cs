@@ -4,7 +4,7 @@ using System.Diagnostics;
 namespace GarnoVio.Project
 {
     /// <summary>
-    /// Error codes of the sale-trace steps (THelperApp.8) and the start/end trace lines of the BLLs.
+    /// Error codes of the sale-trace steps (THelperApp.SaleTrace) and the start/end trace lines of the BLLs.
     /// </summary>
     public static class THelperError
     {
