@@ -50,7 +50,7 @@ namespace GarnoVio.Project
                 n++;
             }
 
-            StringBuilder s = StbLinea.AppendLine(sLinea);
+            StbLinea.AppendLine(sLinea);
         }
 
         public void SetAsteriscos()
@@ -61,7 +61,7 @@ namespace GarnoVio.Project
                 sLinea += "*";
             }
 
-            StringBuilder s = StbLinea.AppendLine(sLinea);
+            StbLinea.AppendLine(sLinea);
         }
 
         public void SetIgual()
@@ -74,7 +74,7 @@ namespace GarnoVio.Project
                 n++;
             }
 
-            StringBuilder s = StbLinea.AppendLine(sLinea);
+            StbLinea.AppendLine(sLinea);
         }
 
         /// <summary>
@@ -97,16 +97,16 @@ namespace GarnoVio.Project
                 int ic = sValue.Length;
                 while (ic > MaxCar)
                 {
-                    StringBuilder s = StbLinea.AppendLine(sValue.Substring(n, MaxCar));
+                    StbLinea.AppendLine(sValue.Substring(n, MaxCar));
                     n += MaxCar;
                     ic -= MaxCar;
                 }
 
-                StringBuilder S = StbLinea.AppendLine(sValue.Substring(n, sValue.Length - n));
+                StbLinea.AppendLine(sValue.Substring(n, sValue.Length - n));
             }
             else
             {
-                StringBuilder s = StbLinea.AppendLine(sValue);
+                StbLinea.AppendLine(sValue);
             }
         }
 
@@ -121,7 +121,7 @@ namespace GarnoVio.Project
                 int ic = sValue.Length;
                 while (ic > MaxCar)
                 {
-                    StringBuilder s = StbLinea.AppendLine(sValue.Substring(n, MaxCar));
+                    StbLinea.AppendLine(sValue.Substring(n, MaxCar));
                     n += MaxCar;
                     ic -= MaxCar;
                 }
@@ -135,7 +135,7 @@ namespace GarnoVio.Project
 
                 }
 
-                StringBuilder s2 = StbLinea.AppendLine(sGap + sValue.Substring(n, sValue.Length - n));
+                StbLinea.AppendLine(sGap + sValue.Substring(n, sValue.Length - n));
             }
             else
             {
@@ -161,7 +161,7 @@ namespace GarnoVio.Project
                 int ic = sValue.Length;
                 while (ic > MaxCar)
                 {
-                    StringBuilder s = StbLinea.AppendLine(sValue.Substring(n, MaxCar));
+                    StbLinea.AppendLine(sValue.Substring(n, MaxCar));
                     n += MaxCar;
                     ic -= MaxCar;
                 }
@@ -174,7 +174,7 @@ namespace GarnoVio.Project
 
                 }
 
-                StringBuilder s2 = StbLinea.AppendLine(sGap + sValue.Substring(n, sValue.Length - n));
+                StbLinea.AppendLine(sGap + sValue.Substring(n, sValue.Length - n));
             }
             else
             {
@@ -226,17 +226,17 @@ namespace GarnoVio.Project
 
                             }
                             sStr = sStr + sIzq.Substring(nc, 35) + sGap + sDer;
-                            StringBuilder s = StbLinea.AppendLine(sStr);
+                            StbLinea.AppendLine(sStr);
 
                         }
                         else
                         {
-                            StringBuilder s = StbLinea.AppendLine(sIzq.Substring(nc, 35));
+                            StbLinea.AppendLine(sIzq.Substring(nc, 35));
                         }
 
                         nc += 35;
                     }
-                    StringBuilder s1 = StbLinea.AppendLine(sIzq.Substring(nc, sIzq.Length - nc));
+                    StbLinea.AppendLine(sIzq.Substring(nc, sIzq.Length - nc));
 
 
                 }
@@ -279,7 +279,7 @@ namespace GarnoVio.Project
 
                 sStr = sStr + sGap + sDer;
 
-                StringBuilder s = StbLinea.AppendLine(sStr);
+                StbLinea.AppendLine(sStr);
             }
         }
 
@@ -314,7 +314,7 @@ namespace GarnoVio.Project
 
             sNc = sNc + sGap + sTot;
 
-            StringBuilder s = StbLinea.AppendLine(sNc);
+            StbLinea.AppendLine(sNc);
 
         }
 
@@ -381,18 +381,18 @@ namespace GarnoVio.Project
                             {
                                 if (!b)
                                 {
-                                    StringBuilder s = StbLinea.AppendLine(sArt.Substring(nc, 30) + sNc);
+                                    StbLinea.AppendLine(sArt.Substring(nc, 30) + sNc);
                                     b = true;
                                 }
                                 else
                                 {
-                                    StringBuilder s = StbLinea.AppendLine(sArt.Substring(nc, 30));
+                                    StbLinea.AppendLine(sArt.Substring(nc, 30));
                                 }
 
                                 nc += 30;
                             }
 
-                            StringBuilder s1 = StbLinea.AppendLine(sArt.Substring(nc, sArt.Length - nc) + (b ? "" : sNc));
+                            StbLinea.AppendLine(sArt.Substring(nc, sArt.Length - nc) + (b ? "" : sNc));
                         }
                         else
                         {
