@@ -36,11 +36,11 @@ namespace GarnoVio.Project.Model
 
 			private int idCur = 0;
 
-			private string text1;
+			private string _headerText;
 
-			private string text2;
+			private string _bodyText;
 
-			private string text3;
+			private string _footerText;
 
 			/// <summary>
 			/// Starts as an empty list, so a promotion without items binds to an empty list rather
@@ -148,11 +148,11 @@ namespace GarnoVio.Project.Model
 			{
 				get
 				{
-					return text1;
+					return _headerText;
 				}
 				set
 				{
-					text1 = value;
+					_headerText = value;
 				}
 			}
 
@@ -160,11 +160,11 @@ namespace GarnoVio.Project.Model
 			{
 				get
 				{
-					return text2;
+					return _bodyText;
 				}
 				set
 				{
-					text2 = value;
+					_bodyText = value;
 				}
 			}
 
@@ -172,11 +172,11 @@ namespace GarnoVio.Project.Model
 			{
 				get
 				{
-					return text3;
+					return _footerText;
 				}
 				set
 				{
-					text3 = value;
+					_footerText = value;
 				}
 			}
 
