@@ -215,8 +215,8 @@ namespace GarnoVio.Project
             string sDBName = "";
             try
             {
-                string[] array = sCnx.TSplit("/");
-                sDBName = array[2].Replace("Source=", "");
+                string[] sParts = sCnx.TSplit("/");
+                sDBName = sParts[2].Replace("Source=", "");
             }
             catch { }
 
