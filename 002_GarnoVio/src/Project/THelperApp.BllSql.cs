@@ -221,7 +221,7 @@ namespace GarnoVio.Project
             {
                 ltSales = ltSales.Where(x => x.DateRecords.Date == dtDate.Date).ToList();
             }
-            return (200, "", ltSales);
+            return (THttp_StatusCode.OK, "", ltSales);
         }
 
         /// <summary>Stored sales whose DApp number is in the list (numbers already quoted, comma separated).</summary>
@@ -358,13 +358,13 @@ namespace GarnoVio.Project
                 oDB.CreateTable<TContingency_OffLine_Model>(_DBGarnoVioContingency, false);
                 if (oDB.Error != 0)
                 {
-                    return (500, oDB.Mensaje, null);
+                    return (THttp_StatusCode.InternalServerError, oDB.Mensaje, null);
                 }
                 var ltJobs = oDB.GetList<TContingency_OffLine_Model>(_DBGarnoVioContingency,
                     $"SELECT * FROM TContingency_OffLine_Model WHERE Method = '{sMethod?.Replace("'", "''")}' ORDER BY Id DESC LIMIT 1", false);
                 if (oDB.Error != 0)
                 {
-                    return (500, oDB.Mensaje, null);
+                    return (THttp_StatusCode.InternalServerError, oDB.Mensaje, null);
                 }
                 return ltJobs == null || ltJobs.Count == 0
                     ? (404, $"No hay datos de contingencia para {sMethod}.", null)
@@ -372,7 +372,7 @@ namespace GarnoVio.Project
             }
             catch (Exception ex)
             {
-                return (500, ex.Message, null);
+                return (THttp_StatusCode.InternalServerError, ex.Message, null);
             }
         }
 
@@ -397,7 +397,7 @@ namespace GarnoVio.Project
             }
             catch (Exception ex)
             {
-                return (500, ex.Message);
+                return (THttp_StatusCode.InternalServerError, ex.Message);
             }
         }
 
