@@ -20,7 +20,7 @@ namespace GarnoVio.Project
         /// <param name="obj">Venta a mover.</param>
         public static (int Error, string Mensaje) TSaleMoveHistory(this TSale_Model obj)
         {
-            int bError = A.Err.Ok;
+            int nError = A.Err.Ok;
             string sMensaje = "";
             TDBMSQLite objDB = new TDBMSQLite();
 
@@ -37,18 +37,18 @@ namespace GarnoVio.Project
                 iCountDB = objDB.Insert<TSale_Model>(_DBGarnoVioHistorySale, obj, bIsLog, ExtBDSqlite.Sqlite);
                 // Both database calls share one objDB, so the error reported here is whatever
                 // objDB holds after the last call.
-                THelperApp.TShowAndAddError(objDB.Error, objDB.Mensaje, ref bError, ref sMensaje);
+                THelperApp.TShowAndAddError(objDB.Error, objDB.Mensaje, ref nError, ref sMensaje);
             }
             catch (Exception ex)
             {
-                THelperApp.TShowAndAddError(A.Err.Catch, ex.Message, ref bError, ref sMensaje);
+                THelperApp.TShowAndAddError(A.Err.Catch, ex.Message, ref nError, ref sMensaje);
             }
             finally
             {
                 objDB = null;
             }
 
-            return (bError, sMensaje);
+            return (nError, sMensaje);
         }
 
         /// <summary>
@@ -57,7 +57,7 @@ namespace GarnoVio.Project
         /// <param name="sKey">Key del log.</param>
         public static (int Error, string Mensaje) TDeleteSale(this string sKey, bool bIsDeleteMerchant = true)
         {
-            int bError = A.Err.Ok;
+            int nError = A.Err.Ok;
             string sMensaje = "";
             TDBMSQLite objDB = new TDBMSQLite();
 
@@ -68,7 +68,7 @@ namespace GarnoVio.Project
                 // The sale row goes first. Its error is recorded before the merchant records are
                 // touched.
                 int iCountDB = objDB.ExecuteTran(_DBGarnoVioSale, $"delete from TSale_Model where [key]='{sKey?.Replace("'", "''")}';", bIsLog, ExtBDSqlite.Sqlite);
-                THelperApp.TShowAndAddError(objDB.Error, objDB.Mensaje, ref bError, ref sMensaje);
+                THelperApp.TShowAndAddError(objDB.Error, objDB.Mensaje, ref nError, ref sMensaje);
 
                 //Si ya cuasa los efectos respectivos , ahora eliminamos registro relacionados a sas ventas en la bd de comercio
                 if (bIsDeleteMerchant)
@@ -80,14 +80,14 @@ namespace GarnoVio.Project
             }
             catch (Exception ex)
             {
-                THelperApp.TShowAndAddError(A.Err.Catch, ex.Message, ref bError, ref sMensaje);
+                THelperApp.TShowAndAddError(A.Err.Catch, ex.Message, ref nError, ref sMensaje);
             }
             finally
             {
                 objDB = null;
             }
 
-            return (bError, sMensaje);
+            return (nError, sMensaje);
         }
 
         /// <summary>
@@ -96,7 +96,7 @@ namespace GarnoVio.Project
         /// <param name="sKey">Key del log.</param>
         public static (int Error, string Mensaje) TDeleteSaleHistoric(this string sKey)
         {
-            int bError = A.Err.Ok;
+            int nError = A.Err.Ok;
             string sMensaje = "";
             TDBMSQLite objDB = new TDBMSQLite();
 
@@ -104,18 +104,18 @@ namespace GarnoVio.Project
             {
                 bool bIslog = A.THardCode.TConvertToBool.ToBool("1");
                 int iCountDB = objDB.ExecuteTran(_DBGarnoVioHistorySale, $"delete from TSale_Model where [key]='{sKey?.Replace("'", "''")}';", bIslog, ExtBDSqlite.Sqlite);
-                THelperApp.TShowAndAddError(objDB.Error, objDB.Mensaje, ref bError, ref sMensaje);
+                THelperApp.TShowAndAddError(objDB.Error, objDB.Mensaje, ref nError, ref sMensaje);
             }
             catch (Exception ex)
             {
-                THelperApp.TShowAndAddError(A.Err.Catch, ex.Message, ref bError, ref sMensaje);
+                THelperApp.TShowAndAddError(A.Err.Catch, ex.Message, ref nError, ref sMensaje);
             }
             finally
             {
                 objDB = null;
             }
 
-            return (bError, sMensaje);
+            return (nError, sMensaje);
         }
 
         /// <summary>
@@ -124,7 +124,7 @@ namespace GarnoVio.Project
         /// <param name="sKey">Key del log.</param>
         public static (int Error, string Mensaje) TDeleteSaleQueueIF(this string sKey)
         {
-            int bError = A.Err.Ok;
+            int nError = A.Err.Ok;
             string sMensaje = "";
             TDBMSQLite objDB = new TDBMSQLite();
 
@@ -132,18 +132,18 @@ namespace GarnoVio.Project
             {
                 bool bIslog = A.THardCode.TConvertToBool.ToBool("1");
                 int iCountDB = objDB.ExecuteTran(_DBGarnoVioSaleQueueIF, $"delete from TSalesQueueIF_Model where [key]='{sKey?.Replace("'", "''")}';", bIslog, ExtBDSqlite.Sqlite);
-                THelperApp.TShowAndAddError(objDB.Error, objDB.Mensaje, ref bError, ref sMensaje);
+                THelperApp.TShowAndAddError(objDB.Error, objDB.Mensaje, ref nError, ref sMensaje);
             }
             catch (Exception ex)
             {
-                THelperApp.TShowAndAddError(A.Err.Catch, ex.Message, ref bError, ref sMensaje);
+                THelperApp.TShowAndAddError(A.Err.Catch, ex.Message, ref nError, ref sMensaje);
             }
             finally
             {
                 objDB = null;
             }
 
-            return (bError, sMensaje);
+            return (nError, sMensaje);
         }
 
         /// <summary>
@@ -152,7 +152,7 @@ namespace GarnoVio.Project
         /// <param name="sKey">Key del log.</param>
         public static (int Error, string Mensaje) TCheckDocsOffline(this string sKey)
         {
-            int bError = A.Err.Ok;
+            int nError = A.Err.Ok;
             string sMensaje = "";
             TDBMSQLite objDB = new TDBMSQLite();
 
@@ -162,17 +162,17 @@ namespace GarnoVio.Project
                 // This deletes the sale with this key from the history store and reports the
                 // result like TDeleteSaleHistoric does.
                 int iCountDB = objDB.ExecuteTran(_DBGarnoVioHistorySale, $"delete from TSale_Model where [key]='{sKey?.Replace("'", "''")}';", bIslog, ExtBDSqlite.Sqlite);
-                THelperApp.TShowAndAddError(objDB.Error, objDB.Mensaje, ref bError, ref sMensaje);
+                THelperApp.TShowAndAddError(objDB.Error, objDB.Mensaje, ref nError, ref sMensaje);
             }
             catch (Exception ex)
             {
-                THelperApp.TShowAndAddError(A.Err.Catch, ex.Message, ref bError, ref sMensaje);
+                THelperApp.TShowAndAddError(A.Err.Catch, ex.Message, ref nError, ref sMensaje);
             }
             finally
             {
                 objDB = null;
             }
-            return (bError, sMensaje);
+            return (nError, sMensaje);
         }
 
         /// <summary>
@@ -181,7 +181,7 @@ namespace GarnoVio.Project
         /// <param name="sKey">Key del log.</param>
         public static (int Error, string Mensaje) TMoveAndDeleteSale(this string sKey)
         {
-            int bError = A.Err.Ok;
+            int nError = A.Err.Ok;
             string sMensaje = "";
 
             try
@@ -202,12 +202,12 @@ namespace GarnoVio.Project
             }
             catch (Exception ex)
             {
-                THelperApp.TShowAndAddError(A.Err.Catch, ex.Message, ref bError, ref sMensaje);
+                THelperApp.TShowAndAddError(A.Err.Catch, ex.Message, ref nError, ref sMensaje);
             }
 
-            // bError changes only in the catch block, so the return reflects exceptions and not
+            // nError changes only in the catch block, so the return reflects exceptions and not
             // error codes from the steps.
-            return (bError, sMensaje);
+            return (nError, sMensaje);
         }
 
         /// <summary>
@@ -216,7 +216,7 @@ namespace GarnoVio.Project
         /// <param name="sKey">Key del log.</param>
         public static (int Error, string Mensaje) TInsertQueueIF(this string sKey)
         {
-            int bError = A.Err.Ok;
+            int nError = A.Err.Ok;
             string sMensaje = "";
             TDBMSQLite objDB = new TDBMSQLite();
 
@@ -228,7 +228,7 @@ namespace GarnoVio.Project
                 // the table exists, and the unique [key] column makes a second queue insert for
                 // the same sale fail.
                 int iCountDB = objDB.ExecuteTran(_DBGarnoVioSaleQueueIF, sCondi, true, ExtBDSqlite.Sqlite);
-                THelperApp.TShowAndAddError(objDB.Error, objDB.Mensaje, ref bError, ref sMensaje);
+                THelperApp.TShowAndAddError(objDB.Error, objDB.Mensaje, ref nError, ref sMensaje);
             }
             catch
             {
@@ -240,7 +240,7 @@ namespace GarnoVio.Project
                 // does not mix into the insert result.
                 objDB = new TDBMSQLite();
                 var res = THelperApp.TGetSale(sKey);
-                THelperApp.TShowAndAddError(res.Error, res.Mensaje, ref bError, ref sMensaje);
+                THelperApp.TShowAndAddError(res.Error, res.Mensaje, ref nError, ref sMensaje);
                 if (res.Error == A.Err.Ok)
                 {
                     //Insertaremos la venta y los items
@@ -251,21 +251,21 @@ namespace GarnoVio.Project
                     _IFSaleQueue = THelperJson.TDeserializeObjectOrDefault<TSalesQueueIF_Model>(THelperJson.TSerializeObjectOrDefault(res.Obj, SQLMessages.Sales));
                     
                     int iCountDB = objDB.Insert<TSalesQueueIF_Model>(_DBGarnoVioSaleQueueIF, _IFSaleQueue, true, ExtBDSqlite.Sqlite);
-                    THelperApp.TShowAndAddError(objDB.Error, objDB.Mensaje, ref bError, ref sMensaje);
+                    THelperApp.TShowAndAddError(objDB.Error, objDB.Mensaje, ref nError, ref sMensaje);
 
                     _IFSaleQueue = null;
                 }
             }
             catch (Exception ex)
             {
-                THelperApp.TShowAndAddError(A.Err.Catch, ex.Message, ref bError, ref sMensaje);
+                THelperApp.TShowAndAddError(A.Err.Catch, ex.Message, ref nError, ref sMensaje);
             }
             finally
             {
                 objDB = null;
             }
 
-            return (bError, sMensaje);
+            return (nError, sMensaje);
         }
 
         /// <summary>
@@ -273,7 +273,7 @@ namespace GarnoVio.Project
         /// </summary>
         public static (int Error, string Mensaje) TDeleteHistoricSale()
         {
-            int bError = A.Err.Ok;
+            int nError = A.Err.Ok;
             string sMensaje = "";
             TDBMSQLite objDB = new TDBMSQLite();
 
@@ -283,18 +283,18 @@ namespace GarnoVio.Project
                 // UTC. It runs against the history store.
                 string sCondi = $"delete FROM TSale_Model where SendDate< date('now','-90 days');";
                 int iCountDB = objDB.ExecuteTran(_DBGarnoVioHistorySale, sCondi, A.THardCode.TConvertToBool.ToBool("1"), ExtBDSqlite.Sqlite);
-                THelperApp.TShowAndAddError(objDB.Error, objDB.Mensaje, ref bError, ref sMensaje);
+                THelperApp.TShowAndAddError(objDB.Error, objDB.Mensaje, ref nError, ref sMensaje);
             }
             catch (Exception ex)
             {
-                THelperApp.TShowAndAddError(A.Err.Catch, ex.Message, ref bError, ref sMensaje);
+                THelperApp.TShowAndAddError(A.Err.Catch, ex.Message, ref nError, ref sMensaje);
             }
             finally
             {
                 objDB = null;
             }
 
-            return (bError, sMensaje);
+            return (nError, sMensaje);
         }
 
         /// <summary>
@@ -302,7 +302,7 @@ namespace GarnoVio.Project
         /// </summary>
         public static (int Error, string Mensaje) TDeleteHistoricNumF()
         {
-            int bError = A.Err.Ok;
+            int nError = A.Err.Ok;
             string sMensaje = "";
             TDBMSQLite objDB = new TDBMSQLite();
 
@@ -312,18 +312,18 @@ namespace GarnoVio.Project
                 // report of type 'A'.
                 string sCondi = $"delete from TSale_Model where numf in (select numf from treports_model where reporttype='A') and status in (3,4,5,6);";
                 int iCountDB = objDB.ExecuteTran(_DBGarnoVioSale, sCondi, A.THardCode.TConvertToBool.ToBool("1"), ExtBDSqlite.Sqlite);
-                THelperApp.TShowAndAddError(objDB.Error, objDB.Mensaje, ref bError, ref sMensaje);
+                THelperApp.TShowAndAddError(objDB.Error, objDB.Mensaje, ref nError, ref sMensaje);
             }
             catch (Exception ex)
             {
-                THelperApp.TShowAndAddError(A.Err.Catch, ex.Message, ref bError, ref sMensaje);
+                THelperApp.TShowAndAddError(A.Err.Catch, ex.Message, ref nError, ref sMensaje);
             }
             finally
             {
                 objDB = null;
             }
 
-            return (bError, sMensaje);
+            return (nError, sMensaje);
         }
 
         /// <summary>
@@ -332,7 +332,7 @@ namespace GarnoVio.Project
         /// <param name="sNumF">Numero fiscal de la venta.</param>
         public static (int Error, string Mensaje) TDeleteNumF(this string sNumF)
         {
-            int bError = A.Err.Ok;
+            int nError = A.Err.Ok;
             string sMensaje = "";
             TDBMSQLite objDB = new TDBMSQLite();
 
@@ -343,18 +343,18 @@ namespace GarnoVio.Project
                 // rows are deleted.
                 string sSQL = $"update TSale_Model set status={(byte)A.StatusFe.Bill} where status in (7) and numf in ('{sNumF?.Replace("'", "''")}');";
                 int iCountDB = objDB.ExecuteTran(_DBGarnoVioSale, sSQL, bIsLog, ExtBDSqlite.Sqlite);
-                THelperApp.TShowAndAddError(objDB.Error, objDB.Mensaje, ref bError, ref sMensaje);
+                THelperApp.TShowAndAddError(objDB.Error, objDB.Mensaje, ref nError, ref sMensaje);
             }
             catch (Exception ex)
             {
-                THelperApp.TShowAndAddError(A.Err.Catch, ex.Message, ref bError, ref sMensaje);
+                THelperApp.TShowAndAddError(A.Err.Catch, ex.Message, ref nError, ref sMensaje);
             }
             finally
             {
                 objDB = null;
             }
 
-            return (bError, sMensaje);
+            return (nError, sMensaje);
         }
 
         #endregion
@@ -366,46 +366,46 @@ namespace GarnoVio.Project
         /// </summary>
         public static (int Error, string Mensaje) TInitDBSQLiteSaleTrace()
         {
-            int bError = 0;
+            int nError = 0;
             string sMensaje = "";
             TDBMSQLite objDB = new TDBMSQLite();
             try
             {
                 /*Creo la bd*/
                 bool bReq = objDB.CreateBD(_DBGarnoVioSaleTrace, A.THardCode.TConvertToBool.ToBool("false"), ExtBDSqlite.Sqlite);
-                THelperApp.TShowAndAddError(objDB.Error, objDB.Mensaje, ref bError, ref sMensaje);
+                THelperApp.TShowAndAddError(objDB.Error, objDB.Mensaje, ref nError, ref sMensaje);
                 // Each step runs only when the one before it left objDB.Error at Ok. The first
                 // failure stops the chain, and its message is the one returned.
                 if (objDB.Error == A.Err.Ok)
                 {
                     /*Creo la tbla seguida*/
                     bReq = objDB.CreateTable<TTraceIF_Model>(_DBGarnoVioSaleTrace, A.THardCode.TConvertToBool.ToBool("true"), ExtBDSqlite.Sqlite);
-                    THelperApp.TShowAndAddError(objDB.Error, objDB.Mensaje, ref bError, ref sMensaje);
+                    THelperApp.TShowAndAddError(objDB.Error, objDB.Mensaje, ref nError, ref sMensaje);
 
                     if (objDB.Error == A.Err.Ok)
                     {
                         /*Creo la tabla de misega spid unica*/
                         bReq = objDB.CreateTable<TUniqueSpId_Model>(_DBGarnoVioSaleTrace, A.THardCode.TConvertToBool.ToBool("true"), ExtBDSqlite.Sqlite);
-                        THelperApp.TShowAndAddError(objDB.Error, objDB.Mensaje, ref bError, ref sMensaje);
+                        THelperApp.TShowAndAddError(objDB.Error, objDB.Mensaje, ref nError, ref sMensaje);
 
                         if (objDB.Error == A.Err.Ok)
                         {
                             /*Creo la tabla de merchant*/
                             bReq = objDB.CreateTable<TMerchant_Model>(_DBGarnoVioSaleTrace, A.THardCode.TConvertToBool.ToBool("true"), ExtBDSqlite.Sqlite);
-                            THelperApp.TShowAndAddError(objDB.Error, objDB.Mensaje, ref bError, ref sMensaje);
+                            THelperApp.TShowAndAddError(objDB.Error, objDB.Mensaje, ref nError, ref sMensaje);
                         }
                     }
                 }
             }
             catch (Exception ex)
             {
-                THelperApp.TShowAndAddError(A.Err.Catch, ex.Message, ref bError, ref sMensaje);
+                THelperApp.TShowAndAddError(A.Err.Catch, ex.Message, ref nError, ref sMensaje);
             }
             finally
             {
                 objDB = null;
             }
-            return (bError, sMensaje);
+            return (nError, sMensaje);
         }
 
         /// <summary>
@@ -413,23 +413,23 @@ namespace GarnoVio.Project
         /// </summary>
         public static (int Error, string Mensaje) TInsertSaleTrace(this TTraceIF_Model Obj)
         {
-            int bError = 0;
+            int nError = 0;
             string sMensaje = "";
             TDBMSQLite objDB = new TDBMSQLite();
             try
             {
                 int iCountDB = objDB.Insert<TTraceIF_Model>(_DBGarnoVioSaleTrace, Obj, A.THardCode.TConvertToBool.ToBool("true"), ExtBDSqlite.Sqlite);
-                THelperApp.TShowAndAddError(objDB.Error, objDB.Mensaje, ref bError, ref sMensaje);
+                THelperApp.TShowAndAddError(objDB.Error, objDB.Mensaje, ref nError, ref sMensaje);
             }
             catch (Exception ex)
             {
-                THelperApp.TShowAndAddError(A.Err.Catch, ex.Message, ref bError, ref sMensaje);
+                THelperApp.TShowAndAddError(A.Err.Catch, ex.Message, ref nError, ref sMensaje);
             }
             finally
             {
                 objDB = null;
             }
-            return (bError, sMensaje);
+            return (nError, sMensaje);
         }
 
         /// <summary>
@@ -438,7 +438,7 @@ namespace GarnoVio.Project
         /// <param name="sKey">Key de la venta.</param>
         public static (int Error, string Mensaje, TTraceIF_Model item) TGetSaleTrace(this string sKey)
         {
-            int bError = 0;
+            int nError = 0;
             string sMensaje = "";
             TTraceIF_Model Obj = new TTraceIF_Model();
 
@@ -446,7 +446,7 @@ namespace GarnoVio.Project
             {
                 /*Precauciones ante ella de bd*/
                 var res = THelperApp.TInitDBSQLiteSaleTrace();
-                THelperApp.TShowAndAddError(res.Error, res.Mensaje, ref bError, ref sMensaje);
+                THelperApp.TShowAndAddError(res.Error, res.Mensaje, ref nError, ref sMensaje);
                 if (res.Error == A.Err.Ok)
                 {
                     // The expression 1 == 0 is always false, so logging is turned off for this
@@ -455,7 +455,7 @@ namespace GarnoVio.Project
                     TDBMSQLite objDB = new TDBMSQLite();
                     string sSQL = $"select * from TTraceIF_Model where [key]='{sKey?.Replace("'", "''")}'";
                     List<TTraceIF_Model> lstTrace = objDB.GetList<TTraceIF_Model>(_DBGarnoVioSaleTrace, sSQL, bIsLog, ExtBDSqlite.Sqlite);
-                    THelperApp.TShowAndAddError(objDB.Error, objDB.Mensaje, ref bError, ref sMensaje);
+                    THelperApp.TShowAndAddError(objDB.Error, objDB.Mensaje, ref nError, ref sMensaje);
 
                     if (objDB.Error == A.Err.Ok)
                     {
@@ -467,7 +467,7 @@ namespace GarnoVio.Project
                             /*No exite trace, la iniciamos*/
                             Obj.Key = sKey;
                             // The result of this insert overwrites res but is never added to
-                            // bError, so a failed insert still returns Ok along with the unsaved
+                            // nError, so a failed insert still returns Ok along with the unsaved
                             // object.
                             res = THelperApp.TInsertSaleTrace(Obj);
                         }
@@ -483,10 +483,10 @@ namespace GarnoVio.Project
             }
             catch (Exception ex)
             {
-                THelperApp.TShowAndAddError(A.Err.Catch, ex.Message, ref bError, ref sMensaje);
+                THelperApp.TShowAndAddError(A.Err.Catch, ex.Message, ref nError, ref sMensaje);
             }
 
-            return (bError, sMensaje, Obj);
+            return (nError, sMensaje, Obj);
         }
 
         /// <summary>
@@ -494,7 +494,7 @@ namespace GarnoVio.Project
         /// </summary>
         public static (int Error, string Mensaje) TUpdateSaleTrace(this TTraceIF_Model obj)
         {
-            int bError = 0;
+            int nError = 0;
             string sMensaje = "";
             TDBMSQLite objDB = new TDBMSQLite();
             try
@@ -503,17 +503,17 @@ namespace GarnoVio.Project
                 // new timestamp even if the update fails.
                 obj.DateUpd = DateTime.Now;
                 int iCountDB = objDB.Update<TTraceIF_Model>(_DBGarnoVioSaleTrace, obj, A.THardCode.TConvertToBool.ToBool("true"), ExtBDSqlite.Sqlite);
-                THelperApp.TShowAndAddError(objDB.Error, objDB.Mensaje, ref bError, ref sMensaje);
+                THelperApp.TShowAndAddError(objDB.Error, objDB.Mensaje, ref nError, ref sMensaje);
             }
             catch (Exception ex)
             {
-                THelperApp.TShowAndAddError(A.Err.Catch, ex.Message, ref bError, ref sMensaje);
+                THelperApp.TShowAndAddError(A.Err.Catch, ex.Message, ref nError, ref sMensaje);
             }
             finally
             {
                 objDB = null;
             }
-            return (bError, sMensaje);
+            return (nError, sMensaje);
         }
 
         #endregion
