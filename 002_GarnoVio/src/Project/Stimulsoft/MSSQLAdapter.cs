@@ -41,13 +41,11 @@ namespace GarnoVio.Project.Stimulsoft
 
         private static Result TProccessResult(string sNotice)
         {
-            Result oRes = TProccessResult(new Result()
+            return TProccessResult(new Result()
             {
                 Success = false,
                 Notice = sNotice,
             });
-
-            return oRes;
         }
         #endregion
 
@@ -73,12 +71,10 @@ namespace GarnoVio.Project.Stimulsoft
                 return TQuery(Command.QueryString);
             else
             {
-                Result oRes = TProccessResult(new Result()
+                return TProccessResult(new Result()
                 {
                     Success = false,
                 });
-
-                return oRes;
             }
         }
 
@@ -127,14 +123,12 @@ namespace GarnoVio.Project.Stimulsoft
                 rows.Add(row);
             }
 
-            Result Res = TProccessResult(new Result()
+            return TProccessResult(new Result()
             {
                 Success = true,
                 Columns = columns.ToArray(),
                 Rows = rows.ToArray(),
             });
-
-            return Res;
         }
         #endregion
 
