@@ -227,10 +227,10 @@ namespace GarnoVio.Project
         {
             return System.IO.Path.Combine(System.IO.Path.GetDirectoryName(System.Diagnostics.Process.GetCurrentProcess().MainModule.FileName), "TPO_TR_WEB");
         }
-        public static void CheckAndCreateIfNotExistPatth(this string sPath, bool sRootPath = false)
+        public static void CheckAndCreateIfNotExistPatth(this string sPath, bool bRootPath = false)
         {
             string FullPath = "";
-            if (sRootPath)
+            if (bRootPath)
             {
                 FullPath = System.IO.Path.GetDirectoryName(System.Diagnostics.Process.GetCurrentProcess().MainModule.FileName);
             }
