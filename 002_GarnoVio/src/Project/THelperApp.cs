@@ -234,7 +234,7 @@ namespace GarnoVio.Project
             {
                 FullPath = System.IO.Path.GetDirectoryName(System.Diagnostics.Process.GetCurrentProcess().MainModule.FileName);
             }
-            DirectoryInfo di = Directory.CreateDirectory(FullPath + sPath);
+            Directory.CreateDirectory(FullPath + sPath);
         }
 
         #endregion
