@@ -4,7 +4,7 @@ using static GarnoVio.PelvavexPOS.Model.CashBoxModel;
 
 namespace GarnoVio.SimplitPOS.DAL
 {
-    // Constants and placeholder fillers the cash-box audit and daily close (CashBoxDAL.10/.11) use
+    // Constants and placeholder fillers the cash-box audit and daily close (CashBoxDAL.CashierAudit/.DailyClose) use
     // and the first commit names without defining. Placeholders are the tokens of the SQL texts
     // below; values written into SQL have their quotes doubled.
 

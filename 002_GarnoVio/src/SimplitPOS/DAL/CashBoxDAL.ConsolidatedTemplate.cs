@@ -180,7 +180,7 @@ namespace GarnoVio.SimplitPOS.DAL
         }
 
         /// <summary>
-        /// Marks of the consolidated cash box texts, as GetReport (CashBoxDAL.3) fills the same
+        /// Marks of the consolidated cash box texts, as GetReport (CashBoxDAL.Report) fills the same
         /// GetCashBoxCons text, and the result set of its payment details (the third: header,
         /// denominations, details).
         /// </summary>

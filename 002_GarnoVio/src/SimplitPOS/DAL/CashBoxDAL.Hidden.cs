@@ -1,4 +1,4 @@
-// Hidden values: CashBoxDAL.15/.17 filter the report's payment instruments and sum its Z reports
+// Hidden values: CashBoxDAL.QueryScopes/.ReportV2Rows filter the report's payment instruments and sum its Z reports
 // through lambdas kept under hashed names (l.c6ef79…). No piece holds them and no other member has
 // their shape; their bodies are hidden and not decoded, so each returns its type's default.
 using static GarnoVio.PelvavexPOS.Model.CashBoxModel;

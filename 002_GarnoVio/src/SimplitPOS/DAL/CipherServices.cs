@@ -5,7 +5,7 @@ using System.Text;
 namespace GarnoVio.SimplitPOS.DAL
 {
     /// <summary>
-    /// Decrypts the cash box records the consolidated report reads (CashBoxDAL.2): each row carries its
+    /// Decrypts the cash box records the consolidated report reads (CashBoxDAL.ConsolidatedTemplate): each row carries its
     /// text as cipher (cifrado, Base64) beside the parts of its key (CashBoxModel *Encrypt). No writer of
     /// those records is in the first commit; the scheme follows the parameter names: AES in CBC mode,
     /// key = prefix + password and IV = llave, each padded with the letter leter (or cut) to fixedLength

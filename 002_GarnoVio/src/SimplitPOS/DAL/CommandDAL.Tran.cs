@@ -6,7 +6,7 @@ using System.Data.SqlClient;
 namespace GarnoVio.SimplitPOS.DAL
 {
     /// <summary>
-    /// Reads, the transaction and the printer lookup that CommandDAL.6 (active command, command
+    /// Reads, the transaction and the printer lookup that CommandDAL.Reprint (active command, command
     /// lines) runs on this DAL's ERP connection (BD).
     /// </summary>
     public partial class CommandDAL
