@@ -58,15 +58,15 @@ namespace GarnoVio.SimplitPOS.DAL
                     .TSelect(instrument => instrument.montoBruto).Sum();
                 string totalIncomeQuery = GarnoVio.SimplitPOS.Query.CashBoxQuery.Insert_RPTV2_TotalIngreso;
                 totalIncomeQuery = totalIncomeQuery
-                    .Replace("$ID_MONEDA$", (string)(currencyId.ToString()))
-                    .Replace("$OFICIAL_TOTAL$", (string)(officialTotal.ToString().Replace(",", ".")));
+                    .Replace("$ID_MONEDA$", currencyId.ToString())
+                    .Replace("$OFICIAL_TOTAL$", officialTotal.ToString().Replace(",", "."));
                 // Same detail switch as the system count: without it the refund and service totals
                 // are written as an empty SQL literal.
                 if (c9a47138c95f5c26b259a58ac8e4a2f2e)
                 {
                     totalIncomeQuery = totalIncomeQuery
-                        .Replace("$DEVOLUCION$", (string)(netTotal.ToString().Replace(",", ".")))
-                        .Replace("$SERVICIO$", (string)(grossTotal.ToString().Replace(",", ".")));
+                        .Replace("$DEVOLUCION$", netTotal.ToString().Replace(",", "."))
+                        .Replace("$SERVICIO$", grossTotal.ToString().Replace(",", "."));
                 }
                 else
                 {
@@ -83,9 +83,9 @@ namespace GarnoVio.SimplitPOS.DAL
             {
                 string incomeQuery = GarnoVio.SimplitPOS.Query.CashBoxQuery.Insert_RPTV2_MovimientoCajaIngreso;
                 incomeQuery = incomeQuery
-                    .Replace("$ID_MONEDA$", (string)(extract.currencyId.ToString()))
-                    .Replace("$NOMBRE$", (string)(EscapeSqlText(extract.name)))
-                    .Replace("$MONTO$", (string)(extract.amount.ToString().Replace(",", ".")));
+                    .Replace("$ID_MONEDA$", extract.currencyId.ToString())
+                    .Replace("$NOMBRE$", EscapeSqlText(extract.name))
+                    .Replace("$MONTO$", extract.amount.ToString().Replace(",", "."));
                 // Income and expense movements go into the same script, in the order they are
                 // appended.
                 c2c84d00bc09df5810d4c08d7ea6da2ef = c2c84d00bc09df5810d4c08d7ea6da2ef + incomeQuery + "\n";
@@ -94,9 +94,9 @@ namespace GarnoVio.SimplitPOS.DAL
             {
                 string expenseQuery = GarnoVio.SimplitPOS.Query.CashBoxQuery.Insert_RPTV2_MovimientoCajaEgreso;
                 expenseQuery = expenseQuery
-                    .Replace("$ID_MONEDA$", (string)(extract.currencyId.ToString()))
-                    .Replace("$NOMBRE$", (string)(EscapeSqlText(extract.name)))
-                    .Replace("$MONTO$", (string)(extract.amount.ToString().Replace(",", ".")));
+                    .Replace("$ID_MONEDA$", extract.currencyId.ToString())
+                    .Replace("$NOMBRE$", EscapeSqlText(extract.name))
+                    .Replace("$MONTO$", extract.amount.ToString().Replace(",", "."));
                 c2c84d00bc09df5810d4c08d7ea6da2ef = c2c84d00bc09df5810d4c08d7ea6da2ef + expenseQuery + "\n";
             }
             internal void AppendDenominationDetail(GetDenominationDetail denomination)
@@ -105,10 +105,10 @@ namespace GarnoVio.SimplitPOS.DAL
                 // The denomination name is escaped. The value, declared quantity and amount are
                 // written unquoted, with a dot as the decimal separator.
                 denominationQuery = denominationQuery
-                    .Replace("$NOMBRE$", (string)(EscapeSqlText(denomination.name.ToString())))
-                    .Replace("$VALOR$", (string)(denomination.value.ToString().Replace(",", ".")))
-                    .Replace("$DECLARADO$", (string)(denomination.quantityDeclared.ToString().Replace(",", ".")))
-                    .Replace("$MONTO$", (string)(denomination.amount.ToString().Replace(",", ".")));
+                    .Replace("$NOMBRE$", EscapeSqlText(denomination.name.ToString()))
+                    .Replace("$VALOR$", denomination.value.ToString().Replace(",", "."))
+                    .Replace("$DECLARADO$", denomination.quantityDeclared.ToString().Replace(",", "."))
+                    .Replace("$MONTO$", denomination.amount.ToString().Replace(",", "."));
 
                 cd0f4ba44e557b62c0db77ccee232b887 = cd0f4ba44e557b62c0db77ccee232b887 + denominationQuery + "\n";
             }
@@ -147,10 +147,10 @@ namespace GarnoVio.SimplitPOS.DAL
                 // Replace swaps every occurrence of a placeholder, so a marker that appears twice
                 // in the template is filled in both places.
                 fundQuery = fundQuery
-                    .Replace("$NOMBRE$", (string)(EscapeSqlText(instrument.name)))
-                    .Replace("$MONTO$", (string)(instrument.amount.ToString().Replace(",", ".")))
-                    .Replace("$EGRESO$", (string)(outflowTotal.ToString().Replace(",", ".")))
-                    .Replace("$INGRESO$", (string)(inflowTotal.ToString().Replace(",", ".")));
+                    .Replace("$NOMBRE$", EscapeSqlText(instrument.name))
+                    .Replace("$MONTO$", instrument.amount.ToString().Replace(",", "."))
+                    .Replace("$EGRESO$", outflowTotal.ToString().Replace(",", "."))
+                    .Replace("$INGRESO$", inflowTotal.ToString().Replace(",", "."));
 
 
                 cc6444d50e8f1fef3c39fcecec8494319 = cc6444d50e8f1fef3c39fcecec8494319 + fundQuery + "\n";
@@ -163,7 +163,7 @@ namespace GarnoVio.SimplitPOS.DAL
                 {
                     string countQuery = GarnoVio.SimplitPOS.Query.CashBoxQuery.Insert_RPTV2_ConteoSistemaAC;
                     countQuery = countQuery
-                        .Replace("$NOMBRE$", (string)(EscapeSqlText(instrument.name)));
+                        .Replace("$NOMBRE$", EscapeSqlText(instrument.name));
                     // With detail enabled the cashier count and difference are written; otherwise
                     // they become an empty SQL string literal, so those columns always hold ''
                     // rather than a number.
