@@ -104,7 +104,7 @@ namespace GarnoVio.SimplitPOS.DAL
                         var items = parameterRequest.saleDetail.Where(p => p.estado == "1").ToList();
                         THelperLinq.TForEach(items, SD =>
                         {
-                            flagClientAsociado = (int)SD.orderTemp;
+                            flagClientAsociado = SD.orderTemp;
                             QueryItems = QueryItems + CommandQuery.InsertTaSpCommandHistItems_V2.Replace("{ns}", EscapeSqlText(parameterRequest.sheetNumber));
                             QueryItems = QueryItems.Replace("{codProducto}", EscapeSqlText(SD.itemId));
                             QueryItems = QueryItems.Replace("{codLinea}", EscapeSqlText(SD.groupId));
