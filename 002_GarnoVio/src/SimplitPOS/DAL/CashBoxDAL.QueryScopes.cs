@@ -160,38 +160,38 @@ namespace GarnoVio.SimplitPOS.DAL
             }
         }
 
-        private sealed partial class c9cc4d8599b55dbe97d5190546cd3cd0e
+        private sealed partial class DenominationDetailScope
         {
-            public string c3fd025229aa69b0be85166d2363df601;
-            public string c82d60e8f33008f06fe7921ece158b5de;
-            public bool c9a47138c95f5c26b259a58ac8e4a2f2e;
+            public string user;
+            public string device;
+            public bool withAuditedAmounts;
             public string cf9cbdfea10cbc60dc6dec105d33983a2;
             public CashBoxDAL c65984993ab059dc951c710c1e54e057b;
             public string c10223674b1b6296e8ef2a01e70aafa83;
             public string ce3293618feed650ae347873394a2b1d5;
             public string c2d27da37ef1abe26baf1c03431f45d7e;
-            public Template c5ee13787d5cab0aba4f6d39e39715d36;
+            public Template template;
             public TClassGeneric_DTO<TInfoEstatus_DTO, TurnModel> cba4a93119927bd2bdc9a76cd3e3793dc;
 
             internal void AppendDenominationDetailQuery(GetDenominationDetail detail)
             {
                 string query = CashBoxQuery.GetReportDenominationDetUserU;
 
-                query = query.Replace("@user", c3fd025229aa69b0be85166d2363df601.ToUpper().Replace("'", "''"))
+                query = query.Replace("@user", user.ToUpper().Replace("'", "''"))
                         .Replace("@denomination", detail.id.ToString())
                         .Replace("@denominationAlias", detail.name?.Replace("'", "''"))
                         .Replace("@denominationValue", detail.value.ToString().Replace(",", "."))
-                        .Replace("@idCoin", c5ee13787d5cab0aba4f6d39e39715d36.id.ToString())
+                        .Replace("@idCoin", template.id.ToString())
                         .Replace("@currencyId", detail.currencyId.ToString())
                         .Replace("@factor", detail.factor.ToString().Replace(",", "."))
-                        .Replace("@device", c82d60e8f33008f06fe7921ece158b5de)
+                        .Replace("@device", device)
                         .Replace("@idTurn", cba4a93119927bd2bdc9a76cd3e3793dc.Data.idturn?.Replace("'", "''"))
                         .Replace("@dateInit", cba4a93119927bd2bdc9a76cd3e3793dc.Data.dateInit.ToString(_fechaLarga))
                         .Replace("@dateEnd", cba4a93119927bd2bdc9a76cd3e3793dc.Data.dateEnd.ToString(_fechaLarga))
                         .Replace("@totalAmount", detail.amount.ToString().Replace(",", "."))
                         .Replace("@quantityDeclared", detail.quantityDeclared.ToString().Replace(",", "."));
 
-                if (c9a47138c95f5c26b259a58ac8e4a2f2e)
+                if (withAuditedAmounts)
                 {
                     query = query.Replace("@auditedQuantity", detail.auditedQuantity.ToString().Replace(",", "."))
                                 .Replace("@auditedAmount", detail.auditedAmount.ToString().Replace(",", "."));

@@ -29,7 +29,7 @@ namespace GarnoVio.SimplitPOS.DAL
             }
         }
 
-        private sealed partial class c5da217d99d82277f4fa43adace3c11df
+        private sealed partial class ReportV2Scope
         {
             /// <summary>
             /// Builds one total-income row for a currency. Official, net and gross totals each add
@@ -37,7 +37,7 @@ namespace GarnoVio.SimplitPOS.DAL
             /// </summary>
             internal void AppendTotalIncome(int currencyId)
             {
-                IEnumerable<GetPaymentInstrument> instruments = c5ee13787d5cab0aba4f6d39e39715d36.GetPaymentInstrument
+                IEnumerable<GetPaymentInstrument> instruments = template.GetPaymentInstrument
                     .TWhereIf(instrument =>
                             instrument.currencyId == currencyId)
                     .TWhereIf(l.c6ef79dca09b30f7a170677c2fcaffab0.c5b8867ef6de7bfb4c690b7251659a4ae);
@@ -45,13 +45,13 @@ namespace GarnoVio.SimplitPOS.DAL
                 // total montoBruto.
                 decimal officialTotal = instruments
                     .TSelect(instrument => instrument.montoTasaOfi).Sum();
-                decimal netTotal = c5ee13787d5cab0aba4f6d39e39715d36.GetPaymentInstrument
+                decimal netTotal = template.GetPaymentInstrument
                     .TWhereIf(instrument =>
                             instrument.currencyId == currencyId)
                     .TWhereIf(l.c6ef79dca09b30f7a170677c2fcaffab0.ce5d623953c3b85309584163b3200c288)
                     .TSelect(instrument => instrument.montoNeto).Sum();
                 decimal grossTotal =
-                    c5ee13787d5cab0aba4f6d39e39715d36.GetPaymentInstrument
+                    template.GetPaymentInstrument
                     .TWhereIf(instrument =>
                         instrument.currencyId == currencyId)
                     .TWhereIf(l.c6ef79dca09b30f7a170677c2fcaffab0.c4b2898b06490ee47dfa645f73b02bab3)
@@ -62,7 +62,7 @@ namespace GarnoVio.SimplitPOS.DAL
                     .Replace("$OFICIAL_TOTAL$", officialTotal.ToString().Replace(",", "."));
                 // Same detail switch as the system count: without it the refund and service totals
                 // are written as an empty SQL literal.
-                if (c9a47138c95f5c26b259a58ac8e4a2f2e)
+                if (withAuditedAmounts)
                 {
                     totalIncomeQuery = totalIncomeQuery
                         .Replace("$DEVOLUCION$", netTotal.ToString().Replace(",", "."))
@@ -76,7 +76,7 @@ namespace GarnoVio.SimplitPOS.DAL
                 }
                 // Each statement is appended with a newline, so the script grows in call order,
                 // one line per statement.
-                c06f05a63efbcc24653bbc516b5b91dbd = c06f05a63efbcc24653bbc516b5b91dbd + totalIncomeQuery + "\n";
+                totalIncomeScript = totalIncomeScript + totalIncomeQuery + "\n";
             }
 
             internal void AppendIncomeMovement(ExtractsV2 extract)
@@ -88,7 +88,7 @@ namespace GarnoVio.SimplitPOS.DAL
                     .Replace("$MONTO$", extract.amount.ToString().Replace(",", "."));
                 // Income and expense movements go into the same script, in the order they are
                 // appended.
-                c2c84d00bc09df5810d4c08d7ea6da2ef = c2c84d00bc09df5810d4c08d7ea6da2ef + incomeQuery + "\n";
+                movementScript = movementScript + incomeQuery + "\n";
             }
             internal void AppendExpenseMovement(ExtractsV2 extract)
             {
@@ -97,7 +97,7 @@ namespace GarnoVio.SimplitPOS.DAL
                     .Replace("$ID_MONEDA$", extract.currencyId.ToString())
                     .Replace("$NOMBRE$", EscapeSqlText(extract.name))
                     .Replace("$MONTO$", extract.amount.ToString().Replace(",", "."));
-                c2c84d00bc09df5810d4c08d7ea6da2ef = c2c84d00bc09df5810d4c08d7ea6da2ef + expenseQuery + "\n";
+                movementScript = movementScript + expenseQuery + "\n";
             }
             internal void AppendDenominationDetail(GetDenominationDetail denomination)
             {
@@ -110,21 +110,21 @@ namespace GarnoVio.SimplitPOS.DAL
                     .Replace("$DECLARADO$", denomination.quantityDeclared.ToString().Replace(",", "."))
                     .Replace("$MONTO$", denomination.amount.ToString().Replace(",", "."));
 
-                cd0f4ba44e557b62c0db77ccee232b887 = cd0f4ba44e557b62c0db77ccee232b887 + denominationQuery + "\n";
+                denominationScript = denominationScript + denominationQuery + "\n";
             }
         }
 
-        private sealed partial class c5da217d99d82277f4fa43adace3c11df
+        private sealed partial class ReportV2Scope
         {
-            public bool c9a47138c95f5c26b259a58ac8e4a2f2e;
-            public List<ExtractsV2> cfe497355b84fa6bcf465808bc7947671;
-            public List<ExtractsV2> cbbe014e37cf83963687d069bc71662bb;
-            public string cc6444d50e8f1fef3c39fcecec8494319;
-            public string c1623f19775ab13f1a9dda19ce5ddced4;
-            public Template c5ee13787d5cab0aba4f6d39e39715d36;
-            public string c06f05a63efbcc24653bbc516b5b91dbd;
-            public string c2c84d00bc09df5810d4c08d7ea6da2ef;
-            public string cd0f4ba44e557b62c0db77ccee232b887;
+            public bool withAuditedAmounts;
+            public List<ExtractsV2> outflowExtracts;
+            public List<ExtractsV2> inflowExtracts;
+            public string fundScript;
+            public string systemCountScript;
+            public Template template;
+            public string totalIncomeScript;
+            public string movementScript;
+            public string denominationScript;
             /// <summary>
             /// Adds one fund row per instrument: its amount beside the outflow and inflow totals
             /// for its currency.
@@ -134,13 +134,13 @@ namespace GarnoVio.SimplitPOS.DAL
                 string fundQuery = GarnoVio.SimplitPOS.Query.CashBoxQuery.Insert_RPTV2_FondoEgresoIngresoAC;
                 // Outflows and inflows are both narrowed to the instrument's currency, so each
                 // fund row covers only one currency.
-                IEnumerable<ExtractsV2> outflows = ((IEnumerable<ExtractsV2>)cfe497355b84fa6bcf465808bc7947671)
+                IEnumerable<ExtractsV2> outflows = ((IEnumerable<ExtractsV2>)outflowExtracts)
                     .TWhereIf(extract =>
                             extract.currencyId == instrument.currencyId);
                 // Sum over an empty sequence gives 0, so a currency with no movements still writes
                 // 0 rather than failing.
                 decimal outflowTotal = outflows.Sum(extract => extract.amount);
-                decimal inflowTotal = cbbe014e37cf83963687d069bc71662bb
+                decimal inflowTotal = inflowExtracts
                     .TWhereIf(extract =>
                             extract.currencyId == instrument.currencyId)
                     .Sum(extract => extract.amount);
@@ -153,7 +153,7 @@ namespace GarnoVio.SimplitPOS.DAL
                     .Replace("$INGRESO$", inflowTotal.ToString().Replace(",", "."));
 
 
-                cc6444d50e8f1fef3c39fcecec8494319 = cc6444d50e8f1fef3c39fcecec8494319 + fundQuery + "\n";
+                fundScript = fundScript + fundQuery + "\n";
             }
             internal void AppendSystemCount(GetPaymentInstrument instrument)
             {
@@ -167,7 +167,7 @@ namespace GarnoVio.SimplitPOS.DAL
                     // With detail enabled the cashier count and difference are written; otherwise
                     // they become an empty SQL string literal, so those columns always hold ''
                     // rather than a number.
-                    if (c9a47138c95f5c26b259a58ac8e4a2f2e)
+                    if (withAuditedAmounts)
                     {
                         countQuery = countQuery
                             .Replace("$MONTO$", instrument.amount.ToString().Replace(",", "."))
@@ -184,7 +184,7 @@ namespace GarnoVio.SimplitPOS.DAL
                             .Replace("$CAJERO$", "''")
                             .Replace("$DIFERENCIA$", "''");
                     }
-                    c1623f19775ab13f1a9dda19ce5ddced4 = c1623f19775ab13f1a9dda19ce5ddced4 + countQuery + "\n";
+                    systemCountScript = systemCountScript + countQuery + "\n";
 
 
                 }
