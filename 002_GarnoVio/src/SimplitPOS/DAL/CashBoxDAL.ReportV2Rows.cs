@@ -134,7 +134,7 @@ namespace GarnoVio.SimplitPOS.DAL
                 string fundQuery = GarnoVio.SimplitPOS.Query.CashBoxQuery.Insert_RPTV2_FondoEgresoIngresoAC;
                 // Outflows and inflows are both narrowed to the instrument's currency, so each
                 // fund row covers only one currency.
-                IEnumerable<ExtractsV2> outflows = ((IEnumerable<ExtractsV2>)outflowExtracts)
+                IEnumerable<ExtractsV2> outflows = outflowExtracts
                     .TWhereIf(extract =>
                             extract.currencyId == instrument.currencyId);
                 // Sum over an empty sequence gives 0, so a currency with no movements still writes
