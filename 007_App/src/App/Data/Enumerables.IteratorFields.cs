@@ -7,8 +7,8 @@ using System.Threading;
 namespace App.Data
 {
     /// <summary>
-    /// The other halves of three iterators whose first halves are in Enumerables.3.cs and
-    /// Enumerables.4.cs: their fields and constructors, SkipFilterIterator's Dispose and
+    /// The other halves of three iterators whose first halves are in Enumerables.ForEachIterators.cs and
+    /// Enumerables.SkipTakeIterators.cs: their fields and constructors, SkipFilterIterator's Dispose and
     /// SelectIterator's enumeration.
     /// </summary>
     internal static partial class Enumerables
