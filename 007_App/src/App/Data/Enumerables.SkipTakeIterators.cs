@@ -26,8 +26,7 @@ namespace App.Data
                     else
                     {
                         this.state = PayloadReader.ReadInt(8154);
-                        bool flag = TextChecks.IsNull(this.source);
-                        if (flag)
+                        if (TextChecks.IsNull(this.source))
                         {
                             ResultFactory.CreateArgumentNullException(StringResources.ReadString(18965));
                         }
@@ -35,8 +34,7 @@ namespace App.Data
                         {
                             ResultFactory.CreateException(StringResources.ReadString(31067));
                         }
-                        bool flag2 = TextChecks.IsNull(this.predicate);
-                        if (flag2)
+                        if (TextChecks.IsNull(this.predicate))
                         {
                             ResultFactory.CreateArgumentNullException(StringResources.ReadString(18931));
                         }
@@ -45,8 +43,7 @@ namespace App.Data
                         int i = PayloadReader.ReadInt(8162);
                         while (i < this.count)
                         {
-                            bool flag3 = !this.enumerator.MoveNext();
-                            if (flag3)
+                            if (!this.enumerator.MoveNext())
                             {
                                 bool result = PayloadReader.ReadInt(8166) != 0;
                                 this.ReleaseEnumerator();
@@ -57,8 +54,7 @@ namespace App.Data
                     }
                     while (this.enumerator.MoveNext())
                     {
-                        bool flag4 = this.predicate(this.enumerator.Current);
-                        if (flag4)
+                        if (this.predicate(this.enumerator.Current))
                         {
                             this.current = this.enumerator.Current;
                             this.state = PayloadReader.ReadInt(8174);
@@ -79,8 +75,7 @@ namespace App.Data
             private void ReleaseEnumerator()
             {
                 this.state = PayloadReader.ReadInt(8190);
-                bool flag = this.enumerator != null;
-                if (flag)
+                if (this.enumerator != null)
                 {
                     this.enumerator.Dispose();
                 }
@@ -149,8 +144,7 @@ namespace App.Data
             void IDisposable.Dispose()
             {
                 int num = this.state;
-                bool flag = num == PayloadReader.ReadInt(8206) || num == PayloadReader.ReadInt(8210);
-                if (flag)
+                if (num == PayloadReader.ReadInt(8206) || num == PayloadReader.ReadInt(8210))
                 {
                     try
                     {
@@ -179,8 +173,7 @@ namespace App.Data
                     else
                     {
                         this.state = PayloadReader.ReadInt(8222);
-                        bool flag = TextChecks.IsNull(this.source);
-                        if (flag)
+                        if (TextChecks.IsNull(this.source))
                         {
                             ResultFactory.CreateArgumentNullException(StringResources.ReadString(18965));
                         }
@@ -212,8 +205,7 @@ namespace App.Data
             private void ReleaseEnumerator()
             {
                 this.state = PayloadReader.ReadInt(8254);
-                bool flag = this.enumerator != null;
-                if (flag)
+                if (this.enumerator != null)
                 {
                     this.enumerator.Dispose();
                 }
@@ -299,8 +291,7 @@ namespace App.Data
             void IDisposable.Dispose()
             {
                 int num = this.state;
-                bool flag = num == PayloadReader.ReadInt(8270) || num == PayloadReader.ReadInt(8274);
-                if (flag)
+                if (num == PayloadReader.ReadInt(8270) || num == PayloadReader.ReadInt(8274))
                 {
                     try
                     {
@@ -329,8 +320,7 @@ namespace App.Data
                     else
                     {
                         this.state = PayloadReader.ReadInt(8286);
-                        bool flag = TextChecks.IsNull(this.source);
-                        if (flag)
+                        if (TextChecks.IsNull(this.source))
                         {
                             ResultFactory.CreateArgumentNullException(StringResources.ReadString(18965));
                         }
@@ -338,8 +328,7 @@ namespace App.Data
                         {
                             ResultFactory.CreateException(StringResources.ReadString(31067));
                         }
-                        bool flag2 = TextChecks.IsNull(this.predicate);
-                        if (flag2)
+                        if (TextChecks.IsNull(this.predicate))
                         {
                             ResultFactory.CreateArgumentNullException(StringResources.ReadString(18931));
                         }
@@ -370,8 +359,7 @@ namespace App.Data
             private void ReleaseEnumerator()
             {
                 this.state = PayloadReader.ReadInt(8318);
-                bool flag = this.enumerator != null;
-                if (flag)
+                if (this.enumerator != null)
                 {
                     this.enumerator.Dispose();
                 }
