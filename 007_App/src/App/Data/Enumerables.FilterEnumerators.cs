@@ -37,8 +37,8 @@ namespace App.Data
             {
                 // The source enumerator is released only from the states in which it may be open.
                 // Before the first MoveNext there is nothing to release.
-                int num = state;
-                if (num == PayloadReader.ReadInt(8334) || num == PayloadReader.ReadInt(8338))
+                int currentState = state;
+                if (currentState == PayloadReader.ReadInt(8334) || currentState == PayloadReader.ReadInt(8338))
                 {
                     ReleaseEnumerator();
                 }
@@ -50,8 +50,8 @@ namespace App.Data
                 bool result;
                 try
                 {
-                    int num = state;
-                    if (num == 0)
+                    int currentState = state;
+                    if (currentState == 0)
                     {
                         state = PayloadReader.ReadInt(8350);
                         // The argument checks run on the first MoveNext, not when the helper is
@@ -76,7 +76,7 @@ namespace App.Data
                         state = PayloadReader.ReadInt(8354);
                         index = PayloadReader.ReadInt(8358);
                     }
-                    else if (num == PayloadReader.ReadInt(8342))
+                    else if (currentState == PayloadReader.ReadInt(8342))
                     {
                         state = PayloadReader.ReadInt(8370);
                         // On resuming after a yield, this increment stands in for the one at the
@@ -225,8 +225,8 @@ namespace App.Data
             [System.Diagnostics.DebuggerHidden]
             void IDisposable.Dispose()
             {
-                int num = state;
-                if (num == PayloadReader.ReadInt(8398) || num == PayloadReader.ReadInt(8402))
+                int currentState = state;
+                if (currentState == PayloadReader.ReadInt(8398) || currentState == PayloadReader.ReadInt(8402))
                 {
                     ReleaseEnumerator();
                 }
@@ -238,8 +238,8 @@ namespace App.Data
                 bool result;
                 try
                 {
-                    int num = state;
-                    if (num == 0)
+                    int currentState = state;
+                    if (currentState == 0)
                     {
                         state = PayloadReader.ReadInt(8414);
                         // Checked lazily, so a null source or predicate fails on the first
@@ -255,7 +255,7 @@ namespace App.Data
                         enumerator = source.GetEnumerator();
                         state = PayloadReader.ReadInt(8418);
                     }
-                    else if (num == PayloadReader.ReadInt(8406))
+                    else if (currentState == PayloadReader.ReadInt(8406))
                     {
                         state = PayloadReader.ReadInt(8430);
                     }
@@ -389,8 +389,8 @@ namespace App.Data
             [System.Diagnostics.DebuggerHidden]
             void IDisposable.Dispose()
             {
-                int num = state;
-                if (num == PayloadReader.ReadInt(8454) || num == PayloadReader.ReadInt(8458))
+                int currentState = state;
+                if (currentState == PayloadReader.ReadInt(8454) || currentState == PayloadReader.ReadInt(8458))
                 {
                     ReleaseEnumerator();
                 }
@@ -402,8 +402,8 @@ namespace App.Data
                 bool result;
                 try
                 {
-                    int num = state;
-                    if (num == 0)
+                    int currentState = state;
+                    if (currentState == 0)
                     {
                         state = PayloadReader.ReadInt(8470);
                         if (TextChecks.IsNull(source))
@@ -417,7 +417,7 @@ namespace App.Data
                         enumerator = source.GetEnumerator();
                         state = PayloadReader.ReadInt(8474);
                     }
-                    else if (num == PayloadReader.ReadInt(8462))
+                    else if (currentState == PayloadReader.ReadInt(8462))
                     {
                         state = PayloadReader.ReadInt(8486);
                     }

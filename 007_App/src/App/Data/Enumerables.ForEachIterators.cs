@@ -13,11 +13,11 @@ namespace App.Data
             [DebuggerHidden]
             void IDisposable.Dispose()
             {
-                int num = state;
+                int currentState = state;
                 // Only the states in which the source enumerator is open lead to disposing it;
                 // disposing in any other state does nothing, so repeated Dispose calls are
                 // harmless.
-                if (num == PayloadReader.ReadInt(7778) || num == PayloadReader.ReadInt(7782))
+                if (currentState == PayloadReader.ReadInt(7778) || currentState == PayloadReader.ReadInt(7782))
                 {
                     // The empty try with the work in finally keeps the release from being cut
                     // short by a thread abort arriving during Dispose.
@@ -213,10 +213,10 @@ namespace App.Data
 
             void IDisposable.Dispose()
             {
-                int num = state;
+                int currentState = state;
                 // Only the states in which the source enumerator is open lead to disposing it; in
                 // any other state Dispose does nothing.
-                if (num == PayloadReader.ReadInt(7834) || num == PayloadReader.ReadInt(7838))
+                if (currentState == PayloadReader.ReadInt(7834) || currentState == PayloadReader.ReadInt(7838))
                 {
                     try
                     {
@@ -389,8 +389,8 @@ namespace App.Data
             [DebuggerHidden]
             void IDisposable.Dispose()
             {
-                int num = state;
-                if (num == PayloadReader.ReadInt(7890) || num == PayloadReader.ReadInt(7894))
+                int currentState = state;
+                if (currentState == PayloadReader.ReadInt(7890) || currentState == PayloadReader.ReadInt(7894))
                 {
                     try
                     {
@@ -538,10 +538,10 @@ namespace App.Data
             [DebuggerHidden]
             void IDisposable.Dispose()
             {
-                int num = state;
+                int currentState = state;
                 // Only the states in which the source enumerator is open lead to releasing it; in
                 // any other state Dispose does nothing.
-                if (num == PayloadReader.ReadInt(7946) || num == PayloadReader.ReadInt(7950))
+                if (currentState == PayloadReader.ReadInt(7946) || currentState == PayloadReader.ReadInt(7950))
                 {
                     try
                     {

@@ -14,10 +14,10 @@ namespace App.Data
             {
                 try
                 {
-                    int num = this.state;
-                    if (num != 0)
+                    int currentState = this.state;
+                    if (currentState != 0)
                     {
-                        if (num != PayloadReader.ReadInt(8146))
+                        if (currentState != PayloadReader.ReadInt(8146))
                         {
                             return PayloadReader.ReadInt(8150) != 0;
                         }
@@ -143,8 +143,8 @@ namespace App.Data
             [DebuggerHidden]
             void IDisposable.Dispose()
             {
-                int num = this.state;
-                if (num == PayloadReader.ReadInt(8206) || num == PayloadReader.ReadInt(8210))
+                int currentState = this.state;
+                if (currentState == PayloadReader.ReadInt(8206) || currentState == PayloadReader.ReadInt(8210))
                 {
                     try
                     {
@@ -160,10 +160,10 @@ namespace App.Data
             {
                 try
                 {
-                    int num = this.state;
-                    if (num != 0)
+                    int currentState = this.state;
+                    if (currentState != 0)
                     {
-                        if (num != PayloadReader.ReadInt(8214))
+                        if (currentState != PayloadReader.ReadInt(8214))
                         {
                             return PayloadReader.ReadInt(8218) != 0;
                         }
@@ -290,8 +290,8 @@ namespace App.Data
             [DebuggerHidden]
             void IDisposable.Dispose()
             {
-                int num = this.state;
-                if (num == PayloadReader.ReadInt(8270) || num == PayloadReader.ReadInt(8274))
+                int currentState = this.state;
+                if (currentState == PayloadReader.ReadInt(8270) || currentState == PayloadReader.ReadInt(8274))
                 {
                     try
                     {
@@ -307,10 +307,10 @@ namespace App.Data
             {
                 try
                 {
-                    int num = this.state;
-                    if (num != 0)
+                    int currentState = this.state;
+                    if (currentState != 0)
                     {
-                        if (num != PayloadReader.ReadInt(8278))
+                        if (currentState != PayloadReader.ReadInt(8278))
                         {
                             return PayloadReader.ReadInt(8282) != 0;
                         }
