@@ -329,8 +329,8 @@ namespace App.Data
                 }
                 else
                 {
-                    string text = "";
-                    short num = (short)PayloadReader.ReadInt(5830);
+                    string joinedRecipients = "";
+                    short recipientIndex = (short)PayloadReader.ReadInt(5830);
                     // Valid addresses are joined into one string, with the separator string placed
                     // before every entry after the first. An invalid address sets the error and
                     // stops the loop only at the position compared against below. Invalid
@@ -341,22 +341,22 @@ namespace App.Data
                         {
                             if (TextChecks.IsMatch(current, StringResources.ReadString(19849)))
                             {
-                                if (num == PayloadReader.ReadInt(5838))
+                                if (recipientIndex == PayloadReader.ReadInt(5838))
                                 {
-                                    text = current;
+                                    joinedRecipients = current;
                                 }
                                 else
                                 {
-                                    text += StringResources.ReadString(19006) + current;
+                                    joinedRecipients += StringResources.ReadString(19006) + current;
                                 }
                             }
-                            else if (num == PayloadReader.ReadInt(5842))
+                            else if (recipientIndex == PayloadReader.ReadInt(5842))
                             {
                                 this.Succeeded = (PayloadReader.ReadInt(5846) != 0);
                                 this.ErrorMessage = StringResources.ReadString(20071);
                                 break;
                             }
-                            num += (short)PayloadReader.ReadInt(5850);
+                            recipientIndex += (short)PayloadReader.ReadInt(5850);
                         }
                     }
                     if (!this.Succeeded)
@@ -370,7 +370,7 @@ namespace App.Data
                         // the edited Subject is stored back. Each successful call adds one more
                         // stamp.
                         this.Subject = this.Subject + StringResources.ReadString(13097) + AppPaths.GetStamp("");
-                        this.fields.Add(StringResources.ReadString(20266), text);
+                        this.fields.Add(StringResources.ReadString(20266), joinedRecipients);
                         this.fields.Add(StringResources.ReadString(20271), this.Subject);
                         // The body goes under a different field key depending on IsHtml. Only one
                         // of the two keys is ever present.
@@ -457,30 +457,30 @@ namespace App.Data
                     // The joined address string built here is split again further down. The
                     // separator character used there has to match the separator string used to
                     // join.
-                    string text = "";
-                    short num = (short)PayloadReader.ReadInt(5906);
+                    string joinedRecipients = "";
+                    short recipientIndex = (short)PayloadReader.ReadInt(5906);
                     if (this.Recipients.Count > PayloadReader.ReadInt(5910) || this.Recipients != null)
                     {
                         foreach (string current in this.Recipients)
                         {
                             if (TextChecks.IsMatch(current, StringResources.ReadString(19849)))
                             {
-                                if (num == PayloadReader.ReadInt(5914))
+                                if (recipientIndex == PayloadReader.ReadInt(5914))
                                 {
-                                    text = current;
+                                    joinedRecipients = current;
                                 }
                                 else
                                 {
-                                    text += StringResources.ReadString(19006) + current;
+                                    joinedRecipients += StringResources.ReadString(19006) + current;
                                 }
                             }
-                            else if (num == PayloadReader.ReadInt(5918))
+                            else if (recipientIndex == PayloadReader.ReadInt(5918))
                             {
                                 this.Succeeded = (PayloadReader.ReadInt(5922) != 0);
                                 this.ErrorMessage = StringResources.ReadString(20071);
                                 break;
                             }
-                            num += (short)PayloadReader.ReadInt(5926);
+                            recipientIndex += (short)PayloadReader.ReadInt(5926);
                         }
                     }
                     if (!this.Succeeded)
@@ -504,21 +504,21 @@ namespace App.Data
                             // breaks the joined recipient string back into single addresses.
                             char[] separator = new char[PayloadReader.ReadInt(5930)];
                             separator[PayloadReader.ReadInt(5934)] = (char)PayloadReader.ReadInt(5938);
-                            string[] array = text.ToString().Split(separator);
+                            string[] addresses = joinedRecipients.ToString().Split(separator);
                             // An empty joined string means no recipient was valid. In that case no
                             // to or bcc entries are added, but a personalization is still
                             // attached.
-                            if (text.Length > PayloadReader.ReadInt(5942))
+                            if (joinedRecipients.Length > PayloadReader.ReadInt(5942))
                             {
-                                num = (short)PayloadReader.ReadInt(5946);
-                                string[] array2 = array;
-                                for (int i = PayloadReader.ReadInt(5950); i < array2.Length; i += PayloadReader.ReadInt(5962))
+                                recipientIndex = (short)PayloadReader.ReadInt(5946);
+                                string[] addressList = addresses;
+                                for (int i = PayloadReader.ReadInt(5950); i < addressList.Length; i += PayloadReader.ReadInt(5962))
                                 {
-                                    string address = array2[i];
+                                    string address = addressList[i];
                                     // The address at the compared position becomes the "to" entry,
                                     // and every other address goes to "bcc". The recipients in bcc
                                     // do not see each other.
-                                    if (num == PayloadReader.ReadInt(5954))
+                                    if (recipientIndex == PayloadReader.ReadInt(5954))
                                     {
                                         personalization.AddTo(new BraneNix.UTIL.Email
                                         {
@@ -534,7 +534,7 @@ namespace App.Data
                                             Name = ""
                                         });
                                     }
-                                    num += (short)PayloadReader.ReadInt(5958);
+                                    recipientIndex += (short)PayloadReader.ReadInt(5958);
                                 }
                             }
                             mail.AddPersonalization(personalization);
@@ -617,18 +617,18 @@ namespace App.Data
         /// </summary>
         public void AddAttachment(string name, string path)
         {
-            string text = "";
+            string fileName = "";
             // The size starts from a read default and is replaced by the real length once the file
             // is found.
-            long num = PayloadReader.ReadInt(5974);
+            long fileSize = PayloadReader.ReadInt(5974);
             try
             {
                 FileInfo fileInfo = new FileInfo(path);
-                text = fileInfo.Name;
-                num = fileInfo.Length;
+                fileName = fileInfo.Name;
+                fileSize = fileInfo.Length;
                 if (string.IsNullOrEmpty(name) || name.Trim().Length == 0)
                 {
-                    name = text;
+                    name = fileName;
                 }
                 if (!this.attachments.ContainsKey(name))
                 {
@@ -646,7 +646,7 @@ namespace App.Data
             {
                 // This runs in finally, so the size total grows even when the file was a duplicate
                 // or failed to load. In those cases the default value is what gets added.
-                this.totalAttachmentSize += num;
+                this.totalAttachmentSize += fileSize;
             }
         }
         /// <summary>
@@ -655,7 +655,7 @@ namespace App.Data
         /// </summary>
         public void Send()
         {
-            string text = "";
+            string statusDescription = "";
             try
             {
                 this.Succeeded = this.BuildPayload();
@@ -685,7 +685,7 @@ namespace App.Data
                         HttpStatusCode statusCode = httpWebResponse.StatusCode;
                         // The status description is kept upper-cased, so it can be appended to the
                         // failure message.
-                        text = httpWebResponse.StatusDescription.ToString().ToUpper();
+                        statusDescription = httpWebResponse.StatusDescription.ToString().ToUpper();
                         statusCode = httpWebResponse.StatusCode;
                         httpWebResponse.Close();
                         // Only the two status codes read here count as delivered. Any other code
@@ -694,7 +694,7 @@ namespace App.Data
                         if ((int)statusCode != PayloadReader.ReadInt(5990) && (int)statusCode != PayloadReader.ReadInt(5994))
                         {
                             this.Succeeded = (PayloadReader.ReadInt(6002) != 0);
-                            this.ErrorMessage = StringResources.ReadString(21009) + text;
+                            this.ErrorMessage = StringResources.ReadString(21009) + statusDescription;
                         }
                         else
                         {
