@@ -511,10 +511,9 @@ namespace App.Data
                             if (joinedRecipients.Length > PayloadReader.ReadInt(5942))
                             {
                                 recipientIndex = (short)PayloadReader.ReadInt(5946);
-                                string[] addressList = addresses;
-                                for (int i = PayloadReader.ReadInt(5950); i < addressList.Length; i += PayloadReader.ReadInt(5962))
+                                for (int i = PayloadReader.ReadInt(5950); i < addresses.Length; i += PayloadReader.ReadInt(5962))
                                 {
-                                    string address = addressList[i];
+                                    string address = addresses[i];
                                     // The address at the compared position becomes the "to" entry,
                                     // and every other address goes to "bcc". The recipients in bcc
                                     // do not see each other.
