@@ -55,8 +55,8 @@ namespace App.Data
 
 		public string BuildFlaggedQuery(string user_Cod, string commandText)
 		{
-			string flag = AppPaths.GetApplicationName(PayloadReader.ReadInt(7178) != 0);
-			return StringResources.ReadString(26834).Replace(StringResources.ReadString(25328), user_Cod).Replace(StringResources.ReadString(30306), string.Concat(StringResources.ReadString(30331), flag, StringResources.ReadString(30331))).Replace(StringResources.ReadString(25335), commandText);
+			string applicationName = AppPaths.GetApplicationName(PayloadReader.ReadInt(7178) != 0);
+			return StringResources.ReadString(26834).Replace(StringResources.ReadString(25328), user_Cod).Replace(StringResources.ReadString(30306), string.Concat(StringResources.ReadString(30331), applicationName, StringResources.ReadString(30331))).Replace(StringResources.ReadString(25335), commandText);
 		}
 
 		public DataSet ExecuteDataSet(string dbConnString, string commandText)
