@@ -53,7 +53,7 @@ namespace GarnoVio.ConfSimplitPos.Controller
 
         public int StartService (string serviceName)
         {
-            string text = "";
+            string output = "";
             string cad = "";
             OK();
             Traza(ConstantesSimConfigurador.JASCScript);
@@ -62,9 +62,9 @@ namespace GarnoVio.ConfSimplitPos.Controller
                 ProcessLauncher oProcessLauncher = new ProcessLauncher();
                 cExecuteScript(JAPortConfigService);
                 cad = oProcessLauncher.ToolDirectory.Replace(ConstantesSimConfigurador.KLaSep, serviceName);
-                text = oProcessLauncher.RunAndReadOutput(cad);
-                Traza("text=>"+text);
-                if (text.Contains(ConstantesConfigurador.KSERVICE_RUNNING) || text.Contains(ConstantesConfigurador.KSERVICE_PENDING))
+                output = oProcessLauncher.RunAndReadOutput(cad);
+                Traza("text=>"+output);
+                if (output.Contains(ConstantesConfigurador.KSERVICE_RUNNING) || output.Contains(ConstantesConfigurador.KSERVICE_PENDING))
                 {
                     return ConstantesConfigurador.KISuccess;
                 }
