@@ -56,10 +56,10 @@ namespace EmbeddedResources
         {
             if (EmbeddedResources.EmbeddedAssemblyLoader.resourceAssembly != null)
             {
-                string[] array = EmbeddedResources.EmbeddedAssemblyLoader.resourceAssembly.GetManifestResourceNames();
-                for (int i = 0; i < array.Length; i++)
+                string[] resourceNames = EmbeddedResources.EmbeddedAssemblyLoader.resourceAssembly.GetManifestResourceNames();
+                for (int i = 0; i < resourceNames.Length; i++)
                 {
-                    if (array[i] == args.Name)
+                    if (resourceNames[i] == args.Name)
                     {
                         return EmbeddedResources.EmbeddedAssemblyLoader.resourceAssembly;
                     }
