@@ -20,8 +20,7 @@ namespace EmbeddedResources
 		{
 			get
 			{
-				bool flag = EmbeddedResources.Resources2.resourceManager == null;
-				if (flag)
+				if (EmbeddedResources.Resources2.resourceManager == null)
 				{
 					EmbeddedResources.Resources2.resourceManager = new global::System.Resources.ResourceManager(StringResources.ReadString(6293), typeof(EmbeddedResources.Resources2).Assembly);
 				}
