@@ -185,8 +185,7 @@ namespace MerchantPOS
         internal static SerialPort seteo(string caption)
         {
 
-            SerialPort portStr = new SerialPort(caption);
-            return portStr;
+            return new SerialPort(caption);
 
         }
 
