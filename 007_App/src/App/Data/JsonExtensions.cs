@@ -25,8 +25,7 @@ namespace App.Data
                 {
                     return "";
                 }
-                var strJson = JsonConvert.SerializeObject(entity, Formatting.None, new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore, DateFormatString = dateTimeFormat, DefaultValueHandling = DefaultValueHandling.Include, StringEscapeHandling = StringEscapeHandling.Default });
-                return strJson;
+                return JsonConvert.SerializeObject(entity, Formatting.None, new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore, DateFormatString = dateTimeFormat, DefaultValueHandling = DefaultValueHandling.Include, StringEscapeHandling = StringEscapeHandling.Default });
             }
         }
 
