@@ -24,7 +24,7 @@ namespace App.Data
 
         public static void Tap<T>(this T item, Action<T> action)
         {
-            if (TextChecks.IsNull((object)item))
+            if (TextChecks.IsNull(item))
             {
                 ResultFactory.CreateArgumentNullException(StringResources.ReadString(18901));
             }
@@ -39,7 +39,7 @@ namespace App.Data
 
         public static void Tap<T>(this T item, params Action<T>[] actions)
         {
-            if (TextChecks.IsNull((object)item))
+            if (TextChecks.IsNull(item))
             {
                 ResultFactory.CreateArgumentNullException(StringResources.ReadString(18901));
             }
@@ -57,7 +57,7 @@ namespace App.Data
 
         public static void TapIf<T>(this T item, Func<T, bool> predicate, Action<T> action)
         {
-            if (TextChecks.IsNull((object)item))
+            if (TextChecks.IsNull(item))
             {
                 ResultFactory.CreateArgumentNullException(StringResources.ReadString(18901));
             }
@@ -79,7 +79,7 @@ namespace App.Data
 
         public static void TapIf<T>(this T item, Func<T, bool> predicate, Action<T> action, Action<T> elseAction)
         {
-            if (TextChecks.IsNull((object)item))
+            if (TextChecks.IsNull(item))
             {
                 ResultFactory.CreateArgumentNullException(StringResources.ReadString(18901));
             }
@@ -108,7 +108,7 @@ namespace App.Data
 
         public static void TapIfNot<T>(this T item, Func<T, bool> predicate, Action<T> action)
         {
-            if (TextChecks.IsNull((object)item))
+            if (TextChecks.IsNull(item))
             {
                 ResultFactory.CreateArgumentNullException(StringResources.ReadString(18901));
             }
@@ -130,7 +130,7 @@ namespace App.Data
 
         public static void TapIfNot<T>(this T item, Func<T, bool> predicate, Action<T> action, Action<T> elseAction)
         {
-            if (TextChecks.IsNull((object)item))
+            if (TextChecks.IsNull(item))
             {
                 ResultFactory.CreateArgumentNullException(StringResources.ReadString(18901));
             }
@@ -359,7 +359,7 @@ namespace App.Data
 
         public static bool Satisfies<T>(this T source, Func<T, bool> predicate)
         {
-            if (TextChecks.IsNull((object)source))
+            if (TextChecks.IsNull(source))
             {
                 ResultFactory.CreateArgumentNullException(StringResources.ReadString(18965));
             }
@@ -376,7 +376,7 @@ namespace App.Data
 
         public static bool SatisfiesAny<T>(this T source, params Func<T, bool>[] predicates)
         {
-            if (TextChecks.IsNull((object)source))
+            if (TextChecks.IsNull(source))
             {
                 ResultFactory.CreateArgumentNullException(StringResources.ReadString(18965));
             }
@@ -398,7 +398,7 @@ namespace App.Data
 
         public static bool SatisfiesNot<T>(this T source, Func<T, bool> predicate)
         {
-            if (TextChecks.IsNull((object)source))
+            if (TextChecks.IsNull(source))
             {
                 ResultFactory.CreateArgumentNullException(StringResources.ReadString(18965));
             }
