@@ -70,7 +70,7 @@ namespace BraneNix.DTO
 
         public string DescribeSummary()
         {
-            return base.DescribeSummary((object)this);
+            return base.DescribeSummary(this);
         }
 
         public string DescribeInfo()
