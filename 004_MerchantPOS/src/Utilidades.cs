@@ -252,7 +252,7 @@ namespace MerchantPOS
         {
             //verifica sistema operativo
             OperatingSystem os = Environment.OSVersion;
-            int __vSO = (int)os.Version.Major;
+            int __vSO = os.Version.Major;
             switch (__vSO)
             {
                 case 5: factor = 1.15; break; //windows xp
