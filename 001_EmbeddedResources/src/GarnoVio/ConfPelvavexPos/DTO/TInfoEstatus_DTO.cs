@@ -37,7 +37,7 @@ namespace GarnoVio.ConfPelvavexPos.DTO
                 vStatusCode = value;
                 // IsOK is derived only here, and only 200 counts as OK. Created (201) or NotFound
                 // (404) leave IsOK false.
-                this.IsOK = (int) value == 200;
+                this.IsOK = (int) value == (int)HttpStatusCode.OK;
             }
         }
 
