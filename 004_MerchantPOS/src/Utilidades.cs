@@ -49,18 +49,18 @@ namespace MerchantPOS
         {
             string input2 = string.Empty;
             int contador = input.Length / 8;
-            byte[] contador2 = new byte[contador];
+            byte[] bytes = new byte[contador];
             for (int i = 0; i < contador; i++)
             {
-                contador2[i] = Convert.ToByte(input.Substring((8 * i), 8), 2);
+                bytes[i] = Convert.ToByte(input.Substring((8 * i), 8), 2);
             }
-            int contador3;
-            contador3 = 0;
+            int lrc;
+            lrc = 0;
 
-            for (int i = 0; i < contador2.Length; i++)
-                contador3 ^= contador2[i];
+            for (int i = 0; i < bytes.Length; i++)
+                lrc ^= bytes[i];
 
-            return contador3;
+            return lrc;
         }
 
         /// <summary>
