@@ -124,7 +124,7 @@ namespace GarnoVio.Project.BLL
         /// </summary>
         public (int code, string message) Cap(Boolean resetCap = true)
         {
-            int code = (int)TConstant.COD_OK;
+            int code = TConstant.COD_OK;
             string message = "";
             UFS_STATUS dwResult = (UFS_STATUS)TConstant.TRUE;
 
@@ -222,7 +222,7 @@ namespace GarnoVio.Project.BLL
                     // On failure the manager is uninitialised and dropped. On success it is
                     // uninitialised below but kept, so the later Uninit calls in the Validate
                     // methods and in Post run again on the same instance.
-                    if (this._ufsManager != null && code != (int)TConstant.COD_OK) {
+                    if (this._ufsManager != null && code != TConstant.COD_OK) {
                         this._statusUfScanner = this._ufsManager.Uninit();
                         this._ufsManager = null;
                     }
@@ -242,7 +242,7 @@ namespace GarnoVio.Project.BLL
         /// </summary>
         public (int code, string message, bool isMatch) Validate(byte[] byTemplate1, int nTemplateSize1, byte[] byTemplate2, int nTemplateSize2)
         {
-            int code = (int)TConstant.COD_OK;
+            int code = TConstant.COD_OK;
             string message = "";
             bool isMatch = TConstant.FALSE_BOOL;
 
@@ -252,7 +252,7 @@ namespace GarnoVio.Project.BLL
             {
                 code = iCode;
                 message = sMessage;
-                if (iCode != (int)TConstant.COD_OK)
+                if (iCode != TConstant.COD_OK)
                 {
                     isMatch = TConstant.FALSE_BOOL;
                 }
@@ -268,17 +268,17 @@ namespace GarnoVio.Project.BLL
                     UFM_STATUS nRet = ufMatcher.Verify(byTemplate1, nTemplateSize1, byTemplate2, nTemplateSize2, out isMatch);
                     if (nRet != UFM_STATUS.OK)
                     {
-                        SetResult((int)TConstant.COD_ERROR, THelperUFScanner.MSG_FINGERPRINT_MATCH);
+                        SetResult(TConstant.COD_ERROR, THelperUFScanner.MSG_FINGERPRINT_MATCH);
                     }
                 }
                 else
                 {
-                    SetResult((int)TConstant.COD_ERROR, TConstant.MSG_CAP_FINGER_NOT_CONNECTION);
+                    SetResult(TConstant.COD_ERROR, TConstant.MSG_CAP_FINGER_NOT_CONNECTION);
                 }
             }
             catch (Exception ex)
             {
-                SetResult((int)TConstant.COD_ERROR, ex.Message);
+                SetResult(TConstant.COD_ERROR, ex.Message);
             }
             finally
             {
@@ -301,7 +301,7 @@ namespace GarnoVio.Project.BLL
         /// </summary>
         public (int code, string message, bool isMatch, string codClie) Validate2(byte[] byTemplate1, int nTemplateSize1, List<TValidateFingerprintCap_Model> oList, string sValidateCodClie = "")
         {
-            int code = (int)TConstant.COD_OK;
+            int code = TConstant.COD_OK;
             string message = "";
             bool isMatch = TConstant.FALSE_BOOL;
             string codClie = "";
@@ -310,7 +310,7 @@ namespace GarnoVio.Project.BLL
             {
                 code = iCode;
                 message = sMessage;
-                if (iCode != (int)TConstant.COD_OK)
+                if (iCode != TConstant.COD_OK)
                 {
                     isMatch = TConstant.FALSE_BOOL;
                     codClie = "";
@@ -334,7 +334,7 @@ namespace GarnoVio.Project.BLL
 
                         if (nRet != UFM_STATUS.OK)
                         {
-                            SetResult((int)TConstant.COD_ERROR, THelperUFScanner.MSG_FINGERPRINT_MATCH);
+                            SetResult(TConstant.COD_ERROR, THelperUFScanner.MSG_FINGERPRINT_MATCH);
                             break;
                         }
 
@@ -347,7 +347,7 @@ namespace GarnoVio.Project.BLL
                             {
                                 if (sValidateCodClie != item.codClie)
                                 {
-                                    SetResult((int)TConstant.COD_ERROR, THelperUFScanner.MSG_FINGERPRINT_MATCH_OTHER_ID);
+                                    SetResult(TConstant.COD_ERROR, THelperUFScanner.MSG_FINGERPRINT_MATCH_OTHER_ID);
                                 }
                             }
                             #endregion Manual
@@ -358,12 +358,12 @@ namespace GarnoVio.Project.BLL
                 }
                 else
                 {
-                    SetResult((int)TConstant.COD_ERROR, TConstant.MSG_CAP_FINGER_NOT_CONNECTION);
+                    SetResult(TConstant.COD_ERROR, TConstant.MSG_CAP_FINGER_NOT_CONNECTION);
                 }
             }
             catch (Exception ex)
             {
-                SetResult((int)TConstant.COD_ERROR, ex.Message);
+                SetResult(TConstant.COD_ERROR, ex.Message);
             }
             finally
             {
@@ -384,7 +384,7 @@ namespace GarnoVio.Project.BLL
         /// </summary>
         public (int code, string message, bool isMatch, string codClie) Validate1(byte[] byTemplate1, int nTemplateSize1, List<TValidateFingerprintCap_Model> oList)
         {
-            int code = (int)TConstant.COD_OK;
+            int code = TConstant.COD_OK;
             string message = "";
             bool isMatch = TConstant.FALSE_BOOL;
             string codClie = "";
@@ -393,7 +393,7 @@ namespace GarnoVio.Project.BLL
             {
                 code = iCode;
                 message = sMessage;
-                if (iCode != (int)TConstant.COD_OK)
+                if (iCode != TConstant.COD_OK)
                 {
                     isMatch = TConstant.FALSE_BOOL;
                     codClie = "";
@@ -412,7 +412,7 @@ namespace GarnoVio.Project.BLL
 
                         if (nRet != UFM_STATUS.OK)
                         {
-                            SetResult((int)TConstant.COD_ERROR, THelperUFScanner.MSG_FINGERPRINT_MATCH);
+                            SetResult(TConstant.COD_ERROR, THelperUFScanner.MSG_FINGERPRINT_MATCH);
                             break;
                         }
 
@@ -428,13 +428,13 @@ namespace GarnoVio.Project.BLL
                         // A matcher that fails to initialise records the error but the loop keeps
                         // going. A later OK Verify can leave isMatch true while the code is still
                         // COD_ERROR.
-                        SetResult((int)TConstant.COD_ERROR, TConstant.MSG_CAP_FINGER_NOT_CONNECTION);
+                        SetResult(TConstant.COD_ERROR, TConstant.MSG_CAP_FINGER_NOT_CONNECTION);
                     }
                 }
             }
             catch (Exception ex)
             {
-                SetResult((int)TConstant.COD_ERROR, ex.Message);
+                SetResult(TConstant.COD_ERROR, ex.Message);
             }
             finally
             {
@@ -455,7 +455,7 @@ namespace GarnoVio.Project.BLL
         /// match and a match on another customer are errors.
         /// </summary>
         public (int code, string message, bool isMatch, string codClie) Validate3(byte[] byTemplate1, int nTemplateSize1, List<TValidateFingerprintCap_Model> oList, string sValidateCodClie = "") {
-            int code = (int)TConstant.COD_OK;
+            int code = TConstant.COD_OK;
             string message = "";
             bool isMatch = TConstant.FALSE_BOOL;
             string codClie = "";
@@ -464,7 +464,7 @@ namespace GarnoVio.Project.BLL
             {
                 code = iCode;
                 message = sMessage;
-                if (iCode != (int)TConstant.COD_OK)
+                if (iCode != TConstant.COD_OK)
                 {
                     isMatch = TConstant.FALSE_BOOL;
                     codClie = "";
@@ -502,7 +502,7 @@ namespace GarnoVio.Project.BLL
                     nRet = ufMatcher.Identify(byTemplate1, nTemplateSize1, byTemplate, nTemplateSize, nCount, nSensLevel, out nReturnIdx);
                     if (nRet != UFM_STATUS.OK)
                     {
-                        SetResult((int)TConstant.COD_ERROR, THelperUFScanner.MSG_ERROR_VALIDATE);
+                        SetResult(TConstant.COD_ERROR, THelperUFScanner.MSG_ERROR_VALIDATE);
                     }
                     else
                     {
@@ -512,7 +512,7 @@ namespace GarnoVio.Project.BLL
                             isMatch = TConstant.FALSE_BOOL;
                             if (!THelperValidate.TIsNullOrEmpty(sValidateCodClie))
                             {
-                                SetResult((int)TConstant.COD_ERROR, THelperUFScanner.MSG_FINGERPRINT_MATCH_NOT);
+                                SetResult(TConstant.COD_ERROR, THelperUFScanner.MSG_FINGERPRINT_MATCH_NOT);
                             }
                         }
                         else
@@ -526,7 +526,7 @@ namespace GarnoVio.Project.BLL
                             {
                                 if (sValidateCodClie != item.codClie)
                                 {
-                                    SetResult((int)TConstant.COD_ERROR, THelperUFScanner.MSG_FINGERPRINT_MATCH_OTHER_ID);
+                                    SetResult(TConstant.COD_ERROR, THelperUFScanner.MSG_FINGERPRINT_MATCH_OTHER_ID);
                                 }
                             }
                             else
@@ -539,13 +539,13 @@ namespace GarnoVio.Project.BLL
                 }
                 else
                 {
-                    SetResult((int)TConstant.COD_ERROR, TConstant.MSG_CAP_FINGER_NOT_CONNECTION);
+                    SetResult(TConstant.COD_ERROR, TConstant.MSG_CAP_FINGER_NOT_CONNECTION);
                 }
             }
             catch (Exception ex)
             {
                 Log("try catch (Exception ex)...." + TConstant.MSG_PREFIX_EXCEPTION + ex.Message);
-                SetResult((int)TConstant.COD_ERROR, ex.Message);
+                SetResult(TConstant.COD_ERROR, ex.Message);
             }
             finally
             {
@@ -808,7 +808,7 @@ namespace GarnoVio.Project.BLL
                     //Captura la huella dactilar
                     if (_oResp.IsOK) {
                         (int code, string message) = Cap();
-                        if (code != (int)TConstant.COD_OK)
+                        if (code != TConstant.COD_OK)
                         {
                             _oResp.InternalServerError_EN(code ,message);
                         }
@@ -843,7 +843,7 @@ namespace GarnoVio.Project.BLL
                                     bool isMatch = TConstant.FALSE_BOOL;
                                     (int code, string message, bool isMatch2, string codClie) = Validate3(_oTemplate.Template, _oTemplate.TemplateSize, generics);
                                     isMatch = isMatch2;
-                                    if (code != (int)TConstant.COD_OK)
+                                    if (code != TConstant.COD_OK)
                                     {
                                         _oResp.InternalServerError_EN(code, message);
                                     }
@@ -880,7 +880,7 @@ namespace GarnoVio.Project.BLL
                                     bool isMatch = TConstant.FALSE_BOOL;
                                     (int code, string message, bool isMatch2, string codClie) = Validate3(_oTemplate.Template, _oTemplate.TemplateSize, THelperJson.TDeserializeListObjectOrDefault<TValidateFingerprintCap_Model>(oData.Tables[0]));
                                     isMatch = isMatch2;
-                                    if (code != (int)TConstant.COD_OK)
+                                    if (code != TConstant.COD_OK)
                                     {
                                         _oResp.InternalServerError_EN(code, message);
                                     }
@@ -944,7 +944,7 @@ namespace GarnoVio.Project.BLL
                     {
                         Log("2. (code, message) = _oFP.Cap();");
                         (int code, string message) = Cap();
-                        if (code != (int)TConstant.COD_OK)
+                        if (code != TConstant.COD_OK)
                         {
                             _oResp.InternalServerError_EN(code, message);
                         }
@@ -988,7 +988,7 @@ namespace GarnoVio.Project.BLL
                                 {
                                     Log("7. (int code, string message, bool isMatch, string codClie) = Validate3(_oTemplate.Template, _oTemplate.TemplateSize, users);");
                                     (int code, string message, bool isMatch2, string codClie) = Validate3(_oTemplate.Template, _oTemplate.TemplateSize, users);
-                                    if (code != (int)TConstant.COD_OK)
+                                    if (code != TConstant.COD_OK)
                                     {
                                         _oResp.InternalServerError_EN(code, message);
                                     }
@@ -1077,7 +1077,7 @@ namespace GarnoVio.Project.BLL
                                                     List<TValidateFingerprintCap_Model> usuarios = THelperJson.TDeserializeListObjectOrDefault<TValidateFingerprintCap_Model>(oData.Tables[0]);
                                                     Log("7. (int code, string message, bool isMatch, string codClie) = Validate3(_oTemplate.Template, _oTemplate.TemplateSize, users);");
                                                     (int code, string message, bool isMatch2, string codClie) = Validate3(_oTemplate.Template, _oTemplate.TemplateSize, usuarios);
-                                                    if (code != (int)TConstant.COD_OK)
+                                                    if (code != TConstant.COD_OK)
                                                     {
                                                         _oResp.InternalServerError_EN(code, message);
                                                     }
@@ -1143,7 +1143,7 @@ namespace GarnoVio.Project.BLL
                                             
                                             (int code, string message, bool isMatch2, string codClie) = Validate2(_oTemplate.Template, _oTemplate.TemplateSize, usuarios, obj.codClie);
                                             isMatch = isMatch2;
-                                            if (code != (int)TConstant.COD_OK)
+                                            if (code != TConstant.COD_OK)
                                             {
                                                 _oResp.InternalServerError_EN(code, message);
                                             }
