@@ -439,7 +439,7 @@ namespace GarnoVio.Project.BLL
                                     }
                                     else
                                     {
-                                        _oResp.InternalServerError_EN((int)Enumeracion.TError.OnPrintNoFiscal, "No se generó correctamente el cierre de caja");
+                                        _oResp.InternalServerError_EN(Enumeracion.TError.OnPrintNoFiscal, "No se generó correctamente el cierre de caja");
                                     }
                                 }
                                 else
@@ -459,7 +459,7 @@ namespace GarnoVio.Project.BLL
                     }
                     else
                     {
-                        _oResp.InternalServerError_EN((int)Enumeracion.TError.OnSaveInEndpoint_DrFiscal, TGetError());
+                        _oResp.InternalServerError_EN(Enumeracion.TError.OnSaveInEndpoint_DrFiscal, TGetError());
                     }
                 }
             }
@@ -468,7 +468,7 @@ namespace GarnoVio.Project.BLL
                 // Any exception outside the print formatting, including a missing "Cuerpo" or
                 // "Pagos" table, ends here with a generic retry message, and the details are
                 // discarded.
-                _oResp.InternalServerError_EN((int)Enumeracion.TError.Catch, "Intente mas tarde");
+                _oResp.InternalServerError_EN(Enumeracion.TError.Catch, "Intente mas tarde");
             }
             finally
             {
