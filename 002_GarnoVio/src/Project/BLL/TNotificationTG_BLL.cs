@@ -272,7 +272,7 @@ namespace GarnoVio.Project.BLL
 
                 if (oData.Tables[0].Rows.Count > THelperApp.EmptyList)
                 {
-                    oUser = THelperJson.TDeserializeObjectOrDefault<TNotificationTG_Model.PostToken>((object)oData.Tables[0].Rows[0]);
+                    oUser = THelperJson.TDeserializeObjectOrDefault<TNotificationTG_Model.PostToken>(oData.Tables[0].Rows[0]);
                 }
                 else
                 {
