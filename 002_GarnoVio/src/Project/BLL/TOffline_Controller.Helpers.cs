@@ -46,7 +46,7 @@ namespace GarnoVio.Project.BLL
         /// <summary>The caller's key (HttpContext.Items["clientId"], set by BasicAuthorize).</summary>
         private string CurrentUserInfo => GetAuthKey();
 
-        private string This_Name2(string sName) => sName;
+        private string ActionName(string sName) => sName;
 
         #region Master-data handlers (ERP procedure of the handler's name; @name is the action name)
         private async Task<IActionResult> MasterSP(string sProcedure, string sName, TMasterSP_Json_Model oModel)

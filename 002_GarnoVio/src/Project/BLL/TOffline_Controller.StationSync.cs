@@ -65,7 +65,7 @@ namespace GarnoVio.Project.BLL
                 // Unlike the other MasterSP actions, this one is routed to the iOnline handler
                 // with the name "Mas_SyncLicense".
                 return await Update_MasterSPiOnline(
-                      This_Name2("Mas_SyncLicense")
+                      ActionName("Mas_SyncLicense")
                     , master);
             }
             catch (Exception ex)
@@ -80,7 +80,7 @@ namespace GarnoVio.Project.BLL
             // This overload passes a name string first, which is how it selects the shared handler
             // instead of calling itself.
             return await Update_MasterSPiOnline(
-                  This_Name2("Update_MasterSPiOnline")
+                  ActionName("Update_MasterSPiOnline")
                 , pTMasterSP_Json_Model);
         }
 
@@ -89,7 +89,7 @@ namespace GarnoVio.Project.BLL
         {
             // "NA" is passed as the name for the delete-state variant instead of a method name.
             return await Update_MasterSPiOnline(
-                  This_Name2("NA")
+                  ActionName("NA")
                 , pTMasterSP_Json_Model);
         }
 
@@ -98,7 +98,7 @@ namespace GarnoVio.Project.BLL
         {
             // This variant goes to the Offline handler and also passes "NA" as its name.
             return await Update_MasterSPOffline(
-                  This_Name2("NA")
+                  ActionName("NA")
                 , pTMasterSP_Json_Model);
         }
 
@@ -106,10 +106,10 @@ namespace GarnoVio.Project.BLL
         [HttpPost("PublishMasterSP")]
         public async Task<IActionResult> dt_GetMasterPublish(TMasterSP_Json_Model pMasterSP_Json_Model)
         {
-            // The action name is passed through This_Name2 so the shared handler knows which
+            // The action name is passed through ActionName so the shared handler knows which
             // operation to run.
             return await dt_GetMasterPublish(
-                 This_Name2("dt_GetMasterPublish")
+                 ActionName("dt_GetMasterPublish")
                 , pMasterSP_Json_Model);
         }
 
@@ -117,7 +117,7 @@ namespace GarnoVio.Project.BLL
         public async Task<IActionResult> dt_GetMasterUnpublish(TMasterSP_Json_Model pMasterSP_Json_Model)
         {
             return await dt_GetMasterUnpublish(
-                 This_Name2("dt_GetMasterUnpublish")
+                 ActionName("dt_GetMasterUnpublish")
                 ,pMasterSP_Json_Model);
         }
 
@@ -125,7 +125,7 @@ namespace GarnoVio.Project.BLL
         public async Task<IActionResult> dtMasterGetOutletsGrouped(TMasterSP_Json_Model pMasterSP_Json_Model)
         {
             return await dtMasterGetOutletsGrouped(
-                 This_Name2("dtMasterGetOutletsGrouped")
+                 ActionName("dtMasterGetOutletsGrouped")
                 ,pMasterSP_Json_Model
                  );
         }
@@ -136,7 +136,7 @@ namespace GarnoVio.Project.BLL
         [HttpPost("Config/Station/dtStationType/Get")]
         public async Task<IActionResult> dtStationType(TMasterSP_Json_Model oMasterSP_Json_Model)
         {
-            return await dtStationType(This_Name2("dtStationType"), oMasterSP_Json_Model);
+            return await dtStationType(ActionName("dtStationType"), oMasterSP_Json_Model);
         }
 
 
@@ -144,7 +144,7 @@ namespace GarnoVio.Project.BLL
         [HttpPost("Config/Station/CharStation/Get")]
         public async Task<IActionResult> dtCharStation(TMasterSP_Json_Model oMasterSP_Json_Model)
         {
-            return await dtCharStation(This_Name2("dtCharStation"), oMasterSP_Json_Model);
+            return await dtCharStation(ActionName("dtCharStation"), oMasterSP_Json_Model);
         }
 
 
@@ -152,7 +152,7 @@ namespace GarnoVio.Project.BLL
         [HttpPost("Config/Station/StationInfo/Get")]
         public async Task<IActionResult> dtStationInfo(TMasterSP_Json_Model oMasterSP_Json_Model)
         {
-            return await dtStationInfo(This_Name2("dtStationInfo"), oMasterSP_Json_Model);
+            return await dtStationInfo(ActionName("dtStationInfo"), oMasterSP_Json_Model);
         }
 
 
@@ -160,7 +160,7 @@ namespace GarnoVio.Project.BLL
         [HttpPost("Config/Station/dtStations/Get")]
         public async Task<IActionResult> dtStationGrid(TMasterSP_Json_Model oMasterSP_Json_Model)
         {
-            return await dtStationGrid(This_Name2("dtStationGrid"), oMasterSP_Json_Model);
+            return await dtStationGrid(ActionName("dtStationGrid"), oMasterSP_Json_Model);
         }
 
 
@@ -168,7 +168,7 @@ namespace GarnoVio.Project.BLL
         [HttpPost("Config/Station/dt_GetAllStations")]
         public async Task<IActionResult> dt_GetStationGrid(TMasterSP_Json_Model oMasterSP_Json_Model)
         {
-            return await dt_GetStationGrid(This_Name2("dt_GetStationGrid"), oMasterSP_Json_Model);
+            return await dt_GetStationGrid(ActionName("dt_GetStationGrid"), oMasterSP_Json_Model);
         }
 
 
@@ -176,7 +176,7 @@ namespace GarnoVio.Project.BLL
         [HttpPost("Config/Station/dtFirstXXStation/Get")]
         public async Task<IActionResult> dtFirstXXStation(TMasterSP_Json_Model oMasterSP_Json_Model)
         {
-            return await dtFirstXXStation(This_Name2("dtFirstXXStation"), oMasterSP_Json_Model);
+            return await dtFirstXXStation(ActionName("dtFirstXXStation"), oMasterSP_Json_Model);
         }
 
 
@@ -184,7 +184,7 @@ namespace GarnoVio.Project.BLL
         [HttpPost("Config/Station/dt_ConfigStationsAll")]
         public async Task<IActionResult> dt_ConfigStationsAll(TMasterSP_Json_Model oMasterSP_Json_Model)
         {
-            return await dt_ConfigStationsAll(This_Name2("dt_ConfigStationsAll"), oMasterSP_Json_Model);
+            return await dt_ConfigStationsAll(ActionName("dt_ConfigStationsAll"), oMasterSP_Json_Model);
         }
 
 
@@ -246,7 +246,7 @@ namespace GarnoVio.Project.BLL
         [HttpPost("Config/Station/dt_GetStationbyPathName")]
         public async Task<IActionResult> dt_GetStationbyPathName(TMasterSP_Json_Model oMasterSP_Json_Model)
         {
-            return await dt_GetStationbyPathName(This_Name2("dt_GetStationbyPathName"), oMasterSP_Json_Model);
+            return await dt_GetStationbyPathName(ActionName("dt_GetStationbyPathName"), oMasterSP_Json_Model);
         }
 
 
@@ -255,7 +255,7 @@ namespace GarnoVio.Project.BLL
         public async Task<IActionResult> Update_MasterSPOffline(TMasterSP_Json_Model pTMasterSP_Json_Model)
         {
             return await Update_MasterSPOffline(
-                  This_Name2("Update_MasterSPOffline")
+                  ActionName("Update_MasterSPOffline")
                 , pTMasterSP_Json_Model);
         }
     }
