@@ -81,8 +81,7 @@ namespace GarnoVio.Project.BLL
         /// </summary>
         protected virtual TInfoEstatus_DTO TInfo_ModelStateInvalid(int nError = 1, string sMensaje = "El modelo del objeto no es valido", System.Net.HttpStatusCode oStatusCode = System.Net.HttpStatusCode.BadRequest)
         {
-            TInfoEstatus_DTO _oResp = new TInfoEstatus_DTO(nError, sMensaje, oStatusCode, TTypeError.Alerta, "");
-            return _oResp;
+            return new TInfoEstatus_DTO(nError, sMensaje, oStatusCode, TTypeError.Alerta, "");
         }
 
         protected virtual TInfo_Anonymous_DTO TModelStateInvalid(int nError = 1, string sMensaje = "El modelo del objeto no es valido", System.Net.HttpStatusCode oStatusCode = System.Net.HttpStatusCode.BadRequest)
