@@ -62,8 +62,7 @@ namespace GarnoVio.Project.BLL
                     string sAuthKey = GetAuthKey();
                     using (TSalesBook_BLL _oBLL = new TSalesBook_BLL(sAuthKey))
                     {
-                        var oResponse = await _oBLL.GetSerialIF(sFechaDesde, sFechaHasta);
-                        _oResp = oResponse;
+                        _oResp = await _oBLL.GetSerialIF(sFechaDesde, sFechaHasta);
                     }
                 }
                 catch (Exception ex)
