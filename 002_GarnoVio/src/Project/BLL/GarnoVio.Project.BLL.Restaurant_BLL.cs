@@ -108,8 +108,7 @@ namespace GarnoVio.Project.BLL
                             // An empty result makes oResult[0] throw. The inner catch turns that
                             // into NotFound.
                             List<Environments> oResult = dsDt.Tables[0].TDataTableToListOrDefault<Environments>();
-                            Environments oEnv = oResult[0];
-                            this._oResp.Data = oEnv;
+                            this._oResp.Data = oResult[0];
                         }
                         catch (Exception)
                         {
@@ -1178,8 +1177,7 @@ namespace GarnoVio.Project.BLL
                                 if (!dsDt.Tables[0].TIsNullOrEmptyTable()){
                                     List<RestTable> oResult = dsDt.Tables[0].TDataTableToListOrDefault<RestTable>();
                                     // Only the first matching table is returned.
-                                    RestTable tables = oResult[0];
-                                    this._oResp.Data = tables;
+                                    this._oResp.Data = oResult[0];
 
                                 }
                                 else{
