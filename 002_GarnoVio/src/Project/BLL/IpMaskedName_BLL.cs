@@ -186,15 +186,15 @@ namespace GarnoVio.Project.BLL
                     {
                         oStationList.ForEach(c =>
                         {
-                            StationDetailV2 obj = THelperJson.TDeserializeObjectOrDefault<StationDetailV2>(THelper_Encrypt_Compress.TDecrypting(c.key));
+                            StationDetailV2 oStationDetail = THelperJson.TDeserializeObjectOrDefault<StationDetailV2>(THelper_Encrypt_Compress.TDecrypting(c.key));
                             // A station whose blob fails to decrypt or deserialize yields null and
                             // is skipped, so one bad station does not stop the others.
-                            if (!THelperValidate.TIsNull(obj))
+                            if (!THelperValidate.TIsNull(oStationDetail))
                             {
                                 // Each document list is read without a null check; if one is null
                                 // the whole migration falls to the catch block and nothing is
                                 // inserted.
-                                obj.configPrint.Factura.ForEach(c1 =>
+                                oStationDetail.configPrint.Factura.ForEach(c1 =>
                                 {
                                     GetStationIpName m = new GetStationIpName();
                                     m.ip = c1.ip;
@@ -206,7 +206,7 @@ namespace GarnoVio.Project.BLL
                                     m.active = true;
                                     oList.Add(m);
                                 });
-                                obj.configPrint.Devolucion.ForEach(c1 =>
+                                oStationDetail.configPrint.Devolucion.ForEach(c1 =>
                                 {
                                     GetStationIpName m = new GetStationIpName();
                                     m.ip = c1.ip;
@@ -215,7 +215,7 @@ namespace GarnoVio.Project.BLL
                                     m.active = true;
                                     oList.Add(m);
                                 });
-                                obj.configPrint.NotaDeEntrega.ForEach(c1 =>
+                                oStationDetail.configPrint.NotaDeEntrega.ForEach(c1 =>
                                 {
                                     GetStationIpName m = new GetStationIpName();
                                     m.ip = c1.ip;
@@ -224,7 +224,7 @@ namespace GarnoVio.Project.BLL
                                     m.active = true;
                                     oList.Add(m);
                                 });
-                                obj.configPrint.DevNotaDeEntrega.ForEach(c1 =>
+                                oStationDetail.configPrint.DevNotaDeEntrega.ForEach(c1 =>
                                 {
                                     GetStationIpName m = new GetStationIpName();
                                     m.ip = c1.ip;
@@ -233,7 +233,7 @@ namespace GarnoVio.Project.BLL
                                     m.active = true;
                                     oList.Add(m);
                                 });
-                                obj.configPrint.Pedido.ForEach(c1 =>
+                                oStationDetail.configPrint.Pedido.ForEach(c1 =>
                                 {
                                     GetStationIpName m = new GetStationIpName();
                                     m.ip = c1.ip;
@@ -242,7 +242,7 @@ namespace GarnoVio.Project.BLL
                                     m.active = true;
                                     oList.Add(m);
                                 });
-                                obj.configPrint.Presupuesto.ForEach(c1 =>
+                                oStationDetail.configPrint.Presupuesto.ForEach(c1 =>
                                 {
                                     GetStationIpName m = new GetStationIpName();
                                     m.ip = c1.ip;
