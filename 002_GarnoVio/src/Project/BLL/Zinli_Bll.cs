@@ -74,9 +74,9 @@ namespace GarnoVio.Project.BLL
                 }
                 else
                 {
-                    using (ConfigSpDAL obj = new ConfigSpDAL(Key))
+                    using (ConfigSpDAL oConfigSpDAL = new ConfigSpDAL(Key))
                     {
-                        var(nResult1, sOut1, oConfigSP) = obj.GetConfigSPV2();
+                        var(nResult1, sOut1, oConfigSP) = oConfigSpDAL.GetConfigSPV2();
 
                         if (nResult1 == 0)
                         {
