@@ -131,7 +131,7 @@ namespace GarnoVio.Project.BLL
         {
 
 
-            var obj = new Task<TInfo_Anonymous_DTO>
+            var oTask = new Task<TInfo_Anonymous_DTO>
             (
                delegate
                {
@@ -264,8 +264,8 @@ namespace GarnoVio.Project.BLL
                    return _oResp;
                }
            );
-            obj.Start();
-            return obj;
+            oTask.Start();
+            return oTask;
         }
         
 
