@@ -162,8 +162,8 @@ namespace GarnoVio.Project.BLL
                             sSql1 = sSql1.Replace(Layer8End24End72, Layer8End98End5215End85);
 
                             int del = Tran_Exec_SqlServer(BD, sSql, Layer7End22_Lang0End39 != Layer7End22_Lang0End18);
-                            object obj = Get_Scalar_SqlServer(BD, Layer8End98End5215End51, Layer7End22_Lang0End41 != Layer7End22_Lang0End18);
-                            if (obj != null) idmov = obj.ToString();
+                            object oMovementId = Get_Scalar_SqlServer(BD, Layer8End98End5215End51, Layer7End22_Lang0End41 != Layer7End22_Lang0End18);
+                            if (oMovementId != null) idmov = oMovementId.ToString();
                             int del1 = Tran_Exec_SqlServer(BD, sSql1, Layer7End22_Lang0End43 != Layer7End22_Lang0End18);
                             int upd = Tran_Exec_SqlServer(BD, THelperApp.UpdateId.Replace(Layer8End98End5215End119, EscapeSql(idmov)), Layer7End22_Lang0End45 != Layer7End22_Lang0End18);
                         }
