@@ -110,7 +110,7 @@ namespace GarnoVio.Project.BLL
         #endregion
     }
 
-    /// <summary>Action codes of the company master uploads (TOffline_Controller.8).</summary>
+    /// <summary>Action codes of the company master uploads (TOffline_Controller.CompanyMasterSync).</summary>
     public static class sAc_IO_CD
     {
         public const string Offline_PostCustomerSync_AC = nameof(Offline_PostCustomerSync_AC);

@@ -128,7 +128,7 @@ namespace GarnoVio.Project.BLL
 
         [HttpPost]
         [Route("Login")]
-        [NonAction] // POST api/Offline/login is served by Login in TOffline_Controller.5.cs
+        [NonAction] // POST api/Offline/login is served by Login in TOffline_Controller.LoginSync.cs
 		public async Task<IActionResult> PostLogin([FromBody] LoginModel.GetLogin oBody, string bOffice = "00000", string lang ="ES")
 		{
             return await Dispatcher.Instance.InvokeAsync(23848, this.GetType().Name, MethodBase.GetCurrentMethod().Name, new object[] { oBody, bOffice, lang });
