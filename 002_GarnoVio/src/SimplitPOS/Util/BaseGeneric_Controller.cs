@@ -171,7 +171,7 @@ namespace GarnoVio.SimplitPOS.Util
             // back whole; this changes the caller's object.
             if ((int)obj.StatusCode == (int)HttpStatusCode.NotModified)
             {
-                obj.Error = ((int)ConstSisSisSP.ERR_100);
+                obj.Error = ConstSisSisSP.ERR_100;
                 obj.Mensaje = ConstSisSisSP.ERR_100_MESS;
                 return StatusCode((int)obj.StatusCode, obj);
             }
@@ -211,7 +211,7 @@ namespace GarnoVio.SimplitPOS.Util
                 case (int)HttpStatusCode.Redirect:
                     // A 302 returns the Data payload rather than an error body, so callers treat
                     // Data as the redirect content.
-                    return StatusCode((int)((int)HttpStatusCode.Redirect), obj.Data);
+                    return StatusCode((int)HttpStatusCode.Redirect, obj.Data);
                 case (int)HttpStatusCode.Conflict:
                     return StatusCode((int)obj.Info.StatusCode, new TAuxErrMess2_DTO(obj.Info.Error, obj.Info.Mensaje));
                 default:
@@ -381,16 +381,16 @@ namespace GarnoVio.SimplitPOS.Util
         {
             // Sends whatever _oResp currently holds, so it must be filled earlier in the same
             // request.
-            return StatusCode((int)_oResp.StatusCode, (Object)_oResp.Data);
+            return StatusCode((int)_oResp.StatusCode, _oResp.Data);
         }
 
         protected virtual IActionResult TReturnHttpAnonymous(TInfo_Anonymous_DTO obj)
         {
-            return StatusCode((int)obj.StatusCode, (Object)obj.Data);
+            return StatusCode((int)obj.StatusCode, obj.Data);
         }
         protected virtual IActionResult TReturnHttpAnonymous(int nStatusCode, TInfo_Anonymous_DTO obj)
         {
-            return StatusCode((int)nStatusCode, (Object)obj.Data);
+            return StatusCode(nStatusCode, obj.Data);
         }
         protected virtual IActionResult TReturnHttpAnonymous(int nStatusCode, Object oData)
         {
