@@ -48,8 +48,8 @@ namespace GarnoVio.SimplitPOS {
 		/// </summary>
 		/// <returns>string</returns>
 		public static string StringCnxProvider(string sKey) {
-			TDatosConex_DTO obj = StringCnxToObject(sKey);
-			return THelper.CnxStringSqlServer_Provider(obj.Server, obj.DB, obj.User, obj.Pass);
+			TDatosConex_DTO oConex = StringCnxToObject(sKey);
+			return THelper.CnxStringSqlServer_Provider(oConex.Server, oConex.DB, oConex.User, oConex.Pass);
 		}
 
 		public static string GetDBName(string sCnx) {
@@ -441,8 +441,8 @@ namespace GarnoVio.SimplitPOS {
 		}
 		/// <summary>Value of a field of the key's connection data (e.g. DOPUBCNC) as text, "0" when it has none.</summary>
 		public static string GetFilterValue(string sKey, string sField) {
-			TDatosConex_DTO obj = StringCnxToObject(sKey);
-			return typeof(TDatosConex_DTO).GetProperty(sField)?.GetValue(obj)?.ToString() ?? "0";
+			TDatosConex_DTO oConex = StringCnxToObject(sKey);
+			return typeof(TDatosConex_DTO).GetProperty(sField)?.GetValue(oConex)?.ToString() ?? "0";
 		}
 		/// <summary>Connection string of the key's database for the station tables (TaSp*).</summary>
 		public static string GetCnxTS(string sKey) {
