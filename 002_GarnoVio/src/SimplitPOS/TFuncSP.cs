@@ -303,7 +303,7 @@ namespace GarnoVio.SimplitPOS {
 				}
 				// With rootPath false, sPath is resolved as given (relative to the working
 				// directory); any error is ignored.
-				var s = Directory.CreateDirectory(spath + sPath);
+				Directory.CreateDirectory(spath + sPath);
 			} catch (Exception) {
 			}
 		}
@@ -332,13 +332,11 @@ namespace GarnoVio.SimplitPOS {
 			} catch {
 
 			}
-			string cnx = "";
 			if (!hash.Contains("|")) {
 				// If hash holds a '|', it is returned as the connection string unchanged.
 				hash = GetConexDB(GetDecryptingDB(sToken));
 			}
-			cnx = hash;
-			return cnx;
+			return hash;
 		}
 		public static void SetConexDB() {
 			// Settings are read from SQLite only once; after ConexBD has a server, later calls
