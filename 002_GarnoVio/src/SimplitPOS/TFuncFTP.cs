@@ -11,7 +11,7 @@ namespace GarnoVio.SimplitPOS
 
             if (!System.IO.Directory.Exists(downloadDirectory))
             {
-                System.IO.DirectoryInfo di = System.IO.Directory.CreateDirectory(downloadDirectory);
+                System.IO.Directory.CreateDirectory(downloadDirectory);
             }
 
            
