@@ -48,8 +48,7 @@ namespace GarnoVio.SimplitPOS.Util
         {
           using (DAL.PushNotificationDAL oPushNotificationDAL = new DAL.PushNotificationDAL())
           {
-            string _deviceName = deviceName, _user = user;
-            oData = await oPushNotificationDAL.PutPushNotification(_deviceName,_user, oBody);
+            oData = await oPushNotificationDAL.PutPushNotification(deviceName, user, oBody);
           }
         }
         catch (Exception ex)
