@@ -26,8 +26,8 @@ namespace GarnoVio.SimplitPOS.Util
             try
             {
                 TIDBMSQLite _oDBMSQLite = new TDBMSQLite();
-                bool bIsCreate = _oDBMSQLite.CreateBD(TFuncSP.BDSQLITE_LOGS, true, ExtBDSqlite.LogSql);
-                bool bIsCreate3 = _oDBMSQLite.CreateTable<TblHistoricoLog>(TFuncSP.BDSQLITE_LOGS, true, ExtBDSqlite.HistoricoLogs);
+                _oDBMSQLite.CreateBD(TFuncSP.BDSQLITE_LOGS, true, ExtBDSqlite.LogSql);
+                _oDBMSQLite.CreateTable<TblHistoricoLog>(TFuncSP.BDSQLITE_LOGS, true, ExtBDSqlite.HistoricoLogs);
 
                 TblHistoricoLog data = new TblHistoricoLog();
                 data.FechaReg = System.DateTime.Now;
@@ -37,7 +37,7 @@ namespace GarnoVio.SimplitPOS.Util
                 data.Sql = THelper_Encrypt_Compress.TEncrypt(sql);
                 // Unlike the generic overload, the message is stored as given without encryption.
                 data.Mensaje = message;
-                int ResultadoData = _oDBMSQLite.Insert(TFuncSP.BDSQLITE_LOGS, data, false, ExtBDSqlite.LogSql);
+                _oDBMSQLite.Insert(TFuncSP.BDSQLITE_LOGS, data, false, ExtBDSqlite.LogSql);
 
             }
             catch (Exception)
@@ -54,15 +54,15 @@ namespace GarnoVio.SimplitPOS.Util
             try
             {
                 TIDBMSQLite _oDBMSQLite = new TDBMSQLite();
-                bool bIsCreate = _oDBMSQLite.CreateBD(TFuncSP.BDSQLITE_LOGS, true, ExtBDSqlite.LogSql);
-                bool bIsCreate3 = _oDBMSQLite.CreateTable<TblHistoricoLog>(TFuncSP.BDSQLITE_LOGS, true, ExtBDSqlite.HistoricoLogs);
+                _oDBMSQLite.CreateBD(TFuncSP.BDSQLITE_LOGS, true, ExtBDSqlite.LogSql);
+                _oDBMSQLite.CreateTable<TblHistoricoLog>(TFuncSP.BDSQLITE_LOGS, true, ExtBDSqlite.HistoricoLogs);
 
                 TblHistoricoLog data = new TblHistoricoLog();
                 data.FechaReg = System.DateTime.Now;
                 data.Modulo = THelper_Encrypt_Compress.TEncrypt(Environment.StackTrace);
                 data.Sql = THelper_Encrypt_Compress.TEncrypt(sql);
                 data.Mensaje = THelper_Encrypt_Compress.TEncrypt(THelperJson.TSerializeObjectOrDefault(objAnon, "() => "));
-                int ResultadoData = _oDBMSQLite.Insert(TFuncSP.BDSQLITE_LOGS, data, false, ExtBDSqlite.LogSql);
+                _oDBMSQLite.Insert(TFuncSP.BDSQLITE_LOGS, data, false, ExtBDSqlite.LogSql);
 
             }
             catch (Exception)
