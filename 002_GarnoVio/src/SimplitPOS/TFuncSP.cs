@@ -393,7 +393,7 @@ namespace GarnoVio.SimplitPOS {
 		public static string ERR_TIME = "El token ha expirado";
 		public static string MSGCONNCION = "La conexion es requerida";
 		public static string MSGESTACIO = "La estacion es requerida";
-		public static string rowcmd_CODSUCU = "La sucursal es requerida";
+		public static string MSGSUCURSAL = "La sucursal es requerida";
 		public static string MSGLICENCIA = "La licencia es requerida";
 		public static string MSGUSUARIO = "El usuario es requerido";
 		/// <summary>HashLoginDAL: the stored hash of one login id (XXX is the numeric id).</summary>

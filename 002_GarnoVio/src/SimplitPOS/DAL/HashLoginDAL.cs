@@ -199,7 +199,7 @@ namespace GarnoVio.SimplitPOS.DAL
 
             if (oDTO.codsucu.TIsNullOrEmpty())
             {
-                return THelperInfoEstatus.InternalServerError(TFuncSP.rowcmd_CODSUCU);
+                return THelperInfoEstatus.InternalServerError(TFuncSP.MSGSUCURSAL);
             }
 
             if (oDTO.lic.TIsNullOrEmpty())
@@ -234,7 +234,7 @@ namespace GarnoVio.SimplitPOS.DAL
 
             if (oDTO.codsucu.TIsNullOrEmpty())
             {
-                return THelperInfoEstatus.InternalServerError(TFuncSP.rowcmd_CODSUCU);
+                return THelperInfoEstatus.InternalServerError(TFuncSP.MSGSUCURSAL);
             }
 
             if (oDTO.lic.TIsNullOrEmpty())
