@@ -42,12 +42,12 @@ namespace GarnoVio.SimplitPOS.Model
                     string domain = gc.GetDomain();
                     // A null stored path yields null here, so the domain alone is returned; the
                     // empty-string default is passed to TDecrypting as it is.
-                    var rutaBd = default_c == null ? null : THelper_Encrypt_Compress.TDecrypting(default_c);
+                    var rutaBd = _urlImage == null ? null : THelper_Encrypt_Compress.TDecrypting(_urlImage);
                     return domain + rutaBd;
                 }
                 set
                 {
-                    this.default_c = value;
+                    this._urlImage = value;
                 }
             }
             /// <summary>
@@ -55,7 +55,7 @@ namespace GarnoVio.SimplitPOS.Model
             /// again on each get of urlImage.
             /// </summary>
             GeneralConfig gc = new GeneralConfig();
-            string default_c = "";
+            string _urlImage = "";
         }
     }
 }
