@@ -361,13 +361,13 @@ namespace GarnoVio.SimplitPOS.Util
             {
                 // The table is ensured on every save; the insert is skipped when that step reports
                 // a nonzero Error.
-                bool bIsCreate = _oDBMSQLite.CreateTable<TTraza_DTO>(sBD, true, ExtBDSqlite.Traza);
+                _oDBMSQLite.CreateTable<TTraza_DTO>(sBD, true, ExtBDSqlite.Traza);
 
                 if (_oDBMSQLite.Error == 0)
                 {
                     // Traza may be null here if no trace was started; any resulting exception is
                     // swallowed by the catch below.
-                    int nResultado = _oDBMSQLite.Insert<TTraza_DTO>(sBD, Traza, false, ExtBDSqlite.Default);
+                    _oDBMSQLite.Insert<TTraza_DTO>(sBD, Traza, false, ExtBDSqlite.Default);
                 }
             }
             catch { }
