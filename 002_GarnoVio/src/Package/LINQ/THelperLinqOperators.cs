@@ -16,7 +16,7 @@ namespace GarnoVio.Package.LINQ
                 THelperInfoEstatus.ArgumentNull(THelperLinqDescriptionAxiliar.SourceEmpty + " oData '" + typeof(int).Name + "'.");
             }
             
-            int num = 0;
+            int total = 0;
             using (IEnumerator<int> enumerator = oData.GetEnumerator())
             {
                 while (enumerator.MoveNext())
@@ -25,13 +25,13 @@ namespace GarnoVio.Package.LINQ
                     // negative number.
                     checked
                     {
-                        int num2 = enumerator.Current;
-                        num += num2;
+                        int value = enumerator.Current;
+                        total += value;
                     }
                 }
             }
 
-            return num;
+            return total;
         }
 
         /// <summary>
@@ -45,7 +45,7 @@ namespace GarnoVio.Package.LINQ
                 THelperInfoEstatus.ArgumentNull(THelperLinqDescriptionAxiliar.SourceEmpty + " oData '" + typeof(int).Name + "'.");
             }
 
-            int num = 0;
+            int total = 0;
             using (IEnumerator<int?> enumerator = oData.GetEnumerator())
             {
                 while (enumerator.MoveNext())
@@ -53,16 +53,16 @@ namespace GarnoVio.Package.LINQ
                     // Overflow is still checked, even though some elements may be null.
                     checked
                     {
-                        int? num2 = enumerator.Current;
-                        if (num2.HasValue == true)
+                        int? value = enumerator.Current;
+                        if (value.HasValue == true)
                         {
-                            num += num2.GetValueOrDefault();
+                            total += value.GetValueOrDefault();
                         }
                     }
                 }
             }
 
-            return num;
+            return total;
         }
 
         /// <summary>
@@ -76,20 +76,20 @@ namespace GarnoVio.Package.LINQ
                 THelperInfoEstatus.ArgumentNull(THelperLinqDescriptionAxiliar.SourceEmpty + " oData '" + typeof(long).Name + "'.");
             }
 
-            long num = 0L;
+            long total = 0L;
             using (IEnumerator<long> enumerator = oData.GetEnumerator())
             {
                 while (enumerator.MoveNext())
                 {
                     checked
                     {
-                        long num2 = enumerator.Current;
-                        num += num2;
+                        long value = enumerator.Current;
+                        total += value;
                     }
                 }
             }
 
-            return num;
+            return total;
         }
 
         /// <summary>
@@ -102,23 +102,23 @@ namespace GarnoVio.Package.LINQ
                 THelperInfoEstatus.ArgumentNull(THelperLinqDescriptionAxiliar.SourceEmpty + " oData '" + typeof(long).Name + "'.");
             }
 
-            long num = 0L;
+            long total = 0L;
             using (IEnumerator<long?> enumerator = oData.GetEnumerator())
             {
                 while (enumerator.MoveNext())
                 {
                     checked
                     {
-                        long? num2 = enumerator.Current;
-                        if (num2.HasValue == true)
+                        long? value = enumerator.Current;
+                        if (value.HasValue == true)
                         {
-                            num += num2.GetValueOrDefault();
+                            total += value.GetValueOrDefault();
                         }
                     }
                 }
             }
 
-            return num;
+            return total;
         }
 
         /// <summary>
@@ -134,18 +134,18 @@ namespace GarnoVio.Package.LINQ
 
             // Float sums use no checked block; overflow gives infinity, and a NaN element makes
             // the result NaN.
-            double num = 0.0;
+            double total = 0.0;
             using (IEnumerator<float> enumerator = oData.GetEnumerator())
             {
                 while (enumerator.MoveNext())
                 {
-                    float num2 = enumerator.Current;
-                    num += num2;
+                    float value = enumerator.Current;
+                    total += value;
                 }
             }
 
             // The single narrowing cast here rounds to float only once.
-            return (float)num;
+            return (float)total;
         }
 
         /// <summary>
@@ -159,20 +159,20 @@ namespace GarnoVio.Package.LINQ
                 THelperInfoEstatus.ArgumentNull(THelperLinqDescriptionAxiliar.SourceEmpty + " oData '" + typeof(float).Name + "'.");
             }
 
-            double num = 0.0;
+            double total = 0.0;
             using (IEnumerator<float?> enumerator = oData.GetEnumerator())
             {
                 while (enumerator.MoveNext())
                 {
-                    float? num2 = enumerator.Current;
-                    if (num2.HasValue == true)
+                    float? value = enumerator.Current;
+                    if (value.HasValue == true)
                     {
-                        num += num2.GetValueOrDefault();
+                        total += value.GetValueOrDefault();
                     }
                 }
             }
 
-            return (float)num;
+            return (float)total;
         }
 
         /// <summary>
@@ -186,17 +186,17 @@ namespace GarnoVio.Package.LINQ
                 THelperInfoEstatus.ArgumentNull(THelperLinqDescriptionAxiliar.SourceEmpty + " oData '" + typeof(double).Name + "'.");
             }
 
-            double num = 0.0;
+            double total = 0.0;
             using (IEnumerator<double> enumerator = oData.GetEnumerator())
             {
                 while (enumerator.MoveNext())
                 {
-                    double num2 = enumerator.Current;
-                    num += num2;
+                    double value = enumerator.Current;
+                    total += value;
                 }
             }
 
-            return num;
+            return total;
         }
 
         /// <summary>
@@ -209,20 +209,20 @@ namespace GarnoVio.Package.LINQ
                 THelperInfoEstatus.ArgumentNull(THelperLinqDescriptionAxiliar.SourceEmpty + " oData '" + typeof(double).Name + "'.");
             }
 
-            double num = 0.0;
+            double total = 0.0;
             using (IEnumerator<double?> enumerator = oData.GetEnumerator())
             {
                 while (enumerator.MoveNext())
                 {
-                    double? num2 = enumerator.Current;
-                    if (num2.HasValue == true)
+                    double? value = enumerator.Current;
+                    if (value.HasValue == true)
                     {
-                        num += num2.GetValueOrDefault();
+                        total += value.GetValueOrDefault();
                     }
                 }
             }
 
-            return num;
+            return total;
         }
 
         /// <summary>
@@ -236,13 +236,13 @@ namespace GarnoVio.Package.LINQ
                 THelperInfoEstatus.ArgumentNull(THelperLinqDescriptionAxiliar.SourceEmpty + " oData '" + typeof(decimal).Name + "'.");
             }
 
-            decimal num = default(decimal);
+            decimal total = default(decimal);
             foreach (decimal item in oData)
             {
-                num += item;
+                total += item;
             }
 
-            return num;
+            return total;
         }
 
         /// <summary>
@@ -255,20 +255,20 @@ namespace GarnoVio.Package.LINQ
                 THelperInfoEstatus.ArgumentNull(THelperLinqDescriptionAxiliar.SourceEmpty + " oData '" + typeof(decimal).Name + "'.");
             }
 
-            decimal value = default(decimal);
+            decimal total = default(decimal);
             using (IEnumerator<decimal?> enumerator = oData.GetEnumerator())
             {
                 while (enumerator.MoveNext())
                 {
-                    decimal? num = enumerator.Current;
-                    if (num.HasValue == true)
+                    decimal? value = enumerator.Current;
+                    if (value.HasValue == true)
                     {
-                        value += num.GetValueOrDefault();
+                        total += value.GetValueOrDefault();
                     }
                 }
             }
 
-            return value;
+            return total;
         }
 
         /// <summary>
@@ -287,7 +287,7 @@ namespace GarnoVio.Package.LINQ
                 THelperInfoEstatus.ArgumentNull(THelperLinqDescriptionAxiliar.IdenticalGroupMustMatch + "Delegado clasificador '" + typeof(int).Name + "'.");
             }
 
-            int num = 0;
+            int total = 0;
             using (IEnumerator<T> enumerator = oData.GetEnumerator())
             {
                 while (enumerator.MoveNext())
@@ -297,12 +297,12 @@ namespace GarnoVio.Package.LINQ
                         T current = enumerator.Current;
                         // Both the call and the addition sit inside checked; an overflow of the
                         // running total throws.
-                        num += oPred(current);
+                        total += oPred(current);
                     }
                 }
             }
 
-            return num;
+            return total;
         }
 
         /// <summary>
@@ -321,7 +321,7 @@ namespace GarnoVio.Package.LINQ
                 THelperInfoEstatus.ArgumentNull(THelperLinqDescriptionAxiliar.IdenticalGroupMustMatch + "Delegado clasificador '" + typeof(int).Name + "'.");
             }
 
-            int num = 0;
+            int total = 0;
             using (IEnumerator<T> enumerator = oData.GetEnumerator())
             {
                 while (enumerator.MoveNext())
@@ -329,16 +329,16 @@ namespace GarnoVio.Package.LINQ
                     checked
                     {
                         T current = enumerator.Current;
-                        int? num2 = oPred(current);
-                        if (num2.HasValue == true)
+                        int? value = oPred(current);
+                        if (value.HasValue == true)
                         {
-                            num += num2.GetValueOrDefault();
+                            total += value.GetValueOrDefault();
                         }
                     }
                 }
             }
 
-            return num;
+            return total;
         }
 
         /// <summary>
@@ -356,7 +356,7 @@ namespace GarnoVio.Package.LINQ
                 THelperInfoEstatus.ArgumentNull(THelperLinqDescriptionAxiliar.IdenticalGroupMustMatch + "Delegado clasificador '" + typeof(long).Name + "'.");
             }
 
-            long num = 0L;
+            long total = 0L;
             using (IEnumerator<T> enumerator = oData.GetEnumerator())
             {
                 while (enumerator.MoveNext())
@@ -364,12 +364,12 @@ namespace GarnoVio.Package.LINQ
                     checked
                     {
                         T current = enumerator.Current;
-                        num += oPred(current);
+                        total += oPred(current);
                     }
                 }
             }
 
-            return num;
+            return total;
         }
 
         /// <summary>
@@ -387,7 +387,7 @@ namespace GarnoVio.Package.LINQ
                 THelperInfoEstatus.ArgumentNull(THelperLinqDescriptionAxiliar.IdenticalGroupMustMatch + "Delegado clasificador '" + typeof(long).Name + "'.");
             }
 
-            long num = 0L;
+            long total = 0L;
             using (IEnumerator<T> enumerator = oData.GetEnumerator())
             {
                 while (enumerator.MoveNext())
@@ -395,16 +395,16 @@ namespace GarnoVio.Package.LINQ
                     checked
                     {
                         T current = enumerator.Current;
-                        long? num2 = oPred(current);
-                        if (num2.HasValue == true)
+                        long? value = oPred(current);
+                        if (value.HasValue == true)
                         {
-                            num += num2.GetValueOrDefault();
+                            total += value.GetValueOrDefault();
                         }
                     }
                 }
             }
 
-            return num;
+            return total;
         }
 
         /// <summary>
@@ -423,17 +423,17 @@ namespace GarnoVio.Package.LINQ
                 THelperInfoEstatus.ArgumentNull(THelperLinqDescriptionAxiliar.IdenticalGroupMustMatch + "Delegado clasificador '" + typeof(float).Name + "'.");
             }
 
-            double num = 0.0;
+            double total = 0.0;
             using (IEnumerator<T> enumerator = oData.GetEnumerator())
             {
                 while (enumerator.MoveNext())
                 {
                     T current = enumerator.Current;
-                    num += oPred(current);
+                    total += oPred(current);
                 }
             }
 
-            return (float)num;
+            return (float)total;
         }
 
         /// <summary>
@@ -452,21 +452,21 @@ namespace GarnoVio.Package.LINQ
                 THelperInfoEstatus.ArgumentNull(THelperLinqDescriptionAxiliar.IdenticalGroupMustMatch + "Delegado clasificador '" + typeof(float).Name + "'.");
             }
 
-            double num = 0.0;
+            double total = 0.0;
             using (IEnumerator<T> enumerator = oData.GetEnumerator())
             {
                 while (enumerator.MoveNext())
                 {
                     T current = enumerator.Current;
-                    float? num2 = oPred(current);
-                    if (num2.HasValue == true)
+                    float? value = oPred(current);
+                    if (value.HasValue == true)
                     {
-                        num += num2.GetValueOrDefault();
+                        total += value.GetValueOrDefault();
                     }
                 }
             }
 
-            return (float)num;
+            return (float)total;
         }
 
         /// <summary>
@@ -485,17 +485,17 @@ namespace GarnoVio.Package.LINQ
                 THelperInfoEstatus.ArgumentNull(THelperLinqDescriptionAxiliar.IdenticalGroupMustMatch + "Delegado clasificador '" + typeof(double).Name + "'.");
             }
 
-            double num = 0.0;
+            double total = 0.0;
             using (IEnumerator<T> enumerator = oData.GetEnumerator())
             {
                 while (enumerator.MoveNext())
                 {
                     T current = enumerator.Current;
-                    num += oPred(current);
+                    total += oPred(current);
                 }
             }
 
-            return num;
+            return total;
         }
 
         /// <summary>
@@ -513,21 +513,21 @@ namespace GarnoVio.Package.LINQ
                 THelperInfoEstatus.ArgumentNull(THelperLinqDescriptionAxiliar.IdenticalGroupMustMatch + "Delegado clasificador '" + typeof(double).Name + "'.");
             }
 
-            double num = 0.0;
+            double total = 0.0;
             using (IEnumerator<T> enumerator = oData.GetEnumerator())
             {
                 while (enumerator.MoveNext())
                 {
                     T current = enumerator.Current;
-                    double? num2 = oPred(current);
-                    if (num2.HasValue == true)
+                    double? value = oPred(current);
+                    if (value.HasValue == true)
                     {
-                        num += num2.GetValueOrDefault();
+                        total += value.GetValueOrDefault();
                     }
                 }
             }
 
-            return num;
+            return total;
         }
 
         /// <summary>
@@ -546,17 +546,17 @@ namespace GarnoVio.Package.LINQ
                 THelperInfoEstatus.ArgumentNull(THelperLinqDescriptionAxiliar.IdenticalGroupMustMatch + "Delegado clasificador '" + typeof(decimal).Name + "'.");
             }
 
-            decimal num = 0m;
+            decimal total = 0m;
             using (IEnumerator<T> enumerator = oData.GetEnumerator())
             {
                 while (enumerator.MoveNext())
                 {
                     T current = enumerator.Current;
-                    num += oPred(current);
+                    total += oPred(current);
                 }
             }
 
-            return num;
+            return total;
         }
     }
 }
