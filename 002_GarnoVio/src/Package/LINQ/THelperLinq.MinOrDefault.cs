@@ -25,42 +25,42 @@ namespace GarnoVio.Package.LINQ
 
             // Stays null until the first non-null pick, so an all-null input falls through and
             // returns null.
-            long? nullable = null;
+            long? min = null;
             using (IEnumerator<T> enumerator = oData.GetEnumerator())
             {
                 // The empty body is intended: the loop only advances past leading nulls and leaves
-                // the first non-null pick in nullable.
-                while (enumerator.MoveNext() && (nullable = oPred(enumerator.Current)) == null)
+                // the first non-null pick in min.
+                while (enumerator.MoveNext() && (min = oPred(enumerator.Current)) == null)
                 {
                 }
 
-                if (nullable == null)
+                if (min == null)
                 {
                     return null;
                 }
 
                 // The running minimum is kept as a plain long, so later comparisons do not go
                 // through nullable lifting.
-                var num = nullable.GetValueOrDefault();
+                var minValue = min.GetValueOrDefault();
 
                 while (enumerator.MoveNext())
                 {
-                    long? num2 = oPred(enumerator.Current);
-                    long valueOrDefault = num2.GetValueOrDefault();
+                    long? pick = oPred(enumerator.Current);
+                    long pickValue = pick.GetValueOrDefault();
 
                     // The comparison with default skips null picks; GetValueOrDefault turns them
                     // into 0, and without this check a null would count as a zero and could win.
-                    if (num2 != default && valueOrDefault < num)
+                    if (pick != default && pickValue < minValue)
                     {
-                        num = valueOrDefault;
-                        // nullable is updated together with num, so the value returned is the same
+                        minValue = pickValue;
+                        // min is updated together with minValue, so the value returned is the same
                         // minimum the loop compared against.
-                        nullable = num2;
+                        min = pick;
                     }
                 }
             }
 
-            return nullable;
+            return min;
         }
 
         /// <summary>
@@ -80,7 +80,7 @@ namespace GarnoVio.Package.LINQ
             }
 
             // Starts as NaN; the first element always replaces it before any comparison.
-            float num = float.NaN;
+            float min = float.NaN;
             using (IEnumerator<T> enumerator = oData.GetEnumerator())
             {
                 if (enumerator.MoveNext() == false)
@@ -88,31 +88,31 @@ namespace GarnoVio.Package.LINQ
                     THelperInfoEstatus.NoElements();
                 }
 
-                num = oPred(enumerator.Current);
+                min = oPred(enumerator.Current);
 
                 while (enumerator.MoveNext())
                 {
-                    float num2 = oPred(enumerator.Current);
+                    float pick = oPred(enumerator.Current);
                     
                     // Any comparison with NaN is false, so a NaN pick never takes this branch and
                     // falls to the check below.
-                    if (num2 < num)
+                    if (pick < min)
                     {
-                        num = num2;
+                        min = pick;
                         continue;
                     }
 
                     // Returns as soon as a NaN is seen, so picks {2, NaN, 1} give NaN, not 1. A
                     // NaN first element also stays the result, because no later number compares
                     // below it.
-                    if (float.IsNaN(num2) == true)
+                    if (float.IsNaN(pick) == true)
                     {
-                        return num2;
+                        return pick;
                     }
                 }
             }
 
-            return num;
+            return min;
         }
 
         /// <summary>
@@ -131,47 +131,47 @@ namespace GarnoVio.Package.LINQ
                 THelperInfoEstatus.ArgumentNull(THelperLinqDescriptionAxiliar.IdenticalGroupMustMatch + "Delegado clasificador '" + typeof(T).Name + "'.");
             }
 
-            float? num = null;
+            float? min = null;
             using (IEnumerator<T> enumerator = oData.GetEnumerator())
             {
-                // Skips leading nulls. num holds the first non-null pick, or null if the source
+                // Skips leading nulls. min holds the first non-null pick, or null if the source
                 // runs out.
-                while (enumerator.MoveNext() && (num = oPred(enumerator.Current)) == null)
+                while (enumerator.MoveNext() && (min = oPred(enumerator.Current)) == null)
                 {
                 }
 
-                if (num == null)
+                if (min == null)
                 {
                     return null;
                 }
 
-                var num2 = num.GetValueOrDefault();
+                var minValue = min.GetValueOrDefault();
                 while (enumerator.MoveNext())
                 {
-                    float? num3 = oPred(enumerator.Current);
+                    float? pick = oPred(enumerator.Current);
 
                     // Null picks are ignored entirely; they neither lower the minimum nor count as
                     // NaN.
-                    if (num3 != null)
+                    if (pick != null)
                     {
-                        var num4 = num3.GetValueOrDefault();
-                        if (num4 < num2)
+                        var pickValue = pick.GetValueOrDefault();
+                        if (pickValue < minValue)
                         {
-                            num2 = num4;
-                            num = num3;
+                            minValue = pickValue;
+                            min = pick;
                             continue;
                         }
 
                         // A NaN pick that is not null returns at once, so {3, NaN, 1} gives NaN.
-                        if (float.IsNaN(num4) == true)
+                        if (float.IsNaN(pickValue) == true)
                         {
-                            return num3;
+                            return pick;
                         }
                     }
                 }
             }
 
-            return num;
+            return min;
         }
 
         /// <summary>
@@ -190,7 +190,7 @@ namespace GarnoVio.Package.LINQ
                 THelperInfoEstatus.ArgumentNull(THelperLinqDescriptionAxiliar.IdenticalGroupMustMatch + "Delegado clasificador '" + typeof(T).Name + "'.");
             }
 
-            double num = Double.NaN;
+            double min = Double.NaN;
             using (IEnumerator<T> enumerator = oData.GetEnumerator())
             {
                 if (enumerator.MoveNext() == false)
@@ -198,27 +198,27 @@ namespace GarnoVio.Package.LINQ
                     THelperInfoEstatus.NoElements();
                 }
 
-                num = oPred(enumerator.Current);
+                min = oPred(enumerator.Current);
 
                 while (enumerator.MoveNext())
                 {
-                    double num2 = oPred(enumerator.Current);
-                    if (num2 < num)
+                    double pick = oPred(enumerator.Current);
+                    if (pick < min)
                     {
-                        num = num2;
+                        min = pick;
                         continue;
                     }
 
                     // NaN fails every less-than test, so it is detected separately and returned
                     // without reading the rest.
-                    if (Double.IsNaN(num2) == true)
+                    if (Double.IsNaN(pick) == true)
                     {
-                        return num2;
+                        return pick;
                     }
                 }
             }
 
-            return num;
+            return min;
         }
 
         /// <summary>
@@ -237,45 +237,45 @@ namespace GarnoVio.Package.LINQ
                 THelperInfoEstatus.ArgumentNull(THelperLinqDescriptionAxiliar.IdenticalGroupMustMatch + "Delegado clasificador '" + typeof(T).Name + "'.");
             }
 
-            Double? num = null;
+            Double? min = null;
             using (IEnumerator<T> enumerator = oData.GetEnumerator())
             {
                 // The empty body is intended. It stops on the first non-null pick or at the end of
                 // the source.
-                while (enumerator.MoveNext() && (num = oPred(enumerator.Current)) == null)
+                while (enumerator.MoveNext() && (min = oPred(enumerator.Current)) == null)
                 {
                 }
 
-                if (num == null)
+                if (min == null)
                 {
                     return null;
                 }
 
-                var num2 = num.GetValueOrDefault();
+                var minValue = min.GetValueOrDefault();
                 while (enumerator.MoveNext())
                 {
-                    Double? num3 = oPred(enumerator.Current);
+                    Double? pick = oPred(enumerator.Current);
 
                     // Nulls are not compared, so {null, 5, null} gives 5.
-                    if (num3 != null)
+                    if (pick != null)
                     {
-                        var num4 = num3.GetValueOrDefault();
-                        if (num4 < num2)
+                        var pickValue = pick.GetValueOrDefault();
+                        if (pickValue < minValue)
                         {
-                            num2 = num4;
-                            num = num3;
+                            minValue = pickValue;
+                            min = pick;
                             continue;
                         }
                         
-                        if (Double.IsNaN(num4) == true)
+                        if (Double.IsNaN(pickValue) == true)
                         {
-                            return num3;
+                            return pick;
                         }
                     }
                 }
             }
 
-            return num;
+            return min;
         }
 
         /// <summary>
@@ -296,7 +296,7 @@ namespace GarnoVio.Package.LINQ
 
             // The initial zero is never returned for a non-empty source, because the first element
             // replaces it.
-            decimal num = default;
+            decimal min = default;
             using (IEnumerator<T> enumerator = oData.GetEnumerator())
             {
                 if (enumerator.MoveNext() == false)
@@ -304,19 +304,19 @@ namespace GarnoVio.Package.LINQ
                     THelperInfoEstatus.NoElements();
                 }
 
-                num = oPred(enumerator.Current);
+                min = oPred(enumerator.Current);
 
                 while (enumerator.MoveNext())
                 {
-                    decimal num2 = oPred(enumerator.Current);
-                    if (num2 < num)
+                    decimal pick = oPred(enumerator.Current);
+                    if (pick < min)
                     {
-                        num = num2;
+                        min = pick;
                     }
                 }
             }
 
-            return num;
+            return min;
         }
 
         /// <summary>
@@ -334,35 +334,35 @@ namespace GarnoVio.Package.LINQ
                 THelperInfoEstatus.ArgumentNull(THelperLinqDescriptionAxiliar.IdenticalGroupMustMatch + "Delegado clasificador '" + typeof(T).Name + "'.");
             }
 
-            decimal? nullable = null;
+            decimal? min = null;
             using (IEnumerator<T> enumerator = oData.GetEnumerator())
             {
-                while (enumerator.MoveNext() && (nullable = oPred(enumerator.Current)) == null)
+                while (enumerator.MoveNext() && (min = oPred(enumerator.Current)) == null)
                 {
                 }
 
-                if (nullable == null)
+                if (min == null)
                 {
                     return null;
                 }
 
-                var num = nullable.GetValueOrDefault();
+                var minValue = min.GetValueOrDefault();
                 while (enumerator.MoveNext())
                 {
-                    decimal? num2 = oPred(enumerator.Current);
-                    var valueOrDefault = num2.GetValueOrDefault();
+                    decimal? pick = oPred(enumerator.Current);
+                    var pickValue = pick.GetValueOrDefault();
 
                     // The check against default drops null picks, which GetValueOrDefault would
                     // otherwise read as 0m and let win over positive values.
-                    if (num2 != default && valueOrDefault < num)
+                    if (pick != default && pickValue < minValue)
                     {
-                        num = valueOrDefault;
-                        nullable = num2;
+                        minValue = pickValue;
+                        min = pick;
                     }
                 }
             }
                 
-            return nullable;
+            return min;
         }
         
         /// <summary>
@@ -383,36 +383,36 @@ namespace GarnoVio.Package.LINQ
             }
 
             var comparer = Comparer<U>.Default;
-            U val = default(U);
+            U min = default(U);
             // default(U) equals null only when U is a reference or nullable type; that choice
             // picks the null-skipping path.
-            if (val == null)
+            if (min == null)
             {
                 using (IEnumerator<T> enumerator = oData.GetEnumerator())
                 {
-                    // Advances past null picks. If the source ends first, val is still null and is
+                    // Advances past null picks. If the source ends first, min is still null and is
                     // returned.
                     do
                     {
                         if (enumerator.MoveNext() == false)
                         {
-                            return val;
+                            return min;
                         }
 
-                    } while ((val = oPred(enumerator.Current)) == null);
+                    } while ((min = oPred(enumerator.Current)) == null);
 
                     while (enumerator.MoveNext())
                     {
-                        U val2;
+                        U pick;
                         // The null test comes before Compare, so null picks never become the
                         // minimum.
-                        if ((val2 = oPred(enumerator.Current)) != null && comparer.Compare(val2, val) < 0)
+                        if ((pick = oPred(enumerator.Current)) != null && comparer.Compare(pick, min) < 0)
                         {
-                            val = val2;
+                            min = pick;
                         }
                     }
 
-                    return val;
+                    return min;
                 }
             }
 
@@ -424,19 +424,19 @@ namespace GarnoVio.Package.LINQ
                     THelperInfoEstatus.NoElements();
                 }
 
-                val = oPred(enumerator.Current);
+                min = oPred(enumerator.Current);
                 while (enumerator.MoveNext())
                 {
-                    U val3 = oPred(enumerator.Current);
+                    U pick = oPred(enumerator.Current);
                     // Equal values keep the earlier element, because only a strictly smaller
-                    // result replaces val.
-                    if (comparer.Compare(val3, val) < 0)
+                    // result replaces min.
+                    if (comparer.Compare(pick, min) < 0)
                     {
-                        val = val3;
+                        min = pick;
                     }
                 }
 
-                return val;
+                return min;
             }
         }
 
@@ -452,7 +452,7 @@ namespace GarnoVio.Package.LINQ
             }
 
             // Stays NaN until a non-null element is converted.
-            double num = double.NaN;
+            double min = double.NaN;
             using (IEnumerator<object> enumerator = oData.GetEnumerator())
             {
                 if (enumerator.MoveNext() == false)
@@ -460,11 +460,11 @@ namespace GarnoVio.Package.LINQ
                     THelperInfoEstatus.NoElements();
                 }
 
-                // A null first element leaves num as NaN, and the loop below still reads every
+                // A null first element leaves min as NaN, and the loop below still reads every
                 // later element.
                 if (enumerator.Current != null)
                 {
-                    num = THelperConvert.TToDoubleOrDefault(enumerator.Current.ToString());
+                    min = THelperConvert.TToDoubleOrDefault(enumerator.Current.ToString());
                 }
 
                 while (enumerator.MoveNext())
@@ -472,18 +472,18 @@ namespace GarnoVio.Package.LINQ
                     // Null elements after the first are skipped instead of being converted.
                     if (enumerator.Current != null)
                     {
-                        double num2 = THelperConvert.TToDoubleOrDefault(enumerator.Current.ToString());
-                        // A NaN result from conversion never compares below num, so it cannot
+                        double pick = THelperConvert.TToDoubleOrDefault(enumerator.Current.ToString());
+                        // A NaN result from conversion never compares below min, so it cannot
                         // lower a numeric minimum.
-                        if (num2 < num || double.IsNaN(num))
+                        if (pick < min || double.IsNaN(min))
                         {
-                            num = num2;
+                            min = pick;
                         }
                     }
                 }
             }
 
-            return num;
+            return min;
         }
 
         /// <summary>
@@ -503,8 +503,8 @@ namespace GarnoVio.Package.LINQ
             }
 
             // Remains NaN until an accepted element is converted. If the first element is
-            // rejected, num is NaN until a later accepted value replaces it.
-            double num = double.NaN;
+            // rejected, min is NaN until a later accepted value replaces it.
+            double min = double.NaN;
             using (IEnumerator<object> enumerator = oData.GetEnumerator())
             {
                 if (enumerator.MoveNext() == false)
@@ -517,7 +517,7 @@ namespace GarnoVio.Package.LINQ
                     // oPred is called only on non-null elements, so it never receives null.
                     if (oPred(enumerator.Current) == true)
                     {
-                        num = THelperConvert.TToDoubleOrDefault(enumerator.Current.ToString());
+                        min = THelperConvert.TToDoubleOrDefault(enumerator.Current.ToString());
                     }
                 }
 
@@ -525,16 +525,16 @@ namespace GarnoVio.Package.LINQ
                 {
                     if (enumerator.Current != null && oPred(enumerator.Current) == true)
                     {
-                        double num2 = THelperConvert.TToDoubleOrDefault(enumerator.Current.ToString());
-                        if (num2 < num || double.IsNaN(num))
+                        double pick = THelperConvert.TToDoubleOrDefault(enumerator.Current.ToString());
+                        if (pick < min || double.IsNaN(min))
                         {
-                            num = num2;
+                            min = pick;
                         }
                     }
                 }
             }
 
-            return num;
+            return min;
         }
     }
 }
