@@ -18,8 +18,8 @@ namespace GarnoVio.SimplitPOS.DAL
 
         private sealed partial class caa5298140675b25ab631aee5107d7571
         {
-            public List<GetDenominationDetailC> c1a79c4e33ecf2acb92fd11cc400412b4 = new List<GetDenominationDetailC>(); public List<GetPaymentInstrumentC> c3fdc9025bfcade73952b5d44b101d4d8 = new List<GetPaymentInstrumentC>();
-            public string c256666f7bdf2c6cb6f8fde494820ee79, cf9cbdfea10cbc60dc6dec105d33983a2, c0c71ceb9098696610d30886b03574567, cb23d0f38bd390167eaf2201bb639d4b8, cbc87d63ed1e598a133e3173b307ed6c9, c10223674b1b6296e8ef2a01e70aafa83, ce3293618feed650ae347873394a2b1d5, c2d27da37ef1abe26baf1c03431f45d7e, c74fcb9db1821171f4cc8e21a4590e56d;
+            public List<GetDenominationDetailC> denominationDetails = new List<GetDenominationDetailC>(); public List<GetPaymentInstrumentC> paymentInstruments = new List<GetPaymentInstrumentC>();
+            public string c256666f7bdf2c6cb6f8fde494820ee79, cf9cbdfea10cbc60dc6dec105d33983a2, key, dateCB, lang, c10223674b1b6296e8ef2a01e70aafa83, ce3293618feed650ae347873394a2b1d5, c2d27da37ef1abe26baf1c03431f45d7e, c74fcb9db1821171f4cc8e21a4590e56d;
             internal void AddDenominationGroup(IGrouping<int, CashBoxDenomEncrypt> group)
             {
                 GetDenominationDetailC detail = new GetDenominationDetailC();
@@ -36,7 +36,7 @@ namespace GarnoVio.SimplitPOS.DAL
                     detail.name = denomination.name;
                     detail.value = denomination.value;
                 });
-                c1a79c4e33ecf2acb92fd11cc400412b4.Add(detail);
+                denominationDetails.Add(detail);
             }
 
             internal void AppendDenominationReport(GetDenominationDetailC detail)
@@ -60,8 +60,8 @@ namespace GarnoVio.SimplitPOS.DAL
 
                 //se consulta último turno del usuario que hace la petición
 
-                var turn = new TurnDAL(c0c71ceb9098696610d30886b03574567);
-                scope.cba4a93119927bd2bdc9a76cd3e3793dc = turn.GetDataTurn(scope.c5cebd5540429a8a24872be98de0da7ea.user, Convert.ToDateTime(cb23d0f38bd390167eaf2201bb639d4b8), true);
+                var turn = new TurnDAL(key);
+                scope.cba4a93119927bd2bdc9a76cd3e3793dc = turn.GetDataTurn(scope.c5cebd5540429a8a24872be98de0da7ea.user, Convert.ToDateTime(dateCB), true);
 
                 if (scope.cba4a93119927bd2bdc9a76cd3e3793dc.Data.dateInit == DateTime.MinValue)
                     scope.cba4a93119927bd2bdc9a76cd3e3793dc.Data.dateInit = DateTime.Now;
@@ -83,7 +83,7 @@ namespace GarnoVio.SimplitPOS.DAL
                                         .Replace("{auditedAmount}", datoDesencrypt.cashAudited.ToString())
                                         .Replace("{saintAmount}", datoDesencrypt.cashSaint.ToString())
                                         .Replace("{difference}", datoDesencrypt.cashDifference.ToString())
-                                        .Replace("{namePayment}", Resources.CB_Cash(cbc87d63ed1e598a133e3173b307ed6c9))
+                                        .Replace("{namePayment}", Resources.CB_Cash(lang))
                                         .Replace("{store}", SqlText(c256666f7bdf2c6cb6f8fde494820ee79))
                                         .Replace("{turn}", SqlText(scope.cba4a93119927bd2bdc9a76cd3e3793dc.Data.idturn))
                                         .Replace("{dateInit}", scope.cba4a93119927bd2bdc9a76cd3e3793dc.Data.dateInit.ToString("yyyyMMdd HH:mm:ss"))
@@ -98,7 +98,7 @@ namespace GarnoVio.SimplitPOS.DAL
                                         .Replace("{auditedAmount}", datoDesencrypt.baseCash.ToString())
                                         .Replace("{saintAmount}", datoDesencrypt.baseCash.ToString())
                                         .Replace("{difference}", "0")
-                                        .Replace("{namePayment}", Resources.CB_CashBase(cbc87d63ed1e598a133e3173b307ed6c9))
+                                        .Replace("{namePayment}", Resources.CB_CashBase(lang))
                                         .Replace("{store}", SqlText(c256666f7bdf2c6cb6f8fde494820ee79))
                                         .Replace("{turn}", SqlText(scope.cba4a93119927bd2bdc9a76cd3e3793dc.Data.idturn))
                                         .Replace("{dateInit}", scope.cba4a93119927bd2bdc9a76cd3e3793dc.Data.dateInit.ToString("yyyyMMdd HH:mm:ss"))
@@ -119,8 +119,8 @@ namespace GarnoVio.SimplitPOS.DAL
 
                 //se consulta último turno del usuario que hace la petición
 
-                var turn = new TurnDAL(c0c71ceb9098696610d30886b03574567);
-                scope.response = turn.GetDataTurn(scope.users.user, Convert.ToDateTime(cb23d0f38bd390167eaf2201bb639d4b8), true);
+                var turn = new TurnDAL(key);
+                scope.response = turn.GetDataTurn(scope.users.user, Convert.ToDateTime(dateCB), true);
 
                 if (scope.response.Data.dateInit == DateTime.MinValue)
                     scope.response.Data.dateInit = DateTime.Now;
@@ -166,7 +166,7 @@ namespace GarnoVio.SimplitPOS.DAL
                             detail.saintAmount = values[0].amount;
                     }
                 });
-                owner.c3fdc9025bfcade73952b5d44b101d4d8.Add(detail);
+                owner.paymentInstruments.Add(detail);
             }
         }
 
