@@ -133,7 +133,7 @@ namespace GarnoVio.PerSimplitPos.Controllers
             var info = new TInfoEstatus_DTO();
             try
             {
-                if (!THelperValidate.TIsNull((object)obj))
+                if (!THelperValidate.TIsNull(obj))
                 {
                     // Only type 0 and type 1 are handled. Type 0 prints through the spooler and
                     // type 1 builds the report through FreeFormDAL with the caller's auth key. Any
@@ -191,7 +191,7 @@ namespace GarnoVio.PerSimplitPos.Controllers
             var info = new TInfoEstatus_DTO();
             try
             {
-                if (!THelperValidate.TIsNull((object)obj))
+                if (!THelperValidate.TIsNull(obj))
                 {
                     // Same split as AccountCut. Type 0 goes to the spooler and type 1 to
                     // FreeFormDAL; other values and a null body fall through with the default
