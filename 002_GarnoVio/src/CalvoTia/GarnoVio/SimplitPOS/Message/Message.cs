@@ -72,8 +72,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[2] = "Transação bem-sucedida";
             // An array slot that is never assigned keeps its default of null. The returned string
             // is then null, not empty.
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string RegisterSucces(string lang = "ES")
@@ -82,8 +81,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "records created successfully";
             mensajes[1] = "registros creados satisfactoriamente";
             mensajes[2] = "registros criados com sucesso";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string MergeError(string lang = "ES")
@@ -92,8 +90,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "ERROR: Combination sale";
             mensajes[1] = "ERROR: venta con combinacion";
             mensajes[2] = "ERRO: venda com combinação";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string MergeExError(string lang = "ES")
@@ -102,8 +99,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "ERROR: The product is assoc. to express menu ";
             mensajes[1] = "ERROR: El producto esta asoc. al menu express";
             mensajes[2] = "ERRO: venda com combinação";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string MergeSuccess(string lang = "ES")
@@ -112,8 +108,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "We need one more product to make a combination sale";
             mensajes[1] = "Necesitamos un producto mas para hacer la venta con combinacion";
             mensajes[2] = "Precisamos de mais um produto para fazer a venda com combinação";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string ConfigSucces(string lang = "ES")
@@ -122,8 +117,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "config created successful";
             mensajes[1] = "config creado satisfactoriamente";
             mensajes[2] = "config criado com sucesso";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string UpdateSucces(string lang = "ES")
@@ -132,8 +126,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "records updated successfully";
             mensajes[1] = "registros actualizados satisfactoriamente";
             mensajes[2] = "registros atualizados com sucesso";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string ErrorMessage(string lang = "ES")
@@ -142,8 +135,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "There has been an error";
             mensajes[1] = "Ha ocurrido un error";
             mensajes[2] = "Ocorreu um erro";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string NotFoundInfo(string lang = "ES")
@@ -152,8 +144,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "No information found";
             mensajes[1] = "Información no encontrada";
             mensajes[2] = "Informação não encontrada";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string NotPassAuth(string lang = "ES")
@@ -162,8 +153,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "Invalid username or password";
             mensajes[1] = "usuario o clave invalido";
             mensajes[2] = "nome de usuario ou senha inválidos";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string NotPinAuth(string lang = "ES")
@@ -172,8 +162,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "Invalid pin";
             mensajes[1] = "clave enmascarada invalida";
             mensajes[2] = "nome de usuario ou senha inválidos";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string NotPolitic(string lang = "ES")
@@ -184,8 +173,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "Policiestablishing the new password: must contain characterslower case alphanumeric, has at least 8 characters, must contain at least a character number, must contain a character in upper case, cannot begin with A character number, one character lowercase cannot exceed 4 repeated characters";
             mensajes[1] = "Recuerde que la política para establecer la nueva clave: debe contener carácteres alfanuméricos en minuscula, tiene que tener mínimo 8 caracteres, debe contener por lo menos un carácter numérico, debe contener un carácter en mayúscula, no puede comenzar con un carácter numérico, un carácter en minúscula no puede exceder en 4 caracteres repetidos";
             mensajes[2] = "Lembre-se que a política para o estabelecimento da nova senha: devem conter caracteres alfanuméricos minúsculas, tem que ter pelo menos 8 caracteres, deve conter pelo menos um caractere numérico, deve conter um caracter em maiúsculo, não pode começar com um dígito caractere, um caractere minúsculo não pode ultrapassar 4 caracteres repetidos";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string NotFoundInfoTry(string lang = "ES")
@@ -194,8 +182,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "No information found, please try again later or contact technical service";
             mensajes[1] = "Información no encontrada, por favor intente de nuevo más tarde o comuniquese con el servicio técnico";
             mensajes[2] = "Informação não encontrada, por favor, tente novamente mais tarde ou entre em contato com o serviço técnico";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string ErrorInRequest(string lang = "ES")
@@ -204,8 +191,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "Error in the request, check the send parameters";
             mensajes[1] = "Error en la solicitud verificación parametros de envio";
             mensajes[2] = "Erro na solicitação de verificação parâmetros enviar";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string ErrorInUpdate(string lang = "ES")
@@ -214,8 +200,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "Error while updating, duplicated records";
             mensajes[1] = "Error en actualización, registros duplicados";
             mensajes[2] = "Erro ao atualizar, registros duplicados";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string ErrorInCreate(string lang = "ES")
@@ -224,8 +209,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "An error occurred while creating, this record has already been created";
             mensajes[1] = "Ha ocurrido un error mientras se creaba, este registro ya ha sido creado.";
             mensajes[2] = "Ocorreu um erro durante a criação, este registro já foi criado";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string ExErrorPutTable(string lang = "ES")
@@ -235,8 +219,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "Error pulling data from the received table, could be that is blocked";
             mensajes[1] = "Error pulling data from the received table, could be that is blocked";
             mensajes[2] = "Ocorreu um erro durante a criação, este registro já foi criado";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
          
         }
 
@@ -246,8 +229,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "Error pulling table,unspecified";
             mensajes[1] = "Error jalando tabla, no especificado";
             mensajes[2] = "Erro de puxar tabela, não especificado";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string AccesDenied(string lang = "ES")
@@ -256,8 +238,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "You do not have permissions to get these data, can not modify or change state.";
             mensajes[1] = "No tiene permisos para obtener estos datos, no puede modificar o cambiar de estado.";
             mensajes[2] = "Você não tem permissões para obter esses dados, não pode modificar ou alterar o estado.";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string ConfigDetailEmpty(string lang = "ES")
@@ -266,8 +247,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "The configuration does not have associated printers, check in the information management Fiscal printers";
             mensajes[1] = "La configuración no tiene impresoras asociadas, verifique en la gestión de informacion impresoras Fiscales";
             mensajes[2] = "A configuração não tem impressoras associadas, verifique na gestão de informação Impressoras fiscais";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string InvalidFormatDate(string lang = "ES")
@@ -276,8 +256,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "Invalid date format, please type dd-mm-yyyy";
             mensajes[1] = "Formato invalido de fecha, por favor escriba dd-mm-yyyy";
             mensajes[2] = "Formato de data inválido, por favor digite dd-mm-yyyy";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string CorruptData(string lang = "ES")
@@ -286,8 +265,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "Received corrupted data, please check the parameters.";
             mensajes[1] = "Datos corruptos recibidos, por favor verifique los parametros.";
             mensajes[2] = "Dados corrompidos recebidos, favor verificar os parâmetros.";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string EmptyFields(string lang = "ES")
@@ -296,8 +274,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "Found empty fields, this is not allowed.";
             mensajes[1] = "Se han encontrado campos vacios, esto no está permitido.";
             mensajes[2] = "Foram encontrados campos em branco, isso não é permitido.";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string UserRegisterdedAlready(string lang = "ES")
@@ -306,8 +283,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "This username is already registered in the database, please choose another";
             mensajes[1] = "Este nombre de usuario ya está registrado en la base de datos, por favor elige otra";
             mensajes[2] = "Este nome de usuário já está registrado no banco de dados, por favor escolha outro";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string InvalidPinForUser(string lang = "ES")
@@ -316,8 +292,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "Invalid pin for this user";
             mensajes[1] = "clave enmascarada invalida";
             mensajes[2] = "Senha mascarada para este usuário";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string PINRegisterdedAlready(string lang = "ES")
@@ -326,8 +301,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "This pin is already registered in the database, please choose another.";
             mensajes[1] = "Este pin enmascarado ya está registrado en la base de datos, por favor elige otro.";
             mensajes[2] = "Este pino mascarado já está registrado no banco de dados, por favor escolha outro.";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string CB_NotFoundInCashBox(string lang = "ES")
@@ -336,8 +310,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "No active cash box for this user.";
             mensajes[1] = "No hay caja de cobros activa para este Usuario.";
             mensajes[2] = "Não há caixa de cobranças ativado para este usuário";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string CB_UserNotFound(string lang = "ES")
@@ -346,8 +319,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "This user does not exist.";
             mensajes[1] = "Este usuario no existe.";
             mensajes[2] = "Este usuário não existe.";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string CB_NotFoundInDenom(string lang = "ES")
@@ -356,8 +328,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "This cash box have not manage multi denominations.";
             mensajes[1] = "Esta caja no está administrando multi denominaciones.";
             mensajes[2] = "Faltando multi denominações nesta caixa.";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         /// <summary>
@@ -370,8 +341,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "Cash";
             mensajes[1] = "Efectivo ";
             mensajes[2] = "Dinheiro";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string CB_CashBase(string lang = "ES")
@@ -380,8 +350,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "Cash box base";
             mensajes[1] = "Caja de efectivo apertura";
             mensajes[2] = "Caixa de dinheiro para abertura";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string CB_CashClousure_tittle(string lang = "ES")
@@ -390,8 +359,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "Cash box clousure";
             mensajes[1] = "Caja de efectivo cierre";
             mensajes[2] = "Caixa de dinheiro para fechamento";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string CB_CashClousureUser_ErrorConsol(string lang = "ES")
@@ -400,8 +368,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "An error occurred while trying to create the report of the information concerning the consoles by operator.";
             mensajes[1] = "Ocurrió un error al tratar de formar el reporte de la información concerniente a los consoles por operador.";
             mensajes[2] = "Ocorreu um erro ao tentar formar o relatório de informações sobre os consoles por operador.";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string CB_CashClousureUser_title(string lang = "ES")
@@ -410,8 +377,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "report closing operator cash box";
             mensajes[1] = "Reporte de cierre de caja de cobradores";
             mensajes[2] = "Caixa de dinheiro para fechamento";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string CB_ReverseCashBox(string lang = "ES")
@@ -420,8 +386,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "Error when disassembling the cash box you must go to the collection boxes in which you are for each console to perform the separation of collection boxes manually, until this procedure is completed do not proceed to create the new cash boxes.";
             mensajes[1] = "Ocurrió un error al desarmar la caja de cobros temporal, debe acceder a las cajas de cobros en las que se encuentra para cada console para realizar la separación de cajas de cobros manualmente, hasta que no se concluya con este procedimiento no proceda a la creación de las nuevas cajas de cobros.";
             mensajes[2] = "Ocorreu um erro ao desmontar o caixa temporário, você precisa acessar os caixas em que você está inserido para cada console para executar a separação dos caixas manualmente, até que esse procedimento seja concluído, não proceda com a criação de novos caixas.";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string CL_NotFoundClient(string lang = "ES")
@@ -430,8 +395,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "No customer found.";
             mensajes[1] = "Cliente no encontrado.";
             mensajes[2] = "Cliente não encontrado.";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string CL_RegisterClient(string lang = "ES")
@@ -440,8 +404,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "An error ocurred while trying to create / update this client, the fields ident, name and last name are required.";
             mensajes[1] = "Ocurrió un error al tratar de crear / actualizar este cliente, los campos ident, nombre y apellido son requeridos.";
             mensajes[2] = "Ocorreu um erro ao tentar criar / atualizar este cliente, os campos ident, nome e sobrenome são necessários.";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string COMP_NotFoundCompany(string lang = "ES")
@@ -450,8 +413,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "With the information provided, no information was found about the company record.";
             mensajes[1] = "Con la información suministrada, no se encontraron información sobre la ficha de la empresa.";
             mensajes[2] = "Com as informações fornecidas, nenhuma informação foi encontrada sobre o registro da empresa.";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string COMP_ErrorGetCompany(string lang = "ES")
@@ -460,8 +422,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "An error occurred while trying to obtain the information corresponding to the company record.";
             mensajes[1] = "Ocurrió un error al tratar de obtener la información correspondiente a la ficha de la empresa.";
             mensajes[2] = "Ocorreu um erro ao tentar obter as informações correspondentes ao registro da empresa.";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string DB_ServerRequired(string lang = "ES")
@@ -470,8 +431,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "Database Server Required";
             mensajes[1] = "Servidor de Base de Datos Requerido";
             mensajes[2] = "Servidor de Banco de Dados Necessário";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string DB_UserRequired(string lang = "ES")
@@ -480,8 +440,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "Database user required";
             mensajes[1] = "Usuario de la base de datos Requerido";
             mensajes[2] = "Requerido o usuário do banco de dados";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string DB_PassRequired(string lang = "ES")
@@ -490,8 +449,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "Required database password";
             mensajes[1] = "Contraseña de base de datos Requerida";
             mensajes[2] = "Senha de banco de dados necessária";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string DB_SorryImposibleSave(string lang = "ES")
@@ -500,8 +458,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "Sorry, it is not possible to record the configuration of the new DB. Please verify the data or if the SQL server allows Authenticated access.";
             mensajes[1] = "Disculpe, no es posible registrar la configuración de la nueva BD. Por favor verifique los datos o si el servidor SQL permite acceso Authenticated.";
             mensajes[2] = "Desculpe, não é possível gravar a configuração do novo BD. Por favor, verifique os dados ou se o servidor SQL permite acesso autenticado.";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string DB_SuccesSave(string lang = "ES")
@@ -510,8 +467,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "Setting successfully recorded. It is not recommended changing this setting frequently";
             mensajes[1] = "Configuración registrada exitosamente. No es recomendable cambiar con frecuencia esta configuración";
             mensajes[2] = "Configuração registrada com sucesso. Não é recomendável alterar essa configuração com frequência";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string DB_ErrorGetDataConfig(string lang = "ES")
@@ -520,8 +476,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "Currently there is no setting for integration, this will be done for the first time.";
             mensajes[1] = "Actualmente no existe configuración para integración, este se hará por primera vez.";
             mensajes[2] = "Configuração registrada com sucesso. Não é recomendável alterar essa configuração com frequência";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string Ima_SuccesLoad(string lang = "ES")
@@ -530,8 +485,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "Upload successfully recorded, be sure to have all the images correctly uploaded, also in localhost if you are also using it";
             mensajes[1] = "Carga exitosa registrada, asegúrese de tener todas las imágenes correctamente subidas, también en localhost si estás usándolo también";
             mensajes[2] = "Carregamento bem-sucedido registrado, certifique-se de que todas as imagens estejam carregadas corretamente, também em localhost se você também estiver usando";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string Ima_SuccesDelete(string lang = "ES")
@@ -540,8 +494,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "Images deleted successfully, have to be uploaded again images required to appear in the menu/directories";
             mensajes[1] = "Imágenes eliminadas exitosamente, tiene que volverse a subir las imágenes requeridas para que aparezcan en el menú/directorios";
             mensajes[2] = "Imagens excluídas com sucesso, tem que ser renviadas as imagens necessárias para aparecer no menu/diretórios";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string Ima_ErrorBadFormat(string lang = "ES")
@@ -552,8 +505,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "There can not be an item without image, there was a problem trying to add 'imaX.jpg' image to each item of the table.If you have finalized the process of uploading images, please go to the menu or directory and manually add the corresponding image 'imaX.jpg' to the items that do not have an associated image";
             mensajes[1] = "No puede haber un item sin imagen, hubo un problema al tratar de añadir a cada item de la tabla la imagen 'imaX.jpg'. Si ha finalizado el proceso de subida de imágenes, por favor, entre en el menú o directorio y agregue manualmente la imagen correspondiente 'imaX.jpg' a los items que no tengan una imagen asociada";
             mensajes[2] = "Não pode haver um item sem imagem, houve um problema ao tentar adicionar a imagem 'imaX.jpg' a cada item da tabela. Se você terminou o processo de upload de imagens, entre no menu ou no diretório e adicione manualmente a imagem correspondente 'imaX.jpg' aos itens que não possuem imagem associada";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string Ima_qtySuccesUpload(string lang = "ES")
@@ -564,8 +516,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "Upload successfully recorded, be sure to have all the images correctly uploaded, also in localhost if you are also using it. For the items that do not have registered images the corresponding 'imaX.jpg' image has been added if it exists, if not, please go to the directory to see which tItem ids have missing images, that image is required to appear in the menu or directory. In the same way review 'BELengthResponse.IdResult' to see the amount of images that were successfully uploaded";
             mensajes[1] = "Carga exitosa registrada, asegúrese de tener todas las imágenes correctamente subidas, también en localhost si estás usándolo también. Para los items que no tengan imágenes registradas se les ha añadido la imagen 'imaX.jpg' correspondiente si es que existe, sino,  por favor, entre en el directorio para ver a cuales id's de tItem les faltan imágenes, esa imagen es necesaria para que aparezca en el menú o directorio. De la misma manera revise 'BELengthResponse.IdResult' para ver la cantidad de imágenes que fueron subidas de manera exitosa";
             mensajes[2] = "Carregamento bem-sucedido registrado, certifique-se de que todas as imagens estejam carregadas corretamente, também em localhost se você também estiver usando. Para itens que não possuem imagens registradas, a imagem correspondente 'imaX.jpg' foi adicionada, caso exista, caso contrário, vá para o diretório para ver quais itemid's estão sem imagens, essa imagem é necessária para aparecer no menu ou diretório. Da mesma forma revise 'BELengthResponse.IdResult' para ver a quantidade de imagens que foram carregadas com sucesso";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string Ite_ItemNotFound(string lang = "ES")
@@ -574,8 +525,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "Item not found";
             mensajes[1] = "item no encontrado";
             mensajes[2] = "item não encontrado";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string Ite_IncorrectCode(string lang = "ES")
@@ -584,8 +534,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "Incorrect Code";
             mensajes[1] = "Codigo incorrecto";
             mensajes[2] = "Código Incorreto";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string Ite_NotFoundInCategory(string lang = "ES")
@@ -594,8 +543,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "No item associated with this category";
             mensajes[1] = "No hay Items asociados a esta categoría";
             mensajes[2] = "Nenhum Item para esta categoria";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string OP_NotFoundOper(string lang = "ES")
@@ -604,8 +552,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "No operation found";
             mensajes[1] = "no encontradas operaciones";
             mensajes[2] = "nenhuma operação encontrada";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         /// <summary>
@@ -617,8 +564,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             string[] mensajes = new string[LanguagesCanti];
             mensajes[0] = "no users found";
             mensajes[1] = "no encontrados usuarios";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         /// <summary>
@@ -629,8 +575,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             string[] mensajes = new string[LanguagesCanti];
             mensajes[0] = "Incorrect password, in case you have forgotten your password remember that the password will be your password for payment";
             mensajes[1] = "Contraseña incorrecta, en caso de que haya olvidado su contraseña recuerde que la contraseña será su clave de cobro";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string IncorrectPass(string lang = "ES")
@@ -639,8 +584,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "Incorrect password";
             mensajes[1] = "Clave incorrecta";
             mensajes[2] = "Senha mascarada para este usuário";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         /// <summary>
@@ -653,8 +597,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             string[] mensajes = new string[LanguagesCanti];
             mensajes[0] = "Sales document successful";
             mensajes[1] = "Documento de venta correcto";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string SAL_SuccesFact(string lang = "ES")
@@ -662,8 +605,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             string[] mensajes = new string[LanguagesCanti];
             mensajes[0] = "Successful invoice";
             mensajes[1] = "Factura correcta";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string SAL_SuccesDevol(string lang = "ES")
@@ -671,8 +613,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             string[] mensajes = new string[LanguagesCanti];
             mensajes[0] = "Successful refund, verify the return of goods and the return of the corresponding funds if applicable";
             mensajes[1] = "Devolución realizada correctamente, verifique la devolución de la mercancía y la devolución de los fondos correspondientes de ser el caso";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string SAL_SuccesCreditNoteAnul(string lang = "ES")
@@ -682,8 +623,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             // changes, this text must change with it.
             mensajes[0] = "Invoice canceled correctly, verify the return of the merchandise if so. Through a CONFIG you can also request the cash back (ADMIN/CONFIG/AnulBack)";
             mensajes[1] = "Factura anulada correctamente, verifique la devolución de la mercancía de ser así. A través de un CONFIG también puede solicitar el devolutivo de efectivo (ADMIN/CONFIG/AnulBack)";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string SAL_SuccesDeliveryNote(string lang = "ES")
@@ -691,8 +631,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             string[] mensajes = new string[LanguagesCanti];
             mensajes[0] = "Delivery note created successfully";
             mensajes[1] = "Nota de entrega creada exitosamente";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string SAL_SuccesDeliveryNoteAnul(string lang = "ES")
@@ -700,8 +639,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             string[] mensajes = new string[LanguagesCanti];
             mensajes[0] = "Remission note successfully canceled";
             mensajes[1] = "Nota de entrega anulada exitosamente";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string SAL_SuccesOrder(string lang = "ES")
@@ -709,8 +647,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             string[] mensajes = new string[LanguagesCanti];
             mensajes[0] = "Order successfully generated";
             mensajes[1] = "Orden generada satisfactoriamente";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string SAL_SuccesBudget(string lang = "ES")
@@ -718,8 +655,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             string[] mensajes = new string[LanguagesCanti];
             mensajes[0] = "Budget generated successfully";
             mensajes[1] = "Presupuesto generado satisfactoriamente";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string SAL_SuccesWaitDoc(string lang = "ES")
@@ -727,8 +663,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             string[] mensajes = new string[LanguagesCanti];
             mensajes[0] = "Waiting for document to be generated, when document is created you will be notificated";
             mensajes[1] = "Esperando a que el documento sea generado, cuando el documento haya sido creado se te notificará";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string SAL_FailDoc(string lang = "ES")
@@ -736,8 +671,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             string[] mensajes = new string[LanguagesCanti];
             mensajes[0] = "Error in document generation, verify if the description of the document meets legal requirements";
             mensajes[1] = "Error en la generación del documento, verifique si la descripción del documento cumple los requisitos legales";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string SAL_DetailEmpty(string lang = "ES")
@@ -745,8 +679,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             string[] mensajes = new string[LanguagesCanti];
             mensajes[0] = "Sales without lines are not allowed";
             mensajes[1] = "No se permiten ventas sin lineas";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string SAL_ErrorInternal(string lang = "ES")
@@ -754,8 +687,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             string[] mensajes = new string[LanguagesCanti];
             mensajes[0] = "Hardware communication error, possibly no printer accessible, request service immediately";
             mensajes[1] = "Error de comunicación hardware, posiblemente no impresora accesible, solicite servicio inmediatamente";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string Prn_ErrorInPrintPdf(string lang = "ES")
@@ -763,8 +695,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             string[] mensajes = new string[LanguagesCanti];
             mensajes[0] = "Citrix failure, error in conversion from pdfprint to jpg";
             mensajes[1] = "Fallo de citrix, error en conversión de pdfprint a jpg";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string Prn_ErrorInSavePdf(string lang = "ES")
@@ -772,8 +703,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             string[] mensajes = new string[LanguagesCanti];
             mensajes[0] = "Citrix failure, error in conversion from pdf to pdfprint";
             mensajes[1] = "Fallo de citrix, error en conversión de pdfprint a pdf";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string LD_ProccesDocument(string lang = "ES")
@@ -781,8 +711,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             string[] mensajes = new string[LanguagesCanti];
             mensajes[0] = "Document processed successfully, server time updated";
             mensajes[1] = "Documento procesado satisfactoriamente, tiempo del servidor actualizado";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string Fav_Added(string lang = "ES")
@@ -790,8 +719,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             string[] mensajes = new string[LanguagesCanti];
             mensajes[0] = "A favorite added";
             mensajes[1] = "Favorito añadido";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string Fav_Removed(string lang = "ES")
@@ -799,8 +727,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             string[] mensajes = new string[LanguagesCanti];
             mensajes[0] = "Favorite removed";
             mensajes[1] = "Favorito eliminado";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         /// <summary>
@@ -813,8 +740,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             string[] mensajes = new string[LanguagesCanti];
             mensajes[0] = "The item";
             mensajes[1] = "El item";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string Fav_hasbeen(string lang = "ES")
@@ -822,8 +748,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             string[] mensajes = new string[LanguagesCanti];
             mensajes[0] = "has benn";
             mensajes[1] = "ha sido";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string Fav_favorite(string lang = "ES")
@@ -831,8 +756,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             string[] mensajes = new string[LanguagesCanti];
             mensajes[0] = "favorite";
             mensajes[1] = "favorita";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string Fav_ErrorAddFavorite(string lang = "ES")
@@ -840,8 +764,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             string[] mensajes = new string[LanguagesCanti];
             mensajes[0] = "Error the item is in the favorites managemente";
             mensajes[1] = "Error the item is in the favorites managemente";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string Boffice_ErrorGetBoffice(string lang = "ES")
@@ -849,8 +772,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             string[] mensajes = new string[LanguagesCanti];
             mensajes[0] = "Error obtaining financial indors";
             mensajes[1] = "Error obteniendo indicadores financieros";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string Permisson_SuccesUpdate(string lang = "ES")
@@ -858,8 +780,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             string[] mensajes = new string[LanguagesCanti];
             mensajes[0] = "Operators update persmissions successfuly";
             mensajes[1] = "Permisos de Operadores actualizado exitosamente";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string Permisson_ErrorInDefault(string lang = "ES")
@@ -867,8 +788,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             string[] mensajes = new string[LanguagesCanti];
             mensajes[0] = "An error occurred while trying to create the roles by default for operators";
             mensajes[1] = "Ocurrió un error al tratar de crear los roles por defecto para los Operadores";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string DB_ErrorInAsm(string lang = "ES")
@@ -876,8 +796,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             string[] mensajes = new string[LanguagesCanti];
             mensajes[0] = "An error occurred while trying assemble the table's database track , this way the creation of the TablesInAssemble for the management of orders will be limited, if there are any doubts you can contact with the technical service";
             mensajes[1] = "Ocurrió un error al tratar de armarse la pista de bases de datos de tablas, de esta manera la creación de las TablesInAssemble para la gestión de las ordenes se verá limitada, si hay alguna duda puede contactar con el servicio técnico";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string Stat_NotFound(string lang = "ES")
@@ -885,8 +804,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             string[] mensajes = new string[LanguagesCanti];
             mensajes[0] = "no merchant records are found";
             mensajes[1] = "no se encuentran registro del comerciante";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string Stat_NotFoundConfig(string lang = "ES")
@@ -894,8 +812,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             string[] mensajes = new string[LanguagesCanti];
             mensajes[0] = "the merchant does not have configuration records, verify by the ADMIN interface and establish the configurations";
             mensajes[1] = "el comerciante no tiene registros de configuración verifique por la interfaz ADMIN y establezca las configuraciones";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string Stat_NotFoundConfigPrint(string lang = "ES")
@@ -903,8 +820,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             string[] mensajes = new string[LanguagesCanti];
             mensajes[0] = "The merchant does not have records of the configuration of the printers, verify by the ADMIN interface and add the details of the register of the printers to the configuration by ADMIN, if in doubt you can contact technical scrvice";
             mensajes[1] = "El comerciante no tiene los registro de las de las configuraciones de las impresoras fiscales, verifique por la interface de ADMIN y agregue los detalles del registro de las impresoras a la configurción por ADMIN, si tiene alguna duda puede contactar con el servicio técnico";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string Stat_ExistName(string lang = "ES")
@@ -912,8 +828,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             string[] mensajes = new string[LanguagesCanti];
             mensajes[0] = "This shortName is associated with another merchant ID, verify the uniqueness of the shortName";
             mensajes[1] = "El nombre corto está asociado a otro merchantid, verifique la exclusividad del sudbominio, puede colocar el campo de subdominio del merchant a cero";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string Stat_VerifyLicense(string lang = "ES")
@@ -921,8 +836,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             string[] mensajes = new string[LanguagesCanti];
             mensajes[0] = "The license is not active, it may be defective or expired, you can request technical assistance through our attention channels";
             mensajes[1] = "La licencia no está activa, puede que este defectuosa o caducada puede solicitar asistencia técnica a través de nuestros canales de atención";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string Stat_RegisterSucces(string lang = "ES")
@@ -932,8 +846,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             // written.
             mensajes[0] = "The merchant was registered successfully. Remember to make changes to the configuration as well as to create the corresponding 'KX' if required";
             mensajes[1] = "El comerciante se registró satisfactoriamente recuerde hacer los cambios a la configuración así como crear los 'KX' correspondientes de ser requerido";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string Stat_LimitSlots(string lang = "ES")
@@ -941,8 +854,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             string[] mensajes = new string[LanguagesCanti];
             mensajes[0] = "The merchant has exceeded the quantity of free slots allowed, verify the condition of the license, contract the number of free slots or if the user does not exist. In case of problems with the license, you may request technical assistance through our care channels";
             mensajes[1] = "El comerciante ha excedido la cantidad de slots libres permitidos verifique la condición de la licencia, contrate la cantidad de slots libres permitidos o si el usuario no existe, en caso de relacionado con la licencia puede solicitar asistencia técnica a través de nuestros canales de atención";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string Stat_Update(string lang = "ES")
@@ -950,8 +862,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             string[] mensajes = new string[LanguagesCanti];
             mensajes[0] = "Merchant updated successfully";
             mensajes[1] = "El comerciante fue actualizado satisfactoriamente";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string Stat_LoadSuccess(string lang = "ES")
@@ -959,8 +870,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             string[] mensajes = new string[LanguagesCanti];
             mensajes[0] = "Merchant was successfully uploaded, registration information was copied to output path for client configuration upload";
             mensajes[1] = "El comerciante se cargó satisfactoriamente, la información del registro se copió al path de salida para la carga de configuración para cliente";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string Sheet_NoConfig(string lang = "ES")
@@ -969,8 +879,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             // Refers to the IDX identifier by name only. No value is inserted into the text.
             mensajes[0] = "You can not create tables without any associated column layout, please create the layout and paste the logical identifier (IDX) in the table setting";
             mensajes[1] = "No se puede crear mesas sin cualquier trazado de columna asociada, por favor crear el diseño y pegar el identificador lógico (IDX) en la configuración de tabla";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string Sheet_NoData(string lang = "ES")
@@ -978,8 +887,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             string[] mensajes = new string[LanguagesCanti];
             mensajes[0] = "You canot create new tables when a sale exists, first you must do COLSE SHEET POST SALE or CLOSE SALE POST SHEET";
             mensajes[1] = "No se puede crear una nueva mesa mientras existan ventas, primeros debe cerrar las mesas con cobro o cerrar las ventas que esten relacionadas con mesas";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string Table_NoData(string lang = "ES")
@@ -987,8 +895,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             string[] mensajes = new string[LanguagesCanti];
             mensajes[0] = "Table not have data, please close table or cancel sale";
             mensajes[1] = "Mesa sin datos, por favor cierre la mesa o cancele la venta";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string Sheet_NoConfigWithSale(string lang = "ES")
@@ -996,8 +903,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             string[] mensajes = new string[LanguagesCanti];
             mensajes[0] = "You cannot create tables without an associated graph, please add the positions of the tables by means of the configuration of each table and paste the identifier IDX in the sector";
             mensajes[1] = "No se puede crear tables sin un grafico asociado, por favor añada las posiciones de las mesas mediante la configuración de cada mesa y pegue el identificador IDX en el sector";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string Sheet_CleanDataSucces(string lang = "ES")
@@ -1005,8 +911,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             string[] mensajes = new string[LanguagesCanti];
             mensajes[0] = "All logical data of tables and sales linked to tables have been removed successfully";
             mensajes[1] = "Todos los datos lógicos de tablas y ventas vinculadas a mesas han sido eliminados exitosamente";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string Sheet_CleanDataError(string lang = "ES")
@@ -1014,8 +919,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             string[] mensajes = new string[LanguagesCanti];
             mensajes[0] = "Error deleting logical data files";
             mensajes[1] = "Error al eliminar archivos de datos lógicos";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         /// <summary>
@@ -1029,8 +933,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "All graph and table information deleted successfully";
             mensajes[1] = "Toda la informacion del grafico y tablas eliminada exitosamente";
             mensajes[2] = "Todas as informações do gráfico e das tabelas excluídas com sucesso";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string DeleteSheet(string lang = "ES")
@@ -1039,8 +942,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "The graph information was successfully deleted when you register your first table, the graphic configuration will be established";
             mensajes[1] = "La información del grafico eliminada exitosamente cuando registre su primera mesa, se establecerá la configuración del grafico";
             mensajes[2] = "A informação do gráfico foi excluída com sucesso quando você registrar sua primeira tabela, a configuração do gráfico será estabelecida";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string ErrorAnullmentAdv(string lang = "ES")
@@ -1049,8 +951,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "Error in the cancellation of the most recent advertising registry, contact the technical support to vrefify the status, if necessary.";
             mensajes[1] = "Error en la anulación del ultimo registro de publicidad, contacte con el soporte técnico para que ustedes verifiquen el estado de la publicidad si hiciera falta.";
             mensajes[2] = "Erro no cancelamento do último registro de publicidade, entre em contato com o suporte técnico para que você verifique o estado da publicidade se necessário.";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string ErrorInsertAdv(string lang = "ES")
@@ -1059,8 +960,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "There was an error registering the advertisement, contact the technical support to verify the status if necessary.";
             mensajes[1] = "Hubo un error registrando la publicidad, contacte con el soporte técnico para que ustedes verifiquen el estado si hiciera falta.";
             mensajes[2] = "Houve um erro ao registrar a publicidade, entre em contato com o suporte técnico para que você verifique o estado, se necessário.";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string ErrorProcessCommand(string lang = "ES")
@@ -1069,8 +969,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "There was an error executing the process, the components correspond to the temporarily unmounted data, for this reason the data can not be displayed.";
             mensajes[1] = "Hubo un error ejecutando el proceso, los componentes corresponden a la data armada temporalmente, por esta razón no se puede visualizar la data.";
             mensajes[2] = "Houve um erro ao executar o processo, os componentes correspondem aos dados temporariamente desmontados, por esse motivo os dados não podem ser exibidos.";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         /// <summary>
@@ -1083,8 +982,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "Your message has been sent successfully.";
             mensajes[1] = "Su mensaje ha sido enviado satisfactoriamente.";
             mensajes[2] = "Sua mensagem foi enviada com sucesso.";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string ErrorInNivelAuth(string lang = "ES")
@@ -1093,8 +991,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "There was an error changing the nivelauth please check the comunications service.";
             mensajes[1] = "Error cambiando el nivelauth por favor verifique el servicio de comunicaciones.";
             mensajes[2] = "Houve um erro ao alterar o nivelauth, verifique o serviço de comunicações.";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string AssignedSellerOnCustomer(string lang = "ES")
@@ -1103,8 +1000,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "The customer must have an assigned operator(seller), please change of seller for this customer or you can change the configuration of the system so that the operator is assigned by default if there is no have assigned";
             mensajes[1] = "El cliente debe tener un operador(vendedor) asignado, por favor cambie de vendedor a este cliente o puede cambiar la configuración del sistema para que el operador se asigne por defecto si no lo hay";
             mensajes[2] = "O cliente deve ter um operador designado (vendedor), altere o vendedor para este cliente ou altere a configuração do sistema para que o operador seja atribuído por padrão se não existir";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string HotKeyError(string lang = "ES")
@@ -1113,8 +1009,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "There is already a hotkey with this key code.";
             mensajes[1] = "Ya hay una tecla aceleradora con este código de tecla.";
             mensajes[2] = "Já existe uma tecla de atalho com este código de tecla.";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         /// <summary>
@@ -1126,8 +1021,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "Is a required package sent, it can not be empty.";
             mensajes[1] = "Es un paquete requerido enviado, no puede estar vacío.";
             mensajes[2] = "É enviado um pacote necessário, não pode estar vazio.";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         /// <summary>
@@ -1140,8 +1034,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "An error ocurred while trying to create / update the customer address, the fields customerId, latitude and longitude are required.";
             mensajes[1] = "Ocurrió un error al tratar de crear / actualizar la dirección del cliente, los campos customerId, latitude y longitude son requeridos.";
             mensajes[2] = "Ocorreu um erro ao tentar criar / actualizar o endereço do cliente, os campos customerId, latitude e longitude são obrigatórios.";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string CL_NoPrimaryCustomerAddress(string lang = "ES")
@@ -1150,8 +1043,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "The customer has no main address to delivery.";
             mensajes[1] = "El cliente no posee dirección principal para entregas.";
             mensajes[2] = "O cliente não tem o endereço principal para ofertas.";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string CL_ManyMainCustomerAddress(string lang = "ES")
@@ -1160,8 +1052,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "The customer has more than one main address to delivery.";
             mensajes[1] = "El cliente posee más de una dirección principal para entregas.";
             mensajes[2] = "O cliente possui mais de um endereço principal para ofertas.";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string CL_ClientRequired(string lang = "ES")
@@ -1170,8 +1061,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "The customer is requerid for register the address.";
             mensajes[1] = "El cliente es requerido para registrar la dirección.";
             mensajes[2] = "O cliente é necessário para registrar o endereço.";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string CL_ObjectCustomerAddressList(string lang = "ES")
@@ -1180,8 +1070,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "The customer has no previously registered addresses, please register to be able to use this service.";
             mensajes[1] = "El cliente no posee direcciones previamente registradas, por favor registre para poder usar este servicio.";
             mensajes[2] = "O cliente não tem endereços registrados anteriormente, por favor registre-se para poder utilizar este serviço.";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string CL_AliasRequired(string lang = "ES")
@@ -1190,8 +1079,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "The alias is required";
             mensajes[1] = "El alias es requerido.";
             mensajes[2] = "O apelido é necessário.";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string CL_AddressRequired(string lang = "ES")
@@ -1200,8 +1088,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "The address is required.";
             mensajes[1] = "La dirección es requerida.";
             mensajes[2] = "O endereço é necessário.";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string CL_LongitudeRequired(string lang = "ES")
@@ -1210,8 +1097,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "The longitude is requerid.";
             mensajes[1] = "La longitud es requerida.";
             mensajes[2] = "A longitude é necessária.";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string CL_LatitudeRequired(string lang = "ES")
@@ -1220,8 +1106,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "The latitude is requerid.";
             mensajes[1] = "La latitude es requerida.";
             mensajes[2] = "A latitude é necessária";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         /// <summary>
@@ -1234,8 +1119,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "Incorrect password";
             mensajes[1] = "No se ha enviado el correo requerido para el login.";
             mensajes[2] = "Não foi enviado o e-mail necessário para o login";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         /// <summary>
@@ -1247,8 +1131,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "Required database password";
             mensajes[1] = "Contraseña de base de datos Requerida";
             mensajes[2] = "Senha de banco de dados necessária";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         public static string TECLoginClientNotActive(string lang = "ES")
@@ -1257,8 +1140,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             mensajes[0] = "The user is inactive, please request enabling from the manager.";
             mensajes[1] = "El usuario no se encuentra activo, por favor solicite habilitación al gerente.";
             mensajes[2] = "O usuário está inativo, solicite ativação ao gerente.";
-            string menss = mensajes[IdLanguages(lang)];
-            return menss;
+            return mensajes[IdLanguages(lang)];
         }
 
         // Texts and codes that the DALs and BLLs ask of this class and that it did not hold.
