@@ -46,8 +46,7 @@ namespace GarnoVio.Package.LINQ
 
             using (IEnumerator<T> e = oData.GetEnumerator())
             {
-                T oReturn = (!e.MoveNext() ? default(T) : e.Current);
-                return oReturn;
+                return !e.MoveNext() ? default(T) : e.Current;
             }
         }
 

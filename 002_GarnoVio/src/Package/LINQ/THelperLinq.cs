@@ -402,9 +402,7 @@ namespace GarnoVio.Package.LINQ
             // whichever thread enumerates the returned sequence.
             Task<IEnumerable<T>> xTask = new Task<IEnumerable<T>>(() =>
             {
-                IEnumerable<T> xRespuesta = oData.TApplyFuncDelIf(oDel);
-
-                return xRespuesta;
+                return oData.TApplyFuncDelIf(oDel);
             });
             xTask.Start();
 
@@ -427,9 +425,7 @@ namespace GarnoVio.Package.LINQ
             // runs when the caller enumerates the result.
             Task<IEnumerable<T>> xTask = new Task<IEnumerable<T>>(() =>
             {
-                IEnumerable<T> xRespuesta = oData.TApplyFuncDelIfNot(oDel);
-
-                return xRespuesta;
+                return oData.TApplyFuncDelIfNot(oDel);
             });
             xTask.Start();
 
@@ -476,9 +472,7 @@ namespace GarnoVio.Package.LINQ
             // TApplyFuncItemDelIf is not lazy.
             Task<T> xTask = new Task<T>(() =>
             {
-                T xRespuesta = oData.TApplyFuncItemDelIf(oDel);
-
-                return xRespuesta;
+                return oData.TApplyFuncItemDelIf(oDel);
             });
             xTask.Start();
 
@@ -524,9 +518,7 @@ namespace GarnoVio.Package.LINQ
             // The search runs entirely inside the task.
             Task<T> xTask = new Task<T>(() =>
             {
-                T xRespuesta = oData.TApplyFuncItemDelIfNot(oDel);
-
-                return xRespuesta;
+                return oData.TApplyFuncItemDelIfNot(oDel);
             });
             xTask.Start();
 
@@ -894,9 +886,7 @@ namespace GarnoVio.Package.LINQ
         {
             Task<IEnumerable<T>> xTask = new Task<IEnumerable<T>>(() =>
             {
-                IEnumerable<T> xRespuesta = oData.TForEachReturnElement(oActionExec);
-
-                return xRespuesta;
+                return oData.TForEachReturnElement(oActionExec);
             });
             xTask.Start();
 
@@ -917,9 +907,7 @@ namespace GarnoVio.Package.LINQ
             // enumerates the returned sequence.
             Task<IEnumerable<T>> xTask = new Task<IEnumerable<T>>(() =>
             {
-                IEnumerable<T> xRespuesta = oData.TForEachReturnElementIf(oPred, oActionExec);
-
-                return xRespuesta;
+                return oData.TForEachReturnElementIf(oPred, oActionExec);
             });
             xTask.Start();
 
