@@ -94,7 +94,7 @@ namespace GarnoVio.PerSimplitPos.Controllers
                 TIDBMSQLite oSQLite = new TDBMSQLite();
                 // Send only reads the spooler configuration, and its status becomes an error only
                 // when that read sets Error.
-                List<TblConfigSpooler> lo1 = oSQLite.GetList<TblConfigSpooler>(TFuncSP._sBD);
+                List<TblConfigSpooler> spoolerConfigs = oSQLite.GetList<TblConfigSpooler>(TFuncSP._sBD);
 
 
 
