@@ -801,10 +801,10 @@ namespace GarnoVio.Package.LINQ
                         var nValue = oPred(e.Current);
                         if (nValue.HasValue)
                         {
-                            // Here n is the running sum and q the count of non-null projections.
+                            // Here nSum is the running sum and nCount the count of non-null projections.
                             // For projections 3, null, 5 the result is 4.
-                            long n = nValue.GetValueOrDefault();
-                            long q = 1L;
+                            long nSum = nValue.GetValueOrDefault();
+                            long nCount = 1L;
 
                             while (e.MoveNext())
                             {
@@ -812,12 +812,12 @@ namespace GarnoVio.Package.LINQ
 
                                 if (nValue.HasValue)
                                 {
-                                    n += nValue.GetValueOrDefault();
-                                    q++;
+                                    nSum += nValue.GetValueOrDefault();
+                                    nCount++;
                                 }
                             }
 
-                            return (double?)((double)n / (double)q);
+                            return (double?)((double)nSum / (double)nCount);
                         }
                     }
                 }
@@ -869,8 +869,8 @@ namespace GarnoVio.Package.LINQ
                         var nValue = oPred(e.Current);
                         if (nValue.HasValue)
                         {
-                            long n = nValue.GetValueOrDefault();
-                            long q = 1L;
+                            long nSum = nValue.GetValueOrDefault();
+                            long nCount = 1L;
 
                             while (e.MoveNext())
                             {
@@ -878,12 +878,12 @@ namespace GarnoVio.Package.LINQ
 
                                 if (nValue.HasValue)
                                 {
-                                    n += nValue.GetValueOrDefault();
-                                    q++;
+                                    nSum += nValue.GetValueOrDefault();
+                                    nCount++;
                                 }
                             }
 
-                            return (double?)((double)n / (double)q);
+                            return (double?)((double)nSum / (double)nCount);
                         }
                     }
                 }
@@ -934,8 +934,8 @@ namespace GarnoVio.Package.LINQ
                         {
                             // The sum is kept in double and the quotient is cast to float?.
                             // checked does not affect these floating-point operations.
-                            double n = nValue.GetValueOrDefault();
-                            long q = 1L;
+                            double nSum = nValue.GetValueOrDefault();
+                            long nCount = 1L;
 
                             while (e.MoveNext())
                             {
@@ -943,12 +943,12 @@ namespace GarnoVio.Package.LINQ
 
                                 if (nValue.HasValue)
                                 {
-                                    n += nValue.GetValueOrDefault();
-                                    q++;
+                                    nSum += nValue.GetValueOrDefault();
+                                    nCount++;
                                 }
                             }
 
-                            return (float?)(n / q);
+                            return (float?)(nSum / nCount);
                         }
                     }
                 }
@@ -999,20 +999,20 @@ namespace GarnoVio.Package.LINQ
                         {
                             // Only non-null projections count. For null, 1.5, 2.5 the result is
                             // 2.0.
-                            double n = nValue.GetValueOrDefault();
-                            long q = 1L;
+                            double nSum = nValue.GetValueOrDefault();
+                            long nCount = 1L;
 
                             while (e.MoveNext())
                             {
                                 nValue = oPred(e.Current);
                                 if (nValue.HasValue)
                                 {
-                                    n += nValue.GetValueOrDefault();
-                                    q++;
+                                    nSum += nValue.GetValueOrDefault();
+                                    nCount++;
                                 }
                             }
 
-                            return n / q;
+                            return nSum / nCount;
                         }
                     }
                 }
@@ -1060,22 +1060,22 @@ namespace GarnoVio.Package.LINQ
                         var nValue = oPred(e.Current);
                         if (nValue.HasValue)
                         {
-                            // Only non-null projections add to n and q. If every projection is
+                            // Only non-null projections add to nSum and nCount. If every projection is
                             // null, the method returns null.
-                            decimal n = nValue.GetValueOrDefault();
-                            long q = 1L;
+                            decimal nSum = nValue.GetValueOrDefault();
+                            long nCount = 1L;
 
                             while (e.MoveNext())
                             {
                                 nValue = oPred(e.Current);
                                 if (nValue.HasValue)
                                 {
-                                    n += nValue.GetValueOrDefault();
-                                    q++;
+                                    nSum += nValue.GetValueOrDefault();
+                                    nCount++;
                                 }
                             }
 
-                            return n / q;
+                            return nSum / nCount;
                         }
                     }
                 }
