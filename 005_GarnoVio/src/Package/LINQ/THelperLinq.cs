@@ -449,17 +449,17 @@ namespace GarnoVio.Package.LINQ
                     // checked, a long overflow throws OverflowException. For example, 1, 2, 4
                     // gives 7 / 3 = 2.333.
                     long nSum = e.Current;
-                    long n = 1L;
+                    long nCount = 1L;
 
                     while (e.MoveNext())
                     {
                         nSum += e.Current;
-                        n++;
+                        nCount++;
                     }
 
                     // Both operands are converted to double so the division is not an integer
                     // division. Without that, 7 / 3 would give 2.
-                    return (double)nSum / (double)n;
+                    return (double)nSum / (double)nCount;
                 }
             }
         }
@@ -482,7 +482,7 @@ namespace GarnoVio.Package.LINQ
                             // on the same enumerator. Each element is therefore read once. For
                             // null, 2, null, 4 the result is 6 / 2 = 3.
                             long nSum = nValue.GetValueOrDefault();
-                            long n = 1L;
+                            long nCount = 1L;
 
                             while (e.MoveNext())
                             {
@@ -491,11 +491,11 @@ namespace GarnoVio.Package.LINQ
                                 if (nValue.HasValue)
                                 {
                                     nSum += nValue.GetValueOrDefault();
-                                    n++;
+                                    nCount++;
                                 }
                             }
 
-                            return (double?)((double)nSum / (double)n);
+                            return (double?)((double)nSum / (double)nCount);
                         }
                     }
                 }
@@ -518,15 +518,15 @@ namespace GarnoVio.Package.LINQ
                     // Long values are summed in a long. Under checked, a sum beyond long range
                     // throws OverflowException rather than wrapping.
                     long nSum = e.Current;
-                    long n = 1L;
+                    long nCount = 1L;
 
                     while (e.MoveNext())
                     {
                         nSum += e.Current;
-                        n++;
+                        nCount++;
                     }
 
-                    return (double)nSum / (double)n;
+                    return (double)nSum / (double)nCount;
                 }
             }
         }
@@ -546,7 +546,7 @@ namespace GarnoVio.Package.LINQ
                             // As in the int? overload, only non-null values add to the sum and the
                             // count. For 5, null, 7 the result is 6.
                             long nSum = nValue.GetValueOrDefault();
-                            long n = 1L;
+                            long nCount = 1L;
 
                             while (e.MoveNext())
                             {
@@ -555,11 +555,11 @@ namespace GarnoVio.Package.LINQ
                                 if (nValue.HasValue)
                                 {
                                     nSum += nValue.GetValueOrDefault();
-                                    n++;
+                                    nCount++;
                                 }
                             }
 
-                            return (double?)((double)nSum / (double)n);
+                            return (double?)((double)nSum / (double)nCount);
                         }
                     }
                 }
@@ -580,15 +580,15 @@ namespace GarnoVio.Package.LINQ
                 // Float values are summed in a double to limit rounding error across many items.
                 // Only the final quotient is narrowed back to float.
                 double nSum = e.Current;
-                long n = 1L;
+                long nCount = 1L;
 
                 while (e.MoveNext())
                 {
                     nSum += e.Current;
-                    n++;
+                    nCount++;
                 }
 
-                return (float)(nSum / n);
+                return (float)(nSum / nCount);
             }
         }
 
@@ -607,7 +607,7 @@ namespace GarnoVio.Package.LINQ
                             // The sum is held in double. checked has no effect on floating-point
                             // arithmetic, so huge sums become infinity instead of throwing.
                             double nSum = nValue.GetValueOrDefault();
-                            long n = 1L;
+                            long nCount = 1L;
 
                             while (e.MoveNext())
                             {
@@ -616,11 +616,11 @@ namespace GarnoVio.Package.LINQ
                                 if (nValue.HasValue)
                                 {
                                     nSum += nValue.GetValueOrDefault();
-                                    n++;
+                                    nCount++;
                                 }
                             }
 
-                            return (float?)((double)nSum / (double)n);
+                            return (float?)((double)nSum / (double)nCount);
                         }
                     }
                 }
@@ -642,16 +642,16 @@ namespace GarnoVio.Package.LINQ
                 // Double arithmetic does not throw on overflow. A sum past double range yields
                 // infinity, and a NaN item makes the result NaN.
                 double nSum = e.Current;
-                long n = 1L;
+                long nCount = 1L;
 
                 while (e.MoveNext())
                 {
                     nSum += e.Current;
-                    n++;
+                    nCount++;
                 }
 
-                // n converts implicitly to double for the division.
-                return nSum / n;
+                // nCount converts implicitly to double for the division.
+                return nSum / nCount;
             }
         }
 
@@ -669,7 +669,7 @@ namespace GarnoVio.Package.LINQ
                         if (nValue.HasValue)
                         {
                             double nSum = nValue.GetValueOrDefault();
-                            long n = 1L;
+                            long nCount = 1L;
 
                             while (e.MoveNext())
                             {
@@ -678,11 +678,11 @@ namespace GarnoVio.Package.LINQ
                                 if (nValue.HasValue)
                                 {
                                     nSum += nValue.GetValueOrDefault();
-                                    n++;
+                                    nCount++;
                                 }
                             }
 
-                            return nSum / n;
+                            return nSum / nCount;
                         }
                     }
                 }
@@ -703,17 +703,17 @@ namespace GarnoVio.Package.LINQ
                 // Decimal addition throws OverflowException when out of range whether or not the
                 // code is checked.
                 decimal nSum = e.Current;
-                long n = 1L;
+                long nCount = 1L;
 
                 while (e.MoveNext())
                 {
                     nSum += e.Current;
-                    n++;
+                    nCount++;
                 }
 
-                // n converts to decimal, so the division keeps decimal precision. For 1.10, 2.20
+                // nCount converts to decimal, so the division keeps decimal precision. For 1.10, 2.20
                 // it gives 1.65.
-                return nSum / n;
+                return nSum / nCount;
             }
         }
 
@@ -732,7 +732,7 @@ namespace GarnoVio.Package.LINQ
                             // Nulls are skipped, and the result is null only when no value was
                             // present.
                             decimal nSum = nValue.GetValueOrDefault();
-                            long n = 1L;
+                            long nCount = 1L;
 
                             while (e.MoveNext())
                             {
@@ -741,11 +741,11 @@ namespace GarnoVio.Package.LINQ
                                 if (nValue.HasValue)
                                 {
                                     nSum += nValue.GetValueOrDefault();
-                                    n++;
+                                    nCount++;
                                 }
                             }
 
-                            return nSum / n;
+                            return nSum / nCount;
                         }
                     }
                 }
