@@ -2,7 +2,7 @@ using System.Data.SqlClient;
 using GarnoVio.SimplitPOS.Model;
 
 namespace GarnoVio.SimplitPOS {
-	// The members of TFuncSP the sale print flow calls (SalesDAL.4, SalesDAL.8).
+	// The members of TFuncSP the sale print flow calls (SalesDAL.Printing, SalesDAL.NonFiscalPrint).
 	public static partial class TFuncSP {
 		/// <summary>
 		/// Free-form print data of document sNumeroD on the key's ERP database: its number and its type

@@ -1,7 +1,7 @@
 namespace GarnoVio.Package.DTO
 {
     /// <summary>
-    /// Publication settings of a key's connection data that the sale print flow reads (SalesDAL.4,
+    /// Publication settings of a key's connection data that the sale print flow reads (SalesDAL.Printing,
     /// TFuncSP.GetFilterValue by name). No key format carries them, so they keep their defaults
     /// until a caller sets them.
     /// </summary>

@@ -137,7 +137,7 @@ namespace GarnoVio.PerPelvavexPos.Model
         /// </summary>
         public decimal amount { get; set; } 
 
-        // The payment as the no-fiscal ticket lists it (SalesDAL.8): its name, amount, payment type
+        // The payment as the no-fiscal ticket lists it (SalesDAL.NonFiscalPrint): its name, amount, payment type
         // and the document type that payment type belongs to.
         public string pagoDes { get; set; }
         public decimal pagoMonto { get; set; }

@@ -26,7 +26,7 @@ namespace GarnoVio.PerPelvavexPos.Model
 	public int status { get; set; }
 	[Column("message")]
 	public string message { get; set; }
-        // The card-payment record as the sales path moves it to the ERP (SalesDAL.5, Sitef_Data and
+        // The card-payment record as the sales path moves it to the ERP (SalesDAL.OfflinePrint, Sitef_Data and
         // Sitef_Monto): the row id, its deletion date, the lot or document it belongs to and the
         // payment's fields.
         [Column("Id"), PrimaryKey, AutoIncrement]

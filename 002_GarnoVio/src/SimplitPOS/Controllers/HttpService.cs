@@ -3,7 +3,7 @@ using Microsoft.AspNetCore.Http;
 namespace GarnoVio.SimplitPOS.Controllers
 {
     /// <summary>
-    /// Headers of the request being served, for the DAL code that runs under it (SalesDAL.4 reads
+    /// Headers of the request being served, for the DAL code that runs under it (SalesDAL.Printing reads
     /// the caller's "HostName"). The request is reached through ASP.NET Core's HttpContextAccessor,
     /// which holds it only when the host registers it (services.AddHttpContextAccessor()).
     /// </summary>

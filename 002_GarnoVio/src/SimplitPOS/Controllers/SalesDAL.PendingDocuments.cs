@@ -20,7 +20,7 @@ using static GarnoVio.SimplitPOS.Model.SalesModel;
 
 namespace GarnoVio.SimplitPOS.Controllers
 {
-    // The steps the spooler print flow of SalesDAL.4 (Update_Pend_Safact, Reprint) runs.
+    // The steps the spooler print flow of SalesDAL.Printing (Update_Pend_Safact, Reprint) runs.
     public partial class SalesDAL : TBase_GarnoVioProject
     {
         /// <summary>

@@ -6,7 +6,7 @@ using static GarnoVio.SimplitPOS.Model.SalesModel;
 namespace GarnoVio.SimplitPOS.Controllers
 {
     /// <summary>
-    /// Calls of the queue jobs of SalesDAL.10 (pending invoices to the central server, reprint of
+    /// Calls of the queue jobs of SalesDAL.QueuedDocuments (pending invoices to the central server, reprint of
     /// queued documents) on the connection given by the caller, through the base class; the state
     /// of the last call is this DAL's own (Error, StatusCode, IsOK).
     /// </summary>

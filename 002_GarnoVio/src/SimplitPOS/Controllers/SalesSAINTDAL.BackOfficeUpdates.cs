@@ -10,7 +10,7 @@ using static GarnoVio.SimplitPOS.Model.SalesModel;
 
 namespace GarnoVio.SimplitPOS.Controllers
 {
-    // The pieces of the SAINT sale script that PostSalesV2 (SalesSAINTDAL.2) adds after the header,
+    // The pieces of the SAINT sale script that PostSalesV2 (SalesSAINTDAL.PostSalesV2) adds after the header,
     // and the back-office updates it runs after the sale. The script pieces use the variables the
     // header declares (@NumeroD, @TipoFac, @CodSucu); the updates take their values as parameters.
     public partial class SalesSAINTDAL : TBaseProyectDAL

@@ -1,4 +1,4 @@
-// Hidden values: SalesSAINTDAL.7 names a scope class, its field and a script builder of the sale
+// Hidden values: SalesSAINTDAL.Closures names a scope class, its field and a script builder of the sale
 // detail under hashed names. No piece holds them and no other member has their call shape and
 // answer codes; their values are hidden and not decoded, so each returns its type's default.
 using GarnoVio.SimplitPOS.Model;

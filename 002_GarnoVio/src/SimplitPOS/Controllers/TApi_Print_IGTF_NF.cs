@@ -10,7 +10,7 @@ using static GarnoVio.SimplitPOS.Model.SalesModel;
 namespace GarnoVio.SimplitPOS.Controllers
 {
     /// <summary>
-    /// Non-fiscal voucher of the IGTF charge of a non-fiscal sale (SalesDAL.4): its SIST.IGTF payment
+    /// Non-fiscal voucher of the IGTF charge of a non-fiscal sale (SalesDAL.Printing): its SIST.IGTF payment
     /// lines go to the non-fiscal printer through the spooler's transaction format, as
     /// SalesDAL.PrintNoFiscalFormat prints a sale.
     /// </summary>

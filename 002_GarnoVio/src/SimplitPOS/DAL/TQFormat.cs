@@ -4,7 +4,7 @@ using System.Globalization;
 namespace GarnoVio.SimplitPOS
 {
     /// <summary>
-    /// Number text of the SAINT sale scripts (SalesSAINTDAL.3): the value rounded to nDecimals
+    /// Number text of the SAINT sale scripts (SalesSAINTDAL.BillScripts): the value rounded to nDecimals
     /// decimals, the missing decimals filled with cPad, cSep as decimal separator.
     /// </summary>
     public static class TQFormat

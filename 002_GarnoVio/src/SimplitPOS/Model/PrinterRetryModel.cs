@@ -23,7 +23,7 @@ namespace GarnoVio.SimplitPOS.Model
             public decimal amount { get; set; }
             [SQLite.Column("status")]
             public int status { get; set; }
-            // Retry data of a queued document (SalesDAL.4): kind, code, tries, key, printer, format and taxpayer.
+            // Retry data of a queued document (SalesDAL.Printing): kind, code, tries, key, printer, format and taxpayer.
             [SQLite.Column("cTypeItem")]
             public string cTypeItem { get; set; }
             [SQLite.Column("cCodItem")]
@@ -60,7 +60,7 @@ namespace GarnoVio.SimplitPOS.Model
             public int error { get; set; }
             public string message { get; set; }
             public string cause { get; set; }
-            // Error row of the spooler's retry answers (SalesDAL.4).
+            // Error row of the spooler's retry answers (SalesDAL.Printing).
             public string Code { get; set; }
             public string ProcedureName { get; set; }
             public int Line { get; set; }

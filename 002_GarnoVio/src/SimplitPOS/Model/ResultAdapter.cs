@@ -3,7 +3,7 @@ using System.Data;
 
 namespace GarnoVio.SimplitPOS.Model
 {
-    /// <summary>Result of a save in the ERP through its API (SalesDAL.12): 1 when saved, the data read back and the errors found.</summary>
+    /// <summary>Result of a save in the ERP through its API (SalesDAL.ErpSave): 1 when saved, the data read back and the errors found.</summary>
     public class ResultAdapter
     {
         public int result { get; set; }

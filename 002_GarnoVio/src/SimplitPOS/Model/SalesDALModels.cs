@@ -28,7 +28,7 @@ namespace GarnoVio.SimplitPOS.Model
         }
     }
 
-    /// <summary>An electronic document waiting to be sent to the tax service (SalesDAL.8).</summary>
+    /// <summary>An electronic document waiting to be sent to the tax service (SalesDAL.NonFiscalPrint).</summary>
     public class TBD_DocPending
     {
         public long Id { get; set; }

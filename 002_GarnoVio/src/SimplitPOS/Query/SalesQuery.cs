@@ -106,7 +106,7 @@ INSERT INTO TaspFac (CodSucu, TipoFac, NumeroD, CodClie, FechaE)
 SELECT CodSucu, TipoFac, NumeroD, ISNULL(NULLIF(CodClie, ''), [cliente]), FechaE FROM SAFACT WHERE NumeroD = @NumeroD AND TipoFac = @TipoFac AND CodSucu = @CodSucu AND CodClie <> [client];
 ";
         /// <summary>
-        /// One item line of the sale; SalesSAINTDAL.6 fills the #tokens. It replaces #2, #4, #6 and #8 before the
+        /// One item line of the sale; SalesSAINTDAL.SaleDetailLine fills the #tokens. It replaces #2, #4, #6 and #8 before the
         /// two-digit tokens that start with them (#23, #40..#49, #60..#69, #80..), so only tokens that no earlier
         /// replacement cuts are used: #Z item, #Y name, #8 line, #6 line of the compound, #4 quantity, #2 price,
         /// #15 price in the other currency, #16 cost, #X date, #53..#59 descriptions, #71..#79 extra figures.
@@ -128,7 +128,7 @@ INSERT INTO SAIPAVTA (CodSucu, TipoFac, NumeroD, CodTarj, Descrip, Monto, MontoN
 VALUES ('{BOFFICEID}', '{SALESTYPE}', '{SALEID}', '{OPERTYPE}', 'ANTICIPO', {AMOUNT}, {NETAMOUNT}, CONVERT(DATETIME, '{DATE}', 114), '{CLIENTID}', '{OPERTYPE}', {FLAGTEST}, '{COUNTRYID}', '{MONEYID}', {PRODID});
 ";
         public static string PostAdvcIpavta => TranIpaVtaBegin;
-        /// <summary>Ends the payment batch SalesSAINTDAL.3 appends after TranIpaVtaBegin and its values.</summary>
+        /// <summary>Ends the payment batch SalesSAINTDAL.BillScripts appends after TranIpaVtaBegin and its values.</summary>
         public static string TranIpaVtaEnd => ";";
         /// <summary>One payment of the sale.</summary>
         public static string TranIpaVta => @"
@@ -167,7 +167,7 @@ INSERT INTO TaspDocDiscount (NumeroD, TipoDes, Monto) VALUES (@NumeroD, TipoNapc
 ";
         public static string DiscountForDoc => @"INSERT INTO TaspDocDiscount (NumeroD, TipoDes, Monto) VALUES (@NumeroD, {idTypeDes}, {amount});";
         /// <summary>
-        /// Frees an order sheet (TaSpSheet, InitSpSheet). SalesSAINTDAL.2 fills [BILLER]/[SHEET], SheetDAL fills
+        /// Frees an order sheet (TaSpSheet, InitSpSheet). SalesSAINTDAL.PostSalesV2 fills [BILLER]/[SHEET], SheetDAL fills
         /// {boffice}/{sheetServer}: the statement takes whichever pair was filled.
         /// </summary>
         public static string ResetSheetOrder => @"UPDATE TaSpSheet SET state = 0, numeroD = NULL
@@ -178,7 +178,7 @@ WHERE bOffice = CASE WHEN '{boffice}' LIKE '{%' THEN '[BILLER]' ELSE '{boffice}'
         #region mini document (summary copy of a sale)
         /// <summary>
         /// Head of a mini invoice (spooler TPublic.8 fills the @ tokens and appends TaspMiniFactDet lines);
-        /// the DELETE takes the --x-- tokens SalesDAL.8 fills and matches nothing when they are not filled.
+        /// the DELETE takes the --x-- tokens SalesDAL.NonFiscalPrint fills and matches nothing when they are not filled.
         /// </summary>
         public static string TranMiniFact => @"
 DELETE FROM TaspMiniFact WHERE NumeroD = '--sNumberDoc--' AND TipoFac = '--salesType--' AND CodSucu = '--bOffice--';

@@ -393,7 +393,7 @@ namespace GarnoVio.Spooler.DTO
             set { _igtfAmount = value; }
         }
         #endregion
-        #region Columnas SAINT (SalesDAL.5/.6)
+        #region Columnas SAINT (SalesDAL.OfflinePrint/.SpoolerInvoice)
         private decimal _mtoExento;
         public decimal MtoExento
         {

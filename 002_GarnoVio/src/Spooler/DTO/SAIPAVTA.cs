@@ -68,8 +68,8 @@ namespace GarnoVio.Spooler.DTO
         }
 
         /// <summary>
-        /// SAINT payment-row columns the sales DALs (SalesDAL.4/.5/.6/.7, SalesSAINTDAL.3) fill.
-        /// CodGrupo and CodGrupO are two separate columns: SalesDAL.6 writes a different value to each.
+        /// SAINT payment-row columns the sales DALs (SalesDAL.Printing/.OfflinePrint/.SpoolerInvoice/.ElectronicInvoice, SalesSAINTDAL.BillScripts) fill.
+        /// CodGrupo and CodGrupO are two separate columns: SalesDAL.SpoolerInvoice writes a different value to each.
         /// </summary>
         private string _transac;
         public string Transac

@@ -70,7 +70,7 @@ namespace GarnoVio.Spooler.DTO
         public decimal existen { get => nexisten; set => nexisten = value; }
 
         /// <summary>
-        /// SAINT item-row columns the sales DALs (SalesDAL.5/.6, SalesSAINTDAL.3) fill. NumeroD is the
+        /// SAINT item-row columns the sales DALs (SalesDAL.OfflinePrint/.SpoolerInvoice, SalesSAINTDAL.BillScripts) fill. NumeroD is the
         /// same field as Numerod under the name those callers use.
         /// </summary>
         public string NumeroD { get => cNumerod; set => cNumerod = value; }

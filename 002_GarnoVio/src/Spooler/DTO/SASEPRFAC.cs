@@ -23,7 +23,7 @@ namespace GarnoVio.Spooler.DTO
         public string NroSerial { get => cNroSerial; set => cNroSerial = value; }
         public string CodItem { get => cCodItem; set => cCodItem = value; }
         public string CodUbic { get => cCodUbic; set => cCodUbic = value; }
-        // Serial-row columns the sales DALs (SalesDAL.2/.5) fill.
+        // Serial-row columns the sales DALs (SalesDAL.DirectPrint/.OfflinePrint) fill.
         private string _codProd; public string CodProd { get => _codProd; set => _codProd = value; }
         private string _codSucu; public string CodSucu { get => _codSucu; set => _codSucu = value; }
         private int _nroUnico; public int NroUnico { get => _nroUnico; set => _nroUnico = value; }

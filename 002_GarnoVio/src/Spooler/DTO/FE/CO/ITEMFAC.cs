@@ -226,7 +226,7 @@ namespace GarnoVio.Spooler.DTO.FE.CO
 
 
         #region "SimplitToSpoolerFE"
-        // Line fields SalesDAL.7 fills from the sale detail.
+        // Line fields SalesDAL.ElectronicInvoice fills from the sale detail.
         string _CodProd;
         public string CodProd
         {
