@@ -89,7 +89,7 @@ namespace GarnoVio.SimplitPOS.Controllers
                     sAFACT.DescripClie = simplitSale.clientName;
                     // The IGTF amount is the sum of the taxable bases of the sale-tax entries with
                     // itemRate 3, or zero when there is none.
-                    sAFACT.IGTFAmount = ((simplitSale.saleTax.Count((TaxSale _) => _.itemRate == 3) > 0) ? simplitSale.saleTax.Where((TaxSale _) => _.itemRate == 3).Sum((TaxSale _) => _.taxable) : 0m);
+                    sAFACT.IGTFAmount = ((simplitSale.saleTax.Count((TaxSale tax) => tax.itemRate == 3) > 0) ? simplitSale.saleTax.Where((TaxSale tax) => tax.itemRate == 3).Sum((TaxSale tax) => tax.taxable) : 0m);
                     // NEG sales are typed "N"; every other sale type is typed "C".
                     if (sAFACT.TipoFac == "NEG")
                     {
@@ -129,34 +129,34 @@ namespace GarnoVio.SimplitPOS.Controllers
                     // Each sale detail produces one item line and one tax line, kept at matching
                     // positions in the two lists. FAC sales fill Total and add to MtoExento; other
                     // types fill TotalIva, PrecioPla and NumeroP instead.
-                    THelperLinq.TForEach(simplitSale.saleDetail, delegate (SalesDetail _)
+                    THelperLinq.TForEach(simplitSale.saleDetail, delegate (SalesDetail detail)
                     {
                         if (simplitSale.salesType == "FAC")
                         {
-                            bool _2 = TIsNullOrEmpty(_.itemVoucher);
+                            bool hasNoVoucher = TIsNullOrEmpty(detail.itemVoucher);
                             string value = "0";
-                            string itemCodigo = _.itemCodigo;
-                            string qty = (_2 ? value : _.itemVoucher);
+                            string itemCodigo = detail.itemCodigo;
+                            string voucher = (hasNoVoucher ? value : detail.itemVoucher);
                             // The item code is the product code, "XGL" and the voucher, or "0"
                             // without a voucher. For example, "A12" with no voucher gives
                             // "A12XGL0".
-                            sAITEMFAC.CodItem = string.Concat(itemCodigo, "XGL", qty);
-                            sAITEMFAC.DescItem = _.itemNombre;
+                            sAITEMFAC.CodItem = string.Concat(itemCodigo, "XGL", voucher);
+                            sAITEMFAC.DescItem = detail.itemNombre;
                             sAIPAVTA.CodMone = "BSF";
-                            int itemAlicuota = _.itemAlicuota;
+                            int itemAlicuota = detail.itemAlicuota;
                             string monto;
                             // Rate 1 lines are taxed in group "GRA" using itemTasaya as the
                             // amount. All other rates are treated as exempt and use the taxable
                             // base itemTotalBi.
                             if (itemAlicuota == 1)
                             {
-                                monto = _.itemTasaya;
+                                monto = detail.itemTasaya;
                                 // Going through double and "N2" rounds the amount to two decimals
                                 // using the current culture. For example, "1234.567" becomes
                                 // "1,234.57", which decimal.Parse then reads as 1234.57.
                                 monto = double.Parse(monto).ToString("N2");
                                 sAIPAVTA.Monto = decimal.Parse(monto);
-                                sAIPAVTA.CodIva = _.itemTasa;
+                                sAIPAVTA.CodIva = detail.itemTasa;
                                 sAIPAVTA.CodGrupo = "GRA";
                                 sAIPAVTA.MontoGR = decimal.Parse(monto);
                                 // The rate-group amount is Monto times TotaliZAdor, rounded to 2
@@ -166,7 +166,7 @@ namespace GarnoVio.SimplitPOS.Controllers
                             }
                             else
                             {
-                                monto = _.itemTotalBi;
+                                monto = detail.itemTotalBi;
                                 monto = double.Parse(monto).ToString("N2");
                                 sAIPAVTA.Monto = decimal.Parse(monto);
                                 sAIPAVTA.CodIva = "EXENTO";
@@ -178,32 +178,32 @@ namespace GarnoVio.SimplitPOS.Controllers
                             sAFACT.MtoExento += decimal.Parse(monto);
                             // The seller is overwritten on each line, so the last detail's seller
                             // wins.
-                            sAFACT.VENDEDOR = _.itemVendedor;
-                            long? id = _.id;
+                            sAFACT.VENDEDOR = detail.itemVendedor;
+                            long? id = detail.id;
                             sAITEMFAC.NumeroD = ((!id.HasValue) ? "" : id.Value.ToString());
                             sAIPAVTA.CodMoneOri = "BSF";
-                            sAITEMFAC.Total = decimal.Parse(_.itemTotalNeto);
+                            sAITEMFAC.Total = decimal.Parse(detail.itemTotalNeto);
                             sAIPAVTA.MontoOri = decimal.Parse(monto);
-                            sAITEMFAC.PrecioOri = decimal.Parse(_.itemPrecioNeto);
-                            sAITEMFAC.Cantidad = _.itemCantidad;
-                            sAITEMFAC.DescuentoP = TParseDecimal(_.itemDesc1porciento);
-                            sAITEMFAC.CByBarras = _.itemCodigo;
-                            sAITEMFAC.Costo = TParseDecimal(_.itemCosto);
-                            sAITEMFAC.Precio = decimal.Parse(_.itemPrecioNeto);
-                            sAITEMFAC.PorcDesc = TParseDecimal(_.itemDesc1porciento);
-                            sAITEMFAC.MontoDesk = TParseDecimal(_.itemDescUnitario);
-                            sAITEMFAC.Largo = _.itemLargo;
-                            sAITEMFAC.Ancho = _.itemAncho;
-                            sAITEMFAC.Alto = _.itemAlto;
-                            sAITEMFAC.Renglon = TParseShort(_.itemRenglon);
-                            sAITEMFAC.ItemPeso = TParseInt(_.itemPeso);
-                            sAITEMFAC.Serial = _.itemSerial;
-                            sAITEMFAC.Pcompra = TParseDecimal(_.itemPrecioCompra);
-                            sAITEMFAC.Barras = _.itemBarraAlt;
-                            sAITEMFAC.BlockTara = _.itemBarraAlt;
-                            sAITEMFAC.Marca = _.itemMarca;
-                            sAITEMFAC.Red_Des = decimal.Parse(_.itemDescUnitario);
-                            sAITEMFAC.MontoIva = decimal.Parse(_.itemTasaya);
+                            sAITEMFAC.PrecioOri = decimal.Parse(detail.itemPrecioNeto);
+                            sAITEMFAC.Cantidad = detail.itemCantidad;
+                            sAITEMFAC.DescuentoP = TParseDecimal(detail.itemDesc1porciento);
+                            sAITEMFAC.CByBarras = detail.itemCodigo;
+                            sAITEMFAC.Costo = TParseDecimal(detail.itemCosto);
+                            sAITEMFAC.Precio = decimal.Parse(detail.itemPrecioNeto);
+                            sAITEMFAC.PorcDesc = TParseDecimal(detail.itemDesc1porciento);
+                            sAITEMFAC.MontoDesk = TParseDecimal(detail.itemDescUnitario);
+                            sAITEMFAC.Largo = detail.itemLargo;
+                            sAITEMFAC.Ancho = detail.itemAncho;
+                            sAITEMFAC.Alto = detail.itemAlto;
+                            sAITEMFAC.Renglon = TParseShort(detail.itemRenglon);
+                            sAITEMFAC.ItemPeso = TParseInt(detail.itemPeso);
+                            sAITEMFAC.Serial = detail.itemSerial;
+                            sAITEMFAC.Pcompra = TParseDecimal(detail.itemPrecioCompra);
+                            sAITEMFAC.Barras = detail.itemBarraAlt;
+                            sAITEMFAC.BlockTara = detail.itemBarraAlt;
+                            sAITEMFAC.Marca = detail.itemMarca;
+                            sAITEMFAC.Red_Des = decimal.Parse(detail.itemDescUnitario);
+                            sAITEMFAC.MontoIva = decimal.Parse(detail.itemTasaya);
                             sAIPAVTA.CodGrupO = "FRA";
                             lstItemFac.Add(sAITEMFAC);
                             lstIpaVta.Add(sAIPAVTA);
@@ -215,58 +215,58 @@ namespace GarnoVio.SimplitPOS.Controllers
                         }
                         else
                         {
-                            sAITEMFAC.NumeroD = _.itemNumeroD;
-                            bool _2 = TIsNullOrEmpty(_.itemVoucher);
+                            sAITEMFAC.NumeroD = detail.itemNumeroD;
+                            bool hasNoVoucher = TIsNullOrEmpty(detail.itemVoucher);
                             string value = "0";
-                            string itemCodigo = _.itemCodigo;
-                            string qty = (_2 ? value : _.itemVoucher);
-                            sAITEMFAC.CodItem = string.Concat(itemCodigo, "XGL", qty);
-                            sAITEMFAC.DescItem = _.itemNombre;
+                            string itemCodigo = detail.itemCodigo;
+                            string voucher = (hasNoVoucher ? value : detail.itemVoucher);
+                            sAITEMFAC.CodItem = string.Concat(itemCodigo, "XGL", voucher);
+                            sAITEMFAC.DescItem = detail.itemNombre;
                             sAIPAVTA.CodMone = "BSF";
-                            int itemAlicuota = _.itemAlicuota;
+                            int itemAlicuota = detail.itemAlicuota;
                             string monto;
                             if (itemAlicuota == 1)
                             {
-                                monto = _.itemTasaya;
+                                monto = detail.itemTasaya;
                                 monto = double.Parse(monto).ToString("N2");
                                 sAIPAVTA.Monto = decimal.Parse(monto);
-                                sAIPAVTA.CodIva = _.itemTasa;
+                                sAIPAVTA.CodIva = detail.itemTasa;
                                 sAIPAVTA.CodGrupo = "GRA";
                                 sAIPAVTA.MontoGR = decimal.Parse(monto);
                                 sAIPAVTA.MontoRG = Math.Round(decimal.Parse(monto) * THelperNetCore.TParseDecimal(sAFACT.TotaliZAdor), 2, MidpointRounding.AwayFromZero);
                             }
                             else
                             {
-                                monto = _.itemTotalBi;
+                                monto = detail.itemTotalBi;
                                 monto = double.Parse(monto).ToString("N2");
                                 sAIPAVTA.Monto = decimal.Parse(monto);
                                 sAIPAVTA.CodIva = "EXENTO";
                                 sAIPAVTA.CodGrupo = "EXENTO";
                                 sAIPAVTA.MontoEX = decimal.Parse(monto);
                             }
-                            sAFACT.VENDEDOR = _.itemVendedor;
-                            long? id = _.id;
+                            sAFACT.VENDEDOR = detail.itemVendedor;
+                            long? id = detail.id;
                             sAITEMFAC.NumeroD = ((!id.HasValue) ? "" : id.Value.ToString());
                             sAIPAVTA.CodMoneOri = "BSF";
-                            sAITEMFAC.TotalIva = decimal.Parse(_.itemTotalNeto);
+                            sAITEMFAC.TotalIva = decimal.Parse(detail.itemTotalNeto);
                             sAIPAVTA.MontoOri = decimal.Parse(monto);
-                            sAITEMFAC.PrecioOri = decimal.Parse(_.itemPrecioNeto);
-                            sAITEMFAC.Cantidad = _.itemCantidad;
-                            sAITEMFAC.DescuentoP = TParseDecimal(_.itemDesc1porciento);
-                            sAITEMFAC.CByBarras = _.itemCodigo;
-                            sAITEMFAC.Costo = TParseDecimal(_.itemCosto);
-                            sAITEMFAC.Precio = decimal.Parse(_.itemPrecioNeto);
-                            sAITEMFAC.PrecioPla = TParseDouble(_.itemPrecioBase);
-                            sAITEMFAC.PorcDesc = TParseDecimal(_.itemDesc1porciento);
-                            sAITEMFAC.MontoDesk = TParseDecimal(_.itemDescUnitario);
-                            sAITEMFAC.Renglon = TParseShort(_.itemRenglon);
-                            sAITEMFAC.Serial = _.itemSerial;
-                            sAITEMFAC.NumeroP = _.itemNroParcial;
-                            sAITEMFAC.Barras = _.itemBarraAlt;
-                            sAITEMFAC.Marca = _.itemMarca;
-                            sAITEMFAC.MontoIvaPGA = decimal.Parse(_.itemTasaya);
-                            sAITEMFAC.Red_Des = decimal.Parse(_.itemDescUnitario);
-                            sAIPAVTA.CodGrupO = _.itemCodGrupO;
+                            sAITEMFAC.PrecioOri = decimal.Parse(detail.itemPrecioNeto);
+                            sAITEMFAC.Cantidad = detail.itemCantidad;
+                            sAITEMFAC.DescuentoP = TParseDecimal(detail.itemDesc1porciento);
+                            sAITEMFAC.CByBarras = detail.itemCodigo;
+                            sAITEMFAC.Costo = TParseDecimal(detail.itemCosto);
+                            sAITEMFAC.Precio = decimal.Parse(detail.itemPrecioNeto);
+                            sAITEMFAC.PrecioPla = TParseDouble(detail.itemPrecioBase);
+                            sAITEMFAC.PorcDesc = TParseDecimal(detail.itemDesc1porciento);
+                            sAITEMFAC.MontoDesk = TParseDecimal(detail.itemDescUnitario);
+                            sAITEMFAC.Renglon = TParseShort(detail.itemRenglon);
+                            sAITEMFAC.Serial = detail.itemSerial;
+                            sAITEMFAC.NumeroP = detail.itemNroParcial;
+                            sAITEMFAC.Barras = detail.itemBarraAlt;
+                            sAITEMFAC.Marca = detail.itemMarca;
+                            sAITEMFAC.MontoIvaPGA = decimal.Parse(detail.itemTasaya);
+                            sAITEMFAC.Red_Des = decimal.Parse(detail.itemDescUnitario);
+                            sAIPAVTA.CodGrupO = detail.itemCodGrupO;
                             lstItemFac.Add(sAITEMFAC);
                             lstIpaVta.Add(sAIPAVTA);
                             sAITEMFAC = new SAITEMFAC();
@@ -277,24 +277,24 @@ namespace GarnoVio.SimplitPOS.Controllers
                     // Payment lines go only to the text report. An external payment's credited
                     // denomination wins over the amount, and an empty amount falls back to
                     // mtoAbonar.
-                    THelperLinq.TForEach(simplitSale.detItPag, delegate (DetItPag _)
+                    THelperLinq.TForEach(simplitSale.detItPag, delegate (DetItPag payment)
                     {
                         string text = "";
-                        if (TIsNull(_.pagoExt))
+                        if (TIsNull(payment.pagoExt))
                         {
-                            text = _.monto.ToString();
-                            if (_.monto == 0)
+                            text = payment.monto.ToString();
+                            if (payment.monto == 0)
                             {
-                                text = _.mtoAbonar.ToString();
+                                text = payment.mtoAbonar.ToString();
                             }
                         }
                         else
                         {
-                            text = _.pagoExt.denomAcredit;
+                            text = payment.pagoExt.denomAcredit;
                         }
                         // Fixed widths (12, 10 and 11 characters) keep the payment columns aligned
                         // on the printed report.
-                        AddReportLine($" {_.formaPago.PadRight(12)}: {_.moneda.Trim().PadRight(10)}{text.PadLeft(11)}");
+                        AddReportLine($" {payment.formaPago.PadRight(12)}: {payment.moneda.Trim().PadRight(10)}{text.PadLeft(11)}");
                     });
                     tClassGeneric_DTO.Info.Traza("TINY => Creando items Saleas", _bDebug);
                     sAFACT.ITEMFAC = lstItemFac;
@@ -305,22 +305,22 @@ namespace GarnoVio.SimplitPOS.Controllers
                     if (sAFACT.CancelT > _Zero)
                     {
                         ImpTraza("TINY => antes de Anulaciones\n" + (sAFACT?.IPAVTA == null ? null : THelperJson.TSerializeObjectOrDefault(sAFACT.IPAVTA)));
-                        THelperLinq.TForEach(THelperLinq.TToList<SAIPAVTA>(sAFACT.IPAVTA), delegate (SAIPAVTA _)
+                        THelperLinq.TForEach(THelperLinq.TToList<SAIPAVTA>(sAFACT.IPAVTA), delegate (SAIPAVTA ipaVta)
                         {
-                            _.Monto = -_.Monto;
-                            _.MontoEX = -_.MontoEX;
-                            _.MontoGR = -_.MontoGR;
-                            _.MontoIVA = -_.MontoIVA;
-                            _.MontoRG = -_.MontoRG;
-                            _.MontoOri = -_.MontoOri;
+                            ipaVta.Monto = -ipaVta.Monto;
+                            ipaVta.MontoEX = -ipaVta.MontoEX;
+                            ipaVta.MontoGR = -ipaVta.MontoGR;
+                            ipaVta.MontoIVA = -ipaVta.MontoIVA;
+                            ipaVta.MontoRG = -ipaVta.MontoRG;
+                            ipaVta.MontoOri = -ipaVta.MontoOri;
                         });
                         // When the manufacturer is 1, Monto is flipped back to positive while the
                         // other amounts stay negative.
                         if (conf.Fabricante == 1)
                         {
-                            THelperLinq.TForEach(THelperLinq.TToList<SAIPAVTA>(sAFACT.IPAVTA), delegate (SAIPAVTA _)
+                            THelperLinq.TForEach(THelperLinq.TToList<SAIPAVTA>(sAFACT.IPAVTA), delegate (SAIPAVTA ipaVta)
                             {
-                                _.Monto = -_.Monto;
+                                ipaVta.Monto = -ipaVta.Monto;
                             });
                         }
                     }
