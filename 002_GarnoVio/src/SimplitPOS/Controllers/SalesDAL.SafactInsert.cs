@@ -32,11 +32,11 @@ namespace GarnoVio.SimplitPOS.Controllers
             // The delegate is called exactly once, so the result holds one statement with a
             // leading "|", for example "|UPDATE ...". Callers that join or split the result on "|"
             // depend on that prefix.
-            Action<TblSitefData> salesSitefModelStructure = delegate (TblSitefData sitefH434)
+            Action<TblSitefData> salesSitefModelStructure = delegate (TblSitefData sitefRow)
             {
                 // Only the fields set below come from the sale. Every other value placed in the
                 // query, such as CFiscal, comes from the JSON stored on the SITEF row.
-                SitefModelHistTransactV2 aux_jsonSitef = THelperJson.TDeserializeObjectOrDefault<SitefModelHistTransactV2>(sitefH434.JsonSitef);
+                SitefModelHistTransactV2 aux_jsonSitef = THelperJson.TDeserializeObjectOrDefault<SitefModelHistTransactV2>(sitefRow.JsonSitef);
 
                 aux_jsonSitef.Cliente = sales.clientName;
                 aux_jsonSitef.CodClie = sales.clientId;
@@ -137,7 +137,7 @@ namespace GarnoVio.SimplitPOS.Controllers
                 // take them from sales, so the two must describe the same document.
                 if (detail.isSeri == Convert.ToInt32(TFactory.YesOrNo.SI))
                 {
-                    Action<string> sasrefac2 = delegate (string aux_sasrefac)
+                    Action<string> addSerialRow = delegate (string serial)
                     {
                         oSEPRFAC = new GarnoVio.Spooler.DTO.SASEPRFAC();
                         oSEPRFAC.CodItem = detail.itemId;
@@ -146,13 +146,13 @@ namespace GarnoVio.SimplitPOS.Controllers
                         // next detail replaces it.
                         oSEPRFAC.NroLinea = referencia.NroLinea;
                         oSEPRFAC.CodUbic = detail.storageId;
-                        oSEPRFAC.NroSerial = aux_sasrefac;
+                        oSEPRFAC.NroSerial = serial;
                         oSEPRFAC.NumeroD = safact.NumeroD;
                         oSEPRFAC.TipoFac = safact.TipoFac;
                         listSASEPRFAC.Add(oSEPRFAC);
                     };
 
-                    THelperLinq.TForEach(detail.detSeri, sasrefac2);
+                    THelperLinq.TForEach(detail.detSeri, addSerialRow);
                 }
             };
 
