@@ -67,11 +67,11 @@ namespace GarnoVio.SimplitPOS.Controllers
             }
             // Payments are walked the same way as items: each one adds a filled payment block and
             // a name and amount summary.
-            var enumerator2 = model.lstPayment.GetEnumerator();
+            var paymentEnumerator = model.lstPayment.GetEnumerator();
             {
-                while (enumerator2.MoveNext())
+                while (paymentEnumerator.MoveNext())
                 {
-                    DetItPag item_payment = enumerator2.Current;
+                    DetItPag item_payment = paymentEnumerator.Current;
                     textPayment = SalesQuery.TranMiniPayment;
                     textPayment = textPayment.Replace("#{_FECHA_CIERRE_}#", uniqueId);
                     textPayment = textPayment.Replace("#{_TIPO_OPERACION_}#", model.salesType);
