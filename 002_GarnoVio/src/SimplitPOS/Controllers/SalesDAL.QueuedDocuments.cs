@@ -59,24 +59,20 @@ namespace GarnoVio.SimplitPOS.Controllers
         private bool TaxRetention(TaxSale d)
         {
             // True only for the exact, case-sensitive tax id "IGTF".
-            bool log = d.taxsId == "IGTF";
-            return log;
+            return d.taxsId == "IGTF";
         }
 
         private bool TaxRetention1(TaxSale d)
         {
-            bool log = d.taxsId == "IGTF";
-            return log;
+            return d.taxsId == "IGTF";
         }
         private bool TaxRetention2(TaxSale d)
         {
-            bool log = d.taxsId == "IGTF";
-            return log;
+            return d.taxsId == "IGTF";
         }
         private bool TaxRetention3(TaxSale d)
         {
-            bool log = d.taxsId == "IGTF";
-            return log;
+            return d.taxsId == "IGTF";
         }
         private decimal TaxRetention(TListPayFormatTrans x)
         {
