@@ -134,9 +134,8 @@ namespace GarnoVio.SimplitPOS.Controllers
                         if (simplitSale.salesType == "FAC")
                         {
                             bool hasNoVoucher = TIsNullOrEmpty(detail.itemVoucher);
-                            string value = "0";
                             string itemCodigo = detail.itemCodigo;
-                            string voucher = (hasNoVoucher ? value : detail.itemVoucher);
+                            string voucher = (hasNoVoucher ? "0" : detail.itemVoucher);
                             // The item code is the product code, "XGL" and the voucher, or "0"
                             // without a voucher. For example, "A12" with no voucher gives
                             // "A12XGL0".
@@ -217,9 +216,8 @@ namespace GarnoVio.SimplitPOS.Controllers
                         {
                             sAITEMFAC.NumeroD = detail.itemNumeroD;
                             bool hasNoVoucher = TIsNullOrEmpty(detail.itemVoucher);
-                            string value = "0";
                             string itemCodigo = detail.itemCodigo;
-                            string voucher = (hasNoVoucher ? value : detail.itemVoucher);
+                            string voucher = (hasNoVoucher ? "0" : detail.itemVoucher);
                             sAITEMFAC.CodItem = string.Concat(itemCodigo, "XGL", voucher);
                             sAITEMFAC.DescItem = detail.itemNombre;
                             sAIPAVTA.CodMone = "BSF";
