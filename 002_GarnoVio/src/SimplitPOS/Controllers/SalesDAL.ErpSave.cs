@@ -742,8 +742,8 @@ namespace GarnoVio.SimplitPOS.Controllers
                     titem.ESEXENTO = citem.isExempt;
                     titem.NROLOTE = citem.lotNumber;
                     titem.DESERI = citem.isSeri;
-                    titem.NUMEROD = ((Sales)pSales).numberD;
-                    titem.TIPOFAC = ((Sales)pSales).salesType;
+                    titem.NUMEROD = pSales.numberD;
+                    titem.TIPOFAC = pSales.salesType;
                     titem.CODTAXS = citem.taxTCode ?? string.Empty;
                     titem.MTOTAX = citem.taxIva;
                     titem.TPIMP = citem.taxType;
@@ -767,8 +767,8 @@ namespace GarnoVio.SimplitPOS.Controllers
                                 CODUBIC = citem.storageId,
                                 NROLINEA = itemLine,
                                 NROSERIAL = cdetser,
-                                NUMERODOCUMENTO = ((Sales)pSales).numberD,
-                                TIPOFACTURA = ((Sales)pSales).salesType,
+                                NUMERODOCUMENTO = pSales.numberD,
+                                TIPOFACTURA = pSales.salesType,
                                 CODCLIENTE = pSales.cliId
                             });
                         });
@@ -797,8 +797,8 @@ namespace GarnoVio.SimplitPOS.Controllers
                     titem.ESEXENTO = citem.isExempt;
                     titem.NROLOTE = citem.lotNumber;
                     titem.DESERI = citem.isSeri;
-                    titem.NUMEROD = ((Sales)pSales).numberD;
-                    titem.TIPOFAC = ((Sales)pSales).salesType;
+                    titem.NUMEROD = pSales.numberD;
+                    titem.TIPOFAC = pSales.salesType;
                     titem.CODTAXS = citem.taxTCode ?? string.Empty;
                     titem.MTOTAX = citem.taxIva;
                     titem.TPIMP = citem.taxType;
