@@ -510,7 +510,7 @@ namespace GarnoVio.SimplitPOS.Controllers {
 
 
 
-                            // IsOK is reset so that the following buScalar call alone decides
+                            // IsOK is reset so that the following ReadDataSet call alone decides
                             // success.
                             this.StatusCode = default;
                             string oSqlConf;
@@ -521,7 +521,7 @@ namespace GarnoVio.SimplitPOS.Controllers {
                             // doubled.
                             oSqlConf = oSqlConf.Replace("@0", "'" + oDto.invoiceCode?.Replace("'", "''") + "'");
 
-                            DataSet oDSPending = buScalar(oSqlConf, oDatosCn);
+                            DataSet oDSPending = ReadDataSet(oSqlConf, oDatosCn);
                             if (IsOK)
                             {
                                 string tipofact = oDSPending.Tables[0].Rows[0].Field<string>("TipoFac");
@@ -558,7 +558,7 @@ namespace GarnoVio.SimplitPOS.Controllers {
         public TInfoEstatus_DTO FreePrint(string sKey, string numeroD, string tipoFact, int printerForm)
         {
             TInfoEstatus_DTO result = new TInfoEstatus_DTO();
-            FreePrinter obj = new FreePrinter();
+            FreePrinter freePrinter = new FreePrinter();
             try
             {
                 TDBMSQLite oDBMS = new TDBMSQLite();
@@ -574,7 +574,7 @@ namespace GarnoVio.SimplitPOS.Controllers {
                 switch (printerForm)
                 {
                     case 0:
-                        obj.sPrinter = "";
+                        freePrinter.sPrinter = "";
                         break;
                     default:
                         break;
@@ -587,12 +587,12 @@ namespace GarnoVio.SimplitPOS.Controllers {
                                                 oDatosCn.DB, 
                                                 oDatosCn.User, 
                                                 oDatosCn.Pass, 
-                                                obj.sIsGenRep, 
-                                                obj.sFormatName,
-                                                obj.sPrinter, 
-                                                obj.sCopy, 
-                                                obj.sfldnames,
-                                                obj.sCondition,
+                                                freePrinter.sIsGenRep, 
+                                                freePrinter.sFormatName,
+                                                freePrinter.sPrinter, 
+                                                freePrinter.sCopy, 
+                                                freePrinter.sfldnames,
+                                                freePrinter.sCondition,
                                                 tipoFact,
                                                 numeroD
                                             ).Result;
@@ -1067,6 +1067,6 @@ namespace GarnoVio.SimplitPOS.Controllers {
         }
 
         /// <summary>Runs a query on the given connection data (the key's ERP database).</summary>
-        private DataSet buScalar(string sSql, TDatosConex_DTO oCn) => Get_DataSet_SqlServer(oCn, sSql);
+        private DataSet ReadDataSet(string sSql, TDatosConex_DTO oCn) => Get_DataSet_SqlServer(oCn, sSql);
     }
 }
