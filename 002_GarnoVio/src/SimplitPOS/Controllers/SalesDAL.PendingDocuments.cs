@@ -57,7 +57,7 @@ namespace GarnoVio.SimplitPOS.Controllers
         /// database, with sClavee as its note (_Print). When the print fails, the sale's code sClave
         /// goes to the retry queue with the caller's printer address HostName.
         /// </summary>
-        private TInfoEstatus_DTO Otro(DataSet oDSPending, Sales oDto, string sKey, string sClave, decimal totalAPagar, TDatosConex_DTO oCn, string sClavee = "", string HostName = "")
+        private TInfoEstatus_DTO PrintPendingDocument(DataSet oDSPending, Sales oDto, string sKey, string sClave, decimal totalAPagar, TDatosConex_DTO oCn, string sClavee = "", string HostName = "")
         {
             TInfoEstatus_DTO oInfo;
             try

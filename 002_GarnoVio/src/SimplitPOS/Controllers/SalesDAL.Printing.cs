@@ -527,7 +527,7 @@ namespace GarnoVio.SimplitPOS.Controllers {
                                 string tipofact = oDSPending.Tables[0].Rows[0].Field<string>("TipoFac");
                                 // sClave is cut to at most 30 characters before it is passed on as
                                 // the note.
-                                return Otro(oDSPending, oDto, sKey, sClave, totalAPagar, oDatosCn, sClavee: THelperString.TSubstrMax(sClave, 30), HostName);
+                                return PrintPendingDocument(oDSPending, oDto, sKey, sClave, totalAPagar, oDatosCn, sClavee: THelperString.TSubstrMax(sClave, 30), HostName);
 
                             }
 
