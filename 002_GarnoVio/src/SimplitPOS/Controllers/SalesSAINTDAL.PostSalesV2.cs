@@ -258,21 +258,21 @@ namespace GarnoVio.SimplitPOS.Controllers
                         {
                             if (!oDto.advancePaymentList.TIsNullOrEmpty())
                             {
-                                var pruebaxd = "";
+                                var advanceDiscountQuery = "";
                                 oDto.advancePaymentList.TForEach(x =>
                                 {
-                                    pruebaxd = pruebaxd + SalesQuery.DiscountSaldoCxc_Gen;
-                                    pruebaxd = pruebaxd.Replace("[NUM_RECIBO]", x.idRec);
-                                    pruebaxd = pruebaxd.Replace("[AMOUNT]", x.amount.ToString(CultureInfo.InvariantCulture));
-                                    pruebaxd = pruebaxd.Replace("[COUNTRY]", oDto.nomenCountry);
-                                    pruebaxd = pruebaxd.Replace("[COUNTED]", "1");
-                                    pruebaxd = pruebaxd.Replace("[CLIENTCODE]", oDto.clientId);
-                                    pruebaxd = pruebaxd.Replace("[OPERATION]", oDto.operationId);
-                                    pruebaxd = pruebaxd.Replace("[Fcliente]", oDto.clientId);
-                                    pruebaxd = pruebaxd.Replace("[Rcliente]", oDto.clientId);
-                                    pruebaxd = pruebaxd.Replace("[TurnID]", oDto.turnId.ToString());
+                                    advanceDiscountQuery = advanceDiscountQuery + SalesQuery.DiscountSaldoCxc_Gen;
+                                    advanceDiscountQuery = advanceDiscountQuery.Replace("[NUM_RECIBO]", x.idRec);
+                                    advanceDiscountQuery = advanceDiscountQuery.Replace("[AMOUNT]", x.amount.ToString(CultureInfo.InvariantCulture));
+                                    advanceDiscountQuery = advanceDiscountQuery.Replace("[COUNTRY]", oDto.nomenCountry);
+                                    advanceDiscountQuery = advanceDiscountQuery.Replace("[COUNTED]", "1");
+                                    advanceDiscountQuery = advanceDiscountQuery.Replace("[CLIENTCODE]", oDto.clientId);
+                                    advanceDiscountQuery = advanceDiscountQuery.Replace("[OPERATION]", oDto.operationId);
+                                    advanceDiscountQuery = advanceDiscountQuery.Replace("[Fcliente]", oDto.clientId);
+                                    advanceDiscountQuery = advanceDiscountQuery.Replace("[Rcliente]", oDto.clientId);
+                                    advanceDiscountQuery = advanceDiscountQuery.Replace("[TurnID]", oDto.turnId.ToString());
                                 });
-                                tran_billing = tran_billing.Replace("[DISCOUNTSALDOCXC]", pruebaxd);
+                                tran_billing = tran_billing.Replace("[DISCOUNTSALDOCXC]", advanceDiscountQuery);
                             }
                             else
                             {
