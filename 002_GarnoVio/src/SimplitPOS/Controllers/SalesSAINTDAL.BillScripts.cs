@@ -202,7 +202,7 @@ namespace GarnoVio.SimplitPOS.Controllers
 
                 sale.saleDetail.TForEach(detail =>
                 {
-                    if (productExist == 1)
+                    if (productExist == (int)Estatus.Active)
                     {
                         strdat1 = "'" + detail.detItemDescription?.Replace("'", "''") + "'";
                         strdat2 = "NULL";
