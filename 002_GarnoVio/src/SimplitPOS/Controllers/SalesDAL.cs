@@ -26,7 +26,7 @@ namespace GarnoVio.SimplitPOS.Controllers
 
         public Task<TInfoEstatus_DTO> PostSales(string sKey, Sales oDto)
         {
-            Task<TInfoEstatus_DTO> T1 = new Task<TInfoEstatus_DTO>(() =>
+            Task<TInfoEstatus_DTO> task = new Task<TInfoEstatus_DTO>(() =>
 
             {
                 TInfoEstatus_DTO oResInfo = new TInfoEstatus_DTO();
@@ -63,8 +63,8 @@ namespace GarnoVio.SimplitPOS.Controllers
             // The task is built cold and started here, so callers receive an already running task;
             // awaiting it yields the status result, and exceptions inside the body are caught and
             // returned in sInfoMessage rather than faulting the task.
-            T1.Start();
-            return T1;
+            task.Start();
+            return task;
         }
         /// <summary>
         /// Runs the stored procedure numbered nProc (its name is one of the hidden strings,
