@@ -46,9 +46,7 @@ namespace GarnoVio.SimplitPOS.Controllers
                     // On success oData holds a new empty Sales, not the oDto that was passed in.
                     if (oResInfo.bLastOperationOk)
                     {
-                        Sales oRes = new Sales();
-
-                        oResInfo.oData = oRes;
+                        oResInfo.oData = new Sales();
 
 
                     }
