@@ -69,8 +69,7 @@ namespace GarnoVio.SimplitPOS.Controllers
 
                                         invoke.ContentType = (GarnoVioContentType)Settings.cContentType_HttpInvoke;
                                         invoke.TypeAuthorizationWS = (TypeAuthorizationWS)Settings.cTypeAuthorizationWS_HttpInvoke;
-                                        string str_token = Convert.ToBase64String(Encoding.UTF8.GetBytes(tokenAuthorization + ":"));
-                                        invoke.AuthorizationWS = str_token;
+                                        invoke.AuthorizationWS = Convert.ToBase64String(Encoding.UTF8.GetBytes(tokenAuthorization + ":"));
                                         invoke.StrRequest = THelperJson.TSerializeObjectOrDefault(sale);
                                         invoke.ServerCertificateCustomValidation = (Settings.bCertificateCustomValidation) ? true : false;
                                         invoke.Post();

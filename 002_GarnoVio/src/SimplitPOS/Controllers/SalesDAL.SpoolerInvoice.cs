@@ -376,8 +376,7 @@ namespace GarnoVio.SimplitPOS.Controllers
                 // status set above is returned.
                 if (tInfoEstatus_DTO.IsOK)
                 {
-                    string strCnxDB = TFuncSP.GetStrCnxDB(sKey);
-                    printJson.Conex_SAINT = strCnxDB;
+                    printJson.Conex_SAINT = TFuncSP.GetStrCnxDB(sKey);
                     // The factory is disposed after the single PutTransaccion call, even if that
                     // call throws.
                     using (GarnoVio.Spooler.FE.CO.TheFactory theFactory = new GarnoVio.Spooler.FE.CO.TheFactory())
