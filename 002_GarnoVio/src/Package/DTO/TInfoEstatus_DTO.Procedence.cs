@@ -2,7 +2,7 @@ namespace GarnoVio.Package.DTO
 {
     public partial class TInfoEstatus_DTO
     {
-        /// <summary>Where the request came from: the page whose id the cash box report rows carry (CashBoxDAL.13).</summary>
+        /// <summary>Where the request came from: the page whose id the cash box report rows carry (CashBoxDAL.PaymentInstruments).</summary>
         public virtual TProcedence Procedence { get; set; } = new TProcedence();
 
         public class TProcedence

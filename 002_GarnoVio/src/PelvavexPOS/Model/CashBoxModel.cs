@@ -58,12 +58,12 @@ namespace GarnoVio.PelvavexPOS.Model
 			private List<ExtractsV2> _income; public List<ExtractsV2> income { get { return _income; } set { _income = value; } }
 			private List<GenericInfoModel.GetGenericInfo> _symbols; public List<GenericInfoModel.GetGenericInfo> symbols { get { return _symbols; } set { _symbols = value; } }
 			private List<Movement.GetMovement> _tblMovement; public List<Movement.GetMovement> tblMovement { get { return _tblMovement; } set { _tblMovement = value; } }
-			/// <summary>Whether the report shows the fund, expense and movement totals (CashBoxDAL.18).</summary>
+			/// <summary>Whether the report shows the fund, expense and movement totals (CashBoxDAL.ReportInserts).</summary>
 			private bool _FondoNA; public bool FondoNA { get { return _FondoNA; } set { _FondoNA = value; } }
-			/// <summary>Free-form format the cash count (arqueo) report is printed with (CashBoxDAL.9).</summary>
+			/// <summary>Free-form format the cash count (arqueo) report is printed with (CashBoxDAL.CashierCount).</summary>
 			private string _cnxfId = ""; public string cnxfId { get { return _cnxfId; } set { _cnxfId = value; } }
 
-			// Report script of the cash count (CashBoxDAL.9 ArqueoCajero): each method below appends one
+			// Report script of the cash count (CashBoxDAL.CashierCount ArqueoCajero): each method below appends one
 			// statement of the given CashBoxQuery.Insert_RPTV2_* text to its batch, which the caller runs.
 			// Text values have quotes doubled; numbers use the invariant culture. The batches are not
 			// part of the JSON of the cash box.
@@ -147,7 +147,7 @@ namespace GarnoVio.PelvavexPOS.Model
         /// </summary>
         public class GetPaymentInstrument
         {
-			// Read by the cash-box DALs (CashBoxDAL.7/.9/.10/.18): the printed amount, its text, the
+			// Read by the cash-box DALs (CashBoxDAL.UserReport/.CashierCount/.CashierAudit/.ReportInserts): the printed amount, its text, the
 			// ordering keys, the instrument's codes and totals.
 			public decimal Monto { get; set; }
 			public string MontoStr { get; set; }
@@ -157,7 +157,7 @@ namespace GarnoVio.PelvavexPOS.Model
 			public string reference { get; set; }
 			public decimal total { get; set; }
 			public int tpiCodigo { get; set; }
-			// Official-rate, net and gross amounts summed by currency in the total-income row (CashBoxDAL.17).
+			// Official-rate, net and gross amounts summed by currency in the total-income row (CashBoxDAL.ReportV2Rows).
 			public decimal montoTasaOfi { get; set; }
 			public decimal montoNeto { get; set; }
 			public decimal montoBruto { get; set; }
@@ -200,7 +200,7 @@ namespace GarnoVio.PelvavexPOS.Model
 
 		public class GetDenominationDetail
         {
-			// Read by the cash-box DALs (CashBoxDAL.7/.9/.10): count, subtotal and its text, ordering keys.
+			// Read by the cash-box DALs (CashBoxDAL.UserReport/.CashierCount/.CashierAudit): count, subtotal and its text, ordering keys.
 			public decimal Quantity { get; set; }
 			public decimal SubTotal { get; set; }
 			public string SubTotalStr { get; set; }
@@ -318,7 +318,7 @@ namespace GarnoVio.PelvavexPOS.Model
 			private string _regDate; public string regDate { get { return _regDate; } set { _regDate = value; } }
 			private decimal _amount; public decimal amount { get { return _amount; } set { _amount = value; } }
 			private string _cDate; public string cDate { get { return _cDate; } set { _cDate = value; } }
-			// The cashier's Saint references (CashBoxDAL.12).
+			// The cashier's Saint references (CashBoxDAL.CrudV3).
 			private string _refSaint; public string refSaint { get { return _refSaint; } set { _refSaint = value; } }
 			private string _user; public string user { get { return _user; } set { _user = value; } }
 			private string _code; public string code { get { return _code; } set { _code = value; } }
@@ -326,7 +326,7 @@ namespace GarnoVio.PelvavexPOS.Model
 			private string _coin; public string coin { get { return _coin; } set { _coin = value; } }
 			private string _bankOffice; public string bankOffice { get { return _bankOffice; } set { _bankOffice = value; } }
 			private string _cashierName; public string cashierName { get { return _cashierName; } set { _cashierName = value; } }
-			// The encrypted record's cipher parameters, handed to CipherServices.process_String_CBC (CashBoxDAL.2).
+			// The encrypted record's cipher parameters, handed to CipherServices.process_String_CBC (CashBoxDAL.ConsolidatedTemplate).
 			private string _leter; public string leter { get { return _leter; } set { _leter = value; } }
 			private string _prefix; public string prefix { get { return _prefix; } set { _prefix = value; } }
 			private string _password; public string password { get { return _password; } set { _password = value; } }
@@ -341,7 +341,7 @@ namespace GarnoVio.PelvavexPOS.Model
 		/// </summary>
 		public class CashBoxDenomEncrypt
 		{
-			// The denomination's grouping keys as the cash-box DALs read them (CashBoxDAL.2/.3/.4).
+			// The denomination's grouping keys as the cash-box DALs read them (CashBoxDAL.ConsolidatedTemplate/.Report/.ReportByUser).
 			public int ItemId { get; set; }
 			public int screenItemCode { get; set; }
 			public string paymentInstrument { get; set; }
@@ -351,11 +351,11 @@ namespace GarnoVio.PelvavexPOS.Model
 			private int _idCashBox; public int idCashBox { get { return _idCashBox; } set { _idCashBox = value; } }
 			private int _idDenom; public int idDenom { get { return _idDenom; } set { _idDenom = value; } }
 			private string _cdkey; public string cdkey{ get { return _cdkey; } set { _cdkey = value; } }
-			// Denomination name, count and face value as CashBoxDAL.4 sums them.
+			// Denomination name, count and face value as CashBoxDAL.ReportByUser sums them.
 			private string _Name; public string Name { get { return _Name; } set { _Name = value; } }
 			private decimal _Amount; public decimal Amount { get { return _Amount; } set { _Amount = value; } }
 			private decimal _Denomination; public decimal Denomination { get { return _Denomination; } set { _Denomination = value; } }
-			// The encrypted record's cipher parameters, handed to CipherServices.process_String_CBC (CashBoxDAL.2).
+			// The encrypted record's cipher parameters, handed to CipherServices.process_String_CBC (CashBoxDAL.ConsolidatedTemplate).
 			private string _leter; public string leter { get { return _leter; } set { _leter = value; } }
 			private string _prefix; public string prefix { get { return _prefix; } set { _prefix = value; } }
 			private string _password; public string password { get { return _password; } set { _password = value; } }
@@ -402,7 +402,7 @@ namespace GarnoVio.PelvavexPOS.Model
 
 		public class CashBoxDetEncryptV2
 		{
-			// The payment line's grouping keys as the cash-box DALs read them (CashBoxDAL.2/.3/.4).
+			// The payment line's grouping keys as the cash-box DALs read them (CashBoxDAL.ConsolidatedTemplate/.Report/.ReportByUser).
 			public string paymcod { get; set; }
 			public string posId { get; set; }
 			public string userId { get; set; }
@@ -416,11 +416,11 @@ namespace GarnoVio.PelvavexPOS.Model
 			private int _currencyId; public int currencyId { get { return _currencyId; } set { _currencyId = value; } }
 			private string _cbdkey; public string cbdkey { get { return _cbdkey; } set { _cbdkey = value; } }
 			private int _order; public int order { get { return _order; } set { _order = value; } }
-			// Currency and payment totals per payment line as CashBoxDAL.4 sums them.
+			// Currency and payment totals per payment line as CashBoxDAL.ReportByUser sums them.
 			private decimal _MONEDA; public decimal MONEDA { get { return _MONEDA; } set { _MONEDA = value; } }
 			private decimal _monrtopmt; public decimal monrtopmt { get { return _monrtopmt; } set { _monrtopmt = value; } }
 			private decimal _monrtoorg; public decimal monrtoorg { get { return _monrtoorg; } set { _monrtoorg = value; } }
-			// The encrypted record's cipher parameters, handed to CipherServices.process_String_CBC (CashBoxDAL.2).
+			// The encrypted record's cipher parameters, handed to CipherServices.process_String_CBC (CashBoxDAL.ConsolidatedTemplate).
 			private string _leter; public string leter { get { return _leter; } set { _leter = value; } }
 			private string _prefix; public string prefix { get { return _prefix; } set { _prefix = value; } }
 			private string _password; public string password { get { return _password; } set { _password = value; } }
@@ -487,7 +487,7 @@ namespace GarnoVio.PelvavexPOS.Model
 		/// </summary>
 		public class Cashier
         {
-			// One cashier's closing line (CashBoxDAL.11, daily close report).
+			// One cashier's closing line (CashBoxDAL.DailyClose, daily close report).
 			public decimal BillAmount { get; set; }
 			public string CashBox { get; set; }
 			public string CashBoxName { get; set; }
@@ -554,7 +554,7 @@ namespace GarnoVio.PelvavexPOS.Model
 
 		public class GetPaymentInstrumentC
         {
-			// Consolidated instrument line (CashBoxDAL.11/.19): totals, counts and the payment lines.
+			// Consolidated instrument line (CashBoxDAL.DailyClose/.ConsolidatedQueues): totals, counts and the payment lines.
 			public decimal BillAmount { get; set; }
 			public int CountTran { get; set; }
 			public int Division { get; set; }
@@ -602,7 +602,7 @@ namespace GarnoVio.PelvavexPOS.Model
 
 		public class GetDenominationDetailC
         {
-			// Consolidated denomination line (CashBoxDAL.2/.3/.4/.11).
+			// Consolidated denomination line (CashBoxDAL.ConsolidatedTemplate/.Report/.ReportByUser/.DailyClose).
 			public decimal Amount { get; set; }
 			public decimal amount { get; set; }
 			public decimal BankSaleRate { get; set; }
@@ -674,7 +674,7 @@ namespace GarnoVio.PelvavexPOS.Model
 
 		public class ExtractsV2
 		{
-			// Read by the cash-box DALs (CashBoxDAL.7/.9/.10/.11/.13/.16): amount and its text, kind,
+			// Read by the cash-box DALs (CashBoxDAL.UserReport/.CashierCount/.CashierAudit/.DailyClose/.PaymentInstruments/.RowBuilders): amount and its text, kind,
 			// ordering keys and display flags.
 			public decimal Monto { get; set; }
 			public string MontoStr { get; set; }

@@ -96,7 +96,7 @@ namespace GarnoVio.SimplitPOS.Model
             public List<GarnoVio.PelvavexPOS.Model.CashBoxModel.ExtractsV2> income { get; set; }
             public string find_A { get; set; }
             public string aClosing { get; set; }
-            // Working values of the cash box report (CashBoxDAL.13): the server's pre-account amounts, the next payment order and whether income by payment affects the turn.
+            // Working values of the cash box report (CashBoxDAL.PaymentInstruments): the server's pre-account amounts, the next payment order and whether income by payment affects the turn.
             [Newtonsoft.Json.JsonIgnore] public GarnoVio.Package.DTO.TClassGeneric_DTO<GarnoVio.Package.DTO.TInfoEstatus_DTO, List<GarnoVio.PelvavexPOS.Model.CashBoxModel.GetSaintValues>> preaccountServer { get; set; } = new GarnoVio.Package.DTO.TClassGeneric_DTO<GarnoVio.Package.DTO.TInfoEstatus_DTO, List<GarnoVio.PelvavexPOS.Model.CashBoxModel.GetSaintValues>>();
             [Newtonsoft.Json.JsonIgnore] public int countOrdenPayment { get; set; }
             public CashBoxMistakeAffectsTurn cashBoxMistakeAffectsTurn { get; set; } = new CashBoxMistakeAffectsTurn();

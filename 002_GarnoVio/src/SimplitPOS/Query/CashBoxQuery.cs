@@ -241,7 +241,7 @@ namespace GarnoVio.SimplitPOS.Query
         public static string UpdateStatusMovement => @"UPDATE TaSpCashBoxMovement SET status = 1 WHERE id = @id AND typeMov = @typeMov AND typePayment = @typePayment;";
         public static string Insert_RPTV2_Botones => @"INSERT INTO RPT_V2_Botones (Division, Instrument, CountTran, Amount, IsWay, Modif) VALUES (<cd.divicion>, '<cd.instrumento>', <cd.cantidad>, <cd.monto>, <cd.isWay>, '<save.Modif>');";
         public static string Insert_RPTV2_Botones_C => @"INSERT INTO RPT_V2_Botones_C (Division) VALUES (<cd.divicion>);";
-        /// <summary>One row per cashier of the daily close (CashBoxDAL.11); the table is created when missing.</summary>
+        /// <summary>One row per cashier of the daily close (CashBoxDAL.DailyClose); the table is created when missing.</summary>
         public static string Insert_RPTV2_CierreDiario_Cajero => @"IF OBJECT_ID('dbo.RPT_V2_CierreDiario_Cajero') IS NULL
     CREATE TABLE dbo.RPT_V2_CierreDiario_Cajero (ClosingDate VARCHAR(8), ClosingHour VARCHAR(10), Cashier VARCHAR(20), CashBox VARCHAR(20), CashBoxName VARCHAR(60), Currency VARCHAR(20),
         Division INT, Instrument VARCHAR(60), CountTran INT, Amount DECIMAL(28, 4));

@@ -1,7 +1,7 @@
 namespace GarnoVio.SimplitPOS.Query
 {
     /// <summary>
-    /// Placeholders of the cash-box report scripts (CashBoxDAL.14) and the values that go with them. Each
+    /// Placeholders of the cash-box report scripts (CashBoxDAL.UserReportScripts) and the values that go with them. Each
     /// placeholder is the key name between braces, e.g. {User}.
     /// </summary>
     public static class CashBoxQueryKeys

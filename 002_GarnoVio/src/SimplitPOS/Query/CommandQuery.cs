@@ -20,7 +20,7 @@ namespace GarnoVio.SimplitPOS.Query
         public static string ExistInItem => @"SELECT COUNT(*) AS Existe FROM TaspCommandDet d WHERE d.idCommand = #CommandID# AND d.type <> 1 AND d.id = '#ItemId#' /* #TraComType# */";
         /// <summary>Number of commands of a restaurant ({2}) and type ({3}) in the two active statuses ({0}, {1}).</summary>
         public static string iSCommandExist => @"SELECT COUNT(*) FROM TaspCommandHist WHERE status IN ('{0}', '{1}') AND ISNULL(CONVERT(VARCHAR(20), idRestaurant), '{2}') = '{2}' /* {3} */";
-        /// <summary>All command definitions (id, name); CommandDAL.2 lists them.</summary>
+        /// <summary>All command definitions (id, name); CommandDAL.Saving lists them.</summary>
         public static string GetCommand => @"SELECT id, name FROM TaspCommand ORDER BY id";
         /// <summary>Creates or updates a command; returns its id.</summary>
         public static string PostPutCommand => @"
@@ -30,7 +30,7 @@ ELSE
     INSERT INTO TaspCommand (name, [key]) VALUES ('#NOMBRE#', '#JSON#');
 SELECT ISNULL((SELECT id FROM TaspCommand WHERE id = #ID#), SCOPE_IDENTITY());
 ";
-        /// <summary>Heads of the detail batch: they clear the command's categories (type 1, as CommandDAL.2 writes catalogue lines) or items (other types) before they are written again.</summary>
+        /// <summary>Heads of the detail batch: they clear the command's categories (type 1, as CommandDAL.Saving writes catalogue lines) or items (other types) before they are written again.</summary>
         public static string PostPutCommandDetailDeclareCat => @"DECLARE @idCommand INT = #IDCOMA#; DELETE FROM TaspCommandDet WHERE idCommand = @idCommand AND type = 1;";
         public static string PostPutCommandDetailDeclareItem => @"DECLARE @idCommand INT = #IDCOMA#; DELETE FROM TaspCommandDet WHERE idCommand = @idCommand AND type <> 1;";
         /// <summary>One line of the command: #ID# the category or item, #TYPE# its type.</summary>
@@ -64,7 +64,7 @@ INSERT INTO TaspCommandDetHist (idHist, numSheet, itemId, groupId, subGroupId, c
 VALUES (@idHist, '{ns}', '{codProducto}', '{codLinea}', {codAcompaña}, '{codIva}', '{alcProducto}', {montoIcbper}, {icbPer}, '{porcDesc}', '{idDesc}', {SumDesc}, '{tipolinea}', {codSubFamilia});
 ";
         /// <summary>
-        /// One line of a command print (CommandDAL.6 CommandExec): {mod1} is the command print id, which also
+        /// One line of a command print (CommandDAL.Reprint CommandExec): {mod1} is the command print id, which also
         /// finds the command it belongs to, {idmod2} the line, {tableid} the restaurant table.
         /// </summary>
         public static string InsertTaSpCommandDetHistV2 => @"
@@ -73,11 +73,11 @@ VALUES ((SELECT TOP 1 h.id FROM TaspCommandHist h WHERE h.printId = '{mod1}' ORD
 ";
         /// <summary>Order codes of the sheet, kept for the packing list.</summary>
         public static string codigos_Pedidos => @"DECLARE @codes VARCHAR(MAX) = (SELECT STRING_AGG(CONVERT(VARCHAR(20), id), ',') FROM TaspCommandHist WHERE numberCommand = @numSheet);";
-        /// <summary>Ends the order batch of CommandDAL.4: stores the packing list and returns the order with its lines as JSON (column JsonPedido, the first result of the batch).</summary>
+        /// <summary>Ends the order batch of CommandDAL.SendToPrinter: stores the packing list and returns the order with its lines as JSON (column JsonPedido, the first result of the batch).</summary>
         public static string UpdatePackingListinTaSpCommandHistV2 => @"UPDATE TaspCommandHist SET packingList = @codes WHERE id = @idHist;
 SELECT (SELECT h.*, (SELECT d.* FROM TaspCommandDetHist d WHERE d.idHist = h.id FOR JSON PATH) AS items FROM TaspCommandHist h WHERE h.id = @idHist FOR JSON PATH, WITHOUT_ARRAY_WRAPPER) AS JsonPedido;";
         public static string InsertRTPPRINTERCOMMANDV2 => @"INSERT INTO RPT_PRINTERCOMMAND (numStage, sheetJson, codStage, dateReg) VALUES ('{numStage}', '{numsheet}', {codStage}, GETDATE());";
-        /// <summary>Commands (id and encrypted JSON) with lines sent under a print ({commandprintid}); CommandDAL.6 reads them as GetGenericKeyI.</summary>
+        /// <summary>Commands (id and encrypted JSON) with lines sent under a print ({commandprintid}); CommandDAL.Reprint reads them as GetGenericKeyI.</summary>
         public static string GetCommandActive => @"SELECT c.id, c.[key] FROM TaspCommand c
                                                    WHERE EXISTS (SELECT 1 FROM TaspCommandHist h WHERE h.idCommand = c.id AND h.printId = '{commandprintid}')";
         /// <summary>Sent commands of a command definition ({commandid}), newest last.</summary>
@@ -99,7 +99,7 @@ SELECT (SELECT h.*, (SELECT d.* FROM TaspCommandDetHist d WHERE d.idHist = h.id 
         public static string VerificateCommandHist => @"UPDATE h SET h.status = 'DESPACHADO' FROM TaspCommandHist h WHERE NOT EXISTS (SELECT 1 FROM TaspCommandDetHist d WHERE d.idHist = h.id AND ISNULL(d.isDispatched, 0) = 0);";
         /// <summary>
         /// Marks a command print as done. PelvavexPOS CommandDAL fills @TranPrint and @IdCommand, SimplitPOS
-        /// CommandDAL.2 fills #TranPrintId# and #CommandId#: the statement takes whichever pair was filled.
+        /// CommandDAL.Saving fills #TranPrintId# and #CommandId#: the statement takes whichever pair was filled.
         /// </summary>
         public static string ConfirmPrint => @"UPDATE TaspCommandHist SET printed = 1
 WHERE printId = CASE WHEN '#TranPrintId#' LIKE '#%' THEN '@TranPrint' ELSE '#TranPrintId#' END
