@@ -36,7 +36,7 @@ namespace DfiscalCom
         private ref stRetornoObtenerRevision cf3b933ab24bd72c854950b2e9f246680 => ref _RetornoObtenerRevision;
 
         // The same entry points under the names the other pieces use (DfiscalComClass.5, .7 and
-        // ZennoVia/ZennoViaClass.cs).
+        // ZennoViaClass.cs).
         private void IniciarComando() => PurgeMessage();
         private void IniciarTrama() => PurgeMessage();
         private uint EnviarComando(ref string sField, uint uiLength) => AddMessageField(ref sField, uiLength);
