@@ -1,5 +1,5 @@
 // Stand-in for the Dfiscal parameter library that ships with the dfiscal2fpi fiscal-printer driver
-// (not served by any registry). It holds only what DfiscalCom/DfiscalComClass.9.cs names: the
+// (not served by any registry). It holds only what DfiscalCom/DfiscalComClass.Timing.cs names: the
 // command wait table and the font and carriage-width codes. The stand-in printer answers at once,
 // so every wait is 0 ms.
 namespace Dfiscal

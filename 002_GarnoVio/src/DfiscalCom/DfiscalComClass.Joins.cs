@@ -35,7 +35,7 @@ namespace DfiscalCom
         private ref stRetornoConfigFormato c7570c2fab5216d95ee21026c8b623a8d => ref _RetornoConfigFormato;
         private ref stRetornoObtenerRevision cf3b933ab24bd72c854950b2e9f246680 => ref _RetornoObtenerRevision;
 
-        // The same entry points under the names the other pieces use (DfiscalComClass.5, .7 and
+        // The same entry points under the names the other pieces use (DfiscalComClass.FiscalItems, .FiscalInfo and
         // ZennoViaClass.cs).
         private void IniciarComando() => PurgeMessage();
         private void IniciarTrama() => PurgeMessage();
@@ -73,7 +73,7 @@ namespace DfiscalCom
         private ref stRetornoObtenerDatosFiscalizacion datosFiscalizacion => ref _RetornoObtenerDatosFiscalizacion;
 
         // Hidden values: the frame lengths, reply field numbers and busy code of the ITEM, SUBTOTAL
-        // and DESCUENTO commands (DfiscalComClass.5). The other commands read theirs from the hidden
+        // and DESCUENTO commands (DfiscalComClass.FiscalItems). The other commands read theirs from the hidden
         // tables (IntConstants, NumericConstants); these are not in the first commit either, so
         // each is its type's default.
         private const uint Retorno_ImpresoraFiscal_Ocupada = 0;

@@ -1,7 +1,7 @@
 namespace GarnoVio.SimplitPOS.Error
 {
     /// <summary>
-    /// The spooler's error codes (TPublic.10): each name carries its number and a message taken
+    /// The spooler's error codes (TPublic.ReportZ): each name carries its number and a message taken
     /// from the name.
     /// </summary>
     public sealed class TError

@@ -9,13 +9,13 @@ using GarnoVio.SimplitPOS.Util;
 namespace GarnoVio.Spooler
 {
     /// <summary>
-    /// The helpers the other TPublic pieces call: the backing fields of TPublic.8's properties,
+    /// The helpers the other TPublic pieces call: the backing fields of TPublic.Properties' properties,
     /// the country load (pPais under the names the pieces use) and the copy of a driver's outcome
     /// onto the result.
     /// </summary>
     public partial class TPublic
     {
-        // Backing fields of the properties in TPublic.8; those that TPublic.cs already holds are
+        // Backing fields of the properties in TPublic.Properties; those that TPublic.cs already holds are
         // joined to its fields.
         private string c5a9bc4b02d21ebf44b5b78c443c424ab;
         private string c19185afabc8641a56f34124b03808dc8;

@@ -66,7 +66,7 @@ UPDATE SAACXC SET Saldo = CASE WHEN Saldo - @MontoNota < 0 THEN 0 ELSE Saldo - @
 WHERE NumeroD = '@NotaC' AND TipoCxc = '50' AND (CodSucu = '@nBOffice' OR '@DrOffice' = 'DR');
 ";
         /// <summary>
-        /// Advance summary printed by the spooler (TPublic.4): table 0 the client's name and advance balance
+        /// Advance summary printed by the spooler (TPublic.AdvancePay): table 0 the client's name and advance balance
         /// (CLIENT_NAME, CLIENT_BALANCE), table 1 the balance again (CLIENT_BALANCE).
         /// </summary>
         public static string GetRptAdvance => @"SELECT c.Descrip AS CLIENT_NAME, ISNULL((SELECT SUM(a.Saldo) FROM SAACXC a WHERE a.CodClie = c.CodClie AND a.TipoCxc = '50'), 0) AS CLIENT_BALANCE
@@ -74,7 +74,7 @@ FROM SACLIE c WHERE c.CodClie = '@CLIENT_ID';
 SELECT ISNULL(SUM(a.Saldo), 0) AS CLIENT_BALANCE FROM SAACXC a WHERE a.CodClie = '@CLIENT_ID' AND a.TipoCxc = '50';";
         /// <summary>
         /// As GetRptAdvance for an advance used on the sale @SALE_ID/@SALES_TYPE: table 1 adds the advance
-        /// amount @DITAV_AMOUNT (written with a decimal comma by TPublic.4).
+        /// amount @DITAV_AMOUNT (written with a decimal comma by TPublic.AdvancePay).
         /// </summary>
         public static string GetRptAdvanceForDoc => @"SELECT c.Descrip AS CLIENT_NAME, ISNULL((SELECT SUM(a.Saldo) FROM SAACXC a WHERE a.CodClie = c.CodClie AND a.TipoCxc = '50'), 0) AS CLIENT_BALANCE
 FROM SACLIE c WHERE c.CodClie = '@CLIENT_ID';

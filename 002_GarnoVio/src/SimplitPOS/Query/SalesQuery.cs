@@ -177,7 +177,7 @@ WHERE bOffice = CASE WHEN '{boffice}' LIKE '{%' THEN '[BILLER]' ELSE '{boffice}'
 
         #region mini document (summary copy of a sale)
         /// <summary>
-        /// Head of a mini invoice (spooler TPublic.8 fills the @ tokens and appends TaspMiniFactDet lines);
+        /// Head of a mini invoice (spooler TPublic.Properties fills the @ tokens and appends TaspMiniFactDet lines);
         /// the DELETE takes the --x-- tokens SalesDAL.NonFiscalPrint fills and matches nothing when they are not filled.
         /// </summary>
         public static string TranMiniFact => @"
