@@ -13,30 +13,30 @@ namespace DfiscalCom
 		/// </summary>
 		public uint ObtenerLineasEncabezado(ushort usLinea)
 		{
-			cd10ba8d002a322fd6c2593447bff074f();
+			PurgeMessage();
 			string sData = modCommandsId.CMD_ENCABEZADO_GET;
-			uint status = c0862e8d7d343e587915e20d50ee5e438(ref sData, (uint)IntConstants.Get(3316));
+			uint status = AddMessageField(ref sData, (uint)IntConstants.Get(3316));
 			sData = usLinea.ToString();
-			status = c0862e8d7d343e587915e20d50ee5e438(ref sData, (uint)checked(Strings.Len(usLinea.ToString())));
-			uint sendResult = c23e7e11731973ab2a76095b908775a68();
+			status = AddMessageField(ref sData, (uint)checked(Strings.Len(usLinea.ToString())));
+			uint sendResult = SendSerialMessage();
 			// The poll has no timeout or retry limit, so a device that keeps reporting the busy
 			// code keeps this call blocked.
 			do
 			{
-				status = c00f203604a8a12756770511d537661b8();
+				status = GetCommunicationState();
 			}
 			while ((int)status == IntConstants.Get(3320));
-			status = cb823bb54484f2c1f0786f3b79ddb2c52();
+			status = GetLastCommError();
 			// Reply fields are read only when the final status is zero; on any other status the
 			// stored line text is left unchanged.
 			if (status == 0)
 			{
 				string buffer = new string((char)IntConstants.Get(3324), IntConstants.Get(3328));
 				uint length = (uint)IntConstants.Get(3332);
-				status = c122bcc5e9f85033db236adebd882276d(ref buffer, ref length, (uint)IntConstants.Get(3336));
+				status = GetMessageField(ref buffer, ref length, (uint)IntConstants.Get(3336));
 				// Only the first length characters of the padded buffer are kept, so trailing fill
 				// characters never reach the stored line.
-				c33681f0b4a4649a7e77dfa40402f5491.sLinea = Strings.Mid(buffer, IntConstants.Get(3340), checked((int)length));
+				_RetornoObtenerLineasEncabezado.sLinea = Strings.Mid(buffer, IntConstants.Get(3340), checked((int)length));
 				// The status from the field read is replaced here, so this method reports the
 				// fixed value rather than the result of reading the field.
 				status = (uint)IntConstants.Get(3344);
@@ -47,46 +47,46 @@ namespace DfiscalCom
 		public uint ConfigurarLineasCola(ushort usLinea, string sTexto)
 		{
 			string result = new string((char)IntConstants.Get(3348), IntConstants.Get(3352));
-			cd10ba8d002a322fd6c2593447bff074f();
+			PurgeMessage();
 			string sData = modCommandsId.CMD_COLA_LINEAS_SET;
-			uint status = c0862e8d7d343e587915e20d50ee5e438(ref sData, (uint)IntConstants.Get(3356));
+			uint status = AddMessageField(ref sData, (uint)IntConstants.Get(3356));
 			sData = usLinea.ToString();
-			status = c0862e8d7d343e587915e20d50ee5e438(ref sData, (uint)checked(Strings.Len(usLinea.ToString())));
+			status = AddMessageField(ref sData, (uint)checked(Strings.Len(usLinea.ToString())));
 			// The text goes through a conversion into result before sending, while the count sent
 			// with it is taken from the unconverted text; the two must keep the same length.
-			cc88bae610d64c0fc7e8f965ff5b17477(ref sTexto, ref result);
+			CharSubstitution(ref sTexto, ref result);
 			// result was created with a fixed size before conversion, so the count given here
 			// decides how much of it is sent.
-			status = c0862e8d7d343e587915e20d50ee5e438(ref result, (uint)checked(Strings.Len(sTexto)));
-			uint sendResult = c23e7e11731973ab2a76095b908775a68();
+			status = AddMessageField(ref result, (uint)checked(Strings.Len(sTexto)));
+			uint sendResult = SendSerialMessage();
 			do
 			{
-				status = c00f203604a8a12756770511d537661b8();
+				status = GetCommunicationState();
 			}
 			while ((int)status == IntConstants.Get(3360));
-			return cb823bb54484f2c1f0786f3b79ddb2c52();
+			return GetLastCommError();
 		}
 
 		public uint ObtenerLineasCola(ushort usLinea)
 		{
-			cd10ba8d002a322fd6c2593447bff074f();
+			PurgeMessage();
 			string sData = modCommandsId.CMD_COLA_LINEAS_GET;
-			uint status = c0862e8d7d343e587915e20d50ee5e438(ref sData, (uint)IntConstants.Get(3364));
+			uint status = AddMessageField(ref sData, (uint)IntConstants.Get(3364));
 			sData = usLinea.ToString();
-			status = c0862e8d7d343e587915e20d50ee5e438(ref sData, (uint)checked(Strings.Len(usLinea.ToString())));
-			uint sendResult = c23e7e11731973ab2a76095b908775a68();
+			status = AddMessageField(ref sData, (uint)checked(Strings.Len(usLinea.ToString())));
+			uint sendResult = SendSerialMessage();
 			do
 			{
-				status = c00f203604a8a12756770511d537661b8();
+				status = GetCommunicationState();
 			}
 			while ((int)status == IntConstants.Get(3368));
-			status = cb823bb54484f2c1f0786f3b79ddb2c52();
+			status = GetLastCommError();
 			if (status == 0)
 			{
 				string buffer = new string((char)IntConstants.Get(3372), IntConstants.Get(3376));
 				uint length = (uint)IntConstants.Get(3380);
-				status = c122bcc5e9f85033db236adebd882276d(ref buffer, ref length, (uint)IntConstants.Get(3384));
-				c6bac4d8cc3d783e0a0c5e529e52a1f3e.sLinea = Strings.Mid(buffer, IntConstants.Get(3388), checked((int)length));
+				status = GetMessageField(ref buffer, ref length, (uint)IntConstants.Get(3384));
+				_RetornoObtenerLineasCola.sLinea = Strings.Mid(buffer, IntConstants.Get(3388), checked((int)length));
 				status = (uint)IntConstants.Get(3392);
 			}
 			return status;
@@ -94,18 +94,18 @@ namespace DfiscalCom
 
 		public uint Reset()
 		{
-			cd10ba8d002a322fd6c2593447bff074f();
+			PurgeMessage();
 			// Reset sends a single character built from a code point rather than a named command
 			// id from modCommandsId.
 			string sData = Conversions.ToString(char.ConvertFromUtf32(IntConstants.Get(3396)));
-			uint status = c0862e8d7d343e587915e20d50ee5e438(ref sData, (uint)IntConstants.Get(3400));
-			uint sendResult = c23e7e11731973ab2a76095b908775a68();
+			uint status = AddMessageField(ref sData, (uint)IntConstants.Get(3400));
+			uint sendResult = SendSerialMessage();
 			do
 			{
-				status = c00f203604a8a12756770511d537661b8();
+				status = GetCommunicationState();
 			}
 			while ((int)status == IntConstants.Get(3404));
-			return cb823bb54484f2c1f0786f3b79ddb2c52();
+			return GetLastCommError();
 		}
 
 		/// <summary>
@@ -120,39 +120,39 @@ namespace DfiscalCom
 			// the final status is read.
 			while (usLineas > (uint)IntConstants.Get(3424) & (count > usLineas ? 1 : 0) == IntConstants.Get(3428))
 			{
-				cd10ba8d002a322fd6c2593447bff074f();
+				PurgeMessage();
 				string sData = modCommandsId.CMD_AVANZAR_PAPEL;
-				uint status = c0862e8d7d343e587915e20d50ee5e438(ref sData, (uint)IntConstants.Get(3412));
+				uint status = AddMessageField(ref sData, (uint)IntConstants.Get(3412));
 				sData = usLineas.ToString();
-				status = c0862e8d7d343e587915e20d50ee5e438(ref sData, (uint)checked(Strings.Len(usLineas.ToString())));
-				uint sendResult = c23e7e11731973ab2a76095b908775a68();
+				status = AddMessageField(ref sData, (uint)checked(Strings.Len(usLineas.ToString())));
+				uint sendResult = SendSerialMessage();
 				// checked makes the counter throw on uint overflow instead of wrapping.
 				count = checked((uint)(count + unchecked((ulong)(long)IntConstants.Get(3416))));
 				do
 				{
-					status = c00f203604a8a12756770511d537661b8();
+					status = GetCommunicationState();
 				}
 				while ((int)status == IntConstants.Get(3420));
 			}
 			// Only the status after the last poll is returned; statuses from earlier passes are
 			// not kept.
-			return cb823bb54484f2c1f0786f3b79ddb2c52();
+			return GetLastCommError();
 		}
 
 		public uint AbrirCajonDinero(byte bCajon)
 		{
-			cd10ba8d002a322fd6c2593447bff074f();
+			PurgeMessage();
 			string sData = modCommandsId.CMD_ABRIR_CAJON_MONEY;
-			uint status = c0862e8d7d343e587915e20d50ee5e438(ref sData, (uint)IntConstants.Get(3432));
+			uint status = AddMessageField(ref sData, (uint)IntConstants.Get(3432));
 			sData = bCajon.ToString();
-			status = c0862e8d7d343e587915e20d50ee5e438(ref sData, (uint)checked(Strings.Len(bCajon.ToString())));
-			uint sendResult = c23e7e11731973ab2a76095b908775a68();
+			status = AddMessageField(ref sData, (uint)checked(Strings.Len(bCajon.ToString())));
+			uint sendResult = SendSerialMessage();
 			do
 			{
-				status = c00f203604a8a12756770511d537661b8();
+				status = GetCommunicationState();
 			}
 			while ((int)status == IntConstants.Get(3436));
-			return cb823bb54484f2c1f0786f3b79ddb2c52();
+			return GetLastCommError();
 		}
 
 		/// <summary>
@@ -161,78 +161,78 @@ namespace DfiscalCom
 		/// </summary>
 		public uint IniciarCargaPapel(ushort usEstacion, ushort usRotacion, ushort usXl, ushort usXh, ushort usYl, ushort usYh, ushort usDxl, ushort usDxh, ushort usDyl, ushort usDyh)
 		{
-			cd10ba8d002a322fd6c2593447bff074f();
+			PurgeMessage();
 			string sData = modCommandsId.CMD_INICIAR_CARGA_PAPEL;
-			uint status = c0862e8d7d343e587915e20d50ee5e438(ref sData, (uint)IntConstants.Get(3440));
+			uint status = AddMessageField(ref sData, (uint)IntConstants.Get(3440));
 			sData = usEstacion.ToString();
-			status = c0862e8d7d343e587915e20d50ee5e438(ref sData, (uint)checked(Strings.Len(usEstacion.ToString())));
+			status = AddMessageField(ref sData, (uint)checked(Strings.Len(usEstacion.ToString())));
 			sData = usRotacion.ToString();
-			status = c0862e8d7d343e587915e20d50ee5e438(ref sData, (uint)checked(Strings.Len(usRotacion.ToString())));
+			status = AddMessageField(ref sData, (uint)checked(Strings.Len(usRotacion.ToString())));
 			sData = usXl.ToString();
-			status = c0862e8d7d343e587915e20d50ee5e438(ref sData, (uint)checked(Strings.Len(usXl.ToString())));
+			status = AddMessageField(ref sData, (uint)checked(Strings.Len(usXl.ToString())));
 			sData = usXh.ToString();
-			status = c0862e8d7d343e587915e20d50ee5e438(ref sData, (uint)checked(Strings.Len(usXh.ToString())));
+			status = AddMessageField(ref sData, (uint)checked(Strings.Len(usXh.ToString())));
 			sData = usYl.ToString();
-			status = c0862e8d7d343e587915e20d50ee5e438(ref sData, (uint)checked(Strings.Len(usYl.ToString())));
+			status = AddMessageField(ref sData, (uint)checked(Strings.Len(usYl.ToString())));
 			sData = usYh.ToString();
-			status = c0862e8d7d343e587915e20d50ee5e438(ref sData, (uint)checked(Strings.Len(usYh.ToString())));
+			status = AddMessageField(ref sData, (uint)checked(Strings.Len(usYh.ToString())));
 			sData = usDxl.ToString();
-			status = c0862e8d7d343e587915e20d50ee5e438(ref sData, (uint)checked(Strings.Len(usDxl.ToString())));
+			status = AddMessageField(ref sData, (uint)checked(Strings.Len(usDxl.ToString())));
 			sData = usDxh.ToString();
-			status = c0862e8d7d343e587915e20d50ee5e438(ref sData, (uint)checked(Strings.Len(usDxh.ToString())));
+			status = AddMessageField(ref sData, (uint)checked(Strings.Len(usDxh.ToString())));
 			sData = usDyl.ToString();
-			status = c0862e8d7d343e587915e20d50ee5e438(ref sData, (uint)checked(Strings.Len(usDyl.ToString())));
+			status = AddMessageField(ref sData, (uint)checked(Strings.Len(usDyl.ToString())));
 			sData = usDyh.ToString();
-			status = c0862e8d7d343e587915e20d50ee5e438(ref sData, (uint)checked(Strings.Len(usDyh.ToString())));
-			uint sendResult = c23e7e11731973ab2a76095b908775a68();
+			status = AddMessageField(ref sData, (uint)checked(Strings.Len(usDyh.ToString())));
+			uint sendResult = SendSerialMessage();
 			do
 			{
-				status = c00f203604a8a12756770511d537661b8();
+				status = GetCommunicationState();
 			}
 			while ((int)status == IntConstants.Get(3444));
-			return cb823bb54484f2c1f0786f3b79ddb2c52();
+			return GetLastCommError();
 		}
 
 		public uint ExpulsarPapel()
 		{
-			cd10ba8d002a322fd6c2593447bff074f();
+			PurgeMessage();
 			string sData = modCommandsId.CMD_EXPULSAR_PAPEL;
-			uint status = c0862e8d7d343e587915e20d50ee5e438(ref sData, (uint)IntConstants.Get(3448));
-			uint sendResult = c23e7e11731973ab2a76095b908775a68();
+			uint status = AddMessageField(ref sData, (uint)IntConstants.Get(3448));
+			uint sendResult = SendSerialMessage();
 			do
 			{
-				status = c00f203604a8a12756770511d537661b8();
+				status = GetCommunicationState();
 			}
 			while ((int)status == IntConstants.Get(3452));
-			return cb823bb54484f2c1f0786f3b79ddb2c52();
+			return GetLastCommError();
 		}
 
 		public uint LecturaMICR(byte bFormato)
 		{
-			cd10ba8d002a322fd6c2593447bff074f();
+			PurgeMessage();
 			// This uses the same command id as ExpulsarPapel, and only the count passed with it
 			// and the format argument differ.
 			string sData = modCommandsId.CMD_EXPULSAR_PAPEL;
-			uint status = c0862e8d7d343e587915e20d50ee5e438(ref sData, (uint)IntConstants.Get(3456));
+			uint status = AddMessageField(ref sData, (uint)IntConstants.Get(3456));
 			sData = bFormato.ToString();
-			status = c0862e8d7d343e587915e20d50ee5e438(ref sData, (uint)checked(Strings.Len(bFormato.ToString())));
-			uint sendResult = c23e7e11731973ab2a76095b908775a68();
+			status = AddMessageField(ref sData, (uint)checked(Strings.Len(bFormato.ToString())));
+			uint sendResult = SendSerialMessage();
 			do
 			{
-				status = c00f203604a8a12756770511d537661b8();
+				status = GetCommunicationState();
 			}
 			while ((int)status == IntConstants.Get(3460));
-			status = cb823bb54484f2c1f0786f3b79ddb2c52();
+			status = GetLastCommError();
 			if (status == 0)
 			{
 				string buffer = new string((char)IntConstants.Get(3464), IntConstants.Get(3468));
 				uint length = (uint)IntConstants.Get(3472);
-				status = c122bcc5e9f85033db236adebd882276d(ref buffer, ref length, (uint)IntConstants.Get(3476));
+				status = GetMessageField(ref buffer, ref length, (uint)IntConstants.Get(3476));
 				// The MICR data is stored only when the reply field is longer than the threshold;
 				// a shorter reply leaves the previous sDatos in place.
 				if (length > (ulong)(long)IntConstants.Get(3480))
 				{
-					cadc4a2af0036b4e9e7e39efe653764fc.sDatos = Strings.Mid(buffer, IntConstants.Get(3484), checked((int)length));
+					_RetornoLecturaMICR.sDatos = Strings.Mid(buffer, IntConstants.Get(3484), checked((int)length));
 				}
 			}
 			return status;
@@ -244,41 +244,41 @@ namespace DfiscalCom
 		/// </summary>
 		public uint ConfigurarFuente(byte bFuente, byte bAnchoCarro = 0, byte bTamPapel = 0)
 		{
-			cd10ba8d002a322fd6c2593447bff074f();
+			PurgeMessage();
 			string sData = modCommandsId.CMD_CONFIG_FUENTE;
-			uint status = c0862e8d7d343e587915e20d50ee5e438(ref sData, (uint)IntConstants.Get(3488));
+			uint status = AddMessageField(ref sData, (uint)IntConstants.Get(3488));
 			sData = bFuente.ToString();
-			status = c0862e8d7d343e587915e20d50ee5e438(ref sData, (uint)checked(Strings.Len(bFuente.ToString())));
+			status = AddMessageField(ref sData, (uint)checked(Strings.Len(bFuente.ToString())));
 			sData = bAnchoCarro.ToString();
-			status = c0862e8d7d343e587915e20d50ee5e438(ref sData, (uint)checked(Strings.Len(bAnchoCarro.ToString())));
+			status = AddMessageField(ref sData, (uint)checked(Strings.Len(bAnchoCarro.ToString())));
 			sData = bTamPapel.ToString();
-			status = c0862e8d7d343e587915e20d50ee5e438(ref sData, (uint)checked(Strings.Len(bTamPapel.ToString())));
-			uint sendResult = c23e7e11731973ab2a76095b908775a68();
+			status = AddMessageField(ref sData, (uint)checked(Strings.Len(bTamPapel.ToString())));
+			uint sendResult = SendSerialMessage();
 			do
 			{
-				status = c00f203604a8a12756770511d537661b8();
+				status = GetCommunicationState();
 			}
 			while ((int)status == IntConstants.Get(3492));
-			return cb823bb54484f2c1f0786f3b79ddb2c52();
+			return GetLastCommError();
 		}
 
 		public uint ObtenerConfigFuente()
 		{
-			cd10ba8d002a322fd6c2593447bff074f();
+			PurgeMessage();
 			string sData = modCommandsId.CMD_CONFIG_FUENTE_READ;
-			uint status = c0862e8d7d343e587915e20d50ee5e438(ref sData, (uint)IntConstants.Get(3496));
-			uint sendResult = c23e7e11731973ab2a76095b908775a68();
+			uint status = AddMessageField(ref sData, (uint)IntConstants.Get(3496));
+			uint sendResult = SendSerialMessage();
 			do
 			{
-				status = c00f203604a8a12756770511d537661b8();
+				status = GetCommunicationState();
 			}
 			while ((int)status == IntConstants.Get(3500));
-			status = cb823bb54484f2c1f0786f3b79ddb2c52();
+			status = GetLastCommError();
 			if (status == 0)
 			{
 				string buffer = new string((char)IntConstants.Get(3504), IntConstants.Get(3508));
 				uint length = (uint)IntConstants.Get(3512);
-				status = c122bcc5e9f85033db236adebd882276d(ref buffer, ref length, (uint)IntConstants.Get(3516));
+				status = GetMessageField(ref buffer, ref length, (uint)IntConstants.Get(3516));
 				// Each font field is accepted only when its reply length matches exactly;
 				// otherwise the stored value keeps its old content.
 				if ((long)(ulong)length == IntConstants.Get(3520))
@@ -290,34 +290,34 @@ namespace DfiscalCom
 					// values that would not fit.
 					if (fuente < IntConstants.Get(3532))
 					{
-						c5425c8aeb4d3888a7704848ae3826bca.bFuente = checked((byte)fuente);
+						_RetornoConfigFuente.bFuente = checked((byte)fuente);
 					}
 				}
 				// The field reads run one after another on the same buffer and length, so each
 				// read overwrites what the previous one returned.
 				length = (uint)IntConstants.Get(3512);
-				status = c122bcc5e9f85033db236adebd882276d(ref buffer, ref length, (uint)IntConstants.Get(3536));
+				status = GetMessageField(ref buffer, ref length, (uint)IntConstants.Get(3536));
 				if ((long)(ulong)length == IntConstants.Get(3540))
 				{
 					int anchoCarro = Convert.ToInt32(Strings.Left(buffer, IntConstants.Get(3544)), IntConstants.Get(3548));
 					if (anchoCarro < IntConstants.Get(3552))
 					{
-						c5425c8aeb4d3888a7704848ae3826bca.bAnchoCarro = checked((byte)anchoCarro);
+						_RetornoConfigFuente.bAnchoCarro = checked((byte)anchoCarro);
 					}
 				}
 				length = (uint)IntConstants.Get(3512);
-				status = c122bcc5e9f85033db236adebd882276d(ref buffer, ref length, (uint)IntConstants.Get(3556));
+				status = GetMessageField(ref buffer, ref length, (uint)IntConstants.Get(3556));
 				if ((long)(ulong)length == IntConstants.Get(3560))
 				{
 					int tamPapel = Convert.ToInt32(Strings.Left(buffer, IntConstants.Get(3564)), IntConstants.Get(3568));
 					if (tamPapel < IntConstants.Get(3572))
 					{
-						c5425c8aeb4d3888a7704848ae3826bca.bTamPapel = checked((byte)tamPapel);
+						_RetornoConfigFuente.bTamPapel = checked((byte)tamPapel);
 					}
 				}
 				else
 				{
-					c5425c8aeb4d3888a7704848ae3826bca.bTamPapel = (byte)IntConstants.Get(3576);
+					_RetornoConfigFuente.bTamPapel = (byte)IntConstants.Get(3576);
 				}
 				// The last field read's status is mapped to another value here; any other status
 				// is returned unchanged.

@@ -16,43 +16,43 @@ namespace DfiscalCom
 			string sBufferDescripcion = new string((char)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(4936), A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(4940));
 			// Starts a new command frame; every field below is appended to it in this order, and
 			// the printer reads them by position.
-			cd10ba8d002a322fd6c2593447bff074f();
+			PurgeMessage();
 			string sCampo = A.cd693e574c368c436d0d4810cfdb997df.c11bf5b83f0170dfff4e7631a3e738baf(16082);
-			uint result = c0862e8d7d343e587915e20d50ee5e438(ref sCampo, (uint)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(4944));
+			uint result = AddMessageField(ref sCampo, (uint)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(4944));
 			sCampo = Conversions.ToString((int)bTipoPago);
-			result = c0862e8d7d343e587915e20d50ee5e438(ref sCampo, (uint)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(4948));
+			result = AddMessageField(ref sCampo, (uint)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(4948));
 			// The payment form is formatted with a fixed pattern so the field keeps the width the
 			// printer command expects.
 			sCampo = usFormaPago.ToString(A.cd693e574c368c436d0d4810cfdb997df.c11bf5b83f0170dfff4e7631a3e738baf(16063));
-			result = c0862e8d7d343e587915e20d50ee5e438(ref sCampo, (uint)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(4952));
+			result = AddMessageField(ref sCampo, (uint)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(4952));
 			// The description is copied into a preallocated fixed-length buffer because the send
 			// call takes its argument by reference and is given an explicit length.
-			cc88bae610d64c0fc7e8f965ff5b17477(ref sDescripcionPago, ref sBufferDescripcion);
+			CharSubstitution(ref sDescripcionPago, ref sBufferDescripcion);
 			// The length sent is that of the caller's description, not of the fixed-size buffer it
 			// was copied into, so only the real text goes to the printer.
-			result = c0862e8d7d343e587915e20d50ee5e438(ref sBufferDescripcion, checked((uint)Strings.Len(sDescripcionPago)));
+			result = AddMessageField(ref sBufferDescripcion, checked((uint)Strings.Len(sDescripcionPago)));
 			sCampo = uiMontoPago.ToString();
 			// The amount is sent as plain decimal digits; its length is measured from the same
 			// string so the two always agree.
-			result = c0862e8d7d343e587915e20d50ee5e438(ref sCampo, checked((uint)Strings.Len(uiMontoPago.ToString())));
-			c23e7e11731973ab2a76095b908775a68();
+			result = AddMessageField(ref sCampo, checked((uint)Strings.Len(uiMontoPago.ToString())));
+			SendSerialMessage();
 			// The status call is repeated until it stops returning the busy code, so this blocks
 			// with no timeout for as long as the printer reports that value.
 			do
 			{
-				result = c00f203604a8a12756770511d537661b8();
+				result = GetCommunicationState();
 			}
 			while ((int)result == A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(4956));
 			// The final printer status is read only after the busy loop ends; any nonzero value
 			// skips the reply parsing and is returned to the caller unchanged.
-			result = cb823bb54484f2c1f0786f3b79ddb2c52();
+			result = GetLastCommError();
 			if (result == 0)
 			{
 				string sRespuesta = new string((char)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(4960), A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(4964));
 				uint uiLongitud = (uint)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(4968);
 				// uiLongitud is passed by reference, so each field read resets it to that field's
 				// length; the guard below then decides whether there is anything to parse.
-				result = c122bcc5e9f85033db236adebd882276d(ref sRespuesta, ref uiLongitud, (uint)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(4972));
+				result = GetMessageField(ref sRespuesta, ref uiLongitud, (uint)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(4972));
 				// An empty or too-short field leaves the previous stored amount untouched rather
 				// than overwriting it with the fallback.
 				if (uiLongitud > (ulong)(long)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(4976))
@@ -63,7 +63,7 @@ namespace DfiscalCom
 						// non-numeric or out-of-range reply lands in the catch below, so a garbled
 						// field never aborts the payment after the printer has already accepted
 						// it.
-						c568c801c137b22b149ffd27e81134e55.uiMontoPorPagar = checked((uint)Conversions.ToInteger(Strings.Mid(sRespuesta, A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(4980), checked((int)uiLongitud))));
+						_RetornoPagoCF.uiMontoPorPagar = checked((uint)Conversions.ToInteger(Strings.Mid(sRespuesta, A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(4980), checked((int)uiLongitud))));
 					}
 					catch (Exception projectError)
 					{
@@ -71,37 +71,37 @@ namespace DfiscalCom
 						// parse failure to later Visual Basic style error checks; the field just
 						// takes the fallback value.
 						ProjectData.SetProjectError(projectError);
-						c568c801c137b22b149ffd27e81134e55.uiMontoPorPagar = (uint)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(4984);
+						_RetornoPagoCF.uiMontoPorPagar = (uint)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(4984);
 						ProjectData.ClearProjectError();
 					}
 				}
 				uiLongitud = (uint)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(4968);
-				result = c122bcc5e9f85033db236adebd882276d(ref sRespuesta, ref uiLongitud, (uint)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(4988));
+				result = GetMessageField(ref sRespuesta, ref uiLongitud, (uint)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(4988));
 				if (uiLongitud > (ulong)(long)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(4992))
 				{
 					try
 					{
-						c568c801c137b22b149ffd27e81134e55.uiMontoCambio = checked((uint)Conversions.ToInteger(Strings.Mid(sRespuesta, A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(4996), checked((int)uiLongitud))));
+						_RetornoPagoCF.uiMontoCambio = checked((uint)Conversions.ToInteger(Strings.Mid(sRespuesta, A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(4996), checked((int)uiLongitud))));
 					}
 					catch (Exception projectError2)
 					{
 						ProjectData.SetProjectError(projectError2);
-						c568c801c137b22b149ffd27e81134e55.uiMontoCambio = (uint)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(5000);
+						_RetornoPagoCF.uiMontoCambio = (uint)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(5000);
 						ProjectData.ClearProjectError();
 					}
 				}
 				uiLongitud = (uint)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(4968);
-				result = c122bcc5e9f85033db236adebd882276d(ref sRespuesta, ref uiLongitud, (uint)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(5004));
+				result = GetMessageField(ref sRespuesta, ref uiLongitud, (uint)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(5004));
 				if (uiLongitud > (ulong)(long)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(5008))
 				{
 					try
 					{
-						c568c801c137b22b149ffd27e81134e55.usCantLineasImpresas = Conversions.ToUShort(Strings.Mid(sRespuesta, A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(5012), checked((int)uiLongitud)));
+						_RetornoPagoCF.usCantLineasImpresas = Conversions.ToUShort(Strings.Mid(sRespuesta, A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(5012), checked((int)uiLongitud)));
 					}
 					catch (Exception projectError3)
 					{
 						ProjectData.SetProjectError(projectError3);
-						c568c801c137b22b149ffd27e81134e55.usCantLineasImpresas = (ushort)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(5016);
+						_RetornoPagoCF.usCantLineasImpresas = (ushort)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(5016);
 						ProjectData.ClearProjectError();
 					}
 				}
@@ -117,21 +117,21 @@ namespace DfiscalCom
 		/// </summary>
 		public uint CerrarCF()
 		{
-			cd10ba8d002a322fd6c2593447bff074f();
+			PurgeMessage();
 			string sCampo = A.cd693e574c368c436d0d4810cfdb997df.c11bf5b83f0170dfff4e7631a3e738baf(16085);
-			uint result = c0862e8d7d343e587915e20d50ee5e438(ref sCampo, (uint)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(5024));
-			uint uiEnvio = c23e7e11731973ab2a76095b908775a68();
+			uint result = AddMessageField(ref sCampo, (uint)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(5024));
+			uint uiEnvio = SendSerialMessage();
 			do
 			{
-				result = c00f203604a8a12756770511d537661b8();
+				result = GetCommunicationState();
 			}
 			while ((int)result == A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(5028));
-			result = cb823bb54484f2c1f0786f3b79ddb2c52();
+			result = GetLastCommError();
 			if (result == 0)
 			{
 				string sRespuesta = new string((char)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(5032), A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(5036));
 				uint uiLongitud = (uint)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(5040);
-				result = c122bcc5e9f85033db236adebd882276d(ref sRespuesta, ref uiLongitud, (uint)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(5044));
+				result = GetMessageField(ref sRespuesta, ref uiLongitud, (uint)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(5044));
 				// Same rule as in the payment method: a field that comes back too short leaves the
 				// stored value as it was.
 				if (uiLongitud > (ulong)(long)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(5048))
@@ -140,27 +140,27 @@ namespace DfiscalCom
 					{
 						// A document number that is not numeric or does not fit a uint falls back
 						// to the value in the catch below.
-						ccd5341390f9e13b28fb9695672e62690.uiNumeroDocumento = checked((uint)Conversions.ToInteger(Strings.Mid(sRespuesta, A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(5052), checked((int)uiLongitud))));
+						_RetornoCerrarCF.uiNumeroDocumento = checked((uint)Conversions.ToInteger(Strings.Mid(sRespuesta, A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(5052), checked((int)uiLongitud))));
 					}
 					catch (Exception projectError)
 					{
 						ProjectData.SetProjectError(projectError);
-						ccd5341390f9e13b28fb9695672e62690.uiNumeroDocumento = (uint)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(5056);
+						_RetornoCerrarCF.uiNumeroDocumento = (uint)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(5056);
 						ProjectData.ClearProjectError();
 					}
 				}
 				uiLongitud = (uint)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(5040);
-				result = c122bcc5e9f85033db236adebd882276d(ref sRespuesta, ref uiLongitud, (uint)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(5060));
+				result = GetMessageField(ref sRespuesta, ref uiLongitud, (uint)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(5060));
 				if (uiLongitud > (ulong)(long)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(5064))
 				{
 					try
 					{
-						ccd5341390f9e13b28fb9695672e62690.uiMontoTotal = checked((uint)Conversions.ToInteger(Strings.Mid(sRespuesta, A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(5068), checked((int)uiLongitud))));
+						_RetornoCerrarCF.uiMontoTotal = checked((uint)Conversions.ToInteger(Strings.Mid(sRespuesta, A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(5068), checked((int)uiLongitud))));
 					}
 					catch (Exception projectError2)
 					{
 						ProjectData.SetProjectError(projectError2);
-						ccd5341390f9e13b28fb9695672e62690.uiMontoTotal = (uint)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(5072);
+						_RetornoCerrarCF.uiMontoTotal = (uint)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(5072);
 						ProjectData.ClearProjectError();
 					}
 				}
@@ -175,16 +175,16 @@ namespace DfiscalCom
 		/// </summary>
 		public uint CancelarCF()
 		{
-			cd10ba8d002a322fd6c2593447bff074f();
+			PurgeMessage();
 			string sCampo = A.cd693e574c368c436d0d4810cfdb997df.c11bf5b83f0170dfff4e7631a3e738baf(16088);
-			uint result = c0862e8d7d343e587915e20d50ee5e438(ref sCampo, (uint)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(5080));
-			uint uiEnvio = c23e7e11731973ab2a76095b908775a68();
+			uint result = AddMessageField(ref sCampo, (uint)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(5080));
+			uint uiEnvio = SendSerialMessage();
 			do
 			{
-				result = c00f203604a8a12756770511d537661b8();
+				result = GetCommunicationState();
 			}
 			while ((int)result == A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(5084));
-			return cb823bb54484f2c1f0786f3b79ddb2c52();
+			return GetLastCommError();
 		}
 
 		/// <summary>
@@ -200,9 +200,9 @@ namespace DfiscalCom
 				return (uint)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(5108);
 			}
 			string sBufferLinea = new string((char)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(5112), A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(5116));
-			cd10ba8d002a322fd6c2593447bff074f();
+			PurgeMessage();
 			string sCampo = A.cd693e574c368c436d0d4810cfdb997df.c11bf5b83f0170dfff4e7631a3e738baf(16091);
-			uint result = c0862e8d7d343e587915e20d50ee5e438(ref sCampo, (uint)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(5120));
+			uint result = AddMessageField(ref sCampo, (uint)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(5120));
 			// A zero attribute sends the text with no formatting prefix.
 			if (bAtributo != 0)
 			{
@@ -244,41 +244,41 @@ namespace DfiscalCom
 					sLinea = string.Concat(((char)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(5200)).ToString(), char.ConvertFromUtf32(bAtributo).ToString(), sLinea);
 				}
 			}
-			cc88bae610d64c0fc7e8f965ff5b17477(ref sLinea, ref sBufferLinea);
+			CharSubstitution(ref sLinea, ref sBufferLinea);
 			// The length is taken after the prefix has been added, so the control characters count
 			// toward the length sent.
-			result = c0862e8d7d343e587915e20d50ee5e438(ref sBufferLinea, checked((uint)Strings.Len(sLinea)));
-			c23e7e11731973ab2a76095b908775a68();
+			result = AddMessageField(ref sBufferLinea, checked((uint)Strings.Len(sLinea)));
+			SendSerialMessage();
 			do
 			{
-				result = c00f203604a8a12756770511d537661b8();
+				result = GetCommunicationState();
 			}
 			while ((int)result == A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(5204));
-			result = cb823bb54484f2c1f0786f3b79ddb2c52();
+			result = GetLastCommError();
 			if (result == 0)
 			{
 				string sRespuesta = new string((char)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(5208), A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(5212));
 				uint uiLongitud = (uint)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(5216);
-				result = c122bcc5e9f85033db236adebd882276d(ref sRespuesta, ref uiLongitud, (uint)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(5220));
+				result = GetMessageField(ref sRespuesta, ref uiLongitud, (uint)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(5220));
 				// The printed line count is updated only when the reply field has content;
 				// otherwise the earlier count is kept.
 				if (uiLongitud > (ulong)(long)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(5224))
 				{
 					try
 					{
-						cbab7fd013a15bb232a689bc74bd33227.usCantLineasImpresas = Conversions.ToUShort(Strings.Mid(sRespuesta, A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(5228), checked((int)uiLongitud)));
+						_RetornoComentarioCF.usCantLineasImpresas = Conversions.ToUShort(Strings.Mid(sRespuesta, A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(5228), checked((int)uiLongitud)));
 					}
 					catch (Exception projectError)
 					{
 						ProjectData.SetProjectError(projectError);
-						cbab7fd013a15bb232a689bc74bd33227.usCantLineasImpresas = (ushort)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(5232);
+						_RetornoComentarioCF.usCantLineasImpresas = (ushort)A.cf4f07f3745f88504fdb5d5cb65397a24.c71869971c6ecf7bddc416cb2b436a334(5232);
 						ProjectData.ClearProjectError();
 					}
 				}
 			}
 			// The printer status is read again here, so the returned value comes from this call
 			// and not from the line-count read above.
-			result = cb823bb54484f2c1f0786f3b79ddb2c52();
+			result = GetLastCommError();
 			return result;
 		}
 	}

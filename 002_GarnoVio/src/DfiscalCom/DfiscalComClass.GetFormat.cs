@@ -13,21 +13,21 @@ namespace DfiscalCom {
         public uint ObtenerConfigFormato() {
             uint result = default(uint);
             uint sendResult = default(uint);
-            cd10ba8d002a322fd6c2593447bff074f();
+            PurgeMessage();
             string command = Constants.c11bf5b83f0170dfff4e7631a3e738baf(16054);
             // The result of queuing the command is overwritten before it is checked, so a failure
             // at this step is not reported on its own.
-            result = c0862e8d7d343e587915e20d50ee5e438(ref command, ((uint)(command.Length)));
-            sendResult = c23e7e11731973ab2a76095b908775a68();
+            result = AddMessageField(ref command, ((uint)(command.Length)));
+            sendResult = SendSerialMessage();
             // Keep polling while the status call returns 4; any other value ends the wait, so a
             // driver that keeps answering 4 blocks this thread indefinitely.
             do {
-                result = c00f203604a8a12756770511d537661b8();
+                result = GetCommunicationState();
             }
             while ((result == 4));
             // The value from the polling loop is discarded here, so only this call's result
             // decides whether the response fields are read.
-            result = cb823bb54484f2c1f0786f3b79ddb2c52();
+            result = GetLastCommError();
             if ((result == 0)) {
                 // The buffer starts as 50 NUL characters and responseLength starts at 50; each
                 // read passes both by reference, so the length after a call is what bounds the Mid
@@ -36,152 +36,152 @@ namespace DfiscalCom {
                 uint responseLength = ((uint)(50));
                 // Field indexes start at 0, so index 0 fills bParam1 and index 27 fills bParam28;
                 // adding a field means extending both the index and the target together.
-                result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, ((uint)(0)));
+                result = GetMessageField(ref response, ref responseLength, ((uint)(0)));
                 if ((responseLength > 0)) {
                     // Conversions.ToByte throws on text that is not a number or lies outside 0 to
                     // 255, and nothing here catches it, so one bad field aborts the whole read and
                     // leaves later parameters unchanged.
-                    this.c7570c2fab5216d95ee21026c8b623a8d.bParam1 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
+                    this._RetornoConfigFormato.bParam1 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
                 }
                 // responseLength is reset to the buffer size before each later call, so the
                 // capacity passed in does not depend on the length the previous field returned.
                 responseLength = ((uint)(50));
-                result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, 1);
+                result = GetMessageField(ref response, ref responseLength, 1);
                 if ((responseLength > 0)) {
-                    this.c7570c2fab5216d95ee21026c8b623a8d.bParam2 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
+                    this._RetornoConfigFormato.bParam2 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
                 }
                 responseLength = ((uint)(50));
-                result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, 2);
+                result = GetMessageField(ref response, ref responseLength, 2);
                 if ((responseLength > 0)) {
-                    this.c7570c2fab5216d95ee21026c8b623a8d.bParam3 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
+                    this._RetornoConfigFormato.bParam3 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
                 }
                 responseLength = ((uint)(50));
-                result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, 3);
+                result = GetMessageField(ref response, ref responseLength, 3);
                 if ((responseLength > 0)) {
-                    this.c7570c2fab5216d95ee21026c8b623a8d.bParam4 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
+                    this._RetornoConfigFormato.bParam4 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
                 }
                 responseLength = ((uint)(50));
-                result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, 4);
+                result = GetMessageField(ref response, ref responseLength, 4);
                 if ((responseLength > 0)) {
-                    this.c7570c2fab5216d95ee21026c8b623a8d.bParam5 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
+                    this._RetornoConfigFormato.bParam5 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
                 }
                 responseLength = ((uint)(50));
-                result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, 5);
+                result = GetMessageField(ref response, ref responseLength, 5);
                 if ((responseLength > 0)) {
-                    this.c7570c2fab5216d95ee21026c8b623a8d.bParam6 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
+                    this._RetornoConfigFormato.bParam6 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
                 }
                 responseLength = ((uint)(50));
-                result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, 6);
+                result = GetMessageField(ref response, ref responseLength, 6);
                 if ((responseLength > 0)) {
-                    this.c7570c2fab5216d95ee21026c8b623a8d.bParam7 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
+                    this._RetornoConfigFormato.bParam7 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
                 }
                 responseLength = ((uint)(50));
-                result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, 7);
+                result = GetMessageField(ref response, ref responseLength, 7);
                 if ((responseLength > 0)) {
-                    this.c7570c2fab5216d95ee21026c8b623a8d.bParam8 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
+                    this._RetornoConfigFormato.bParam8 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
                 }
                 responseLength = ((uint)(50));
-                result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, 8);
+                result = GetMessageField(ref response, ref responseLength, 8);
                 if ((responseLength > 0)) {
-                    this.c7570c2fab5216d95ee21026c8b623a8d.bParam9 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
+                    this._RetornoConfigFormato.bParam9 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
                 }
                 responseLength = ((uint)(50));
-                result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, 9);
+                result = GetMessageField(ref response, ref responseLength, 9);
                 if ((responseLength > 0)) {
-                    this.c7570c2fab5216d95ee21026c8b623a8d.bParam10 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
+                    this._RetornoConfigFormato.bParam10 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
                 }
                 responseLength = ((uint)(50));
-                result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, 10);
+                result = GetMessageField(ref response, ref responseLength, 10);
                 if ((responseLength > 0)) {
-                    this.c7570c2fab5216d95ee21026c8b623a8d.bParam11 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
+                    this._RetornoConfigFormato.bParam11 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
                 }
                 responseLength = ((uint)(50));
-                result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, 11);
+                result = GetMessageField(ref response, ref responseLength, 11);
                 if ((responseLength > 0)) {
-                    this.c7570c2fab5216d95ee21026c8b623a8d.bParam12 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
+                    this._RetornoConfigFormato.bParam12 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
                 }
                 responseLength = ((uint)(50));
-                result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, 12);
+                result = GetMessageField(ref response, ref responseLength, 12);
                 if ((responseLength > 0)) {
-                    this.c7570c2fab5216d95ee21026c8b623a8d.bParam13 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
+                    this._RetornoConfigFormato.bParam13 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
                 }
                 responseLength = ((uint)(50));
-                result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, 13);
+                result = GetMessageField(ref response, ref responseLength, 13);
                 if ((responseLength > 0)) {
-                    this.c7570c2fab5216d95ee21026c8b623a8d.bParam14 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
+                    this._RetornoConfigFormato.bParam14 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
                 }
                 responseLength = ((uint)(50));
-                result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, 14);
+                result = GetMessageField(ref response, ref responseLength, 14);
                 if ((responseLength > 0)) {
-                    this.c7570c2fab5216d95ee21026c8b623a8d.bParam15 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
+                    this._RetornoConfigFormato.bParam15 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
                 }
                 responseLength = ((uint)(50));
-                result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, 15);
+                result = GetMessageField(ref response, ref responseLength, 15);
                 if ((responseLength > 0)) {
-                    this.c7570c2fab5216d95ee21026c8b623a8d.bParam16 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
+                    this._RetornoConfigFormato.bParam16 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
                 }
                 responseLength = ((uint)(50));
-                result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, 16);
+                result = GetMessageField(ref response, ref responseLength, 16);
                 if ((responseLength > 0)) {
-                    this.c7570c2fab5216d95ee21026c8b623a8d.bParam17 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
+                    this._RetornoConfigFormato.bParam17 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
                 }
                 responseLength = ((uint)(50));
-                result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, 17);
+                result = GetMessageField(ref response, ref responseLength, 17);
                 if ((responseLength > 0)) {
-                    this.c7570c2fab5216d95ee21026c8b623a8d.bParam18 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
+                    this._RetornoConfigFormato.bParam18 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
                 }
                 responseLength = ((uint)(50));
-                result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, 18);
+                result = GetMessageField(ref response, ref responseLength, 18);
                 if ((responseLength > 0)) {
-                    this.c7570c2fab5216d95ee21026c8b623a8d.bParam19 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
+                    this._RetornoConfigFormato.bParam19 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
                 }
                 responseLength = ((uint)(50));
-                result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, 19);
+                result = GetMessageField(ref response, ref responseLength, 19);
                 if ((responseLength > 0)) {
-                    this.c7570c2fab5216d95ee21026c8b623a8d.bParam20 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
+                    this._RetornoConfigFormato.bParam20 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
                 }
                 responseLength = ((uint)(50));
-                result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, 20);
+                result = GetMessageField(ref response, ref responseLength, 20);
                 if ((responseLength > 0)) {
-                    this.c7570c2fab5216d95ee21026c8b623a8d.bParam21 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
+                    this._RetornoConfigFormato.bParam21 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
                 }
                 responseLength = ((uint)(50));
-                result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, 21);
+                result = GetMessageField(ref response, ref responseLength, 21);
                 if ((responseLength > 0)) {
-                    this.c7570c2fab5216d95ee21026c8b623a8d.bParam22 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
+                    this._RetornoConfigFormato.bParam22 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
                 }
                 responseLength = ((uint)(50));
-                result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, 22);
+                result = GetMessageField(ref response, ref responseLength, 22);
                 if ((responseLength > 0)) {
-                    this.c7570c2fab5216d95ee21026c8b623a8d.bParam23 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
+                    this._RetornoConfigFormato.bParam23 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
                 }
                 responseLength = ((uint)(50));
-                result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, 23);
+                result = GetMessageField(ref response, ref responseLength, 23);
                 if ((responseLength > 0)) {
-                    this.c7570c2fab5216d95ee21026c8b623a8d.bParam24 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
+                    this._RetornoConfigFormato.bParam24 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
                 }
                 responseLength = ((uint)(50));
-                result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, 24);
+                result = GetMessageField(ref response, ref responseLength, 24);
                 if ((responseLength > 0)) {
-                    this.c7570c2fab5216d95ee21026c8b623a8d.bParam25 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
+                    this._RetornoConfigFormato.bParam25 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
                 }
                 responseLength = ((uint)(50));
-                result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, 25);
+                result = GetMessageField(ref response, ref responseLength, 25);
                 if ((responseLength > 0)) {
-                    this.c7570c2fab5216d95ee21026c8b623a8d.bParam26 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
+                    this._RetornoConfigFormato.bParam26 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
                 }
                 responseLength = ((uint)(50));
-                result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, 26);
+                result = GetMessageField(ref response, ref responseLength, 26);
                 if ((responseLength > 0)) {
-                    this.c7570c2fab5216d95ee21026c8b623a8d.bParam27 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
+                    this._RetornoConfigFormato.bParam27 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
                 }
                 responseLength = ((uint)(50));
-                result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, 27);
+                result = GetMessageField(ref response, ref responseLength, 27);
                 if ((responseLength > 0)) {
-                    this.c7570c2fab5216d95ee21026c8b623a8d.bParam28 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
+                    this._RetornoConfigFormato.bParam28 = Conversions.ToByte(Strings.Mid(response, 1, ((int)(responseLength))));
                 }
                 else {
-                    this.c7570c2fab5216d95ee21026c8b623a8d.bParam28 = ((byte)(0));
+                    this._RetornoConfigFormato.bParam28 = ((byte)(0));
                 }
             }
             // This returns the status of the last field read, so a nonzero value can appear even
@@ -196,31 +196,31 @@ namespace DfiscalCom {
         public uint ObtenerEstadoMecanismo() {
             uint result = default(uint);
             uint sendResult = default(uint);
-            cd10ba8d002a322fd6c2593447bff074f();
+            PurgeMessage();
             string command = Constants.c11bf5b83f0170dfff4e7631a3e738baf(16057);
-            result = c0862e8d7d343e587915e20d50ee5e438(ref command, ((uint)(command.Length)));
-            sendResult = c23e7e11731973ab2a76095b908775a68();
+            result = AddMessageField(ref command, ((uint)(command.Length)));
+            sendResult = SendSerialMessage();
             do {
-                result = c00f203604a8a12756770511d537661b8();
+                result = GetCommunicationState();
             }
             while ((result == 4));
-            result = cb823bb54484f2c1f0786f3b79ddb2c52();
+            result = GetLastCommError();
             if ((result == 0)) {
                 // This buffer holds 250 characters, more than the 50 used for format fields, and
                 // the length passed in matches it.
                 string response = new string(Convert.ToChar(0), 250);
                 uint responseLength = 250;
-                result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, ((uint)(0)));
+                result = GetMessageField(ref response, ref responseLength, ((uint)(0)));
                 if ((responseLength > 0)) {
                     try {
                         // The text is parsed as a signed short and then cast with checked, so a
                         // negative value such as "-1" throws and ends up as status 0, just like
                         // text that is not a number.
-                        this.cf8525536d55938130cba8827235ad330.usEstadoMecanismo = checked((ushort)Conversions.ToShort(Strings.Mid(response, 1, ((int)(responseLength)))));
+                        this._RetornoObtenerEstadoMecanismo.usEstadoMecanismo = checked((ushort)Conversions.ToShort(Strings.Mid(response, 1, ((int)(responseLength)))));
                     }
                     catch (Exception exception) {
                         ProjectData.SetProjectError(exception);
-                        this.cf8525536d55938130cba8827235ad330.usEstadoMecanismo = 0;
+                        this._RetornoObtenerEstadoMecanismo.usEstadoMecanismo = 0;
                         ProjectData.ClearProjectError();
                     }
                 }
@@ -246,46 +246,46 @@ namespace DfiscalCom {
             // Queued fields go out in call order, so this sequence, from the command code through
             // the type, branch, till, name, tax id, check digit, reference invoice, date, serial
             // and logo, must not be rearranged.
-            cd10ba8d002a322fd6c2593447bff074f();
+            PurgeMessage();
             string command = Constants.c11bf5b83f0170dfff4e7631a3e738baf(16060);
-            result = c0862e8d7d343e587915e20d50ee5e438(ref command, ((uint)(command.Length)));
+            result = AddMessageField(ref command, ((uint)(command.Length)));
             command = Convert.ToString(bTipo);
-            result = c0862e8d7d343e587915e20d50ee5e438(ref command, ((uint)(command.Length)));
-            result = c0862e8d7d343e587915e20d50ee5e438(ref sSucursal, ((uint)(Strings.Len(sSucursal))));
-            result = c0862e8d7d343e587915e20d50ee5e438(ref sCaja, ((uint)(Strings.Len(sCaja))));
-            cc88bae610d64c0fc7e8f965ff5b17477(ref sRazonSocial, ref razonSocialBuffer);
+            result = AddMessageField(ref command, ((uint)(command.Length)));
+            result = AddMessageField(ref sSucursal, ((uint)(Strings.Len(sSucursal))));
+            result = AddMessageField(ref sCaja, ((uint)(Strings.Len(sCaja))));
+            CharSubstitution(ref sRazonSocial, ref razonSocialBuffer);
             // The length sent is that of the source name, not of the 41-character buffer, so only
             // that many characters of the converted text are transmitted.
-            result = c0862e8d7d343e587915e20d50ee5e438(ref razonSocialBuffer, ((uint)(Strings.Len(sRazonSocial))));
-            result = c0862e8d7d343e587915e20d50ee5e438(ref sRuc, ((uint)(Strings.Len(sRuc))));
+            result = AddMessageField(ref razonSocialBuffer, ((uint)(Strings.Len(sRazonSocial))));
+            result = AddMessageField(ref sRuc, ((uint)(Strings.Len(sRuc))));
             // usDv and usLogo are formatted with the format strings held in Constants, so their
             // width is set there rather than by the value.
             command = usDv.ToString(Constants.c11bf5b83f0170dfff4e7631a3e738baf(16063));
-            result = c0862e8d7d343e587915e20d50ee5e438(ref command, ((uint)(command.Length)));
-            result = c0862e8d7d343e587915e20d50ee5e438(ref sFacturaReferencia, ((uint)(Strings.Len(sFacturaReferencia))));
-            result = c0862e8d7d343e587915e20d50ee5e438(ref sFechaReferencia, ((uint)(Strings.Len(sFechaReferencia))));
-            result = c0862e8d7d343e587915e20d50ee5e438(ref sSerialReferencia, ((uint)(Strings.Len(sSerialReferencia))));
+            result = AddMessageField(ref command, ((uint)(command.Length)));
+            result = AddMessageField(ref sFacturaReferencia, ((uint)(Strings.Len(sFacturaReferencia))));
+            result = AddMessageField(ref sFechaReferencia, ((uint)(Strings.Len(sFechaReferencia))));
+            result = AddMessageField(ref sSerialReferencia, ((uint)(Strings.Len(sSerialReferencia))));
             command = usLogo.ToString(Constants.c11bf5b83f0170dfff4e7631a3e738baf(16068));
-            result = c0862e8d7d343e587915e20d50ee5e438(ref command, ((uint)(command.Length)));
-            sendResult = c23e7e11731973ab2a76095b908775a68();
+            result = AddMessageField(ref command, ((uint)(command.Length)));
+            sendResult = SendSerialMessage();
             do {
-                result = c00f203604a8a12756770511d537661b8();
+                result = GetCommunicationState();
             }
             while ((result == 4));
-            result = cb823bb54484f2c1f0786f3b79ddb2c52();
+            result = GetLastCommError();
             if ((result == 0)) {
                 string response = new string(((char)(0)), 20);
                 uint responseLength = ((uint)(20));
-                result = c122bcc5e9f85033db236adebd882276d(ref response, ref responseLength, ((uint)(0)));
+                result = GetMessageField(ref response, ref responseLength, ((uint)(0)));
                 if ((responseLength > 0)) {
                     try {
                         // The document number is parsed as an Integer and then cast to uint with
                         // checked, so a negative or non-numeric reply throws and is stored as 0.
-                        this.c93b74cb41736feacf09cbd47d28157b6.uiNumeroDocumento = checked((uint)Conversions.ToInteger(Strings.Mid(response, 1, ((int)(responseLength)))));
+                        this._RetornoAbrirCF.uiNumeroDocumento = checked((uint)Conversions.ToInteger(Strings.Mid(response, 1, ((int)(responseLength)))));
                     }
                     catch (Exception exception) {
                         ProjectData.SetProjectError(exception);
-                        this.c93b74cb41736feacf09cbd47d28157b6.uiNumeroDocumento = 0;
+                        this._RetornoAbrirCF.uiNumeroDocumento = 0;
                         ProjectData.ClearProjectError();
                     }
                 }

@@ -516,19 +516,19 @@ namespace DfiscalCom
         /// </summary>
         public string ObtenerRevision()
         {
-            cd10ba8d002a322fd6c2593447bff074f();
+            PurgeMessage();
             string sDatos = Conversions.ToString(char.ConvertFromUtf32(0x1a00));
-            uint num = c0862e8d7d343e587915e20d50ee5e438(ref sDatos, 4);
-            uint num2 = c23e7e11731973ab2a76095b908775a68();
+            uint num = AddMessageField(ref sDatos, 4);
+            uint num2 = SendSerialMessage();
             // Polls repeatedly while the status call returns 0x10, and continues only once it
             // returns anything else. There is no retry limit, so a device that keeps returning
             // 0x10 blocks this call indefinitely.
             do
             {
-                num = c00f203604a8a12756770511d537661b8();
+                num = GetCommunicationState();
             }
             while (num == 0x10);
-            num = cb823bb54484f2c1f0786f3b79ddb2c52();
+            num = GetLastCommError();
             // The reply is read only when the preceding check returned 0. Otherwise that nonzero
             // code is returned as is.
             if (num == 0)
@@ -537,13 +537,13 @@ namespace DfiscalCom
                 // expected back as the count actually filled.
                 string str2 = new string(' ', 0x200);
                 uint uiNumBytes = 0x200;
-                num = c122bcc5e9f85033db236adebd882276d(ref str2, ref uiNumBytes, 0x1a01);
+                num = GetMessageField(ref str2, ref uiNumBytes, 0x1a01);
                 if (num == 0)
                 {
                 // Keeps only the filled prefix, so for 20 bytes returned, Mid(str2, 1, 20) yields
                 // characters 0 to 19. The checked cast throws OverflowException if the count
                 // exceeds int.MaxValue. Mid throws if the count exceeds the buffer length.
-                cf3b933ab24bd72c854950b2e9f246680.sRevision = Mid(str2, 1, checked((int)uiNumBytes));
+                _RetornoObtenerRevision.sRevision = Mid(str2, 1, checked((int)uiNumBytes));
                 // Reported as success only when the read call returned 0.
                 num = 0;
                 }

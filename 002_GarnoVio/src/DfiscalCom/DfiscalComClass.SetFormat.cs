@@ -39,11 +39,11 @@ namespace DfiscalCom
         {
             string str;
             // This call runs before any range check. It runs even when validation later fails.
-            cd10ba8d002a322fd6c2593447bff074f();
+            PurgeMessage();
             str = Strings.ChrW(0x3EB3).ToString();
             // The command header is queued before validation. If the range check fails, that
             // header stays queued and no further calls follow.
-            uint num = c0862e8d7d343e587915e20d50ee5e438(ref str, 0x3BC);
+            uint num = AddMessageField(ref str, 0x3BC);
 
             // Parameters 1 and 2 accept 1..99. Parameters 3..7 accept 1..50, and 8 and 11..24
             // accept 1..4. Parameters 9 and 10 accept 1..7, 25 accepts 1..28, 26 accepts 1..2, and
@@ -67,57 +67,57 @@ namespace DfiscalCom
                 str = Conversions.ToString(bParam1);
                 // The result of each append overwrites num. Only the result of the last call
                 // reaches the caller, so a failed append in the middle is not returned on its own.
-                num = c0862e8d7d343e587915e20d50ee5e438(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam1))));
+                num = AddMessageField(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam1))));
                 str = Conversions.ToString(bParam2);
-                num = c0862e8d7d343e587915e20d50ee5e438(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam2))));
+                num = AddMessageField(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam2))));
                 str = Conversions.ToString(bParam3);
-                num = c0862e8d7d343e587915e20d50ee5e438(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam3))));
+                num = AddMessageField(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam3))));
                 str = Conversions.ToString(bParam4);
-                num = c0862e8d7d343e587915e20d50ee5e438(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam4))));
+                num = AddMessageField(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam4))));
                 str = Conversions.ToString(bParam5);
-                num = c0862e8d7d343e587915e20d50ee5e438(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam5))));
+                num = AddMessageField(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam5))));
                 str = Conversions.ToString(bParam6);
-                num = c0862e8d7d343e587915e20d50ee5e438(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam6))));
+                num = AddMessageField(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam6))));
                 str = Conversions.ToString(bParam7);
-                num = c0862e8d7d343e587915e20d50ee5e438(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam7))));
+                num = AddMessageField(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam7))));
                 str = Conversions.ToString(bParam8);
-                num = c0862e8d7d343e587915e20d50ee5e438(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam8))));
+                num = AddMessageField(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam8))));
                 str = Conversions.ToString(bParam9);
-                num = c0862e8d7d343e587915e20d50ee5e438(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam9))));
+                num = AddMessageField(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam9))));
                 str = Conversions.ToString(bParam10);
-                num = c0862e8d7d343e587915e20d50ee5e438(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam10))));
+                num = AddMessageField(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam10))));
                 str = Conversions.ToString(bParam11);
-                num = c0862e8d7d343e587915e20d50ee5e438(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam11))));
+                num = AddMessageField(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam11))));
                 str = Conversions.ToString(bParam12);
-                num = c0862e8d7d343e587915e20d50ee5e438(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam12))));
+                num = AddMessageField(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam12))));
                 str = Conversions.ToString(bParam13);
-                num = c0862e8d7d343e587915e20d50ee5e438(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam13))));
+                num = AddMessageField(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam13))));
                 str = Conversions.ToString(bParam14);
-                num = c0862e8d7d343e587915e20d50ee5e438(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam14))));
+                num = AddMessageField(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam14))));
                 str = Conversions.ToString(bParam15);
-                num = c0862e8d7d343e587915e20d50ee5e438(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam15))));
+                num = AddMessageField(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam15))));
                 str = Conversions.ToString(bParam16);
-                num = c0862e8d7d343e587915e20d50ee5e438(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam16))));
+                num = AddMessageField(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam16))));
                 str = Conversions.ToString(bParam17);
-                num = c0862e8d7d343e587915e20d50ee5e438(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam17))));
+                num = AddMessageField(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam17))));
                 str = Conversions.ToString(bParam18);
-                num = c0862e8d7d343e587915e20d50ee5e438(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam18))));
+                num = AddMessageField(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam18))));
                 str = Conversions.ToString(bParam19);
-                num = c0862e8d7d343e587915e20d50ee5e438(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam19))));
+                num = AddMessageField(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam19))));
                 str = Conversions.ToString(bParam20);
-                num = c0862e8d7d343e587915e20d50ee5e438(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam20))));
+                num = AddMessageField(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam20))));
                 str = Conversions.ToString(bParam21);
-                num = c0862e8d7d343e587915e20d50ee5e438(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam21))));
+                num = AddMessageField(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam21))));
                 str = Conversions.ToString(bParam22);
-                num = c0862e8d7d343e587915e20d50ee5e438(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam22))));
+                num = AddMessageField(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam22))));
                 str = Conversions.ToString(bParam23);
-                num = c0862e8d7d343e587915e20d50ee5e438(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam23))));
+                num = AddMessageField(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam23))));
                 str = Conversions.ToString(bParam24);
-                num = c0862e8d7d343e587915e20d50ee5e438(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam24))));
+                num = AddMessageField(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam24))));
                 str = Conversions.ToString(bParam25);
-                num = c0862e8d7d343e587915e20d50ee5e438(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam25))));
+                num = AddMessageField(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam25))));
                 str = Conversions.ToString(bParam26);
-                num = c0862e8d7d343e587915e20d50ee5e438(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam26))));
+                num = AddMessageField(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam26))));
 
                 // The default of -1 means "not given", so the field is left out of the message.
                 // When -1 is omitted, parameter 28 can move into its slot if it is sent. Passing
@@ -125,7 +125,7 @@ namespace DfiscalCom
                 if (bParam27 != -1)
                 {
                     str = Conversions.ToString(bParam27);
-                    num = c0862e8d7d343e587915e20d50ee5e438(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam27))));
+                    num = AddMessageField(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam27))));
                 }
 
                 // The default of 0 means "not given", so nothing is appended for it. Since the
@@ -133,22 +133,22 @@ namespace DfiscalCom
                 if (bParam28 != 0)
                 {
                     str = Conversions.ToString(bParam28);
-                    num = c0862e8d7d343e587915e20d50ee5e438(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam28))));
+                    num = AddMessageField(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam28))));
                 }
 
                 // msgAux is assigned here and never read afterward.
-                uint msgAux = c23e7e11731973ab2a76095b908775a68();
+                uint msgAux = SendSerialMessage();
                 // The loop polls while the status is 2 and has no timeout or retry limit. If the
                 // status stays at 2, the call never returns.
                 do
                 {
-                    num = c00f203604a8a12756770511d537661b8();
+                    num = GetCommunicationState();
                 }
                 while (num == 2);
 
                 // The value returned after the exchange comes from this call. None of the earlier
                 // append results reach the caller.
-                num = cb823bb54484f2c1f0786f3b79ddb2c52();
+                num = GetLastCommError();
             }
             else
             {
