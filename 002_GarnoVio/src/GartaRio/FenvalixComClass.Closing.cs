@@ -29,33 +29,33 @@ namespace GartaRio
             uint num;
             try
             {
-                c4393156bd16fc03521875431f007bccd();
+                NewMessage();
                 // The branch depends only on the amount length set above: exactly 10 takes this
                 // path, and anything longer takes the other path.
                 if (sMontoPago.Length == 10)
                 {
                     string a = "02\x001c";
-                    uint num2 = c0862e8d7d343e587915e20d50ee5e438(ref a, 1u);
+                    uint num2 = AddMessageField(ref a, 1u);
                     // The first two characters of the decimal form of sTipo are sent. A
                     // single-digit sTipo is sent as its one digit.
                     a = Conversions.ToString(sTipo).Substring(0, Math.Min(2, Conversions.ToString(sTipo).Length));
-                    uint num3 = c0862e8d7d343e587915e20d50ee5e438(ref a, 1u);
-                    num2 = c0862e8d7d343e587915e20d50ee5e438(ref sDescripcionPago, 40u);
-                    num2 = c0862e8d7d343e587915e20d50ee5e438(ref sMontoPago, 10u);
+                    uint num3 = AddMessageField(ref a, 1u);
+                    num2 = AddMessageField(ref sDescripcionPago, 40u);
+                    num2 = AddMessageField(ref sMontoPago, 10u);
                 }
                 else
                 {
                     string a = "02\u001c2";
-                    uint num4 = c0862e8d7d343e587915e20d50ee5e438(ref a, 1u);
+                    uint num4 = AddMessageField(ref a, 1u);
                     // Only the first character of sTipo is sent on this path.
                     a = Conversions.ToString(sTipo).Substring(0, 1);
-                    uint num5 = c0862e8d7d343e587915e20d50ee5e438(ref a, 1u);
-                    num4 = c0862e8d7d343e587915e20d50ee5e438(ref sDescripcionPago, 40u);
-                    num4 = c0862e8d7d343e587915e20d50ee5e438(ref sMontoPago, 10u);
+                    uint num5 = AddMessageField(ref a, 1u);
+                    num4 = AddMessageField(ref sDescripcionPago, 40u);
+                    num4 = AddMessageField(ref sMontoPago, 10u);
                 }
                 // Any nonzero result here ends the call at once and is returned as the status,
                 // without the polling that follows.
-                num = c23e7e11731973ab2a76095b908775a68();
+                num = SendSerialMessage();
                 if (num > 0)
                 {
                     return checked((ushort)num);
@@ -64,10 +64,10 @@ namespace GartaRio
                 // wait, and the final status is read afterwards.
                 do
                 {
-                    num = c00f203604a8a12756770511d537661b8();
+                    num = GetCommunicationState();
                 }
                 while (num == 1);
-                num = cb823bb54484f2c1f0786f3b79ddb2c52();
+                num = GetLastCommError();
             }
             catch (Exception ex)
             {
@@ -99,20 +99,20 @@ namespace GartaRio
             uint num;
             try
             {
-                c4393156bd16fc03521875431f007bccd();
+                NewMessage();
                 string text = "4";
-                uint num2 = c0862e8d7d343e587915e20d50ee5e438(ref text, 1u);
-                num = c23e7e11731973ab2a76095b908775a68();
+                uint num2 = AddMessageField(ref text, 1u);
+                num = SendSerialMessage();
                 if (num > 0)
                 {
                     return num;
                 }
                 do
                 {
-                    num = c00f203604a8a12756770511d537661b8();
+                    num = GetCommunicationState();
                 }
                 while (num == 1);
-                num = cb823bb54484f2c1f0786f3b79ddb2c52();
+                num = GetLastCommError();
             }
             catch (Exception ex)
             {
@@ -135,20 +135,20 @@ namespace GartaRio
             uint num;
             try
             {
-                c4393156bd16fc03521875431f007bccd();
+                NewMessage();
                 string text = "5";
-                uint num2 = c0862e8d7d343e587915e20d50ee5e438(ref text, 1u);
-                num = c23e7e11731973ab2a76095b908775a68();
+                uint num2 = AddMessageField(ref text, 1u);
+                num = SendSerialMessage();
                 if (num > 0)
                 {
                     return num;
                 }
                 do
                 {
-                    num = c00f203604a8a12756770511d537661b8();
+                    num = GetCommunicationState();
                 }
                 while (num == 1);
-                num = cb823bb54484f2c1f0786f3b79ddb2c52();
+                num = GetLastCommError();
             }
             catch (Exception ex)
             {
@@ -169,29 +169,29 @@ namespace GartaRio
             uint num;
             try
             {
-                c4393156bd16fc03521875431f007bccd();
+                NewMessage();
                 // The command and the document type are separated by backslash characters that are
                 // sent as their own fields.
                 string text = "6\\";
-                uint num2 = c0862e8d7d343e587915e20d50ee5e438(ref text, 1u);
-                num2 = c0862e8d7d343e587915e20d50ee5e438(ref sTipo, 1u);
+                uint num2 = AddMessageField(ref text, 1u);
+                num2 = AddMessageField(ref sTipo, 1u);
                 text = "\\";
-                num2 = c0862e8d7d343e587915e20d50ee5e438(ref text, 1u);
+                num2 = AddMessageField(ref text, 1u);
                 // The document number is left-padded with null characters to 8 characters. A
                 // number longer than 8 is not shortened.
                 text = sNumero.PadLeft(8, Conversions.ToChar(Constants.vbNullChar));
-                num2 = c0862e8d7d343e587915e20d50ee5e438(ref text, 8u);
-                num = c23e7e11731973ab2a76095b908775a68();
+                num2 = AddMessageField(ref text, 8u);
+                num = SendSerialMessage();
                 if (num > 0)
                 {
                     return num;
                 }
                 do
                 {
-                    num = c00f203604a8a12756770511d537661b8();
+                    num = GetCommunicationState();
                 }
                 while (num == 1);
-                num = cb823bb54484f2c1f0786f3b79ddb2c52();
+                num = GetLastCommError();
             }
             catch (Exception ex)
             {
@@ -215,20 +215,20 @@ namespace GartaRio
             uint num;
             try
             {
-                c4393156bd16fc03521875431f007bccd();
+                NewMessage();
                 string text = "80";
-                uint num2 = c0862e8d7d343e587915e20d50ee5e438(ref text, 1u);
-                num = c23e7e11731973ab2a76095b908775a68();
+                uint num2 = AddMessageField(ref text, 1u);
+                num = SendSerialMessage();
                 if (num > 0)
                 {
                     return num;
                 }
                 do
                 {
-                    num = c00f203604a8a12756770511d537661b8();
+                    num = GetCommunicationState();
                 }
                 while (num == 1);
-                num = cb823bb54484f2c1f0786f3b79ddb2c52();
+                num = GetLastCommError();
             }
             catch (Exception ex)
             {
@@ -249,20 +249,20 @@ namespace GartaRio
             uint num;
             try
             {
-                c4393156bd16fc03521875431f007bccd();
+                NewMessage();
                 string text = "81";
-                uint num2 = c0862e8d7d343e587915e20d50ee5e438(ref text, 1u);
-                num = c23e7e11731973ab2a76095b908775a68();
+                uint num2 = AddMessageField(ref text, 1u);
+                num = SendSerialMessage();
                 if (num > 0)
                 {
                     return num;
                 }
                 do
                 {
-                    num = c00f203604a8a12756770511d537661b8();
+                    num = GetCommunicationState();
                 }
                 while (num == 1);
-                num = cb823bb54484f2c1f0786f3b79ddb2c52();
+                num = GetLastCommError();
             }
             catch (Exception ex)
             {
@@ -287,22 +287,22 @@ namespace GartaRio
             uint num;
             try
             {
-                c4393156bd16fc03521875431f007bccd();
+                NewMessage();
                 string text = "8";
-                uint num2 = c0862e8d7d343e587915e20d50ee5e438(ref text, 1u);
+                uint num2 = AddMessageField(ref text, 1u);
                 // A null sLinea throws on .Length and is reported as 2147483647.
-                num2 = c0862e8d7d343e587915e20d50ee5e438(ref sLinea, checked((uint)sLinea.Length));
-                num = c23e7e11731973ab2a76095b908775a68();
+                num2 = AddMessageField(ref sLinea, checked((uint)sLinea.Length));
+                num = SendSerialMessage();
                 if (num > 0)
                 {
                     return num;
                 }
                 do
                 {
-                    num = c00f203604a8a12756770511d537661b8();
+                    num = GetCommunicationState();
                 }
                 while (num == 1);
-                num = cb823bb54484f2c1f0786f3b79ddb2c52();
+                num = GetLastCommError();
             }
             catch (Exception ex)
             {
@@ -327,21 +327,21 @@ namespace GartaRio
             uint num;
             try
             {
-                c4393156bd16fc03521875431f007bccd();
+                NewMessage();
                 string text = "8";
-                uint num2 = c0862e8d7d343e587915e20d50ee5e438(ref text, 1u);
-                num2 = c0862e8d7d343e587915e20d50ee5e438(ref sOption, 1u);
-                num = c23e7e11731973ab2a76095b908775a68();
+                uint num2 = AddMessageField(ref text, 1u);
+                num2 = AddMessageField(ref sOption, 1u);
+                num = SendSerialMessage();
                 if (num > 0)
                 {
                     return num;
                 }
                 do
                 {
-                    num = c00f203604a8a12756770511d537661b8();
+                    num = GetCommunicationState();
                 }
                 while (num == 1);
-                num = cb823bb54484f2c1f0786f3b79ddb2c52();
+                num = GetLastCommError();
             }
             catch (Exception ex)
             {
@@ -365,20 +365,20 @@ namespace GartaRio
             uint num;
             try
             {
-                c4393156bd16fc03521875431f007bccd();
+                NewMessage();
                 string text = "9X";
-                uint num2 = c0862e8d7d343e587915e20d50ee5e438(ref text, 1u);
-                num = c23e7e11731973ab2a76095b908775a68();
+                uint num2 = AddMessageField(ref text, 1u);
+                num = SendSerialMessage();
                 if (num > 0)
                 {
                     return num;
                 }
                 do
                 {
-                    num = c00f203604a8a12756770511d537661b8();
+                    num = GetCommunicationState();
                 }
                 while (num == 1);
-                num = cb823bb54484f2c1f0786f3b79ddb2c52();
+                num = GetLastCommError();
             }
             catch (Exception ex)
             {
@@ -399,20 +399,20 @@ namespace GartaRio
             uint num;
             try
             {
-                c4393156bd16fc03521875431f007bccd();
+                NewMessage();
                 string text = "9Z";
-                uint num2 = c0862e8d7d343e587915e20d50ee5e438(ref text, 1u);
-                num = c23e7e11731973ab2a76095b908775a68();
+                uint num2 = AddMessageField(ref text, 1u);
+                num = SendSerialMessage();
                 if (num > 0)
                 {
                     return num;
                 }
                 do
                 {
-                    num = c00f203604a8a12756770511d537661b8();
+                    num = GetCommunicationState();
                 }
                 while (num == 1);
-                num = cb823bb54484f2c1f0786f3b79ddb2c52();
+                num = GetLastCommError();
             }
             catch (Exception ex)
             {
@@ -437,24 +437,24 @@ namespace GartaRio
             uint num;
             try
             {
-                c4393156bd16fc03521875431f007bccd();
+                NewMessage();
                 string text = "9IJN";
-                uint num2 = c0862e8d7d343e587915e20d50ee5e438(ref text, 1u);
+                uint num2 = AddMessageField(ref text, 1u);
                 text = sNumZini.PadLeft(4, Conversions.ToChar("0"));
-                num2 = c0862e8d7d343e587915e20d50ee5e438(ref text, 4u);
+                num2 = AddMessageField(ref text, 4u);
                 text = sNumZfin.PadLeft(4, Conversions.ToChar("0"));
-                num2 = c0862e8d7d343e587915e20d50ee5e438(ref text, 4u);
-                num = c23e7e11731973ab2a76095b908775a68();
+                num2 = AddMessageField(ref text, 4u);
+                num = SendSerialMessage();
                 if (num > 0)
                 {
                     return num;
                 }
                 do
                 {
-                    num = c00f203604a8a12756770511d537661b8();
+                    num = GetCommunicationState();
                 }
                 while (num == 1);
-                num = cb823bb54484f2c1f0786f3b79ddb2c52();
+                num = GetLastCommError();
             }
             catch (Exception ex)
             {
@@ -479,24 +479,24 @@ namespace GartaRio
             uint num;
             try
             {
-                c4393156bd16fc03521875431f007bccd();
+                NewMessage();
                 string text = "9IJF";
-                uint num2 = c0862e8d7d343e587915e20d50ee5e438(ref text, 1u);
+                uint num2 = AddMessageField(ref text, 1u);
                 text = sFechaZini.Replace("/", "").Replace("-", "");
-                num2 = c0862e8d7d343e587915e20d50ee5e438(ref text, 8u);
+                num2 = AddMessageField(ref text, 8u);
                 text = sFechaZfin.Replace("/", "").Replace("-", "");
-                num2 = c0862e8d7d343e587915e20d50ee5e438(ref text, 8u);
-                num = c23e7e11731973ab2a76095b908775a68();
+                num2 = AddMessageField(ref text, 8u);
+                num = SendSerialMessage();
                 if (num > 0)
                 {
                     return num;
                 }
                 do
                 {
-                    num = c00f203604a8a12756770511d537661b8();
+                    num = GetCommunicationState();
                 }
                 while (num == 1);
-                num = cb823bb54484f2c1f0786f3b79ddb2c52();
+                num = GetLastCommError();
             }
             catch (Exception ex)
             {

@@ -19,26 +19,26 @@ namespace GartaRio
             uint result;
             try
             {
-                c4393156bd16fc03521875431f007bccd();
+                NewMessage();
                 // An empty sNumZ sends only the ";" field. A non-empty one is also sent as a
                 // 10-character zero-padded field, so "57" goes out as "0000000057". A null sNumZ
                 // throws here and ends up as status 1003.
                 if (sNumZ.Length == 0)
                 {
                     string sField = ";";
-                    _ = c0862e8d7d343e587915e20d50ee5e438(ref sField, 1u);
+                    _ = AddMessageField(ref sField, 1u);
                 }
                 else
                 {
                     string sField2 = ";";
-                    _ = c0862e8d7d343e587915e20d50ee5e438(ref sField2, 1u);
+                    _ = AddMessageField(ref sField2, 1u);
                     // PadLeft never shortens a value, so a number longer than 10 characters stays
                     // whole while the send length is fixed at 10u.
                     sField2 = sNumZ.PadLeft(10, '0');
-                    _ = c0862e8d7d343e587915e20d50ee5e438(ref sField2, 10u);
+                    _ = AddMessageField(ref sField2, 10u);
                 }
 
-                result = c23e7e11731973ab2a76095b908775a68();
+                result = SendSerialMessage();
                 // Codes above 5 are returned to the caller at once, before any polling or reading.
                 if (result > 5)
                 {
@@ -49,87 +49,87 @@ namespace GartaRio
                 // other than 0. If that call keeps returning 0, the method never returns.
                 do
                 {
-                    result = c00f203604a8a12756770511d537661b8();
+                    result = GetCommunicationState();
                 }
                 while (result == 0);
 
-                result = cb823bb54484f2c1f0786f3b79ddb2c52();
+                result = GetLastCommError();
                 if (result == 0)
                 {
                     uint num = 7408u;
-                    _ = c0bc9a03e6c8f3916b3308fe4ba7c87b8(array, ref num, 1u);
+                    _ = GetResponseField(array, ref num, 1u);
                     // The ASCII decode turns every byte past the reply into '\0', and Trim('\0')
                     // strips that padding.
-                    c1ecdda2a02f04a424a6cd43f11cee26d.sData = global::System.Text.Encoding.ASCII.GetString(array).Trim('\0');
+                    _RetornoMF2.sData = global::System.Text.Encoding.ASCII.GetString(array).Trim('\0');
                     // A reply at or below 2048 characters is taken as not holding the report and
                     // is not parsed.
-                    if (c1ecdda2a02f04a424a6cd43f11cee26d.sData.Trim().Length > 2048)
+                    if (_RetornoMF2.sData.Trim().Length > 2048)
                     {
                         char[] separator = new char[1] { '|' };
                         // Empty fields are kept, so every value stays at its own index. Every
                         // index from 0 to 52 is read, so fewer than
                         // 53 fields throws and gives status 1003, as does any field Convert cannot
                         // parse.
-                        string[] array2 = c1ecdda2a02f04a424a6cd43f11cee26d.sData.Split(separator, StringSplitOptions.None);
-                        c1ecdda2a02f04a424a6cd43f11cee26d.uiUltNumZ = Convert.ToUInt16(array2[0]);
-                        c1ecdda2a02f04a424a6cd43f11cee26d.sFechaHoraUltNumZ = array2[1];
+                        string[] array2 = _RetornoMF2.sData.Split(separator, StringSplitOptions.None);
+                        _RetornoMF2.uiUltNumZ = Convert.ToUInt16(array2[0]);
+                        _RetornoMF2.sFechaHoraUltNumZ = array2[1];
                         // Amounts come as whole numbers in hundredths, so a field of "123456"
                         // gives 1234.56. Rates are scaled the same way, so "1600" gives 16.
-                        c1ecdda2a02f04a424a6cd43f11cee26d.llBiVenta_E = Convert.ToDouble(array2[2]) / 100.0;
-                        c1ecdda2a02f04a424a6cd43f11cee26d.llBiVenta_G = Convert.ToDouble(array2[3]) / 100.0;
-                        c1ecdda2a02f04a424a6cd43f11cee26d.llBiVenta_R = Convert.ToDouble(array2[4]) / 100.0;
-                        c1ecdda2a02f04a424a6cd43f11cee26d.llBiVenta_A = Convert.ToDouble(array2[5]) / 100.0;
-                        c1ecdda2a02f04a424a6cd43f11cee26d.llIvaVenta_G = Convert.ToDouble(array2[6]) / 100.0;
-                        c1ecdda2a02f04a424a6cd43f11cee26d.llIvaVenta_R = Convert.ToDouble(array2[7]) / 100.0;
-                        c1ecdda2a02f04a424a6cd43f11cee26d.llIvaVenta_A = Convert.ToDouble(array2[8]) / 100.0;
-                        c1ecdda2a02f04a424a6cd43f11cee26d.llBiDev_E = Convert.ToDouble(array2[9]) / 100.0;
-                        c1ecdda2a02f04a424a6cd43f11cee26d.llBiDev_G = Convert.ToDouble(array2[10]) / 100.0;
-                        c1ecdda2a02f04a424a6cd43f11cee26d.llBiDev_R = Convert.ToDouble(array2[11]) / 100.0;
-                        c1ecdda2a02f04a424a6cd43f11cee26d.llBiDev_A = Convert.ToDouble(array2[12]) / 100.0;
-                        c1ecdda2a02f04a424a6cd43f11cee26d.llIvaDev_G = Convert.ToDouble(array2[13]) / 100.0;
-                        c1ecdda2a02f04a424a6cd43f11cee26d.llIvaDev_R = Convert.ToDouble(array2[14]) / 100.0;
-                        c1ecdda2a02f04a424a6cd43f11cee26d.llIvaDev_A = Convert.ToDouble(array2[15]) / 100.0;
-                        c1ecdda2a02f04a424a6cd43f11cee26d.llBiDes_E = Convert.ToDouble(array2[16]) / 100.0;
-                        c1ecdda2a02f04a424a6cd43f11cee26d.llBiDes_G = Convert.ToDouble(array2[17]) / 100.0;
-                        c1ecdda2a02f04a424a6cd43f11cee26d.llBiDes_R = Convert.ToDouble(array2[18]) / 100.0;
-                        c1ecdda2a02f04a424a6cd43f11cee26d.llBiDes_A = Convert.ToDouble(array2[19]) / 100.0;
-                        c1ecdda2a02f04a424a6cd43f11cee26d.llIvaDes_G = Convert.ToDouble(array2[20]) / 100.0;
-                        c1ecdda2a02f04a424a6cd43f11cee26d.llIvaDes_R = Convert.ToDouble(array2[21]) / 100.0;
-                        c1ecdda2a02f04a424a6cd43f11cee26d.llIvaDes_A = Convert.ToDouble(array2[22]) / 100.0;
-                        c1ecdda2a02f04a424a6cd43f11cee26d.llAlicuota_G = Convert.ToDouble(array2[23]) / 100.0;
-                        c1ecdda2a02f04a424a6cd43f11cee26d.llAlicuota_R = Convert.ToDouble(array2[24]) / 100.0;
-                        c1ecdda2a02f04a424a6cd43f11cee26d.llAlicuota_A = Convert.ToDouble(array2[25]) / 100.0;
-                        c1ecdda2a02f04a424a6cd43f11cee26d.uiTotalFacturasEmitidas = Convert.ToUInt32(array2[26]);
-                        c1ecdda2a02f04a424a6cd43f11cee26d.sFechaHoraUltFactura = array2[27];
-                        c1ecdda2a02f04a424a6cd43f11cee26d.uiTotalFacturasDiarias = Convert.ToUInt32(array2[28]);
-                        c1ecdda2a02f04a424a6cd43f11cee26d.uiTotalNfDiarias = Convert.ToUInt32(array2[29]);
-                        c1ecdda2a02f04a424a6cd43f11cee26d.uiUltimoNf = Convert.ToUInt32(array2[30]);
-                        c1ecdda2a02f04a424a6cd43f11cee26d.sFechaHoraUltNf = array2[31];
-                        c1ecdda2a02f04a424a6cd43f11cee26d.uiTotalFacturasAnulDiarias = Convert.ToUInt32(array2[32]);
-                        c1ecdda2a02f04a424a6cd43f11cee26d.uiUltimaFacturaAnulada = Convert.ToUInt32(array2[33]);
-                        c1ecdda2a02f04a424a6cd43f11cee26d.uiTotalNcDiarias = Convert.ToUInt32(array2[34]);
-                        c1ecdda2a02f04a424a6cd43f11cee26d.uiTotalNcEmitidas = Convert.ToUInt32(array2[35]);
-                        c1ecdda2a02f04a424a6cd43f11cee26d.sFechaHoraUltNc = array2[36];
-                        c1ecdda2a02f04a424a6cd43f11cee26d.uiTotalNcAnulDiarias = Convert.ToUInt32(array2[37]);
-                        c1ecdda2a02f04a424a6cd43f11cee26d.uiUltimaNcAnulada = Convert.ToUInt32(array2[38]);
-                        c1ecdda2a02f04a424a6cd43f11cee26d.uiTotalRmf = Convert.ToUInt32(array2[39]);
-                        c1ecdda2a02f04a424a6cd43f11cee26d.uiUltimoRmf = Convert.ToUInt32(array2[40]);
-                        c1ecdda2a02f04a424a6cd43f11cee26d.sFechaHoraUltRmf = array2[41];
+                        _RetornoMF2.llBiVenta_E = Convert.ToDouble(array2[2]) / 100.0;
+                        _RetornoMF2.llBiVenta_G = Convert.ToDouble(array2[3]) / 100.0;
+                        _RetornoMF2.llBiVenta_R = Convert.ToDouble(array2[4]) / 100.0;
+                        _RetornoMF2.llBiVenta_A = Convert.ToDouble(array2[5]) / 100.0;
+                        _RetornoMF2.llIvaVenta_G = Convert.ToDouble(array2[6]) / 100.0;
+                        _RetornoMF2.llIvaVenta_R = Convert.ToDouble(array2[7]) / 100.0;
+                        _RetornoMF2.llIvaVenta_A = Convert.ToDouble(array2[8]) / 100.0;
+                        _RetornoMF2.llBiDev_E = Convert.ToDouble(array2[9]) / 100.0;
+                        _RetornoMF2.llBiDev_G = Convert.ToDouble(array2[10]) / 100.0;
+                        _RetornoMF2.llBiDev_R = Convert.ToDouble(array2[11]) / 100.0;
+                        _RetornoMF2.llBiDev_A = Convert.ToDouble(array2[12]) / 100.0;
+                        _RetornoMF2.llIvaDev_G = Convert.ToDouble(array2[13]) / 100.0;
+                        _RetornoMF2.llIvaDev_R = Convert.ToDouble(array2[14]) / 100.0;
+                        _RetornoMF2.llIvaDev_A = Convert.ToDouble(array2[15]) / 100.0;
+                        _RetornoMF2.llBiDes_E = Convert.ToDouble(array2[16]) / 100.0;
+                        _RetornoMF2.llBiDes_G = Convert.ToDouble(array2[17]) / 100.0;
+                        _RetornoMF2.llBiDes_R = Convert.ToDouble(array2[18]) / 100.0;
+                        _RetornoMF2.llBiDes_A = Convert.ToDouble(array2[19]) / 100.0;
+                        _RetornoMF2.llIvaDes_G = Convert.ToDouble(array2[20]) / 100.0;
+                        _RetornoMF2.llIvaDes_R = Convert.ToDouble(array2[21]) / 100.0;
+                        _RetornoMF2.llIvaDes_A = Convert.ToDouble(array2[22]) / 100.0;
+                        _RetornoMF2.llAlicuota_G = Convert.ToDouble(array2[23]) / 100.0;
+                        _RetornoMF2.llAlicuota_R = Convert.ToDouble(array2[24]) / 100.0;
+                        _RetornoMF2.llAlicuota_A = Convert.ToDouble(array2[25]) / 100.0;
+                        _RetornoMF2.uiTotalFacturasEmitidas = Convert.ToUInt32(array2[26]);
+                        _RetornoMF2.sFechaHoraUltFactura = array2[27];
+                        _RetornoMF2.uiTotalFacturasDiarias = Convert.ToUInt32(array2[28]);
+                        _RetornoMF2.uiTotalNfDiarias = Convert.ToUInt32(array2[29]);
+                        _RetornoMF2.uiUltimoNf = Convert.ToUInt32(array2[30]);
+                        _RetornoMF2.sFechaHoraUltNf = array2[31];
+                        _RetornoMF2.uiTotalFacturasAnulDiarias = Convert.ToUInt32(array2[32]);
+                        _RetornoMF2.uiUltimaFacturaAnulada = Convert.ToUInt32(array2[33]);
+                        _RetornoMF2.uiTotalNcDiarias = Convert.ToUInt32(array2[34]);
+                        _RetornoMF2.uiTotalNcEmitidas = Convert.ToUInt32(array2[35]);
+                        _RetornoMF2.sFechaHoraUltNc = array2[36];
+                        _RetornoMF2.uiTotalNcAnulDiarias = Convert.ToUInt32(array2[37]);
+                        _RetornoMF2.uiUltimaNcAnulada = Convert.ToUInt32(array2[38]);
+                        _RetornoMF2.uiTotalRmf = Convert.ToUInt32(array2[39]);
+                        _RetornoMF2.uiUltimoRmf = Convert.ToUInt32(array2[40]);
+                        _RetornoMF2.sFechaHoraUltRmf = array2[41];
                         // The decimal count and currency abbreviation are fixed here and are not
                         // read from the reply.
-                        c1ecdda2a02f04a424a6cd43f11cee26d.uiNumDecimales = 2u;
-                        c1ecdda2a02f04a424a6cd43f11cee26d.sAbreviacionMoneda = "Bs.";
-                        c1ecdda2a02f04a424a6cd43f11cee26d.sSerial = array2[42];
-                        c1ecdda2a02f04a424a6cd43f11cee26d.sFechaHoraActual = array2[43];
-                        c1ecdda2a02f04a424a6cd43f11cee26d.llTotPercibidoFc = Convert.ToDouble(array2[44]) / 100.0;
-                        c1ecdda2a02f04a424a6cd43f11cee26d.llTotPercibidoNc = Convert.ToDouble(array2[45]) / 100.0;
-                        c1ecdda2a02f04a424a6cd43f11cee26d.llPagoDivisas = Convert.ToDouble(array2[46]) / 100.0;
-                        c1ecdda2a02f04a424a6cd43f11cee26d.sEstadoEnvio = array2[47];
-                        c1ecdda2a02f04a424a6cd43f11cee26d.llTasaIGTF = Convert.ToDouble(array2[48]) / 100.0;
-                        c1ecdda2a02f04a424a6cd43f11cee26d.llBaseIGTFFactura = Convert.ToDouble(array2[49]) / 100.0;
-                        c1ecdda2a02f04a424a6cd43f11cee26d.llImpuestoIGTFFactura = Convert.ToDouble(array2[50]) / 100.0;
-                        c1ecdda2a02f04a424a6cd43f11cee26d.llBaseIGTFNC = Convert.ToDouble(array2[51]) / 100.0;
-                        c1ecdda2a02f04a424a6cd43f11cee26d.llImpuestoIGTFNC = Convert.ToDouble(array2[52]) / 100.0;
+                        _RetornoMF2.uiNumDecimales = 2u;
+                        _RetornoMF2.sAbreviacionMoneda = "Bs.";
+                        _RetornoMF2.sSerial = array2[42];
+                        _RetornoMF2.sFechaHoraActual = array2[43];
+                        _RetornoMF2.llTotPercibidoFc = Convert.ToDouble(array2[44]) / 100.0;
+                        _RetornoMF2.llTotPercibidoNc = Convert.ToDouble(array2[45]) / 100.0;
+                        _RetornoMF2.llPagoDivisas = Convert.ToDouble(array2[46]) / 100.0;
+                        _RetornoMF2.sEstadoEnvio = array2[47];
+                        _RetornoMF2.llTasaIGTF = Convert.ToDouble(array2[48]) / 100.0;
+                        _RetornoMF2.llBaseIGTFFactura = Convert.ToDouble(array2[49]) / 100.0;
+                        _RetornoMF2.llImpuestoIGTFFactura = Convert.ToDouble(array2[50]) / 100.0;
+                        _RetornoMF2.llBaseIGTFNC = Convert.ToDouble(array2[51]) / 100.0;
+                        _RetornoMF2.llImpuestoIGTFNC = Convert.ToDouble(array2[52]) / 100.0;
                     }
                 }
             }

@@ -15,23 +15,23 @@ namespace GartaRio
             {
                 // The port is prepared before any bytes are sent; the method names are opaque, so
                 // the order of these calls is kept exactly as written.
-                c4393156bd16fc03521875431f007bccd();
+                NewMessage();
                 // The firmware command is a single character built from 0x55 so the payload is one
                 // byte long.
                 string sCampo = Convert.ToChar(0x55).ToString();
                 // The length passed is the string length in characters, which equals the byte
                 // count only while the payload stays single-byte.
-                c0862e8d7d343e587915e20d50ee5e438(ref sCampo, (uint)sCampo.Length);
+                AddMessageField(ref sCampo, (uint)sCampo.Length);
                 // This call sits between the command byte and the file name; removing it changes
                 // the sequence the printer receives.
-                c456bb97d5ee522d711ecb8d029ee6c80();
+                AgregarSeparador();
                 // Any object is accepted and turned into text with ToString, so a null argument
                 // throws and ends in the catch below, returning 1.
                 sCampo = sFwName.ToString();
-                c0862e8d7d343e587915e20d50ee5e438(ref sCampo, (uint)sCampo.Length);
+                AddMessageField(ref sCampo, (uint)sCampo.Length);
                 // Any non-zero status here ends the update before polling starts. The checked cast
                 // throws if the value exceeds 65535, and the catch then reports 1.
-                ushort usEstado = checked((ushort)c23e7e11731973ab2a76095b908775a68());
+                ushort usEstado = checked((ushort)SendSerialMessage());
                 if (usEstado > 0)
                 {
                     return usEstado;
@@ -40,11 +40,11 @@ namespace GartaRio
                 // device that keeps answering 1 blocks the caller indefinitely.
                 do
                 {
-                    usEstado = checked((ushort)c00f203604a8a12756770511d537661b8());
+                    usEstado = checked((ushort)GetCommunicationState());
                 } while (usEstado == 1);
                 // The final status comes from a separate call rather than from the last value
                 // polled.
-                return checked((ushort)cb823bb54484f2c1f0786f3b79ddb2c52());
+                return checked((ushort)GetLastCommError());
             }
             catch (Exception)
             {

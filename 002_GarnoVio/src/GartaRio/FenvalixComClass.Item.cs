@@ -37,11 +37,11 @@ namespace GartaRio
                 {
                     // Each description pass sends a field "7" followed by the current
                     // printer-width slice of the text.
-                    c4393156bd16fc03521875431f007bccd();
+                    NewMessage();
                     string sMessageField = "7";
-                    num2 = c0862e8d7d343e587915e20d50ee5e438(ref sMessageField, 1u);
-                    sMessageField = cc4ba4151cbbf59df44ad548066590d35(sDescripcion, iCW);
-                    num2 = c0862e8d7d343e587915e20d50ee5e438(ref sMessageField, (uint)cc4ba4151cbbf59df44ad548066590d35(sDescripcion, iCW).Length);
+                    num2 = AddMessageField(ref sMessageField, 1u);
+                    sMessageField = Truncar(sDescripcion, iCW);
+                    num2 = AddMessageField(ref sMessageField, (uint)Truncar(sDescripcion, iCW).Length);
                     bool flag3 = sDescripcion.Length > iCW;
                     if (flag3)
                     {
@@ -49,7 +49,7 @@ namespace GartaRio
                         // characters.
                         sDescripcion = sDescripcion.Remove(0, iCW);
                     }
-                    num = c23e7e11731973ab2a76095b908775a68();
+                    num = SendSerialMessage();
                     // A nonzero status ends the description loop early, and the item field is then
                     // skipped.
                     bool flag4 = num > 0u;
@@ -60,10 +60,10 @@ namespace GartaRio
                     // The wait repeats for as long as the status stays at 1.
                     do
                     {
-                        num = c00f203604a8a12756770511d537661b8();
+                        num = GetCommunicationState();
                     }
                     while (num == 1u);
-                    num = cb823bb54484f2c1f0786f3b79ddb2c52();
+                    num = GetLastCommError();
                     bool flag5 = num > 0u;
                     if (flag5)
                     {
@@ -106,17 +106,17 @@ namespace GartaRio
                         // Text of up to 20 characters is padded to exactly 20. Longer text keeps
                         // everything from its eighth character on.
                         text2 = (text2.Length <= 20) ? text2.PadRight(20, ' ') : text2.Substring(7);
-                        c4393156bd16fc03521875431f007bccd();
+                        NewMessage();
                         string sMessageField = "5";
-                        num2 = c0862e8d7d343e587915e20d50ee5e438(ref sMessageField, 1u);
+                        num2 = AddMessageField(ref sMessageField, 1u);
                         sMessageField = sTipo.Substring(0);
-                        num = c0862e8d7d343e587915e20d50ee5e438(ref sMessageField, 1u);
+                        num = AddMessageField(ref sMessageField, 1u);
                         // The fields go out in a fixed order: the code, the type, the 20-character
                         // quantity-times-price text, the 8-digit total, and then the tax.
-                        num2 = c0862e8d7d343e587915e20d50ee5e438(ref text2, 20u);
-                        num2 = c0862e8d7d343e587915e20d50ee5e438(ref text3, 8u);
+                        num2 = AddMessageField(ref text2, 20u);
+                        num2 = AddMessageField(ref text3, 8u);
                         sMessageField = sImpuesto.Substring(0);
-                        num = c0862e8d7d343e587915e20d50ee5e438(ref sMessageField, 1u);
+                        num = AddMessageField(ref sMessageField, 1u);
                     }
                     else
                     {
@@ -133,17 +133,17 @@ namespace GartaRio
                         }
                         text2 = sCantidad.Substring(0, sCantidad.Length - 3) + "." + sCantidad.Substring(sCantidad.Length - 3, 3) + "x" + sPrecio.Substring(0, sPrecio.Length - 2) + "." + sPrecio.Substring(sPrecio.Length - 2, 2);
                         text2 = (text2.Length <= 20) ? text2.PadRight(20, ' ') : text2.Substring(7);
-                        c4393156bd16fc03521875431f007bccd();
+                        NewMessage();
                         string sMessageField = "8";
-                        num = c0862e8d7d343e587915e20d50ee5e438(ref sMessageField, 1u);
+                        num = AddMessageField(ref sMessageField, 1u);
                         sMessageField = sTipo.Substring(0);
-                        num = c0862e8d7d343e587915e20d50ee5e438(ref sMessageField, 1u);
-                        num2 = c0862e8d7d343e587915e20d50ee5e438(ref text2, 20u);
-                        num2 = c0862e8d7d343e587915e20d50ee5e438(ref text3, 8u);
+                        num = AddMessageField(ref sMessageField, 1u);
+                        num2 = AddMessageField(ref text2, 20u);
+                        num2 = AddMessageField(ref text3, 8u);
                         sMessageField = sImpuesto.Substring(0);
-                        num = c0862e8d7d343e587915e20d50ee5e438(ref sMessageField, 1u);
+                        num = AddMessageField(ref sMessageField, 1u);
                     }
-                    num = c23e7e11731973ab2a76095b908775a68();
+                    num = SendSerialMessage();
                     bool flag12 = num > 0u;
                     if (flag12)
                     {
@@ -153,10 +153,10 @@ namespace GartaRio
                     }
                     do
                     {
-                        num = c00f203604a8a12756770511d537661b8();
+                        num = GetCommunicationState();
                     }
                     while (num == 1u);
-                    return cb823bb54484f2c1f0786f3b79ddb2c52();
+                    return GetLastCommError();
                 }
                 // This returns the nonzero status that ended the description loop.
                 return num;

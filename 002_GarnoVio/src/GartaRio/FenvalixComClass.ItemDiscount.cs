@@ -43,15 +43,15 @@ namespace GartaRio
                      i++)
                 {
                     //Mensaje nuevo
-                    c4393156bd16fc03521875431f007bccd();
+                    NewMessage();
 
                     //Enviar control de secuencia
                     string sSecuenciaCaracter = "";
-                    uint uiLenKar = c0862e8d7d343e587915e20d50ee5e438(ref sSecuenciaCaracter, 0x1);
+                    uint uiLenKar = AddMessageField(ref sSecuenciaCaracter, 0x1);
 
                     //Enviar el campo extendido
                     string sExtFld = Strings.Left(sDescripcion, iCW);
-                    uint uilenByte = c0862e8d7d343e587915e20d50ee5e438(ref sExtFld, (uint)Strings.Len(Strings.Left(sDescripcion, iCW)));
+                    uint uilenByte = AddMessageField(ref sExtFld, (uint)Strings.Len(Strings.Left(sDescripcion, iCW)));
 
                     if (sDescripcion.Length > iCW){
                          //Remover la parte de la descripción que está dentro del mensaje
@@ -59,7 +59,7 @@ namespace GartaRio
                     }
 
                     //COM SEND SERIAL MESSAGE
-                    uiRes = c23e7e11731973ab2a76095b908775a68();
+                    uiRes = SendSerialMessage();
 
                     // A nonzero send result stops the loop. It skips the state poll, and because
                     // uiRes is nonzero the quantity and price message is not sent either.
@@ -68,12 +68,12 @@ namespace GartaRio
 
                     //COM GET COMMUNICATION STATE
                     do {                   
-                        uiRes = c00f203604a8a12756770511d537661b8();
+                        uiRes = GetCommunicationState();
                     }
                     while (uiRes == 0x11);
 
                     // COM GET CANCEL/LAST ERROR
-                    uiRes = cb823bb54484f2c1f0786f3b79ddb2c52();
+                    uiRes = GetLastCommError();
 
                     if (uiRes > 0x0)
                         break;
@@ -128,22 +128,22 @@ namespace GartaRio
                             sLenByte = sLenByte.PadRight(3, ' ');
 
                         //Nuevo mensaje. Secuencia carater para la cantidad y precio = A (0x41)
-                        c4393156bd16fc03521875431f007bccd();
+                        NewMessage();
 
                         string sSecuenciaCaracter = Strings.ChrW(0x41).ToString();
-                        c0862e8d7d343e587915e20d50ee5e438(ref sSecuenciaCaracter, 0x1);
+                        AddMessageField(ref sSecuenciaCaracter, 0x1);
                         // Only the first character of sTipo is sent, and later only the first
                         // character of sImpuesto, because each is written with length 1. Their
                         // Substring(0) calls throw on null.
                         sSecuenciaCaracter = sTipo.Substring(0);
-                        uint ui = c0862e8d7d343e587915e20d50ee5e438(ref sSecuenciaCaracter, 0x1);
+                        uint ui = AddMessageField(ref sSecuenciaCaracter, 0x1);
 
                         // The whole quantity/price text is written here.
-                        c0862e8d7d343e587915e20d50ee5e438(ref sLenByte, (uint)sLenByte.Length);
-                        ui = c0862e8d7d343e587915e20d50ee5e438(ref sPrecioAux, (uint)sPrecioAux.Length);
+                        AddMessageField(ref sLenByte, (uint)sLenByte.Length);
+                        ui = AddMessageField(ref sPrecioAux, (uint)sPrecioAux.Length);
 
                         sSecuenciaCaracter = sImpuesto.Substring(0);
-                        ui = c0862e8d7d343e587915e20d50ee5e438(ref sSecuenciaCaracter, 0x1);
+                        ui = AddMessageField(ref sSecuenciaCaracter, 0x1);
                     }
                     else{
 
@@ -169,31 +169,31 @@ namespace GartaRio
                             sLenByte = sLenByte.PadRight(3, ' ');
 
                         //Nuevo mensaje. Secuencia caracter para la cantidad y precio = A (0x41)
-                        c4393156bd16fc03521875431f007bccd();
+                        NewMessage();
                         string sSecuenciaCaracter = Strings.ChrW(0x41).ToString();
-                        uint ui = c0862e8d7d343e587915e20d50ee5e438(ref sSecuenciaCaracter, 0x1);
+                        uint ui = AddMessageField(ref sSecuenciaCaracter, 0x1);
 
                         sSecuenciaCaracter = sTipo.Substring(0);
-                        ui = c0862e8d7d343e587915e20d50ee5e438(ref sSecuenciaCaracter, 0x1);
+                        ui = AddMessageField(ref sSecuenciaCaracter, 0x1);
 
-                        ui = c0862e8d7d343e587915e20d50ee5e438(ref sLenByte, (uint)sLenByte.Length);
-                        ui = c0862e8d7d343e587915e20d50ee5e438(ref sPrecioAux, (uint)sPrecioAux.Length);
+                        ui = AddMessageField(ref sLenByte, (uint)sLenByte.Length);
+                        ui = AddMessageField(ref sPrecioAux, (uint)sPrecioAux.Length);
 
                         sSecuenciaCaracter = sImpuesto.Substring(0);
-                        ui = c0862e8d7d343e587915e20d50ee5e438(ref sSecuenciaCaracter, 0x1);
+                        ui = AddMessageField(ref sSecuenciaCaracter, 0x1);
                     }
 
-                    uiRes = c23e7e11731973ab2a76095b908775a68();
+                    uiRes = SendSerialMessage();
 
                     if (uiRes > 0x0)
                         return uiRes;
 
                     do{
-                        uiRes = c00f203604a8a12756770511d537661b8();
+                        uiRes = GetCommunicationState();
                     }
                     while (uiRes == 0x11);
 
-                    return cb823bb54484f2c1f0786f3b79ddb2c52();
+                    return GetLastCommError();
                 }
                 else
                     return uiRes;

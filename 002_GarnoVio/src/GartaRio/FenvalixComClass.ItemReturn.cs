@@ -51,12 +51,12 @@ namespace GartaRio
                         break;
                     }
 
-                    c4393156bd16fc03521875431f007bccd();
+                    NewMessage();
                     var text = "3";
-                    c0862e8d7d343e587915e20d50ee5e438(ref text, 1u);
+                    AddMessageField(ref text, 1u);
 
                     text = Left(sDescripcion, iCW);
-                    c0862e8d7d343e587915e20d50ee5e438(ref text, checked((uint) Left(sDescripcion, iCW).Length));
+                    AddMessageField(ref text, checked((uint) Left(sDescripcion, iCW).Length));
 
                     // The last chunk is left in place; every earlier one is removed after it is
                     // sent.
@@ -65,7 +65,7 @@ namespace GartaRio
                         sDescripcion = sDescripcion.Remove(0, iCW);
                     }
 
-                    num = c23e7e11731973ab2a76095b908775a68();
+                    num = SendSerialMessage();
 
                     // A nonzero status leaves the loop with num nonzero, so the item line is
                     // skipped and that status is returned.
@@ -78,10 +78,10 @@ namespace GartaRio
                     // limit.
                     do
                     {
-                        num = c00f203604a8a12756770511d537661b8();
+                        num = GetCommunicationState();
                     } while (num == 4360u);
 
-                    num = cb823bb54484f2c1f0786f3b79ddb2c52();
+                    num = GetLastCommError();
                     if (num > 0u)
                     {
                         break;
@@ -126,22 +126,22 @@ namespace GartaRio
                         // and shorter text is padded on the right.
                         v = v.Length > 14 ? v2.Substring(v.Length - 14) : v2.PadRight(14);
 
-                        c4393156bd16fc03521875431f007bccd();
+                        NewMessage();
 
                         var text2 = "\u0001";
-                        c0862e8d7d343e587915e20d50ee5e438(ref text2, 1u);
+                        AddMessageField(ref text2, 1u);
 
                         // sTipo and sImpuesto must each be at least one character. Otherwise
                         // Substring throws and the result is 65535.
                         text2 = sTipo.Substring(0, 1);
-                        c0862e8d7d343e587915e20d50ee5e438(ref text2, 1u);
+                        AddMessageField(ref text2, 1u);
 
-                        var ff = c0862e8d7d343e587915e20d50ee5e438(ref v, (uint) v.Length);
+                        var ff = AddMessageField(ref v, (uint) v.Length);
 
-                        var num18 = c0862e8d7d343e587915e20d50ee5e438(ref ao, 0xCu);
+                        var num18 = AddMessageField(ref ao, 0xCu);
 
                         text2 = sImpuesto.Substring(0, 1);
-                        var num19 = c0862e8d7d343e587915e20d50ee5e438(ref text2, 1u);
+                        var num19 = AddMessageField(ref text2, 1u);
                     }
                     else
                     {
@@ -161,23 +161,23 @@ namespace GartaRio
                             sPrecio.Substring(0, checked(sPrecio.Length - 2)) + "." + sPrecio.Substring(checked(sPrecio.Length - 2));
                         v = v.Length > 14 ? v.Substring(v.Length - 14) : v.PadRight(14);
 
-                        c4393156bd16fc03521875431f007bccd();
+                        NewMessage();
 
                         var text2 = "3\u0001";
-                        var num20 = c0862e8d7d343e587915e20d50ee5e438(ref text2, 2u);
+                        var num20 = AddMessageField(ref text2, 2u);
 
                         text2 = sTipo.Substring(0, 1);
-                        var num21 = c0862e8d7d343e587915e20d50ee5e438(ref text2, 1u);
+                        var num21 = AddMessageField(ref text2, 1u);
 
-                        c0862e8d7d343e587915e20d50ee5e438(ref v, (uint) v.Length);
+                        AddMessageField(ref v, (uint) v.Length);
 
-                        var num22 = c0862e8d7d343e587915e20d50ee5e438(ref ao, 0xCu);
+                        var num22 = AddMessageField(ref ao, 0xCu);
 
                         text2 = sImpuesto.Substring(0, 1);
-                        var num23 = c0862e8d7d343e587915e20d50ee5e438(ref text2, 1u);
+                        var num23 = AddMessageField(ref text2, 1u);
                     }
 
-                    num = c23e7e11731973ab2a76095b908775a68();
+                    num = SendSerialMessage();
 
                     if (num > 0u)
                     {
@@ -186,10 +186,10 @@ namespace GartaRio
 
                     do
                     {
-                        num = c00f203604a8a12756770511d537661b8();
+                        num = GetCommunicationState();
                     } while (num == 4360u);
 
-                    return cb823bb54484f2c1f0786f3b79ddb2c52();
+                    return GetLastCommError();
                 }
 
                 result = num;
@@ -226,18 +226,18 @@ namespace GartaRio
             // The read length is 1 byte times 10, so 10. It is passed by reference.
             uint num2 = (uint) Marshal.SizeOf(array[0])*10u;
             // Both stored values are reset first, so any failed call leaves them at 0.
-            cd6180293ce06c9ee14eeffba15a93a5b.llSubtotal = 0.0;
-            cd6180293ce06c9ee14eeffba15a93a5b.uiSubtotal = 0u;
+            _RetornoSubtotal.llSubtotal = 0.0;
+            _RetornoSubtotal.uiSubtotal = 0u;
 
             uint result;
 
             try
             {
-                c4393156bd16fc03521875431f007bccd();
+                NewMessage();
                 var text = "2";
-                c0862e8d7d343e587915e20d50ee5e438(ref text, 1u);
+                AddMessageField(ref text, 1u);
 
-                var num3 = c23e7e11731973ab2a76095b908775a68();
+                var num3 = SendSerialMessage();
                 if (num3 > 0u)
                 {
                     return num3;
@@ -245,22 +245,22 @@ namespace GartaRio
 
                 do
                 {
-                    num3 = c00f203604a8a12756770511d537661b8();
+                    num3 = GetCommunicationState();
                 } while (num3 == 4360u);
 
-                num3 = cb823bb54484f2c1f0786f3b79ddb2c52();
+                num3 = GetLastCommError();
 
                 if (num3 == 0u)
                 {
-                    var num4 = c0bc9a03e6c8f3916b3308fe4ba7c87b8(array, ref num2, 10u);
+                    var num4 = GetResponseField(array, ref num2, 10u);
                     // The reply is read as ASCII with the NUL padding trimmed. An empty reply
                     // throws and the method returns 65535.
-                    cd6180293ce06c9ee14eeffba15a93a5b.llSubtotal = Convert.ToDouble(Encoding.ASCII.GetString(array).Trim('\0'));
-                    if (!(cd6180293ce06c9ee14eeffba15a93a5b.llSubtotal <= 0.0))
+                    _RetornoSubtotal.llSubtotal = Convert.ToDouble(Encoding.ASCII.GetString(array).Trim('\0'));
+                    if (!(_RetornoSubtotal.llSubtotal <= 0.0))
                     {
                         // uiSubtotal is set only for a positive value. Text that is not a whole
                         // number throws here after llSubtotal has already been set.
-                        cd6180293ce06c9ee14eeffba15a93a5b.uiSubtotal = Convert.ToUInt32(Encoding.ASCII.GetString(array).Trim('\0'));
+                        _RetornoSubtotal.uiSubtotal = Convert.ToUInt32(Encoding.ASCII.GetString(array).Trim('\0'));
                         return num3;
                     }
 
@@ -288,21 +288,21 @@ namespace GartaRio
         {
             byte[] array = new byte[256];
             uint num2 = (uint) Marshal.SizeOf(array[0])*10u;
-            cd6180293ce06c9ee14eeffba15a93a5b.llSubtotal = 0.0;
-            cd6180293ce06c9ee14eeffba15a93a5b.uiSubtotal = 0u;
+            _RetornoSubtotal.llSubtotal = 0.0;
+            _RetornoSubtotal.uiSubtotal = 0u;
 
             uint result;
 
             try
             {
-                c4393156bd16fc03521875431f007bccd();
+                NewMessage();
                 var text = "5";
-                var num3 = c0862e8d7d343e587915e20d50ee5e438(ref text, 1u);
+                var num3 = AddMessageField(ref text, 1u);
 
                 // The length is fixed at 12 whatever the length of sMontoPago.
-                num3 = c0862e8d7d343e587915e20d50ee5e438(ref sMontoPago, 12u);
+                num3 = AddMessageField(ref sMontoPago, 12u);
 
-                num3 = c23e7e11731973ab2a76095b908775a68();
+                num3 = SendSerialMessage();
 
                 if (num3 > 0u)
                 {
@@ -311,18 +311,18 @@ namespace GartaRio
 
                 do
                 {
-                    num3 = c00f203604a8a12756770511d537661b8();
+                    num3 = GetCommunicationState();
                 } while (num3 == 4360u);
 
-                num3 = cb823bb54484f2c1f0786f3b79ddb2c52();
+                num3 = GetLastCommError();
 
                 if (num3 == 0u)
                 {
-                    var num4 = c0bc9a03e6c8f3916b3308fe4ba7c87b8(array, ref num2, 10u);
-                    cd6180293ce06c9ee14eeffba15a93a5b.llSubtotal = Convert.ToDouble(Encoding.ASCII.GetString(array).Trim('\0'));
-                    if (!(cd6180293ce06c9ee14eeffba15a93a5b.llSubtotal <= 0.0))
+                    var num4 = GetResponseField(array, ref num2, 10u);
+                    _RetornoSubtotal.llSubtotal = Convert.ToDouble(Encoding.ASCII.GetString(array).Trim('\0'));
+                    if (!(_RetornoSubtotal.llSubtotal <= 0.0))
                     {
-                        cd6180293ce06c9ee14eeffba15a93a5b.uiSubtotal = Convert.ToUInt32(Encoding.ASCII.GetString(array).Trim('\0'));
+                        _RetornoSubtotal.uiSubtotal = Convert.ToUInt32(Encoding.ASCII.GetString(array).Trim('\0'));
                         return num3;
                     }
                     return num3;

@@ -1,26 +1,20 @@
 namespace GartaRio
 {
     /// <summary>
-    /// The method bodies call the driver entry points and the return structs under hashed and
-    /// helper names. Each name is joined here to the entry point or struct whose call shape and
+    /// The method bodies call the driver entry points and the return structs under the
+    /// helper names below. Each name is joined here to the entry point or struct whose call shape and
     /// reply fields it matches; the return structs are kept here and read through the Retorno*
     /// properties.
     /// </summary>
     public partial class FenvalixComClass
     {
         // Driver entry points.
-        private void c4393156bd16fc03521875431f007bccd() => NewMessage();
         private void IniciarComando() => NewMessage();
-        private uint c0862e8d7d343e587915e20d50ee5e438(ref string sField, uint uiLength) => AddMessageField(ref sField, uiLength);
         private uint AgregarDato(ref string sField, uint uiLength) => AddMessageField(ref sField, uiLength);
-        private uint c23e7e11731973ab2a76095b908775a68(int lTimeOut = 500) => SendSerialMessage(lTimeOut);
         private uint EnviarComando(int lTimeOut) => SendSerialMessage(lTimeOut);
-        private uint c00f203604a8a12756770511d537661b8() => GetCommunicationState();
         private uint LeerEstado() => GetCommunicationState();
-        private uint cb823bb54484f2c1f0786f3b79ddb2c52() => GetLastCommError();
         private uint ObtenerRespuesta() => GetLastCommError();
-        private uint c0bc9a03e6c8f3916b3308fe4ba7c87b8(byte[] aField, ref uint uiLength, uint uiBuffer) => GetResponseField(aField, ref uiLength, uiBuffer);
-        private uint c0bc9a03e6c8f3916b3308fe4ba7c87b8(byte[] aField, ref int iLength, uint uiBuffer)
+        private uint GetResponseField(byte[] aField, ref int iLength, uint uiBuffer)
         {
             uint uiLength = (uint)iLength;
             uint uiRet = GetResponseField(aField, ref uiLength, uiBuffer);
@@ -29,7 +23,6 @@ namespace GartaRio
         }
         private uint LeerCampo(byte[] aField, ref uint uiLength, uint uiBuffer) => GetResponseField(aField, ref uiLength, uiBuffer);
         private uint LeerDatos(byte[] aField, ref uint uiLength) => GetResponseField(aField, ref uiLength, (uint)aField.Length);
-        private string cc4ba4151cbbf59df44ad548066590d35(string sTexto, int iLongitud) => Truncar(sTexto, iLongitud);
         private static string Left(string sTexto, int iLongitud) => Microsoft.VisualBasic.Strings.Left(sTexto, iLongitud);
 
         /// <summary>An empty field between two fields of one command.</summary>
@@ -38,7 +31,6 @@ namespace GartaRio
             string sField = "";
             AddMessageField(ref sField, 0);
         }
-        private void c456bb97d5ee522d711ecb8d029ee6c80() => AgregarSeparador();
 
         // Return structs of the commands, read through the Retorno* properties.
         private stRetornoStatus _RetornoObtenerEstado;
@@ -62,12 +54,8 @@ namespace GartaRio
         private stRetornoObtenerInfoSD _RetornoObtenerInfoSD;
         private stRetornoObtenerAnchoCarro _RetornoObtenerAnchoCarro;
 
-        private ref stRetornoMF2 c1ecdda2a02f04a424a6cd43f11cee26d => ref _RetornoMF2;
         private ref stRetornoMF TramaZ => ref _RetornoMF;
-        private ref stRetornoSubtotal cd6180293ce06c9ee14eeffba15a93a5b => ref _RetornoSubtotal;
         private ref stRetornoSubtotalIT StRetornando => ref _RetornoSubtotalIT;
-        private ref stRetornoObtenerInfoSD c32e97413ddf3929fa1d34d1aff1693b2 => ref _RetornoObtenerInfoSD;
-        private ref stRetornoAbrirFactura c1f4c84c3c4118ee78edeb82b41cbd3b7 => ref _RetornoAbrirFactura;
 
         public ref stRetornoStatus RetornoObtenerEstado => ref _RetornoObtenerEstado;
         public ref stRetornoStatusImpresora RetornoStatusImpresora => ref _RetornoStatusImpresora;

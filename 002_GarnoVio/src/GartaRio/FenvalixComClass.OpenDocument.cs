@@ -19,10 +19,10 @@ namespace GartaRio
                 // Every command below repeats the same sequence: reset the state, queue the
                 // message fields with their slot numbers, wait up to 500, then poll while the
                 // status is 2 and return the final status. Keep this order in any new command.
-                c4393156bd16fc03521875431f007bccd();
+                NewMessage();
                 var sMsg = "ZI";
-                c0862e8d7d343e587915e20d50ee5e438(ref sMsg, 1u);
-                var num2 = c23e7e11731973ab2a76095b908775a68(500);
+                AddMessageField(ref sMsg, 1u);
+                var num2 = SendSerialMessage(500);
                 // A nonzero result from the wait is returned as is, before any polling.
                 if (num2 > 0u)
                 {
@@ -33,17 +33,17 @@ namespace GartaRio
                 // blocks the caller.
                 do
                 {
-                    num2 = c00f203604a8a12756770511d537661b8();
+                    num2 = GetCommunicationState();
                 }
                 while (num2 == 2u);
-                num2 = cb823bb54484f2c1f0786f3b79ddb2c52();
+                num2 = GetLastCommError();
                 if (num2 == 0u)
                 {
                     // The length is passed by ref and read back as the number of bytes received.
                     // It starts at 2000, below the 4208-byte buffer. The checked casts throw on
                     // overflow, and the catch turns that into 5004.
                     var iMaxLength = checked((uint)num);
-                    c0bc9a03e6c8f3916b3308fe4ba7c87b8(array, ref iMaxLength, 5u);
+                    GetResponseField(array, ref iMaxLength, 5u);
                     num = checked((int)iMaxLength);
                     if (num > 0)
                     {
@@ -54,12 +54,12 @@ namespace GartaRio
                         // 22–25 are uiID, 26–33 are uiEspacio, and the rest is sTamaño. A reply
                         // shorter than 34 characters makes Substring throw, which returns 5004
                         // with the earlier fields already overwritten.
-                        c32e97413ddf3929fa1d34d1aff1693b2.sSerial = text.Substring(0, 12);
-                        c32e97413ddf3929fa1d34d1aff1693b2.sRif = text.Substring(12, 10);
+                        _RetornoObtenerInfoSD.sSerial = text.Substring(0, 12);
+                        _RetornoObtenerInfoSD.sRif = text.Substring(12, 10);
                         // If TryParse fails, the field is set to 0 and no error is raised.
-                        uint.TryParse(text.Substring(22, 4), out c32e97413ddf3929fa1d34d1aff1693b2.uiID);
-                        uint.TryParse(text.Substring(26, 8), out c32e97413ddf3929fa1d34d1aff1693b2.uiEspacio);
-                        c32e97413ddf3929fa1d34d1aff1693b2.sTamaño = text.Substring(34).Trim();
+                        uint.TryParse(text.Substring(22, 4), out _RetornoObtenerInfoSD.uiID);
+                        uint.TryParse(text.Substring(26, 8), out _RetornoObtenerInfoSD.uiEspacio);
+                        _RetornoObtenerInfoSD.sTamaño = text.Substring(34).Trim();
                         // A success status with an empty reply also returns 0, but leaves the
                         // stored info unchanged.
                         return num2;
@@ -96,10 +96,10 @@ namespace GartaRio
             uint result;
             try
             {
-                c4393156bd16fc03521875431f007bccd();
+                NewMessage();
                 var sMsg = "ZK";
-                c0862e8d7d343e587915e20d50ee5e438(ref sMsg, 1u);
-                var num = c23e7e11731973ab2a76095b908775a68(500);
+                AddMessageField(ref sMsg, 1u);
+                var num = SendSerialMessage(500);
                 if (num > 0u)
                 {
                     result = num;
@@ -107,10 +107,10 @@ namespace GartaRio
                 }
                 do
                 {
-                    num = c00f203604a8a12756770511d537661b8();
+                    num = GetCommunicationState();
                 }
                 while (num == 2u);
-                result = cb823bb54484f2c1f0786f3b79ddb2c52();
+                result = GetLastCommError();
             }
             catch (Exception ex)
             {
@@ -134,10 +134,10 @@ namespace GartaRio
             uint result;
             try
             {
-                c4393156bd16fc03521875431f007bccd();
+                NewMessage();
                 var sMsg = "F";
-                c0862e8d7d343e587915e20d50ee5e438(ref sMsg, 1u);
-                var num = c23e7e11731973ab2a76095b908775a68(500);
+                AddMessageField(ref sMsg, 1u);
+                var num = SendSerialMessage(500);
                 if (num > 0u)
                 {
                     result = num;
@@ -145,10 +145,10 @@ namespace GartaRio
                 }
                 do
                 {
-                    num = c00f203604a8a12756770511d537661b8();
+                    num = GetCommunicationState();
                 }
                 while (num == 2u);
-                result = cb823bb54484f2c1f0786f3b79ddb2c52();
+                result = GetLastCommError();
             }
             catch (Exception ex)
             {
@@ -172,12 +172,12 @@ namespace GartaRio
             uint result;
             try
             {
-                c4393156bd16fc03521875431f007bccd();
+                NewMessage();
                 var sMsg = "S";
-                c0862e8d7d343e587915e20d50ee5e438(ref sMsg, 1u);
+                AddMessageField(ref sMsg, 1u);
                 var sMsg2 = bCajon.ToString();
-                c0862e8d7d343e587915e20d50ee5e438(ref sMsg2, 2u);
-                var num = c23e7e11731973ab2a76095b908775a68(500);
+                AddMessageField(ref sMsg2, 2u);
+                var num = SendSerialMessage(500);
                 if (num > 0u)
                 {
                     result = num;
@@ -185,10 +185,10 @@ namespace GartaRio
                 }
                 do
                 {
-                    num = c00f203604a8a12756770511d537661b8();
+                    num = GetCommunicationState();
                 }
                 while (num == 2u);
-                result = cb823bb54484f2c1f0786f3b79ddb2c52();
+                result = GetLastCommError();
             }
             catch (Exception ex)
             {
@@ -212,16 +212,16 @@ namespace GartaRio
             uint num4;
             try
             {
-                c4393156bd16fc03521875431f007bccd();
+                NewMessage();
                 var sMsg = "_";
-                c0862e8d7d343e587915e20d50ee5e438(ref sMsg, 1u);
+                AddMessageField(ref sMsg, 1u);
                 sMsg = "@";
-                c0862e8d7d343e587915e20d50ee5e438(ref sMsg, 2u);
+                AddMessageField(ref sMsg, 2u);
                 // Substring(0) returns the whole string. A null sTipo throws here and is reported
                 // as 5004.
                 sMsg = Conversions.ToString(sTipo.Substring(0));
-                c0862e8d7d343e587915e20d50ee5e438(ref sMsg, 4u);
-                var num2 = c23e7e11731973ab2a76095b908775a68(500);
+                AddMessageField(ref sMsg, 4u);
+                var num2 = SendSerialMessage(500);
                 if (num2 > 0u)
                 {
                     num4 = num2;
@@ -230,24 +230,24 @@ namespace GartaRio
                 {
                     do
                     {
-                        num2 = c00f203604a8a12756770511d537661b8();
+                        num2 = GetCommunicationState();
                     }
                     while (num2 == 2u);
-                    num2 = cb823bb54484f2c1f0786f3b79ddb2c52();
+                    num2 = GetLastCommError();
                     int num3;
                     if (num2 == 0u)
                     {
                         // The reply is read only on success. A failure here does not stop
                         // printing, because num2 is reassigned by the loop that follows.
-                        c0bc9a03e6c8f3916b3308fe4ba7c87b8(array, ref num, 8u);
+                        GetResponseField(array, ref num, 8u);
                         str = Encoding.ASCII.GetString(array).Trim('\0');
                         num3 = str.IndexOf("/");
                         // The invoice numbers are updated only when a "/" appears after the first
                         // character. Otherwise the stored values stay as they were.
                         if (num3 > 0)
                         {
-                            c1f4c84c3c4118ee78edeb82b41cbd3b7.uiNumeroFactura = Convert.ToUInt32(str.Substring(0, num3));
-                            c1f4c84c3c4118ee78edeb82b41cbd3b7.uiUltNumeroCancelado = Convert.ToUInt32(str.Substring(checked(num3 + 1)));
+                            _RetornoAbrirFactura.uiNumeroFactura = Convert.ToUInt32(str.Substring(0, num3));
+                            _RetornoAbrirFactura.uiUltNumeroCancelado = Convert.ToUInt32(str.Substring(checked(num3 + 1)));
                         }
                     }
                     // Number of name lines, using integer division. For a 50-character name and
@@ -258,15 +258,15 @@ namespace GartaRio
                     var num5 = num3;
                     for (var i = 1; i <= num5; i++)
                     {
-                        c4393156bd16fc03521875431f007bccd();
+                        NewMessage();
                         sMsg = Conversions.ToString('\n');
-                        c0862e8d7d343e587915e20d50ee5e438(ref sMsg, 3u);
+                        AddMessageField(ref sMsg, 3u);
                         if (i == 1)
                         {
                             // The first line reserves 7 columns and is sent with a leading
                             // carriage return, so its length is the padded text plus 1.
-                            sMsg = Strings.Trim(Conversions.ToString('\r')) + cc4ba4151cbbf59df44ad548066590d35(sRazonSocial, checked(iCw - 7));
-                            c0862e8d7d343e587915e20d50ee5e438(ref sMsg, checked((uint)(cc4ba4151cbbf59df44ad548066590d35(sRazonSocial, checked(iCw - 7)).Length + 1)));
+                            sMsg = Strings.Trim(Conversions.ToString('\r')) + Truncar(sRazonSocial, checked(iCw - 7));
+                            AddMessageField(ref sMsg, checked((uint)(Truncar(sRazonSocial, checked(iCw - 7)).Length + 1)));
                             if (sRazonSocial.Length > checked(iCw - 7))
                             {
                                 sRazonSocial = sRazonSocial.Remove(0, checked(iCw - 7));
@@ -274,8 +274,8 @@ namespace GartaRio
                         }
                         else
                         {
-                            sMsg = cc4ba4151cbbf59df44ad548066590d35(sRazonSocial, iCw);
-                            c0862e8d7d343e587915e20d50ee5e438(ref sMsg, checked((uint)cc4ba4151cbbf59df44ad548066590d35(sRazonSocial, iCw).Length));
+                            sMsg = Truncar(sRazonSocial, iCw);
+                            AddMessageField(ref sMsg, checked((uint)Truncar(sRazonSocial, iCw).Length));
                             // Once the remaining name fits in one line it is not shortened, so the
                             // extra iterations print the same text again.
                             if (sRazonSocial.Length > iCw)
@@ -283,7 +283,7 @@ namespace GartaRio
                                 sRazonSocial = sRazonSocial.Remove(0, iCw);
                             }
                         }
-                        num2 = c23e7e11731973ab2a76095b908775a68(500);
+                        num2 = SendSerialMessage(500);
                         if (num2 > 0u)
                         {
                             // A failed wait ends the loop with num2 nonzero. The check below then
@@ -292,10 +292,10 @@ namespace GartaRio
                         }
                         do
                         {
-                            num2 = c00f203604a8a12756770511d537661b8();
+                            num2 = GetCommunicationState();
                         }
                         while (num2 == 2u);
-                        num2 = cb823bb54484f2c1f0786f3b79ddb2c52();
+                        num2 = GetLastCommError();
                         if (num2 > 0u)
                         {
                             break;
@@ -304,12 +304,12 @@ namespace GartaRio
                     // sRif is sent prefixed with "&", and its declared length includes the prefix.
                     if (num2 == 0u)
                     {
-                        c4393156bd16fc03521875431f007bccd();
+                        NewMessage();
                         sMsg = Conversions.ToString('\n');
-                        c0862e8d7d343e587915e20d50ee5e438(ref sMsg, 3u);
+                        AddMessageField(ref sMsg, 3u);
                         sMsg = "&" + sRif;
-                        c0862e8d7d343e587915e20d50ee5e438(ref sMsg, checked((uint)(sRif.Length + 1)));
-                        num2 = c23e7e11731973ab2a76095b908775a68(500);
+                        AddMessageField(ref sMsg, checked((uint)(sRif.Length + 1)));
+                        num2 = SendSerialMessage(500);
                         if (num2 > 0u)
                         {
                             num4 = num2;
@@ -318,22 +318,22 @@ namespace GartaRio
                         {
                             do
                             {
-                                num2 = c00f203604a8a12756770511d537661b8();
+                                num2 = GetCommunicationState();
                             }
                             while (num2 == 2u);
-                            num2 = cb823bb54484f2c1f0786f3b79ddb2c52();
+                            num2 = GetLastCommError();
                             // Type 0 adds the "Y" command, then the sNCD, sFecha and SMaquina
                             // lines and a blank line. Any other type prints only the blank line.
                             if (Conversions.ToDouble(sTipo) == 0.0)
                             {
                                 if (num2 == 0u)
                                 {
-                                    c4393156bd16fc03521875431f007bccd();
+                                    NewMessage();
                                     sMsg = Conversions.ToString('\n');
-                                    c0862e8d7d343e587915e20d50ee5e438(ref sMsg, 3u);
+                                    AddMessageField(ref sMsg, 3u);
                                     sMsg = Conversions.ToString('Y');
-                                    c0862e8d7d343e587915e20d50ee5e438(ref sMsg, 1u);
-                                    num2 = c23e7e11731973ab2a76095b908775a68(500);
+                                    AddMessageField(ref sMsg, 1u);
+                                    num2 = SendSerialMessage(500);
                                     if (num2 > 0u)
                                     {
                                         num4 = num2;
@@ -342,21 +342,21 @@ namespace GartaRio
                                     {
                                         do
                                         {
-                                            num2 = c00f203604a8a12756770511d537661b8();
+                                            num2 = GetCommunicationState();
                                         }
                                         while (num2 == 2u);
-                                        num2 = cb823bb54484f2c1f0786f3b79ddb2c52();
+                                        num2 = GetLastCommError();
                                         if (num2 == 0u)
                                         {
-                                            c4393156bd16fc03521875431f007bccd();
+                                            NewMessage();
                                             sMsg = Conversions.ToString('\n');
-                                            c0862e8d7d343e587915e20d50ee5e438(ref sMsg, 3u);
+                                            AddMessageField(ref sMsg, 3u);
                                             // Each text field goes out with a one-character
                                             // prefix, so the length passed is the field length
                                             // plus 1. A null field throws and returns 5004.
                                             sMsg = "I" + sNCD;
-                                            c0862e8d7d343e587915e20d50ee5e438(ref sMsg, checked((uint)(sNCD.Length + 1)));
-                                            num2 = c23e7e11731973ab2a76095b908775a68(500);
+                                            AddMessageField(ref sMsg, checked((uint)(sNCD.Length + 1)));
+                                            num2 = SendSerialMessage(500);
                                             if (num2 > 0u)
                                             {
                                                 num4 = num2;
@@ -365,18 +365,18 @@ namespace GartaRio
                                             {
                                                 do
                                                 {
-                                                    num2 = c00f203604a8a12756770511d537661b8();
+                                                    num2 = GetCommunicationState();
                                                 }
                                                 while (num2 == 2u);
-                                                num2 = cb823bb54484f2c1f0786f3b79ddb2c52();
+                                                num2 = GetLastCommError();
                                                 if (num2 == 0u)
                                                 {
-                                                    c4393156bd16fc03521875431f007bccd();
+                                                    NewMessage();
                                                     sMsg = Conversions.ToString('\n');
-                                                    c0862e8d7d343e587915e20d50ee5e438(ref sMsg, 3u);
+                                                    AddMessageField(ref sMsg, 3u);
                                                     sMsg = "i" + sFecha;
-                                                    c0862e8d7d343e587915e20d50ee5e438(ref sMsg, checked((uint)(sFecha.Length + 1)));
-                                                    num2 = c23e7e11731973ab2a76095b908775a68(500);
+                                                    AddMessageField(ref sMsg, checked((uint)(sFecha.Length + 1)));
+                                                    num2 = SendSerialMessage(500);
                                                     if (num2 > 0u)
                                                     {
                                                         num4 = num2;
@@ -385,18 +385,18 @@ namespace GartaRio
                                                     {
                                                         do
                                                         {
-                                                            num2 = c00f203604a8a12756770511d537661b8();
+                                                            num2 = GetCommunicationState();
                                                         }
                                                         while (num2 == 2u);
-                                                        num2 = cb823bb54484f2c1f0786f3b79ddb2c52();
+                                                        num2 = GetLastCommError();
                                                         if (num2 == 0u)
                                                         {
-                                                            c4393156bd16fc03521875431f007bccd();
+                                                            NewMessage();
                                                             sMsg = Conversions.ToString('\n');
-                                                            c0862e8d7d343e587915e20d50ee5e438(ref sMsg, 3u);
+                                                            AddMessageField(ref sMsg, 3u);
                                                             sMsg = "M" + SMaquina;
-                                                            c0862e8d7d343e587915e20d50ee5e438(ref sMsg, checked((uint)(SMaquina.Length + 1)));
-                                                            num2 = c23e7e11731973ab2a76095b908775a68(500);
+                                                            AddMessageField(ref sMsg, checked((uint)(SMaquina.Length + 1)));
+                                                            num2 = SendSerialMessage(500);
                                                             if (num2 > 0u)
                                                             {
                                                                 num4 = num2;
@@ -405,21 +405,21 @@ namespace GartaRio
                                                             {
                                                                 do
                                                                 {
-                                                                    num2 = c00f203604a8a12756770511d537661b8();
+                                                                    num2 = GetCommunicationState();
                                                                 }
                                                                 while (num2 == 2u);
-                                                                num2 = cb823bb54484f2c1f0786f3b79ddb2c52();
+                                                                num2 = GetLastCommError();
                                                                 if (num2 == 0u)
                                                                 {
-                                                                    c4393156bd16fc03521875431f007bccd();
+                                                                    NewMessage();
                                                                     sMsg = Conversions.ToString('\n');
-                                                                    c0862e8d7d343e587915e20d50ee5e438(ref sMsg, 3u);
+                                                                    AddMessageField(ref sMsg, 3u);
                                                                     // A line of iCw spaces is sent with length iCw. It
                                                                     // is the last step, and its status is the method's
                                                                     // result.
                                                                     sMsg = Strings.Space(iCw);
-                                                                    c0862e8d7d343e587915e20d50ee5e438(ref sMsg, checked((uint)iCw));
-                                                                    num2 = c23e7e11731973ab2a76095b908775a68(500);
+                                                                    AddMessageField(ref sMsg, checked((uint)iCw));
+                                                                    num2 = SendSerialMessage(500);
                                                                     if (num2 > 0u)
                                                                     {
                                                                         num4 = num2;
@@ -428,10 +428,10 @@ namespace GartaRio
                                                                     {
                                                                         do
                                                                         {
-                                                                            num2 = c00f203604a8a12756770511d537661b8();
+                                                                            num2 = GetCommunicationState();
                                                                         }
                                                                         while (num2 == 2u);
-                                                                        num4 = cb823bb54484f2c1f0786f3b79ddb2c52();
+                                                                        num4 = GetLastCommError();
                                                                     }
                                                                 }
                                                                 else
@@ -465,12 +465,12 @@ namespace GartaRio
                             }
                             else
                             {
-                                c4393156bd16fc03521875431f007bccd();
+                                NewMessage();
                                 sMsg = Conversions.ToString('\n');
-                                c0862e8d7d343e587915e20d50ee5e438(ref sMsg, 3u);
+                                AddMessageField(ref sMsg, 3u);
                                 sMsg = Strings.Space(iCw);
-                                c0862e8d7d343e587915e20d50ee5e438(ref sMsg, checked((uint)iCw));
-                                num2 = c23e7e11731973ab2a76095b908775a68(500);
+                                AddMessageField(ref sMsg, checked((uint)iCw));
+                                num2 = SendSerialMessage(500);
                                 if (num2 > 0u)
                                 {
                                     num4 = num2;
@@ -479,10 +479,10 @@ namespace GartaRio
                                 {
                                     do
                                     {
-                                        num2 = c00f203604a8a12756770511d537661b8();
+                                        num2 = GetCommunicationState();
                                     }
                                     while (num2 == 2u);
-                                    num4 = cb823bb54484f2c1f0786f3b79ddb2c52();
+                                    num4 = GetLastCommError();
                                 }
                             }
                         }
