@@ -15,22 +15,17 @@ namespace GarnoVio.Spooler
     /// </summary>
     public partial class TPublic
     {
-        // Backing fields of the properties in TPublic.Properties; those that TPublic.cs already holds are
-        // joined to its fields.
-        private string c5a9bc4b02d21ebf44b5b78c443c424ab;
-        private string c19185afabc8641a56f34124b03808dc8;
-        private string c8b7d57fd57729edc4dbe097f061f69b2;
-        private ref TConf c3e7a893899354f1096c2549bdd5ee47d => ref _Config;
-        private ref SAFACT c3fbd21ae1495c4d27dd782f9eb2aa54f => ref _FACT;
-        private string c3c1bf72356d3211cf5c4179f187d15fc;
-        private ref string c3a531745f5d78ecc9b5ad15b7b166c76 => ref _NumeroD;
-        private ref string ca17f12f736a9048577a4873575d4e390 => ref _TipoFac;
-        private string c7913bc8c15a4f13235643d7ffc863491;
-        private string c4b016a8c8e3b2be0ff4d733b88f68226;
-        private string c5383b109284e9e638c2cf10a0bda2ac7;
-        private ref string cb778b5a9d16e09f4c578c058432dbf42 => ref _CodSucu;
-        private string c8ebafb2710b725cc897139a8bbfe8b38;
-        private bool c9391e40ce08d45a8ef69d26436670762;
+        // Backing fields of the properties in TPublic.Properties; the others (_Config, _FACT,
+        // _NumeroD, _TipoFac, _CodSucu) are the fields TPublic.cs holds.
+        private string _NewKey;
+        private string _Key;
+        private string _Conex_SAINT;
+        private string _JsonFact;
+        private string _NumeroZ;
+        private string _NumeroP;
+        private string _NumeroF;
+        private string _Pais;
+        private bool _IsOffline;
 
         // The pieces load the country from Config under these names before they pick a driver.
         private void CargarPais() => pPais();

@@ -26,12 +26,12 @@ namespace GarnoVio.Spooler
         {
             get
             {
-                return c5a9bc4b02d21ebf44b5b78c443c424ab;
+                return _NewKey;
             }
 
             set
             {
-                c5a9bc4b02d21ebf44b5b78c443c424ab = value;
+                _NewKey = value;
             }
         }
         
@@ -39,12 +39,12 @@ namespace GarnoVio.Spooler
         {
             get
             {
-                return c19185afabc8641a56f34124b03808dc8;
+                return _Key;
             }
 
             set
             {
-                c19185afabc8641a56f34124b03808dc8 = value;
+                _Key = value;
             }
         }
 
@@ -52,12 +52,12 @@ namespace GarnoVio.Spooler
         {
             get
             {
-                return c8b7d57fd57729edc4dbe097f061f69b2;
+                return _Conex_SAINT;
             }
 
             set
             {
-                c8b7d57fd57729edc4dbe097f061f69b2 = (THelperBase64.TBase64DecodeOrDefault(value));
+                _Conex_SAINT = (THelperBase64.TBase64DecodeOrDefault(value));
 
             }
         }
@@ -66,12 +66,12 @@ namespace GarnoVio.Spooler
         {
             get
             {
-                return c3e7a893899354f1096c2549bdd5ee47d;
+                return _Config;
             }
 
             set
             {
-                c3e7a893899354f1096c2549bdd5ee47d = value;
+                _Config = value;
             }
         }
 
@@ -79,12 +79,12 @@ namespace GarnoVio.Spooler
         {
             get
             {
-                return c3fbd21ae1495c4d27dd782f9eb2aa54f;
+                return _FACT;
             }
 
             set
             {
-                c3fbd21ae1495c4d27dd782f9eb2aa54f = value;
+                _FACT = value;
             }
         }
 
@@ -92,12 +92,12 @@ namespace GarnoVio.Spooler
         {
             get
             {
-                return c3c1bf72356d3211cf5c4179f187d15fc;
+                return _JsonFact;
             }
 
             set
             {
-                c3c1bf72356d3211cf5c4179f187d15fc = value;
+                _JsonFact = value;
             }
         }
 
@@ -105,12 +105,12 @@ namespace GarnoVio.Spooler
         {
             get
             {
-                return c3a531745f5d78ecc9b5ad15b7b166c76;
+                return _NumeroD;
             }
 
             set
             {
-                c3a531745f5d78ecc9b5ad15b7b166c76 = value;
+                _NumeroD = value;
             }
         }
 
@@ -118,12 +118,12 @@ namespace GarnoVio.Spooler
         {
             get
             {
-                return ca17f12f736a9048577a4873575d4e390;
+                return _TipoFac;
             }
 
             set
             {
-                ca17f12f736a9048577a4873575d4e390 = value;
+                _TipoFac = value;
             }
         }
 
@@ -131,12 +131,12 @@ namespace GarnoVio.Spooler
         {
             get
             {
-                return c7913bc8c15a4f13235643d7ffc863491;
+                return _NumeroZ;
             }
 
             set
             {
-                c7913bc8c15a4f13235643d7ffc863491 = value;
+                _NumeroZ = value;
             }
         }
 
@@ -144,12 +144,12 @@ namespace GarnoVio.Spooler
         {
             get
             {
-                return c4b016a8c8e3b2be0ff4d733b88f68226;
+                return _NumeroP;
             }
 
             set
             {
-                c4b016a8c8e3b2be0ff4d733b88f68226 = value;
+                _NumeroP = value;
             }
         }
 
@@ -157,12 +157,12 @@ namespace GarnoVio.Spooler
         {
             get
             {
-                return c5383b109284e9e638c2cf10a0bda2ac7;
+                return _NumeroF;
             }
 
             set
             {
-                c5383b109284e9e638c2cf10a0bda2ac7 = value;
+                _NumeroF = value;
             }
         }
 
@@ -170,12 +170,12 @@ namespace GarnoVio.Spooler
         {
             get
             {
-                return cb778b5a9d16e09f4c578c058432dbf42;
+                return _CodSucu;
             }
 
             set
             {
-                cb778b5a9d16e09f4c578c058432dbf42 = value;
+                _CodSucu = value;
             }
         }
 
@@ -183,12 +183,12 @@ namespace GarnoVio.Spooler
         {
             get
             {
-                return c8ebafb2710b725cc897139a8bbfe8b38;
+                return _Pais;
             }
 
             set
             {
-                c8ebafb2710b725cc897139a8bbfe8b38 = value;
+                _Pais = value;
             }
         }
 
@@ -196,12 +196,12 @@ namespace GarnoVio.Spooler
         {
             get
             {
-                return c9391e40ce08d45a8ef69d26436670762;
+                return _IsOffline;
             }
 
             set
             {
-                c9391e40ce08d45a8ef69d26436670762 = value;
+                _IsOffline = value;
             }
         }
 
