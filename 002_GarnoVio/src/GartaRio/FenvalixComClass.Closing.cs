@@ -26,7 +26,7 @@ namespace GartaRio
             // longer amount is left unchanged, because PadLeft never shortens a string, so its
             // length stays above 10 and the else branch below handles it.
             sMontoPago = sMontoPago.Length <= 10 ? sMontoPago.PadLeft(10, ' ') : sMontoPago.PadLeft(10, (char)11);
-            uint num;
+            uint uiRet;
             try
             {
                 NewMessage();
@@ -35,49 +35,49 @@ namespace GartaRio
                 if (sMontoPago.Length == 10)
                 {
                     string a = "02\x001c";
-                    uint num2 = AddMessageField(ref a, 1u);
+                    uint uiFieldRet = AddMessageField(ref a, 1u);
                     // The first two characters of the decimal form of sTipo are sent. A
                     // single-digit sTipo is sent as its one digit.
                     a = Conversions.ToString(sTipo).Substring(0, Math.Min(2, Conversions.ToString(sTipo).Length));
-                    uint num3 = AddMessageField(ref a, 1u);
-                    num2 = AddMessageField(ref sDescripcionPago, 40u);
-                    num2 = AddMessageField(ref sMontoPago, 10u);
+                    uint uiTipoRet = AddMessageField(ref a, 1u);
+                    uiFieldRet = AddMessageField(ref sDescripcionPago, 40u);
+                    uiFieldRet = AddMessageField(ref sMontoPago, 10u);
                 }
                 else
                 {
                     string a = "02\u001c2";
-                    uint num4 = AddMessageField(ref a, 1u);
+                    uint uiFieldRet = AddMessageField(ref a, 1u);
                     // Only the first character of sTipo is sent on this path.
                     a = Conversions.ToString(sTipo).Substring(0, 1);
-                    uint num5 = AddMessageField(ref a, 1u);
-                    num4 = AddMessageField(ref sDescripcionPago, 40u);
-                    num4 = AddMessageField(ref sMontoPago, 10u);
+                    uint uiTipoRet = AddMessageField(ref a, 1u);
+                    uiFieldRet = AddMessageField(ref sDescripcionPago, 40u);
+                    uiFieldRet = AddMessageField(ref sMontoPago, 10u);
                 }
                 // Any nonzero result here ends the call at once and is returned as the status,
                 // without the polling that follows.
-                num = SendSerialMessage();
-                if (num > 0)
+                uiRet = SendSerialMessage();
+                if (uiRet > 0)
                 {
-                    return checked((ushort)num);
+                    return checked((ushort)uiRet);
                 }
                 // Polling repeats for as long as the call returns 1. Any other value ends the
                 // wait, and the final status is read afterwards.
                 do
                 {
-                    num = GetCommunicationState();
+                    uiRet = GetCommunicationState();
                 }
-                while (num == 1);
-                num = GetLastCommError();
+                while (uiRet == 1);
+                uiRet = GetLastCommError();
             }
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
                 // Every exception inside the try, including a null argument, is reported as
                 // 2147483647, returned as the largest ushort, instead of being thrown to the caller.
-                num = 2147483647u;
+                uiRet = 2147483647u;
                 ProjectData.ClearProjectError();
             }
-            return num > ushort.MaxValue ? ushort.MaxValue : (ushort)num;
+            return uiRet > ushort.MaxValue ? ushort.MaxValue : (ushort)uiRet;
         }
 
         /// <summary>
@@ -96,33 +96,33 @@ namespace GartaRio
         /// </summary>
         public uint Cancelar()
         {
-            uint num;
+            uint uiRet;
             try
             {
                 NewMessage();
-                string text = "4";
-                uint num2 = AddMessageField(ref text, 1u);
-                num = SendSerialMessage();
-                if (num > 0)
+                string sField = "4";
+                uint uiFieldRet = AddMessageField(ref sField, 1u);
+                uiRet = SendSerialMessage();
+                if (uiRet > 0)
                 {
-                    return num;
+                    return uiRet;
                 }
                 do
                 {
-                    num = GetCommunicationState();
+                    uiRet = GetCommunicationState();
                 }
-                while (num == 1);
-                num = GetLastCommError();
+                while (uiRet == 1);
+                uiRet = GetLastCommError();
             }
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
                 // 2147483647 is the shared failure value that every method returns when an
                 // exception is caught.
-                num = 2147483647u;
+                uiRet = 2147483647u;
                 ProjectData.ClearProjectError();
             }
-            return num;
+            return uiRet;
         }
 
         uint _FenvalixComClass.Cancelar()
@@ -132,31 +132,31 @@ namespace GartaRio
 
         public uint Cerrar()
         {
-            uint num;
+            uint uiRet;
             try
             {
                 NewMessage();
-                string text = "5";
-                uint num2 = AddMessageField(ref text, 1u);
-                num = SendSerialMessage();
-                if (num > 0)
+                string sField = "5";
+                uint uiFieldRet = AddMessageField(ref sField, 1u);
+                uiRet = SendSerialMessage();
+                if (uiRet > 0)
                 {
-                    return num;
+                    return uiRet;
                 }
                 do
                 {
-                    num = GetCommunicationState();
+                    uiRet = GetCommunicationState();
                 }
-                while (num == 1);
-                num = GetLastCommError();
+                while (uiRet == 1);
+                uiRet = GetLastCommError();
             }
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                num = 2147483647u;
+                uiRet = 2147483647u;
                 ProjectData.ClearProjectError();
             }
-            return num;
+            return uiRet;
         }
 
         uint _FenvalixComClass.Cerrar()
@@ -166,40 +166,40 @@ namespace GartaRio
 
         public uint ReimprimirDocumento(string sTipo, string sNumero)
         {
-            uint num;
+            uint uiRet;
             try
             {
                 NewMessage();
                 // The command and the document type are separated by backslash characters that are
                 // sent as their own fields.
-                string text = "6\\";
-                uint num2 = AddMessageField(ref text, 1u);
-                num2 = AddMessageField(ref sTipo, 1u);
-                text = "\\";
-                num2 = AddMessageField(ref text, 1u);
+                string sField = "6\\";
+                uint uiFieldRet = AddMessageField(ref sField, 1u);
+                uiFieldRet = AddMessageField(ref sTipo, 1u);
+                sField = "\\";
+                uiFieldRet = AddMessageField(ref sField, 1u);
                 // The document number is left-padded with null characters to 8 characters. A
                 // number longer than 8 is not shortened.
-                text = sNumero.PadLeft(8, Conversions.ToChar(Constants.vbNullChar));
-                num2 = AddMessageField(ref text, 8u);
-                num = SendSerialMessage();
-                if (num > 0)
+                sField = sNumero.PadLeft(8, Conversions.ToChar(Constants.vbNullChar));
+                uiFieldRet = AddMessageField(ref sField, 8u);
+                uiRet = SendSerialMessage();
+                if (uiRet > 0)
                 {
-                    return num;
+                    return uiRet;
                 }
                 do
                 {
-                    num = GetCommunicationState();
+                    uiRet = GetCommunicationState();
                 }
-                while (num == 1);
-                num = GetLastCommError();
+                while (uiRet == 1);
+                uiRet = GetLastCommError();
             }
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                num = 2147483647u;
+                uiRet = 2147483647u;
                 ProjectData.ClearProjectError();
             }
-            return num;
+            return uiRet;
         }
 
         uint _FenvalixComClass.ReimprimirDocumento(string sTipo, string sNumero)
@@ -212,31 +212,31 @@ namespace GartaRio
         /// </summary>
         public uint AbrirDNF()
         {
-            uint num;
+            uint uiRet;
             try
             {
                 NewMessage();
-                string text = "80";
-                uint num2 = AddMessageField(ref text, 1u);
-                num = SendSerialMessage();
-                if (num > 0)
+                string sField = "80";
+                uint uiFieldRet = AddMessageField(ref sField, 1u);
+                uiRet = SendSerialMessage();
+                if (uiRet > 0)
                 {
-                    return num;
+                    return uiRet;
                 }
                 do
                 {
-                    num = GetCommunicationState();
+                    uiRet = GetCommunicationState();
                 }
-                while (num == 1);
-                num = GetLastCommError();
+                while (uiRet == 1);
+                uiRet = GetLastCommError();
             }
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                num = 2147483647u;
+                uiRet = 2147483647u;
                 ProjectData.ClearProjectError();
             }
-            return num;
+            return uiRet;
         }
 
         uint _FenvalixComClass.AbrirDNF()
@@ -246,31 +246,31 @@ namespace GartaRio
 
         public uint CerrarDNF()
         {
-            uint num;
+            uint uiRet;
             try
             {
                 NewMessage();
-                string text = "81";
-                uint num2 = AddMessageField(ref text, 1u);
-                num = SendSerialMessage();
-                if (num > 0)
+                string sField = "81";
+                uint uiFieldRet = AddMessageField(ref sField, 1u);
+                uiRet = SendSerialMessage();
+                if (uiRet > 0)
                 {
-                    return num;
+                    return uiRet;
                 }
                 do
                 {
-                    num = GetCommunicationState();
+                    uiRet = GetCommunicationState();
                 }
-                while (num == 1);
-                num = GetLastCommError();
+                while (uiRet == 1);
+                uiRet = GetLastCommError();
             }
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                num = 2147483647u;
+                uiRet = 2147483647u;
                 ProjectData.ClearProjectError();
             }
-            return num;
+            return uiRet;
         }
 
         uint _FenvalixComClass.CerrarDNF()
@@ -284,33 +284,33 @@ namespace GartaRio
         /// </summary>
         public uint TextoNoFiscal(string sLinea)
         {
-            uint num;
+            uint uiRet;
             try
             {
                 NewMessage();
-                string text = "8";
-                uint num2 = AddMessageField(ref text, 1u);
+                string sField = "8";
+                uint uiFieldRet = AddMessageField(ref sField, 1u);
                 // A null sLinea throws on .Length and is reported as 2147483647.
-                num2 = AddMessageField(ref sLinea, checked((uint)sLinea.Length));
-                num = SendSerialMessage();
-                if (num > 0)
+                uiFieldRet = AddMessageField(ref sLinea, checked((uint)sLinea.Length));
+                uiRet = SendSerialMessage();
+                if (uiRet > 0)
                 {
-                    return num;
+                    return uiRet;
                 }
                 do
                 {
-                    num = GetCommunicationState();
+                    uiRet = GetCommunicationState();
                 }
-                while (num == 1);
-                num = GetLastCommError();
+                while (uiRet == 1);
+                uiRet = GetLastCommError();
             }
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                num = 2147483647u;
+                uiRet = 2147483647u;
                 ProjectData.ClearProjectError();
             }
-            return num;
+            return uiRet;
         }
 
         uint _FenvalixComClass.TextoNoFiscal(string sLinea)
@@ -324,32 +324,32 @@ namespace GartaRio
         /// </summary>
         public uint AbrirGavetaDinero(string sOption = "0")
         {
-            uint num;
+            uint uiRet;
             try
             {
                 NewMessage();
-                string text = "8";
-                uint num2 = AddMessageField(ref text, 1u);
-                num2 = AddMessageField(ref sOption, 1u);
-                num = SendSerialMessage();
-                if (num > 0)
+                string sField = "8";
+                uint uiFieldRet = AddMessageField(ref sField, 1u);
+                uiFieldRet = AddMessageField(ref sOption, 1u);
+                uiRet = SendSerialMessage();
+                if (uiRet > 0)
                 {
-                    return num;
+                    return uiRet;
                 }
                 do
                 {
-                    num = GetCommunicationState();
+                    uiRet = GetCommunicationState();
                 }
-                while (num == 1);
-                num = GetLastCommError();
+                while (uiRet == 1);
+                uiRet = GetLastCommError();
             }
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                num = 2147483647u;
+                uiRet = 2147483647u;
                 ProjectData.ClearProjectError();
             }
-            return num;
+            return uiRet;
         }
 
         uint _FenvalixComClass.AbrirGavetaDinero(string sOption)
@@ -362,31 +362,31 @@ namespace GartaRio
         /// </summary>
         public uint ReporteX()
         {
-            uint num;
+            uint uiRet;
             try
             {
                 NewMessage();
-                string text = "9X";
-                uint num2 = AddMessageField(ref text, 1u);
-                num = SendSerialMessage();
-                if (num > 0)
+                string sField = "9X";
+                uint uiFieldRet = AddMessageField(ref sField, 1u);
+                uiRet = SendSerialMessage();
+                if (uiRet > 0)
                 {
-                    return num;
+                    return uiRet;
                 }
                 do
                 {
-                    num = GetCommunicationState();
+                    uiRet = GetCommunicationState();
                 }
-                while (num == 1);
-                num = GetLastCommError();
+                while (uiRet == 1);
+                uiRet = GetLastCommError();
             }
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                num = 2147483647u;
+                uiRet = 2147483647u;
                 ProjectData.ClearProjectError();
             }
-            return num;
+            return uiRet;
         }
 
         uint _FenvalixComClass.ReporteX()
@@ -396,31 +396,31 @@ namespace GartaRio
 
         public uint ReporteZ()
         {
-            uint num;
+            uint uiRet;
             try
             {
                 NewMessage();
-                string text = "9Z";
-                uint num2 = AddMessageField(ref text, 1u);
-                num = SendSerialMessage();
-                if (num > 0)
+                string sField = "9Z";
+                uint uiFieldRet = AddMessageField(ref sField, 1u);
+                uiRet = SendSerialMessage();
+                if (uiRet > 0)
                 {
-                    return num;
+                    return uiRet;
                 }
                 do
                 {
-                    num = GetCommunicationState();
+                    uiRet = GetCommunicationState();
                 }
-                while (num == 1);
-                num = GetLastCommError();
+                while (uiRet == 1);
+                uiRet = GetLastCommError();
             }
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                num = 2147483647u;
+                uiRet = 2147483647u;
                 ProjectData.ClearProjectError();
             }
-            return num;
+            return uiRet;
         }
 
         uint _FenvalixComClass.ReporteZ()
@@ -434,35 +434,35 @@ namespace GartaRio
         /// </summary>
         public uint ReporteMfNumZ(string sNumZini, string sNumZfin)
         {
-            uint num;
+            uint uiRet;
             try
             {
                 NewMessage();
-                string text = "9IJN";
-                uint num2 = AddMessageField(ref text, 1u);
-                text = sNumZini.PadLeft(4, Conversions.ToChar("0"));
-                num2 = AddMessageField(ref text, 4u);
-                text = sNumZfin.PadLeft(4, Conversions.ToChar("0"));
-                num2 = AddMessageField(ref text, 4u);
-                num = SendSerialMessage();
-                if (num > 0)
+                string sField = "9IJN";
+                uint uiFieldRet = AddMessageField(ref sField, 1u);
+                sField = sNumZini.PadLeft(4, Conversions.ToChar("0"));
+                uiFieldRet = AddMessageField(ref sField, 4u);
+                sField = sNumZfin.PadLeft(4, Conversions.ToChar("0"));
+                uiFieldRet = AddMessageField(ref sField, 4u);
+                uiRet = SendSerialMessage();
+                if (uiRet > 0)
                 {
-                    return num;
+                    return uiRet;
                 }
                 do
                 {
-                    num = GetCommunicationState();
+                    uiRet = GetCommunicationState();
                 }
-                while (num == 1);
-                num = GetLastCommError();
+                while (uiRet == 1);
+                uiRet = GetLastCommError();
             }
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                num = 2147483647u;
+                uiRet = 2147483647u;
                 ProjectData.ClearProjectError();
             }
-            return num;
+            return uiRet;
         }
 
         uint _FenvalixComClass.ReporteMfNumZ(string sNumZini, string sNumZfin)
@@ -476,35 +476,35 @@ namespace GartaRio
         /// </summary>
         public uint ReporteMfFecha(string sFechaZini, string sFechaZfin)
         {
-            uint num;
+            uint uiRet;
             try
             {
                 NewMessage();
-                string text = "9IJF";
-                uint num2 = AddMessageField(ref text, 1u);
-                text = sFechaZini.Replace("/", "").Replace("-", "");
-                num2 = AddMessageField(ref text, 8u);
-                text = sFechaZfin.Replace("/", "").Replace("-", "");
-                num2 = AddMessageField(ref text, 8u);
-                num = SendSerialMessage();
-                if (num > 0)
+                string sField = "9IJF";
+                uint uiFieldRet = AddMessageField(ref sField, 1u);
+                sField = sFechaZini.Replace("/", "").Replace("-", "");
+                uiFieldRet = AddMessageField(ref sField, 8u);
+                sField = sFechaZfin.Replace("/", "").Replace("-", "");
+                uiFieldRet = AddMessageField(ref sField, 8u);
+                uiRet = SendSerialMessage();
+                if (uiRet > 0)
                 {
-                    return num;
+                    return uiRet;
                 }
                 do
                 {
-                    num = GetCommunicationState();
+                    uiRet = GetCommunicationState();
                 }
-                while (num == 1);
-                num = GetLastCommError();
+                while (uiRet == 1);
+                uiRet = GetLastCommError();
             }
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                num = 2147483647u;
+                uiRet = 2147483647u;
                 ProjectData.ClearProjectError();
             }
-            return num;
+            return uiRet;
         }
 
         uint _FenvalixComClass.ReporteMfFecha(string sFechaZini, string sFechaZfin)
