@@ -14,13 +14,11 @@ namespace GartaRio
             double num3 = 0.0;
             string text2 = "";
             string text3 = "";
-            bool flag = Operators.CompareString(sPrecio, "", TextCompare: false) == 0;
-            if (flag)
+            if (Operators.CompareString(sPrecio, "", TextCompare: false) == 0)
             {
                 sPrecio = "1";
             }
-            bool flag2 = Operators.CompareString(sCantidad, "", TextCompare: false) == 0;
-            if (flag2)
+            if (Operators.CompareString(sCantidad, "", TextCompare: false) == 0)
             {
                 sCantidad = "1";
             }
@@ -42,8 +40,7 @@ namespace GartaRio
                     num2 = AddMessageField(ref sMessageField, 1u);
                     sMessageField = Truncar(sDescripcion, iCW);
                     num2 = AddMessageField(ref sMessageField, (uint)Truncar(sDescripcion, iCW).Length);
-                    bool flag3 = sDescripcion.Length > iCW;
-                    if (flag3)
+                    if (sDescripcion.Length > iCW)
                     {
                         // This drops the slice just sent, so the next pass sends the following iCW
                         // characters.
@@ -52,8 +49,7 @@ namespace GartaRio
                     num = SendSerialMessage();
                     // A nonzero status ends the description loop early, and the item field is then
                     // skipped.
-                    bool flag4 = num > 0u;
-                    if (flag4)
+                    if (num > 0u)
                     {
                         break;
                     }
@@ -64,14 +60,12 @@ namespace GartaRio
                     }
                     while (num == 1u);
                     num = GetLastCommError();
-                    bool flag5 = num > 0u;
-                    if (flag5)
+                    if (num > 0u)
                     {
                         break;
                     }
                 }
-                bool flag6 = num == 0u;
-                if (flag6)
+                if (num == 0u)
                 {
                     // The round trip through double normalizes the digits, so "0012" becomes "12".
                     // Input that is not numeric throws here and ends in error code 11.
@@ -84,19 +78,16 @@ namespace GartaRio
                     num3 = Math.Truncate(num3 + 0.5);
                     // A total above zero is sent with field "5". A zero or negative total is sent
                     // with field "8".
-                    bool flag7 = num3 > 0.0;
-                    if (flag7)
+                    if (num3 > 0.0)
                     {
                         text3 = Convert.ToString(num3).PadLeft(8, '0');
-                        bool flag8 = sPrecio.Length < 8;
-                        if (flag8)
+                        if (sPrecio.Length < 8)
                         {
                             // The price is left-padded to at least 8 digits. Its last 2 digits are
                             // shown as decimals, so "1250" becomes "000012.50".
                             sPrecio = "00000000".Substring(0, 8 - sPrecio.Length) + sPrecio;
                         }
-                        bool flag9 = sCantidad.Length < 6;
-                        if (flag9)
+                        if (sCantidad.Length < 6)
                         {
                             // The quantity is left-padded to at least 6 digits. Its last 3 digits
                             // are shown as decimals, so "1500" becomes "001.500".
@@ -121,13 +112,11 @@ namespace GartaRio
                     else
                     {
                         text3 = Convert.ToString(num3).PadLeft(8, '0');
-                        bool flag10 = sPrecio.Length < 8;
-                        if (flag10)
+                        if (sPrecio.Length < 8)
                         {
                             sPrecio = "00000000".Substring(0, 8 - sPrecio.Length) + sPrecio;
                         }
-                        bool flag11 = sCantidad.Length < 6;
-                        if (flag11)
+                        if (sCantidad.Length < 6)
                         {
                             sCantidad = "000000".Substring(0, 6 - sCantidad.Length) + sCantidad;
                         }
@@ -144,8 +133,7 @@ namespace GartaRio
                         num = AddMessageField(ref sMessageField, 1u);
                     }
                     num = SendSerialMessage();
-                    bool flag12 = num > 0u;
-                    if (flag12)
+                    if (num > 0u)
                     {
                         // A nonzero status is returned as soon as it appears, without waiting on
                         // the printer.
