@@ -171,9 +171,8 @@ public static class TPnp
     /// </summary>
     public static string Left(string s, int count)
     {
-        bool flag = s.Length <= count;
         string result;
-        if (flag)
+        if (s.Length <= count)
         {
             result = s;
         }
