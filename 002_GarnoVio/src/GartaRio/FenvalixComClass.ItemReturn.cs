@@ -14,7 +14,7 @@ namespace GartaRio
         /// </summary>
         public uint ItemDev(string sDescripcion, string sCantidad, string sPrecio, string sImpuesto, string sTipo, int iCW = 40)
         {
-            uint num = 65535u;
+            uint uiRet = 65535u;
             const string value = "";
             var an = 0L;
             var ao = "";
@@ -37,26 +37,26 @@ namespace GartaRio
                 // The description is sent in (Length - 1)/iCW + 1 passes. For 85 characters at iCW 40,
                 // that is 3 passes of 40, 40 and 5 characters. An iCW of 0 throws here and the
                 // method returns 65535.
-                var num3 = (sDescripcion.Length - 1)/iCW;
-                num3 += 1;
-                var num4 = num3;
+                var iPasses = (sDescripcion.Length - 1)/iCW;
+                iPasses += 1;
+                var iLastPass = iPasses;
                 var j = 1;
 
-                int num6;
+                int iPass;
                 while (true)
                 {
-                    num6 = j;
-                    if (num6 > num4)
+                    iPass = j;
+                    if (iPass > iLastPass)
                     {
                         break;
                     }
 
                     NewMessage();
-                    var text = "3";
-                    AddMessageField(ref text, 1u);
+                    var sField = "3";
+                    AddMessageField(ref sField, 1u);
 
-                    text = Left(sDescripcion, iCW);
-                    AddMessageField(ref text, checked((uint) Left(sDescripcion, iCW).Length));
+                    sField = Left(sDescripcion, iCW);
+                    AddMessageField(ref sField, checked((uint) Left(sDescripcion, iCW).Length));
 
                     // The last chunk is left in place; every earlier one is removed after it is
                     // sent.
@@ -65,11 +65,11 @@ namespace GartaRio
                         sDescripcion = sDescripcion.Remove(0, iCW);
                     }
 
-                    num = SendSerialMessage();
+                    uiRet = SendSerialMessage();
 
                     // A nonzero status leaves the loop with num nonzero, so the item line is
                     // skipped and that status is returned.
-                    if (num > 0u)
+                    if (uiRet > 0u)
                     {
                         break;
                     }
@@ -78,11 +78,11 @@ namespace GartaRio
                     // limit.
                     do
                     {
-                        num = GetCommunicationState();
-                    } while (num == 4360u);
+                        uiRet = GetCommunicationState();
+                    } while (uiRet == 4360u);
 
-                    num = GetLastCommError();
-                    if (num > 0u)
+                    uiRet = GetLastCommError();
+                    if (uiRet > 0u)
                     {
                         break;
                     }
@@ -90,7 +90,7 @@ namespace GartaRio
                     j++;
                 }
 
-                if (num == 0u)
+                if (uiRet == 0u)
                 {
                     sCantidad = Convert.ToString(Convert.ToDouble(sCantidad));
                     sPrecio = Convert.ToString(Convert.ToDouble(sPrecio));
@@ -128,20 +128,20 @@ namespace GartaRio
 
                         NewMessage();
 
-                        var text2 = "\u0001";
-                        AddMessageField(ref text2, 1u);
+                        var sField = "\u0001";
+                        AddMessageField(ref sField, 1u);
 
                         // sTipo and sImpuesto must each be at least one character. Otherwise
                         // Substring throws and the result is 65535.
-                        text2 = sTipo.Substring(0, 1);
-                        AddMessageField(ref text2, 1u);
+                        sField = sTipo.Substring(0, 1);
+                        AddMessageField(ref sField, 1u);
 
                         var ff = AddMessageField(ref v, (uint) v.Length);
 
-                        var num18 = AddMessageField(ref ao, 0xCu);
+                        var uiMontoRet = AddMessageField(ref ao, 0xCu);
 
-                        text2 = sImpuesto.Substring(0, 1);
-                        var num19 = AddMessageField(ref text2, 1u);
+                        sField = sImpuesto.Substring(0, 1);
+                        var uiImpuestoRet = AddMessageField(ref sField, 1u);
                     }
                     else
                     {
@@ -163,45 +163,45 @@ namespace GartaRio
 
                         NewMessage();
 
-                        var text2 = "3\u0001";
-                        var num20 = AddMessageField(ref text2, 2u);
+                        var sField = "3\u0001";
+                        var uiCodigoRet = AddMessageField(ref sField, 2u);
 
-                        text2 = sTipo.Substring(0, 1);
-                        var num21 = AddMessageField(ref text2, 1u);
+                        sField = sTipo.Substring(0, 1);
+                        var uiTipoRet = AddMessageField(ref sField, 1u);
 
                         AddMessageField(ref v, (uint) v.Length);
 
-                        var num22 = AddMessageField(ref ao, 0xCu);
+                        var uiMontoRet = AddMessageField(ref ao, 0xCu);
 
-                        text2 = sImpuesto.Substring(0, 1);
-                        var num23 = AddMessageField(ref text2, 1u);
+                        sField = sImpuesto.Substring(0, 1);
+                        var uiImpuestoRet = AddMessageField(ref sField, 1u);
                     }
 
-                    num = SendSerialMessage();
+                    uiRet = SendSerialMessage();
 
-                    if (num > 0u)
+                    if (uiRet > 0u)
                     {
-                        return num;
+                        return uiRet;
                     }
 
                     do
                     {
-                        num = GetCommunicationState();
-                    } while (num == 4360u);
+                        uiRet = GetCommunicationState();
+                    } while (uiRet == 4360u);
 
                     return GetLastCommError();
                 }
 
-                result = num;
+                result = uiRet;
             }
             catch (Exception ex)
             {
                 // Every exception, including parse failures of sCantidad or sPrecio, is reported
                 // as 65535.
                 ProjectData.SetProjectError(ex);
-                num = 65535u;
+                uiRet = 65535u;
                 ProjectData.ClearProjectError();
-                result = num;
+                result = uiRet;
             }
 
             return result;
@@ -222,9 +222,9 @@ namespace GartaRio
         /// </summary>
         public uint Subtotal()
         {
-            byte[] array = new byte[256];
+            byte[] aField = new byte[256];
             // The read length is 1 byte times 10, so 10. It is passed by reference.
-            uint num2 = (uint) Marshal.SizeOf(array[0])*10u;
+            uint uiLength = (uint) Marshal.SizeOf(aField[0])*10u;
             // Both stored values are reset first, so any failed call leaves them at 0.
             _RetornoSubtotal.llSubtotal = 0.0;
             _RetornoSubtotal.uiSubtotal = 0u;
@@ -234,40 +234,40 @@ namespace GartaRio
             try
             {
                 NewMessage();
-                var text = "2";
-                AddMessageField(ref text, 1u);
+                var sField = "2";
+                AddMessageField(ref sField, 1u);
 
-                var num3 = SendSerialMessage();
-                if (num3 > 0u)
+                var uiRet = SendSerialMessage();
+                if (uiRet > 0u)
                 {
-                    return num3;
+                    return uiRet;
                 }
 
                 do
                 {
-                    num3 = GetCommunicationState();
-                } while (num3 == 4360u);
+                    uiRet = GetCommunicationState();
+                } while (uiRet == 4360u);
 
-                num3 = GetLastCommError();
+                uiRet = GetLastCommError();
 
-                if (num3 == 0u)
+                if (uiRet == 0u)
                 {
-                    var num4 = GetResponseField(array, ref num2, 10u);
+                    var uiFieldRet = GetResponseField(aField, ref uiLength, 10u);
                     // The reply is read as ASCII with the NUL padding trimmed. An empty reply
                     // throws and the method returns 65535.
-                    _RetornoSubtotal.llSubtotal = Convert.ToDouble(Encoding.ASCII.GetString(array).Trim('\0'));
+                    _RetornoSubtotal.llSubtotal = Convert.ToDouble(Encoding.ASCII.GetString(aField).Trim('\0'));
                     if (!(_RetornoSubtotal.llSubtotal <= 0.0))
                     {
                         // uiSubtotal is set only for a positive value. Text that is not a whole
                         // number throws here after llSubtotal has already been set.
-                        _RetornoSubtotal.uiSubtotal = Convert.ToUInt32(Encoding.ASCII.GetString(array).Trim('\0'));
-                        return num3;
+                        _RetornoSubtotal.uiSubtotal = Convert.ToUInt32(Encoding.ASCII.GetString(aField).Trim('\0'));
+                        return uiRet;
                     }
 
-                    return num3;
+                    return uiRet;
                 }
 
-                result = num3;
+                result = uiRet;
             }
             catch (Exception ex)
             {
@@ -286,8 +286,8 @@ namespace GartaRio
 
         public uint SubtotalT_sinRetorno(string sMontoPago)
         {
-            byte[] array = new byte[256];
-            uint num2 = (uint) Marshal.SizeOf(array[0])*10u;
+            byte[] aField = new byte[256];
+            uint uiLength = (uint) Marshal.SizeOf(aField[0])*10u;
             _RetornoSubtotal.llSubtotal = 0.0;
             _RetornoSubtotal.uiSubtotal = 0u;
 
@@ -296,39 +296,39 @@ namespace GartaRio
             try
             {
                 NewMessage();
-                var text = "5";
-                var num3 = AddMessageField(ref text, 1u);
+                var sField = "5";
+                var uiRet = AddMessageField(ref sField, 1u);
 
                 // The length is fixed at 12 whatever the length of sMontoPago.
-                num3 = AddMessageField(ref sMontoPago, 12u);
+                uiRet = AddMessageField(ref sMontoPago, 12u);
 
-                num3 = SendSerialMessage();
+                uiRet = SendSerialMessage();
 
-                if (num3 > 0u)
+                if (uiRet > 0u)
                 {
-                    return num3;
+                    return uiRet;
                 }
 
                 do
                 {
-                    num3 = GetCommunicationState();
-                } while (num3 == 4360u);
+                    uiRet = GetCommunicationState();
+                } while (uiRet == 4360u);
 
-                num3 = GetLastCommError();
+                uiRet = GetLastCommError();
 
-                if (num3 == 0u)
+                if (uiRet == 0u)
                 {
-                    var num4 = GetResponseField(array, ref num2, 10u);
-                    _RetornoSubtotal.llSubtotal = Convert.ToDouble(Encoding.ASCII.GetString(array).Trim('\0'));
+                    var uiFieldRet = GetResponseField(aField, ref uiLength, 10u);
+                    _RetornoSubtotal.llSubtotal = Convert.ToDouble(Encoding.ASCII.GetString(aField).Trim('\0'));
                     if (!(_RetornoSubtotal.llSubtotal <= 0.0))
                     {
-                        _RetornoSubtotal.uiSubtotal = Convert.ToUInt32(Encoding.ASCII.GetString(array).Trim('\0'));
-                        return num3;
+                        _RetornoSubtotal.uiSubtotal = Convert.ToUInt32(Encoding.ASCII.GetString(aField).Trim('\0'));
+                        return uiRet;
                     }
-                    return num3;
+                    return uiRet;
                 }
 
-                result = num3;
+                result = uiRet;
             }
             catch (Exception ex)
             {
