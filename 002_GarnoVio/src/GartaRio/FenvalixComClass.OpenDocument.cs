@@ -11,8 +11,8 @@ namespace GartaRio
         // Methods
         public uint ObtenerInfoSD()
         {
-            byte[] array = new byte[4208];
-            var num = 2000;
+            byte[] aField = new byte[4208];
+            var iLength = 2000;
             uint result;
             try
             {
@@ -22,53 +22,53 @@ namespace GartaRio
                 NewMessage();
                 var sMsg = "ZI";
                 AddMessageField(ref sMsg, 1u);
-                var num2 = SendSerialMessage(500);
+                var uiRet = SendSerialMessage(500);
                 // A nonzero result from the wait is returned as is, before any polling.
-                if (num2 > 0u)
+                if (uiRet > 0u)
                 {
-                    result = num2;
+                    result = uiRet;
                     return result;
                 }
                 // Status 2 means keep polling. No retry limit exists, so a status that stays at 2
                 // blocks the caller.
                 do
                 {
-                    num2 = GetCommunicationState();
+                    uiRet = GetCommunicationState();
                 }
-                while (num2 == 2u);
-                num2 = GetLastCommError();
-                if (num2 == 0u)
+                while (uiRet == 2u);
+                uiRet = GetLastCommError();
+                if (uiRet == 0u)
                 {
                     // The length is passed by ref and read back as the number of bytes received.
                     // It starts at 2000, below the 4208-byte buffer. The checked casts throw on
                     // overflow, and the catch turns that into 5004.
-                    var iMaxLength = checked((uint)num);
-                    GetResponseField(array, ref iMaxLength, 5u);
-                    num = checked((int)iMaxLength);
-                    if (num > 0)
+                    var iMaxLength = checked((uint)iLength);
+                    GetResponseField(aField, ref iMaxLength, 5u);
+                    iLength = checked((int)iMaxLength);
+                    if (iLength > 0)
                     {
                         // The whole buffer is decoded, so trailing NULs are trimmed first and then
                         // whitespace.
-                        var text = Encoding.ASCII.GetString(array).Trim('\0').Trim();
+                        var sReply = Encoding.ASCII.GetString(aField).Trim('\0').Trim();
                         // The reply is fixed-width: characters 0–11 are sSerial, 12–21 are sRif,
                         // 22–25 are uiID, 26–33 are uiEspacio, and the rest is sTamaño. A reply
                         // shorter than 34 characters makes Substring throw, which returns 5004
                         // with the earlier fields already overwritten.
-                        _RetornoObtenerInfoSD.sSerial = text.Substring(0, 12);
-                        _RetornoObtenerInfoSD.sRif = text.Substring(12, 10);
+                        _RetornoObtenerInfoSD.sSerial = sReply.Substring(0, 12);
+                        _RetornoObtenerInfoSD.sRif = sReply.Substring(12, 10);
                         // If TryParse fails, the field is set to 0 and no error is raised.
-                        uint.TryParse(text.Substring(22, 4), out _RetornoObtenerInfoSD.uiID);
-                        uint.TryParse(text.Substring(26, 8), out _RetornoObtenerInfoSD.uiEspacio);
-                        _RetornoObtenerInfoSD.sTamaño = text.Substring(34).Trim();
+                        uint.TryParse(sReply.Substring(22, 4), out _RetornoObtenerInfoSD.uiID);
+                        uint.TryParse(sReply.Substring(26, 8), out _RetornoObtenerInfoSD.uiEspacio);
+                        _RetornoObtenerInfoSD.sTamaño = sReply.Substring(34).Trim();
                         // A success status with an empty reply also returns 0, but leaves the
                         // stored info unchanged.
-                        return num2;
+                        return uiRet;
                     }
-                    return num2;
+                    return uiRet;
                 }
                 else
                 {
-                    result = num2;
+                    result = uiRet;
                 }
             }
             catch (Exception ex)
@@ -99,17 +99,17 @@ namespace GartaRio
                 NewMessage();
                 var sMsg = "ZK";
                 AddMessageField(ref sMsg, 1u);
-                var num = SendSerialMessage(500);
-                if (num > 0u)
+                var uiRet = SendSerialMessage(500);
+                if (uiRet > 0u)
                 {
-                    result = num;
+                    result = uiRet;
                     return result;
                 }
                 do
                 {
-                    num = GetCommunicationState();
+                    uiRet = GetCommunicationState();
                 }
-                while (num == 2u);
+                while (uiRet == 2u);
                 result = GetLastCommError();
             }
             catch (Exception ex)
@@ -137,17 +137,17 @@ namespace GartaRio
                 NewMessage();
                 var sMsg = "F";
                 AddMessageField(ref sMsg, 1u);
-                var num = SendSerialMessage(500);
-                if (num > 0u)
+                var uiRet = SendSerialMessage(500);
+                if (uiRet > 0u)
                 {
-                    result = num;
+                    result = uiRet;
                     return result;
                 }
                 do
                 {
-                    num = GetCommunicationState();
+                    uiRet = GetCommunicationState();
                 }
-                while (num == 2u);
+                while (uiRet == 2u);
                 result = GetLastCommError();
             }
             catch (Exception ex)
@@ -177,17 +177,17 @@ namespace GartaRio
                 AddMessageField(ref sMsg, 1u);
                 var sMsg2 = bCajon.ToString();
                 AddMessageField(ref sMsg2, 2u);
-                var num = SendSerialMessage(500);
-                if (num > 0u)
+                var uiRet = SendSerialMessage(500);
+                if (uiRet > 0u)
                 {
-                    result = num;
+                    result = uiRet;
                     return result;
                 }
                 do
                 {
-                    num = GetCommunicationState();
+                    uiRet = GetCommunicationState();
                 }
-                while (num == 2u);
+                while (uiRet == 2u);
                 result = GetLastCommError();
             }
             catch (Exception ex)
@@ -206,10 +206,10 @@ namespace GartaRio
 
         public uint AbrirCF(string sRazonSocial, string sRif, string sTipo, string sNCD, string SMaquina, string sFecha, string sHora, int iCw = 0x28)
         {
-            byte[] array = new byte[0x100];
-            var str = "";
-            uint num = 256u;
-            uint num4;
+            byte[] aField = new byte[0x100];
+            var sReply = "";
+            uint uiLength = 256u;
+            uint uiResult;
             try
             {
                 NewMessage();
@@ -221,33 +221,33 @@ namespace GartaRio
                 // as 5004.
                 sMsg = Conversions.ToString(sTipo.Substring(0));
                 AddMessageField(ref sMsg, 4u);
-                var num2 = SendSerialMessage(500);
-                if (num2 > 0u)
+                var uiRet = SendSerialMessage(500);
+                if (uiRet > 0u)
                 {
-                    num4 = num2;
+                    uiResult = uiRet;
                 }
                 else
                 {
                     do
                     {
-                        num2 = GetCommunicationState();
+                        uiRet = GetCommunicationState();
                     }
-                    while (num2 == 2u);
-                    num2 = GetLastCommError();
+                    while (uiRet == 2u);
+                    uiRet = GetLastCommError();
                     int num3;
-                    if (num2 == 0u)
+                    if (uiRet == 0u)
                     {
                         // The reply is read only on success. A failure here does not stop
-                        // printing, because num2 is reassigned by the loop that follows.
-                        GetResponseField(array, ref num, 8u);
-                        str = Encoding.ASCII.GetString(array).Trim('\0');
-                        num3 = str.IndexOf("/");
+                        // printing, because uiRet is reassigned by the loop that follows.
+                        GetResponseField(aField, ref uiLength, 8u);
+                        sReply = Encoding.ASCII.GetString(aField).Trim('\0');
+                        num3 = sReply.IndexOf("/");
                         // The invoice numbers are updated only when a "/" appears after the first
                         // character. Otherwise the stored values stay as they were.
                         if (num3 > 0)
                         {
-                            _RetornoAbrirFactura.uiNumeroFactura = Convert.ToUInt32(str.Substring(0, num3));
-                            _RetornoAbrirFactura.uiUltNumeroCancelado = Convert.ToUInt32(str.Substring(checked(num3 + 1)));
+                            _RetornoAbrirFactura.uiNumeroFactura = Convert.ToUInt32(sReply.Substring(0, num3));
+                            _RetornoAbrirFactura.uiUltNumeroCancelado = Convert.ToUInt32(sReply.Substring(checked(num3 + 1)));
                         }
                     }
                     // Number of name lines, using integer division. For a 50-character name and
@@ -255,8 +255,8 @@ namespace GartaRio
                     num3 = checked(40 + sRazonSocial.Length);
                     num3 /= iCw;
                     num3 = checked(num3 + 2);
-                    var num5 = num3;
-                    for (var i = 1; i <= num5; i++)
+                    var iLines = num3;
+                    for (var i = 1; i <= iLines; i++)
                     {
                         NewMessage();
                         sMsg = Conversions.ToString('\n');
@@ -283,70 +283,70 @@ namespace GartaRio
                                 sRazonSocial = sRazonSocial.Remove(0, iCw);
                             }
                         }
-                        num2 = SendSerialMessage(500);
-                        if (num2 > 0u)
+                        uiRet = SendSerialMessage(500);
+                        if (uiRet > 0u)
                         {
-                            // A failed wait ends the loop with num2 nonzero. The check below then
+                            // A failed wait ends the loop with uiRet nonzero. The check below then
                             // skips the remaining steps and returns that status.
                             break;
                         }
                         do
                         {
-                            num2 = GetCommunicationState();
+                            uiRet = GetCommunicationState();
                         }
-                        while (num2 == 2u);
-                        num2 = GetLastCommError();
-                        if (num2 > 0u)
+                        while (uiRet == 2u);
+                        uiRet = GetLastCommError();
+                        if (uiRet > 0u)
                         {
                             break;
                         }
                     }
                     // sRif is sent prefixed with "&", and its declared length includes the prefix.
-                    if (num2 == 0u)
+                    if (uiRet == 0u)
                     {
                         NewMessage();
                         sMsg = Conversions.ToString('\n');
                         AddMessageField(ref sMsg, 3u);
                         sMsg = "&" + sRif;
                         AddMessageField(ref sMsg, checked((uint)(sRif.Length + 1)));
-                        num2 = SendSerialMessage(500);
-                        if (num2 > 0u)
+                        uiRet = SendSerialMessage(500);
+                        if (uiRet > 0u)
                         {
-                            num4 = num2;
+                            uiResult = uiRet;
                         }
                         else
                         {
                             do
                             {
-                                num2 = GetCommunicationState();
+                                uiRet = GetCommunicationState();
                             }
-                            while (num2 == 2u);
-                            num2 = GetLastCommError();
+                            while (uiRet == 2u);
+                            uiRet = GetLastCommError();
                             // Type 0 adds the "Y" command, then the sNCD, sFecha and SMaquina
                             // lines and a blank line. Any other type prints only the blank line.
                             if (Conversions.ToDouble(sTipo) == 0.0)
                             {
-                                if (num2 == 0u)
+                                if (uiRet == 0u)
                                 {
                                     NewMessage();
                                     sMsg = Conversions.ToString('\n');
                                     AddMessageField(ref sMsg, 3u);
                                     sMsg = Conversions.ToString('Y');
                                     AddMessageField(ref sMsg, 1u);
-                                    num2 = SendSerialMessage(500);
-                                    if (num2 > 0u)
+                                    uiRet = SendSerialMessage(500);
+                                    if (uiRet > 0u)
                                     {
-                                        num4 = num2;
+                                        uiResult = uiRet;
                                     }
                                     else
                                     {
                                         do
                                         {
-                                            num2 = GetCommunicationState();
+                                            uiRet = GetCommunicationState();
                                         }
-                                        while (num2 == 2u);
-                                        num2 = GetLastCommError();
-                                        if (num2 == 0u)
+                                        while (uiRet == 2u);
+                                        uiRet = GetLastCommError();
+                                        if (uiRet == 0u)
                                         {
                                             NewMessage();
                                             sMsg = Conversions.ToString('\n');
@@ -356,60 +356,60 @@ namespace GartaRio
                                             // plus 1. A null field throws and returns 5004.
                                             sMsg = "I" + sNCD;
                                             AddMessageField(ref sMsg, checked((uint)(sNCD.Length + 1)));
-                                            num2 = SendSerialMessage(500);
-                                            if (num2 > 0u)
+                                            uiRet = SendSerialMessage(500);
+                                            if (uiRet > 0u)
                                             {
-                                                num4 = num2;
+                                                uiResult = uiRet;
                                             }
                                             else
                                             {
                                                 do
                                                 {
-                                                    num2 = GetCommunicationState();
+                                                    uiRet = GetCommunicationState();
                                                 }
-                                                while (num2 == 2u);
-                                                num2 = GetLastCommError();
-                                                if (num2 == 0u)
+                                                while (uiRet == 2u);
+                                                uiRet = GetLastCommError();
+                                                if (uiRet == 0u)
                                                 {
                                                     NewMessage();
                                                     sMsg = Conversions.ToString('\n');
                                                     AddMessageField(ref sMsg, 3u);
                                                     sMsg = "i" + sFecha;
                                                     AddMessageField(ref sMsg, checked((uint)(sFecha.Length + 1)));
-                                                    num2 = SendSerialMessage(500);
-                                                    if (num2 > 0u)
+                                                    uiRet = SendSerialMessage(500);
+                                                    if (uiRet > 0u)
                                                     {
-                                                        num4 = num2;
+                                                        uiResult = uiRet;
                                                     }
                                                     else
                                                     {
                                                         do
                                                         {
-                                                            num2 = GetCommunicationState();
+                                                            uiRet = GetCommunicationState();
                                                         }
-                                                        while (num2 == 2u);
-                                                        num2 = GetLastCommError();
-                                                        if (num2 == 0u)
+                                                        while (uiRet == 2u);
+                                                        uiRet = GetLastCommError();
+                                                        if (uiRet == 0u)
                                                         {
                                                             NewMessage();
                                                             sMsg = Conversions.ToString('\n');
                                                             AddMessageField(ref sMsg, 3u);
                                                             sMsg = "M" + SMaquina;
                                                             AddMessageField(ref sMsg, checked((uint)(SMaquina.Length + 1)));
-                                                            num2 = SendSerialMessage(500);
-                                                            if (num2 > 0u)
+                                                            uiRet = SendSerialMessage(500);
+                                                            if (uiRet > 0u)
                                                             {
-                                                                num4 = num2;
+                                                                uiResult = uiRet;
                                                             }
                                                             else
                                                             {
                                                                 do
                                                                 {
-                                                                    num2 = GetCommunicationState();
+                                                                    uiRet = GetCommunicationState();
                                                                 }
-                                                                while (num2 == 2u);
-                                                                num2 = GetLastCommError();
-                                                                if (num2 == 0u)
+                                                                while (uiRet == 2u);
+                                                                uiRet = GetLastCommError();
+                                                                if (uiRet == 0u)
                                                                 {
                                                                     NewMessage();
                                                                     sMsg = Conversions.ToString('\n');
@@ -419,48 +419,48 @@ namespace GartaRio
                                                                     // result.
                                                                     sMsg = Strings.Space(iCw);
                                                                     AddMessageField(ref sMsg, checked((uint)iCw));
-                                                                    num2 = SendSerialMessage(500);
-                                                                    if (num2 > 0u)
+                                                                    uiRet = SendSerialMessage(500);
+                                                                    if (uiRet > 0u)
                                                                     {
-                                                                        num4 = num2;
+                                                                        uiResult = uiRet;
                                                                     }
                                                                     else
                                                                     {
                                                                         do
                                                                         {
-                                                                            num2 = GetCommunicationState();
+                                                                            uiRet = GetCommunicationState();
                                                                         }
-                                                                        while (num2 == 2u);
-                                                                        num4 = GetLastCommError();
+                                                                        while (uiRet == 2u);
+                                                                        uiResult = GetLastCommError();
                                                                     }
                                                                 }
                                                                 else
                                                                 {
-                                                                    num4 = num2;
+                                                                    uiResult = uiRet;
                                                                 }
                                                             }
                                                         }
                                                         else
                                                         {
-                                                            num4 = num2;
+                                                            uiResult = uiRet;
                                                         }
                                                     }
                                                 }
                                                 else
                                                 {
-                                                    num4 = num2;
+                                                    uiResult = uiRet;
                                                 }
                                             }
                                         }
                                         else
                                         {
-                                            num4 = num2;
+                                            uiResult = uiRet;
                                         }
                                     }
                                 }
                                 else
                                 {
-                                    num4 = num2;
+                                    uiResult = uiRet;
                                 }
                             }
                             else
@@ -470,26 +470,26 @@ namespace GartaRio
                                 AddMessageField(ref sMsg, 3u);
                                 sMsg = Strings.Space(iCw);
                                 AddMessageField(ref sMsg, checked((uint)iCw));
-                                num2 = SendSerialMessage(500);
-                                if (num2 > 0u)
+                                uiRet = SendSerialMessage(500);
+                                if (uiRet > 0u)
                                 {
-                                    num4 = num2;
+                                    uiResult = uiRet;
                                 }
                                 else
                                 {
                                     do
                                     {
-                                        num2 = GetCommunicationState();
+                                        uiRet = GetCommunicationState();
                                     }
-                                    while (num2 == 2u);
-                                    num4 = GetLastCommError();
+                                    while (uiRet == 2u);
+                                    uiResult = GetLastCommError();
                                 }
                             }
                         }
                     }
                     else
                     {
-                        num4 = num2;
+                        uiResult = uiRet;
                     }
                 }
             }
@@ -499,10 +499,10 @@ namespace GartaRio
                 // this method traces exceptions.
                 OnTrace(ex.Message, "Zkteco");
                 ProjectData.SetProjectError(ex);
-                num4 = 5004u;
+                uiResult = 5004u;
                 ProjectData.ClearProjectError();
             }
-            return num4;
+            return uiResult;
         }
 
         /// <summary>
