@@ -67,7 +67,7 @@ namespace GartaRio
 
                     uiRet = SendSerialMessage();
 
-                    // A nonzero status leaves the loop with num nonzero, so the item line is
+                    // A nonzero status leaves the loop with uiRet nonzero, so the item line is
                     // skipped and that status is returned.
                     if (uiRet > 0u)
                     {
