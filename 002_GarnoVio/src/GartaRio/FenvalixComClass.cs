@@ -36,11 +36,11 @@ namespace GartaRio
 
 		public uint ObtenerDatosFiscalizacion()
 		{
-			// Working buffer for every response field. num carries the length reported by the
+			// Working buffer for every response field. iLength carries the length reported by the
 			// previous read into the next read, so each field's capacity depends on the field
 			// before it.
-			byte[] array = new byte[1024];
-			int num = 1024;
+			byte[] aField = new byte[1024];
+			int iLength = 1024;
 			try
 			{
 				NewMessage();
@@ -48,67 +48,67 @@ namespace GartaRio
 				// order, then SendSerialMessage. The command text carries a trailing NUL, but the
 				// length passed excludes it.
 				string sField = "RIF" + '\0';
-				uint ulFieldLength = AddMessageField(ref sField, (uint)"RIF".Length);
+				uint uiRet = AddMessageField(ref sField, (uint)"RIF".Length);
 				// A nonzero send result means the message never went out, so it is returned as is
 				// and the fiscal fields stay unchanged.
-				ulFieldLength = SendSerialMessage();
-				if (ulFieldLength > 0u)
+				uiRet = SendSerialMessage();
+				if (uiRet > 0u)
 				{
-					return ulFieldLength;
+					return uiRet;
 				}
 				// Busy-wait until the communication state leaves 1. There is no timeout or sleep
 				// here, so a state stuck at 1 blocks the caller.
 				do
 				{
-					ulFieldLength = GetCommunicationState();
+					uiRet = GetCommunicationState();
 				}
-				while (ulFieldLength == 1u);
-				ulFieldLength = GetLastCommError();
-				if (ulFieldLength == 0u)
+				while (uiRet == 1u);
+				uiRet = GetLastCommError();
+				if (uiRet == 0u)
 				{
-					uint ulBufferLength = (uint)num;
+					uint ulBufferLength = (uint)iLength;
 					// Response fields must be read in the device's order: name (40), address (30),
 					// tax ID (15), then three rates. The third argument is the maximum size for
 					// that field.
-					uint num1 = GetResponseField(array, ref ulBufferLength, 40u);
-					num = (int)ulBufferLength;
-					if (num > 0)
+					uint uiRazonSocialRet = GetResponseField(aField, ref ulBufferLength, 40u);
+					iLength = (int)ulBufferLength;
+					if (iLength > 0)
 					{
 						// The buffer is decoded in full, so bytes left over from an earlier,
 						// longer field survive unless cleared. Trimming NULs and then whitespace
 						// drops padding on both ends.
-						rODF.sRazonSocialContribuyente = Encoding.ASCII.GetString(array).Trim(Conversions.ToChar("\0")).Trim();
+						rODF.sRazonSocialContribuyente = Encoding.ASCII.GetString(aField).Trim(Conversions.ToChar("\0")).Trim();
 					}
 					// Only the first 40 bytes are zeroed before the next read. That covers the
 					// longest field read so far, so the next shorter field decodes without
 					// leftovers.
-					Array.Clear(array, 0, 40);
-					ulBufferLength = (uint)num;
-					uint num2 = GetResponseField(array, ref ulBufferLength, 30u);
-					num = (int)ulBufferLength;
-					if (num > 0)
+					Array.Clear(aField, 0, 40);
+					ulBufferLength = (uint)iLength;
+					uint uiDireccionRet = GetResponseField(aField, ref ulBufferLength, 30u);
+					iLength = (int)ulBufferLength;
+					if (iLength > 0)
 					{
-						rODF.sDireccionFiscalContribuyente = Encoding.ASCII.GetString(array).Trim(Conversions.ToChar("\0")).Trim();
+						rODF.sDireccionFiscalContribuyente = Encoding.ASCII.GetString(aField).Trim(Conversions.ToChar("\0")).Trim();
 					}
-					Array.Clear(array, 0, 30);
-					ulBufferLength = (uint)num;
-					uint num3 = GetResponseField(array, ref ulBufferLength, 15u);
-					num = (int)ulBufferLength;
-					if (num > 0)
+					Array.Clear(aField, 0, 30);
+					ulBufferLength = (uint)iLength;
+					uint uiRifRet = GetResponseField(aField, ref ulBufferLength, 15u);
+					iLength = (int)ulBufferLength;
+					if (iLength > 0)
 					{
-						rODF.sRifContribuyente = Encoding.ASCII.GetString(array).Trim(Conversions.ToChar("\0")).Trim();
+						rODF.sRifContribuyente = Encoding.ASCII.GetString(aField).Trim(Conversions.ToChar("\0")).Trim();
 					}
-					Array.Clear(array, 0, 15);
-					ulBufferLength = (uint)num;
-					GetResponseField(array, ref ulBufferLength, 11u);
-					num = (int)ulBufferLength;
-					if (num > 0)
+					Array.Clear(aField, 0, 15);
+					ulBufferLength = (uint)iLength;
+					GetResponseField(aField, ref ulBufferLength, 11u);
+					iLength = (int)ulBufferLength;
+					if (iLength > 0)
 					{
 						try
 						{
 							// A rate that is not numeric, or is out of UInt16 range, is stored as
 							// 0 instead of failing the whole read.
-							rODF.usTasa1 = Convert.ToUInt16(Encoding.ASCII.GetString(array).Trim(Conversions.ToChar("\0")).Trim());
+							rODF.usTasa1 = Convert.ToUInt16(Encoding.ASCII.GetString(aField).Trim(Conversions.ToChar("\0")).Trim());
 						}
 						catch (Exception objectValue)
 						{
@@ -118,15 +118,15 @@ namespace GartaRio
 							ProjectData.ClearProjectError();
 						}
 					}
-					Array.Clear(array, 0, 5);
-					ulBufferLength = (uint)num;
-					uint num5 = GetResponseField(array, ref ulBufferLength, 3u);
-					num = (int)ulBufferLength;
-					if (num > 0)
+					Array.Clear(aField, 0, 5);
+					ulBufferLength = (uint)iLength;
+					uint uiTasa2Ret = GetResponseField(aField, ref ulBufferLength, 3u);
+					iLength = (int)ulBufferLength;
+					if (iLength > 0)
 					{
 						try
 						{
-							rODF.usTasa2 = Convert.ToUInt16(Encoding.ASCII.GetString(array).Trim(Conversions.ToChar("\0")).Trim());
+							rODF.usTasa2 = Convert.ToUInt16(Encoding.ASCII.GetString(aField).Trim(Conversions.ToChar("\0")).Trim());
 						}
 						catch (Exception objectValue2)
 						{
@@ -136,18 +136,18 @@ namespace GartaRio
 							ProjectData.ClearProjectError();
 						}
 					}
-					Array.Clear(array, 0, 5);
-					ulBufferLength = (uint)num;
-					GetResponseField(array, ref ulBufferLength, 11u);
-					num = (int)ulBufferLength;
-					if (num > 0)
+					Array.Clear(aField, 0, 5);
+					ulBufferLength = (uint)iLength;
+					GetResponseField(aField, ref ulBufferLength, 11u);
+					iLength = (int)ulBufferLength;
+					if (iLength > 0)
 					{
 						try
 						{
-							rODF.usTasa3 = Convert.ToUInt16(Encoding.ASCII.GetString(array).Trim(Conversions.ToChar("\0")).Trim());
+							rODF.usTasa3 = Convert.ToUInt16(Encoding.ASCII.GetString(aField).Trim(Conversions.ToChar("\0")).Trim());
 							// The last rate is the final field, so both the success and failure
 							// paths return the comm error code, which is 0 here.
-							return ulFieldLength;
+							return uiRet;
 						}
 						catch (Exception objectValue3)
 						{
@@ -155,12 +155,12 @@ namespace GartaRio
 							Exception ex3 = objectValue3;
 							rODF.usTasa3 = 0;
 							ProjectData.ClearProjectError();
-							return ulFieldLength;
+							return uiRet;
 						}
 					}
-					return ulFieldLength;
+					return uiRet;
 				}
-				return ulFieldLength;
+				return uiRet;
 			}
 			catch (Exception objectValue4)
 			{
@@ -185,80 +185,80 @@ namespace GartaRio
 		/// </summary>
 		public uint ConfigurarLineasEncabezado(ushort usNumLinea, string sTexto)
 		{
-			byte[] array = new byte[1024];
-			int num = 1024;
+			byte[] aField = new byte[1024];
+			int iLength = 1024;
 			string sSrc = "";
 			// The text is converted before the try block, so an exception thrown here is not
 			// mapped to a status code. The substituted result in sSrc is what gets sent.
 			CharSubstitution(ref sTexto, ref sSrc);
 			try
 			{
-				int num2 = 0;
+				int iWidth = 0;
 				NewMessage();
 				string sField = "_GTC" + '\0';
-				uint num3 = AddMessageField(ref sField, (uint)"_GTC".Length);
-				num3 = SendSerialMessage();
-				if (num3 > 0u)
+				uint uiRet = AddMessageField(ref sField, (uint)"_GTC".Length);
+				uiRet = SendSerialMessage();
+				if (uiRet > 0u)
 				{
-					return num3;
+					return uiRet;
 				}
 				do
 				{
-					num3 = GetCommunicationState();
+					uiRet = GetCommunicationState();
 				}
-				while (num3 == 1u);
+				while (uiRet == 1u);
 				if (GetLastCommError() == 0u)
 				{
-					uint ulBufferLength = (uint)num;
-					uint num4 = GetResponseField(array, ref ulBufferLength, 3u);
-					num = (int)ulBufferLength;
-					if (num > 0)
+					uint ulBufferLength = (uint)iLength;
+					uint uiWidthRet = GetResponseField(aField, ref ulBufferLength, 3u);
+					iLength = (int)ulBufferLength;
+					if (iLength > 0)
 					{
-						// Width reported by the printer. If the field is empty, num2 stays 0.
-						num2 = Convert.ToUInt16(Encoding.ASCII.GetString(array).Trim(Conversions.ToChar("\0")).Trim());
+						// Width reported by the printer. If the field is empty, iWidth stays 0.
+						iWidth = Convert.ToUInt16(Encoding.ASCII.GetString(aField).Trim(Conversions.ToChar("\0")).Trim());
 					}
 					else
 					{
-						num3 = 0u;
+						uiRet = 0u;
 					}
 				}
 				else
 				{
 					// This status is overwritten by the following AddMessageField calls. The line
 					// is still sent even when the width query failed.
-					num3 = 2147483758u;
+					uiRet = 2147483758u;
 				}
 				NewMessage();
 				sField = "_PCT" + '\0';
-				num3 = AddMessageField(ref sField, (uint)"_PCT".Length);
+				uiRet = AddMessageField(ref sField, (uint)"_PCT".Length);
 				sField = usNumLinea.ToString();
-				num3 = AddMessageField(ref sField, (uint)usNumLinea.ToString().Length);
+				uiRet = AddMessageField(ref sField, (uint)usNumLinea.ToString().Length);
 				sField = "1" + '\0';
-				num3 = AddMessageField(ref sField, (uint)"1".Length);
+				uiRet = AddMessageField(ref sField, (uint)"1".Length);
 				if (string.IsNullOrEmpty(sTexto))
 				{
-					// Blanking pads to width num2. PadRight(num2 - 1) on a single space gives a
-					// string of exactly num2 chars, for example 40 gives 40 spaces. If num2 is 0,
+					// Blanking pads to width iWidth. PadRight(iWidth - 1) on a single space gives a
+					// string of exactly iWidth chars, for example 40 gives 40 spaces. If iWidth is 0,
 					// PadRight(-1) throws, and the catch below returns its fixed code.
-					sField = " ".PadRight(num2 - 1);
-					num3 = AddMessageField(ref sField, (uint)num2);
+					sField = " ".PadRight(iWidth - 1);
+					uiRet = AddMessageField(ref sField, (uint)iWidth);
 				}
 				else
 				{
 					// The length is taken from the substituted text, not the caller's text, since
 					// substitution may change it.
-					num3 = AddMessageField(ref sSrc, (uint)sSrc.Length);
+					uiRet = AddMessageField(ref sSrc, (uint)sSrc.Length);
 				}
-				num3 = SendSerialMessage();
-				if (num3 > 0u)
+				uiRet = SendSerialMessage();
+				if (uiRet > 0u)
 				{
-					return num3;
+					return uiRet;
 				}
 				do
 				{
-					num3 = GetCommunicationState();
+					uiRet = GetCommunicationState();
 				}
-				while (num3 == 1u);
+				while (uiRet == 1u);
 				// The final status is the comm error of the _PCT exchange alone.
 				return GetLastCommError();
 			}
@@ -283,39 +283,39 @@ namespace GartaRio
 		/// </summary>
 		public uint ObtenerLineasEncabezado(ushort usNumLinea)
 		{
-			byte[] array = new byte[1024];
-			int num = 1024;
+			byte[] aField = new byte[1024];
+			int iLength = 1024;
 			try
 			{
 				NewMessage();
 				string sField = "_GLC" + '\0';
-				uint num2 = AddMessageField(ref sField, (uint)"_GLC".Length);
+				uint uiRet = AddMessageField(ref sField, (uint)"_GLC".Length);
 				sField = usNumLinea.ToString();
 				AddMessageField(ref sField, (uint)usNumLinea.ToString().Length);
 				sField = "1" + '\0';
-				num2 = AddMessageField(ref sField, (uint)"1".Length);
-				num2 = SendSerialMessage();
-				if (num2 > 0u)
+				uiRet = AddMessageField(ref sField, (uint)"1".Length);
+				uiRet = SendSerialMessage();
+				if (uiRet > 0u)
 				{
-					return num2;
+					return uiRet;
 				}
 				do
 				{
-					num2 = GetCommunicationState();
+					uiRet = GetCommunicationState();
 				}
-				while (num2 == 1u);
-				num2 = GetLastCommError();
-				if (num2 == 0u)
+				while (uiRet == 1u);
+				uiRet = GetLastCommError();
+				if (uiRet == 0u)
 				{
-					uint ulBufferLength = (uint)num;
-					GetResponseField(array, ref ulBufferLength, 30u);
-					num = (int)ulBufferLength;
+					uint ulBufferLength = (uint)iLength;
+					GetResponseField(aField, ref ulBufferLength, 30u);
+					iLength = (int)ulBufferLength;
 					// On success rLin.sLinea is always overwritten, even with an empty string when
 					// the field came back empty.
-					rLin.sLinea = Encoding.ASCII.GetString(array).Trim(Conversions.ToChar("\0")).Trim();
-					return num2;
+					rLin.sLinea = Encoding.ASCII.GetString(aField).Trim(Conversions.ToChar("\0")).Trim();
+					return uiRet;
 				}
-				return num2;
+				return uiRet;
 			}
 			catch (Exception objectValue)
 			{
@@ -337,70 +337,70 @@ namespace GartaRio
 		/// </summary>
 		public uint ConfigurarLineasCola(ushort usNumLinea, string sTexto)
 		{
-			byte[] array = new byte[1024];
-			int num = 1024;
+			byte[] aField = new byte[1024];
+			int iLength = 1024;
 			string sSrc = "";
 			CharSubstitution(ref sTexto, ref sSrc);
 			try
 			{
-				int num2 = 0;
+				int iWidth = 0;
 				NewMessage();
 				string sField = "_GTC" + '\0';
-				uint num3 = AddMessageField(ref sField, (uint)"_GTC".Length);
-				num3 = SendSerialMessage();
-				if (num3 > 0u)
+				uint uiRet = AddMessageField(ref sField, (uint)"_GTC".Length);
+				uiRet = SendSerialMessage();
+				if (uiRet > 0u)
 				{
-					return num3;
+					return uiRet;
 				}
 				do
 				{
-					num3 = GetCommunicationState();
+					uiRet = GetCommunicationState();
 				}
-				while (num3 == 1u);
+				while (uiRet == 1u);
 				if (GetLastCommError() == 0u)
 				{
-					uint ulBufferLength = (uint)num;
-					uint num4 = GetResponseField(array, ref ulBufferLength, 3u);
-					num = (int)ulBufferLength;
-					if (num > 0)
+					uint ulBufferLength = (uint)iLength;
+					uint uiWidthRet = GetResponseField(aField, ref ulBufferLength, 3u);
+					iLength = (int)ulBufferLength;
+					if (iLength > 0)
 					{
-						num2 = Convert.ToUInt16(Encoding.ASCII.GetString(array).Trim(Conversions.ToChar("\0")).Trim());
+						iWidth = Convert.ToUInt16(Encoding.ASCII.GetString(aField).Trim(Conversions.ToChar("\0")).Trim());
 					}
 					else
 					{
-						num3 = 0u;
+						uiRet = 0u;
 					}
 				}
 				else
 				{
-					num3 = 2147483758u;
+					uiRet = 2147483758u;
 				}
 				NewMessage();
 				sField = "_PCT" + '\0';
-				num3 = AddMessageField(ref sField, (uint)"_PCT".Length);
+				uiRet = AddMessageField(ref sField, (uint)"_PCT".Length);
 				sField = usNumLinea.ToString();
-				num3 = AddMessageField(ref sField, (uint)usNumLinea.ToString().Length);
+				uiRet = AddMessageField(ref sField, (uint)usNumLinea.ToString().Length);
 				sField = "2" + '\0';
-				num3 = AddMessageField(ref sField, (uint)"2".Length);
+				uiRet = AddMessageField(ref sField, (uint)"2".Length);
 				if (string.IsNullOrEmpty(sTexto))
 				{
-					sField = " ".PadRight(num2 - 1);
-					num3 = AddMessageField(ref sField, (uint)num2);
+					sField = " ".PadRight(iWidth - 1);
+					uiRet = AddMessageField(ref sField, (uint)iWidth);
 				}
 				else
 				{
-					num3 = AddMessageField(ref sSrc, (uint)sSrc.Length);
+					uiRet = AddMessageField(ref sSrc, (uint)sSrc.Length);
 				}
-				num3 = SendSerialMessage();
-				if (num3 > 0u)
+				uiRet = SendSerialMessage();
+				if (uiRet > 0u)
 				{
-					return num3;
+					return uiRet;
 				}
 				do
 				{
-					num3 = GetCommunicationState();
+					uiRet = GetCommunicationState();
 				}
-				while (num3 == 1u);
+				while (uiRet == 1u);
 				return GetLastCommError();
 			}
 			catch (Exception objectValue)
@@ -423,37 +423,37 @@ namespace GartaRio
 		/// </summary>
 		public uint ObtenerLineasCola(ushort usNumLinea)
 		{
-			byte[] array = new byte[1024];
-			int num = 1024;
+			byte[] aField = new byte[1024];
+			int iLength = 1024;
 			try
 			{
 				NewMessage();
 				string sField = "_GLC" + '\0';
-				uint num2 = AddMessageField(ref sField, (uint)"_GLC".Length);
+				uint uiRet = AddMessageField(ref sField, (uint)"_GLC".Length);
 				sField = usNumLinea.ToString();
 				AddMessageField(ref sField, (uint)usNumLinea.ToString().Length);
 				sField = "2" + '\0';
 				AddMessageField(ref sField, (uint)"2".Length);
-				num2 = SendSerialMessage();
-				if (num2 > 0u)
+				uiRet = SendSerialMessage();
+				if (uiRet > 0u)
 				{
-					return num2;
+					return uiRet;
 				}
 				do
 				{
-					num2 = GetCommunicationState();
+					uiRet = GetCommunicationState();
 				}
-				while (num2 == 1u);
-				num2 = GetLastCommError();
-				if (num2 == 0u)
+				while (uiRet == 1u);
+				uiRet = GetLastCommError();
+				if (uiRet == 0u)
 				{
-					uint ulBufferLength = (uint)num;
-					GetResponseField(array, ref ulBufferLength, 30u);
-					num = (int)ulBufferLength;
-					rLin.sLinea = Encoding.ASCII.GetString(array).Trim(Conversions.ToChar("\0")).Trim();
-					return num2;
+					uint ulBufferLength = (uint)iLength;
+					GetResponseField(aField, ref ulBufferLength, 30u);
+					iLength = (int)ulBufferLength;
+					rLin.sLinea = Encoding.ASCII.GetString(aField).Trim(Conversions.ToChar("\0")).Trim();
+					return uiRet;
 				}
-				return num2;
+				return uiRet;
 			}
 			catch (Exception objectValue)
 			{
