@@ -15,7 +15,7 @@ namespace GartaRio
         {
             // 7408 is the receive buffer size, and it is passed by reference to the read call on
             // line 48, so keep the two values equal.
-            byte[] array = new byte[7408];
+            byte[] aField = new byte[7408];
             uint result;
             try
             {
@@ -56,11 +56,11 @@ namespace GartaRio
                 result = GetLastCommError();
                 if (result == 0)
                 {
-                    uint num = 7408u;
-                    _ = GetResponseField(array, ref num, 1u);
+                    uint uiLength = 7408u;
+                    _ = GetResponseField(aField, ref uiLength, 1u);
                     // The ASCII decode turns every byte past the reply into '\0', and Trim('\0')
                     // strips that padding.
-                    _RetornoMF2.sData = global::System.Text.Encoding.ASCII.GetString(array).Trim('\0');
+                    _RetornoMF2.sData = global::System.Text.Encoding.ASCII.GetString(aField).Trim('\0');
                     // A reply at or below 2048 characters is taken as not holding the report and
                     // is not parsed.
                     if (_RetornoMF2.sData.Trim().Length > 2048)
@@ -70,66 +70,66 @@ namespace GartaRio
                         // index from 0 to 52 is read, so fewer than
                         // 53 fields throws and gives status 1003, as does any field Convert cannot
                         // parse.
-                        string[] array2 = _RetornoMF2.sData.Split(separator, StringSplitOptions.None);
-                        _RetornoMF2.uiUltNumZ = Convert.ToUInt16(array2[0]);
-                        _RetornoMF2.sFechaHoraUltNumZ = array2[1];
+                        string[] aFields = _RetornoMF2.sData.Split(separator, StringSplitOptions.None);
+                        _RetornoMF2.uiUltNumZ = Convert.ToUInt16(aFields[0]);
+                        _RetornoMF2.sFechaHoraUltNumZ = aFields[1];
                         // Amounts come as whole numbers in hundredths, so a field of "123456"
                         // gives 1234.56. Rates are scaled the same way, so "1600" gives 16.
-                        _RetornoMF2.llBiVenta_E = Convert.ToDouble(array2[2]) / 100.0;
-                        _RetornoMF2.llBiVenta_G = Convert.ToDouble(array2[3]) / 100.0;
-                        _RetornoMF2.llBiVenta_R = Convert.ToDouble(array2[4]) / 100.0;
-                        _RetornoMF2.llBiVenta_A = Convert.ToDouble(array2[5]) / 100.0;
-                        _RetornoMF2.llIvaVenta_G = Convert.ToDouble(array2[6]) / 100.0;
-                        _RetornoMF2.llIvaVenta_R = Convert.ToDouble(array2[7]) / 100.0;
-                        _RetornoMF2.llIvaVenta_A = Convert.ToDouble(array2[8]) / 100.0;
-                        _RetornoMF2.llBiDev_E = Convert.ToDouble(array2[9]) / 100.0;
-                        _RetornoMF2.llBiDev_G = Convert.ToDouble(array2[10]) / 100.0;
-                        _RetornoMF2.llBiDev_R = Convert.ToDouble(array2[11]) / 100.0;
-                        _RetornoMF2.llBiDev_A = Convert.ToDouble(array2[12]) / 100.0;
-                        _RetornoMF2.llIvaDev_G = Convert.ToDouble(array2[13]) / 100.0;
-                        _RetornoMF2.llIvaDev_R = Convert.ToDouble(array2[14]) / 100.0;
-                        _RetornoMF2.llIvaDev_A = Convert.ToDouble(array2[15]) / 100.0;
-                        _RetornoMF2.llBiDes_E = Convert.ToDouble(array2[16]) / 100.0;
-                        _RetornoMF2.llBiDes_G = Convert.ToDouble(array2[17]) / 100.0;
-                        _RetornoMF2.llBiDes_R = Convert.ToDouble(array2[18]) / 100.0;
-                        _RetornoMF2.llBiDes_A = Convert.ToDouble(array2[19]) / 100.0;
-                        _RetornoMF2.llIvaDes_G = Convert.ToDouble(array2[20]) / 100.0;
-                        _RetornoMF2.llIvaDes_R = Convert.ToDouble(array2[21]) / 100.0;
-                        _RetornoMF2.llIvaDes_A = Convert.ToDouble(array2[22]) / 100.0;
-                        _RetornoMF2.llAlicuota_G = Convert.ToDouble(array2[23]) / 100.0;
-                        _RetornoMF2.llAlicuota_R = Convert.ToDouble(array2[24]) / 100.0;
-                        _RetornoMF2.llAlicuota_A = Convert.ToDouble(array2[25]) / 100.0;
-                        _RetornoMF2.uiTotalFacturasEmitidas = Convert.ToUInt32(array2[26]);
-                        _RetornoMF2.sFechaHoraUltFactura = array2[27];
-                        _RetornoMF2.uiTotalFacturasDiarias = Convert.ToUInt32(array2[28]);
-                        _RetornoMF2.uiTotalNfDiarias = Convert.ToUInt32(array2[29]);
-                        _RetornoMF2.uiUltimoNf = Convert.ToUInt32(array2[30]);
-                        _RetornoMF2.sFechaHoraUltNf = array2[31];
-                        _RetornoMF2.uiTotalFacturasAnulDiarias = Convert.ToUInt32(array2[32]);
-                        _RetornoMF2.uiUltimaFacturaAnulada = Convert.ToUInt32(array2[33]);
-                        _RetornoMF2.uiTotalNcDiarias = Convert.ToUInt32(array2[34]);
-                        _RetornoMF2.uiTotalNcEmitidas = Convert.ToUInt32(array2[35]);
-                        _RetornoMF2.sFechaHoraUltNc = array2[36];
-                        _RetornoMF2.uiTotalNcAnulDiarias = Convert.ToUInt32(array2[37]);
-                        _RetornoMF2.uiUltimaNcAnulada = Convert.ToUInt32(array2[38]);
-                        _RetornoMF2.uiTotalRmf = Convert.ToUInt32(array2[39]);
-                        _RetornoMF2.uiUltimoRmf = Convert.ToUInt32(array2[40]);
-                        _RetornoMF2.sFechaHoraUltRmf = array2[41];
+                        _RetornoMF2.llBiVenta_E = Convert.ToDouble(aFields[2]) / 100.0;
+                        _RetornoMF2.llBiVenta_G = Convert.ToDouble(aFields[3]) / 100.0;
+                        _RetornoMF2.llBiVenta_R = Convert.ToDouble(aFields[4]) / 100.0;
+                        _RetornoMF2.llBiVenta_A = Convert.ToDouble(aFields[5]) / 100.0;
+                        _RetornoMF2.llIvaVenta_G = Convert.ToDouble(aFields[6]) / 100.0;
+                        _RetornoMF2.llIvaVenta_R = Convert.ToDouble(aFields[7]) / 100.0;
+                        _RetornoMF2.llIvaVenta_A = Convert.ToDouble(aFields[8]) / 100.0;
+                        _RetornoMF2.llBiDev_E = Convert.ToDouble(aFields[9]) / 100.0;
+                        _RetornoMF2.llBiDev_G = Convert.ToDouble(aFields[10]) / 100.0;
+                        _RetornoMF2.llBiDev_R = Convert.ToDouble(aFields[11]) / 100.0;
+                        _RetornoMF2.llBiDev_A = Convert.ToDouble(aFields[12]) / 100.0;
+                        _RetornoMF2.llIvaDev_G = Convert.ToDouble(aFields[13]) / 100.0;
+                        _RetornoMF2.llIvaDev_R = Convert.ToDouble(aFields[14]) / 100.0;
+                        _RetornoMF2.llIvaDev_A = Convert.ToDouble(aFields[15]) / 100.0;
+                        _RetornoMF2.llBiDes_E = Convert.ToDouble(aFields[16]) / 100.0;
+                        _RetornoMF2.llBiDes_G = Convert.ToDouble(aFields[17]) / 100.0;
+                        _RetornoMF2.llBiDes_R = Convert.ToDouble(aFields[18]) / 100.0;
+                        _RetornoMF2.llBiDes_A = Convert.ToDouble(aFields[19]) / 100.0;
+                        _RetornoMF2.llIvaDes_G = Convert.ToDouble(aFields[20]) / 100.0;
+                        _RetornoMF2.llIvaDes_R = Convert.ToDouble(aFields[21]) / 100.0;
+                        _RetornoMF2.llIvaDes_A = Convert.ToDouble(aFields[22]) / 100.0;
+                        _RetornoMF2.llAlicuota_G = Convert.ToDouble(aFields[23]) / 100.0;
+                        _RetornoMF2.llAlicuota_R = Convert.ToDouble(aFields[24]) / 100.0;
+                        _RetornoMF2.llAlicuota_A = Convert.ToDouble(aFields[25]) / 100.0;
+                        _RetornoMF2.uiTotalFacturasEmitidas = Convert.ToUInt32(aFields[26]);
+                        _RetornoMF2.sFechaHoraUltFactura = aFields[27];
+                        _RetornoMF2.uiTotalFacturasDiarias = Convert.ToUInt32(aFields[28]);
+                        _RetornoMF2.uiTotalNfDiarias = Convert.ToUInt32(aFields[29]);
+                        _RetornoMF2.uiUltimoNf = Convert.ToUInt32(aFields[30]);
+                        _RetornoMF2.sFechaHoraUltNf = aFields[31];
+                        _RetornoMF2.uiTotalFacturasAnulDiarias = Convert.ToUInt32(aFields[32]);
+                        _RetornoMF2.uiUltimaFacturaAnulada = Convert.ToUInt32(aFields[33]);
+                        _RetornoMF2.uiTotalNcDiarias = Convert.ToUInt32(aFields[34]);
+                        _RetornoMF2.uiTotalNcEmitidas = Convert.ToUInt32(aFields[35]);
+                        _RetornoMF2.sFechaHoraUltNc = aFields[36];
+                        _RetornoMF2.uiTotalNcAnulDiarias = Convert.ToUInt32(aFields[37]);
+                        _RetornoMF2.uiUltimaNcAnulada = Convert.ToUInt32(aFields[38]);
+                        _RetornoMF2.uiTotalRmf = Convert.ToUInt32(aFields[39]);
+                        _RetornoMF2.uiUltimoRmf = Convert.ToUInt32(aFields[40]);
+                        _RetornoMF2.sFechaHoraUltRmf = aFields[41];
                         // The decimal count and currency abbreviation are fixed here and are not
                         // read from the reply.
                         _RetornoMF2.uiNumDecimales = 2u;
                         _RetornoMF2.sAbreviacionMoneda = "Bs.";
-                        _RetornoMF2.sSerial = array2[42];
-                        _RetornoMF2.sFechaHoraActual = array2[43];
-                        _RetornoMF2.llTotPercibidoFc = Convert.ToDouble(array2[44]) / 100.0;
-                        _RetornoMF2.llTotPercibidoNc = Convert.ToDouble(array2[45]) / 100.0;
-                        _RetornoMF2.llPagoDivisas = Convert.ToDouble(array2[46]) / 100.0;
-                        _RetornoMF2.sEstadoEnvio = array2[47];
-                        _RetornoMF2.llTasaIGTF = Convert.ToDouble(array2[48]) / 100.0;
-                        _RetornoMF2.llBaseIGTFFactura = Convert.ToDouble(array2[49]) / 100.0;
-                        _RetornoMF2.llImpuestoIGTFFactura = Convert.ToDouble(array2[50]) / 100.0;
-                        _RetornoMF2.llBaseIGTFNC = Convert.ToDouble(array2[51]) / 100.0;
-                        _RetornoMF2.llImpuestoIGTFNC = Convert.ToDouble(array2[52]) / 100.0;
+                        _RetornoMF2.sSerial = aFields[42];
+                        _RetornoMF2.sFechaHoraActual = aFields[43];
+                        _RetornoMF2.llTotPercibidoFc = Convert.ToDouble(aFields[44]) / 100.0;
+                        _RetornoMF2.llTotPercibidoNc = Convert.ToDouble(aFields[45]) / 100.0;
+                        _RetornoMF2.llPagoDivisas = Convert.ToDouble(aFields[46]) / 100.0;
+                        _RetornoMF2.sEstadoEnvio = aFields[47];
+                        _RetornoMF2.llTasaIGTF = Convert.ToDouble(aFields[48]) / 100.0;
+                        _RetornoMF2.llBaseIGTFFactura = Convert.ToDouble(aFields[49]) / 100.0;
+                        _RetornoMF2.llImpuestoIGTFFactura = Convert.ToDouble(aFields[50]) / 100.0;
+                        _RetornoMF2.llBaseIGTFNC = Convert.ToDouble(aFields[51]) / 100.0;
+                        _RetornoMF2.llImpuestoIGTFNC = Convert.ToDouble(aFields[52]) / 100.0;
                     }
                 }
             }
