@@ -16,36 +16,36 @@ namespace DfiscalCom
         public uint InformacionCF()
         {
             IniciarComando();
-            string text = StringTable.Get(16094);
+            string sField = StringTable.Get(16094);
             // The name of the command to send comes from the string table. The second argument is
             // the length passed along with it.
-            uint num = EnviarComando(ref text, (uint)NumericConstants.Get(5236));
-            uint num2 = IniciarEspera();
+            uint uiRet = EnviarComando(ref sField, (uint)NumericConstants.Get(5236));
+            uint uiSendRet = IniciarEspera();
             // Polls with no delay and no time limit. The loop ends only when LeerEstado returns
             // something other than the busy value, so a printer that never leaves that state keeps
             // this call blocked.
             do
             {
-                num = LeerEstado();
+                uiRet = LeerEstado();
             }
-            while ((int)num == NumericConstants.Get(5240));
+            while ((int)uiRet == NumericConstants.Get(5240));
             // Any nonzero code from here is returned as is. In that case stInformacionCF is not
             // touched and keeps whatever it held before.
-            num = ObtenerResultado();
-            if (num == 0u)
+            uiRet = ObtenerResultado();
+            if (uiRet == 0u)
             {
-                // A space-filled buffer that LeerCampo writes into. num3 receives the number of
+                // A space-filled buffer that LeerCampo writes into. uiLength receives the number of
                 // valid characters, and each field is cut with Strings.Mid from the start of the
                 // buffer.
                 string sValor = new string((char)NumericConstants.Get(5244), NumericConstants.Get(5248));
-                uint num3 = (uint)NumericConstants.Get(5252);
+                uint uiLength = (uint)NumericConstants.Get(5252);
                 // Fields are read in a fixed order by index. The return codes of these LeerCampo
                 // calls are overwritten and never checked.
-                num = LeerCampo(ref sValor, ref num3, (uint)NumericConstants.Get(5256));
+                uiRet = LeerCampo(ref sValor, ref uiLength, (uint)NumericConstants.Get(5256));
                 // A numeric field is parsed only when its reported length is above this threshold.
                 // If it is not, the member keeps its value from the previous call rather than
                 // being reset.
-                if ((ulong)num3 > (ulong)((long)NumericConstants.Get(5260)))
+                if ((ulong)uiLength > (ulong)((long)NumericConstants.Get(5260)))
                 {
                     try
                     {
@@ -53,7 +53,7 @@ namespace DfiscalCom
                         // here and is replaced by the fallback in the catch. The checked cast
                         // means a negative value also lands in the catch instead of wrapping
                         // around.
-                        this.stInformacionCF.usTipoDocumento = checked((ushort)Conversions.ToShort(Strings.Mid(sValor, NumericConstants.Get(5264), (int)num3)));
+                        this.stInformacionCF.usTipoDocumento = checked((ushort)Conversions.ToShort(Strings.Mid(sValor, NumericConstants.Get(5264), (int)uiLength)));
                     }
                     catch (Exception ex)
                     {
@@ -64,13 +64,13 @@ namespace DfiscalCom
                         ProjectData.ClearProjectError();
                     }
                 }
-                num3 = (uint)NumericConstants.Get(5252);
-                num = LeerCampo(ref sValor, ref num3, (uint)NumericConstants.Get(5272));
-                if ((ulong)num3 > (ulong)((long)NumericConstants.Get(5276)))
+                uiLength = (uint)NumericConstants.Get(5252);
+                uiRet = LeerCampo(ref sValor, ref uiLength, (uint)NumericConstants.Get(5272));
+                if ((ulong)uiLength > (ulong)((long)NumericConstants.Get(5276)))
                 {
                     try
                     {
-                        this.stInformacionCF.uiNumeroDocumento = checked((uint)Conversions.ToInteger(Strings.Mid(sValor, NumericConstants.Get(5280), (int)num3)));
+                        this.stInformacionCF.uiNumeroDocumento = checked((uint)Conversions.ToInteger(Strings.Mid(sValor, NumericConstants.Get(5280), (int)uiLength)));
                     }
                     catch (Exception ex)
                     {
@@ -79,26 +79,26 @@ namespace DfiscalCom
                         ProjectData.ClearProjectError();
                     }
                 }
-                num3 = (uint)NumericConstants.Get(5252);
-                num = LeerCampo(ref sValor, ref num3, (uint)NumericConstants.Get(5288));
+                uiLength = (uint)NumericConstants.Get(5252);
+                uiRet = LeerCampo(ref sValor, ref uiLength, (uint)NumericConstants.Get(5288));
                 // Text fields are copied without a length check. A length of 0 gives Strings.Mid
                 // an empty string, so the field is cleared.
-                this.stInformacionCF.sFechaDocumento = Strings.Mid(sValor, NumericConstants.Get(5292), (int)num3);
-                num3 = (uint)NumericConstants.Get(5252);
-                num = LeerCampo(ref sValor, ref num3, (uint)NumericConstants.Get(5296));
-                this.stInformacionCF.sHoraDocumento = Strings.Mid(sValor, NumericConstants.Get(5300), (int)num3);
-                num3 = (uint)NumericConstants.Get(5252);
-                num = LeerCampo(ref sValor, ref num3, (uint)NumericConstants.Get(5304));
-                this.stInformacionCF.sRucComprador = Strings.Mid(sValor, NumericConstants.Get(5308), (int)num3);
-                num3 = (uint)NumericConstants.Get(5252);
-                num = LeerCampo(ref sValor, ref num3, (uint)NumericConstants.Get(5312));
-                if ((ulong)num3 > (ulong)((long)NumericConstants.Get(5316)))
+                this.stInformacionCF.sFechaDocumento = Strings.Mid(sValor, NumericConstants.Get(5292), (int)uiLength);
+                uiLength = (uint)NumericConstants.Get(5252);
+                uiRet = LeerCampo(ref sValor, ref uiLength, (uint)NumericConstants.Get(5296));
+                this.stInformacionCF.sHoraDocumento = Strings.Mid(sValor, NumericConstants.Get(5300), (int)uiLength);
+                uiLength = (uint)NumericConstants.Get(5252);
+                uiRet = LeerCampo(ref sValor, ref uiLength, (uint)NumericConstants.Get(5304));
+                this.stInformacionCF.sRucComprador = Strings.Mid(sValor, NumericConstants.Get(5308), (int)uiLength);
+                uiLength = (uint)NumericConstants.Get(5252);
+                uiRet = LeerCampo(ref sValor, ref uiLength, (uint)NumericConstants.Get(5312));
+                if ((ulong)uiLength > (ulong)((long)NumericConstants.Get(5316)))
                 {
                     try
                     {
                         // Conversion to short and then a checked cast to ushort, so any input
                         // outside 0 to 32767 falls back to the catch value.
-                        this.stInformacionCF.usDvComprador = checked((ushort)Conversions.ToShort(Strings.Mid(sValor, NumericConstants.Get(5320), (int)num3)));
+                        this.stInformacionCF.usDvComprador = checked((ushort)Conversions.ToShort(Strings.Mid(sValor, NumericConstants.Get(5320), (int)uiLength)));
                     }
                     catch (Exception ex)
                     {
@@ -107,16 +107,16 @@ namespace DfiscalCom
                         ProjectData.ClearProjectError();
                     }
                 }
-                num3 = (uint)NumericConstants.Get(5252);
-                num = LeerCampo(ref sValor, ref num3, (uint)NumericConstants.Get(5328));
-                this.stInformacionCF.sNombreComprador = Strings.Mid(sValor, NumericConstants.Get(5332), (int)num3);
-                num3 = (uint)NumericConstants.Get(5252);
-                num = LeerCampo(ref sValor, ref num3, (uint)NumericConstants.Get(5336));
-                if ((ulong)num3 > (ulong)((long)NumericConstants.Get(5340)))
+                uiLength = (uint)NumericConstants.Get(5252);
+                uiRet = LeerCampo(ref sValor, ref uiLength, (uint)NumericConstants.Get(5328));
+                this.stInformacionCF.sNombreComprador = Strings.Mid(sValor, NumericConstants.Get(5332), (int)uiLength);
+                uiLength = (uint)NumericConstants.Get(5252);
+                uiRet = LeerCampo(ref sValor, ref uiLength, (uint)NumericConstants.Get(5336));
+                if ((ulong)uiLength > (ulong)((long)NumericConstants.Get(5340)))
                 {
                     try
                     {
-                        this.stInformacionCF.uiMontoExento = checked((uint)Conversions.ToInteger(Strings.Mid(sValor, NumericConstants.Get(5344), (int)num3)));
+                        this.stInformacionCF.uiMontoExento = checked((uint)Conversions.ToInteger(Strings.Mid(sValor, NumericConstants.Get(5344), (int)uiLength)));
                     }
                     catch (Exception ex)
                     {
@@ -125,16 +125,16 @@ namespace DfiscalCom
                         ProjectData.ClearProjectError();
                     }
                 }
-                num3 = (uint)NumericConstants.Get(5252);
-                num = LeerCampo(ref sValor, ref num3, (uint)NumericConstants.Get(5352));
-                if ((ulong)num3 > (ulong)((long)NumericConstants.Get(5356)))
+                uiLength = (uint)NumericConstants.Get(5252);
+                uiRet = LeerCampo(ref sValor, ref uiLength, (uint)NumericConstants.Get(5352));
+                if ((ulong)uiLength > (ulong)((long)NumericConstants.Get(5356)))
                 {
                     try
                     {
                         // The amounts are whole numbers parsed with ToInteger. Values above
                         // int.MaxValue or below zero use the fallback, even though the field is a
                         // uint.
-                        this.stInformacionCF.uiMontoVenta1 = checked((uint)Conversions.ToInteger(Strings.Mid(sValor, NumericConstants.Get(5360), (int)num3)));
+                        this.stInformacionCF.uiMontoVenta1 = checked((uint)Conversions.ToInteger(Strings.Mid(sValor, NumericConstants.Get(5360), (int)uiLength)));
                     }
                     catch (Exception ex)
                     {
@@ -143,13 +143,13 @@ namespace DfiscalCom
                         ProjectData.ClearProjectError();
                     }
                 }
-                num3 = (uint)NumericConstants.Get(5252);
-                num = LeerCampo(ref sValor, ref num3, (uint)NumericConstants.Get(5368));
-                if ((ulong)num3 > (ulong)((long)NumericConstants.Get(5372)))
+                uiLength = (uint)NumericConstants.Get(5252);
+                uiRet = LeerCampo(ref sValor, ref uiLength, (uint)NumericConstants.Get(5368));
+                if ((ulong)uiLength > (ulong)((long)NumericConstants.Get(5372)))
                 {
                     try
                     {
-                        this.stInformacionCF.uiMontoImpuesto1 = checked((uint)Conversions.ToInteger(Strings.Mid(sValor, NumericConstants.Get(5376), (int)num3)));
+                        this.stInformacionCF.uiMontoImpuesto1 = checked((uint)Conversions.ToInteger(Strings.Mid(sValor, NumericConstants.Get(5376), (int)uiLength)));
                     }
                     catch (Exception ex)
                     {
@@ -158,13 +158,13 @@ namespace DfiscalCom
                         ProjectData.ClearProjectError();
                     }
                 }
-                num3 = (uint)NumericConstants.Get(5252);
-                num = LeerCampo(ref sValor, ref num3, (uint)NumericConstants.Get(5384));
-                if ((ulong)num3 > (ulong)((long)NumericConstants.Get(5388)))
+                uiLength = (uint)NumericConstants.Get(5252);
+                uiRet = LeerCampo(ref sValor, ref uiLength, (uint)NumericConstants.Get(5384));
+                if ((ulong)uiLength > (ulong)((long)NumericConstants.Get(5388)))
                 {
                     try
                     {
-                        this.stInformacionCF.uiMontoVenta2 = checked((uint)Conversions.ToInteger(Strings.Mid(sValor, NumericConstants.Get(5392), (int)num3)));
+                        this.stInformacionCF.uiMontoVenta2 = checked((uint)Conversions.ToInteger(Strings.Mid(sValor, NumericConstants.Get(5392), (int)uiLength)));
                     }
                     catch (Exception ex)
                     {
@@ -173,13 +173,13 @@ namespace DfiscalCom
                         ProjectData.ClearProjectError();
                     }
                 }
-                num3 = (uint)NumericConstants.Get(5252);
-                num = LeerCampo(ref sValor, ref num3, (uint)NumericConstants.Get(5400));
-                if ((ulong)num3 > (ulong)((long)NumericConstants.Get(5404)))
+                uiLength = (uint)NumericConstants.Get(5252);
+                uiRet = LeerCampo(ref sValor, ref uiLength, (uint)NumericConstants.Get(5400));
+                if ((ulong)uiLength > (ulong)((long)NumericConstants.Get(5404)))
                 {
                     try
                     {
-                        this.stInformacionCF.uiMontoImpuesto2 = checked((uint)Conversions.ToInteger(Strings.Mid(sValor, NumericConstants.Get(5408), (int)num3)));
+                        this.stInformacionCF.uiMontoImpuesto2 = checked((uint)Conversions.ToInteger(Strings.Mid(sValor, NumericConstants.Get(5408), (int)uiLength)));
                     }
                     catch (Exception ex)
                     {
@@ -188,13 +188,13 @@ namespace DfiscalCom
                         ProjectData.ClearProjectError();
                     }
                 }
-                num3 = (uint)NumericConstants.Get(5252);
-                num = LeerCampo(ref sValor, ref num3, (uint)NumericConstants.Get(5416));
-                if ((ulong)num3 > (ulong)((long)NumericConstants.Get(5420)))
+                uiLength = (uint)NumericConstants.Get(5252);
+                uiRet = LeerCampo(ref sValor, ref uiLength, (uint)NumericConstants.Get(5416));
+                if ((ulong)uiLength > (ulong)((long)NumericConstants.Get(5420)))
                 {
                     try
                     {
-                        this.stInformacionCF.uiMontoVenta3 = checked((uint)Conversions.ToInteger(Strings.Mid(sValor, NumericConstants.Get(5424), (int)num3)));
+                        this.stInformacionCF.uiMontoVenta3 = checked((uint)Conversions.ToInteger(Strings.Mid(sValor, NumericConstants.Get(5424), (int)uiLength)));
                     }
                     catch (Exception ex)
                     {
@@ -203,13 +203,13 @@ namespace DfiscalCom
                         ProjectData.ClearProjectError();
                     }
                 }
-                num3 = (uint)NumericConstants.Get(5252);
-                num = LeerCampo(ref sValor, ref num3, (uint)NumericConstants.Get(5432));
-                if ((ulong)num3 > (ulong)((long)NumericConstants.Get(5436)))
+                uiLength = (uint)NumericConstants.Get(5252);
+                uiRet = LeerCampo(ref sValor, ref uiLength, (uint)NumericConstants.Get(5432));
+                if ((ulong)uiLength > (ulong)((long)NumericConstants.Get(5436)))
                 {
                     try
                     {
-                        this.stInformacionCF.uiMontoImpuesto3 = checked((uint)Conversions.ToInteger(Strings.Mid(sValor, NumericConstants.Get(5440), (int)num3)));
+                        this.stInformacionCF.uiMontoImpuesto3 = checked((uint)Conversions.ToInteger(Strings.Mid(sValor, NumericConstants.Get(5440), (int)uiLength)));
                     }
                     catch (Exception ex)
                     {
@@ -218,13 +218,13 @@ namespace DfiscalCom
                         ProjectData.ClearProjectError();
                     }
                 }
-                num3 = (uint)NumericConstants.Get(5252);
-                num = LeerCampo(ref sValor, ref num3, (uint)NumericConstants.Get(5448));
-                if ((ulong)num3 > (ulong)((long)NumericConstants.Get(5452)))
+                uiLength = (uint)NumericConstants.Get(5252);
+                uiRet = LeerCampo(ref sValor, ref uiLength, (uint)NumericConstants.Get(5448));
+                if ((ulong)uiLength > (ulong)((long)NumericConstants.Get(5452)))
                 {
                     try
                     {
-                        this.stInformacionCF.uiMontoImpuesto4 = checked((uint)Conversions.ToInteger(Strings.Mid(sValor, NumericConstants.Get(5456), (int)num3)));
+                        this.stInformacionCF.uiMontoImpuesto4 = checked((uint)Conversions.ToInteger(Strings.Mid(sValor, NumericConstants.Get(5456), (int)uiLength)));
                     }
                     catch (Exception ex)
                     {
@@ -233,13 +233,13 @@ namespace DfiscalCom
                         ProjectData.ClearProjectError();
                     }
                 }
-                num3 = (uint)NumericConstants.Get(5252);
-                num = LeerCampo(ref sValor, ref num3, (uint)NumericConstants.Get(5464));
-                if ((ulong)num3 > (ulong)((long)NumericConstants.Get(5468)))
+                uiLength = (uint)NumericConstants.Get(5252);
+                uiRet = LeerCampo(ref sValor, ref uiLength, (uint)NumericConstants.Get(5464));
+                if ((ulong)uiLength > (ulong)((long)NumericConstants.Get(5468)))
                 {
                     try
                     {
-                        this.stInformacionCF.uiMontoImpuesto5 = checked((uint)Conversions.ToInteger(Strings.Mid(sValor, NumericConstants.Get(5472), (int)num3)));
+                        this.stInformacionCF.uiMontoImpuesto5 = checked((uint)Conversions.ToInteger(Strings.Mid(sValor, NumericConstants.Get(5472), (int)uiLength)));
                     }
                     catch (Exception ex)
                     {
@@ -248,13 +248,13 @@ namespace DfiscalCom
                         ProjectData.ClearProjectError();
                     }
                 }
-                num3 = (uint)NumericConstants.Get(5252);
-                num = LeerCampo(ref sValor, ref num3, (uint)NumericConstants.Get(5480));
-                if ((ulong)num3 > (ulong)((long)NumericConstants.Get(5484)))
+                uiLength = (uint)NumericConstants.Get(5252);
+                uiRet = LeerCampo(ref sValor, ref uiLength, (uint)NumericConstants.Get(5480));
+                if ((ulong)uiLength > (ulong)((long)NumericConstants.Get(5484)))
                 {
                     try
                     {
-                        this.stInformacionCF.uiMontoDescuento = checked((uint)Conversions.ToInteger(Strings.Mid(sValor, NumericConstants.Get(5488), (int)num3)));
+                        this.stInformacionCF.uiMontoDescuento = checked((uint)Conversions.ToInteger(Strings.Mid(sValor, NumericConstants.Get(5488), (int)uiLength)));
                     }
                     catch (Exception ex)
                     {
@@ -263,13 +263,13 @@ namespace DfiscalCom
                         ProjectData.ClearProjectError();
                     }
                 }
-                num3 = (uint)NumericConstants.Get(5252);
-                num = LeerCampo(ref sValor, ref num3, (uint)NumericConstants.Get(5496));
-                if ((ulong)num3 > (ulong)((long)NumericConstants.Get(5500)))
+                uiLength = (uint)NumericConstants.Get(5252);
+                uiRet = LeerCampo(ref sValor, ref uiLength, (uint)NumericConstants.Get(5496));
+                if ((ulong)uiLength > (ulong)((long)NumericConstants.Get(5500)))
                 {
                     try
                     {
-                        this.stInformacionCF.usCantidadItems = checked((ushort)Conversions.ToShort(Strings.Mid(sValor, NumericConstants.Get(5504), (int)num3)));
+                        this.stInformacionCF.usCantidadItems = checked((ushort)Conversions.ToShort(Strings.Mid(sValor, NumericConstants.Get(5504), (int)uiLength)));
                     }
                     catch (Exception ex)
                     {
@@ -278,15 +278,15 @@ namespace DfiscalCom
                         ProjectData.ClearProjectError();
                     }
                 }
-                num3 = (uint)NumericConstants.Get(5252);
-                num = LeerCampo(ref sValor, ref num3, (uint)NumericConstants.Get(5512));
-                if ((ulong)num3 > (ulong)((long)NumericConstants.Get(5516)))
+                uiLength = (uint)NumericConstants.Get(5252);
+                uiRet = LeerCampo(ref sValor, ref uiLength, (uint)NumericConstants.Get(5512));
+                if ((ulong)uiLength > (ulong)((long)NumericConstants.Get(5516)))
                 {
                     try
                     {
                         // ToByte accepts only 0 to 255. Anything else, including a non-numeric
                         // flag, sets the fallback value.
-                        this.stInformacionCF.bIndicadorAnulacion = Conversions.ToByte(Strings.Mid(sValor, NumericConstants.Get(5520), (int)num3));
+                        this.stInformacionCF.bIndicadorAnulacion = Conversions.ToByte(Strings.Mid(sValor, NumericConstants.Get(5520), (int)uiLength));
                     }
                     catch (Exception ex)
                     {
@@ -295,13 +295,13 @@ namespace DfiscalCom
                         ProjectData.ClearProjectError();
                     }
                 }
-                num3 = (uint)NumericConstants.Get(5252);
-                num = LeerCampo(ref sValor, ref num3, (uint)NumericConstants.Get(5528));
-                if ((ulong)num3 > (ulong)((long)NumericConstants.Get(5532)))
+                uiLength = (uint)NumericConstants.Get(5252);
+                uiRet = LeerCampo(ref sValor, ref uiLength, (uint)NumericConstants.Get(5528));
+                if ((ulong)uiLength > (ulong)((long)NumericConstants.Get(5532)))
                 {
                     try
                     {
-                        this.stInformacionCF.uiNumeroDocumentoReferencia = checked((uint)Conversions.ToInteger(Strings.Mid(sValor, NumericConstants.Get(5536), (int)num3)));
+                        this.stInformacionCF.uiNumeroDocumentoReferencia = checked((uint)Conversions.ToInteger(Strings.Mid(sValor, NumericConstants.Get(5536), (int)uiLength)));
                     }
                     catch (Exception ex)
                     {
@@ -310,15 +310,15 @@ namespace DfiscalCom
                         ProjectData.ClearProjectError();
                     }
                 }
-                num3 = (uint)NumericConstants.Get(5252);
-                num = LeerCampo(ref sValor, ref num3, (uint)NumericConstants.Get(5544));
-                if ((ulong)num3 > (ulong)((long)NumericConstants.Get(5548)))
+                uiLength = (uint)NumericConstants.Get(5252);
+                uiRet = LeerCampo(ref sValor, ref uiLength, (uint)NumericConstants.Get(5544));
+                if ((ulong)uiLength > (ulong)((long)NumericConstants.Get(5548)))
                 {
                     try
                     {
                         // Strings.Mid is the only call inside this try. The catch leaves an empty
                         // serial.
-                        this.stInformacionCF.sSerialReferencia = Strings.Mid(sValor, NumericConstants.Get(5552), (int)num3);
+                        this.stInformacionCF.sSerialReferencia = Strings.Mid(sValor, NumericConstants.Get(5552), (int)uiLength);
                     }
                     catch (Exception ex)
                     {
@@ -329,9 +329,9 @@ namespace DfiscalCom
                 }
                 // On success the method always returns this constant, not the result of the last
                 // LeerCampo.
-                num = (uint)NumericConstants.Get(5556);
+                uiRet = (uint)NumericConstants.Get(5556);
             }
-            return num;
+            return uiRet;
         }
         /// <summary>
         /// Opens a non-fiscal document. It uses the same send, wait and result order as
@@ -340,14 +340,14 @@ namespace DfiscalCom
         public uint AbrirCNF()
         {
             IniciarComando();
-            string text = StringTable.Get(16097);
-            uint num = EnviarComando(ref text, (uint)NumericConstants.Get(5560));
-            uint num2 = IniciarEspera();
+            string sField = StringTable.Get(16097);
+            uint uiRet = EnviarComando(ref sField, (uint)NumericConstants.Get(5560));
+            uint uiSendRet = IniciarEspera();
             do
             {
-                num = LeerEstado();
+                uiRet = LeerEstado();
             }
-            while ((int)num == NumericConstants.Get(5564));
+            while ((int)uiRet == NumericConstants.Get(5564));
             return ObtenerResultado();
         }
         /// <summary>
@@ -368,8 +368,8 @@ namespace DfiscalCom
             {
                 string sValor = new string((char)NumericConstants.Get(5592), NumericConstants.Get(5596));
                 IniciarComando();
-                string text = StringTable.Get(16100);
-                uint num = EnviarComando(ref text, (uint)NumericConstants.Get(5600));
+                string sField = StringTable.Get(16100);
+                uint uiRet = EnviarComando(ref sField, (uint)NumericConstants.Get(5600));
                 // A second EnviarComando carries the line itself, right after the command name.
                 if (bAtributo != 0)
                 {
@@ -399,29 +399,29 @@ namespace DfiscalCom
                 // The line is sent from the fixed-size sValor buffer. The length passed is the
                 // length of the prefixed sLinea, not the buffer size.
                 CopiarTexto(ref sLinea, ref sValor);
-                num = EnviarComando(ref sValor, checked((uint)Strings.Len(sLinea)));
-                uint num2 = IniciarEspera();
+                uiRet = EnviarComando(ref sValor, checked((uint)Strings.Len(sLinea)));
+                uint uiSendRet = IniciarEspera();
                 // Same busy poll as the other commands, with no time limit.
                 do
                 {
-                    num = LeerEstado();
+                    uiRet = LeerEstado();
                 }
-                while ((int)num == NumericConstants.Get(5684));
-                num = ObtenerResultado();
-                if (num == 0u)
+                while ((int)uiRet == NumericConstants.Get(5684));
+                uiRet = ObtenerResultado();
+                if (uiRet == 0u)
                 {
                     string sValor2 = new string((char)NumericConstants.Get(5688), NumericConstants.Get(5692));
-                    uint num3 = (uint)NumericConstants.Get(5696);
+                    uint uiLength = (uint)NumericConstants.Get(5696);
                     // Reads the printed-line count. If the reported length is at or below the
                     // threshold, stLineaCNF keeps its previous count.
-                    num = LeerCampo(ref sValor2, ref num3, (uint)NumericConstants.Get(5700));
-                    if ((ulong)num3 > (ulong)((long)NumericConstants.Get(5704)))
+                    uiRet = LeerCampo(ref sValor2, ref uiLength, (uint)NumericConstants.Get(5700));
+                    if ((ulong)uiLength > (ulong)((long)NumericConstants.Get(5704)))
                     {
                         try
                         {
                             // ToUShort rejects negative or non-numeric text, and the catch sets
                             // the fallback count.
-                            this.stLineaCNF.usCantLineasImpresas = Conversions.ToUShort(Strings.Mid(sValor2, NumericConstants.Get(5708), checked((int)num3)));
+                            this.stLineaCNF.usCantLineasImpresas = Conversions.ToUShort(Strings.Mid(sValor2, NumericConstants.Get(5708), checked((int)uiLength)));
                         }
                         catch (Exception ex)
                         {
