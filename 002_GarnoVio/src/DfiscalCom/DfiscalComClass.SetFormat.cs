@@ -37,13 +37,13 @@ namespace DfiscalCom
             short bParam27 = -1, 
             byte bParam28 = 0)
         {
-            string str;
+            string sField;
             // This call runs before any range check. It runs even when validation later fails.
             PurgeMessage();
-            str = Strings.ChrW(0x3EB3).ToString();
+            sField = Strings.ChrW(0x3EB3).ToString();
             // The command header is queued before validation. If the range check fails, that
             // header stays queued and no further calls follow.
-            uint num = AddMessageField(ref str, 0x3BC);
+            uint uiRet = AddMessageField(ref sField, 0x3BC);
 
             // Parameters 1 and 2 accept 1..99. Parameters 3..7 accept 1..50, and 8 and 11..24
             // accept 1..4. Parameters 9 and 10 accept 1..7, 25 accepts 1..28, 26 accepts 1..2, and
@@ -64,76 +64,76 @@ namespace DfiscalCom
                 // of characters in that text. For example, 7 is sent as "7" with length 1, and 42
                 // is sent as "42" with length 2. The order of these calls sets the order of the
                 // fields in the message.
-                str = Conversions.ToString(bParam1);
-                // The result of each append overwrites num. Only the result of the last call
+                sField = Conversions.ToString(bParam1);
+                // The result of each append overwrites uiRet. Only the result of the last call
                 // reaches the caller, so a failed append in the middle is not returned on its own.
-                num = AddMessageField(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam1))));
-                str = Conversions.ToString(bParam2);
-                num = AddMessageField(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam2))));
-                str = Conversions.ToString(bParam3);
-                num = AddMessageField(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam3))));
-                str = Conversions.ToString(bParam4);
-                num = AddMessageField(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam4))));
-                str = Conversions.ToString(bParam5);
-                num = AddMessageField(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam5))));
-                str = Conversions.ToString(bParam6);
-                num = AddMessageField(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam6))));
-                str = Conversions.ToString(bParam7);
-                num = AddMessageField(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam7))));
-                str = Conversions.ToString(bParam8);
-                num = AddMessageField(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam8))));
-                str = Conversions.ToString(bParam9);
-                num = AddMessageField(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam9))));
-                str = Conversions.ToString(bParam10);
-                num = AddMessageField(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam10))));
-                str = Conversions.ToString(bParam11);
-                num = AddMessageField(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam11))));
-                str = Conversions.ToString(bParam12);
-                num = AddMessageField(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam12))));
-                str = Conversions.ToString(bParam13);
-                num = AddMessageField(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam13))));
-                str = Conversions.ToString(bParam14);
-                num = AddMessageField(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam14))));
-                str = Conversions.ToString(bParam15);
-                num = AddMessageField(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam15))));
-                str = Conversions.ToString(bParam16);
-                num = AddMessageField(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam16))));
-                str = Conversions.ToString(bParam17);
-                num = AddMessageField(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam17))));
-                str = Conversions.ToString(bParam18);
-                num = AddMessageField(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam18))));
-                str = Conversions.ToString(bParam19);
-                num = AddMessageField(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam19))));
-                str = Conversions.ToString(bParam20);
-                num = AddMessageField(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam20))));
-                str = Conversions.ToString(bParam21);
-                num = AddMessageField(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam21))));
-                str = Conversions.ToString(bParam22);
-                num = AddMessageField(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam22))));
-                str = Conversions.ToString(bParam23);
-                num = AddMessageField(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam23))));
-                str = Conversions.ToString(bParam24);
-                num = AddMessageField(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam24))));
-                str = Conversions.ToString(bParam25);
-                num = AddMessageField(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam25))));
-                str = Conversions.ToString(bParam26);
-                num = AddMessageField(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam26))));
+                uiRet = AddMessageField(ref sField, Convert.ToUInt32(Len(Conversions.ToString(bParam1))));
+                sField = Conversions.ToString(bParam2);
+                uiRet = AddMessageField(ref sField, Convert.ToUInt32(Len(Conversions.ToString(bParam2))));
+                sField = Conversions.ToString(bParam3);
+                uiRet = AddMessageField(ref sField, Convert.ToUInt32(Len(Conversions.ToString(bParam3))));
+                sField = Conversions.ToString(bParam4);
+                uiRet = AddMessageField(ref sField, Convert.ToUInt32(Len(Conversions.ToString(bParam4))));
+                sField = Conversions.ToString(bParam5);
+                uiRet = AddMessageField(ref sField, Convert.ToUInt32(Len(Conversions.ToString(bParam5))));
+                sField = Conversions.ToString(bParam6);
+                uiRet = AddMessageField(ref sField, Convert.ToUInt32(Len(Conversions.ToString(bParam6))));
+                sField = Conversions.ToString(bParam7);
+                uiRet = AddMessageField(ref sField, Convert.ToUInt32(Len(Conversions.ToString(bParam7))));
+                sField = Conversions.ToString(bParam8);
+                uiRet = AddMessageField(ref sField, Convert.ToUInt32(Len(Conversions.ToString(bParam8))));
+                sField = Conversions.ToString(bParam9);
+                uiRet = AddMessageField(ref sField, Convert.ToUInt32(Len(Conversions.ToString(bParam9))));
+                sField = Conversions.ToString(bParam10);
+                uiRet = AddMessageField(ref sField, Convert.ToUInt32(Len(Conversions.ToString(bParam10))));
+                sField = Conversions.ToString(bParam11);
+                uiRet = AddMessageField(ref sField, Convert.ToUInt32(Len(Conversions.ToString(bParam11))));
+                sField = Conversions.ToString(bParam12);
+                uiRet = AddMessageField(ref sField, Convert.ToUInt32(Len(Conversions.ToString(bParam12))));
+                sField = Conversions.ToString(bParam13);
+                uiRet = AddMessageField(ref sField, Convert.ToUInt32(Len(Conversions.ToString(bParam13))));
+                sField = Conversions.ToString(bParam14);
+                uiRet = AddMessageField(ref sField, Convert.ToUInt32(Len(Conversions.ToString(bParam14))));
+                sField = Conversions.ToString(bParam15);
+                uiRet = AddMessageField(ref sField, Convert.ToUInt32(Len(Conversions.ToString(bParam15))));
+                sField = Conversions.ToString(bParam16);
+                uiRet = AddMessageField(ref sField, Convert.ToUInt32(Len(Conversions.ToString(bParam16))));
+                sField = Conversions.ToString(bParam17);
+                uiRet = AddMessageField(ref sField, Convert.ToUInt32(Len(Conversions.ToString(bParam17))));
+                sField = Conversions.ToString(bParam18);
+                uiRet = AddMessageField(ref sField, Convert.ToUInt32(Len(Conversions.ToString(bParam18))));
+                sField = Conversions.ToString(bParam19);
+                uiRet = AddMessageField(ref sField, Convert.ToUInt32(Len(Conversions.ToString(bParam19))));
+                sField = Conversions.ToString(bParam20);
+                uiRet = AddMessageField(ref sField, Convert.ToUInt32(Len(Conversions.ToString(bParam20))));
+                sField = Conversions.ToString(bParam21);
+                uiRet = AddMessageField(ref sField, Convert.ToUInt32(Len(Conversions.ToString(bParam21))));
+                sField = Conversions.ToString(bParam22);
+                uiRet = AddMessageField(ref sField, Convert.ToUInt32(Len(Conversions.ToString(bParam22))));
+                sField = Conversions.ToString(bParam23);
+                uiRet = AddMessageField(ref sField, Convert.ToUInt32(Len(Conversions.ToString(bParam23))));
+                sField = Conversions.ToString(bParam24);
+                uiRet = AddMessageField(ref sField, Convert.ToUInt32(Len(Conversions.ToString(bParam24))));
+                sField = Conversions.ToString(bParam25);
+                uiRet = AddMessageField(ref sField, Convert.ToUInt32(Len(Conversions.ToString(bParam25))));
+                sField = Conversions.ToString(bParam26);
+                uiRet = AddMessageField(ref sField, Convert.ToUInt32(Len(Conversions.ToString(bParam26))));
 
                 // The default of -1 means "not given", so the field is left out of the message.
                 // When -1 is omitted, parameter 28 can move into its slot if it is sent. Passing
                 // -1 explicitly is the same as not passing it.
                 if (bParam27 != -1)
                 {
-                    str = Conversions.ToString(bParam27);
-                    num = AddMessageField(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam27))));
+                    sField = Conversions.ToString(bParam27);
+                    uiRet = AddMessageField(ref sField, Convert.ToUInt32(Len(Conversions.ToString(bParam27))));
                 }
 
                 // The default of 0 means "not given", so nothing is appended for it. Since the
                 // range check allows 0, a caller cannot send a real zero here.
                 if (bParam28 != 0)
                 {
-                    str = Conversions.ToString(bParam28);
-                    num = AddMessageField(ref str, Convert.ToUInt32(Len(Conversions.ToString(bParam28))));
+                    sField = Conversions.ToString(bParam28);
+                    uiRet = AddMessageField(ref sField, Convert.ToUInt32(Len(Conversions.ToString(bParam28))));
                 }
 
                 // msgAux is assigned here and never read afterward.
@@ -142,21 +142,21 @@ namespace DfiscalCom
                 // status stays at 2, the call never returns.
                 do
                 {
-                    num = GetCommunicationState();
+                    uiRet = GetCommunicationState();
                 }
-                while (num == 2);
+                while (uiRet == 2);
 
                 // The value returned after the exchange comes from this call. None of the earlier
                 // append results reach the caller.
-                num = GetLastCommError();
+                uiRet = GetLastCommError();
             }
             else
             {
                 // The code returns this for any out-of-range setting. It is the top bit of a uint,
                 // 2147483648, kept apart from whatever the final call returns.
-                num = 0x80000000;
+                uiRet = 0x80000000;
             }
-            return num;
+            return uiRet;
         }
     }
 }
