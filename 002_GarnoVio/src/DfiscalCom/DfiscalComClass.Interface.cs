@@ -518,37 +518,37 @@ namespace DfiscalCom
         {
             PurgeMessage();
             string sDatos = Conversions.ToString(char.ConvertFromUtf32(0x1a00));
-            uint num = AddMessageField(ref sDatos, 4);
-            uint num2 = SendSerialMessage();
+            uint uiRet = AddMessageField(ref sDatos, 4);
+            uint uiSendRet = SendSerialMessage();
             // Polls repeatedly while the status call returns 0x10, and continues only once it
             // returns anything else. There is no retry limit, so a device that keeps returning
             // 0x10 blocks this call indefinitely.
             do
             {
-                num = GetCommunicationState();
+                uiRet = GetCommunicationState();
             }
-            while (num == 0x10);
-            num = GetLastCommError();
+            while (uiRet == 0x10);
+            uiRet = GetLastCommError();
             // The reply is read only when the preceding check returned 0. Otherwise that nonzero
             // code is returned as is.
-            if (num == 0)
+            if (uiRet == 0)
             {
                 // Preallocates a 512-character buffer. uiNumBytes goes in as its capacity and is
                 // expected back as the count actually filled.
-                string str2 = new string(' ', 0x200);
+                string sRevision = new string(' ', 0x200);
                 uint uiNumBytes = 0x200;
-                num = GetMessageField(ref str2, ref uiNumBytes, 0x1a01);
-                if (num == 0)
+                uiRet = GetMessageField(ref sRevision, ref uiNumBytes, 0x1a01);
+                if (uiRet == 0)
                 {
-                // Keeps only the filled prefix, so for 20 bytes returned, Mid(str2, 1, 20) yields
+                // Keeps only the filled prefix, so for 20 bytes returned, Mid(sRevision, 1, 20) yields
                 // characters 0 to 19. The checked cast throws OverflowException if the count
                 // exceeds int.MaxValue. Mid throws if the count exceeds the buffer length.
-                _RetornoObtenerRevision.sRevision = Mid(str2, 1, checked((int)uiNumBytes));
+                _RetornoObtenerRevision.sRevision = Mid(sRevision, 1, checked((int)uiNumBytes));
                 // Reported as success only when the read call returned 0.
-                num = 0;
+                uiRet = 0;
                 }
             }
-            return Conversions.ToString(num);
+            return Conversions.ToString(uiRet);
         }
 
         /// <summary>
