@@ -558,8 +558,7 @@ namespace DfiscalCom
         /// </summary>
         public static string Mid(string s, int a, int b)
         {
-            string str = s.Substring(a - 1, b);
-            return str;
+            return s.Substring(a - 1, b);
         }
 
         /// <summary>
@@ -576,8 +575,7 @@ namespace DfiscalCom
         /// </summary>
         public static string Left(string s, int count)
         {
-            string str = s.Substring(0, count);
-            return str;
+            return s.Substring(0, count);
         }
     }
 }
