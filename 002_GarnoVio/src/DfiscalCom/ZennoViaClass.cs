@@ -350,12 +350,12 @@ namespace DfiscalCom
 			// A buffer of fixed size is allocated, and the header text is copied into it.
 			string sTrama = new string((char)Recursos.Numeros.Obtener(3300), Recursos.Numeros.Obtener(3304));
 			IniciarTrama();
-			string text = Recursos.Cadenas.Obtener(16021);
-			uint n = AgregarCampo(ref text, (uint)Recursos.Numeros.Obtener(3308));
+			string sCampo = Recursos.Cadenas.Obtener(16021);
+			uint n = AgregarCampo(ref sCampo, (uint)Recursos.Numeros.Obtener(3308));
 			// The line number is sent as its decimal text. For example, line 3 goes out as "3", a
 			// field of length 1.
-			text = usLinea.ToString();
-			n = AgregarCampo(ref text, checked((uint)Strings.Len(usLinea.ToString())));
+			sCampo = usLinea.ToString();
+			n = AgregarCampo(ref sCampo, checked((uint)Strings.Len(usLinea.ToString())));
 			CopiarTexto(ref sTexto, ref sTrama);
 			// The field length comes from sTexto, not from the buffer, so only that many
 			// characters of the copied text are sent.
