@@ -14,7 +14,7 @@ namespace GarnoVio.Spooler
         {
             Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("ES-VE");
             string Query = "";
-            string str2 = "";
+            string sTicket = "";
             TInfoEstatus_DTO BInfoEstatus_DTO = new TInfoEstatus_DTO();
             string sCnx = GarnoVio.SimplitPOS.TFuncSP.GetCnx(sKey);
             if (object.ReferenceEquals(obj, null))
@@ -47,32 +47,32 @@ namespace GarnoVio.Spooler
                 {
                     if (!THelperValidate.TIsNullOrEmptyDataSet(ds))
                     {
-                        string str2020 = ds.Tables[0].Rows[0]["CLIENT_NAME"].ToString();
+                        string sClientName = ds.Tables[0].Rows[0]["CLIENT_NAME"].ToString();
                         decimal d1 = Convert.ToDecimal(ds.Tables[0].Rows[0]["CLIENT_BALANCE"]);
                         decimal d2 = Convert.ToDecimal(ds.Tables[1].Rows[0]["CLIENT_BALANCE"]);
-                        str2 = $"{CompleteSpace(29, '=')}\r\n";
-                        str2 = str2 + $"{CompleteSpace(10, '-')}Resumen de Anticipo{CompleteSpace(10, '-')}\r\n";
-                        str2 = str2 + $"{CompleteSpace(29, '-')}\r\n";
+                        sTicket = $"{CompleteSpace(29, '=')}\r\n";
+                        sTicket = sTicket + $"{CompleteSpace(10, '-')}Resumen de Anticipo{CompleteSpace(10, '-')}\r\n";
+                        sTicket = sTicket + $"{CompleteSpace(29, '-')}\r\n";
                         if (!THelperValidate.TIsNullOrEmpty(obj.saleId))
                         {
-                            str2 = str2 + $"Transaccion:     {obj.saleId}\r\n";
+                            sTicket = sTicket + $"Transaccion:     {obj.saleId}\r\n";
                         }
-                        str2 = str2 + $"Cliente:       {obj.clientId}\r\n";
-                        str2 = str2 + $"Nombre:        {str2020}\r\n";
-                        str2 = str2 + $"Vendedor:      {obj.seller}\r\n";
-                        str2 = str2 + $"{CompleteSpace(29, '-')}\r\n";
-                        str2 = str2 + $"Monto del Anticipo:      {CompleteSpace_40V2(11 + obj.amount.ToString("N2").Length, '0')}{obj.amount.ToString("N2")}\r\n";
-                        str2 = str2 + $"Saldo:                    {CompleteSpace_40V2(11 + (Convert.ToDecimal(d1) - Convert.ToDecimal(obj.amount)).ToString("N2").Length, '0')}{(Convert.ToDecimal(d1) - Convert.ToDecimal(obj.amount)).ToString("N2")}\r\n";
-                        str2 = str2 + $"Saldo anterior:         {CompleteSpace_40V2(11 + d1.ToString("N2").Length, '0')}{d1.ToString("N2")}\r\n";
+                        sTicket = sTicket + $"Cliente:       {obj.clientId}\r\n";
+                        sTicket = sTicket + $"Nombre:        {sClientName}\r\n";
+                        sTicket = sTicket + $"Vendedor:      {obj.seller}\r\n";
+                        sTicket = sTicket + $"{CompleteSpace(29, '-')}\r\n";
+                        sTicket = sTicket + $"Monto del Anticipo:      {CompleteSpace_40V2(11 + obj.amount.ToString("N2").Length, '0')}{obj.amount.ToString("N2")}\r\n";
+                        sTicket = sTicket + $"Saldo:                    {CompleteSpace_40V2(11 + (Convert.ToDecimal(d1) - Convert.ToDecimal(obj.amount)).ToString("N2").Length, '0')}{(Convert.ToDecimal(d1) - Convert.ToDecimal(obj.amount)).ToString("N2")}\r\n";
+                        sTicket = sTicket + $"Saldo anterior:         {CompleteSpace_40V2(11 + d1.ToString("N2").Length, '0')}{d1.ToString("N2")}\r\n";
                         if (!THelperValidate.TIsNullOrEmpty(obj.saleId))
                         {
-                            str2 = str2 + $"Nuevo Saldo:              {CompleteSpace_40V2(11 + (Convert.ToDecimal(d2) - Convert.ToDecimal(d1)).ToString("N2").Length, '0')}{(Convert.ToDecimal(d2) - Convert.ToDecimal(d1)).ToString("N2")}\r\n";
+                            sTicket = sTicket + $"Nuevo Saldo:              {CompleteSpace_40V2(11 + (Convert.ToDecimal(d2) - Convert.ToDecimal(d1)).ToString("N2").Length, '0')}{(Convert.ToDecimal(d2) - Convert.ToDecimal(d1)).ToString("N2")}\r\n";
                         }
                         for (int i = 0; i < nCopia; i++)
                         {
                             try
                             {
-                                BInfoEstatus_DTO = this.PrintNoFiscal(str2);
+                                BInfoEstatus_DTO = this.PrintNoFiscal(sTicket);
                             }
                             catch (Exception)
                             {
