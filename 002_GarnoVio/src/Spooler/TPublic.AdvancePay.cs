@@ -38,9 +38,8 @@ namespace GarnoVio.Spooler
                     Query = Query.Replace("@SALE_ID", EscapeSqlLiteral(obj.saleId));
                     Query = Query.Replace("@SALES_TYPE", EscapeSqlLiteral(obj.salesType));
                     Query = Query.Replace("@CASH_BOFFICE", GarnoVio.SimplitPOS.TFuncSP.GetBoffice(sKey));
-                    string str3 = Query;
                     d = obj.amount;
-                    Query = str3.Replace("@DITAV_AMOUNT", d.ToString().Replace(".", ","));
+                    Query = Query.Replace("@DITAV_AMOUNT", d.ToString().Replace(".", ","));
                 }
                 ds = base.Get_DataSet_SqlServer(sCnx, Query);
                 if (base.IsOK)
