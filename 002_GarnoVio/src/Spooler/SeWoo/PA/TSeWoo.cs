@@ -77,12 +77,12 @@ namespace GarnoVio.Spooler.SeWoo.PA
 							}, (StringSplitOptions)Valor(36991));
 							// Lines whose trimmed length is not above the configured minimum are
 							// dropped, so blank or whitespace-only lines never reach the printer.
-							foreach (string text in from p in source
+							foreach (string sLinea in from p in source
 							where p.Trim().Length > Valor(66865)
 							select p)
 							{
-								base.Traza(Texto(3516802) + text, Valor(36995) != 0);
-								this.nRetorno = Convert.ToInt32(THelperTF.ImpTF?.LineaCNF(text, (byte)Valor(36999), (byte)Valor(37003), (byte)Valor(37007), (byte)Valor(37011), Valor(37015) != 0));
+								base.Traza(Texto(3516802) + sLinea, Valor(36995) != 0);
+								this.nRetorno = Convert.ToInt32(THelperTF.ImpTF?.LineaCNF(sLinea, (byte)Valor(36999), (byte)Valor(37003), (byte)Valor(37007), (byte)Valor(37011), Valor(37015) != 0));
 								value = GarnoVio.Spooler.SeWoo.PA.THelperTF.TValidResp(this.nRetorno);
 								this.CheckAndTrazaError(value.Item1, value.Item2);
 								// Pauses after every line to pace the device before the next
@@ -329,9 +329,9 @@ namespace GarnoVio.Spooler.SeWoo.PA
 		/// </summary>
 		public override void GetEstado()
 		{
-			string text = "";
-			string text2 = "";
-			string text3 = Texto(3517658);
+			string sTexto = "";
+			string sCodigo = "";
+			string sEstado = Texto(3517658);
 			try
 			{
 				base.Traza(Texto(3517673), Valor(37616) != 0);
@@ -356,16 +356,16 @@ namespace GarnoVio.Spooler.SeWoo.PA
 						}))
 						{
 							base.Traza(Texto(3539829), Valor(37640) != 0);
-							text2 = Texto(3499575);
-							text = Texto(3518570);
-							text3 = Texto(3499575);
+							sCodigo = Texto(3499575);
+							sTexto = Texto(3518570);
+							sEstado = Texto(3499575);
 						}
 						else
 						{
 							base.Traza(Texto(3539829), Valor(37644) != 0);
-							text2 = this.nRetorno.ToString();
-							text = Texto(3547982);
-							base.InternalServerError(text, (TTypeError)(byte)Valor(37648), "");
+							sCodigo = this.nRetorno.ToString();
+							sTexto = Texto(3547982);
+							base.InternalServerError(sTexto, (TTypeError)(byte)Valor(37648), "");
 						}
 					}
 				}
@@ -392,7 +392,7 @@ namespace GarnoVio.Spooler.SeWoo.PA
 						string a;
 						// A recorded error is cleared only when the status code matches one of the
 						// accepted texts. Otherwise it is replaced with a fixed error code.
-						if ((a = text2.ToUpper()) != null && (a == Texto(3499575) || a == Texto(16036) || a == Texto(3515163)))
+						if ((a = sCodigo.ToUpper()) != null && (a == Texto(3499575) || a == Texto(16036) || a == Texto(3515163)))
 						{
 							base.OK();
 						}
@@ -407,9 +407,9 @@ namespace GarnoVio.Spooler.SeWoo.PA
 				}
 				this.Estado = new string[]
 				{
-					text2,
-					text,
-					text3
+					sCodigo,
+					sTexto,
+					sEstado
 				};
 			}
 		}
