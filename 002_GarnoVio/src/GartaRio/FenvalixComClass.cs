@@ -321,7 +321,7 @@ namespace GartaRio
 			{
 				ProjectData.SetProjectError(objectValue);
 				Exception ex = objectValue;
-				uint result = 2147483688u;
+				uint result = ERROR_EXCEPCION;
 				ProjectData.ClearProjectError();
 				return result;
 			}
@@ -459,7 +459,7 @@ namespace GartaRio
 			{
 				ProjectData.SetProjectError(objectValue);
 				Exception ex = objectValue;
-				uint result = 2147483688u;
+				uint result = ERROR_EXCEPCION;
 				ProjectData.ClearProjectError();
 				return result;
 			}
