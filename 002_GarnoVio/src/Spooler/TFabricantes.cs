@@ -4,7 +4,7 @@ namespace GarnoVio.Spooler
     // them and holds no definition. Config.Fabricante is one number read under four names: the
     // maker list (TFabricantes), the per-document switch (TFabricante), the report switch
     // (TModeloSpooler) and the integration switch (TTipoFactory); each name stands for the same
-    // maker, so each has the same number. TPublic.ReportZ switches on the bare numbers (0 TheFactory,
+    // maker, so each has the same number. TPublic.ReportZ switches were written with bare numbers (0 TheFactory,
     // 2 Bematech, 3 SeWoo), which fixes them. The countries are the Config.Pais codes the drivers
     // check against their own (PaisInterno).
 

@@ -25,7 +25,7 @@ namespace GarnoVio.Spooler
       ReadConfig();
         switch (Config.Fabricante)
         {
-          case 0:
+          case TFabricante.TFabActive:
             switch (Config.Pais)
             {
               case TPais.Venezuela:
@@ -58,7 +58,7 @@ namespace GarnoVio.Spooler
             }
           break;
 
-          case 2:
+          case TFabricante.TFabBematech:
             oRetornar.StatusCode = System.Net.HttpStatusCode.InternalServerError;
             oRetornar.Error = GarnoVio.SimplitPOS.Error.TError.AA000001_FABRICANTE_IMPRESORA_INCORRECTO.TValue();
             oRetornar.Mensaje = GarnoVio.SimplitPOS.Error.TError.AA000001_FABRICANTE_IMPRESORA_INCORRECTO.TMessage();
@@ -88,7 +88,7 @@ namespace GarnoVio.Spooler
             ReadConfig();
             switch (Config.Fabricante)
             {
-                case 0:
+                case TFabricante.TFabActive:
                 switch (Config.Pais)
                     {
                         case TPais.Venezuela:
@@ -117,7 +117,7 @@ namespace GarnoVio.Spooler
                     }
                     break;
 
-                case 2:
+                case TFabricante.TFabBematech:
                 using (TBemaTECH loAPI = new TBemaTECH(Pais, Config))
                 {
                     loAPI.PrintReporteZ(nNumZ);
@@ -125,7 +125,7 @@ namespace GarnoVio.Spooler
                 }
                 break;
 
-            case 3:
+            case TFabricante.TFabSeWoo:
                 using (GarnoVio.Spooler.SeWoo.PA.TSeWoo loAPI = new GarnoVio.Spooler.SeWoo.PA.TSeWoo(Pais, Config))
                 {
                     loAPI.PrintReporteZ();
@@ -167,7 +167,7 @@ namespace GarnoVio.Spooler
         ReadConfig();
         switch (Config.Fabricante)
         {
-          case 0:
+          case TFabricante.TFabActive:
             switch (Config.Pais)
             {
               case TPais.Venezuela:
@@ -200,7 +200,7 @@ namespace GarnoVio.Spooler
             break;
 
 
-          case 2:
+          case TFabricante.TFabBematech:
             oRetornar.StatusCode = System.Net.HttpStatusCode.InternalServerError;
             oRetornar.Error = GarnoVio.SimplitPOS.Error.TError.AA000001_FABRICANTE_IMPRESORA_INCORRECTO.TValue();
             oRetornar.Mensaje = GarnoVio.SimplitPOS.Error.TError.AA000001_FABRICANTE_IMPRESORA_INCORRECTO.TMessage();
@@ -267,7 +267,7 @@ namespace GarnoVio.Spooler
             ReadConfig();
             switch (Config.Fabricante)
             {
-              case 0:
+              case TFabricante.TFabActive:
                   switch (Config.Pais)
                   {
                         case TPais.Venezuela:
@@ -306,7 +306,7 @@ namespace GarnoVio.Spooler
                 ReadConfig();
                 switch (Config.Fabricante)
                 {
-                    case 0:
+                    case TFabricante.TFabActive:
                         switch (Config.Pais)
                         {
                             case TPais.Venezuela:
@@ -335,7 +335,7 @@ namespace GarnoVio.Spooler
                         }
                         break;
 
-                    case 2:
+                    case TFabricante.TFabBematech:
                         using (TBemaTECH loAPI = new TBemaTECH(Pais, Config))
                         {
                             loAPI.AnularUltFact();
@@ -343,7 +343,7 @@ namespace GarnoVio.Spooler
                         }
                         break;
 
-                    case 3:
+                    case TFabricante.TFabSeWoo:
                         using (GarnoVio.Spooler.SeWoo.PA.TSeWoo loAPI = new GarnoVio.Spooler.SeWoo.PA.TSeWoo(Pais, Config))
                         {
                             prvTransformarErrorHttpStatus(loAPI.Error, loAPI.Mensaje, loAPI.StatusCode, loAPI.Leer_Traza());
