@@ -97,7 +97,7 @@ namespace GarnoVio.Spooler
                 // Any exception escaping validation or printing is reported on the returned DTO,
                 // not thrown to the caller.
                 oRet.InternalServerError(oErr, nameof(Print), Msg.sSE);
-                Traza($"Error: {oErr.Message}", ((int)Constant.TRAZA_NIVEL_ERROR)==1);
+                Traza($"Error: {oErr.Message}", (Constant.TRAZA_NIVEL_ERROR)==1);
             }
             return oRet;
         }
@@ -109,22 +109,22 @@ namespace GarnoVio.Spooler
             
             try
             {                
-                Traza("Validar antes de imp.", ((int)Constant.TRAZA_NIVEL_TP==1));
+                Traza("Validar antes de imp.", (Constant.TRAZA_NIVEL_TP==1));
                 // Each step begins by calling OK(), which resets the shared status. So every IsOK
                 // check below reflects only the step just run, and the steps must stay in this
                 // order: country, open, status, limits, caps.
                 ValidarPais();
                 if (IsOK)
                 {
-                    Traza("Imprimir", ((int)Constant.TRAZA_NIVEL_TP==1));
+                    Traza("Imprimir", (Constant.TRAZA_NIVEL_TP==1));
                     Open(Constant.PRINT);
                     if (IsOK)
                     {
-                        Traza("EstadoIF", ((int)Constant.TRAZA_NIVEL_TP==1));
+                        Traza("EstadoIF", (Constant.TRAZA_NIVEL_TP==1));
                         GetEstado();
                         if(IsOK)
                         {
-                            Traza("GetMaxSt", ((int)Constant.TRAZA_NIVEL_TP==1));
+                            Traza("GetMaxSt", (Constant.TRAZA_NIVEL_TP==1));
                             // With a nonzero nOpcion, GetMaxSt and GetTopes are skipped. MaxIF and
                             // Tp then keep whatever values an earlier call left, or the empty
                             // defaults set at construction.
@@ -134,14 +134,14 @@ namespace GarnoVio.Spooler
                             }
                             if(IsOK)
                             {
-                                Traza("GetTopes", ((int)Constant.TRAZA_NIVEL_TP==1));
+                                Traza("GetTopes", (Constant.TRAZA_NIVEL_TP==1));
                                 if (nOpcion == 0)
                                 {
                                     GetTopes();
                                 }
                                 if (IsOK)
                                 {
-                                    Traza("GETMAX", ((int)Constant.TRAZA_NIVEL_TP==1));                                    
+                                    Traza("GETMAX", (Constant.TRAZA_NIVEL_TP==1));                                    
                                 }
                                 else
                                     oRet.InfoEstatus(Error, Mensaje, StatusCode, (TTypeError)Constant.ERROR_UNAUTHORIZED, Msg.sSE);
@@ -161,7 +161,7 @@ namespace GarnoVio.Spooler
             catch (System.Exception oErr)
             {
                 oRet.InternalServerError(oErr, nameof(Validador), Msg.sSE);
-                Traza($"Error: {oErr.Message}", ((int)Constant.TRAZA_NIVEL_TP==1));
+                Traza($"Error: {oErr.Message}", (Constant.TRAZA_NIVEL_TP==1));
             }
             return oRet;
         }
@@ -192,7 +192,7 @@ namespace GarnoVio.Spooler
             MaxString oMaxIF = new MaxString();
             try
             {
-                Traza("Entrando a MaxSt", ((int)Constant.TRAZA_NIVEL_TP==1));
+                Traza("Entrando a MaxSt", (Constant.TRAZA_NIVEL_TP==1));
                 string sModImp = ModeloImp;
                 switch (sModImp)
                 {
@@ -202,43 +202,43 @@ namespace GarnoVio.Spooler
                     case Constant.IMP_TALLY_T2_270:
                     case Constant.IMP_TALLY_T2_300:
                     case Constant.IMP_TALLY_T2_5:                        
-                        Traza(sModImp, ((int)Constant.TRAZA_NIVEL_TP==1));
+                        Traza(sModImp, (Constant.TRAZA_NIVEL_TP==1));
                         oMaxIF.RS = 3;
                         oMaxIF.Com = 3;
                         oMaxIF.Item = 21;
                     break;
                     case Constant.IMP_TMHKA_SP300:
-                        Traza(sModImp, ((int)Constant.TRAZA_NIVEL_TP==1));
+                        Traza(sModImp, (Constant.TRAZA_NIVEL_TP==1));
                         oMaxIF.RS = 30;
                         oMaxIF.Com = 150;
                         oMaxIF.Item = 70;
                     break;
                     case Constant.IMP_TMHKA_DISPLAY:
-                        Traza(sModImp, ((int)Constant.TRAZA_NIVEL_TP==1));
+                        Traza(sModImp, (Constant.TRAZA_NIVEL_TP==1));
                         oMaxIF.RS = 35;
                         oMaxIF.Com = 150;
                         oMaxIF.Item = 70;
                     break;
                     case Constant.IMP_TMHKA_THERMAL:                        
-                        Traza(sModImp, ((int)Constant.TRAZA_NIVEL_TP==1));
+                        Traza(sModImp, (Constant.TRAZA_NIVEL_TP==1));
                         oMaxIF.RS = 36;
                         oMaxIF.Com = 150;
                         oMaxIF.Item = 80;
                     break;
                     case Constant.IMP_XP58:
-                        Traza(sModImp, ((int)Constant.TRAZA_NIVEL_TP==1));
+                        Traza(sModImp, (Constant.TRAZA_NIVEL_TP==1));
                         oMaxIF.RS = 14;
                         oMaxIF.Com = 14;
                         oMaxIF.Item = 7;
                     break;
                     case Constant.IMP_TM_BIXOLON:                        
-                        Traza(sModImp, ((int)Constant.TRAZA_NIVEL_TP==1));
+                        Traza(sModImp, (Constant.TRAZA_NIVEL_TP==1));
                         oMaxIF.RS = 30;
                         oMaxIF.Com = 30;
                         oMaxIF.Item = 21;
                     break;
                     case Constant.IMP_TM_BIXOLON_T:                        
-                        Traza(sModImp, ((int)Constant.TRAZA_NIVEL_TP==1));
+                        Traza(sModImp, (Constant.TRAZA_NIVEL_TP==1));
                         oMaxIF.RS = 50;
                         oMaxIF.Com = 50;  
                         oMaxIF.Item = 80;
@@ -259,12 +259,12 @@ namespace GarnoVio.Spooler
             }
             catch (NullReferenceException oErr)
             {
-                Traza($"Error: {oErr.Message}", ((int)Constant.TRAZA_NIVEL_TP==1));
+                Traza($"Error: {oErr.Message}", (Constant.TRAZA_NIVEL_TP==1));
                 InternalServerError(oErr, nameof(GetMaxSt), Msg.sSE);
             }
             catch (System.Exception oErr)
             {
-                Traza($"Error: {oErr.Message}", ((int)Constant.TRAZA_NIVEL_TP==1));
+                Traza($"Error: {oErr.Message}", (Constant.TRAZA_NIVEL_TP==1));
                 InternalServerError(oErr, nameof(GetMaxSt), Msg.sSE);
             }
             finally
@@ -287,7 +287,7 @@ namespace GarnoVio.Spooler
             Topes oT = new Topes();
             try
             {
-                Traza("Entrando a Tope", ((int)Constant.TRAZA_NIVEL_TP==1));
+                Traza("Entrando a Tope", (Constant.TRAZA_NIVEL_TP==1));
                 string sModImp = ModeloImp;
                 switch (sModImp)
                 {
@@ -297,7 +297,7 @@ namespace GarnoVio.Spooler
                     case Constant.IMP_TALLY_T2_270:
                     case Constant.IMP_TALLY_T2_300:
                     case Constant.IMP_TALLY_T2_5:
-                        Traza(sModImp, ((int)Constant.TRAZA_NIVEL_TP==1));
+                        Traza(sModImp, (Constant.TRAZA_NIVEL_TP==1));
                         // MaxItem is copied from MaxDoc, so for these models a single item may
                         // reach the full document cap.
                         oT.MaxZ = Convert.ToDecimal(Constant.ITOP_10R);
@@ -305,19 +305,19 @@ namespace GarnoVio.Spooler
                         oT.MaxItem = oT.MaxDoc;
                     break;
                     case Constant.IMP_TM_BIXOLON:
-                        Traza(sModImp, ((int)Constant.TRAZA_NIVEL_TP==1));
+                        Traza(sModImp, (Constant.TRAZA_NIVEL_TP==1));
                         oT.MaxZ = Convert.ToDecimal(Constant.ITOP_25R);
                         oT.MaxDoc = Convert.ToDecimal(Constant.ITOP_50R);
                         oT.MaxItem = Convert.ToDecimal(Constant.ITOP_10R);
                     break;
                     case Constant.IMP_TM_BIXOLON_T:
-                        Traza(sModImp, ((int)Constant.TRAZA_NIVEL_TP==1));
+                        Traza(sModImp, (Constant.TRAZA_NIVEL_TP==1));
                         oT.MaxZ = Convert.ToDecimal(Constant.ITOP_25R);
                         oT.MaxDoc = Convert.ToDecimal(Constant.ITOP_50R);
                         oT.MaxItem = Convert.ToDecimal(Constant.VFITEM);
                     break;
                     case Constant.IMP_XP58:
-                        Traza(sModImp, ((int)Constant.TRAZA_NIVEL_TP==1));
+                        Traza(sModImp, (Constant.TRAZA_NIVEL_TP==1));
                         oT.MaxZ = Convert.ToDecimal(Constant.ITOP_80R);
                         oT.MaxDoc = Convert.ToDecimal(2000000000000);
                         oT.MaxItem = Convert.ToDecimal(Constant.ITOP_10R);
@@ -386,12 +386,12 @@ namespace GarnoVio.Spooler
             }
             catch (NullReferenceException oErr)
             {
-                Traza($"Error: {oErr.Message}", ((int)Constant.TRAZA_NIVEL_TP==1));
+                Traza($"Error: {oErr.Message}", (Constant.TRAZA_NIVEL_TP==1));
                 InternalServerError(oErr, nameof(GetTopes), Msg.sSE);
             }
             catch (System.Exception oErr)
             {
-                Traza($"Error: {oErr.Message}", ((int)Constant.TRAZA_NIVEL_TP==1));
+                Traza($"Error: {oErr.Message}", (Constant.TRAZA_NIVEL_TP==1));
                 InternalServerError(oErr, nameof(GetTopes), Msg.sSE);
             }
             finally
@@ -413,7 +413,7 @@ namespace GarnoVio.Spooler
                 // ValidarEImprimir reads the print slot of Estado, which GetEstado fills during
                 // Validador. If Estado is null or too short, the NullReferenceException or
                 // IndexOutOfRangeException is caught below and turned into an error status.
-                Traza($"Estado: {Estado[Constant.PRINT]}", ((int)Constant.TRAZA_NIVEL_TP==1)); 
+                Traza($"Estado: {Estado[Constant.PRINT]}", (Constant.TRAZA_NIVEL_TP==1)); 
                 // The document is sent only when the printer reports OK, BUSY or ERROR. READY and
                 // any unknown state fall through without printing, and IsOK stays true, so the
                 // caller sees success with nothing printed.
@@ -422,7 +422,7 @@ namespace GarnoVio.Spooler
                     case Constant.sOK:
                     case Constant.sBUSY:
                     case Constant.sERROR:
-                        Traza("Entrando a Imprimir", ((int)Constant.TRAZA_NIVEL_TP==1)); 
+                        Traza("Entrando a Imprimir", (Constant.TRAZA_NIVEL_TP==1)); 
                         PrintDoc();    
                     break;
                     case Constant.sREADY:
@@ -432,12 +432,12 @@ namespace GarnoVio.Spooler
             }
             catch (NullReferenceException oErr)
             {
-                Traza($"Error: {oErr.Message}", ((int)Constant.TRAZA_NIVEL_TP==1));
+                Traza($"Error: {oErr.Message}", (Constant.TRAZA_NIVEL_TP==1));
                 InternalServerError(oErr, nameof(ValidarEImprimir), Msg.sSE);
             }
             catch (System.Exception oErr)
             {
-                Traza($"Error: {oErr.Message}", ((int)Constant.TRAZA_NIVEL_TP==1));
+                Traza($"Error: {oErr.Message}", (Constant.TRAZA_NIVEL_TP==1));
                 InternalServerError(oErr, nameof(ValidarEImprimir), Msg.sSE);
             }
         }
@@ -447,28 +447,28 @@ namespace GarnoVio.Spooler
             OK();
             try
             {
-                Traza($">>>>>Entrando a NumeroP.", ((int)Constant.TRAZA_NIVEL_DEBUG==1));
+                Traza($">>>>>Entrando a NumeroP.", (Constant.TRAZA_NIVEL_DEBUG==1));
                 // GetPrinterFiscal_NumP calls GetSerial before this, so that Serial is current
                 // when NumeroP is cut from it.
                 if (!THelperValidate.TIsNullOrEmpty(Serial))
                 {
-                    Traza("Extraer NumeroP.", ((int)Constant.TRAZA_NIVEL_DEBUG==1));                    
+                    Traza("Extraer NumeroP.", (Constant.TRAZA_NIVEL_DEBUG==1));                    
                     // NumeroP is the left part of Serial, MAX_LEN_NUMP - 11 characters long. When
                     // Serial is null or empty, NumeroP keeps its previous value and no error is
                     // raised.
                     NumeroP = THelper.TLeft(Serial, Constant.MAX_LEN_NUMP - 11);
-                    Traza($"NumeroP: {NumeroP}", ((int)Constant.TRAZA_NIVEL_DEBUG==1));
+                    Traza($"NumeroP: {NumeroP}", (Constant.TRAZA_NIVEL_DEBUG==1));
                 }
             }
             catch (NullReferenceException oErr)
             {
                 InternalServerError(oErr, nameof(GetNumeroP), Msg.sSE);
-                Traza($"Error: {oErr.Message}", ((int)Constant.TRAZA_NIVEL_MEDIO==1));
+                Traza($"Error: {oErr.Message}", (Constant.TRAZA_NIVEL_MEDIO==1));
             }
             catch (System.Exception oErr)
             {
                 InternalServerError(oErr, nameof(GetNumeroP), Msg.sSE);
-                Traza($"Error: {oErr.Message}", ((int)Constant.TRAZA_NIVEL_MEDIO==1));
+                Traza($"Error: {oErr.Message}", (Constant.TRAZA_NIVEL_MEDIO==1));
             }
             finally
             {
@@ -488,21 +488,21 @@ namespace GarnoVio.Spooler
                 TInfoEstatus_DTO oRet = Validador();
                 if(IsOK)
                 {                    
-                    Traza($">>>>>PrintReporteX", ((int)Constant.TRAZA_NIVEL_TP==1));
+                    Traza($">>>>>PrintReporteX", (Constant.TRAZA_NIVEL_TP==1));
                     oAct();
-                    Traza($"<<<<<PrintReporteX", ((int)Constant.TRAZA_NIVEL_TP==1));
+                    Traza($"<<<<<PrintReporteX", (Constant.TRAZA_NIVEL_TP==1));
                 }                
                 
             }
             catch (NullReferenceException oErr)
             {
                 InternalServerError(oErr, nameof(PrintReporteX), Msg.sSE);
-                Traza($"Error: {oErr.Message}", ((int)Constant.TRAZA_NIVEL_MEDIO==1));
+                Traza($"Error: {oErr.Message}", (Constant.TRAZA_NIVEL_MEDIO==1));
             }
             catch (System.Exception oErr)
             {
                 InternalServerError(oErr, nameof(PrintReporteX), Msg.sSE);
-                Traza($"Error: {oErr.Message}", ((int)Constant.TRAZA_NIVEL_MEDIO==1));
+                Traza($"Error: {oErr.Message}", (Constant.TRAZA_NIVEL_MEDIO==1));
             }
 
 
@@ -518,21 +518,21 @@ namespace GarnoVio.Spooler
                 Validador();
                 if(IsOK)
                 {                    
-                    Traza($">>>>>PrintReporteZ", ((int)Constant.TRAZA_NIVEL_TP==1));
+                    Traza($">>>>>PrintReporteZ", (Constant.TRAZA_NIVEL_TP==1));
                     oAct();
-                    Traza($"<<<<<PrintReporteZ", ((int)Constant.TRAZA_NIVEL_TP==1));
+                    Traza($"<<<<<PrintReporteZ", (Constant.TRAZA_NIVEL_TP==1));
                 }                
                 
             }
             catch (NullReferenceException oErr)
             {
                 InternalServerError(oErr, nameof(PrintReporteZ), Msg.sSE);
-                Traza($"Error: {oErr.Message}", ((int)Constant.TRAZA_NIVEL_MEDIO==1));
+                Traza($"Error: {oErr.Message}", (Constant.TRAZA_NIVEL_MEDIO==1));
             }
             catch (System.Exception oErr)
             {
                 InternalServerError(oErr, nameof(PrintReporteZ), Msg.sSE);
-                Traza($"Error: {oErr.Message}", ((int)Constant.TRAZA_NIVEL_MEDIO==1));
+                Traza($"Error: {oErr.Message}", (Constant.TRAZA_NIVEL_MEDIO==1));
             }
 
 
@@ -546,7 +546,7 @@ namespace GarnoVio.Spooler
                 TInfoEstatus_DTO oRet = Validador();
                 if(IsOK)
                 {
-                    Traza($">>>>>GetPrinterFiscal_NumP", ((int)Constant.TRAZA_NIVEL_MEDIO==1));
+                    Traza($">>>>>GetPrinterFiscal_NumP", (Constant.TRAZA_NIVEL_MEDIO==1));
                     GetSerial();
                     if (IsOK)
                     {
@@ -559,12 +559,12 @@ namespace GarnoVio.Spooler
             catch (NullReferenceException oErr)
             {
                 InternalServerError(oErr, nameof(GetPrinterFiscal_NumP), Msg.sSE);
-                Traza($"Error: {oErr.Message}", ((int)Constant.TRAZA_NIVEL_MEDIO==1));
+                Traza($"Error: {oErr.Message}", (Constant.TRAZA_NIVEL_MEDIO==1));
             }
             catch (System.Exception oErr)
             {
                 InternalServerError(oErr, nameof(GetPrinterFiscal_NumP), Msg.sSE);
-                Traza($"Error: {oErr.Message}", ((int)Constant.TRAZA_NIVEL_MEDIO==1));
+                Traza($"Error: {oErr.Message}", (Constant.TRAZA_NIVEL_MEDIO==1));
             }
         }
 
@@ -573,15 +573,15 @@ namespace GarnoVio.Spooler
             OK();
             try
             {
-                Traza($">>>>>Close", ((int)Constant.TRAZA_NIVEL_MEDIO==1));
+                Traza($">>>>>Close", (Constant.TRAZA_NIVEL_MEDIO==1));
                 oAct();
-                Traza($"<<<<<Close", ((int)Constant.TRAZA_NIVEL_MEDIO==1));
+                Traza($"<<<<<Close", (Constant.TRAZA_NIVEL_MEDIO==1));
                 return;
 
             }
             catch (System.Exception oErr)
             {
-                Traza($"Error: {oErr.Message}", ((int)Constant.TRAZA_NIVEL_TP==1));
+                Traza($"Error: {oErr.Message}", (Constant.TRAZA_NIVEL_TP==1));
                 return;
             }
             finally
@@ -601,21 +601,21 @@ namespace GarnoVio.Spooler
             Serial = Constant.sEmpty;
             try
             {
-                Traza($">>>>>Entrando a serial.", ((int)Constant.TRAZA_NIVEL_MEDIO==1));
+                Traza($">>>>>Entrando a serial.", (Constant.TRAZA_NIVEL_MEDIO==1));
                 Serial = oFunc();                
-                Traza($"Serial actualizado{Serial}", ((int)Constant.TRAZA_NIVEL_MEDIO==1));
+                Traza($"Serial actualizado{Serial}", (Constant.TRAZA_NIVEL_MEDIO==1));
 
             }
             catch (NullReferenceException oErr)
             {
                 InternalServerError(oErr, nameof(GetSerial), Msg.sSE);
-                Traza($"Error: {oErr.Message}", ((int)Constant.TRAZA_NIVEL_MEDIO==1));
+                Traza($"Error: {oErr.Message}", (Constant.TRAZA_NIVEL_MEDIO==1));
                 Serial = Constant.sEmpty;
             }
             catch (System.Exception oErr)
             {
                 InternalServerError(oErr, nameof(GetSerial), Msg.sSE);
-                Traza($"Error: {oErr.Message}", ((int)Constant.TRAZA_NIVEL_MEDIO==1));
+                Traza($"Error: {oErr.Message}", (Constant.TRAZA_NIVEL_MEDIO==1));
                 Serial = Constant.sEmpty;
             }
             finally
@@ -631,19 +631,19 @@ namespace GarnoVio.Spooler
             OK();
             try
             {
-                Traza($">>>>>Entrando a NumeroZ.", ((int)Constant.TRAZA_NIVEL_MEDIO==1));
+                Traza($">>>>>Entrando a NumeroZ.", (Constant.TRAZA_NIVEL_MEDIO==1));
                 NumeroZ = oFunc();                
-                Traza($"NumeroZ: {NumeroZ}", ((int)Constant.TRAZA_NIVEL_MEDIO==1));
+                Traza($"NumeroZ: {NumeroZ}", (Constant.TRAZA_NIVEL_MEDIO==1));
             }
             catch (NullReferenceException oErr)
             {
                 InternalServerError(oErr, nameof(GetNumeroZ), Msg.sSE);
-                Traza($"Error: {oErr.Message}", ((int)Constant.TRAZA_NIVEL_MEDIO==1));
+                Traza($"Error: {oErr.Message}", (Constant.TRAZA_NIVEL_MEDIO==1));
             }
             catch (System.Exception oErr)
             {
                 InternalServerError(oErr, nameof(GetNumeroZ), Msg.sSE);
-                Traza($"Error: {oErr.Message}", ((int)Constant.TRAZA_NIVEL_MEDIO==1));
+                Traza($"Error: {oErr.Message}", (Constant.TRAZA_NIVEL_MEDIO==1));
             }
             finally
             {
@@ -680,7 +680,7 @@ namespace GarnoVio.Spooler
                 Validador();
                 if(IsOK)
                 {
-                    Traza($">>>>> FacturaNoFiscal 805 ({(sListFact != null ? sListFact.Length : 0)})", ((int)Constant.TRAZA_NIVEL_MEDIO==1));
+                    Traza($">>>>> FacturaNoFiscal 805 ({(sListFact != null ? sListFact.Length : 0)})", (Constant.TRAZA_NIVEL_MEDIO==1));
                     // A null or empty list sends nothing, not even the close command, and only
                     // writes a trace. IsOK stays true.
                     if(!THelperValidate.TIsNullOrEmpty(sListFact))
@@ -691,7 +691,7 @@ namespace GarnoVio.Spooler
                             // returned by TFSendCM is not checked, so the loop goes on after a
                             // line that failed to send.
                             string sData = $"{Constant.sPrefijo}{sFact}";                            
-                            Traza($"{sData}", ((int)Constant.TRAZA_NIVEL_MEDIO==1));
+                            Traza($"{sData}", (Constant.TRAZA_NIVEL_MEDIO==1));
                             bool bE = TFSendCM(sData);
                         }
                             
@@ -702,19 +702,19 @@ namespace GarnoVio.Spooler
                         Thread.Sleep(1000);
                     }
                     else
-                        Traza("La lista es nula o vacia, valide la factura, o valide la impresora.", ((int)Constant.TRAZA_NIVEL_MEDIO==1));
+                        Traza("La lista es nula o vacia, valide la factura, o valide la impresora.", (Constant.TRAZA_NIVEL_MEDIO==1));
                     
                 }                
             }
             catch (NullReferenceException oErr)
             {
                 InternalServerError(oErr, nameof(FactNoFiscal), Msg.sSE);
-                Traza($"Error: {oErr.Message}", ((int)Constant.TRAZA_NIVEL_MEDIO==1));
+                Traza($"Error: {oErr.Message}", (Constant.TRAZA_NIVEL_MEDIO==1));
             }
             catch (System.Exception oErr)
             {
                 InternalServerError(oErr, nameof(FactNoFiscal), Msg.sSE);
-                Traza($"Error: {oErr.Message}", ((int)Constant.TRAZA_NIVEL_MEDIO==1));
+                Traza($"Error: {oErr.Message}", (Constant.TRAZA_NIVEL_MEDIO==1));
             }
         }
 
