@@ -90,7 +90,7 @@ namespace GarnoVio.Spooler
             {
                 // Gives the TOTAL without the discounted service, e.g. 50000 - 5000 prints
                 // "45000,00".
-                var nAmount = (Decimal)(obj.amount - sAmount);
+                var nAmount = obj.amount - sAmount;
                 var amounts = nAmount.ToString("#0.00");
                 var taxAmounts = obj.taxAmount.ToString("#0.00");
                 var totals = obj.totalAmount.ToString("#0.00");
@@ -147,7 +147,7 @@ namespace GarnoVio.Spooler
             {
                 if (isRest)
                 {
-                    var nAmount = (Decimal)(obj.amount - sAmount);
+                    var nAmount = obj.amount - sAmount;
                     var amounts = nAmount.ToString("#0.00");
                     var taxAmounts = obj.taxAmount.ToString("#0.00");
                     var totals = obj.totalAmount.ToString("#0.00");
