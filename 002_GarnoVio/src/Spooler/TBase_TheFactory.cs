@@ -118,7 +118,7 @@ namespace GarnoVio.Spooler
             }
             catch (NullReferenceException nrEx)
             {
-                InternalServerError((Exception)nrEx, 1);
+                InternalServerError(nrEx, 1);
                 Traza("TBase_Factory.Factnofiscal(): No hay comunicacion con la Impresora Fiscal | " + nrEx.Message, 1 == 2);
             }
             catch (Exception ex)
@@ -143,7 +143,7 @@ namespace GarnoVio.Spooler
             }
             catch (NullReferenceException nrEx)
             {
-                InternalServerError((Exception)nrEx, 1);
+                InternalServerError(nrEx, 1);
                 Traza("TBase_Factory.AnularFiscal() (NullReferenceException): " + nrEx.Message, 1 == 2);
             }
             catch (Exception ex)
@@ -447,7 +447,7 @@ namespace GarnoVio.Spooler
             catch (NullReferenceException nrEx)
             {
                 Traza("@" + nrEx.Message, 1 == 2);
-                InternalServerError((Exception)nrEx, 1);
+                InternalServerError(nrEx, 1);
             }
             catch (Exception ex)
             {
