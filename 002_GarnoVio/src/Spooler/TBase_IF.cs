@@ -170,8 +170,7 @@ namespace GarnoVio.Spooler
         {
             // The expression is always false, so this base version never reports the port as
             // opened.
-            bool bRet = true == false;
-            return bRet;
+            return true == false;
         }
 
         public virtual void ValidarPais()
