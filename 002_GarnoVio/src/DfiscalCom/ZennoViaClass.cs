@@ -14,32 +14,32 @@ namespace DfiscalCom
 			// be read before the result is known.
 			IniciarTrama();
 			string sTrama = Recursos.Cadenas.Obtener(16006);
-			uint n = AgregarCampo(ref sTrama, (uint)Recursos.Numeros.Obtener(2864));
+			uint uiRet = AgregarCampo(ref sTrama, (uint)Recursos.Numeros.Obtener(2864));
 			uint hVideo = EnviarTrama();
 			// The status is polled with no delay or timeout. The loop ends only when LeerEstado
 			// returns something other than this value, so a printer that never leaves that state
 			// keeps the call blocked.
 			do
-				n = LeerEstado();
-			while (n == (uint)Recursos.Numeros.Obtener(2868));
+				uiRet = LeerEstado();
+			while (uiRet == (uint)Recursos.Numeros.Obtener(2868));
 			// Fields are read only when the printer's result is zero. On any other result that
 			// code is returned unchanged, and caracteristicasPc keeps whatever it held before.
-			n = ObtenerResultado();
-			if (n == 0U)
+			uiRet = ObtenerResultado();
+			if (uiRet == 0U)
 			{
-				string a = new string((char)Recursos.Numeros.Obtener(2872), Recursos.Numeros.Obtener(2876));
+				string sValor = new string((char)Recursos.Numeros.Obtener(2872), Recursos.Numeros.Obtener(2876));
 				uint llDim = (uint)Recursos.Numeros.Obtener(2880);
-				// The buffer a and llDim are shared by every LeerCampo call below. llDim comes
+				// The buffer sValor and llDim are shared by every LeerCampo call below. llDim comes
 				// back holding the length of the field just read, and Mid then takes exactly that
 				// many characters, so the reads must stay in this order.
-				n = LeerCampo(ref a, ref llDim, (uint)Recursos.Numeros.Obtener(2884));
+				uiRet = LeerCampo(ref sValor, ref llDim, (uint)Recursos.Numeros.Obtener(2884));
 				// A field is stored only when its length passes this threshold. A shorter field
 				// leaves the previous value of the member in place rather than clearing it.
 				if ((ulong)llDim > (ulong)(long)Recursos.Numeros.Obtener(2888))
 				{
-					caracteristicasPc.sIdPais = Mid(a, Recursos.Numeros.Obtener(2892), checked((int)llDim));
+					caracteristicasPc.sIdPais = Mid(sValor, Recursos.Numeros.Obtener(2892), checked((int)llDim));
 				}
-				n = LeerCampo(ref a, ref llDim, (uint)Recursos.Numeros.Obtener(2896));
+				uiRet = LeerCampo(ref sValor, ref llDim, (uint)Recursos.Numeros.Obtener(2896));
 				if ((ulong)llDim > (ulong)(long)Recursos.Numeros.Obtener(2900))
 				{
 					try
@@ -47,7 +47,7 @@ namespace DfiscalCom
 						// A checked cast from a negative short to ushort throws OverflowException.
 						// That is caught below together with parse errors, so either case stores
 						// the fallback value.
-						caracteristicasPc.usVersionFwH = checked((ushort)Conversions.ToShort(Mid(a, Recursos.Numeros.Obtener(2904), (int)llDim)));
+						caracteristicasPc.usVersionFwH = checked((ushort)Conversions.ToShort(Mid(sValor, Recursos.Numeros.Obtener(2904), (int)llDim)));
 					}
 					catch (Exception ex)
 					{
@@ -59,12 +59,12 @@ namespace DfiscalCom
 						ProjectData.ClearProjectError();
 					}
 				}
-				n = LeerCampo(ref a, ref llDim, (uint)Recursos.Numeros.Obtener(2912));
+				uiRet = LeerCampo(ref sValor, ref llDim, (uint)Recursos.Numeros.Obtener(2912));
 				if ((ulong)llDim > (ulong)(long)Recursos.Numeros.Obtener(2916))
 				{
 					try
 					{
-						caracteristicasPc.usVersionFwL = checked((ushort)Conversions.ToShort(Mid(a, Recursos.Numeros.Obtener(2920), (int)llDim)));
+						caracteristicasPc.usVersionFwL = checked((ushort)Conversions.ToShort(Mid(sValor, Recursos.Numeros.Obtener(2920), (int)llDim)));
 					}
 					catch (Exception ex3)
 					{
@@ -73,22 +73,22 @@ namespace DfiscalCom
 						ProjectData.ClearProjectError();
 					}
 				}
-				n = LeerCampo(ref a, ref llDim, (uint)Recursos.Numeros.Obtener(2928));
+				uiRet = LeerCampo(ref sValor, ref llDim, (uint)Recursos.Numeros.Obtener(2928));
 				if ((ulong)llDim > (ulong)(long)Recursos.Numeros.Obtener(2932))
 				{
-					caracteristicasPc.sMarca = Mid(a, Recursos.Numeros.Obtener(2936), checked((int)llDim));
+					caracteristicasPc.sMarca = Mid(sValor, Recursos.Numeros.Obtener(2936), checked((int)llDim));
 				}
-				n = LeerCampo(ref a, ref llDim, (uint)Recursos.Numeros.Obtener(2940));
+				uiRet = LeerCampo(ref sValor, ref llDim, (uint)Recursos.Numeros.Obtener(2940));
 				if ((ulong)llDim > (ulong)(long)Recursos.Numeros.Obtener(2944))
 				{
-					caracteristicasPc.sModelo = Mid(a, Recursos.Numeros.Obtener(2948), checked((int)llDim));
+					caracteristicasPc.sModelo = Mid(sValor, Recursos.Numeros.Obtener(2948), checked((int)llDim));
 				}
-				n = LeerCampo(ref a, ref llDim, (uint)Recursos.Numeros.Obtener(2952));
+				uiRet = LeerCampo(ref sValor, ref llDim, (uint)Recursos.Numeros.Obtener(2952));
 				if ((ulong)llDim > (ulong)(long)Recursos.Numeros.Obtener(2956))
 				{
 					try
 					{
-						caracteristicasPc.usIdMecanismo = checked((ushort)Conversions.ToShort(Mid(a, Recursos.Numeros.Obtener(2960), (int)llDim)));
+						caracteristicasPc.usIdMecanismo = checked((ushort)Conversions.ToShort(Mid(sValor, Recursos.Numeros.Obtener(2960), (int)llDim)));
 					}
 					catch (Exception ex5)
 					{
@@ -97,12 +97,12 @@ namespace DfiscalCom
 						ProjectData.ClearProjectError();
 					}
 				}
-				n = LeerCampo(ref a, ref llDim, (uint)Recursos.Numeros.Obtener(2968));
+				uiRet = LeerCampo(ref sValor, ref llDim, (uint)Recursos.Numeros.Obtener(2968));
 				if ((ulong)llDim > (ulong)(long)Recursos.Numeros.Obtener(2972))
 				{
 					try
 					{
-						caracteristicasPc.uiCapacidadMf = checked((uint)Conversions.ToInteger(Mid(a, Recursos.Numeros.Obtener(2976), (int)llDim)));
+						caracteristicasPc.uiCapacidadMf = checked((uint)Conversions.ToInteger(Mid(sValor, Recursos.Numeros.Obtener(2976), (int)llDim)));
 					}
 					catch (Exception ex7)
 					{
@@ -111,12 +111,12 @@ namespace DfiscalCom
 						ProjectData.ClearProjectError();
 					}
 				}
-				n = LeerCampo(ref a, ref llDim, (uint)Recursos.Numeros.Obtener(2984));
+				uiRet = LeerCampo(ref sValor, ref llDim, (uint)Recursos.Numeros.Obtener(2984));
 				if ((ulong)llDim > (ulong)(long)Recursos.Numeros.Obtener(2988))
 				{
 					try
 					{
-						caracteristicasPc.uiCapacidadMa = checked((uint)Conversions.ToInteger(Mid(a, Recursos.Numeros.Obtener(2992), (int)llDim)));
+						caracteristicasPc.uiCapacidadMa = checked((uint)Conversions.ToInteger(Mid(sValor, Recursos.Numeros.Obtener(2992), (int)llDim)));
 					}
 					catch (Exception ex9)
 					{
@@ -125,14 +125,14 @@ namespace DfiscalCom
 						ProjectData.ClearProjectError();
 					}
 				}
-				n = LeerCampo(ref a, ref llDim, (uint)Recursos.Numeros.Obtener(3000));
+				uiRet = LeerCampo(ref sValor, ref llDim, (uint)Recursos.Numeros.Obtener(3000));
 				if ((ulong)llDim > (ulong)(long)Recursos.Numeros.Obtener(3004))
 				{
 					try
 					{
 						// The text is parsed as a short before widening to uint, so any value
 						// above short.MaxValue takes the fallback even though the field is a uint.
-						caracteristicasPc.usCapacidadRestanteMf = checked((uint)(int)Conversions.ToShort(Mid(a, Recursos.Numeros.Obtener(3008), (int)llDim)));
+						caracteristicasPc.usCapacidadRestanteMf = checked((uint)(int)Conversions.ToShort(Mid(sValor, Recursos.Numeros.Obtener(3008), (int)llDim)));
 					}
 					catch (Exception ex11)
 					{
@@ -141,14 +141,14 @@ namespace DfiscalCom
 						ProjectData.ClearProjectError();
 					}
 				}
-				n = LeerCampo(ref a, ref llDim, (uint)Recursos.Numeros.Obtener(3016));
+				uiRet = LeerCampo(ref sValor, ref llDim, (uint)Recursos.Numeros.Obtener(3016));
 				if ((ulong)llDim > (ulong)(long)Recursos.Numeros.Obtener(3020))
 				{
 					try
 					{
 						// This field is kept as text. Only Mid can throw here, and a failure
 						// stores an empty string.
-						caracteristicasPc.sCapacidadRestanteMa = Mid(a, Recursos.Numeros.Obtener(3024), checked((int)llDim));
+						caracteristicasPc.sCapacidadRestanteMa = Mid(sValor, Recursos.Numeros.Obtener(3024), checked((int)llDim));
 					}
 					catch (Exception ex13)
 					{
@@ -159,55 +159,55 @@ namespace DfiscalCom
 				}
 				// The return value is reset here, so result codes from the individual LeerCampo
 				// calls above never reach the caller.
-				n = (uint)Recursos.Numeros.Obtener(3028);
+				uiRet = (uint)Recursos.Numeros.Obtener(3028);
 			}
-			return n;
+			return uiRet;
 		}
 		public uint ObtenerDatosSerializacion()
 		{
 			IniciarTrama();
 			string sTrama = Recursos.Cadenas.Obtener(16009);
-			uint n = AgregarCampo(ref sTrama, (uint)Recursos.Numeros.Obtener(3032));
+			uint uiRet = AgregarCampo(ref sTrama, (uint)Recursos.Numeros.Obtener(3032));
 			uint hVideo = EnviarTrama();
 			do
-				n = LeerEstado();
-			while (n == (uint)Recursos.Numeros.Obtener(3036));
-			n = ObtenerResultado();
-			if (n == 0U)
+				uiRet = LeerEstado();
+			while (uiRet == (uint)Recursos.Numeros.Obtener(3036));
+			uiRet = ObtenerResultado();
+			if (uiRet == 0U)
 			{
-				string a = new string((char)Recursos.Numeros.Obtener(3040), Recursos.Numeros.Obtener(3044));
+				string sValor = new string((char)Recursos.Numeros.Obtener(3040), Recursos.Numeros.Obtener(3044));
 				uint llDim = (uint)Recursos.Numeros.Obtener(3048);
-				n = LeerCampo(ref a, ref llDim, (uint)Recursos.Numeros.Obtener(3052));
+				uiRet = LeerCampo(ref sValor, ref llDim, (uint)Recursos.Numeros.Obtener(3052));
 				// Unlike ObtenerCaracteristicasPc, these fields have no length guard. Every member
 				// is overwritten, possibly with an empty string.
-				datosSerializacion.sSerialFiscal = Mid(a, Recursos.Numeros.Obtener(3056), checked((int)llDim));
-				n = LeerCampo(ref a, ref llDim, (uint)Recursos.Numeros.Obtener(3060));
-				datosSerializacion.sSerialPrinter = Mid(a, Recursos.Numeros.Obtener(3064), checked((int)llDim));
-				n = LeerCampo(ref a, ref llDim, (uint)Recursos.Numeros.Obtener(3068));
-				datosSerializacion.sSerialKit = Mid(a, Recursos.Numeros.Obtener(3072), checked((int)llDim));
-				n = LeerCampo(ref a, ref llDim, (uint)Recursos.Numeros.Obtener(3076));
-				datosSerializacion.sSerialMa = Mid(a, Recursos.Numeros.Obtener(3080), checked((int)llDim));
-				n = LeerCampo(ref a, ref llDim, (uint)Recursos.Numeros.Obtener(3084));
-				datosSerializacion.sSerialMf = Mid(a, Recursos.Numeros.Obtener(3088), checked((int)llDim));
-				n = (uint)Recursos.Numeros.Obtener(3092);
+				datosSerializacion.sSerialFiscal = Mid(sValor, Recursos.Numeros.Obtener(3056), checked((int)llDim));
+				uiRet = LeerCampo(ref sValor, ref llDim, (uint)Recursos.Numeros.Obtener(3060));
+				datosSerializacion.sSerialPrinter = Mid(sValor, Recursos.Numeros.Obtener(3064), checked((int)llDim));
+				uiRet = LeerCampo(ref sValor, ref llDim, (uint)Recursos.Numeros.Obtener(3068));
+				datosSerializacion.sSerialKit = Mid(sValor, Recursos.Numeros.Obtener(3072), checked((int)llDim));
+				uiRet = LeerCampo(ref sValor, ref llDim, (uint)Recursos.Numeros.Obtener(3076));
+				datosSerializacion.sSerialMa = Mid(sValor, Recursos.Numeros.Obtener(3080), checked((int)llDim));
+				uiRet = LeerCampo(ref sValor, ref llDim, (uint)Recursos.Numeros.Obtener(3084));
+				datosSerializacion.sSerialMf = Mid(sValor, Recursos.Numeros.Obtener(3088), checked((int)llDim));
+				uiRet = (uint)Recursos.Numeros.Obtener(3092);
 			}
-			return n;
+			return uiRet;
 		}
 		public uint ConfigurarFechaHora(string sFecha, string sHora)
 		{
 			IniciarTrama();
 			string sTrama = Recursos.Cadenas.Obtener(16012);
-			uint n = AgregarCampo(ref sTrama, (uint)Recursos.Numeros.Obtener(3096));
+			uint uiRet = AgregarCampo(ref sTrama, (uint)Recursos.Numeros.Obtener(3096));
 			// Strings.Len returns 0 for a null string, so a null date or time is sent as a
 			// zero-length field.
-			n = AgregarCampo(ref sFecha, checked((uint)Strings.Len(sFecha)));
-			n = AgregarCampo(ref sHora, checked((uint)Strings.Len(sHora)));
+			uiRet = AgregarCampo(ref sFecha, checked((uint)Strings.Len(sFecha)));
+			uiRet = AgregarCampo(ref sHora, checked((uint)Strings.Len(sHora)));
 			// The send handle is not used. Completion is detected only through the LeerEstado
 			// loop.
 			EnviarTrama();
 			do
-				n = LeerEstado();
-			while (n == (uint)Recursos.Numeros.Obtener(3100));
+				uiRet = LeerEstado();
+			while (uiRet == (uint)Recursos.Numeros.Obtener(3100));
 			// Only the printer's result code is returned. Nothing is read back to confirm the date
 			// and time were set.
 			return ObtenerResultado();
@@ -216,50 +216,50 @@ namespace DfiscalCom
 		{
 			IniciarTrama();
 			string sTrama = Recursos.Cadenas.Obtener(16015);
-			uint n = AgregarCampo(ref sTrama, (uint)Recursos.Numeros.Obtener(3104));
+			uint uiRet = AgregarCampo(ref sTrama, (uint)Recursos.Numeros.Obtener(3104));
 			uint hDevicePrinter = EnviarTrama();
 			do
-				n = LeerEstado();
-			while (n == (uint)Recursos.Numeros.Obtener(3108));
-			n = ObtenerResultado();
-			if (n == 0U)
+				uiRet = LeerEstado();
+			while (uiRet == (uint)Recursos.Numeros.Obtener(3108));
+			uiRet = ObtenerResultado();
+			if (uiRet == 0U)
 			{
-				string a = new string((char)Recursos.Numeros.Obtener(3112), Recursos.Numeros.Obtener(3116));
+				string sValor = new string((char)Recursos.Numeros.Obtener(3112), Recursos.Numeros.Obtener(3116));
 				uint llDim = (uint)Recursos.Numeros.Obtener(3120);
-				n = LeerCampo(ref a, ref llDim, (uint)Recursos.Numeros.Obtener(3124));
-				datosFechaHora.sFecha = Mid(a, Recursos.Numeros.Obtener(3128), checked((int)llDim));
-				n = LeerCampo(ref a, ref llDim, (uint)Recursos.Numeros.Obtener(3132));
-				datosFechaHora.shora = Mid(a, Recursos.Numeros.Obtener(3136), checked((int)llDim));
-				n = (uint)Recursos.Numeros.Obtener(3140);
+				uiRet = LeerCampo(ref sValor, ref llDim, (uint)Recursos.Numeros.Obtener(3124));
+				datosFechaHora.sFecha = Mid(sValor, Recursos.Numeros.Obtener(3128), checked((int)llDim));
+				uiRet = LeerCampo(ref sValor, ref llDim, (uint)Recursos.Numeros.Obtener(3132));
+				datosFechaHora.shora = Mid(sValor, Recursos.Numeros.Obtener(3136), checked((int)llDim));
+				uiRet = (uint)Recursos.Numeros.Obtener(3140);
 			}
-			return n;
+			return uiRet;
 		}
 		public uint ObtenerDatosFiscalizacion()
 		{
 			IniciarTrama();
 			string sTrama = Recursos.Cadenas.Obtener(16018);
-			uint n = AgregarCampo(ref sTrama, (uint)Recursos.Numeros.Obtener(3144));
+			uint uiRet = AgregarCampo(ref sTrama, (uint)Recursos.Numeros.Obtener(3144));
 			uint hVideo = EnviarTrama();
 			do
-				n = LeerEstado();
-			while (n == (uint)Recursos.Numeros.Obtener(3148));
-			n = ObtenerResultado();
-			if (n == 0U)
+				uiRet = LeerEstado();
+			while (uiRet == (uint)Recursos.Numeros.Obtener(3148));
+			uiRet = ObtenerResultado();
+			if (uiRet == 0U)
 			{
-				string a = new string((char)Recursos.Numeros.Obtener(3152), Recursos.Numeros.Obtener(3156));
+				string sValor = new string((char)Recursos.Numeros.Obtener(3152), Recursos.Numeros.Obtener(3156));
 				uint llDim = (uint)Recursos.Numeros.Obtener(3160);
-				n = LeerCampo(ref a, ref llDim, (uint)Recursos.Numeros.Obtener(3164));
-				datosFiscalizacion.sRazonSocialContribuyente = Mid(a, Recursos.Numeros.Obtener(3168), checked((int)llDim));
-				n = LeerCampo(ref a, ref llDim, (uint)Recursos.Numeros.Obtener(3172));
-				datosFiscalizacion.sDireccionFiscalContribuyente = Mid(a, Recursos.Numeros.Obtener(3176), checked((int)llDim));
-				n = LeerCampo(ref a, ref llDim, (uint)Recursos.Numeros.Obtener(3180));
-				datosFiscalizacion.sRucContribuyente = Mid(a, Recursos.Numeros.Obtener(3184), checked((int)llDim));
+				uiRet = LeerCampo(ref sValor, ref llDim, (uint)Recursos.Numeros.Obtener(3164));
+				datosFiscalizacion.sRazonSocialContribuyente = Mid(sValor, Recursos.Numeros.Obtener(3168), checked((int)llDim));
+				uiRet = LeerCampo(ref sValor, ref llDim, (uint)Recursos.Numeros.Obtener(3172));
+				datosFiscalizacion.sDireccionFiscalContribuyente = Mid(sValor, Recursos.Numeros.Obtener(3176), checked((int)llDim));
+				uiRet = LeerCampo(ref sValor, ref llDim, (uint)Recursos.Numeros.Obtener(3180));
+				datosFiscalizacion.sRucContribuyente = Mid(sValor, Recursos.Numeros.Obtener(3184), checked((int)llDim));
 				// With no length guard, an empty field makes ToShort fail and the fallback value
 				// is stored instead.
-				n = LeerCampo(ref a, ref llDim, (uint)Recursos.Numeros.Obtener(3188));
+				uiRet = LeerCampo(ref sValor, ref llDim, (uint)Recursos.Numeros.Obtener(3188));
 				try
 				{
-					datosFiscalizacion.usDvContribuyente = checked((ushort)Conversions.ToShort(Mid(a, Recursos.Numeros.Obtener(3192), (int)llDim)));
+					datosFiscalizacion.usDvContribuyente = checked((ushort)Conversions.ToShort(Mid(sValor, Recursos.Numeros.Obtener(3192), (int)llDim)));
 				}
 				catch (Exception ex)
 				{
@@ -267,16 +267,16 @@ namespace DfiscalCom
 					datosFiscalizacion.usDvContribuyente = (ushort)Recursos.Numeros.Obtener(3196);
 					ProjectData.ClearProjectError();
 				}
-				n = LeerCampo(ref a, ref llDim, (uint)Recursos.Numeros.Obtener(3200));
-				datosFiscalizacion.sNombreComercial = Mid(a, Recursos.Numeros.Obtener(3204), checked((int)llDim));
-				n = LeerCampo(ref a, ref llDim, (uint)Recursos.Numeros.Obtener(3208));
-				datosFiscalizacion.sRazonSocialDistribuidor = Mid(a, Recursos.Numeros.Obtener(3212), checked((int)llDim));
-				n = LeerCampo(ref a, ref llDim, (uint)Recursos.Numeros.Obtener(3216));
-				datosFiscalizacion.sRucDistribuidor = Mid(a, Recursos.Numeros.Obtener(3220), checked((int)llDim));
-				n = LeerCampo(ref a, ref llDim, (uint)Recursos.Numeros.Obtener(3224));
+				uiRet = LeerCampo(ref sValor, ref llDim, (uint)Recursos.Numeros.Obtener(3200));
+				datosFiscalizacion.sNombreComercial = Mid(sValor, Recursos.Numeros.Obtener(3204), checked((int)llDim));
+				uiRet = LeerCampo(ref sValor, ref llDim, (uint)Recursos.Numeros.Obtener(3208));
+				datosFiscalizacion.sRazonSocialDistribuidor = Mid(sValor, Recursos.Numeros.Obtener(3212), checked((int)llDim));
+				uiRet = LeerCampo(ref sValor, ref llDim, (uint)Recursos.Numeros.Obtener(3216));
+				datosFiscalizacion.sRucDistribuidor = Mid(sValor, Recursos.Numeros.Obtener(3220), checked((int)llDim));
+				uiRet = LeerCampo(ref sValor, ref llDim, (uint)Recursos.Numeros.Obtener(3224));
 				try
 				{
-					datosFiscalizacion.usDvDistribuidor = checked((ushort)Conversions.ToShort(Mid(a, Recursos.Numeros.Obtener(3228), (int)llDim)));
+					datosFiscalizacion.usDvDistribuidor = checked((ushort)Conversions.ToShort(Mid(sValor, Recursos.Numeros.Obtener(3228), (int)llDim)));
 				}
 				catch (Exception ex3)
 				{
@@ -286,10 +286,10 @@ namespace DfiscalCom
 				}
 				// The five rate fields are read in a fixed sequence, and each usTasaN takes
 				// whichever field comes next in the reply.
-				n = LeerCampo(ref a, ref llDim, (uint)Recursos.Numeros.Obtener(3236));
+				uiRet = LeerCampo(ref sValor, ref llDim, (uint)Recursos.Numeros.Obtener(3236));
 				try
 				{
-					datosFiscalizacion.usTasa1 = checked((ushort)Conversions.ToShort(Mid(a, Recursos.Numeros.Obtener(3240), (int)llDim)));
+					datosFiscalizacion.usTasa1 = checked((ushort)Conversions.ToShort(Mid(sValor, Recursos.Numeros.Obtener(3240), (int)llDim)));
 				}
 				catch (Exception ex5)
 				{
@@ -297,10 +297,10 @@ namespace DfiscalCom
 					datosFiscalizacion.usTasa1 = (ushort)Recursos.Numeros.Obtener(3244);
 					ProjectData.ClearProjectError();
 				}
-				n = LeerCampo(ref a, ref llDim, (uint)Recursos.Numeros.Obtener(3248));
+				uiRet = LeerCampo(ref sValor, ref llDim, (uint)Recursos.Numeros.Obtener(3248));
 				try
 				{
-					datosFiscalizacion.usTasa2 = checked((ushort)Conversions.ToShort(Mid(a, Recursos.Numeros.Obtener(3252), (int)llDim)));
+					datosFiscalizacion.usTasa2 = checked((ushort)Conversions.ToShort(Mid(sValor, Recursos.Numeros.Obtener(3252), (int)llDim)));
 				}
 				catch (Exception ex7)
 				{
@@ -308,10 +308,10 @@ namespace DfiscalCom
 					datosFiscalizacion.usTasa2 = (ushort)Recursos.Numeros.Obtener(3256);
 					ProjectData.ClearProjectError();
 				}
-				n = LeerCampo(ref a, ref llDim, (uint)Recursos.Numeros.Obtener(3260));
+				uiRet = LeerCampo(ref sValor, ref llDim, (uint)Recursos.Numeros.Obtener(3260));
 				try
 				{
-					datosFiscalizacion.usTasa3 = checked((ushort)Conversions.ToShort(Mid(a, Recursos.Numeros.Obtener(3264), (int)llDim)));
+					datosFiscalizacion.usTasa3 = checked((ushort)Conversions.ToShort(Mid(sValor, Recursos.Numeros.Obtener(3264), (int)llDim)));
 				}
 				catch (Exception ex9)
 				{
@@ -319,10 +319,10 @@ namespace DfiscalCom
 					datosFiscalizacion.usTasa3 = (ushort)Recursos.Numeros.Obtener(3268);
 					ProjectData.ClearProjectError();
 				}
-				n = LeerCampo(ref a, ref llDim, (uint)Recursos.Numeros.Obtener(3272));
+				uiRet = LeerCampo(ref sValor, ref llDim, (uint)Recursos.Numeros.Obtener(3272));
 				try
 				{
-					datosFiscalizacion.usTasa4 = checked((ushort)Conversions.ToShort(Mid(a, Recursos.Numeros.Obtener(3276), (int)llDim)));
+					datosFiscalizacion.usTasa4 = checked((ushort)Conversions.ToShort(Mid(sValor, Recursos.Numeros.Obtener(3276), (int)llDim)));
 				}
 				catch (Exception ex11)
 				{
@@ -330,10 +330,10 @@ namespace DfiscalCom
 					datosFiscalizacion.usTasa4 = (ushort)Recursos.Numeros.Obtener(3280);
 					ProjectData.ClearProjectError();
 				}
-				n = LeerCampo(ref a, ref llDim, (uint)Recursos.Numeros.Obtener(3284));
+				uiRet = LeerCampo(ref sValor, ref llDim, (uint)Recursos.Numeros.Obtener(3284));
 				try
 				{
-					datosFiscalizacion.usTasa5 = checked((ushort)Conversions.ToShort(Mid(a, Recursos.Numeros.Obtener(3288), (int)llDim)));
+					datosFiscalizacion.usTasa5 = checked((ushort)Conversions.ToShort(Mid(sValor, Recursos.Numeros.Obtener(3288), (int)llDim)));
 				}
 				catch (Exception ex13)
 				{
@@ -341,9 +341,9 @@ namespace DfiscalCom
 					datosFiscalizacion.usTasa5 = (ushort)Recursos.Numeros.Obtener(3292);
 					ProjectData.ClearProjectError();
 				}
-				n = (uint)Recursos.Numeros.Obtener(3296);
+				uiRet = (uint)Recursos.Numeros.Obtener(3296);
 			}
-			return n;
+			return uiRet;
 		}
 		public uint ConfigurarLineasEncabezado(ushort usLinea, string sTexto)
 		{
@@ -351,19 +351,19 @@ namespace DfiscalCom
 			string sTrama = new string((char)Recursos.Numeros.Obtener(3300), Recursos.Numeros.Obtener(3304));
 			IniciarTrama();
 			string sCampo = Recursos.Cadenas.Obtener(16021);
-			uint n = AgregarCampo(ref sCampo, (uint)Recursos.Numeros.Obtener(3308));
+			uint uiRet = AgregarCampo(ref sCampo, (uint)Recursos.Numeros.Obtener(3308));
 			// The line number is sent as its decimal text. For example, line 3 goes out as "3", a
 			// field of length 1.
 			sCampo = usLinea.ToString();
-			n = AgregarCampo(ref sCampo, checked((uint)Strings.Len(usLinea.ToString())));
+			uiRet = AgregarCampo(ref sCampo, checked((uint)Strings.Len(usLinea.ToString())));
 			CopiarTexto(ref sTexto, ref sTrama);
 			// The field length comes from sTexto, not from the buffer, so only that many
 			// characters of the copied text are sent.
-			n = AgregarCampo(ref sTrama, checked((uint)Strings.Len(sTexto)));
+			uiRet = AgregarCampo(ref sTrama, checked((uint)Strings.Len(sTexto)));
 			EnviarTrama();
 			do
-				n = LeerEstado();
-			while (n == (uint)Recursos.Numeros.Obtener(3312));
+				uiRet = LeerEstado();
+			while (uiRet == (uint)Recursos.Numeros.Obtener(3312));
 			return ObtenerResultado();
 		}
 	}
