@@ -67,7 +67,7 @@ namespace GarnoVio.Spooler
 
                 // The affected-row count is not checked. Success is judged only by Dal.IsOK, so an
                 // update that matches no rows still counts as OK.
-                int a = Dal.Tran_Exec_SqlServer(Conex_SAINT, sSql, true);
+                int nRows = Dal.Tran_Exec_SqlServer(Conex_SAINT, sSql, true);
 
                 if (Dal.IsOK == false) {
                     InternalServerError(sSql, TTypeError.SqlException);
@@ -121,7 +121,7 @@ namespace GarnoVio.Spooler
                 sSql = sSql.Replace("{CampoGuiaNroUnico}", sDocCampoGuia);
                 sSql = sSql.Replace("{CampoCodigo}", sDocCampoCodigo);
 
-                int a = Dal.Tran_Exec_SqlServer(Conex_SAINT, sSql, true);
+                int nRows = Dal.Tran_Exec_SqlServer(Conex_SAINT, sSql, true);
 
                 if (Dal.IsOK == false) {
                     InternalServerError(sSql, TTypeError.SqlException);
@@ -152,7 +152,7 @@ namespace GarnoVio.Spooler
                 sSql = sSql.Replace("{TipoFac}", SqlValue(sTipoFac));
                 sSql = sSql.Replace("{CodSucu}", SqlValue(sCodSucu));
 
-                int a = oDB.ExecuteTran(THelperSpooler._sBD, sSql, true);
+                int nRows = oDB.ExecuteTran(THelperSpooler._sBD, sSql, true);
 
                 // If the status update fails, the row is neither deleted nor copied, so the
                 // invoice stays queued.
@@ -161,7 +161,7 @@ namespace GarnoVio.Spooler
                     sSql = sSql.Replace("{NumeroD}", SqlValue(sNumeroD));
                     sSql = sSql.Replace("{TipoFac}", SqlValue(sTipoFac));
                     sSql = sSql.Replace("{CodSucu}", SqlValue(sCodSucu));
-                    a = oDB.ExecuteTran(THelperSpooler._sBD, sSql, true);
+                    nRows = oDB.ExecuteTran(THelperSpooler._sBD, sSql, true);
                     if (oDB.Error == Class.Const.SQLite_Error.ErrNone) {
                         sSql = SalesQuery.Get_FactEnCola_By_Numero;
                         // Get_FactEnCola_By_Numero is used without placeholder substitution, and
@@ -175,7 +175,7 @@ namespace GarnoVio.Spooler
                                 Fact.CodSucu = Lta[0].CodSucu;
                                 Fact.Json = Lta[0].Json;
 
-                                int sa = oDB.Insert<TFact_Temp>(THelperSpooler._sBD, Fact, true);
+                                int nInserted = oDB.Insert<TFact_Temp>(THelperSpooler._sBD, Fact, true);
                                 Fact = null;
                             }
                         }
@@ -444,7 +444,7 @@ namespace GarnoVio.Spooler
                 if (THelperValidate.TIsNullOrEmpty(sSpLote) == false) {
                     // Ensures the table exists, so a first run reads an empty list instead of
                     // failing.
-                    bool a = oDB.CreateTable<TblSitefData>(TFuncSP._sBD, true);
+                    bool bCreated = oDB.CreateTable<TblSitefData>(TFuncSP._sBD, true);
                     if (oDB.Error == Class.Const.SQLite_Error.ErrNone) {
                         sData = TSitef.Get_Sitef_Data.Replace("{Lote}", SqlValue(sSpLote));
                         List<TblSitefData> Lst = oDB.GetList<TblSitefData>(TFuncSP._sBD, sData, true);
