@@ -389,10 +389,10 @@ namespace GarnoVio.Spooler.SeWoo.PA
 				{
 					if (!base.IsOK)
 					{
-						string a;
+						string sCodigoUpper;
 						// A recorded error is cleared only when the status code matches one of the
 						// accepted texts. Otherwise it is replaced with a fixed error code.
-						if ((a = sCodigo.ToUpper()) != null && (a == Texto(3499575) || a == Texto(16036) || a == Texto(3515163)))
+						if ((sCodigoUpper = sCodigo.ToUpper()) != null && (sCodigoUpper == Texto(3499575) || sCodigoUpper == Texto(16036) || sCodigoUpper == Texto(3515163)))
 						{
 							base.OK();
 						}
