@@ -1245,7 +1245,7 @@ namespace GarnoVio.Spooler.FE.CO
                     {
                         // The table is created first so the delete also works on a new database
                         // file.
-                        bool b = _DBManager.CreateTable<TFECO_ImpPend>(_sBD, true, ExtBDSqlite.No);
+                        bool bCreated = _DBManager.CreateTable<TFECO_ImpPend>(_sBD, true, ExtBDSqlite.No);
 
                         if (_DBManager.Error == _0)
                         {
@@ -1255,7 +1255,7 @@ namespace GarnoVio.Spooler.FE.CO
                             _SQL = _SQL.Replace(_D__TIPOF, TSqlText(TipoFac));
                             _SQL = _SQL.Replace(_D__CODSU, TSqlText(CodSucu));
 
-                            int i = _DBManager.ExecuteTran(_sBD, _SQL, true, ExtBDSqlite.No);
+                            int nRows = _DBManager.ExecuteTran(_sBD, _SQL, true, ExtBDSqlite.No);
                         }
                     }
                 }
@@ -1286,7 +1286,7 @@ namespace GarnoVio.Spooler.FE.CO
                     {
                         if (!THelperValidate.TIsNullOrEmpty(Fact.CodSucu))
                         {
-                            bool b = _DBManager.CreateTable<TFECO_ImpPend>(_sBD, true, ExtBDSqlite.No);
+                            bool bCreated = _DBManager.CreateTable<TFECO_ImpPend>(_sBD, true, ExtBDSqlite.No);
 
                             if (_DBManager.Error == _0)
                             {
@@ -1327,7 +1327,7 @@ namespace GarnoVio.Spooler.FE.CO
 
                                         _Insert.Contador = _0;
 
-                                        int i = _DBManager.Insert<TFECO_ImpPend>(_sBD, _Insert, true, ExtBDSqlite.No);
+                                        int nInserted = _DBManager.Insert<TFECO_ImpPend>(_sBD, _Insert, true, ExtBDSqlite.No);
 
                                         _Insert = null;
                                     }
@@ -1341,7 +1341,7 @@ namespace GarnoVio.Spooler.FE.CO
                                         _SQL = _SQL.Replace(_C__Codigo, Codigo.ToString());
                                         _SQL = _SQL.Replace(_C__Cufe, TSqlText(Cufe));
 
-                                        int i = _DBManager.ExecuteTran(_sBD, _SQL, true, ExtBDSqlite.No);
+                                        int nRows = _DBManager.ExecuteTran(_sBD, _SQL, true, ExtBDSqlite.No);
                                     }
                                 }
                             }
