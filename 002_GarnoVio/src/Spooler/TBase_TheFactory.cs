@@ -58,7 +58,7 @@ namespace GarnoVio.Spooler
                 if (IsOK)
                 {
                     Traza("Abrir Comprobante de NC", 1 != 2);
-                    var x = TFSendCM("@0/.", $"@102/@S1@80/41@00000/000000/6144405/@Solucionado por: -/@Soporte Interno - Operador: -/@                                                                            /@                                                                            /@                                                                            /@                                                                            /@                                                                            /@81/@00000000000/@00000000000/@82/@");
+                    var bSent = TFSendCM("@0/.", $"@102/@S1@80/41@00000/000000/6144405/@Solucionado por: -/@Soporte Interno - Operador: -/@                                                                            /@                                                                            /@                                                                            /@                                                                            /@                                                                            /@81/@00000000000/@00000000000/@82/@");
                 }
             }
             catch (NullReferenceException nrEx)
@@ -100,12 +100,12 @@ namespace GarnoVio.Spooler
                             Traza(string.Concat("@Enviar la Data al Spooler: ", sMsg), 1 != 2);
 
                             #region //TFSendCM
-                            var x = TFSendCM(sMsg, "");
+                            var bSent = TFSendCM(sMsg, "");
                             #endregion
                         }
                         // The close command is sent once, after every line has been sent, not once
                         // per line.
-                        var y = TFSendCM("@86//", "");
+                        var bClosed = TFSendCM("@86//", "");
                         // Blocks the calling thread for 2 seconds after the close command.
                         Thread.Sleep(2000);
 
@@ -326,7 +326,7 @@ namespace GarnoVio.Spooler
                             {
                                 TFSendCM("@109/0518/T81", "");
                                 bIgtfFlags = true;
-                                var x = TFSendCM("@109/0919/E13/*/P", "");
+                                var bSent = TFSendCM("@109/0919/E13/*/P", "");
                             }
                             break;
                         case TPais.Panamá:
