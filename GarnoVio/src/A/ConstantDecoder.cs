@@ -1,5 +1,5 @@
-// Hidden values: A.ConstantDecoder hands out numbers the code keeps hidden in a table that is not
-// in the first commit. They are not decoded; every read returns 0.
+// Hidden values: A.ConstantDecoder hands out numbers the code keeps hidden in a table. They are
+// not decoded; every read returns 0.
 namespace A
 {
     public static class ConstantDecoder

@@ -1,5 +1,5 @@
-// Hidden values: A.Set hands out settings the code keeps hidden in a table that is not in the
-// first commit. They are not decoded; every read returns the type's default.
+// Hidden values: A.Set hands out settings the code keeps hidden in a table. They are not decoded;
+// every read returns the type's default.
 namespace A
 {
     public static class Set

@@ -1,5 +1,5 @@
-// Hidden values: the program reads its own strings from this table by number. The table is not
-// in the first commit; its values are hidden and not decoded, so every read returns "".
+// Hidden values: the program reads its own strings from this table by number. The table's values
+// are hidden and not decoded, so every read returns "".
 namespace A
 {
 	public static class cd693e574c368c436d0d4810cfdb997df

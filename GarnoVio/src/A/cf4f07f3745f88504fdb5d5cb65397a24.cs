@@ -1,5 +1,5 @@
-// Hidden values: the program reads its own numbers from this table by index. The table is not
-// in the first commit; its values are hidden and not decoded, so every read returns 0.
+// Hidden values: the program reads its own numbers from this table by index. The table's values
+// are hidden and not decoded, so every read returns 0.
 namespace A
 {
 	public static class cf4f07f3745f88504fdb5d5cb65397a24

@@ -52,8 +52,7 @@ namespace DfiscalCom
 
         // Hidden values: the frame lengths, reply field numbers and busy code of the ITEM, SUBTOTAL
         // and DESCUENTO commands (DfiscalComClass.FiscalItems). The other commands read theirs from the hidden
-        // tables (IntConstants, NumericConstants); these are not in the first commit either, so
-        // each is its type's default.
+        // tables (IntConstants, NumericConstants); these are hidden too, so each is its type's default.
         private const uint Retorno_ImpresoraFiscal_Ocupada = 0;
         private const uint ECR_LEN = 0;
         private const uint ComandoMasComando_ITEM = 0, ComandoMasComando_SUBTOTAL = 0, ComandoMasComando_DESCUENTO = 0;

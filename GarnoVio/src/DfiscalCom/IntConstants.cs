@@ -1,5 +1,5 @@
-// Hidden values: DfiscalComClass reads its own numbers from this table by number. The table is not in
-// the first commit; its values are hidden and not decoded, so every read returns 0.
+// Hidden values: DfiscalComClass reads its own numbers from this table by number. The table's values
+// are hidden and not decoded, so every read returns 0.
 namespace DfiscalCom
 {
     internal static class IntConstants

@@ -1,6 +1,6 @@
 // Hidden values: the six DfiscalComClass commands in ZennoViaClass.cs read their own
-// strings and numbers from these tables by number. The tables are not in the first commit; their
-// values are hidden and not decoded, so every read returns "" or 0.
+// strings and numbers from these tables by number. The tables' values are hidden and not decoded,
+// so every read returns "" or 0.
 namespace DfiscalCom
 {
     internal static class Recursos

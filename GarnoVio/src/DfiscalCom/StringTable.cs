@@ -1,5 +1,5 @@
-// Hidden values: DfiscalComClass reads its own strings from this table by number. The table is not in
-// the first commit; its values are hidden and not decoded, so every read returns "".
+// Hidden values: DfiscalComClass reads its own strings from this table by number. The table's values
+// are hidden and not decoded, so every read returns "".
 namespace DfiscalCom
 {
     internal static class StringTable

@@ -1,6 +1,6 @@
 // Hidden values: the printer command ids. The other DfiscalComClass commands read their ids from
-// the hidden string table (A.cd693e574c368c436d0d4810cfdb997df); this module is not in the first
-// commit either. The values are hidden and not decoded, so every id is "".
+// the hidden string table (A.cd693e574c368c436d0d4810cfdb997df). These ids are hidden too and not
+// decoded, so every id is "".
 namespace DfiscalCom
 {
     internal static class modCommandsId

@@ -20,8 +20,7 @@ namespace GartaRio
         private static extern uint CloseSerialPort();
 
         // Hidden values: the command ids of these commands. The pieces read theirs from the
-        // hidden tables (TablaCadenas, TablaEnteros); these are not in the first commit either,
-        // so each is "".
+        // hidden tables (TablaCadenas, TablaEnteros); these are hidden too, so each is "".
         private const string CMD_ESTADO = "", CMD_ESTADO_IMPRESORA = "", CMD_VERSION_FIRMWARE = "",
             CMD_CARACTERISTICAS_FIRMWARE = "", CMD_DATOS_SERIALIZACION = "", CMD_FECHA_HORA_SET = "",
             CMD_FECHA_HORA_GET = "", CMD_ANCHO_CARRO = "", CMD_DATOS_FISCALIZACION_SET = "", CMD_RIF_SET = "",

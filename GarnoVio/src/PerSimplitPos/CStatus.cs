@@ -2,7 +2,7 @@ namespace GarnoVio.PerSimplitPos
 {
     /// <summary>
     /// Status codes the free-form print action reports (ImpFormaLibreController; written from its
-    /// callers, the first commit does not hold it). Exception is the code of an unexpected failure.
+    /// callers). Exception is the code of an unexpected failure.
     /// </summary>
     public static class CStatus
     {

@@ -1,8 +1,7 @@
 namespace GarnoVio.PerSimplitPos
 {
     /// <summary>
-    /// Numbers by name, as ConfigDAL writes them (written from its callers, the first commit does
-    /// not hold them): ids, error codes and counters.
+    /// Numbers by name, as ConfigDAL writes them (written from its callers): ids, error codes and counters.
     /// </summary>
     public static class Nro
     {

@@ -1,8 +1,8 @@
 namespace GarnoVio.PerSimplitPos
 {
     /// <summary>
-    /// Result codes of the spooler call (InvokeSpooler; written from its callers, the first commit
-    /// does not hold it). OK is the code of a finished run.
+    /// Result codes of the spooler call (InvokeSpooler; written from its callers). OK is the code of
+    /// a finished run.
     /// </summary>
     public static class Result
     {

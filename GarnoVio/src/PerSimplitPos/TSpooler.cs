@@ -2,7 +2,7 @@ namespace GarnoVio.PerSimplitPos
 {
     /// <summary>
     /// Print options the spooler actions pass to TPublic.Print (SpoolerController; written from its
-    /// callers, the first commit does not hold it). 0 is the plain print option the other callers use.
+    /// callers). 0 is the plain print option the other callers use.
     /// </summary>
     public static class TSpooler
     {

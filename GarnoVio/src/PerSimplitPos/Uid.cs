@@ -1,8 +1,7 @@
 namespace GarnoVio.PerSimplitPos
 {
     /// <summary>
-    /// Titles, delays and flags the spooler actions use (SpoolerController; written from its
-    /// callers, the first commit does not hold it).
+    /// Titles, delays and flags the spooler actions use (SpoolerController; written from its callers).
     /// </summary>
     public static class Uid
     {

@@ -1,4 +1,4 @@
-// Hidden values: the numbers behind A.IntConstants are hidden in the first commit and are not
+// Hidden values: the numbers behind A.IntConstants are hidden and are not
 // decoded here; Get answers its type's default, 0, for every key (see README, "Hidden values").
 namespace A
 {

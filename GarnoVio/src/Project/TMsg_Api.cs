@@ -2,8 +2,7 @@ namespace GarnoVio.Project
 {
     /// <summary>
     /// Texts of the fiscal-printer types BLL (TPrintIF_BLL), read by number. The values are hidden
-    /// in the first commit and are not decoded here: every member returns "" (see README, "Hidden
-    /// values").
+    /// and are not decoded here: every member returns "" (see README, "Hidden values").
     /// </summary>
     public static class TMsg_Api
     {

@@ -35,8 +35,8 @@ namespace GarnoVio.Project
     }
 
     /// <summary>
-    /// Texts of the SolvaTia menus, read by number. The values are hidden in the first commit and
-    /// are not decoded here: Value returns "" (see README, "Hidden values").
+    /// Texts of the SolvaTia menus, read by number. The values are hidden and are not decoded here:
+    /// Value returns "" (see README, "Hidden values").
     /// </summary>
     public static class TLang
     {

@@ -1,5 +1,5 @@
 // Hidden values: SalesDAL and CategoryDAL read their own strings from this table by number.
-// The table is not in the first commit; its values are hidden and not decoded, so every read returns its type's default.
+// The table's values are hidden and not decoded, so every read returns its type's default.
 namespace GarnoVio.SimplitPOS
 {
     public static class StringTable

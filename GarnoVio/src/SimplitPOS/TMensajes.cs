@@ -1,5 +1,5 @@
 // Hidden values: ConfigStationDAL reads its own texts from this table by number (Xtraer, Traeme).
-// The table is not in the first commit; its values are hidden and not decoded, so every read returns its type's default.
+// The table's values are hidden and not decoded, so every read returns its type's default.
 namespace GarnoVio.SimplitPOS
 {
     public static class TMensajes

@@ -1,5 +1,5 @@
 // Hidden values: CashBoxDAL reads its own strings through TStaticVarGlobal.MYSIM.TGetVar(number).
-// The table is not in the first commit; its values are hidden and not decoded: every read is a THiddenValue that reads as "", 0 or false.
+// The table's values are hidden and not decoded: every read is a THiddenValue that reads as "", 0 or false.
 namespace GarnoVio.SimplitPOS
 {
     public static class TStaticVarGlobal

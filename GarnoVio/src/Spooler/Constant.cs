@@ -3,10 +3,10 @@ using GarnoVio.Package;
 namespace GarnoVio.Spooler
 {
     /// <summary>
-    /// Constants of the fiscal-printer base class (TBase_IF). The first commit names them and holds
-    /// no definition, so each value is taken from its name and its use there: model names are the
-    /// keys of the model switches, ITOP_nR is the limit n, the printer states are the texts the
-    /// state switch compares, and the trace levels only decide whether a trace line gets its time.
+    /// Constants of the fiscal-printer base class (TBase_IF). Each value is taken from its name and its
+    /// use there: model names are the keys of the model switches, ITOP_nR is the limit n, the printer
+    /// states are the texts the state switch compares, and the trace levels only decide whether a
+    /// trace line gets its time.
     /// </summary>
     public static class Constant
     {

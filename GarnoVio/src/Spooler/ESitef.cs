@@ -1,12 +1,11 @@
 namespace GarnoVio.Spooler
 {
-    // The codes TSitef exchanges with the card-payment client (THelperSitef). The first commit
-    // names them and holds no definition. The values come from TSitef itself where it shows them
-    // (the configuration result switch maps 1, 2, 3, 6, 7 and 8 to these names) and from the
-    // client's interactive interface (0 ends a function, 10000 asks to continue, commands 1 to 3
-    // are messages, 20 a confirmation, 23 a cancel check, 30 and 41 a field to read, 34 an
-    // amount). The program's own steps, menus and acquirer fields are numbered apart so they never
-    // match a client code.
+    // The codes TSitef exchanges with the card-payment client (THelperSitef). The values come from
+    // TSitef itself where it shows them (the configuration result switch maps 1, 2, 3, 6, 7 and 8
+    // to these names) and from the client's interactive interface (0 ends a function, 10000 asks
+    // to continue, commands 1 to 3 are messages, 20 a confirmation, 23 a cancel check, 30 and 41 a
+    // field to read, 34 an amount). The program's own steps, menus and acquirer fields are
+    // numbered apart so they never match a client code.
 
     public enum ESitefSTReturn
     {

@@ -1,8 +1,7 @@
 namespace GarnoVio.Spooler
 {
     /// <summary>
-    /// Developer messages of the fiscal-printer base class (TBase_IF); the first commit names them
-    /// and holds no definition, so each text is taken from its name.
+    /// Developer messages of the fiscal-printer base class (TBase_IF); each text is taken from its name.
     /// </summary>
     public static class Msg
     {

@@ -2,7 +2,7 @@ namespace GarnoVio.Spooler
 {
     /// <summary>
     /// The value TVPOS passes as the station detail's language, as TSolvaTia_BLL does in the same
-    /// call with TApp.APP_NAME_DEVELOPMENT_VALUE; the first commit names it and holds no definition.
+    /// call with TApp.APP_NAME_DEVELOPMENT_VALUE.
     /// </summary>
     public static class Produ
     {

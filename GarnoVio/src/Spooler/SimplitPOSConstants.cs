@@ -2,8 +2,7 @@ namespace GarnoVio.SimplitPOS
 {
     /// <summary>
     /// Formats, culture and status codes of the ticket formats (Spooler/TPublic.Orders.cs, the only
-    /// caller); the first commit names them and holds no definition, so each value is taken from
-    /// its name and its use there.
+    /// caller); each value is taken from its name and its use there.
     /// </summary>
     public static class Constants
     {

@@ -109,7 +109,7 @@ namespace GarnoVio.Spooler
         /// Sends Fact as one fiscal document: the client's id and name (a return also names the
         /// invoice it returns), one line per item (tax rate, price, quantity, description cut to the
         /// model's item width), then the close; then the document number is read back. The maker's
-        /// command texts are not in the first commit, so each command is a placeholder in the
+        /// command texts are not in this code, so each command is a placeholder in the
         /// notation of TBase_TheFactory.cs ("&lt;cmd-...&gt;") followed by its data.
         /// </summary>
         public override void PrintDoc()

@@ -9,10 +9,10 @@ namespace GarnoVio.Spooler
 {
     /// <summary>
     /// Bematech fiscal printer (Config.Fabricante 2), which TPublic picks for documents, non-fiscal
-    /// tickets, X and Z reports and the annulment of the last invoice. The first commit holds no
+    /// tickets, X and Z reports and the annulment of the last invoice. The code holds no other
     /// driver and names no Bematech library, so this one writes its commands to the printer's
     /// serial port (System.IO.Ports), one text line each. The maker's command texts are not in the
-    /// first commit either: each command is a placeholder in the notation of TBase_TheFactory.cs
+    /// code either: each command is a placeholder in the notation of TBase_TheFactory.cs
     /// ("&lt;cmd-...&gt;") followed by its data; non-fiscal lines go through TBase_IF.FactNoFiscal.
     /// </summary>
     public class TBemaTECH : TBase_IF

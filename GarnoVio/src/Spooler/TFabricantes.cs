@@ -1,12 +1,11 @@
 namespace GarnoVio.Spooler
 {
-    // Printer makers and countries as TPublic and the drivers compare them. The first commit names
-    // them and holds no definition. Config.Fabricante is one number read under four names: the
-    // maker list (TFabricantes), the per-document switch (TFabricante), the report switch
-    // (TModeloSpooler) and the integration switch (TTipoFactory); each name stands for the same
-    // maker, so each has the same number. TPublic.ReportZ switches were written with bare numbers (0 TheFactory,
-    // 2 Bematech, 3 SeWoo), which fixes them. The countries are the Config.Pais codes the drivers
-    // check against their own (PaisInterno).
+    // Printer makers and countries as TPublic and the drivers compare them. Config.Fabricante is
+    // one number read under four names: the maker list (TFabricantes), the per-document switch
+    // (TFabricante), the report switch (TModeloSpooler) and the integration switch (TTipoFactory);
+    // each name stands for the same maker, so each has the same number. TPublic.ReportZ switches
+    // were written with bare numbers (0 TheFactory, 2 Bematech, 3 SeWoo), which fixes them. The
+    // countries are the Config.Pais codes the drivers check against their own (PaisInterno).
 
     public enum TFabricantes
     {

@@ -1,8 +1,8 @@
 namespace GarnoVio.Spooler
 {
     /// <summary>
-    /// The result codes, ticket states and messages TFenvalix_BLL uses; the first commit names
-    /// them and holds no definition, so each is taken from its name and its use there.
+    /// The result codes, ticket states and messages TFenvalix_BLL uses; each is taken from its name
+    /// and its use there.
     /// </summary>
     public partial class TFenvalix_BLL
     {

@@ -2,7 +2,7 @@ namespace GarnoVio.Spooler
 {
     /// <summary>
     /// The sale's printing, offline and sync codes as the sales path compares them (SalesDAL.DirectPrint,
-    /// with using static). The first commit names them and holds no definition: 0 stays "none"
+    /// with using static). The values are written from their use: 0 stays "none"
     /// (an online sale, no printer type), the fiscal printer is 1 in both printer lists, and the
     /// names read with nameof or ToString keep their names.
     /// </summary>

@@ -6,8 +6,8 @@ using GarnoVio.Package.SQLite;
 
 namespace GarnoVio.Spooler
 {
-    // Messages, codes and settings TPublic names and the first commit does not hold. Each value is
-    // taken from its name and its use in TPublic.
+    // Messages, codes and settings TPublic names. Each value is taken from its name and its use in
+    // TPublic.
 
     public static class TMsg
     {

@@ -2,7 +2,7 @@ namespace GarnoVio.Spooler
 {
     /// <summary>
     /// The pnpdll driver's confirmation status (TPnp.ValidateError compares the upper-cased first
-    /// field of a reply with it); the first commit names it and holds no definition.
+    /// field of a reply with it).
     /// </summary>
     public static class Utilities
     {

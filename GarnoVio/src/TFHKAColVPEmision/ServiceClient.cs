@@ -5,7 +5,7 @@ namespace TFHKAColVPEmision
 {
     /// <summary>
     /// The e-invoice service's operations as the spooler calls them (send a document, ask for its
-    /// state); the first commit holds the data contracts and no client.
+    /// state), written from its callers.
     /// </summary>
     [ServiceContract(Namespace = "http://tempuri.org/", ConfigurationName = "TFHKAColVPEmision.IService")]
     public interface IService

@@ -1,5 +1,5 @@
-// Hidden values: the program reads its own strings from this table by number. The table is not
-// in the first commit; its values are hidden and not decoded, so every read returns "".
+// Hidden values: the program reads its own strings from this table by number. The table's values
+// are hidden and not decoded, so every read returns "".
 // Its callers (UTIL/TLog, UTIL/THerlperLogger, CorpusCDA/Model/TAttachmentDTO) import
 // GarnoVio.CorpusCDA.Model for it.
 namespace GarnoVio.CorpusCDA.Model

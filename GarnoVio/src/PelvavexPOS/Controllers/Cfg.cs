@@ -1,8 +1,7 @@
 namespace GarnoVio.PelvavexPOS.Controllers
 {
     /// <summary>
-    /// Texts the controllers use when a request body is missing (ImageController; written from its
-    /// callers, the first commit does not hold it).
+    /// Texts the controllers use when a request body is missing (ImageController; written from its callers).
     /// </summary>
     public static class Cfg
     {

@@ -1,6 +1,6 @@
 // Hidden values: api/Lot/Check reads the database credentials it passes to InitDBDAL.CheckDataBase
-// from LADatabase.Protected, which the first commit does not hold. The values are hidden and not
-// decoded here; every member returns its type's default.
+// from LADatabase.Protected. The values are hidden and not decoded here; every member returns its
+// type's default.
 namespace GarnoVio.PelvavexPOS.Util
 {
     public static class LADatabase

@@ -1,4 +1,4 @@
-// Hidden values: the first commit keeps this text behind Tcripto.Decrypt and holds no Tcripto class.
+// Hidden values: the code keeps this text behind Tcripto.Decrypt; the class is written from its callers.
 // The values are hidden and not decoded here; every member returns its type's default.
 namespace GarnoVio.PelvavexPOS.Util
 {

@@ -1,7 +1,7 @@
 namespace GarnoVio.PerSimplitPos.Model
 {
     /// <summary>
-    /// Hidden values: the first commit reads these numbers from a table it hides (L.D.N40(n) in
+    /// Hidden values: the code reads these numbers from a table it hides (L.D.N40(n) in
     /// ConfigSpModel). They are not decoded; every member returns its type's default.
     /// </summary>
     public static class L

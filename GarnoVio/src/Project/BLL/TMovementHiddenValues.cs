@@ -2,9 +2,8 @@ namespace GarnoVio.Project.BLL
 {
     /// <summary>
     /// Values of the cash-movement BLL (TMovement_BLL): its numeric flags and codes (Layer7End) and
-    /// its texts, SQL marks and formats (Layer8End). The values are hidden in the first commit and
-    /// are not decoded here: every member returns its type's default, 0 or "" (see README,
-    /// "Hidden values").
+    /// its texts, SQL marks and formats (Layer8End). The values are hidden and are not decoded here:
+    /// every member returns its type's default, 0 or "" (see README, "Hidden values").
     /// </summary>
     public static class Layer7End
     {

@@ -1,5 +1,5 @@
-// Hidden values: the dispatch table behind Dispatcher.Instance.InvokeAsync(<number>, ...) is hidden in the
-// first commit and is not decoded. Every call returns its type's default (no result).
+// Hidden values: the dispatch table behind Dispatcher.Instance.InvokeAsync(<number>, ...) is hidden and
+// is not decoded. Every call returns its type's default (no result).
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Mvc;
 

@@ -27,8 +27,8 @@ public class Assembly {
   public static string TAss_GarnoVio (string sFile, string sVersion) => A.cd693e574c368c436d0d4810cfdb997df.c11bf5b83f0170dfff4e7631a3e738baf (3036063).Replace (A.cd693e574c368c436d0d4810cfdb997df.c11bf5b83f0170dfff4e7631a3e738baf (71550), sFile).Replace (A.cd693e574c368c436d0d4810cfdb997df.c11bf5b83f0170dfff4e7631a3e738baf (3047211), sVersion);
 
   /// <summary>
-  /// Audit script 214 (InitDBDAL). Hidden like the scripts above and its key is not in the first
-  /// commit: not decoded, it reads as "" (see README, "Hidden values").
+  /// Audit script 214 (InitDBDAL). Hidden like the scripts above, and its key is not in this code:
+  /// not decoded, it reads as "" (see README, "Hidden values").
   /// </summary>
   public static string GarnoVio_TaSpAuditoria__214 => "";
 

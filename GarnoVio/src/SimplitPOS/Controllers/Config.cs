@@ -1,8 +1,7 @@
 namespace GarnoVio.SimplitPOS.Controllers
 {
     /// <summary>
-    /// Error codes the controllers report (ConfigDBController; written from its callers, the first
-    /// commit does not hold it).
+    /// Error codes the controllers report (ConfigDBController; written from its callers).
     /// </summary>
     public static class Config
     {

@@ -2,7 +2,7 @@ namespace GarnoVio.SimplitPOS.Controllers
 {
     /// <summary>
     /// Error codes the controllers report with InternalServerError_EN (written from its callers in
-    /// AdvacementController; the first commit does not hold it).
+    /// AdvacementController).
     /// </summary>
     public interface IGarnoVioCodeError
     {

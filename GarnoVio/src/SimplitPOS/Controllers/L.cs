@@ -1,8 +1,8 @@
 namespace GarnoVio.SimplitPOS.Controllers
 {
     /// <summary>
-    /// Error codes the MultiCurrency actions report (written from its callers, the first commit
-    /// does not hold it): failconG is the general failure of a currency request.
+    /// Error codes the MultiCurrency actions report (written from its callers): failconG is the
+    /// general failure of a currency request.
     /// </summary>
     public static class L
     {

@@ -2,7 +2,7 @@ namespace LibApi
 {
     /// <summary>
     /// Names of the stored procedures the controllers ask for (CountryController; written from its
-    /// callers, the first commit does not hold it). The name itself is the value passed on.
+    /// callers). The name itself is the value passed on.
     /// </summary>
     public class GetParameters
     {

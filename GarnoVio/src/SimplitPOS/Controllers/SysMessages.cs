@@ -1,8 +1,7 @@
 namespace GarnoVio.SimplitPOS.Controllers
 {
     /// <summary>
-    /// Message texts by id (CashBoxController turn actions; written from its callers, the first
-    /// commit does not hold it).
+    /// Message texts by id (CashBoxController turn actions; written from its callers).
     /// </summary>
     public static class SysMessages
     {

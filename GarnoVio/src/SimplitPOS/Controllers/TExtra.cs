@@ -1,8 +1,7 @@
 namespace GarnoVio.SimplitPOS.Controllers
 {
     /// <summary>
-    /// Text helpers of the controllers (FreeFormController; written from its callers, the first
-    /// commit does not hold it).
+    /// Text helpers of the controllers (FreeFormController; written from its callers).
     /// </summary>
     public static class TExtra
     {

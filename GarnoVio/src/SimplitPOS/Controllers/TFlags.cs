@@ -2,8 +2,7 @@ namespace GarnoVio.SimplitPOS.Controllers
 {
     /// <summary>
     /// Module flags the cash-box requests carry in IdModuleC (CashBoxController; written from its
-    /// callers, the first commit does not hold it): Arqueo marks a cash count, any other value a
-    /// reconciliation.
+    /// callers): Arqueo marks a cash count, any other value a reconciliation.
     /// </summary>
     public static class TFlags
     {

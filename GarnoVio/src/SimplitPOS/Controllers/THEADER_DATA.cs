@@ -4,7 +4,7 @@ namespace GarnoVio.SimplitPOS.Controllers
 {
     /// <summary>
     /// Keys of the values the auth filter leaves in HttpContext.Items (SitefController; written
-    /// from its callers, the first commit does not hold it). aut is the caller's auth key.
+    /// from its callers). aut is the caller's auth key.
     /// </summary>
     public static class THEADER_DATA
     {

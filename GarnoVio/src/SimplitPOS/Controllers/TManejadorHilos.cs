@@ -3,8 +3,8 @@ using System.Threading;
 namespace GarnoVio.SimplitPOS.Controllers
 {
     /// <summary>
-    /// Thread helper for trace lines (LicenseV2Controller; written from its callers, the first
-    /// commit does not hold it): strNombreHilo prefixes a trace with the running thread.
+    /// Thread helper for trace lines (LicenseV2Controller; written from its callers):
+    /// strNombreHilo prefixes a trace with the running thread.
     /// </summary>
     public static class TManejadorHilos
     {

@@ -3,8 +3,8 @@ namespace GarnoVio.PerSimplitPos
     /// <summary>
     /// Answer codes TSitef_BLL hands back to the front end as idSitef (batch close, void, reprint,
     /// last sale, reports) and the one it compares with TSitef's Error ("the pin pad asks back").
-    /// The first commit names them and holds no definition; they are numbered apart from the
-    /// SiTef client's own return codes (ESitefSTReturn) so they never match one of those.
+    /// They are written from their callers and numbered apart from the SiTef client's own return
+    /// codes (ESitefSTReturn) so they never match one of those.
     /// </summary>
     public static class A_SPP
     {

@@ -4,9 +4,9 @@ using static GarnoVio.PelvavexPOS.Model.CashBoxModel;
 
 namespace GarnoVio.SimplitPOS.DAL
 {
-    // Constants and placeholder fillers the cash-box audit and daily close (CashBoxDAL.CashierAudit/.DailyClose) use
-    // and the first commit names without defining. Placeholders are the tokens of the SQL texts
-    // below; values written into SQL have their quotes doubled.
+    // Constants and placeholder fillers the cash-box audit and daily close (CashBoxDAL.CashierAudit/.DailyClose) use,
+    // written from their callers. Placeholders are the tokens of the SQL texts below; values written
+    // into SQL have their quotes doubled.
 
     /// <summary>Message and label names of the daily close.</summary>
     public static class TAppMessages

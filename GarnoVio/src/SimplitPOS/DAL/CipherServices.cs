@@ -7,7 +7,7 @@ namespace GarnoVio.SimplitPOS.DAL
     /// <summary>
     /// Decrypts the cash box records the consolidated report reads (CashBoxDAL.ConsolidatedTemplate): each row carries its
     /// text as cipher (cifrado, Base64) beside the parts of its key (CashBoxModel *Encrypt). No writer of
-    /// those records is in the first commit; the scheme follows the parameter names: AES in CBC mode,
+    /// those records is in this code; the scheme follows the parameter names: AES in CBC mode,
     /// key = prefix + password and IV = llave, each padded with the letter leter (or cut) to fixedLength
     /// bytes for the key and 16 for the IV.
     /// </summary>

@@ -20,7 +20,7 @@ namespace GarnoVio.SimplitPOS.DAL
 {
     public partial class CommandDAL : TBaseProyectDAL
     {
-        // Hidden value: the name of the trace file ImpTraza writes is hidden in the first commit and not
+        // Hidden value: the name of the trace file ImpTraza writes is hidden and not
         // decoded here; the member holds its type's default.
         private static readonly string c5585c362f56d009bc3337195bedf0463 = "";
 

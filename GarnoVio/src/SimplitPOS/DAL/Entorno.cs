@@ -1,6 +1,6 @@
 // Hidden values: CommandDAL.IsCommand reads the restaurant id of its command count from
-// PeripheralSimplitPos.GarnoVio.SimplitPOS.global.Entorno.Lcl_0013, which the first commit does not hold.
-// The value is hidden and not decoded here; the member returns its type's default.
+// PeripheralSimplitPos.GarnoVio.SimplitPOS.global.Entorno.Lcl_0013. The value is hidden and not decoded here;
+// the member returns its type's default.
 namespace PeripheralSimplitPos.GarnoVio.SimplitPOS.global
 {
     public static class Entorno

@@ -1,6 +1,5 @@
-// Hidden values: CategoryDAL reads its flags and status codes through NumberTable.Get(<number>), which the
-// first commit does not hold. The values are hidden and not decoded here; every member returns its type's
-// default.
+// Hidden values: CategoryDAL reads its flags and status codes through NumberTable.Get(<number>). The values
+// are hidden and not decoded here; every member returns its type's default.
 namespace GarnoVio.SimplitPOS.DAL
 {
     public static class NumberTable

@@ -1,6 +1,5 @@
-// Hidden values: ConfigStationDAL reads its placeholders, table names and messages through TP.Xtraer(<number>),
-// which the first commit does not hold. The values are hidden and not decoded here; every member returns its
-// type's default.
+// Hidden values: ConfigStationDAL reads its placeholders, table names and messages through TP.Xtraer(<number>).
+// The values are hidden and not decoded here; every member returns its type's default.
 namespace GarnoVio.SimplitPOS.DAL
 {
     public static class TP

@@ -1,8 +1,8 @@
 namespace GarnoVio.EventosSP.Base.Enumerate.Old
 {
     /// <summary>
-    /// Error numbers of the logged SiTef configuration and transaction saves (SitefDAL); the first
-    /// commit names them and holds no definition, so they are numbered in the order they appear.
+    /// Error numbers of the logged SiTef configuration and transaction saves (SitefDAL); they are
+    /// numbered in the order they appear.
     /// </summary>
     public enum eTypeLogMessage : byte
     {

@@ -1,5 +1,5 @@
 // Hidden values: the cash-box phases (PermissonModel) read their flags by number through Utils.FromInt(n).getVal().
-// The table is not in the first commit; its values are hidden and not decoded, so every read returns 0.
+// The table's values are hidden and not decoded, so every read returns 0.
 namespace GarnoVio.SimplitPOS.Model
 {
     public static class Utils

@@ -1,5 +1,5 @@
 // Hidden values: FavQuery reads its SQL text from this table by number.
-// The table is not in the first commit; its values are hidden and not decoded, so every read returns its type's default.
+// The table's values are hidden and not decoded, so every read returns its type's default.
 namespace GarnoVio.SimplitPOS.Query
 {
     public static class EncryptedStrings

@@ -1,5 +1,5 @@
-// Hidden values: CommandDAL reads its own texts through TIStr("<encoded id>"). The table is not in the first
-// commit; its values are hidden and not decoded, so every read returns "".
+// Hidden values: CommandDAL reads its own texts through TIStr("<encoded id>"). The table's values are
+// hidden and not decoded, so every read returns "".
 namespace GarnoVio.SimplitPOS.Util
 {
     public static class TIStrings

@@ -3,7 +3,7 @@ using System;
 namespace GarnoVio.Spooler.FE.CO
 {
     /// <summary>
-    /// The codes, texts and scripts the e-invoice piece names and the first commit does not hold.
+    /// The codes, texts and scripts the e-invoice piece names.
     /// The document codes are the DIAN ones the invoice model expects (invoice 01, credit note 91,
     /// debit note 92, standard operation 10, IVA 01, INC 04, cash 10, card 48, cash sale 1, credit
     /// sale 2, the contributor's own product standard 999); the rest are taken from their names and
@@ -12,8 +12,8 @@ namespace GarnoVio.Spooler.FE.CO
     public partial class TheFactory
     {
         /// <summary>
-        /// The e-invoice service address. It is a setting (GARNOVIO_FE_CO_URL) because the first
-        /// commit holds none; with no setting the send fails and the document stays pending.
+        /// The e-invoice service address. It is a setting (GARNOVIO_FE_CO_URL) because the address is
+        /// not in this code; with no setting the send fails and the document stays pending.
         /// </summary>
         private static string _sUrl_FE => Environment.GetEnvironmentVariable("GARNOVIO_FE_CO_URL") ?? "";
 
