@@ -16,10 +16,10 @@ namespace GarnoVio.SimplitPOS.DAL
     public partial class CashBoxDAL : TBase_ExecScript_DAL
     {
 
-        private sealed partial class caa5298140675b25ab631aee5107d7571
+        private sealed partial class DenominationReportScope
         {
             public List<GetDenominationDetailC> denominationDetails = new List<GetDenominationDetailC>(); public List<GetPaymentInstrumentC> paymentInstruments = new List<GetPaymentInstrumentC>();
-            public string c256666f7bdf2c6cb6f8fde494820ee79, cf9cbdfea10cbc60dc6dec105d33983a2, key, dateCB, lang, c10223674b1b6296e8ef2a01e70aafa83, ce3293618feed650ae347873394a2b1d5, c2d27da37ef1abe26baf1c03431f45d7e, c74fcb9db1821171f4cc8e21a4590e56d;
+            public string c256666f7bdf2c6cb6f8fde494820ee79, denominationScript, key, dateCB, lang, paymentScript, extractScript, incomeScript, userDenominationScript;
             internal void AddDenominationGroup(IGrouping<int, CashBoxDenomEncrypt> group)
             {
                 GetDenominationDetailC detail = new GetDenominationDetailC();
@@ -49,35 +49,35 @@ namespace GarnoVio.SimplitPOS.DAL
                     .Replace("{auditedAmount}", detail.auditedAmount.ToString())
                     .Replace("{store}", SqlText(c256666f7bdf2c6cb6f8fde494820ee79));
 
-                cf9cbdfea10cbc60dc6dec105d33983a2 += query;
+                denominationScript += query;
             }
 
             internal void AppendPaymentSummary(CashBoxDetEncryptUser cashBoxUser)
             {
-                cda03cf9158eab5a81dac6dffe1b54b36 scope = new cda03cf9158eab5a81dac6dffe1b54b36();
-                scope.c866210fe438d413722d1aa071d479f82 = this;
-                scope.c5cebd5540429a8a24872be98de0da7ea = cashBoxUser;
+                PaymentSummaryScope scope = new PaymentSummaryScope();
+                scope.owner = this;
+                scope.cashBoxUser = cashBoxUser;
 
                 //se consulta último turno del usuario que hace la petición
 
                 var turn = new TurnDAL(key);
-                scope.cba4a93119927bd2bdc9a76cd3e3793dc = turn.GetDataTurn(scope.c5cebd5540429a8a24872be98de0da7ea.user, Convert.ToDateTime(dateCB), true);
+                scope.turn = turn.GetDataTurn(scope.cashBoxUser.user, Convert.ToDateTime(dateCB), true);
 
-                if (scope.cba4a93119927bd2bdc9a76cd3e3793dc.Data.dateInit == DateTime.MinValue)
-                    scope.cba4a93119927bd2bdc9a76cd3e3793dc.Data.dateInit = DateTime.Now;
+                if (scope.turn.Data.dateInit == DateTime.MinValue)
+                    scope.turn.Data.dateInit = DateTime.Now;
 
-                if (scope.cba4a93119927bd2bdc9a76cd3e3793dc.Data.dateEnd == DateTime.MinValue)
-                    scope.cba4a93119927bd2bdc9a76cd3e3793dc.Data.dateEnd = DateTime.Now;
+                if (scope.turn.Data.dateEnd == DateTime.MinValue)
+                    scope.turn.Data.dateEnd = DateTime.Now;
 
-                if (THelperValidate.TIsNullOrEmpty(scope.c5cebd5540429a8a24872be98de0da7ea.key))
+                if (THelperValidate.TIsNullOrEmpty(scope.cashBoxUser.key))
                     return;
 
                 //Deserializar cashBox
 
-                var datoDesencrypt = THelperJson.TDeserializeObjectOrDefault<PostCashBox>(THelper_Encrypt_Compress.TDecrypting(scope.c5cebd5540429a8a24872be98de0da7ea.key));
+                var datoDesencrypt = THelperJson.TDeserializeObjectOrDefault<PostCashBox>(THelper_Encrypt_Compress.TDecrypting(scope.cashBoxUser.key));
 
                 string resolutionQueryQuantity = CashBoxQuery.GetReportPayInstUser_Dynamic
-                                        .Replace("{user}", SqlText(scope.c5cebd5540429a8a24872be98de0da7ea.user.ToUpper()))
+                                        .Replace("{user}", SqlText(scope.cashBoxUser.user.ToUpper()))
                                         .Replace("{code}", TPaymentType.CodeCash)
                                         .Replace("{amount}", datoDesencrypt.cash.ToString())
                                         .Replace("{auditedAmount}", datoDesencrypt.cashAudited.ToString())
@@ -85,14 +85,14 @@ namespace GarnoVio.SimplitPOS.DAL
                                         .Replace("{difference}", datoDesencrypt.cashDifference.ToString())
                                         .Replace("{namePayment}", Resources.CB_Cash(lang))
                                         .Replace("{store}", SqlText(c256666f7bdf2c6cb6f8fde494820ee79))
-                                        .Replace("{turn}", SqlText(scope.cba4a93119927bd2bdc9a76cd3e3793dc.Data.idturn))
-                                        .Replace("{dateInit}", scope.cba4a93119927bd2bdc9a76cd3e3793dc.Data.dateInit.ToString("yyyyMMdd HH:mm:ss"))
-                                        .Replace("{dateEnd}", scope.cba4a93119927bd2bdc9a76cd3e3793dc.Data.dateEnd.ToString("yyyyMMdd HH:mm:ss"));
+                                        .Replace("{turn}", SqlText(scope.turn.Data.idturn))
+                                        .Replace("{dateInit}", scope.turn.Data.dateInit.ToString("yyyyMMdd HH:mm:ss"))
+                                        .Replace("{dateEnd}", scope.turn.Data.dateEnd.ToString("yyyyMMdd HH:mm:ss"));
 
-                c10223674b1b6296e8ef2a01e70aafa83 += resolutionQueryQuantity;
+                paymentScript += resolutionQueryQuantity;
 
                 string resolutionQueryBase = CashBoxQuery.GetReportPayInstUser_Dynamic
-                                        .Replace("{user}", SqlText(scope.c5cebd5540429a8a24872be98de0da7ea.user.ToUpper()))
+                                        .Replace("{user}", SqlText(scope.cashBoxUser.user.ToUpper()))
                                         .Replace("{code}", TPaymentType.CodeBase)
                                         .Replace("{amount}", datoDesencrypt.baseCash.ToString())
                                         .Replace("{auditedAmount}", datoDesencrypt.baseCash.ToString())
@@ -100,11 +100,11 @@ namespace GarnoVio.SimplitPOS.DAL
                                         .Replace("{difference}", "0")
                                         .Replace("{namePayment}", Resources.CB_CashBase(lang))
                                         .Replace("{store}", SqlText(c256666f7bdf2c6cb6f8fde494820ee79))
-                                        .Replace("{turn}", SqlText(scope.cba4a93119927bd2bdc9a76cd3e3793dc.Data.idturn))
-                                        .Replace("{dateInit}", scope.cba4a93119927bd2bdc9a76cd3e3793dc.Data.dateInit.ToString("yyyyMMdd HH:mm:ss"))
-                                        .Replace("{dateEnd}", scope.cba4a93119927bd2bdc9a76cd3e3793dc.Data.dateEnd.ToString("yyyyMMdd HH:mm:ss"));
+                                        .Replace("{turn}", SqlText(scope.turn.Data.idturn))
+                                        .Replace("{dateInit}", scope.turn.Data.dateInit.ToString("yyyyMMdd HH:mm:ss"))
+                                        .Replace("{dateEnd}", scope.turn.Data.dateEnd.ToString("yyyyMMdd HH:mm:ss"));
 
-                c10223674b1b6296e8ef2a01e70aafa83 += resolutionQueryBase;
+                paymentScript += resolutionQueryBase;
 
                 THelperLinq.TForEach(datoDesencrypt.PostCashBoxDetail, scope.AppendPaymentDetail);
                 THelperLinq.TForEach(datoDesencrypt.extracts, scope.AppendExtract);
@@ -142,7 +142,7 @@ namespace GarnoVio.SimplitPOS.DAL
         private sealed class PaymentInstrumentGroup
         {
             public TListGeneric_DTO<TInfoEstatus_DTO, GetSaintValues> saintValues;
-            public caa5298140675b25ab631aee5107d7571 owner;
+            public DenominationReportScope owner;
 
             internal void AddPaymentInstrument(IGrouping<string, CashBoxDetEncryptV2> group)
             {
@@ -170,27 +170,27 @@ namespace GarnoVio.SimplitPOS.DAL
             }
         }
 
-        private sealed partial class cda03cf9158eab5a81dac6dffe1b54b36
+        private sealed partial class PaymentSummaryScope
         {
-            public CashBoxDetEncryptUser c5cebd5540429a8a24872be98de0da7ea;
-            public TClassGeneric_DTO<TInfoEstatus_DTO, TurnModel> cba4a93119927bd2bdc9a76cd3e3793dc;
-            public caa5298140675b25ab631aee5107d7571 c866210fe438d413722d1aa071d479f82;
+            public CashBoxDetEncryptUser cashBoxUser;
+            public TClassGeneric_DTO<TInfoEstatus_DTO, TurnModel> turn;
+            public DenominationReportScope owner;
 
             internal void AppendPaymentDetail(PostCashBoxDetail cashBex)
             {
                 string cashBoxDetailInsert = CashBoxQuery.GetReportPayInstUser
-                    .Replace("{user}", SqlText(c5cebd5540429a8a24872be98de0da7ea.user.ToUpper()))
+                    .Replace("{user}", SqlText(cashBoxUser.user.ToUpper()))
                     .Replace("{code}", SqlText(cashBex.idPayment.ToUpper()))
                     .Replace("{amount}", cashBex.amount.ToString())
                     .Replace("{auditedAmount}", cashBex.auditedAmount.ToString())
                     .Replace("{saintAmount}", cashBex.saintAmount.ToString())
                     .Replace("{difference}", cashBex.difference.ToString())
-                    .Replace("{store}", SqlText(c866210fe438d413722d1aa071d479f82.c256666f7bdf2c6cb6f8fde494820ee79))
-                    .Replace("{turn}", SqlText(cba4a93119927bd2bdc9a76cd3e3793dc.Data.idturn))
-                    .Replace("{dateInit}", cba4a93119927bd2bdc9a76cd3e3793dc.Data.dateInit.ToString("yyyyMMdd HH:mm:ss"))
-                    .Replace("{dateEnd}", cba4a93119927bd2bdc9a76cd3e3793dc.Data.dateEnd.ToString("yyyyMMdd HH:mm:ss"));
+                    .Replace("{store}", SqlText(owner.c256666f7bdf2c6cb6f8fde494820ee79))
+                    .Replace("{turn}", SqlText(turn.Data.idturn))
+                    .Replace("{dateInit}", turn.Data.dateInit.ToString("yyyyMMdd HH:mm:ss"))
+                    .Replace("{dateEnd}", turn.Data.dateEnd.ToString("yyyyMMdd HH:mm:ss"));
 
-                c866210fe438d413722d1aa071d479f82.c10223674b1b6296e8ef2a01e70aafa83 += cashBoxDetailInsert;
+                owner.paymentScript += cashBoxDetailInsert;
             }
 
             internal void AppendExtract(ExtractsV2 extract)
@@ -199,13 +199,13 @@ namespace GarnoVio.SimplitPOS.DAL
                     .Replace("{idExtract}", extract.id.ToString())
                     .Replace("{nameExtract}", SqlText(extract.name.ToString()))
                     .Replace("{amountExtract}", extract.amount.ToString())
-                    .Replace("{storeExtract}", SqlText(c866210fe438d413722d1aa071d479f82.c256666f7bdf2c6cb6f8fde494820ee79))
-                    .Replace("{user}", SqlText(c5cebd5540429a8a24872be98de0da7ea.user))
-                    .Replace("{turn}", SqlText(cba4a93119927bd2bdc9a76cd3e3793dc.Data.idturn))
-                    .Replace("{dateInitExtract}", cba4a93119927bd2bdc9a76cd3e3793dc.Data.dateInit.ToString("yyyyMMdd HH:mm:ss"))
-                    .Replace("{dateEndExtract}", cba4a93119927bd2bdc9a76cd3e3793dc.Data.dateEnd.ToString("yyyyMMdd HH:mm:ss"));
+                    .Replace("{storeExtract}", SqlText(owner.c256666f7bdf2c6cb6f8fde494820ee79))
+                    .Replace("{user}", SqlText(cashBoxUser.user))
+                    .Replace("{turn}", SqlText(turn.Data.idturn))
+                    .Replace("{dateInitExtract}", turn.Data.dateInit.ToString("yyyyMMdd HH:mm:ss"))
+                    .Replace("{dateEndExtract}", turn.Data.dateEnd.ToString("yyyyMMdd HH:mm:ss"));
 
-                c866210fe438d413722d1aa071d479f82.ce3293618feed650ae347873394a2b1d5 += extractInsert;
+                owner.extractScript += extractInsert;
             }
         }
     }

@@ -25,7 +25,7 @@ namespace GarnoVio.SimplitPOS.DAL
         // Long date of the turn in the report rows.
         private const string _fechaLarga = CashBoxQueryKeys.DateFormat;
 
-        private sealed partial class cda03cf9158eab5a81dac6dffe1b54b36
+        private sealed partial class PaymentSummaryScope
         {
             internal void AppendIncomeQuery(ExtractsV2 extract)
             {
@@ -33,13 +33,13 @@ namespace GarnoVio.SimplitPOS.DAL
                 qu = qu.Replace("@id", extract.id.ToString());
                 qu = qu.Replace("@name", extract.name.ToString().Replace("'", "''"));
                 qu = qu.Replace("@amount", extract.amount.ToString().Replace(",", "."));
-                qu = qu.Replace("@json", c866210fe438d413722d1aa071d479f82.c256666f7bdf2c6cb6f8fde494820ee79);
-                qu = qu.Replace("@user", c5cebd5540429a8a24872be98de0da7ea.user?.Replace("'", "''"));
-                qu = qu.Replace("@idTurn", cba4a93119927bd2bdc9a76cd3e3793dc.Data.idturn?.Replace("'", "''"));
-                qu = qu.Replace("@dateInit", cba4a93119927bd2bdc9a76cd3e3793dc.Data.dateInit.ToString(_fechaLarga));
-                qu = qu.Replace("@dateEnd", cba4a93119927bd2bdc9a76cd3e3793dc.Data.dateEnd.ToString(_fechaLarga));
+                qu = qu.Replace("@json", owner.c256666f7bdf2c6cb6f8fde494820ee79);
+                qu = qu.Replace("@user", cashBoxUser.user?.Replace("'", "''"));
+                qu = qu.Replace("@idTurn", turn.Data.idturn?.Replace("'", "''"));
+                qu = qu.Replace("@dateInit", turn.Data.dateInit.ToString(_fechaLarga));
+                qu = qu.Replace("@dateEnd", turn.Data.dateEnd.ToString(_fechaLarga));
 
-                c866210fe438d413722d1aa071d479f82.c2d27da37ef1abe26baf1c03431f45d7e += qu;
+                owner.incomeScript += qu;
             }
         }
 
@@ -47,7 +47,7 @@ namespace GarnoVio.SimplitPOS.DAL
         {
             public CashBoxDetEncryptUser users;
             public TClassGeneric_DTO<TInfoEstatus_DTO, TurnModel> response;
-            public caa5298140675b25ab631aee5107d7571 state;
+            public DenominationReportScope state;
 
             internal void AppendDenominationQuery(PostCashBoxDenom denomination)
             {
@@ -63,7 +63,7 @@ namespace GarnoVio.SimplitPOS.DAL
                     .Replace("@dateInit", response.Data.dateInit.ToString(_fechaLarga))
                     .Replace("@dateEnd", response.Data.dateEnd.ToString(_fechaLarga));
 
-                    state.c74fcb9db1821171f4cc8e21a4590e56d += q;
+                    state.userDenominationScript += q;
             }
         }
 
@@ -165,13 +165,13 @@ namespace GarnoVio.SimplitPOS.DAL
             public string user;
             public string device;
             public bool withAuditedAmounts;
-            public string cf9cbdfea10cbc60dc6dec105d33983a2;
+            public string denominationScript;
             public CashBoxDAL c65984993ab059dc951c710c1e54e057b;
             public string c10223674b1b6296e8ef2a01e70aafa83;
             public string ce3293618feed650ae347873394a2b1d5;
             public string c2d27da37ef1abe26baf1c03431f45d7e;
             public Template template;
-            public TClassGeneric_DTO<TInfoEstatus_DTO, TurnModel> cba4a93119927bd2bdc9a76cd3e3793dc;
+            public TClassGeneric_DTO<TInfoEstatus_DTO, TurnModel> turn;
 
             internal void AppendDenominationDetailQuery(GetDenominationDetail detail)
             {
@@ -185,9 +185,9 @@ namespace GarnoVio.SimplitPOS.DAL
                         .Replace("@currencyId", detail.currencyId.ToString())
                         .Replace("@factor", detail.factor.ToString().Replace(",", "."))
                         .Replace("@device", device)
-                        .Replace("@idTurn", cba4a93119927bd2bdc9a76cd3e3793dc.Data.idturn?.Replace("'", "''"))
-                        .Replace("@dateInit", cba4a93119927bd2bdc9a76cd3e3793dc.Data.dateInit.ToString(_fechaLarga))
-                        .Replace("@dateEnd", cba4a93119927bd2bdc9a76cd3e3793dc.Data.dateEnd.ToString(_fechaLarga))
+                        .Replace("@idTurn", turn.Data.idturn?.Replace("'", "''"))
+                        .Replace("@dateInit", turn.Data.dateInit.ToString(_fechaLarga))
+                        .Replace("@dateEnd", turn.Data.dateEnd.ToString(_fechaLarga))
                         .Replace("@totalAmount", detail.amount.ToString().Replace(",", "."))
                         .Replace("@quantityDeclared", detail.quantityDeclared.ToString().Replace(",", "."));
 
@@ -202,7 +202,7 @@ namespace GarnoVio.SimplitPOS.DAL
                                 .Replace("@auditedAmount", detail.amount.ToString().Replace(",", "."));
                 }
 
-                cf9cbdfea10cbc60dc6dec105d33983a2 += query;
+                denominationScript += query;
             }
         }
     }
