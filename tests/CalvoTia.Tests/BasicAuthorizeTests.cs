@@ -58,5 +58,19 @@ namespace CalvoTia.Tests
                 Assert.Equal(HttpStatusCode.Unauthorized, (await client.SendAsync(noClient)).StatusCode);
             }
         }
+
+        [Theory]
+        [InlineData("GET", "/api/Spooler/GetImpPend")]
+        [InlineData("GET", "/api/fenvalix/open?sCom=COM9")]
+        [InlineData("POST", "/api/ConfigDB")]
+        public async Task ServiceControllers_RefuseACallWithoutTheBcHeader(string method, string url)
+        {
+            using (var server = NewServer())
+            using (var client = server.CreateClient())
+            {
+                var request = new HttpRequestMessage(new HttpMethod(method), url) { Content = new StringContent("{}", Encoding.UTF8, "application/json") };
+                Assert.Equal(HttpStatusCode.Unauthorized, (await client.SendAsync(request)).StatusCode);
+            }
+        }
     }
 }

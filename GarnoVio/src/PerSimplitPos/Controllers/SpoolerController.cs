@@ -1,4 +1,5 @@
 using System.Threading.Tasks;
+using API.BasicAuth.Attributes;
 using Microsoft.AspNetCore.Mvc;
 using System;
 using System.Net;
@@ -18,6 +19,7 @@ namespace GarnoVio.PerSimplitPos.Controllers
     /// Every action catches its own exceptions and reports them inside the returned DTO, so error
     /// handling does not depend on middleware.
     /// </summary>
+    [BasicAuthorize]
     [Route("api/Spooler")]
     public class SpoolerController : BaseGeneric_Controller
     {

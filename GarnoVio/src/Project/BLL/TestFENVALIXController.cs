@@ -1,3 +1,4 @@
+using API.BasicAuth.Attributes;
 using Microsoft.AspNetCore.Mvc;
 using System;
 using System.IO.Ports;
@@ -10,6 +11,7 @@ using System;
 
 namespace GarnoVio.Project.BLL
 {
+    [BasicAuthorize]
     [Route("api/fenvalix")]
     [EnableCors("AllowAllHeaders")]
     public class TestFENVALIXController : TBaseGeneric_Controller

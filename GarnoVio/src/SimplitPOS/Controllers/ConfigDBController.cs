@@ -1,5 +1,6 @@
 using System;
 using System.Threading.Tasks;
+using API.BasicAuth.Attributes;
 using Microsoft.AspNetCore.Cors;
 using Microsoft.AspNetCore.Mvc;
 using GarnoVio.Package;
@@ -10,6 +11,7 @@ using GarnoVio.SimplitPOS.Util;
 
 namespace GarnoVio.SimplitPOS.Controllers
 {
+    [BasicAuthorize]
     [EnableCors("AllowAllHeaders")]
     [Route("api/ConfigDB")]
     [Produces("application/json")]
