@@ -219,6 +219,8 @@ namespace GarnoVio.SimplitPOS.Controllers
                             catch (Exception e)
                             {
                                 _oReturn.Data.restTokenOffline = "";
+                                if (_oReturn.Data.configSp.restConfig != null)
+                                    _oReturn.Data.configSp.restConfig.sqlPass = "";
                             }
                         }
                         using (ConfigUserDAL configUser = new ConfigUserDAL(GetAuthKey()))
