@@ -1116,7 +1116,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
         public static string TECLoginEmailRequired(string lang = "ES")
         {
             string[] mensajes = new string[LanguagesCanti];
-            mensajes[0] = "Incorrect password";
+            mensajes[0] = "The email required for the login was not sent.";
             mensajes[1] = "No se ha enviado el correo requerido para el login.";
             mensajes[2] = "Não foi enviado o e-mail necessário para o login";
             return mensajes[IdLanguages(lang)];
