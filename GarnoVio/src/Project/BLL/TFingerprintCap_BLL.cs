@@ -963,8 +963,7 @@ namespace GarnoVio.Project.BLL
                             obj.template = _oTemplate.Template;
                             obj.templateSize = _oTemplate.TemplateSize;
                             obj.enrollQuality = _oTemplate.EnrollQuality;
-                            // In offline mode only enrollment does anything. With isRegister false
-                            // the branch ends and the response stays OK without any match.
+                            // Offline, a verification (isRegister false) matches the print against the local copies, as online does against the server's.
                             if (obj.isRegister)
                             {
                                 var users = listFingerPintSql.Select(x => new TValidateFingerprintCap_Model()
@@ -1033,6 +1032,28 @@ namespace GarnoVio.Project.BLL
                                         catch (System.Exception)
                                         { }
                                     }
+                                }
+                            }
+                            else
+                            {
+                                (int code, string message, bool isMatch, string codClie) = Validate2(_oTemplate.Template, _oTemplate.TemplateSize, listFingerPintSql.Select(x => new TValidateFingerprintCap_Model()
+                                {
+                                    codClie = x.CodClie,
+                                    template = Convert.FromBase64String(x.Template),
+                                    templateSize = x.TemplateSize,
+                                    enrollQuality = x.EnrollQuality
+                                }).ToList(), obj.codClie);
+                                if (code != TConstant.COD_OK)
+                                {
+                                    _oResp.InternalServerError_EN(code, message);
+                                }
+                                else if (!isMatch)
+                                {
+                                    _oResp.InternalServerError_EN(TFingerprintCap_Model.COD_DIGITAL, THelperUFScanner.MSG_FINGERPRINT_MATCH_NOT);
+                                }
+                                else
+                                {
+                                    _oResp.OK_EN(TConstant.MSG_CAP_FINGER_PRINT_MATCH);
                                 }
                             }
                             #endregion SQLITE LOCAL EN EL COMPUTADOR
