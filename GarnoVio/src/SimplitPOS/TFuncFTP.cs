@@ -18,8 +18,8 @@ namespace GarnoVio.SimplitPOS
             var localPath = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory + "/Tienda/" + sFileName + "/Catalogo/");
           
             var url = Environment.GetEnvironmentVariable("GARNOVIO_FLYER_FTP_URL") ?? @"ftp://203.0.113.10/flyer";
-            var sUser = "<FTP_USER>";
-            var sPassword = "<FTP_PASSWORD>";
+            var sUser = Environment.GetEnvironmentVariable("GARNOVIO_FLYER_FTP_USER") ?? "<FTP_USER>";
+            var sPassword = Environment.GetEnvironmentVariable("GARNOVIO_FLYER_FTP_PASSWORD") ?? "<FTP_PASSWORD>";
 
             var request = (FtpWebRequest)WebRequest.Create(url + "/" + sFileName + "/index.html");
 

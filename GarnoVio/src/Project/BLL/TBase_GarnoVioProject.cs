@@ -190,8 +190,8 @@ namespace GarnoVio.Project.BLL
             TInvokeWS_45 oInvokeWS = new TInvokeWS_45();
             try
             {
-                string sUser = "";
-                string sPassword = "YOUR_API_PASSWORD";
+                string sUser = Environment.GetEnvironmentVariable("GARNOVIO_API_USER") ?? "";
+                string sPassword = Environment.GetEnvironmentVariable("GARNOVIO_API_PASSWORD") ?? "YOUR_API_PASSWORD";
                 oInvokeWS.ContentType = GarnoVioContentType.ApplicationJson;
                 oInvokeWS.Url = sUrl;
                 oInvokeWS.TypeAuthorizationWS = TypeAuthorizationWS.Basic;

@@ -75,9 +75,9 @@ namespace API.BasicAuth.Middlewares
         /// <returns></returns>
         public bool IsAuthorized(string username, string password)
         {
-            // The user name ignores case but the password is compared exactly.
-            return username.Equals("admin", StringComparison.InvariantCultureIgnoreCase)
-                && password.Equals("admin");
+            // The user name ignores case but the password is compared exactly; unset, no one is authorized.
+            return username.Equals(Environment.GetEnvironmentVariable("GARNOVIO_BASICAUTH_USER"), StringComparison.InvariantCultureIgnoreCase)
+                && password.Equals(Environment.GetEnvironmentVariable("GARNOVIO_BASICAUTH_PASSWORD"));
 
 
 
