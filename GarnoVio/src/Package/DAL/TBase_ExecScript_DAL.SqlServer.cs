@@ -50,6 +50,14 @@ namespace GarnoVio.Package.DAL
             return lstObject;
         }
 
+        /// <summary>Runs sSql with aValues bound to its marks; returns what ExecuteNonQuery returns.</summary>
+        public virtual int Tran_Exec_SqlServer(string sCnx, string sSql, params object[] aValues)
+        {
+            int r = (int)TTypeError.OK;
+            Exec_Values(sCnx, sSql, aValues, (db, sText) => r = db.ExecuteNonQuery(CommandType.Text, sText));
+            return r;
+        }
+
         /// <summary>
         /// Rows of the typed data set mapped by fMap (nulls skipped), once the SQL Server connection
         /// answers; a connection that fails leaves the error in the status and an empty list.
