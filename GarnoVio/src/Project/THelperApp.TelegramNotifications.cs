@@ -2,7 +2,8 @@ namespace GarnoVio.Project
 {
     /// <summary>
     /// T-SQL and texts of the Telegram notifications (TNotificationTG_BLL). The BLL fills the
-    /// &lt;&lt;name&gt;&gt; marks with its values; the Create_ texts make the tables on first use.
+    /// &lt;&lt;name&gt;&gt; marks with its values, or with a {n} mark for a value it sends as a
+    /// parameter; the Create_ texts make the tables on first use.
     /// </summary>
     public static partial class THelperApp
     {

@@ -44,14 +44,14 @@ namespace GarnoVio.Project.BLL
                         {
                             //Generamos el Token
                             string Querytoken = THelperApp.Post_TaSpTgUser;
-                            Querytoken = Querytoken.Replace("<<tg_userId>>", oDto.userTG)
-                                .Replace("<<codUser>>", oDto.codUser)
-                                .Replace("<<stationId>>", oDto.stationId)
+                            Querytoken = Querytoken.Replace("<<tg_userId>>", "{0}")
+                                .Replace("<<codUser>>", "{1}")
+                                .Replace("<<stationId>>", "{2}")
                                 .Replace("<<token>>", sTokenTG)
                                 .Replace("<<tokenPwrd>>", THelper_Encrypt_Compress.TEncrypt("BAppToten002"))
                                 .Replace("<<inactive>>", "BAppToten002");
 
-                            int Result = Tran_Exec_SqlServer(BD, Querytoken);
+                            int Result = Tran_Exec_SqlServer(BD, Querytoken, new object[] { oDto.userTG ?? "", oDto.codUser ?? "", oDto.stationId ?? "" });
                             if (IsOK)
                             {
                                 _oResp.Data = new
@@ -267,8 +267,8 @@ namespace GarnoVio.Project.BLL
             TNotificationTG_Model.PostToken oUser = new TNotificationTG_Model.PostToken();
             try
             {
-                string Query = THelperApp.Get_UserDetail.Replace("<<tg_userId>>", userTG);
-                DataSet oData = Get_DataSet_SqlServer(Query);
+                string Query = THelperApp.Get_UserDetail.Replace("<<tg_userId>>", "{0}");
+                DataSet oData = Get_DataSet_SqlServer(BD, Query, new object[] { userTG ?? "" });
 
                 if (oData.Tables[0].Rows.Count > THelperApp.EmptyList)
                 {
