@@ -209,11 +209,13 @@ namespace GarnoVio.Project.BLL
                     string Query = THelperApp.Reset_Permissions;
                     Query = Query.Replace("<<userId>>", user);
                     string Insert = "";
+                    List<object> aCodParm = new List<object>();
 
                     oList.ForEach(x =>
                     {
                         string InsertParm = THelperApp.Post_Permissions;
-                        InsertParm = InsertParm.Replace("<<CodParm>>", x.codParm);
+                        InsertParm = InsertParm.Replace("<<CodParm>>", "{" + aCodParm.Count + "}");
+                        aCodParm.Add(x.codParm ?? "");
                         InsertParm = InsertParm.Replace("<<modulo>>", x.modulo.ToString());
                         InsertParm = InsertParm.Replace("<<parametro>>", x.parametro.ToString());
                         InsertParm = InsertParm.Replace("<<userId>>", user);
@@ -221,7 +223,7 @@ namespace GarnoVio.Project.BLL
                     });
                     Query = Query + Insert;
 
-                    int Result = Tran_Exec_SqlServer(BD, Query);
+                    int Result = Tran_Exec_SqlServer(BD, Query, aCodParm.ToArray());
                     if (IsOK)
                     {
                         _oResp.OK_EN(Message.UpdateSucces(lang));
