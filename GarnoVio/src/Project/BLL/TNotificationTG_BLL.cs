@@ -298,7 +298,7 @@ namespace GarnoVio.Project.BLL
 
                 try
                 {
-                    var Response = Get_DataSet_SqlServer(BD, THelperApp.Get_VerifyToken.Replace("<<token>>", obj.token));
+                    var Response = Get_DataSet_SqlServer(BD, THelperApp.Get_VerifyToken.Replace("<<token>>", "{0}"), new object[] { obj.token });
 
                     if (IsOK)
                     {
