@@ -350,11 +350,11 @@ namespace GarnoVio.Project.BLL
                     }
                     string Query = THelperApp.Get_OwnPermission;
                     Query = Query.Replace("<<modulo>>", obj.modulo.ToString());
-                    Query = Query.Replace("<<CodParm>>", obj.codParm.ToString());
+                    Query = Query.Replace("<<CodParm>>", "{1}");
                     Query = Query.Replace("<<parametro>>", obj.parametro.ToString());
-                    Query = Query.Replace("<<userId>>", obj.userId.ToString());
+                    Query = Query.Replace("<<userId>>", "{0}");
 
-                    var GetPermission = Get_DataSet_SqlServer(Query);
+                    var GetPermission = Get_DataSet_SqlServer(BD, Query, new object[] { obj.userId.ToString(), obj.codParm.ToString() });
 
                     if (GetPermission.Tables[0].Rows.Count > THelperApp.EmptyList)
                     {
@@ -365,10 +365,10 @@ namespace GarnoVio.Project.BLL
                     stopWatch.Start();
                     Query = THelperApp.Get_UsersAuthorize;
                     Query = Query.Replace("<<modulo>>", obj.modulo.ToString());
-                    Query = Query.Replace("<<CodParm>>", obj.codParm.ToString());
+                    Query = Query.Replace("<<CodParm>>", "{0}");
                     Query = Query.Replace("<<parametro>>", obj.parametro.ToString());
 
-                    var Users = Get_List_SqlServer<TNotificationTG_Model.GetUsersAuthorize>(BD, Query);
+                    var Users = Get_List_SqlServer<TNotificationTG_Model.GetUsersAuthorize>(BD, Query, true, false, new object[] { obj.codParm.ToString() });
 
                     if (IsOK)
                     {
@@ -382,11 +382,11 @@ namespace GarnoVio.Project.BLL
 
                         //Registramos el Mensaje.
                         Query = THelperApp.Post_TaSpTgNotify;
-                        Query = Query.Replace("<<uniqueSpId>>", obj.uniqueSpId.ToString());
+                        Query = Query.Replace("<<uniqueSpId>>", "{0}");
                         Query = Query.Replace("<<message>>", THelper_Encrypt_Compress.TEncrypt(obj.message).ToString());
                         Query = Query.Replace("<<widthJson>>", THelper_Encrypt_Compress.TEncrypt(lstTG_IdUser).ToString());
 
-                        var Response = Get_DataSet_SqlServer(Query);
+                        var Response = Get_DataSet_SqlServer(BD, Query, new object[] { obj.uniqueSpId.ToString() });
 
                         if (IsOK)
                         {
