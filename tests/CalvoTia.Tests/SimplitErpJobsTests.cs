@@ -117,7 +117,8 @@ namespace CalvoTia.Tests
         // Their SQL text is a hidden value (README, "Hidden values"): the DAL's catch answers.
         [InlineData("GET", "/api/Category", 500, "\"mensaje\":")]
         [InlineData("GET", "/api/Server", 500, "\"mensaje\":")]
-        [InlineData("GET", "/api/Image/Item", 500, "\"error\":990000")]
+        // Image/Item sends its id as a parameter, whose form answers for an empty text with the status.
+        [InlineData("GET", "/api/Image/Item", 500, "\"mensaje\":\"Error al ejecutar la sentencia Sql\"")]
         public async Task ErpJob_AnswersWithItsDalErrorForAServerThatDoesNotOpen(string verb, string url, int status, string message, string body = null)
         {
             ConfigureServer(Pipe);
@@ -144,7 +145,7 @@ namespace CalvoTia.Tests
             {
                 var png = "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8BQDwAEhQGAhKmMIQAAAABJRU5ErkJggg==";
                 var response = await client.PostAsync("/api/Image", new StringContent("{\"id\":\"" + id + "\",\"type\":0,\"opt\":0,\"imageB64\":\"" + png + "\"}", Encoding.UTF8, "application/json"));
-                // The file is written first; the row's SQL is a hidden value, so the DAL's catch answers.
+                // The file is written first; the row's SQL is a hidden value, so the DAL answers with its failed status.
                 Assert.Contains("Sentencia Sql", await response.Content.ReadAsStringAsync());
             }
             Assert.True(System.IO.File.Exists(file));

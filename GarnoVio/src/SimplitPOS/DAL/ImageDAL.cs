@@ -100,10 +100,10 @@ namespace GarnoVio.SimplitPOS.DAL
                     if (THelperValidate.TIsNullOrEmpty(oDto.imageB64))
                     {
                         string sSql = ImageQuery.TDeleteImage;
-                        sSql = sSql.Replace("{Id}", oDto.id);
+                        sSql = sSql.Replace("{Id}", "{0}");
                         sSql = sSql.Replace("{Type}", oDto.type.ToString());
 
-                        Tran_Exec_SqlServer(sCnx, sSql);
+                        Tran_Exec_SqlServer(sCnx, sSql, new object[] { oDto.id });
                         if (!IsOK)
                             oDtoResult.InfoEstatus(Error, MensajeDev, System.Net.HttpStatusCode.UnprocessableEntity, TTypeError.MessageButton);
                         else
@@ -114,11 +114,11 @@ namespace GarnoVio.SimplitPOS.DAL
                         if (THelperBase64.TBase64ToSaveImage(oDto.imageB64, rootPath + sSaveFile))
                         {
                             string sSql = ImageQuery.TPostImage;
-                            sSql = sSql.Replace("{Id}", oDto.id);
+                            sSql = sSql.Replace("{Id}", "{0}");
                             sSql = sSql.Replace("{Type}", oDto.type.ToString());
                             sSql = sSql.Replace("{Image}", THelper_Encrypt_Compress.TEncrypt(sSaveFile));
 
-                            Tran_Exec_SqlServer(sCnx, sSql);
+                            Tran_Exec_SqlServer(sCnx, sSql, new object[] { oDto.id });
                             if (!IsOK)
                                 oDtoResult.InfoEstatus(Error, MensajeDev, System.Net.HttpStatusCode.UnprocessableEntity, TTypeError.MessageButton);
                             else
@@ -246,9 +246,9 @@ namespace GarnoVio.SimplitPOS.DAL
                     if (THelperValidate.TIsNullOrEmpty(oDto.imageB64))
                     {
                         string sSql = ImageQuery.TDeleteImagePM;
-                        sSql = sSql.Replace("{Id}", oDto.id);
+                        sSql = sSql.Replace("{Id}", "{0}");
 
-                        Tran_Exec_SqlServer(sCnx, sSql);
+                        Tran_Exec_SqlServer(sCnx, sSql, new object[] { oDto.id });
                         if (!IsOK)
                             oDtoResult.InfoEstatus(Error, MensajeDev, System.Net.HttpStatusCode.UnprocessableEntity, TTypeError.MessageButton);
                         else
@@ -259,10 +259,10 @@ namespace GarnoVio.SimplitPOS.DAL
                         if (THelperBase64.TBase64ToSaveImage(oDto.imageB64, rootPath + sSaveFile))
                         {
                             string sSql = ImageQuery.TPostImagePM;
-                            sSql = sSql.Replace("{Id}", oDto.id);
+                            sSql = sSql.Replace("{Id}", "{0}");
                             sSql = sSql.Replace("{Image}", THelper_Encrypt_Compress.TEncrypt(sSaveFile));
 
-                            Tran_Exec_SqlServer(sCnx, sSql);
+                            Tran_Exec_SqlServer(sCnx, sSql, new object[] { oDto.id });
                             if (!IsOK)
                                 oDtoResult.InfoEstatus(Error, MensajeDev, System.Net.HttpStatusCode.UnprocessableEntity, TTypeError.MessageButton);
                             else
@@ -339,14 +339,14 @@ namespace GarnoVio.SimplitPOS.DAL
                 {
                     string sql = ImageQuery.GetItem;
                     sql = sql.Replace("{BOFFICE}", GarnoVioInformationLocal.BOffice);
-                    sql = sql.Replace("{Id}", id);
+                    sql = sql.Replace("{Id}", "{0}");
                     sql = sql.Replace("{Port}", THelper_Encrypt_Compress.TEncrypt(new GeneralConfig().GetPort().ToString()));
 
 
                     string sCnx = TFuncSP.GetCnx(sKey);
 
 
-                    oDtoResult.Data = Get_List_SqlServer<ImageModel.Item>(sCnx, sql);
+                    oDtoResult.Data = Get_List_SqlServer<ImageModel.Item>(sCnx, sql, true, false, id);
                     if (!IsOK)
                         oDtoResult.Info.InfoEstatus(Error, Mensaje, StatusCode, TTypeError.MessageButton);
 
@@ -384,13 +384,13 @@ namespace GarnoVio.SimplitPOS.DAL
                     if (THelperValidate.TIsEmpty(filtro))
                     {
                         string sSql = ImageQuery.ImageSuggested;
-                        sSql = sSql.Replace("{Id}", id);
-                        sSql = sSql.Replace("{Type}", type);
+                        sSql = sSql.Replace("{Id}", "{0}");
+                        sSql = sSql.Replace("{Type}", "{1}");
                         sSql = sSql.Replace("{Option}", opt.ToString());
 
                         string sCnx = TFuncSP.GetCnx(sKey);
 
-                        DataSet dsResult = Get_DataSet_SqlServer(sCnx, sSql);
+                        DataSet dsResult = Get_DataSet_SqlServer(sCnx, sSql, new object[] { id, type });
                         if (IsOK)
                         {
                             URLImage = dsResult.Tables[0].Rows[0][0].ToString();
