@@ -152,6 +152,29 @@ namespace CalvoTia.Tests
             System.IO.File.Delete(file);
         }
 
+        /// <summary>A product (opt 0) or payment (opt 2) image whose id names a parent folder is refused, not written there.</summary>
+        [Theory]
+        [InlineData(0, "Images")]
+        [InlineData(2, "..")]
+        public async Task PostImage_KeepsThePngInsideItsFolder(int opt, string parent)
+        {
+            ConfigureServer(Pipe);
+            var id = "T" + Guid.NewGuid().ToString("N");
+            var file = System.IO.Path.Combine(TFuncSP.filespath(), parent, id + ".png");
+            string body;
+            using (var server = StartTests.NewServer())
+            using (var client = Client(server, Key))
+            {
+                var png = "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8BQDwAEhQGAhKmMIQAAAABJRU5ErkJggg==";
+                var response = await client.PostAsync("/api/Image", new StringContent("{\"id\":\"../" + id + "\",\"type\":0,\"opt\":" + opt + ",\"imageB64\":\"" + png + "\"}", Encoding.UTF8, "application/json"));
+                body = await response.Content.ReadAsStringAsync();
+            }
+            var written = System.IO.File.Exists(file);
+            if (written) System.IO.File.Delete(file);
+            Assert.False(written);
+            Assert.Contains("imaX.jpg", body);
+        }
+
         /// <summary>Licence and login routes: no licence is granted here, so each refuses with its own error (never a 200).</summary>
         [Theory]
         [InlineData("GET", "/api/License/Verify")]

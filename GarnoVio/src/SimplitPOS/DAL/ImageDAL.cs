@@ -111,7 +111,7 @@ namespace GarnoVio.SimplitPOS.DAL
                     }
                     else
                     {
-                        if (THelperBase64.TBase64ToSaveImage(oDto.imageB64, rootPath + sSaveFile))
+                        if (Path.GetFileName(oDto.id) == oDto.id && THelperBase64.TBase64ToSaveImage(oDto.imageB64, rootPath + sSaveFile))
                         {
                             string sSql = ImageQuery.TPostImage;
                             sSql = sSql.Replace("{Id}", "{0}");
@@ -256,7 +256,7 @@ namespace GarnoVio.SimplitPOS.DAL
                     }
                     else
                     {
-                        if (THelperBase64.TBase64ToSaveImage(oDto.imageB64, rootPath + sSaveFile))
+                        if (Path.GetFileName(oDto.id) == oDto.id && THelperBase64.TBase64ToSaveImage(oDto.imageB64, rootPath + sSaveFile))
                         {
                             string sSql = ImageQuery.TPostImagePM;
                             sSql = sSql.Replace("{Id}", "{0}");
