@@ -612,7 +612,7 @@ namespace GarnoVio.SimplitPOS.DAL
                     string sFileName = sFile2.Split('.')[0];
                     sFile2 = sFile2.Split('.')[1];
 
-                    var dsT = Get_DataSet_SqlServer(sCnx, ImageQuery.ExistItemImage.Replace("{Id}", sFile2));
+                    var dsT = Get_DataSet_SqlServer(sCnx, ImageQuery.ExistItemImage.Replace("{Id}", "{0}"), new object[] { sFile2 });
                     if(dsT.Tables[0].Rows.Count <= 0)
                     {
                         sResultFull = sFile2 + " - Item no encontrado en catalogo";
@@ -633,10 +633,10 @@ namespace GarnoVio.SimplitPOS.DAL
                         }
 
                         sSQL = ImageQuery.TranInsertProd;
-                        sSQL = sSQL.Replace("{Id}", sFile2);
+                        sSQL = sSQL.Replace("{Id}", "{0}");
                         sSQL = sSQL.Replace("{Image}", THelper_Encrypt_Compress.TEncrypt(sPath + sFile2 + "." + sFileName));
                       
-                         var i2 = Tran_Exec_SqlServer(sCnx, sSQL, GarnoVioInformationLocal.bActiveDebugAPP);
+                         var i2 = Tran_Exec_SqlServer(sCnx, sSQL, new object[] { sFile2 });
                         if (!IsOK)
                         {
                             sResultFull = sFile2 + " - Registro no insertado en catalogo";
@@ -703,7 +703,7 @@ namespace GarnoVio.SimplitPOS.DAL
                     string sFileName = sFile2.Split('.')[0];
                     sFile2 = sFile2.Split('.')[1];
 
-                    var dsT = Get_DataSet_SqlServer(sCnx, ImageQuery.ExistItemImageServ.Replace("{Id}", sFile2));
+                    var dsT = Get_DataSet_SqlServer(sCnx, ImageQuery.ExistItemImageServ.Replace("{Id}", "{0}"), new object[] { sFile2 });
                     if (dsT.Tables[0].Rows.Count <= 0)
                     {
                         sResultFull = sFile2 + " - Item no encontrado en catalogo";
@@ -724,10 +724,10 @@ namespace GarnoVio.SimplitPOS.DAL
                         }
 
                         sSQL = ImageQuery.TranInsertSrv;
-                        sSQL = sSQL.Replace("{Id}", sFile2);
+                        sSQL = sSQL.Replace("{Id}", "{0}");
                         sSQL = sSQL.Replace("{Image}", THelper_Encrypt_Compress.TEncrypt(sPath + sFile2 + "." + sFileName));
 
-                        var i2 = Tran_Exec_SqlServer(sCnx, sSQL, GarnoVioInformationLocal.bActiveDebugAPP);
+                        var i2 = Tran_Exec_SqlServer(sCnx, sSQL, new object[] { sFile2 });
                         if (!IsOK)
                         {
                             sResultFull = sFile2 + " - Registro no insertado en catalogo";
@@ -791,7 +791,7 @@ namespace GarnoVio.SimplitPOS.DAL
                     string sFile2 = file.Replace(sFile + sPath, "");
                     string sFileName = sFile2.Split('.')[0];
                     sFile2 = sFile2.Split('.')[1];
-                    var dsT = Get_DataSet_SqlServer(sCnx, ImageQuery.ExistItemImagePayment.Replace("{Id}", sFile2));
+                    var dsT = Get_DataSet_SqlServer(sCnx, ImageQuery.ExistItemImagePayment.Replace("{Id}", "{0}"), new object[] { sFile2 });
                     if (dsT.Tables[0].Rows.Count <= 0)
                     {
                         sResultFull = sFile2 + " - Item no encontrado en catalogo";
@@ -812,10 +812,10 @@ namespace GarnoVio.SimplitPOS.DAL
                         }
 
                         sSQL = ImageQuery.TranInsertPM;
-                        sSQL = sSQL.Replace("{Id}", sFile2);
+                        sSQL = sSQL.Replace("{Id}", "{0}");
                         sSQL = sSQL.Replace("{Image}", THelper_Encrypt_Compress.TEncrypt(sPath + sFile2 + "." + sFileName));
 
-                        var i2 = Tran_Exec_SqlServer(sCnx, sSQL, GarnoVioInformationLocal.bActiveDebugAPP);
+                        var i2 = Tran_Exec_SqlServer(sCnx, sSQL, new object[] { sFile2 });
                         if (!IsOK)
                         {
                             sResultFull = sFile2 + " - Registro no insertado en catalogo";
@@ -881,7 +881,7 @@ namespace GarnoVio.SimplitPOS.DAL
                     string sFileName = sFile2.Split('.')[0];
                     sFile2 = sFile2.Split('.')[1];
 
-                    var dsT = Get_DataSet_SqlServer(sCnx, ImageQuery.ExistItemImageCat.Replace("{Id}", sFile2));
+                    var dsT = Get_DataSet_SqlServer(sCnx, ImageQuery.ExistItemImageCat.Replace("{Id}", "{0}"), new object[] { sFile2 });
                     if (dsT.Tables[0].Rows.Count <= 0)
                     {
                         sResultFull = sFile2 + " - Item no encontrado en catalogo";
@@ -902,10 +902,10 @@ namespace GarnoVio.SimplitPOS.DAL
                         }
 
                         sSQL = ImageQuery.TranInsertCat;
-                        sSQL = sSQL.Replace("{Id}", sFile2);
+                        sSQL = sSQL.Replace("{Id}", "{0}");
                         sSQL = sSQL.Replace("{Image}", THelper_Encrypt_Compress.TEncrypt(sPath + sFile2 + "." + sFileName));
 
-                        var i2 = Tran_Exec_SqlServer(sCnx, sSQL, GarnoVioInformationLocal.bActiveDebugAPP);
+                        var i2 = Tran_Exec_SqlServer(sCnx, sSQL, new object[] { sFile2 });
                         if (!IsOK)
                         {
                             sResultFull = sFile2 + " - Registro no insertado en catalogo";
