@@ -274,14 +274,14 @@ namespace MerchantPOS.Ingenico.iPP320
 
         internal string Cierre_Chip(MensajeISO __ingresoVPOS, TagEMV datosEmv, ref string __codigoAdicional)
         {
-            // These reads only step over the cryptogram and counter fields; their values are not
-            // used.
-            string contadorAPP = traza.Substring(posicion, 2);
-            posicion += 2;
-            traza.Substring(posicion, 16);
-            posicion += 16;
             if (codigoRespuesta.Equals("00"))
             {
+                // These reads only step over the cryptogram and counter fields; their values are
+                // not used.
+                string contadorAPP = traza.Substring(posicion, 2);
+                posicion += 2;
+                traza.Substring(posicion, 16);
+                posicion += 16;
                 // The chip data in a close reply always starts at character 84, whatever the
                 // fields above advanced to.
                 posicion = 84;
