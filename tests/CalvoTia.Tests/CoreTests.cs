@@ -29,6 +29,7 @@ namespace CalvoTia.Tests
             try
             {
                 var db = new TDBMSQLite();
+                Assert.True(db.CreateBD(file, false));
                 db.CreateTable<TblProbe>(file, false);
                 Assert.Equal(0, db.Error);
                 Assert.Equal(1, db.Insert(file, new TblProbe { Name = "caja", Amount = 10.5m }, false));

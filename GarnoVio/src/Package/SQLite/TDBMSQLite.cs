@@ -377,6 +377,7 @@ namespace GarnoVio.Package.SQLite
                     // an empty database on disk.
                     var oConex = NewConex(sBd, bIsDirectoryDefault, oExt);
                     CloseConex(oConex);
+                    bResultado = true;
                 }
             }
             catch (SQLiteException oException)
