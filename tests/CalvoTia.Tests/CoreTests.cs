@@ -50,6 +50,13 @@ namespace CalvoTia.Tests
         }
 
         [Fact]
+        public void PeripheralMessages_AskedInPortugueseWithoutAPortugueseTextGiveTheSpanishOne()
+        {
+            Assert.Equal(PeripheralPelvavexPos.GarnoVio.PelvavexPOS.Message.Message.RegisterSucces("ES"),
+                PeripheralPelvavexPos.GarnoVio.PelvavexPOS.Message.Message.RegisterSucces("PT"));
+        }
+
+        [Fact]
         public void TEncrypt_Compress_RoundTripsWhatItEncrypts()
         {
             var text = "{\"server\":\"127.0.0.1\",\"db\":\"POS\"}";
