@@ -87,81 +87,81 @@ namespace GarnoVio.Package
 	                        FROM    sys.databases 
 		                    WHERE   [name] NOT IN ('master','model','msdb','tempdb')
 	                        SELECT  
-		                        ''Colation De La Base De Datos:'' AS [Strings]
-		                        ,DATABASEPROPERTYEX(''xDynamicData'', ''Collation'') AS [Names]
+		                        'Colation De La Base De Datos:' AS [Strings]
+		                        ,DATABASEPROPERTYEX(DB_NAME(), 'Collation') AS [Names]
 	                        SELECT
-		                        ''Owner De La Base De Datos:'' AS [Strings]
+		                        'Owner De La Base De Datos:' AS [Strings]
 		                        ,SUSER_NAME(owner_sid) AS [Names]
-	                        FROM sys.databases WHERE name= ''xDynamicData''
+	                        FROM sys.databases WHERE name= DB_NAME()
 	                        SELECT
-		                        ''Tamaño Actual De La Base De Datos'' AS [Strings]
+		                        'Tamaño Actual De La Base De Datos' AS [Strings]
 		                        ,CAST (SUM(size) / 128.0 AS DECIMAL (12,2)) AS [Names]
-                                ,( '' MB Data, '' + CAST (SUM(size) / 1280.0 AS DECIMAL (12,2)) + '' MB Log'') AS [Strings]
-                                ,''''  AS [Names]
-                                ,('' Tamaño Actual De Log En MB : '' + CAST (SUM(size) / 1280.0 AS DECIMAL (12,2)))  AS [Strings]
+                                ,( ' MB Data, ' + CAST (CAST (SUM(size) / 1280.0 AS DECIMAL (12,2)) AS VARCHAR (20)) + ' MB Log') AS [Strings]
+                                ,''  AS [Names]
+                                ,(' Tamaño Actual De Log En MB : ' + CAST (CAST (SUM(size) / 1280.0 AS DECIMAL (12,2)) AS VARCHAR (20)))  AS [Strings]
 	                        FROM sys.database_files
 	                        SELECT
-		                        ''Tamaño del Log de la Base De Datos:''  AS [Strings]
+		                        'Tamaño del Log de la Base De Datos:'  AS [Strings]
 		                        ,CAST (SUM(size) / 128.0 AS DECIMAL (12,2)) AS [Names]
 	                        FROM
 		                        sys.master_files
 	                        WHERE
 		                        1 = 1
-		                        AND DB_NAME(database_id)= ''xDynamicData''
+		                        AND DB_NAME(database_id)= DB_NAME()
 		                        AND [type] = 1
 	                        SELECT
-		                        ''Tamaño del Datafile de la Base De Datos:'' AS [Strings]
+		                        'Tamaño del Datafile de la Base De Datos:' AS [Strings]
 		                        ,CAST (SUM(size) / 128.0 AS DECIMAL (12,2)) AS [Names]
 	                        FROM
 		                        sys.master_files
 	                        WHERE
 		                        1 = 1
-		                        AND DB_NAME(database_id)= ''xDynamicData''
+		                        AND DB_NAME(database_id)= DB_NAME()
 		                        AND [type] = 0
 	                        SELECT
-		                        ''Fecha Creacion de la Base De Datos:'' AS [Strings]
+		                        'Fecha Creacion de la Base De Datos:' AS [Strings]
 		                        ,CONVERT(VARCHAR(20), create_date, 103) AS [Names]
 	                        FROM  
 		                        sys.databases
-		                        WHERE   name = ''xDynamicData''
+		                        WHERE   name = DB_NAME()
                             SELECT 
-		                        ''Versión del SQL Server:'' AS [Strings]
-		                        ,SERVERPROPERTY( ''productversion'') AS [Names]
-		                        ,SERVERPROPERTY (''productlevel'') AS [Strings]
-		                        ,''''  AS [Names]
-		                        ,SERVERPROPERTY (''edition'')AS [Strings]
-		                        ,''''  AS [Names]
-		                        ,SERVERPROPERTY(''productversion'') AS [Strings]
+		                        'Versión del SQL Server:' AS [Strings]
+		                        ,SERVERPROPERTY( 'productversion') AS [Names]
+		                        ,SERVERPROPERTY ('productlevel') AS [Strings]
+		                        ,''  AS [Names]
+		                        ,SERVERPROPERTY ('edition')AS [Strings]
+		                        ,''  AS [Names]
+		                        ,SERVERPROPERTY('productversion') AS [Strings]
                             SELECT
-		                        ''Versión del SQL Server Compatibility:''  AS [Strings]
+		                        'Versión del SQL Server Compatibility:'  AS [Strings]
 		                        ,CONVERT(VARCHAR(10),compatibility_level) AS [Names]
 	                        FROM  
 		                        sys.databases
-		                        WHERE   name = ''xDynamicData''
+		                        WHERE   name = DB_NAME()
 	                        SELECT 
-		                        ''Comprobacion de uso de Data files mirroring.'' AS [Strings]
+		                        'Comprobacion de uso de Data files mirroring.' AS [Strings]
 		                        ,COUNT(FILEGROUP_NAME([data_space_id]))  AS Names
-                                ,''Recomentado valor mayor a 1''  AS [Strings]
+                                ,'Recomentado valor mayor a 1'  AS [Strings]
 	                        FROM sys.indexes WITH (NOLOCK)
 	                        WHERE index_id IN ( 0, 1 )
 	                        AND ([type] = 0 OR [type] = 5)
-	                        AND FILEGROUP_NAME([data_space_id])!= N''PRIMARY''
+	                        AND FILEGROUP_NAME([data_space_id])!= N'PRIMARY'
 	                        SELECT  
-		                        ''Diferencial desde el respaldo FULL mas reciente y su última fecha de backup.'' AS [Strings]
+		                        'Diferencial desde el respaldo FULL mas reciente y su última fecha de backup.' AS [Strings]
 		                        ,last_db_backup_time AS [Names]
 	                        FROM sys.dm_db_file_space_usage
 	                        SELECT  
-		                        ''Tiempo de ultimo Diferencial Backup desde la creacion de la base de datos.'' AS [Strings]
+		                        'Tiempo de ultimo Diferencial Backup desde la creacion de la base de datos.' AS [Strings]
 		                        ,backup_time AS [Names]
 	                        FROM msdb.dbo.backupset a INNER JOIN msdb.dbo.backupmediafamily  b ON a.media_set_id = b.media_set_id
 	                        WHERE database_name = DB_NAME(DB_ID()) AND [type] = 'I'
 	                        SELECT  
-		                        ''Tiempo de ultimo  Full Backup desde la creacion de la base de datos.'' AS [Strings]
+		                        'Tiempo de ultimo  Full Backup desde la creacion de la base de datos.' AS [Strings]
 		                        ,backup_time AS [Names]
 	                        FROM msdb.dbo.backupset a INNER JOIN msdb.dbo.backupmediafamily  b ON a.media_set_id = b.media_set_id
 	                        WHERE database_name = DB_NAME(DB_ID()) AND [type] = 'D'
 	                        SELECT  
-		                        ''Tiempo de ultimo  Backup Log Transaccion desde la creacion de la base de datos.'' AS [Strings]
+		                        'Tiempo de ultimo  Backup Log Transaccion desde la creacion de la base de datos.' AS [Strings]
 		                        ,backup_time AS [Names]
 	                        FROM msdb.dbo.backupset a INNER JOIN msdb.dbo.backupmediafamily  b ON a.media_set_id = b.media_set_id
 	                        WHERE database_name = DB_NAME(DB_ID()) AND [type] = 'L'
