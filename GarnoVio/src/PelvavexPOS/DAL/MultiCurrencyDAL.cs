@@ -90,23 +90,23 @@ namespace GarnoVio.SimplitPOS.DAL
                                         denom.Add(deno);
                                     }
                                 });
-                                if (p.idCountry == config.country)
-                                {
-                                    p.active = false;
-                                }
-                                currency.Add(new GetCurrency()
-                                {
-                                    name = p.name,
-                                    factor = p.factor,
-                                    id = p.id,
-                                    active = p.active,
-                                    denoms = denom,
-                                    idCountry = config.country,
-                                    symbol = p.symbol,
-                                    typeDecimal = p.typeDecimal,
-                                    oriCountry = p.idCountry
-                                });
                             }
+                            if (p.idCountry == config.country)
+                            {
+                                p.active = false;
+                            }
+                            currency.Add(new GetCurrency()
+                            {
+                                name = p.name,
+                                factor = p.factor,
+                                id = p.id,
+                                active = p.active,
+                                denoms = denom,
+                                idCountry = config.country,
+                                symbol = p.symbol,
+                                typeDecimal = p.typeDecimal,
+                                oriCountry = p.idCountry
+                            });
                         });
                     }
 
