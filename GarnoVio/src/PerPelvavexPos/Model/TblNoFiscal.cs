@@ -19,9 +19,9 @@ namespace GarnoVio.PerPelvavexPos.Model
         /// column name.
         /// </summary>
         public string Json { get; set; }
-        [Column("FechaReg")]
-        public string UniqueSpId { get; set; }
         [Column("UniqueSpId")]
+        public string UniqueSpId { get; set; }
+        [Column("FechaReg")]
         public DateTime FechaReg { get; set; }
 
         ~TblNoFiscal()
