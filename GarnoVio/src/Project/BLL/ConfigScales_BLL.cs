@@ -109,9 +109,8 @@ namespace GarnoVio.Project.BLL
                             }
                             try
                             {
-                                // This rewrites the caller's obj, and a null sendCommand throws
-                                // here and is reported as the log-creation error.
-                                obj.sendCommand = obj.sendCommand.Replace("/r", THelperCom.CHR_13.ToString());
+                                // This rewrites the caller's obj; a null sendCommand is written as it is.
+                                obj.sendCommand = obj.sendCommand?.Replace("/r", THelperCom.CHR_13.ToString());
                                 THelperLog.LogWriteDirect(strFile, THelperJson.TSerializeObjectOrDefault(obj));
                             }
                             catch (System.Exception)
