@@ -183,9 +183,9 @@ namespace GarnoVio.Project
             {
                 int nResInt = SQLObj.ExecuteTran(
                 TSqliteZinli._DBGarnoVioCodeZinli,
-                $"UPDATE a86_Zelle " +
-                $"SET key = '{sKey?.Replace("'", "''")}', dAmount = {dAmount.ToString(CultureInfo.InvariantCulture)} " +
-                $"WHERE id = {nId}",
+                $"UPDATE TZinli_Model " +
+                $"SET Key = '{sKey?.Replace("'", "''")}', Amount = {dAmount.ToString(CultureInfo.InvariantCulture)} " +
+                $"WHERE Id = {nId}",
                 true, ExtBDSqlite.SQLite3);
 
                 TProccess(SQLObj.Error, SQLObj.Mensaje, ref nRes, ref sRes);

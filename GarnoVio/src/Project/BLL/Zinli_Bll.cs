@@ -228,7 +228,7 @@ namespace GarnoVio.Project.BLL
                                             objSql.amount = obj.amount;
                                             sCodeCrypt = THelper_Encrypt_Compress.TEncrypt(THelperJson.TSerializeObjectOrDefault(objSql));
 
-                                            var(nResultu, sOutu) = TSqliteZelle.TUpdateKeyAmountZelle(nId, sCodeCrypt, objSql.amount);
+                                            var(nResultu, sOutu) = TSqliteZinli.TUpdateKeyAmountZelle(nId, sCodeCrypt, objSql.amount);
                                         }
                                     }
                                     catch { }
