@@ -7,6 +7,7 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
 using GarnoVio.Package;
+using GarnoVio.Package.SQLite;
 using GarnoVio.PelvavexPOS.Util;
 using GarnoVio.Project;
 using GarnoVio.SimplitPOS;
@@ -177,6 +178,9 @@ namespace CalvoTia.Tests
                 var current = JObject.Parse((await Send(client, HttpMethod.Get, "/api/ConfigScales")).Item2)["currentConfig"];
                 Assert.Equal("B1", current.Value<string>("codBal"));
                 Assert.Equal("W\r", current.Value<string>("sendCommand"));
+                var noCommand = new { codBal = "B2", parity = "Even", stopBit = "One", baudRate = 2400, port = "/dev/ttyNOSCALE", dataBit = 7, sendCommand = (string)null };
+                Assert.Equal(HttpStatusCode.OK, (await Send(client, HttpMethod.Post, "/api/ConfigScales", Json(noCommand))).Item1);
+                Assert.Equal("B2", JObject.Parse((await Send(client, HttpMethod.Get, "/api/ConfigScales")).Item2)["currentConfig"].Value<string>("codBal"));
                 await AssertErpError(client, HttpMethod.Post, "/api/ConfigScales", "Balance model is null or empty", Json(new { port = "x" }));
 
                 var assets = Directory.CreateDirectory(Path.Combine(AppContext.BaseDirectory, "assets")).FullName;
@@ -258,9 +262,12 @@ namespace CalvoTia.Tests
             // A branch sales file is made with ExpirationDate = now + 12 h.
             string File(DateTime expiration, params string[] sales) => THelper_Encrypt_Compress.TEncrypt_Compress(THelperJson.TSerializeObjectOrDefault(
                 new global::GarnoVio.Project.Model.TSync_File_Model { Function = "GetSales", Id = 1, ExpirationDate = expiration, Json = sales.ToList() }));
+            var traces = new TDBMSQLite();
             using (var server = StartTests.NewServer())
             using (var client = Client(server))
             {
+                traces.CreateTable<global::GarnoVio.Project.Model.TTraceIF_Model>(THelperApp._DBGarnoVioSaleTrace, false);
+                Assert.Equal(1, traces.Insert(THelperApp._DBGarnoVioSaleTrace, new global::GarnoVio.Project.Model.TTraceIF_Model { UniqueSpId = "old", DateE = DateTime.Now.AddDays(-40) }, false));
                 var (status, text) = await Send(client, HttpMethod.Post, "/api/Contingency/Load/Boffice",
                     Json(new { codUser = "ana", stationId = "07", fileName = "json-new.json", json = File(DateTime.Now.AddHours(12)) }));
                 Assert.Equal(HttpStatusCode.OK, status);
@@ -270,6 +277,24 @@ namespace CalvoTia.Tests
                     Json(new { codUser = "ana", stationId = "07", fileName = "json-sale.json",
                         json = File(DateTime.Now.AddHours(12), JToken.FromObject(new { url = "", json = JToken.FromObject(new { uniqueSpId = "S1", numberD = "101" }).ToString() }).ToString()) }));
             }
+            // Taking a sale purges the traces older than 30 days.
+            Assert.DoesNotContain(traces.GetList<global::GarnoVio.Project.Model.TTraceIF_Model>(THelperApp._DBGarnoVioSaleTrace, false), t => t.UniqueSpId == "old");
+        }
+
+        [Fact]
+        public async Task Zinli_AnOfflinePaymentOfASaleWithACodeKeepsItsNewAmount()
+        {
+            string sale = "N" + Guid.NewGuid().ToString("N");
+            var code = new global::GarnoVio.Project.Model.Zinli_DTO.TZinliPost_Model { code = "T123456", uniqueSpId = sale, amount = 5m };
+            Assert.Equal(0, new global::GarnoVio.Project.Model.Zinli_Sqlite.TZinli_Model(THelperJson.TSerializeObjectOrDefault(code).TEncrypt(), 6, sale, 5m).TInsertCodeZinli().nRes);
+            using (var server = StartTests.NewServer())
+            using (var client = Client(server))
+            {
+                var (status, text) = await Send(client, HttpMethod.Post, "/api/Zinli/ZinliPost", Json(new { uniqueSpId = sale, amount = 9.5m, isOffline = true }));
+                Assert.Equal(HttpStatusCode.OK, status);
+                Assert.Contains("T123456", text);
+            }
+            Assert.Equal(9.5m, TSqliteZinli.TGetCodeZinli(sale).oCode.Amount);
         }
 
         private static System.Collections.Generic.KeyValuePair<string, string> KeyValuePair(string k, string v) => new System.Collections.Generic.KeyValuePair<string, string>(k, v);

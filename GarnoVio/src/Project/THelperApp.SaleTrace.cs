@@ -315,7 +315,7 @@ namespace GarnoVio.Project
 
                 // Rows whose DateE is more than 30 days before today are removed. Rows exactly 30
                 // days old are kept.
-                String sSql = @"delete from tTraceIF where cast(datediff('day', DateE, date('now')) as int) >30";
+                String sSql = @"delete from TTraceIF_Model where cast(julianday(date('now')) - julianday(date(DateE)) as int) >30";
                 int nResult = db.ExecuteTran(_DBGarnoVioSaleTrace, sSql, false, ExtBDSqlite.Auto);
                 // The return value reflects the database wrapper's Error and Mensaje, not the
                 // number of rows affected.
