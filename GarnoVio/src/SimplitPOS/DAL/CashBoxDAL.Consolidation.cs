@@ -45,10 +45,13 @@ namespace GarnoVio.SimplitPOS.DAL
             string cnx = TFuncSP.GetCnx(sKey);
             try
             {
-                // The tuple returned here is not read below; the call only runs for its side
-                // effects.
-                var (existCompay, msgError) = ValidateCashboxConsol(sKey);
-                if (oDto.cashier.Count > 0)
+                // A company whose consolidated closing is already generated gets the validation's message.
+                var (existCompay, msgError) = ValidateCashboxConsol(sKey, lang);
+                if (!existCompay)
+                {
+                    oDTO.InternalServerError(msgError, TTypeError.BadRequest);
+                }
+                else if (oDto.cashier.Count > 0)
                 {
                     // A non-zero id marks an existing closing, so it is only flagged as confirmed;
                     // it is not serialized again.
