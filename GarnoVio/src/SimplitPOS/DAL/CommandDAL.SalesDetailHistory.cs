@@ -12,7 +12,7 @@ namespace GarnoVio.SimplitPOS.DAL
 {
     public partial class CommandDAL : TBaseProyectDAL
     {
-        public void AddOrUpdateSalesDetail(string type, SalesModel newSaleDetail, int lineC, bool? entry, bool? isPrinterEnabled, CommandBLL ciclingCommand)
+        public List<int> AddOrUpdateSalesDetail(string type, SalesModel newSaleDetail, int lineC, bool? entry, bool? isPrinterEnabled, CommandBLL ciclingCommand)
         {
             var print = string.Empty;
             var lista = new List<int>();
@@ -127,6 +127,23 @@ namespace GarnoVio.SimplitPOS.DAL
                     }
                 }
             });
+
+            // The detail lines and their printers go in one transaction, as CommandExec does.
+            if (print != "")
+            {
+                BeginTransaction();
+
+                if (DbExecuteSqlTransaction(print).Item1 != 0)
+                {
+                    ROLLBACK();
+                    lista.Clear();
+                }
+                else
+                {
+                    COMMIT();
+                }
+            }
+            return lista;
         }
     }
 }
