@@ -10,14 +10,16 @@ namespace GarnoVio.Project
         /// <summary>The user id: /*id*/ when UserDAL filled it, else @sUsuario (LoginDAL).</summary>
         private const string UserIdExpr = "CASE WHEN '/*id*/' <> '/' + '*id*/' THEN '/*id*/' ELSE '@sUsuario' END";
 
-        /// <summary>Columns of the restaurant users (politics, PIN, active), added on first use.</summary>
+        /// <summary>Columns of the restaurant users (politics, PIN, active) and of the saint level and branch, added on first use.</summary>
         private const string UserRestColumns =
             "IF COL_LENGTH('TblUser', 'FsPolRest') IS NULL ALTER TABLE TblUser ADD FsPolRest NVARCHAR(MAX) NULL; " +
             "IF COL_LENGTH('TblUser', 'FsPIN') IS NULL ALTER TABLE TblUser ADD FsPIN NVARCHAR(MAX) NULL; " +
-            "IF COL_LENGTH('TblUser', 'FlActive') IS NULL ALTER TABLE TblUser ADD FlActive BIT NOT NULL DEFAULT(1); ";
+            "IF COL_LENGTH('TblUser', 'FlActive') IS NULL ALTER TABLE TblUser ADD FlActive BIT NOT NULL DEFAULT(1); " +
+            "IF COL_LENGTH('TblUser', 'FsKey') IS NULL ALTER TABLE TblUser ADD FsKey NVARCHAR(MAX) NULL; " +
+            "IF COL_LENGTH('TblUser', 'FsCodSucu') IS NULL ALTER TABLE TblUser ADD FsCodSucu VARCHAR(10) NULL; ";
 
         private const string UserColumns = "IdUsua AS Id, FsNomUsua AS name, FsEmail AS email, FsTelf AS phone, FsMCSAK AS sellerId, FiContl AS TipoUser, " +
-                                           "ISNULL(FlActive, 1) AS Active, FsPIN AS PIN, FsPolRest AS Politics";
+                                           "ISNULL(FlActive, 1) AS Active, FsPIN AS PIN, FsPolRest AS Politics, FsKey AS [Key], FsCodSucu AS CodSucu";
 
         /// <summary>The three password pieces of a user: one table with SData1..3, then SData2 and SData3 alone.</summary>
         public static string GetUserData
@@ -44,9 +46,9 @@ namespace GarnoVio.Project
                 return UserRestColumns + "DECLARE @UserId VARCHAR(20) = '/*id*/'; " +
                        "IF EXISTS (SELECT 1 FROM TblUser WHERE CAST(IdUsua AS VARCHAR(20)) = @UserId) " +
                        "UPDATE TblUser SET FsNomUsua = '/*name*/', FsEmail = '/*email*/', FsTelf = '/*phone*/', FsMCSAK = '/*mcsAppKey*/', " +
-                       "FsCate1 = '/*SData1*/', FsCate2 = '/*SData2*/', FsCate3 = '/*SData3*/', FiContl = /*sTipoUser*/ WHERE CAST(IdUsua AS VARCHAR(20)) = @UserId; " +
-                       "ELSE INSERT INTO TblUser (IdUsua, FsNomUsua, FsEmail, FsTelf, FsMCSAK, FsCate1, FsCate2, FsCate3, FiContl, FlTUser) " +
-                       "VALUES (@UserId, '/*name*/', '/*email*/', '/*phone*/', '/*mcsAppKey*/', '/*SData1*/', '/*SData2*/', '/*SData3*/', /*sTipoUser*/, 0); ";
+                       "FsCate1 = '/*SData1*/', FsCate2 = '/*SData2*/', FsCate3 = '/*SData3*/', FiContl = /*sTipoUser*/, FsKey = '/*Key*/', FsCodSucu = '/*BOf*/' WHERE CAST(IdUsua AS VARCHAR(20)) = @UserId; " +
+                       "ELSE INSERT INTO TblUser (IdUsua, FsNomUsua, FsEmail, FsTelf, FsMCSAK, FsCate1, FsCate2, FsCate3, FiContl, FlTUser, FsKey, FsCodSucu) " +
+                       "VALUES (@UserId, '/*name*/', '/*email*/', '/*phone*/', '/*mcsAppKey*/', '/*SData1*/', '/*SData2*/', '/*SData3*/', /*sTipoUser*/, 0, '/*Key*/', '/*BOf*/'); ";
             }
         }
 

@@ -77,7 +77,7 @@ namespace GarnoVio.SimplitPOS.DAL
                                 sQuery = THelperApp.PostUserRest;
                                 type = true;
                             }
-                            sQuery = sQuery.Replace("/*Key*/", TFuncSP.GetBoffice(Key));
+                            sQuery = sQuery.Replace("/*BOf*/", TFuncSP.GetBoffice(Key));
                             sQuery = sQuery.Replace("/*id*/", EscapeSqlText(postUser.id));
                             sQuery = sQuery.Replace("/*name*/", EscapeSqlText(postUser.name));
                             sQuery = sQuery.Replace("/*email*/", EscapeSqlText(postUser.email));
