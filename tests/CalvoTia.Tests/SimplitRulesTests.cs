@@ -183,5 +183,17 @@ namespace CalvoTia.Tests
                 Assert.True(receipt.Substring(3).All(char.IsDigit));
             }
         }
+
+        [Fact]
+        public void CardResponseInsert_PutsEachValueInItsColumnAndLeavesNoMark()
+        {
+            string sql = global::GarnoVio.SimplitPOS.Query.InitIGTF.GetInsertSolvaTia(1, "D1", "FAC", "001", 2, "U1", "07", "C1", "Ana", "V1", true,
+                "ok", "ip", "00", "ref", "vo", "or", "se", "ap", "lo", "00", false, "now", 12.5m, "au", "me", "te", "ba", "db", "{}");
+
+            Assert.DoesNotContain("@", sql);
+            Assert.Contains("VALUES(1,NULL,0,2,'U1',", sql);
+            Assert.Contains("'00',1,'now',12.5,'au','me','te','ba','db','{}',", sql);
+            Assert.Contains("'D1', 'FAC', '001')", sql);
+        }
     }
 }

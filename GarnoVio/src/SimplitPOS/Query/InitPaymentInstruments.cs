@@ -109,7 +109,8 @@ namespace GarnoVio.SimplitPOS.Query
 
         /// <summary>
         /// Turns each string into a quoted literal, with null or empty becoming ''. The booleans
-        /// become the idError or idSucces codes.
+        /// become the idError or idSucces codes (bIssuccess also the issuccess bit). Id has no
+        /// argument and is left NULL.
         /// </summary>
         public static string GetInsertSolvaTia(int nStatus, string sNumeroD, string sTipoFact, string sCodSucu, int nFunction, string sUniqueSpId, string sStationId, string sCodClie, string sCliente, string sID3, bool bIssuccess,
             string smessage, string sidIP, string scode, string sreference, string svoucher, string sordernumber, string ssequence, string sapproval, string slote,string sresponsecode,bool bIsdeferred,string sdatetime, decimal damount,string sauthid,string sidmerchant, string sterminal, string sbank, 
@@ -119,39 +120,39 @@ namespace GarnoVio.SimplitPOS.Query
             sQuery = InitPaymentInstruments.TranInsertSolvaTia;
 
             sQuery = sQuery.Replace("@IsPrincipal", nStatus.ToString());
-            sQuery = sQuery.Replace("@no_unico", ToSqlLiteral(THelperValidate.TIsNullOrEmpty(sNumeroD) ? "" : sNumeroD));
-            sQuery = sQuery.Replace("@no_estacion", ToSqlLiteral(THelperValidate.TIsNullOrEmpty(sTipoFact) ? "" : sTipoFact));
-            sQuery = sQuery.Replace("@cust_code", ToSqlLiteral(THelperValidate.TIsNullOrEmpty(sCodSucu) ? "" : sCodSucu));
+            sQuery = sQuery.Replace("@Id", "NULL");
+            sQuery = sQuery.Replace("@numero_doc", ToSqlLiteral(THelperValidate.TIsNullOrEmpty(sNumeroD) ? "" : sNumeroD));
+            sQuery = sQuery.Replace("@tipo_factu", ToSqlLiteral(THelperValidate.TIsNullOrEmpty(sTipoFact) ? "" : sTipoFact));
+            sQuery = sQuery.Replace("@codsucu", ToSqlLiteral(THelperValidate.TIsNullOrEmpty(sCodSucu) ? "" : sCodSucu));
             sQuery = sQuery.Replace("@Function", nFunction.ToString());
-            sQuery = sQuery.Replace("@customer_name", ToSqlLiteral(THelperValidate.TIsNullOrEmpty(sUniqueSpId) ? "" : sUniqueSpId));
-            sQuery = sQuery.Replace("@customer_identif", ToSqlLiteral(THelperValidate.TIsNullOrEmpty(sStationId) ? "" : sStationId));
-            sQuery = sQuery.Replace("@issuccess", ToSqlLiteral(THelperValidate.TIsNullOrEmpty(sCodClie) ? "" : sCodClie));
-            sQuery = sQuery.Replace("@message", ToSqlLiteral(THelperValidate.TIsNullOrEmpty(sCliente) ? "" : sCliente));
-            sQuery = sQuery.Replace("@ip", ToSqlLiteral(THelperValidate.TIsNullOrEmpty(sID3) ? "" : sID3));
+            sQuery = sQuery.Replace("@no_unico", ToSqlLiteral(THelperValidate.TIsNullOrEmpty(sUniqueSpId) ? "" : sUniqueSpId));
+            sQuery = sQuery.Replace("@no_estacion", ToSqlLiteral(THelperValidate.TIsNullOrEmpty(sStationId) ? "" : sStationId));
+            sQuery = sQuery.Replace("@cust_code", ToSqlLiteral(THelperValidate.TIsNullOrEmpty(sCodClie) ? "" : sCodClie));
+            sQuery = sQuery.Replace("@customer_name", ToSqlLiteral(THelperValidate.TIsNullOrEmpty(sCliente) ? "" : sCliente));
+            sQuery = sQuery.Replace("@customer_identif", ToSqlLiteral(THelperValidate.TIsNullOrEmpty(sID3) ? "" : sID3));
+            sQuery = sQuery.Replace("@issuccess", (bIssuccess == false ? 0 : 1).ToString());
             // Must run before the @code replace, because "@code" is a prefix of
             // "@code_IdException".
             sQuery = sQuery.Replace("@code_IdException", (!bIssuccess ? idError.Codigo_Cargado : idSucces.Procesado).ToString());            
-            sQuery = sQuery.Replace("@code", ToSqlLiteral(THelperValidate.TIsNullOrEmpty(smessage) ? "" : smessage));
-            sQuery = sQuery.Replace("@reference", ToSqlLiteral(THelperValidate.TIsNullOrEmpty(sidIP) ? "" : sidIP));
-            sQuery = sQuery.Replace("@voucher_num", ToSqlLiteral(THelperValidate.TIsNullOrEmpty(scode) ? "" : scode));
-            sQuery = sQuery.Replace("@order_number", ToSqlLiteral(THelperValidate.TIsNullOrEmpty(sreference) ? "" : sreference));
-            sQuery = sQuery.Replace("@sequence", ToSqlLiteral(THelperValidate.TIsNullOrEmpty(svoucher) ? "" : svoucher));
-            sQuery = sQuery.Replace("@approval", ToSqlLiteral(THelperValidate.TIsNullOrEmpty(sordernumber) ? "" : sordernumber));
-            sQuery = sQuery.Replace("@lote", ToSqlLiteral(THelperValidate.TIsNullOrEmpty(ssequence) ? "" : ssequence));
-            sQuery = sQuery.Replace("@resposecode", ToSqlLiteral(THelperValidate.TIsNullOrEmpty(sapproval) ? "" : sapproval));
-            sQuery = sQuery.Replace("@isdeferred", ToSqlLiteral(THelperValidate.TIsNullOrEmpty(slote) ? "" : slote));
-            sQuery = sQuery.Replace("@datetime", ToSqlLiteral(THelperValidate.TIsNullOrEmpty(sresponsecode) ? "" : sresponsecode));
-            sQuery = sQuery.Replace("@amount",(!bIsdeferred ? idError.Codigo_Cargado : idSucces.Procesado).ToString());
-            sQuery = sQuery.Replace("@authid", ToSqlLiteral(THelperValidate.TIsNullOrEmpty(sdatetime) ? "" : sdatetime));
-            // Formats using the current culture, so a comma decimal separator would produce
-            // invalid SQL.
-            sQuery = sQuery.Replace("@merchantid", damount.ToString());
-            sQuery = sQuery.Replace("@terminal_id", ToSqlLiteral(THelperValidate.TIsNullOrEmpty(sauthid) ? "" : sauthid));
-            sQuery = sQuery.Replace("@bank", ToSqlLiteral(THelperValidate.TIsNullOrEmpty(sidmerchant) ? "" : sidmerchant));
-            sQuery = sQuery.Replace("@datablock", ToSqlLiteral(THelperValidate.TIsNullOrEmpty(sterminal) ? "" : sterminal));
-            sQuery = sQuery.Replace("@ins_SolvaTia", ToSqlLiteral(THelperValidate.TIsNullOrEmpty(sbank) ? "" : sbank));
-            sQuery = sQuery.Replace("@numero_doc", ToSqlLiteral(THelperValidate.TIsNullOrEmpty(sdatablock) ? "" : sdatablock));
-            sQuery = sQuery.Replace("@tipo_factu", ToSqlLiteral(THelperValidate.TIsNullOrEmpty(sJson) ? "" : sJson));
+            sQuery = sQuery.Replace("@message", ToSqlLiteral(THelperValidate.TIsNullOrEmpty(smessage) ? "" : smessage));
+            sQuery = sQuery.Replace("@ip", ToSqlLiteral(THelperValidate.TIsNullOrEmpty(sidIP) ? "" : sidIP));
+            sQuery = sQuery.Replace("@code", ToSqlLiteral(THelperValidate.TIsNullOrEmpty(scode) ? "" : scode));
+            sQuery = sQuery.Replace("@reference", ToSqlLiteral(THelperValidate.TIsNullOrEmpty(sreference) ? "" : sreference));
+            sQuery = sQuery.Replace("@voucher_num", ToSqlLiteral(THelperValidate.TIsNullOrEmpty(svoucher) ? "" : svoucher));
+            sQuery = sQuery.Replace("@order_number", ToSqlLiteral(THelperValidate.TIsNullOrEmpty(sordernumber) ? "" : sordernumber));
+            sQuery = sQuery.Replace("@sequence", ToSqlLiteral(THelperValidate.TIsNullOrEmpty(ssequence) ? "" : ssequence));
+            sQuery = sQuery.Replace("@approval", ToSqlLiteral(THelperValidate.TIsNullOrEmpty(sapproval) ? "" : sapproval));
+            sQuery = sQuery.Replace("@lote", ToSqlLiteral(THelperValidate.TIsNullOrEmpty(slote) ? "" : slote));
+            sQuery = sQuery.Replace("@resposecode", ToSqlLiteral(THelperValidate.TIsNullOrEmpty(sresponsecode) ? "" : sresponsecode));
+            sQuery = sQuery.Replace("@isdeferred",(!bIsdeferred ? idError.Codigo_Cargado : idSucces.Procesado).ToString());
+            sQuery = sQuery.Replace("@datetime", ToSqlLiteral(THelperValidate.TIsNullOrEmpty(sdatetime) ? "" : sdatetime));
+            sQuery = sQuery.Replace("@amount", damount.ToString(System.Globalization.CultureInfo.InvariantCulture));
+            sQuery = sQuery.Replace("@authid", ToSqlLiteral(THelperValidate.TIsNullOrEmpty(sauthid) ? "" : sauthid));
+            sQuery = sQuery.Replace("@merchantid", ToSqlLiteral(THelperValidate.TIsNullOrEmpty(sidmerchant) ? "" : sidmerchant));
+            sQuery = sQuery.Replace("@terminal_id", ToSqlLiteral(THelperValidate.TIsNullOrEmpty(sterminal) ? "" : sterminal));
+            sQuery = sQuery.Replace("@bank", ToSqlLiteral(THelperValidate.TIsNullOrEmpty(sbank) ? "" : sbank));
+            sQuery = sQuery.Replace("@datablock", ToSqlLiteral(THelperValidate.TIsNullOrEmpty(sdatablock) ? "" : sdatablock));
+            sQuery = sQuery.Replace("@ins_SolvaTia", ToSqlLiteral(THelperValidate.TIsNullOrEmpty(sJson) ? "" : sJson));
             
             return sQuery;
         }
