@@ -57,6 +57,20 @@ namespace CalvoTia.Tests
         }
 
         [Fact]
+        public void TRuleD3_TakesThePercentageOfAnyValue()
+        {
+            Assert.Equal(0, 200.TRuleD3(0));
+            Assert.Equal(-5, (-50).TRuleD3(10));
+        }
+
+        [Fact]
+        public void TAnyIfAllNot_HoldsOnlyWhenNoElementMatches()
+        {
+            Assert.False(new[] { 1, 2 }.TAnyIfAllNot(i => i > 1));
+            Assert.True(new[] { 1, 2 }.TAnyIfAllNot(i => i > 2));
+        }
+
+        [Fact]
         public void TEncrypt_Compress_RoundTripsWhatItEncrypts()
         {
             var text = "{\"server\":\"127.0.0.1\",\"db\":\"POS\"}";

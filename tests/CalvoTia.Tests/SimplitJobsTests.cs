@@ -58,7 +58,7 @@ namespace CalvoTia.Tests
             {
                 var response = await client.PostAsync("/api/ConfigDB", Json("{\"User\":\"sa\",\"Pass\":\"x\"}"));
                 Assert.Equal(HttpStatusCode.InternalServerError, response.StatusCode);
-                Assert.Equal("Database Server Required", JObject.Parse(await response.Content.ReadAsStringAsync()).Value<string>("mensaje"));
+                Assert.Equal("Servidor de Base de Datos Requerido", JObject.Parse(await response.Content.ReadAsStringAsync()).Value<string>("mensaje"));
             }
         }
     }

@@ -130,10 +130,10 @@ namespace GartaRio
             }
             catch (Exception ex)
             {
-                // Any exception is swallowed and reported as 0, the same value as success.
+                // Any exception is reported as 2147483647, the class's shared failure value.
                 ProjectData.SetProjectError(ex);
                 Exception e = ex;
-                var result = (uint)0;
+                var result = 2147483647u;
                 ProjectData.ClearProjectError();
 
                 return result;

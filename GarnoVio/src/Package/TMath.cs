@@ -179,14 +179,9 @@ namespace GarnoVio.Package {
                 // written can depend on the current culture.
                 dbRes = nNum.ToString().TToDoubleOrDefault(0);
                 dbNum = nPorc == null ? 0 : nPorc.ToString().TToDoubleOrDefault(0);
-                // The percentage is applied only when both parsed values are above zero. Otherwise
-                // the parsed nNum comes back unchanged: 200 with nPorc 0 returns 200, and -50 with
-                // nPorc 10 returns -50, not 0 or -5.
-                if (dbRes > 0 && dbNum > 0) {
-                    // The multiplication comes before the division by 100, so a whole-number case
-                    // such as 200 * 15 = 3000, then 3000 / 100 = 30, keeps its exact result.
-                    dbRes = dbRes * dbNum / 100;
-                }
+                // The multiplication comes before the division by 100, so a whole-number case
+                // such as 200 * 15 = 3000, then 3000 / 100 = 30, keeps its exact result.
+                dbRes = dbRes * dbNum / 100;
             }
             return dbRes;
         }

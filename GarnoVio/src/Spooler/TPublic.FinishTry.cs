@@ -159,8 +159,8 @@ namespace GarnoVio.Spooler
                         strUpdateSaleByID = strUpdateSaleByID.Replace("@numeroCheque", oNumResult.numeroCheque);
                         strUpdateSaleByID = strUpdateSaleByID.Replace("@numeroLote", oNumResult.numeroLote);
                         strUpdateSaleByID = strUpdateSaleByID.Replace("@archivoCierre", oNumResult.archivoCierre);
-                        strUpdateSaleByID = strUpdateSaleByID.Replace("@key", pMerchantModel.Key);
                         strUpdateSaleByID = strUpdateSaleByID.Replace("@keyToParentKey", pMerchantModel.Key);
+                        strUpdateSaleByID = strUpdateSaleByID.Replace("@key", pMerchantModel.Key);
                         strUpdateSaleByID = strUpdateSaleByID.Replace("@Cliente", Fact.DescripClie);
                         strUpdateSaleByID = strUpdateSaleByID.Replace("@CodClie", Fact.CodClie);
                         strUpdateSaleByID = strUpdateSaleByID.Replace("@ID3", Fact.ID3);

@@ -706,8 +706,8 @@ namespace App.Data
         }
 
         /// <summary>
-        /// Creates a transaction through SqlFactory when none is held and binds it to the current
-        /// command. It does not call Commit.
+        /// Begins a transaction through SqlFactory on the open connection when none is held and binds
+        /// it to the current command. It does not call Commit.
         /// </summary>
         public void CommitTransaction()
         {
@@ -715,7 +715,7 @@ namespace App.Data
             {
                 if (transaction == null)
                 {
-                    transaction = SqlFactory.CreateTransaction(state);
+                    transaction = SqlFactory.CreateTransaction(state, connection);
                 }
 
                 command.Transaction = transaction;

@@ -61,12 +61,11 @@ namespace App.Data
                         {
                             throw ResultFactory.CreateArgumentNullException(StringResources.ReadString(18965));
                         }
-                        // A count of zero is rejected here, when enumeration starts, rather than
-                        // when the sequence is built. Callers see the exception only on the first
-                        // MoveNext.
+                        // A count of zero is not thrown, as in the other counted iterators: the loop
+                        // below examines no item and the sequence is empty.
                         if (count == 0)
                         {
-                            throw ResultFactory.CreateException(StringResources.ReadString(31067));
+                            ResultFactory.CreateException(StringResources.ReadString(31067));
                         }
                         if (TextChecks.IsNull(predicate))
                         {

@@ -84,14 +84,13 @@ namespace App.Data
             return adapter;
         }
 
-        public static IDbTransaction CreateTransaction(LinkState linkState)
+        public static IDbTransaction CreateTransaction(LinkState linkState, IDbConnection connection)
         {
-            IDbConnection connection =CreateConnection(linkState);
             IDbTransaction transaction = null;
             try
             {
-                // If CreateConnection returned null, this call throws and the catch returns null.
-                // Callers then get the same null for an unsupported kind and for a failure.
+                // The transaction is begun on the caller's open connection. A null or closed
+                // connection throws here and the catch returns null.
                 transaction = connection.BeginTransaction();
             }
             catch (Exception)

@@ -220,6 +220,8 @@ namespace GarnoVio.Package.DAL
             // Created before the try, so callers get an empty DataSet, never null, even when Fill
             // fails.
             DataSet iReturn = new DataSet();
+            // A failure of an earlier call on this manager does not stand for this one.
+            this._Error = 0;
             try
             {
                 _Command = TDbManagerFactory.GetCommand(this.ProviderType);
@@ -573,8 +575,8 @@ namespace GarnoVio.Package.DAL
         }
 
         /// <summary>
-        /// The transaction reference is kept after commit, so a second BeginTransaction reuses the
-        /// committed object.
+        /// The transaction reference is dropped after commit, so a second BeginTransaction begins a
+        /// new one.
         /// </summary>
         public void CommitTransaction()
         {
@@ -584,6 +586,7 @@ namespace GarnoVio.Package.DAL
                 if (this._Transaction != null)
                 {
                     this._Transaction.Commit();
+                    this._Transaction = null;
                 }
             }
             catch (Exception exc)

@@ -386,14 +386,14 @@ namespace GarnoVio.Package.LINQ
                 Exception e = THelperInfoEstatus.ArgumentNull(TResources.COL1_oPred);
             }
 
-            // This returns true at the first element for which the predicate holds. It is not an
-            // all-elements test, and an empty sequence gives false.
+            // This returns false at the first element for which the predicate holds. An empty
+            // sequence gives true, because no element can hold it.
             foreach(T cE in oData) {
                 if(oPred(cE))
-                    return true;
+                    return false;
             }
 
-            return false;
+            return true;
         }
 
         /// <summary>

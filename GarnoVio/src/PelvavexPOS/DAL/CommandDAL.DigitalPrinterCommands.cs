@@ -128,7 +128,7 @@ namespace GarnoVio.SimplitPOS.DAL
                                                             // command, so lines of another command sharing the
                                                             // same head id are not attached.
                                                             dataDigital.detail = listDetHist.Where(w => w.idHead == head.id && w.command == dataDigital.command).ToList();
-                                                            dataDigital.status = dataDigital.detail.Any(a => false) ? (short)5 : (short)3;
+                                                            dataDigital.status = dataDigital.detail.Any(a => a.status == 5) ? (short)5 : (short)3;
                                                             listTemporalPrinters.Add(dataDigital);
                                                         }
                                                     }

@@ -76,6 +76,8 @@ namespace GarnoVio.SimplitPOS.DAL
                     // binary data, not an inferred type.
                     db.AddParameters(5, ParamCons.Template, byTemplate, ParameterDirection.Input, DbType.Binary);
                     db.ExecuteNonQuery(CommandType.Text, sSql);
+                    if (db.Error != 0)
+                        base.InternalServerError(db.Error, $"Al insertar formato: {db.Exception}", TTypeError.EXCEPTION_WARNNING, "");
                 }
                 else
                 {

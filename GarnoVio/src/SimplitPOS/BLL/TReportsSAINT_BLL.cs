@@ -109,6 +109,7 @@ namespace GarnoVio.SimplitPOS.BLL
                                             {
                                                 TReportsSAINT_DAL oDAL = new TReportsSAINT_DAL();
                                                 oDAL.Save_FormatSAINT(BD, queryTranInsertFormatSAINT(), idTipoReport, sFormatName, 1, 0, dtLastWriteTime, ByteArrayFromFilePath(sFullPath));
+                                                oRespBLL.InfoEstatus(oDAL.Error, oDAL.Mensaje, oDAL.StatusCode, TTypeError.TF, "");
                                                 oDAL.Dispose();
                                                 oDAL = null;
                                             }

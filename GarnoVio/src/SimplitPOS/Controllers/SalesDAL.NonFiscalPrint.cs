@@ -305,7 +305,7 @@ namespace GarnoVio.SimplitPOS.Controllers
                     oSimpleTrans.Json = THelperJson.TSerializeObjectOrDefault(oDto);
                     oSimpleTrans.FechaReg = DateTime.Now;
                     oSimpleTrans.UniqueSpId = oDto.uniqueSpId;
-                    var dropResult = oDbSqlite.DropTableAndCreateTable<TblNoFiscal>(TFuncSP._sBD, false, ExtBDSqlite.Default);
+                    var dropResult = oDbSqlite.CreateTable<TblNoFiscal>(TFuncSP._sBD, false, ExtBDSqlite.Default);
                     oDbSqlite.Insert<TblNoFiscal>(TFuncSP._sBD, oSimpleTrans, false, ExtBDSqlite.Default);
                 }
 

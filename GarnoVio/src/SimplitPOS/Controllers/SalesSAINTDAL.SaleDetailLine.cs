@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Microsoft.AspNetCore.Mvc;
 using GarnoVio.SimplitPOS;
 using Newtonsoft.Json;
@@ -31,13 +32,14 @@ namespace GarnoVio.SimplitPOS.Controllers
                 }
                 var cRenglon = SalesQuery.TranDetailBilling;
                 cRenglon = cRenglon.Replace("#Y", detail.itemName.Replace("'", "''"));
-                cRenglon = cRenglon.Replace("#8", nCounterDetail.ToString());
+                // The one-digit marks leave the two-digit ones (#80, #60, #44, #25...) to their own lines.
+                cRenglon = Regex.Replace(cRenglon, @"#8(?!\d)", nCounterDetail.ToString());
                 detail.line = nCounterDetail;
-                cRenglon = cRenglon.Replace("#6", utilityGlobal.ToString());
+                cRenglon = Regex.Replace(cRenglon, @"#6(?!\d)", utilityGlobal.ToString());
                 detail.lineC = utilityGlobal;
                 cRenglon = cRenglon.Replace("#X", NowDate.ToString());
-                cRenglon = cRenglon.Replace("#4", detail.qty.ToString(System.Globalization.CultureInfo.InvariantCulture));
-                cRenglon = cRenglon.Replace("#2", detail.price.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                cRenglon = Regex.Replace(cRenglon, @"#4(?!\d)", detail.qty.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                cRenglon = Regex.Replace(cRenglon, @"#2(?!\d)", detail.price.ToString(System.Globalization.CultureInfo.InvariantCulture));
                 cRenglon = cRenglon.Replace("#15", detail.priceO.ToString(System.Globalization.CultureInfo.InvariantCulture));
                 cRenglon = cRenglon.Replace("#16", detail.cost.ToString(System.Globalization.CultureInfo.InvariantCulture));
                 cRenglon = cRenglon.Replace("#23", detail.isServ.ToString());

@@ -135,7 +135,7 @@ namespace GarnoVio.SimplitPOS.DAL
                             string updateStatus = "";
                             if (unconfirm) { data.status = TConstant_Business.intStatusUnconfirm; } else { data.status = TConstant_Business.intStatusIrregular; }
                             updateStatus = CashBoxQuery.ReverseCashBox;
-                            updateStatus = updateStatus.Replace("@resumeEncrypt", THelper_Encrypt_Compress.TEncrypt(THelperJson.TSerializeObjectOrDefault(data, "yyyyMMdd hh:mm:ss:ffff")));
+                            updateStatus = updateStatus.Replace("@resumeEncrypt", THelper_Encrypt_Compress.TEncrypt(THelperJson.TSerializeObjectOrDefault(data, "yyyyMMdd HH:mm:ss:ffff")));
                             updateStatus = updateStatus.Replace("@cashBoxId", oCb.cashBoxId.ToString());
 
                             Tran_Exec_SqlServer(cnx, updateStatus);

@@ -217,7 +217,7 @@ namespace GarnoVio.SimplitPOS.Query
         public static string Insert_RPTV2_MovimientoCajaIngresoCD => @"INSERT INTO RPT_V2_MovimientoCajaIngreso (TypeMove, Doc, Amount, Crcy_Stamp, CurrExp, Convert_Rate) VALUES ('{0}', {1}, '{2}', '{3}', '{4}', '{5}');";
         public static string Insert_RPTV2_MovimientoCajaEgresoCD => @"INSERT INTO RPT_V2_MovimientoCajaEgreso (TypeMove, Doc, Amount, Crcy_Stamp, CurrExp, Convert_Rate) VALUES ('{0}', {1}, '{2}', '{3}', '{4}', '{5}');";
 
-        public static string Get_ExtractsManualById => "Exec Sp_TaSpCashBoxManualExtractById {0},{1}";
+        public static string Get_ExtractsManualById => "Exec Sp_TaSpCashBoxManualExtractById #ID#,'#boffice#'";
 
         #endregion
 

@@ -20,7 +20,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
 
       
         /// <summary>
-        /// Maps a language code to a slot index: "ES" to 0, "EN" to 1 and "PT" to 2. Matching is
+        /// Maps a language code to a slot index: "EN" to 0, "ES" to 1 and "PT" to 2. Matching is
         /// exact and case-sensitive, so "es" or "en-US" does not match any case.
         /// </summary>
         private static int IdLanguages(string css = "ES")
@@ -30,13 +30,13 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
             {
                 case "ES":
                     {
-                        return 0;
+                        return 1;
                     }
 
 
                 case "EN":
                     {
-                        return 1;
+                        return 0;
                     }
 
 
@@ -48,7 +48,7 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
 
                 // Any code that is not listed, including null and an empty string, resolves to
                 // slot 2, the same slot as "PT". A caller that passes an unknown code gets the
-                // slot 2 text, not the slot 0 text that the "ES" parameter default would give.
+                // slot 2 text, not the slot 1 text that the "ES" parameter default would give.
                 default:
                     {
                         return 2;
@@ -67,8 +67,8 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
         public static string Succes(string lang = "ES")
         {
             string[] mensajes = new string[LanguagesCanti];
-            mensajes[0] = "Transacción exitosa";
-            mensajes[1] = "Successful transaction";
+            mensajes[0] = "Successful transaction";
+            mensajes[1] = "Transacción exitosa";
             mensajes[2] = "Transação bem-sucedida";
             // An array slot that is never assigned keeps its default of null. The returned string
             // is then null, not empty.
@@ -1148,8 +1148,8 @@ namespace CalvoTia.GarnoVio.SimplitPOS.Message
         private static string Texts(string lang, string en, string es, string pt)
         {
             string[] mensajes = new string[LanguagesCanti];
-            mensajes[0] = es;
-            mensajes[1] = en;
+            mensajes[0] = en;
+            mensajes[1] = es;
             mensajes[2] = pt;
             return mensajes[IdLanguages(lang)];
         }
