@@ -39,12 +39,11 @@ namespace GarnoVio.Package.DAL
         }
 
         /// <summary>
-        /// The connection created here has no connection string and is never opened, so this call
-        /// throws.
+        /// Begins the transaction on the caller's open connection; a closed one throws.
         /// </summary>
-        public static IDbTransaction GetTransaction(DataProvider providerType)
+        public static IDbTransaction GetTransaction(DataProvider providerType, IDbConnection oConn)
         {
-            return GetConnection(providerType).BeginTransaction();
+            return oConn.BeginTransaction();
         }
 
         public static IDbDataParameter GetParameter(DataProvider providerType)
