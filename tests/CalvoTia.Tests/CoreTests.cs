@@ -30,8 +30,7 @@ namespace CalvoTia.Tests
             {
                 var db = new TDBMSQLite();
                 Assert.True(db.CreateBD(file, false));
-                db.CreateTable<TblProbe>(file, false);
-                Assert.Equal(0, db.Error);
+                Assert.True(db.CreateTable<TblProbe>(file, false));
                 Assert.Equal(1, db.Insert(file, new TblProbe { Name = "caja", Amount = 10.5m }, false));
                 Assert.Equal(1, db.Insert(file, new TblProbe { Name = "banco", Amount = 4m }, false));
 
@@ -42,6 +41,7 @@ namespace CalvoTia.Tests
 
                 db.ExecuteScalar<int>(file, "select nothing from nowhere", false);
                 Assert.NotEqual(0, db.Error);
+                Assert.True(db.DropTable<TblProbe>(file, false));
             }
             finally
             {
@@ -81,6 +81,14 @@ namespace CalvoTia.Tests
             for (int i = 0; i < 1000; i++)
                 Assert.Equal(text, crypt.Decrypting(crypt.Encrypt(text)));
             Assert.Equal(text, crypt.DeCompress(crypt.Compress(text)));
+            Assert.Equal(text, new global::GarnoVio.Package.DTO.TJsonHelper_DTO(THelper_Encrypt_Compress.TEncrypt_Compress(text), true, true).Json);
+        }
+
+        [Fact]
+        public void THelperQuerys_DropTableScriptsNameTheTable()
+        {
+            Assert.Contains("DROP TABLE Ventas", THelperQuerys.Tran_DropTable("Ventas"));
+            Assert.Contains("DROP TABLE Ventas", THelperQuerys.Tran_DropTableIfExist("Ventas"));
         }
 
         [Fact]

@@ -512,7 +512,7 @@ namespace GarnoVio.Package
                 THelperInfoEstatus.ArgumentNull("Query -> sTable");
             }
 
-            return TranDropTable.Replace(THelperConstantesCore.sDynamicData, sTable);
+            return TranDropTable.Replace("[xDynamicData]", sTable);
         }
 
         /// <summary>
@@ -529,7 +529,7 @@ namespace GarnoVio.Package
 
             foreach (string sTable in sTables)
             {
-                sResult += TranDropTable.Replace(THelperConstantesCore.sDynamicData, sTable) + ((char)13);
+                sResult += TranDropTable.Replace("[xDynamicData]", sTable) + ((char)13);
             }
 
             return sResult;
@@ -545,7 +545,7 @@ namespace GarnoVio.Package
                 THelperInfoEstatus.ArgumentNull("Query -> sTable");
             }
 
-            return TranDropTableIfExist.Replace(THelperConstantesCore.sDynamicData, sTable);
+            return TranDropTableIfExist.Replace("[xDynamicData]", sTable);
         }
 
         /// <summary>
@@ -562,7 +562,7 @@ namespace GarnoVio.Package
 
             foreach (string sTable in sTables)
             {
-                sResult += TranDropTableIfExist.Replace(THelperConstantesCore.sDynamicData, sTable) + ((char)13);
+                sResult += TranDropTableIfExist.Replace("[xDynamicData]", sTable) + ((char)13);
             }
 
             return sResult;

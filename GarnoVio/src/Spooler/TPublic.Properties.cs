@@ -386,12 +386,14 @@ namespace GarnoVio.Spooler
 
                 dbms.Insert<TblOfflineData>(THelperSpooler._sBD, objItem, true, ExtBDSqlite.SQLITE);
                 objItem = null;
+                // The document is logged as pending only when its record is in the queue.
+                if (dbms.Error == 0)
+                    fgrabar_Log(cKeyDoc, cTipoDoc, CodSucu);
             }
             catch (Exception ex)
             { }
             finally
             {
-                fgrabar_Log(cKeyDoc, cTipoDoc, CodSucu);
                 dbms = null;
             }
         }

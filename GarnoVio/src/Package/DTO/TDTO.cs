@@ -34,11 +34,12 @@ namespace GarnoVio.Package.DTO
         public TJsonHelper_DTO(string sJson, bool bIsDecrypting = true, bool bIsDecompressData = true)
         {
             string json;
-            // Only non-empty input goes through Encrypt_Compress_Object with the two flags. Null
+            // Only non-empty input is decrypted and decompressed, as the two flags say. Null
             // or empty becomes "", which trips the error branch in the Json setter.
             if (!THelperValidate.TIsNullOrEmpty(sJson))
             {
-                json = Encrypt_Compress_Object(sJson, bIsDecrypting, bIsDecompressData);
+                json = bIsDecrypting ? Decrypting(sJson) : sJson;
+                json = bIsDecompressData ? DeCompress(json) : json;
             }
             else
             {

@@ -216,8 +216,7 @@ namespace GarnoVio.Package.SQLite
 
         /// <summary>
         /// This holds the path resolved by the most recent call to NombreBaseDatos on this
-        /// instance. DropBD relies on ExistBD having just set it, so nothing may resolve another
-        /// name between those two steps.
+        /// instance.
         /// </summary>
         private string _sFullBd = string.Empty;
 
@@ -403,15 +402,16 @@ namespace GarnoVio.Package.SQLite
                 Error = 0;
                 Mensaje = string.Empty;
 
-                // ExistBD also resolves the full path into _sFullBd, and the delete on the next
-                // step uses that stored path.
-                Resultado = ExistBD(sBd, bIsDirectoryDefault, oExt);
+                // The path is resolved into a local, so another call on this instance cannot
+                // change it before the delete; the lock keeps this class's connections off the file.
+                string sFullBd = NombreBaseDatos(sBd, bIsDirectoryDefault, oExt);
 
-                if (Resultado)
+                lock (objLock)
                 {
-                    // The file is deleted directly. This must not happen while another connection
-                    // holds the file open, and the static lock is not taken here.
-                    System.IO.File.Delete(_sFullBd);
+                    Resultado = System.IO.File.Exists(sFullBd);
+
+                    if (Resultado)
+                        System.IO.File.Delete(sFullBd);
                 }
             }
             catch (SQLiteException oException)
@@ -484,6 +484,7 @@ namespace GarnoVio.Package.SQLite
                     // removed or altered.
                     int iResultado = (int)oConex.CreateTable<T>(CreateFlags.None);
                     CloseConex(oConex);
+                    Resultado = true;
                 }
             }
             catch (SQLiteException oException)
@@ -516,6 +517,7 @@ namespace GarnoVio.Package.SQLite
                     var oConex = NewConex(sBd, bIsDirectoryDefault, oExt);
                     int iResultado = oConex.DropTable<T>();
                     CloseConex(oConex);
+                    Resultado = true;
                 }
             }
             catch (SQLiteException oException)
@@ -552,6 +554,7 @@ namespace GarnoVio.Package.SQLite
                     int iResultado = oConex.DropTable<T>();
                     iResultado = (int)oConex.CreateTable<T>(CreateFlags.None);
                     CloseConex(oConex);
+                    Resultado = true;
                 }
             }
             catch (SQLiteException oException)

@@ -436,8 +436,8 @@ namespace GarnoVio.Package.UTIL {
         public void SendVTres(string sFrom,string sTo,string sSubject,string sBody,string sTitulo,bool bIsHtml=true,bool bIsAddCurrentDate=false) {
             Url="https://api.sendgrid.com/v3/mail/send";
             From=sFrom;
-            // Appends rather than replaces. Each call on the same instance adds one more recipient
-            // to those already in To.
+            // Replaces the recipients of an earlier call on the same instance.
+            To.Clear();
             To.Add(sTo);
             Subject=sSubject;
             IsHtml=bIsHtml;

@@ -351,8 +351,8 @@ namespace GarnoVio.Project.BLL
                             _oResp.SendError(CodeHttp.InternalServerError, MSJ_GET_DB, null);
                         else
                         {
-                            // InsertAll appends rows; the offline reader only ever uses the first
-                            // row, so earlier data in an existing table takes precedence.
+                            // The cached rows are replaced, as the offline reader only ever uses the first row.
+                            bd.DeleteAll<Bank_Model>(path);
                             int result = bd.InsertAll(path, info);
                             if (bd.Error > TDBMSQLite.CodError.NO_ERROR)
                                 _oResp.SendError(CodeHttp.InternalServerError, MSJ_DATA_ERROR, null);

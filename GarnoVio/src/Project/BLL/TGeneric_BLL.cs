@@ -179,9 +179,10 @@ namespace GarnoVio.Project.BLL
                 }
                 else
                 {
-                    // The insert result is discarded; the response stays OK regardless of code or
-                    // message.
+                    // A failed insert is the response's error.
                     var (code, message) = THelperApp.TInsertMerchant(oModel);
+                    if (code != 0)
+                        _oResp.InternalServerError_EN(code, message);
                 }
             }
             catch (Exception ex)

@@ -256,8 +256,7 @@ namespace GarnoVio.SimplitPOS.Controllers
 
         /// <summary>
         /// Reduced save: item rows carry only their line number, so item data beyond that is not
-        /// sent on this path. The fixed 0.16 in the field-by-field call takes the place of the
-        /// sale's own tax percentage.
+        /// sent on this path.
         /// </summary>
         public ResultAdapter fSaveSa(Sales oSales)
         {
@@ -292,7 +291,7 @@ namespace GarnoVio.SimplitPOS.Controllers
             }
             else
             {
-                result = CalvoTiaAPI.fSaveSaFac(oSales.numberD, oSales.numberC, oSales.salesType, oSales.iSpot, oSales.idS, oSales.ibloq, oSales.cliId, oSales.yasumed ? 1 : 0, oSales.saleDate.ToString(TConstant.pDateProperty), oSales.totalAmount, oSales.totalSales, oSales.iPtjePV / 100, 0.16, oSales.iPVta, oSales.iIVTA, oSales.iDESCTGEN, oSales.iDESCPProm, oSales.itemCouNum, lsItemFac.toJson(), lssaipavta.toJson(), oSales.descrip1, oSales.descrip2, oSales.converted ? 1 : 0, oSales.newNumber, oSales.nControl == string.Empty ? "00-" + oSales.newNumber : oSales.nControl, oSales.nControl == string.Empty ? oSales.numberD : oSales.newInvoiceNo, oSales.occasional, oSales.cName, oSales.cPhone, oSales.cEmail, oSales.cAddress, oSales.cContact);
+                result = CalvoTiaAPI.fSaveSaFac(oSales.numberD, oSales.numberC, oSales.salesType, oSales.iSpot, oSales.idS, oSales.ibloq, oSales.cliId, oSales.yasumed ? 1 : 0, oSales.saleDate.ToString(TConstant.pDateProperty), oSales.totalAmount, oSales.totalSales, oSales.iPtjePV / 100, oSales.pIvta / 100, oSales.iPVta, oSales.iIVTA, oSales.iDESCTGEN, oSales.iDESCPProm, oSales.itemCouNum, lsItemFac.toJson(), lssaipavta.toJson(), oSales.descrip1, oSales.descrip2, oSales.converted ? 1 : 0, oSales.newNumber, oSales.nControl == string.Empty ? "00-" + oSales.newNumber : oSales.nControl, oSales.nControl == string.Empty ? oSales.numberD : oSales.newInvoiceNo, oSales.occasional, oSales.cName, oSales.cPhone, oSales.cEmail, oSales.cAddress, oSales.cContact);
                 return result;
             }
         }
@@ -573,7 +572,7 @@ namespace GarnoVio.SimplitPOS.Controllers
                 }
                 else
                 {
-                    result = CalvoTiaAPI.fSaveSaFac(oSales.numberD, oSales.numberC, oSales.salesType, oSales.iSpot, oSales.idS, oSales.ibloq, oSales.cliId, oSales.yasumed ? 1 : 0, oSales.saleDate.ToString(TConstant.pDateProperty), oSales.totalAmount, oSales.totalSales, oSales.iPtjePV / 100, 0.16, oSales.iPVta, oSales.iIVTA, oSales.iDESCTGEN, oSales.iDESCPProm, oSales.itemCouNum, lsItemFac.toJson(), lssaipavta.toJson(), oSales.descrip1, oSales.descrip2, oSales.converted ? 1 : 0, oSales.newNumber, oSales.nControl == string.Empty ? "00-" + oSales.newNumber : oSales.nControl, oSales.nControl == string.Empty ? oSales.numberD : oSales.newInvoiceNo, oSales.occasional, oSales.cName, oSales.cPhone, oSales.cEmail, oSales.cAddress, oSales.cContact);
+                    result = CalvoTiaAPI.fSaveSaFac(oSales.numberD, oSales.numberC, oSales.salesType, oSales.iSpot, oSales.idS, oSales.ibloq, oSales.cliId, oSales.yasumed ? 1 : 0, oSales.saleDate.ToString(TConstant.pDateProperty), oSales.totalAmount, oSales.totalSales, oSales.iPtjePV / 100, oSales.pIvta / 100, oSales.iPVta, oSales.iIVTA, oSales.iDESCTGEN, oSales.iDESCPProm, oSales.itemCouNum, lsItemFac.toJson(), lssaipavta.toJson(), oSales.descrip1, oSales.descrip2, oSales.converted ? 1 : 0, oSales.newNumber, oSales.nControl == string.Empty ? "00-" + oSales.newNumber : oSales.nControl, oSales.nControl == string.Empty ? oSales.numberD : oSales.newInvoiceNo, oSales.occasional, oSales.cName, oSales.cPhone, oSales.cEmail, oSales.cAddress, oSales.cContact);
                     return result;
                 }
             }

@@ -404,7 +404,6 @@ namespace GarnoVio.SimplitPOS.Controllers {
                                         if (isFormaTrue)
                                         {
                                             spooler.printName = sPrintFormPos;
-                                            PrintNoFiscalFormat(oDto);
 
                                         }
                                         else

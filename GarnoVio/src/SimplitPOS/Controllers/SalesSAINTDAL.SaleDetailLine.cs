@@ -180,9 +180,9 @@ namespace GarnoVio.SimplitPOS.Controllers
                     cRenglon = cRenglon.Replace("#X", "0");
                     cRenglon = cRenglon.Replace("#44", "'*'");
                     cRenglon = cRenglon.Replace("#46", "0");
-                    cQueryRenglon.Append(cRenglon);
-                    cQueryRenglon.Append("\x00");
                 }
+                cQueryRenglon.Append(cRenglon);
+                cQueryRenglon.Append("\x00");
             }
         }
 

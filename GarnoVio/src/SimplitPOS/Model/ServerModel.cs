@@ -40,11 +40,7 @@ namespace GarnoVio.SimplitPOS.Model
 
             public int dEsComi { get; set; }
 
-            /// <summary>
-            /// Single precision keeps only about seven significant digits, so larger amounts lose
-            /// cents.
-            /// </summary>
-            public float amount { get; set; }
+            public decimal amount { get; set; }
 
             public string descOrder { get; set; }
 

@@ -71,7 +71,7 @@ namespace GarnoVio.SimplitPOS.Query
 	,ta_corrsaleitemfi.control_number_for ,ta_corrsaleitemfi.type_ncn_for ,ta_correlativetypeb.fiscal_type,ta_corrsaleitemfi.type_ncn_for,ta_corrsaleitemfi.number_for,ta_corrsaleitemfi.imponible_amount_for,ta_corrsaleitemfi.tax_amount_for,ta_corrsaleitemfi.total_amt_for 
 ,IIF(ta_correlativetypeb.fiscal_type='NV',IIF(ta_correlativetypeb.valid_saint=1,ta_corrsale.generation_number,'10112020'),ta_corrsale.generation_number) as generation_number
 	,ta_corrsale.control_number,table_name.correl_id_secondary
-         ,'N' as 'PrintBonus','END' as 'END', item.weight AS ITEM_ WEIGHT, iif(ta_corrsale.user_login is null or ta_corrsale.user_login ='','SIMPLITPOS',ta_corrsale.user_login) AS user_login,
+         ,'N' as 'PrintBonus','END' as 'END', item.weight AS ITEM_WEIGHT, iif(ta_corrsale.user_login is null or ta_corrsale.user_login ='','SIMPLITPOS',ta_corrsale.user_login) AS user_login,
          ta_corrsale.document_cashbox_id as document_cashbox_id, ta_corrsale.cashbox_id,terminal_id,1 as isdefault,ta_corrsaleitem.lign_amount,ta_corrsale.Bonus as bonus
 
 	FROM TA_CORRSALE ta_corrsale INNER JOIN SA_CLIENT table_name ON (table_name.company_id=ta_corrsale.company_id AND table_name.client_id=ta_corrsale.client_id) 

@@ -260,10 +260,6 @@ public class SaServ{
         {
         } 
 
-        /// <summary>
-        /// BPESO is a bare decimal, which SQL Server treats as decimal(18,0), so service weights
-        /// lose their fraction digits.
-        /// </summary>
         public static string TranCreate_GarnoVio_TGR_Serv { get; } = @"CREATE TABLE [dbo].[TGR_SERV](
 	[BCODIGO] [nvarchar](50) NULL,
 	[BCODPLU] [nvarchar](50) NULL,
@@ -275,7 +271,7 @@ public class SaServ{
 	[BDESCRI4] [nvarchar](100) NULL,
 	[BDESCRI5] [nvarchar](100) NULL,
 	[BUNIDADPE] [nvarchar](75) NULL,
-	[BPESO] [decimal] NULL,
+	[BPESO] [decimal] (18,4) NULL,
 	[BUNIDADVE] [nvarchar](50) NOT NULL,
 	[BUNIDADMA] [nvarchar](50) NULL,
 	[BUNIDADMI] [nvarchar](50) NULL,
